@@ -1,0 +1,14 @@
+namespace LorlaTo.ViewModels
+{
+    /// <summary>
+    /// Pages of the survey workflow.
+    /// </summary>
+    public enum SurveyPartType
+    {
+        StartPage,
+        PaintPage,
+        CalibrationPage,
+        DataPointPage,
+        ProjectPage
+    }
+}

@@ -1,0 +1,11 @@
+namespace LorlaTo.ViewModels
+{
+    /// <summary>
+    /// Tabs of the survey work area.
+    /// </summary>
+    public enum SurveyWorkTabType
+    {
+        Project,
+        Networks
+    }
+}

@@ -1,0 +1,8 @@
+namespace LorlaTo.Core.Data.Projects
+{
+    public enum ProjectImportPurposeType
+    {
+        Full,
+        Details
+    }
+}

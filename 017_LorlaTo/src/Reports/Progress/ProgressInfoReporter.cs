@@ -1,0 +1,7 @@
+namespace LorlaTo.Reports.Progress
+{
+    /// <summary>
+    /// ProgressInfoReporter signature wrapper.
+    /// </summary>
+    public delegate void ProgressInfoReporter(ProgressInfo progress);
+}

@@ -1,0 +1,18 @@
+namespace LorlaTo.ViewModels
+{
+    /// <summary>
+    /// Aliases sorting types.
+    /// </summary>
+    public enum AliasesSortingType
+    {
+        /// <summary>
+        /// Meta.
+        /// </summary>
+        Bssid,
+
+        /// <summary>
+        /// Meta.
+        /// </summary>
+        Alias,
+    }
+}

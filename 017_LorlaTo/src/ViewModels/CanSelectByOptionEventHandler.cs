@@ -1,0 +1,7 @@
+namespace LorlaTo.ViewModels
+{
+    /// <summary>
+    /// Signature wrapper.
+    /// </summary>
+    public delegate void CanSelectByOptionEventHandler(object sender, CanSelectByOptionEventArgs args);
+}

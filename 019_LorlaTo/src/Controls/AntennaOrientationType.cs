@@ -1,0 +1,11 @@
+namespace LorlaTo.Controls
+{
+	/// <summary>
+	/// Antenna orientation choices.
+	/// </summary>
+	public enum AntennaOrientationType
+	{
+		Horizontal,
+		Vertical
+	}
+}

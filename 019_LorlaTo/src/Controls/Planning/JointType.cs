@@ -1,0 +1,14 @@
+namespace LorlaTo.Controls.Planning
+{
+	/// <summary>
+	/// Which end of a wall is joined.
+	/// </summary>
+	public enum JointType
+	{
+		None,
+
+		Start,
+
+		End
+	}
+}

@@ -1,0 +1,11 @@
+namespace LorlaTo.Models.Reports.Options
+{
+	/// <summary>
+	/// The kinds of reports.
+	/// </summary>
+	public enum ReportType
+	{
+		Survey,
+		Planning
+	}
+}

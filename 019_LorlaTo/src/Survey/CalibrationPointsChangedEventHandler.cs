@@ -1,0 +1,9 @@
+using LorlaTo.Survey.Evaluation.Exter.Helpers;
+
+namespace LorlaTo.Survey
+{
+    /// <summary> Event handlers for CalibrationPointsChangedEventArgs event. </summary>
+    /// <param name="sender"> Event raiser. </param>
+    /// <param name="args"> Event arguments. </param>
+    public delegate void CalibrationPointsChangedEventHandler(object sender, CalibrationPointsChangedEventArgs args);
+}

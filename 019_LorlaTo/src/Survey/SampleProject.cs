@@ -1,0 +1,13 @@
+using LorlaTo.Localization;
+
+namespace LorlaTo.Survey
+{
+    /// <summary>
+    /// Represents sample projects.
+    /// </summary>
+    public enum SampleProject
+    {
+        HomeOfficeAndFamilySpace,
+        SingleFamilyHouse
+    }
+}

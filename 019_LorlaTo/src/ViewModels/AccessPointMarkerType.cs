@@ -1,0 +1,13 @@
+namespace LorlaTo.ViewModels
+{
+	public enum AccessPointMarkerType
+	{
+		None,
+
+		Small,
+
+		Medium,
+
+		Large
+	}
+}

@@ -1,0 +1,26 @@
+using BaseFramework.Models;
+using BaseFramework.Models.BrowsableCatalog;
+using BaseFramework.Serialization;
+using BaseFramework.ViewModels;
+using LorlaTo.Core.Base.Models;
+using LorlaTo.Core.Base.Serialization;
+using LorlaTo.Core.Base.ViewModels;
+using LorlaTo.Core.Base.Windows;
+using LorlaTo.Models.Survey.Serialization;
+using LorlaTo.Properties;
+using LorlaTo.ViewModels.Survey;
+
+namespace LorlaTo.ViewModels
+{
+    /// <summary>
+    /// Declares no state or behaviour beyond ViewModel. An instance only stands for the no-adapter
+    /// notice, so anything displayed for it cannot bind to members declared here.
+    /// </summary>
+    public class AdapterNotFoundViewModel : ViewModel
+    {
+        public AdapterNotFoundViewModel()
+        {
+
+        }
+    }
+}

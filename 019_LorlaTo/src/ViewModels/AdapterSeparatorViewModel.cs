@@ -1,0 +1,32 @@
+using BaseFramework.Common.ViewModels.Data;
+using BaseFramework.Core.ViewModels;
+using BaseFramework.Models;
+using BaseFramework.Models.BrowsableCatalog;
+using BaseFramework.Services.Catalog;
+using BaseFramework.Services.Environment;
+using BaseFramework.Services.Navigation;
+using BaseFramework.Services.Notification;
+using BaseFramework.Serialization;
+using BaseFramework.Survey.Environment;
+using BaseFramework.Survey.Models;
+using BaseFramework.Survey.Services.Data;
+using BaseFramework.ViewModels;
+using LorlaTo.Core.Base.Models;
+using LorlaTo.Core.Base.Windows;
+using LorlaTo.Models.Survey.Serialization;
+using LorlaTo.Core.Base.ViewModels;
+using LorlaTo.Core.Base.Serialization;
+using LorlaTo.ViewModels.Survey;
+
+namespace LorlaTo.ViewModels
+{
+    /// <summary>
+    /// Has no members of its own. Only its type marks a divider among the adapter list entries.
+    /// </summary>
+    public class AdapterSeparatorViewModel : ViewModel
+    {
+        public AdapterSeparatorViewModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LorlaTo.ViewModels
+{
+	/// <summary>
+	/// Handler for can-select-by-option events.
+	/// </summary>
+	public delegate void CanSelectByOptionEventHandler (object sender, CanSelectByOptionEventArgs args);
+}

@@ -1,0 +1,10 @@
+namespace LorlaTo.ViewModels
+{
+	/// <summary>
+	/// Opens the backup directory.
+	/// </summary>
+	public interface IPrefsBackupDirectory
+	{
+		void Open ();
+	}
+}

@@ -1,0 +1,5 @@
+using Microsoft.Win32.SafeHandles;
+
+namespace LorlaTo.WLAN.Zeroconf
+{
+}
