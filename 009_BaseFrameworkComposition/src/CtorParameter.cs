@@ -37,19 +37,19 @@ namespace BaseFramework.Composition
         /// Initializes a new instance of the CtorParameter structure.
         /// </summary>
         /// <param name="contract">The contract of objects to use to replace a constructor parameter.</param>
-        /// <param name="plural"> A value indicating whether multiple objects shall be obtained for this contract.</param>
+        /// <param name="multi"> A value indicating whether multiple objects shall be obtained for this contract.</param>
         /// <param name="required">A value indicating whether an instance of the contract must be provided. It throws an exception when required, but not available.</param>
         /// <exception cref="ParameterException">Thrown when both plural and required parameters are set to <c>true</c>.</exception>	
-        public CtorParameter(Contract contract, bool plural, bool required)
+        public CtorParameter(Contract contract, bool multi, bool required)
         {
             // A plural parameter gets all matches and never fails when there are none, so
             // requiring it would have no meaning and the combination is rejected.
-            if (plural && required)
+            if (multi && required)
             {
                 throw new ParameterException(nameof(required), required);
             }
             m_Contract = contract;
-            m_IsPlural = plural;
+            m_IsPlural = multi;
             m_IsRequired = required;
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 
 using BaseFramework.Core.Exceptions;
+using BaseFramework.Modeling.Scenarios;
 
 
 

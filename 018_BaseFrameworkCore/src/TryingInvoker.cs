@@ -5,6 +5,7 @@ using System.Reflection;
 
 using BaseFramework.Core.Diagnostics;
 using BaseFramework.Core.Exceptions;
+using BaseFramework.Diagnostics;
 
 
 

@@ -34,21 +34,29 @@ namespace BaseFramework.Diagnostics
 			/// <summary>
 			/// When assert is false nothing is added, letting callers append parts conditionally.
 			/// </summary>
-			public Ctor And(object value, bool quotes = false, bool assert = true)
+			public Ctor And(object value, bool quotes = false, bool assert = true, bool newLine = false)
 			{
 				if(assert)
-					m_Parts.Add(GetQuoted(GetDebugValue(value), quotes));
+					m_Parts.Add(GetNewLine(newLine) + GetQuoted(GetDebugValue(value), quotes));
 
 				return (this);
 			}
 
-			public Ctor AndNamed(string name, object value, bool quotes = false, bool assert = true)
+			/// <summary>
+			/// Adds the name as it is when has is true, as in "has 2 argument(s)".
+			/// </summary>
+			public Ctor And(bool has, string name)
+			{
+				return (And(name, false, has));
+			}
+
+			public Ctor AndNamed(string name, object value, bool quotes = false, bool assert = true, bool newLine = false)
 			{
 				if (String.IsNullOrEmpty(name))
 					throw new ParameterException(nameof(name), name);
 
 				if (assert)
-					m_Parts.Add(name + " = " + GetQuoted(GetDebugValue(value), quotes));
+					m_Parts.Add(GetNewLine(newLine) + name + " = " + GetQuoted(GetDebugValue(value), quotes));
 
 				return (this);
 			}
@@ -57,6 +65,11 @@ namespace BaseFramework.Diagnostics
 			{
 				// Example: name "Command" with one part gives "[Command: has 2 argument(s)]".
 				return ("[" + m_Name + (m_Parts.Count != 0 ? ": " + String.Join(" :: ", m_Parts) :String.Empty) + "]");
+			}
+
+			private string GetNewLine(bool newLine)
+			{
+				return (newLine ? Environment.NewLine : String.Empty);
 			}
 
 			private string GetQuoted(string value, bool quotes)

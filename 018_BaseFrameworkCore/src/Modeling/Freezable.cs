@@ -1,3 +1,5 @@
+using BaseFramework.Modeling;
+
 namespace BaseFramework.Core.Modeling {
     /// <summary>
     /// Provides a base implementation for the <see cref="IFreezable" />.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BaseFramework.Core.Exceptions;
+using BaseFramework.Modeling;
 
 namespace BaseFramework.Core.Modeling {
     /// <summary>

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using BaseFramework.Core.Exceptions;
+using BaseFramework.Modeling;
 
 namespace BaseFramework.Core.Modeling {
     /// <summary>

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BaseFramework.Core.Exceptions;
+using BaseFramework.Modeling;
 
 namespace BaseFramework.Core.Modeling {
     /// <summary>

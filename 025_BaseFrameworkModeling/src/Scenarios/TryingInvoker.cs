@@ -20,7 +20,7 @@ namespace BaseFramework.Modeling.Scenarios
         /// <exception cref="Exceptions.ParameterException"><paramref name="attempts"/> отрицательное.
         /// <para>-или-</para>
         /// <paramref name="importance"/> не определена.</exception>
-        public TryingInvoker(int attempts, IDebug debug = null, ImportanceType importance = ImportanceType.Low)
+        public TryingInvoker(int attempts, IDebug debug = null, ImportanceType importance = ImportanceType.Debug)
         {
             // Zero attempts are allowed.
             if (attempts < 0)
@@ -94,7 +94,7 @@ namespace BaseFramework.Modeling.Scenarios
                 }
                 catch (Exception ex)
                 {
-                    m_Debug?.Log(ImportanceType.Middle, ex,
+                    m_Debug?.Log(ImportanceType.Warning, ex,
                         $"{nameof(TryingInvoker)}: An error occurred while performing the operation.");
                     // The unwrapped inner exception is stored, so the aggregate holds the
                     // operation's own errors rather than the reflection wrapper.

@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using System.Security.Permissions;
 
 using BaseFramework.Core.Exceptions;
+using BaseFramework.Formats.Csv;
 
 
 

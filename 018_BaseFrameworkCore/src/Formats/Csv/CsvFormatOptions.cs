@@ -1,6 +1,7 @@
 using System;
 
 using BaseFramework.Core.Exceptions;
+using BaseFramework.Formats.Csv;
 
 
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using BaseFramework.Core.Exceptions;
+using BaseFramework.Formats.Csv;
 
 namespace BaseFramework.Core.Formats.Csv
 {
