@@ -306,7 +306,7 @@ namespace LorlaTo.Deployment.ViewModels.Main
     /// </summary>
     private async void PrepareAsync()
     {
-      if (this.Deployer.State == AppDeploymentComponentState.NotInitialized)
+      if (this.Deployer.State == AppDeploymentComponentState.Initialized)
       {
         this.CloseCmd = this.CancelCmd;
 
@@ -388,7 +388,7 @@ namespace LorlaTo.Deployment.ViewModels.Main
     private void Cancel(bool exit)
     {
       // Starts as not confirmed, so closing the dialog without choosing counts as no.
-      Prompt answer = new Prompt(false);
+      Models.Prompt answer = new Models.Prompt(false);
 
       string caption;
       string message;

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using LorlaTo.Deployment.Models;
+using LorlaTo.Deployment.Localization;
 
 namespace LorlaTo.Deployment.ViewModels.Prompt
 {
