@@ -6,7 +6,7 @@ using System.Windows.Input;
 
 using BaseFramework.Core.Exceptions;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 
 using LorlaTo.Core.Data.Survey;
 

@@ -7,7 +7,7 @@ using System.Windows.Input;
 using BaseFramework.Core.Exceptions;
 using BaseFramework.Localization;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 
 using LorlaTo.Core.Data;
 using LorlaTo.Core.Data.Survey;

@@ -11,7 +11,7 @@ using BaseFramework.Core.Exceptions;
 using BaseFramework.Core.Formats.Csv;
 using BaseFramework.Core.Modeling;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Core;
 using LorlaTo.Core.Activation;
 using LorlaTo.Core.Data;

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 using BaseFramework.Core.Exceptions;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Converters;
 using LorlaTo.Core.Data.Predictive;
 using LorlaTo.Resources.Strings;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using BaseFramework.Core.Exceptions;
 using BaseFramework.Core.Modeling;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Core.Data;
 using LorlaTo.Core.Data.Predictive;
 using LorlaTo.Models.Commands;

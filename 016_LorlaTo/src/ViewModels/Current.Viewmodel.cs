@@ -5,7 +5,7 @@ using BaseFramework.Core.Diagnostics;
 using BaseFramework.Core.Exceptions;
 using BaseFramework.Core.Modeling;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Core.Data;
 using LorlaTo.Core.Data.Predictive;
 using LorlaTo.Resources.Strings;

@@ -4,7 +4,7 @@ using BaseFramework.Core.Exceptions;
 using BaseFramework.Core.Modeling;
 using BaseFramework.Core.Util;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Core;
 using LorlaTo.Core.Data;
 using LorlaTo.Core.Data.Predictive;

@@ -1,7 +1,7 @@
 using BaseFramework.Base.Extensions;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Projects;
@@ -121,7 +121,7 @@ namespace LorlaTo.ViewModels
                             (0 < m_Buildings.SelectMany(o => o.ZoneGroups).SelectMany(o => o.OriginElements).Count(o => o.IsChecked)));
                 };
 
-                return (BaseCommand<Window>.Create(command, canCommand));
+                return (Create(command, canCommand));
             }
         }
 

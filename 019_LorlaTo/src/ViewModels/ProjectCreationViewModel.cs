@@ -12,7 +12,7 @@ using System.Windows.Media.Imaging;
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core;

@@ -5,7 +5,6 @@ using System.Threading;
 using BaseFramework;
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
-using BaseFramework.ViewModels.Base;
 
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers.Constraints;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using BaseFramework.Api;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Base;
 
 namespace LorlaTo.ViewModels
 {

@@ -20,7 +20,7 @@ using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 using Application = System.Windows.Application;
 using Point = System.Windows.Point;
 

@@ -21,7 +21,7 @@ using BaseFramework.Exceptions;
 using BaseFramework.Formats.Csv;
 using BaseFramework.Modeling.Scenarios;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;

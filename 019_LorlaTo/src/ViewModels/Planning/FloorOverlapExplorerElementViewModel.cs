@@ -5,7 +5,7 @@ using System.Windows.Input;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Projects;

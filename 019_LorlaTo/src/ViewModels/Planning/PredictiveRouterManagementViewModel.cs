@@ -7,7 +7,7 @@ using System.Windows.Input;
 using BaseFramework.Diagnostics;
 using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Extensions;

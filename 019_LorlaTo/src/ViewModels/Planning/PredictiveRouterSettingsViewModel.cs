@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Input;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Dialogs;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Planning;

@@ -1,8 +1,6 @@
 using BaseFramework;
 using BaseFramework.Platform;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Modeling;
-using BaseFramework.ViewModels.Modeling.Fields;
 using LorlaTo.Base.Enums;
 using LorlaTo.Core.Activation.Entities.Enums;
 using LorlaTo.Core.Data.Planning;

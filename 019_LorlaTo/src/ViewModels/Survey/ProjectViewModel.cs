@@ -16,7 +16,7 @@ namespace LorlaTo.ViewModels.Survey
   using BaseFramework.Modeling;
   using BaseFramework.Utils;
   using BaseFramework.ViewModels;
-  using BaseFramework.ViewModels.Cmd;
+  using static BaseFramework.ViewModels.Cmd;
   using LorlaTo.Base.Constants;
   using LorlaTo.Base.Entities;
   using LorlaTo.Base.Enums;

@@ -12,7 +12,7 @@ using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
 using BaseFramework.Formats.Csv;
 using BaseFramework.ViewModels;
-using BaseFramework.ViewModels.Cmd;
+using static BaseFramework.ViewModels.Cmd;
 
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
