@@ -20,5 +20,13 @@ namespace BaseFramework.Extensions
 			if (o != null)
 				action(o);
 		}
+
+		/// <summary>
+		/// True when the object is not null.
+		/// </summary>
+		public static bool IsNotNull<T>(this T o) where T : class
+		{
+			return (o != null);
+		}
 	}
 }
