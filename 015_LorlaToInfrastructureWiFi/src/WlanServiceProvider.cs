@@ -9,7 +9,7 @@ using LorlaTo.Core.Data;
 using LorlaTo.Core.Data.Scan;
 using LorlaTo.Infrastructure.WiFi.Zeroconf;
 
-using BaseFramework.Core.Diagnostics;
+using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
 
 

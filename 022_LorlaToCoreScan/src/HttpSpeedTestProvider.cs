@@ -10,7 +10,6 @@ namespace LorlaTo.Core.Scan
     using BaseFramework;
     using BaseFramework.Diagnostics;
     using BaseFramework.Exceptions;
-    using BaseFramework.Logging;
 
     [DebuggerDisplay("{GetDebuggerDisplay(),nq}")]
     public sealed class HttpSpeedTestProvider : IHttpSpeedTestProvider

@@ -4,7 +4,6 @@ namespace LorlaTo.Core.Scan
 
    using BaseFramework.Diagnostics;
    using BaseFramework.Exceptions;
-   using BaseFramework.Logging;
    using BaseFramework.Modeling;
 
    /// <summary>

@@ -3,7 +3,6 @@ namespace LorlaTo.Core.Scan
     using System.Diagnostics;
     using BaseFramework.Diagnostics;
     using BaseFramework.Exceptions;
-    using BaseFramework.Logging;
 
     /// <summary>
     /// <para>Provides the details of scan progress.</para>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
-using BaseFramework.Core.Diagnostics;
+using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
 using LorlaTo.Core.Data.Survey.Scan;
 using Newtonsoft.Json;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Threading.Tasks;
-using BaseFramework.Ui.Bindings;
 using BaseFramework.ViewModels;
 using LorlaTo.Base.Enums;
 using LorlaTo.Core.Activation;

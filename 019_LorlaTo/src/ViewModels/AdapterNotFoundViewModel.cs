@@ -1,6 +1,3 @@
-using BaseFramework.Models;
-using BaseFramework.Models.BrowsableCatalog;
-using BaseFramework.Serialization;
 using BaseFramework.ViewModels;
 using LorlaTo.Core.Base.Models;
 using LorlaTo.Core.Base.Serialization;

@@ -1,15 +1,3 @@
-using BaseFramework.Common.ViewModels.Data;
-using BaseFramework.Core.ViewModels;
-using BaseFramework.Models;
-using BaseFramework.Models.BrowsableCatalog;
-using BaseFramework.Services.Catalog;
-using BaseFramework.Services.Environment;
-using BaseFramework.Services.Navigation;
-using BaseFramework.Services.Notification;
-using BaseFramework.Serialization;
-using BaseFramework.Survey.Environment;
-using BaseFramework.Survey.Models;
-using BaseFramework.Survey.Services.Data;
 using BaseFramework.ViewModels;
 using LorlaTo.Core.Base.Models;
 using LorlaTo.Core.Base.Windows;

@@ -14,7 +14,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
-using static BaseFramework.Is;
 
 namespace LorlaTo.ViewModels
 {

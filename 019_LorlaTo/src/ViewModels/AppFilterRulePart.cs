@@ -8,7 +8,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
-using static BaseFramework.Is;
 
 namespace LorlaTo.ViewModels
 {

@@ -3,7 +3,6 @@ using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using System;
-using static BaseFramework.Is;
 
 namespace LorlaTo.ViewModels
 {

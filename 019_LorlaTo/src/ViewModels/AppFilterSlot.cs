@@ -4,7 +4,6 @@ using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using System;
 using System.Windows.Input;
-using static BaseFramework.Is;
 
 namespace LorlaTo.ViewModels
 {

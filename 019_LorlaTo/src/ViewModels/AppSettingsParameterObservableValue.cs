@@ -1,4 +1,3 @@
-using BaseFramework.Diagnostics.Contracts;
 using BaseFramework.ViewModels;
 using LorlaTo.Properties;
 using System.ComponentModel;

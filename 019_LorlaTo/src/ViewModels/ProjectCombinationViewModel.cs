@@ -1,4 +1,4 @@
-using BaseFramework.Base.Extensions;
+using BaseFramework.Extensions;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using BaseFramework.ViewModels.Cmd;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 
-using BaseFramework.Api;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using BaseFramework.ViewModels.Base;

@@ -1,5 +1,4 @@
 using System.Windows;
-using BaseFramework.Base;
 using BaseFramework.Composition;
 using BaseFramework.Diagnostics;
 using LorlaTo.Resources;

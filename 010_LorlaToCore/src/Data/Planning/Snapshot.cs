@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Media;
 
 using BaseFramework.Modeling;
-using BaseFramework.Modeling.ComponentModel;
 using BaseFramework.Modeling.Restoration;
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;

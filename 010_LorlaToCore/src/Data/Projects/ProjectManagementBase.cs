@@ -1,7 +1,5 @@
-using BaseFramework.API.Structures;
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
-using BaseFramework.Mathematics;
 using BaseFramework.Modeling;
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;

@@ -2,7 +2,6 @@ using LorlaTo.Core.Scan;
 using LorlaTo.Base.Helpers;
 
 using BaseFramework.Diagnostics;
-using BaseFramework.Diagnostics.Extensions;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 

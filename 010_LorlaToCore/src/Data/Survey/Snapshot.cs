@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using BaseFramework.Exceptions;
-using BaseFramework.Helpers;
 using BaseFramework.Modeling;
 using BaseFramework.Modeling.Restoration;
 using LorlaTo.Base.Entities;

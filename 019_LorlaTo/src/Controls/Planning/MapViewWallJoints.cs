@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using BaseFramework.Base.Resources;
-using BaseFramework.Diagnostics.Utilities;
 using LorlaTo.Controls.Primitives;
 using LorlaTo.Core;
 using LorlaTo.Core.Heatmaps;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using BaseFramework.Diagnostics.Assert;
 using BaseFramework.Exceptions;
 using LorlaTo.MapProcessor.Projects.Objects;
 using LorlaTo.MapProcessor.Projects.Objects.Operations;

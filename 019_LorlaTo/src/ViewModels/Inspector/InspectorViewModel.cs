@@ -1653,7 +1653,7 @@ namespace LorlaTo.ViewModels.Inspector
         /// the field directly rather than using the setter, so pushing the scheduler's value back
         /// does not set the scheduler again.
         /// </summary>
-        private void Scheduler_PropertyChanged(object? sender, NotifyingPropertyChangedEventArgs args)
+        private void Scheduler_PropertyChanged(object? sender, BaseFramework.Modeling.NotifyingPropertyChangedEventArgs args)
         {
             if (System.Windows.Application.Current?.Dispatcher.CheckAccess() == false)
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using BaseFramework.Base.Extensions;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using LorlaTo.Base.Enums;

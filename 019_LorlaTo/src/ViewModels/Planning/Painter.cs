@@ -9,7 +9,6 @@ using System.Windows.Media.Imaging;
 using BaseFramework.Controls;
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
-using BaseFramework.Threading;
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;

@@ -1,5 +1,4 @@
 using System.Windows;
-using BaseFramework.Base;
 using BaseFramework.Exceptions;
 using JetBrains.Annotations;
 using Microsoft.VisualBasic.FileIO;

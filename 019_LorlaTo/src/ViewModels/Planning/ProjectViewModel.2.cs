@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using BaseFramework.Composition;
 using BaseFramework.Diagnostics;
-using BaseFramework.Semantics;
 using LorlaTo.Base.Enums;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Heatmaps.Shapes;

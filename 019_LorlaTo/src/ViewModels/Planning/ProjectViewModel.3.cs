@@ -1,5 +1,4 @@
 using BaseFramework;
-using BaseFramework.Platform;
 using BaseFramework.ViewModels;
 using BaseFramework.ViewModels.Modeling;
 using BaseFramework.ViewModels.Modeling.Fields;

@@ -1,5 +1,4 @@
 using BaseFramework.Diagnostics;
-using BaseFramework.Mathematics;
 using BaseFramework.Modeling;
 using BaseFramework.Modeling.Scenarios;
 using BaseFramework.ViewModels;

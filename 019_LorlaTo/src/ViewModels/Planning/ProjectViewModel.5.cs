@@ -7,8 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using System.Windows.Media;
-using BaseFramework.Collections;
-using BaseFramework.Concurrent;
 using BaseFramework.Diagnostics;
 using BaseFramework.ViewModels;
 using LorlaTo.Base.Entities;

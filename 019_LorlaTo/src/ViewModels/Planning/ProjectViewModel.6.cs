@@ -1,10 +1,8 @@
 using BaseFramework.Composition;
 using BaseFramework.Diagnostics;
 using BaseFramework.Formats.Csv;
-using BaseFramework.Messaging;
 using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
-using BaseFramework.Windows.Media;
 using LorlaTo.Analytics.Infrastructure.Activation;
 using LorlaTo.Analytics.Infrastructure.Domain.Activations;
 using LorlaTo.Analytics.Infrastructure.Domain.Activations.DeviceFeatures;

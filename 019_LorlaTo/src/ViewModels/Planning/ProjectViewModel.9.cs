@@ -1,4 +1,3 @@
-using BaseFramework.Commands;
 using BaseFramework.Composition;
 using BaseFramework.Diagnostics;
 using LorlaTo.Base.Enums;
@@ -27,7 +26,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading;
-using BaseFramework.Events;
 using System.Linq;
 
 namespace LorlaTo.ViewModels.Planning

@@ -1,6 +1,4 @@
-using BaseFramework.Base.Enums;
 using BaseFramework.Exceptions;
-using BaseFramework.Base.Helpers;
 using BaseFramework.ViewModels;
 using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Base.Enums;

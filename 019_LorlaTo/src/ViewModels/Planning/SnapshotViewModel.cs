@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Input;
 using BaseFramework.Exceptions;
-using BaseFramework.Extentions;
 using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
 using BaseFramework.Controls;

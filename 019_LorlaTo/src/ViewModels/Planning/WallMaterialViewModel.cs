@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Input;
-using BaseFramework.Diagnostics.Trace;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using LorlaTo.Core.Data.Projects;

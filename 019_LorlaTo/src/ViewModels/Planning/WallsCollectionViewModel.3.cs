@@ -7,7 +7,6 @@ namespace LorlaTo.ViewModels.Planning
     using System.Windows;
     using System.Windows.Media;
     using BaseFramework.Modeling.Restoration;
-    using BaseFramework.UI.Controls;
     using BaseFramework.ViewModels;
     using LorlaTo.Controls;
     using LorlaTo.Controls.Planning;
@@ -17,7 +16,6 @@ namespace LorlaTo.ViewModels.Planning
     using LorlaTo.Resources.Strings;
     using BaseFramework.Diagnostics;
     using BaseFramework.Modeling;
-    using BaseFramework.Modeling.Settings;
     using static LorlaTo.ViewModels.Planning.ZoneViewModel;
     using Point = System.Windows.Point;
     using ShapePoint = LorlaTo.Core.Heatmaps.Shapes.Point;

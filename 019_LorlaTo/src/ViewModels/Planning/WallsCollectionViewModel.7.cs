@@ -1,6 +1,4 @@
 using LorlaTo.Base.Helpers.Constraints;
-using BaseFramework.Attributes.Collections;
-using BaseFramework.Base.Patterns;
 using BaseFramework.Composition;
 using BaseFramework.Extensions;
 using BaseFramework.Modeling;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using System.Windows.Media;
-using BaseFramework.Base;
-using BaseFramework.Commands;
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;

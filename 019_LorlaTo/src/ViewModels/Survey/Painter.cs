@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using BaseFramework.Basics;
 using BaseFramework.Controls;
 using BaseFramework.Exceptions;
 using LorlaTo.Base.Entities;

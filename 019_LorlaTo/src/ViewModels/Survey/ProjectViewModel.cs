@@ -14,7 +14,6 @@ namespace LorlaTo.ViewModels.Survey
   using BaseFramework.Exceptions;
   using BaseFramework.Formats.Csv;
   using BaseFramework.Modeling;
-  using BaseFramework.Utils;
   using BaseFramework.ViewModels;
   using BaseFramework.ViewModels.Cmd;
   using LorlaTo.Base.Constants;

@@ -3,7 +3,6 @@ using LorlaTo.Base.Events;
 using LorlaTo.Configuration;
 using LorlaTo.Properties;
 using JetBrains.Annotations;
-using BaseFramework.Base;
 using LorlaTo.Core.Activation;
 using LorlaTo.Infrastructure.Activation;
 using LorlaTo.Infrastructure.IeDataParser;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BaseFramework.Exceptions;
 using BaseFramework.Extensions;
-using BaseFramework.IO;
 using LorlaTo.Base;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.ExplorerModel;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using BaseFramework.Base;
 using LorlaTo.Base;
 using LorlaTo.ViewModels.Inspector;
 

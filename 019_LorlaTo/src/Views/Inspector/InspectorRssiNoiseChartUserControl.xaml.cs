@@ -10,7 +10,6 @@ using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using System.Windows.Media.TextFormatting;
 using System.Windows.Threading;
-using BaseFramework.Base;
 using LorlaTo.Base;
 using LorlaTo.ViewModels.Inspector;
 

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using BaseFramework.Base;
 using LorlaTo.Base;
 using LorlaTo.ViewModels.Inspector;
 
