@@ -1,5 +1,4 @@
 using BaseFramework;
-using BaseFramework.Platform;
 using BaseFramework.ViewModels;
 using LorlaTo.Base.Enums;
 using LorlaTo.Core.Activation.Entities.Enums;
