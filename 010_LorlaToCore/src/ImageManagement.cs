@@ -132,9 +132,20 @@ namespace LorlaTo.Core
             }
             catch (Exception exception)
             {
-                debug?.Log(ImportanceType.Important, exception, "An error occurred while opening an image from file.");
+                debug?.Log(ImportanceType.Error, exception, "An error occurred while opening an image from file.");
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Only a null path throws; any other failure gives false and a null source.
+        /// </summary>
+        public static bool OpenImage(string filepath, out BitmapSource source)
+        {
+            if (filepath == null) throw new ParameterException(nameof(filepath), filepath);
+
+            source = OpenImage(filepath, (IDebug)null);
+            return source != null;
         }
 
         /// <summary>
@@ -153,7 +164,7 @@ namespace LorlaTo.Core
             }
             catch (Exception exception)
             {
-                debug?.Log(ImportanceType.Important, exception, "An error occurred while converting an image from bytes.");
+                debug?.Log(ImportanceType.Error, exception, "An error occurred while converting an image from bytes.");
                 return null;
             }
         }
@@ -368,7 +379,7 @@ namespace LorlaTo.Core
             }
             catch (Exception exception)
             {
-                debug?.Log(ImportanceType.Important, exception, "An error occurred while saving an image to file.");
+                debug?.Log(ImportanceType.Error, exception, "An error occurred while saving an image to file.");
                 return false;
             }
         }
@@ -391,7 +402,7 @@ namespace LorlaTo.Core
             }
             catch (Exception exception)
             {
-                debug?.Log(ImportanceType.Important, exception, "An error occurred while converting an image to bytes.");
+                debug?.Log(ImportanceType.Error, exception, "An error occurred while converting an image to bytes.");
                 return null;
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using LorlaTo.Core.Activation;
 using LorlaTo.Core.Data;
+using LorlaTo.Base.Enums;
 
 namespace LorlaTo.Core
 {

@@ -24,7 +24,7 @@ namespace LorlaTo.Core
   /// <summary>
   /// Delegate used for handling CollectionOperation events.
   /// </summary>
-  public delegate void ObservableOperationEventHandler<in TElement>(object sender, ObservableOperationEventArgs<TElement> args);
+  public delegate void ObservableOperationEventHandler<TElement>(object sender, ObservableOperationEventArgs<TElement> args);
 
   /// <summary>Represents observable operations.</summary>
   [Flags]

@@ -112,7 +112,7 @@ namespace LorlaTo.Core.Installation
                     }
                     catch (Exception exception)
                     {
-                        m_Debug?.Log(ImportanceType.Important, exception, "An error occurred while deleting file.");
+                        m_Debug?.Log(ImportanceType.Error, exception, "An error occurred while deleting file.");
                     }
                 }
                 else

@@ -139,7 +139,7 @@ namespace LorlaTo.Core.Installation
             Package checkedPackage = null;
             try
             {
-                m_Debug?.Log(ImportanceType.Trace, "Try to check for updates.");
+                m_Debug?.Log(ImportanceType.Verbose, "Try to check for updates.");
 
                 var packages = Formatter.TryLoadManifest(m_Uri.ToString(), out var manifest) 
                     ? manifest.Packages
@@ -171,20 +171,20 @@ namespace LorlaTo.Core.Installation
                 {
                     // update is downloaded
                     status = new UpdateStatus(checkedPackage, filepath);
-                    m_Debug?.Log(ImportanceType.Trace, $"Available update version: { status.AvailablePackage.TargetVersion }. Update already downloaded.");
+                    m_Debug?.Log(ImportanceType.Verbose, $"Available update version: { status.AvailablePackage.TargetVersion }. Update already downloaded.");
                 }
                 else
                 {
                     // update available
                     status = new UpdateStatus(checkedPackage);
-                    m_Debug?.Log(ImportanceType.Trace, $"Available update version: { status.AvailablePackage.TargetVersion }");
+                    m_Debug?.Log(ImportanceType.Verbose, $"Available update version: { status.AvailablePackage.TargetVersion }");
                 }
             }
             else
             {
                 // no updates
                 status = new UpdateStatus();
-                m_Debug?.Log(ImportanceType.Trace, "No updates available.");
+                m_Debug?.Log(ImportanceType.Verbose, "No updates available.");
             }
 
 
@@ -222,20 +222,20 @@ namespace LorlaTo.Core.Installation
                                     5) + "." + DOWNLOADED_FILE_EXTENSION);
                 } while (File.Exists(filepath));
 
-                m_Debug?.Log(ImportanceType.Trace, "Try to download package to: " + filepath);
+                m_Debug?.Log(ImportanceType.Verbose, "Try to download package to: " + filepath);
                 m_Downloader.RunDownloadOperation(status.AvailablePackage.TargetUri, filepath, token);
 
-                m_Debug?.Log(ImportanceType.Trace, "Try to verify package from: " + filepath);
+                m_Debug?.Log(ImportanceType.Verbose, "Try to verify package from: " + filepath);
                 if (VerifyDownloadedFile(status.AvailablePackage, filepath))
                 {
                     status.PackageFilePath = filepath;
-                    m_Debug?.Log(ImportanceType.Trace, "The package was verified.");
+                    m_Debug?.Log(ImportanceType.Verbose, "The package was verified.");
                 }
                 else
                 {
                     File.Delete(filepath);
-                    m_Debug?.Log(ImportanceType.Trace, "The package wasn't verified.");
-                    m_Debug?.Log(ImportanceType.Trace, "The downloaded package was deleted from: " + filepath);
+                    m_Debug?.Log(ImportanceType.Verbose, "The package wasn't verified.");
+                    m_Debug?.Log(ImportanceType.Verbose, "The downloaded package was deleted from: " + filepath);
                 }
             }
             catch (Exception e)
@@ -264,7 +264,7 @@ namespace LorlaTo.Core.Installation
                 if (File.Exists(status.PackageFilePath))
                 {
                     File.Delete(status.PackageFilePath);
-                    m_Debug?.Log(ImportanceType.Trace, "The downloaded package was deleted from: " + status.PackageFilePath);
+                    m_Debug?.Log(ImportanceType.Verbose, "The downloaded package was deleted from: " + status.PackageFilePath);
                 }
             }
             catch (Exception e)
@@ -400,8 +400,8 @@ namespace LorlaTo.Core.Installation
                                      5) + "." + INSTALLED_FILE_EXTENSION);
                 } while (File.Exists(filepath));
 
-                m_Debug?.Log(ImportanceType.Trace, "Try to install package from: " + filepath);
-                m_Debug?.Log(ImportanceType.Trace, "Parameters for installation: " + status.AvailablePackage.InstallationParameters);
+                m_Debug?.Log(ImportanceType.Verbose, "Try to install package from: " + filepath);
+                m_Debug?.Log(ImportanceType.Verbose, "Parameters for installation: " + status.AvailablePackage.InstallationParameters);
                 File.Move(status.PackageFilePath, filepath);
 
                 Process.Start(filepath, status.AvailablePackage.InstallationParameters);
@@ -425,7 +425,7 @@ namespace LorlaTo.Core.Installation
                 if (TryGetInstalled(out var filepath))
                 {
                     File.Delete(filepath);
-                    m_Debug?.Log(ImportanceType.Trace, "The installed package was deleted from: " + filepath);
+                    m_Debug?.Log(ImportanceType.Verbose, "The installed package was deleted from: " + filepath);
                 }
             }
             catch (Exception e)

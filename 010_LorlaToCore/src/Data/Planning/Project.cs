@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BaseFramework.Modeling;
 using LorlaTo.Base.Entities;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Projects;
 
 namespace LorlaTo.Core.Data.Planning

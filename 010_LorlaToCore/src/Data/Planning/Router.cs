@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Heatmaps.Shapes;
 
 namespace LorlaTo.Core.Data.Planning

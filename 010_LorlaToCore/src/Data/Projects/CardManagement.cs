@@ -12,6 +12,7 @@ using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
+using JetBrains.Annotations;
 
 namespace LorlaTo.Core.Data.Projects
 {

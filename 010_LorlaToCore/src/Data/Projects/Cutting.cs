@@ -6,6 +6,7 @@ using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 using LorlaTo.Core.Heatmaps.Shapes;
+using JetBrains.Annotations;
 
 namespace LorlaTo.Core.Data.Projects
 {

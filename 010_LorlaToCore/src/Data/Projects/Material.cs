@@ -1,5 +1,6 @@
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
+using JetBrains.Annotations;
 
 namespace LorlaTo.Core.Data.Projects
 {

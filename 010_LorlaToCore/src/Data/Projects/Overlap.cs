@@ -3,6 +3,7 @@ using System.Diagnostics;
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
+using JetBrains.Annotations;
 
 namespace LorlaTo.Core.Data.Projects
 {

@@ -6,7 +6,7 @@ using BaseFramework.Exceptions;
 using BaseFramework.Diagnostics;
 using BaseFramework.Modeling;
 using LorlaTo.Base.Entities;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 
 namespace LorlaTo.Core.Data.Projects
 {

@@ -7,7 +7,7 @@ using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 using LorlaTo.Base.Entities;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Heatmaps.Shapes;
 
 namespace LorlaTo.Core.Data.Projects
