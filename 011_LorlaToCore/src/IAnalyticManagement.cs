@@ -1,7 +1,6 @@
 using System;
 using LorlaTo.Core.Activation;
 using LorlaTo.Core.Data;
-using LorlaTo.Base.Enums;
 
 namespace LorlaTo.Core
 {
