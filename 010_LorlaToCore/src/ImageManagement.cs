@@ -510,7 +510,9 @@ namespace LorlaTo.Core
 
         public enum ImageFormat
         {
-            Png, Bmp, Jpeg, Gif, Tiff
+            Png, Bmp, Jpeg, Gif, Tiff,
+            // What the program's exporters ask for when any format will do.
+            Default = Png
         }
 
         #endregion
