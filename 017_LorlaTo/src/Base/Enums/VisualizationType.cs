@@ -28,6 +28,7 @@ namespace LorlaTo.Base.Enums
         LowSir = 19,
         LowSecondaryRssi = 20,
         LowDownload = 21,
-        LowUpload = 22
+        LowUpload = 22,
+        NoVisualization = 23
     }
 }

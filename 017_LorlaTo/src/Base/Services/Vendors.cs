@@ -4,6 +4,7 @@ using LorlaTo.Core.Data;
 using System;
 using System.IO;
 using System.Xml;
+using Mac = LorlaTo.Base.Entities.Mac;
 
 namespace LorlaTo.Base.Services
 {

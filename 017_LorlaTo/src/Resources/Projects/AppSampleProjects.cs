@@ -1,4 +1,4 @@
-using BaseFramework.Core.Diagnostics;
+using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
 using System;
 using System.IO;

@@ -1,9 +1,5 @@
 using BaseFramework;
 using BaseFramework.Controls;
-using LorlaTo.Infrastructure.Storage;
-using LorlaTo.Infrastructure.Storage.Files;
-using LorlaTo.Models.Enums;
-using LorlaTo.Models.Radio;
 using LorlaTo.Resources;
 using System;
 using System.Linq;

@@ -1,8 +1,8 @@
-using BaseFramework.Core.Diagnostics;
+using BaseFramework.Diagnostics;
 using System;
 using System.Windows;
 using System.Windows.Resources;
-using LorlaTo.Core.Data;
+using LorlaTo.Base.Services;
 
 namespace LorlaTo.Resources.Xml {
     public class VendorsLoader {
