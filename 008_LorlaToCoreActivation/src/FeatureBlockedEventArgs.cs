@@ -3,7 +3,6 @@ using System.Diagnostics;
 
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
-using BaseFramework.Text;
 
 using LorlaTo.Base.Entities;
 

@@ -72,12 +72,12 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool ProjectView(bool usage, AppearanceType type, bool sample)
         {
-            // Every typed check maps AppearanceType to its Wi-Fi or cellular FeatureType. Any
+            // Every typed check maps AppearanceType to its survey or planning FeatureType. Any
             // other value throws ParameterException instead of returning false.
             var value = type switch
             {
-                AppearanceType.Wifi => new Feature(FeatureType.ProjectView, sample),
-                AppearanceType.Cellular => new Feature(FeatureType.ProjectView_Cell, sample),
+                AppearanceType.Survey => new Feature(FeatureType.SurveyProjectView, sample),
+                AppearanceType.Planning => new Feature(FeatureType.PredictiveProjectView, sample),
                 _ => throw new ParameterException(nameof(type), type)
             };
             return IsFeatureResolved(usage, value);
@@ -90,8 +90,8 @@ namespace LorlaTo.Core.Activation
         {
             var value = type switch
             {
-                AppearanceType.Wifi => new Feature(FeatureType.ProjectCreate),
-                AppearanceType.Cellular => new Feature(FeatureType.ProjectCreate_Cell),
+                AppearanceType.Survey => new Feature(FeatureType.SurveyProjectCreation),
+                AppearanceType.Planning => new Feature(FeatureType.PredictiveProjectCreation),
                 _ => throw new ParameterException(nameof(type), type)
             };
             return IsFeatureResolved(usage, value);
@@ -104,8 +104,8 @@ namespace LorlaTo.Core.Activation
         {
             var value = type switch
             {
-                AppearanceType.Wifi => new Feature(FeatureType.ProjectCombination),
-                AppearanceType.Cellular => new Feature(FeatureType.ProjectCombination_Cell),
+                AppearanceType.Survey => new Feature(FeatureType.SurveyProjectCombination),
+                AppearanceType.Planning => new Feature(FeatureType.PredictiveProjectCombination),
                 _ => throw new ParameterException(nameof(type), type)
             };
             return IsFeatureResolved(usage, value);
@@ -120,8 +120,8 @@ namespace LorlaTo.Core.Activation
             // the current count as well as on the sample flag.
             var value = type switch
             {
-                AppearanceType.Wifi => new Feature(FeatureType.ZoneCreate, (sample, count)),
-                AppearanceType.Cellular => new Feature(FeatureType.ZoneCreate_Cell, (sample, count)),
+                AppearanceType.Survey => new Feature(FeatureType.SurveyZoneCreation, (sample, count)),
+                AppearanceType.Planning => new Feature(FeatureType.PredictiveZoneCreation, (sample, count)),
                 _ => throw new ParameterException(nameof(type), type)
             };
             return IsFeatureResolved(usage, value);
@@ -134,8 +134,8 @@ namespace LorlaTo.Core.Activation
         {
             var value = type switch
             {
-                AppearanceType.Wifi => new Feature(FeatureType.ZoneEdit, sample),
-                AppearanceType.Cellular => new Feature(FeatureType.ZoneEdit_Cell, sample),
+                AppearanceType.Survey => new Feature(FeatureType.SurveyZoneEdit, sample),
+                AppearanceType.Planning => new Feature(FeatureType.PredictiveZoneEdit, sample),
                 _ => throw new ParameterException(nameof(type), type)
             };
             return IsFeatureResolved(usage, value);
@@ -148,8 +148,8 @@ namespace LorlaTo.Core.Activation
         {
             var value = type switch
             {
-                AppearanceType.Wifi => new Feature(FeatureType.SnapProj, (sample, count)),
-                AppearanceType.Cellular => new Feature(FeatureType.SnapProj_Cell, (sample, count)),
+                AppearanceType.Survey => new Feature(FeatureType.SurveySnapshotCreation, (sample, count)),
+                AppearanceType.Planning => new Feature(FeatureType.PredictiveSnapshotCreation, (sample, count)),
                 _ => throw new ParameterException(nameof(type), type)
             };
             return IsFeatureResolved(usage, value);
@@ -160,11 +160,11 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool SnapshotCombination(bool usage, AppearanceType type, bool sample, int count)
         {
-            // Snapshot combination has only a Wi-Fi form, so Cellular throws ParameterException
+            // Snapshot combination has only a survey form, so Planning throws ParameterException
             // here.
             var value = type switch
             {
-                AppearanceType.Wifi => new Feature(FeatureType.SnapProj_Snap, (sample, count)),
+                AppearanceType.Survey => new Feature(FeatureType.SurveyMergedSnapshotCreation, (sample, count)),
                 _ => throw new ParameterException(nameof(type), type),
             };
             return IsFeatureResolved(usage, value);
@@ -177,8 +177,8 @@ namespace LorlaTo.Core.Activation
         {
             var value = type switch
             {
-                AppearanceType.Wifi => new Feature(FeatureType.SnapEdit, sample),
-                AppearanceType.Cellular => new Feature(FeatureType.SnapEdit_Cell, sample),
+                AppearanceType.Survey => new Feature(FeatureType.SurveySnapshotEdit, sample),
+                AppearanceType.Planning => new Feature(FeatureType.PredictiveSnapshotEdit, sample),
                 _ => throw new ParameterException(nameof(type), type)
             };
             return IsFeatureResolved(usage, value);
@@ -189,8 +189,8 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool DataPointCreation(bool usage, bool sample, int count)
         {
-            // Data point features have no Wi-Fi or cellular split.
-            return IsFeatureResolved(usage, new Feature(FeatureType.DataPointCreate, (sample, count)));
+            // Data point features have no survey or planning split.
+            return IsFeatureResolved(usage, new Feature(FeatureType.SurveyDataPointCreation, (sample, count)));
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool DataPointRadiusEdit(bool usage, bool sample)
         {
-            return IsFeatureResolved(usage, new Feature(FeatureType.DataPointEditRadius, sample));
+            return IsFeatureResolved(usage, new Feature(FeatureType.SurveyDataPointRadiusEdit, sample));
         }
 
         /// <summary>
@@ -206,8 +206,8 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool DataPointDetailsView(bool usage, bool sample)
         {
-            // The details view is checked as the DataPointCellInfo feature.
-            return IsFeatureResolved(usage, new Feature(FeatureType.DataPointCellInfo, sample));
+            // The details view is checked as the SurveyDataPointDetailedMarkersUsage feature.
+            return IsFeatureResolved(usage, new Feature(FeatureType.SurveyDataPointDetailedMarkersUsage, sample));
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool HiddenSsidDetection(bool usage)
         {
-            return IsFeatureResolved(usage, new Feature(FeatureType.HiddenSsid));
+            return IsFeatureResolved(usage, new Feature(FeatureType.HiddenNetworksDetection));
         }
 
         /// <summary>
@@ -223,7 +223,7 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool ActiveScan(bool usage, bool sample)
         {
-            return IsFeatureResolved(usage, new Feature(FeatureType.ActiveScan, sample));
+            return IsFeatureResolved(usage, new Feature(FeatureType.SurveyActiveScan, sample));
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool AccessPointView(bool usage, bool sample, int count)
         {
-            return IsFeatureResolved(usage, new Feature(FeatureType.AccessPointInfo, (sample, count)));
+            return IsFeatureResolved(usage, new Feature(FeatureType.SurveyAccessPointCheck, (sample, count)));
         }
 
         /// <summary>
@@ -241,7 +241,7 @@ namespace LorlaTo.Core.Activation
         {
             // The grouping type travels with the sample flag, so each grouping can be resolved on
             // its own.
-            return IsFeatureResolved(usage, new Feature(FeatureType.AccessPointEdit, (sample, grouping)));
+            return IsFeatureResolved(usage, new Feature(FeatureType.SurveyAccessPointGroupingEdit, (sample, grouping)));
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool RouterCreation(bool usage, bool sample)
         {
-            return IsFeatureResolved(usage, new Feature(FeatureType.RouterCreate, sample));
+            return IsFeatureResolved(usage, new Feature(FeatureType.PredictiveRouterCreation, sample));
         }
 
         /// <summary>
@@ -257,11 +257,11 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool VisualizationView(bool usage, AppearanceType type, bool sample, VisualizationType visualization)
         {
-            // Visualization view has only a Wi-Fi form, so Cellular throws ParameterException
+            // Visualization view has only a survey form, so Planning throws ParameterException
             // here.
             var value = type switch
             {
-                AppearanceType.Wifi => new Feature(FeatureType.VisualizationExtended, (sample, visualization)),
+                AppearanceType.Survey => new Feature(FeatureType.SurveyVisualizationView, (sample, visualization)),
                 _ => throw new ParameterException(nameof(type), type)
             };
             return IsFeatureResolved(usage, value);
@@ -272,7 +272,7 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool AliasCreation(bool usage)
         {
-            return IsFeatureResolved(usage, new Feature(FeatureType.AliasIp));
+            return IsFeatureResolved(usage, new Feature(FeatureType.AliasCreation));
         }
 
         /// <summary>
@@ -280,12 +280,12 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool AliasCreation(bool usage, AppearanceType type, bool sample)
         {
-            // This overload checks the DataSetAssignGeo feature types, while the parameterless
-            // overload checks AliasIp.
+            // This overload checks the project alias feature types, while the parameterless
+            // overload checks AliasCreation.
             var value = type switch
             {
-                AppearanceType.Wifi => new Feature(FeatureType.DataSetAssignGeo, sample),
-                AppearanceType.Cellular => new Feature(FeatureType.DataSetAssignGeo_Cell, sample),
+                AppearanceType.Survey => new Feature(FeatureType.SurveyProjectAliasCreation, sample),
+                AppearanceType.Planning => new Feature(FeatureType.PredictiveProjectAliasCreation, sample),
                 _ => throw new ParameterException(nameof(type), type)
             };
             return IsFeatureResolved(usage, value);
@@ -298,7 +298,7 @@ namespace LorlaTo.Core.Activation
         {
             // The parameterless overload checks the general DataExport feature. The typed overload
             // checks per-project export together with the export format.
-            return IsFeatureResolved(usage, new Feature(FeatureType.DataExport));
+            return IsFeatureResolved(usage, new Feature(FeatureType.InspectorExport));
         }
 
         /// <summary>
@@ -308,8 +308,8 @@ namespace LorlaTo.Core.Activation
         {
             var value = type switch
             {
-                AppearanceType.Wifi => new Feature(FeatureType.ProjExp, (sample, export)),
-                AppearanceType.Cellular => new Feature(FeatureType.ProjExp_Cell, (sample, export)),
+                AppearanceType.Survey => new Feature(FeatureType.SurveyDataExport, (sample, export)),
+                AppearanceType.Planning => new Feature(FeatureType.PredictiveDataExport, (sample, export)),
                 _ => throw new ParameterException(nameof(type), type)
             };
             return IsFeatureResolved(usage, value);
@@ -320,7 +320,7 @@ namespace LorlaTo.Core.Activation
         /// </summary>
         public bool SettingsSharing(bool usage)
         {
-            return IsFeatureResolved(usage, new Feature(FeatureType.ActivationSettingsSharing));
+            return IsFeatureResolved(usage, new Feature(FeatureType.SettingsShare));
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using BaseFramework;
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
-using BaseFramework.Text;
 
 namespace LorlaTo.Core.Activation
 {

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
-using BaseFramework.Text;
 
 namespace LorlaTo.Core.Activation
 {
