@@ -2,6 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using LorlaTo.Core.Exceptions;
+using BaseFramework.Diagnostics;
 
 namespace LorlaTo.Core.Policies
 {

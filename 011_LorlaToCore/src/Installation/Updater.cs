@@ -2,9 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using BaseFramework.Core.Diagnostics;
+using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
 using BaseFramework.Core.Modeling;
+using BaseFramework.Modeling;
 
 namespace LorlaTo.Core.Installation
 {

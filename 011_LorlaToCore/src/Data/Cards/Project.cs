@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Xml;
 using BaseFramework.Core.Exceptions;
-using BaseFramework.Core.Modeling;
+using BaseFramework.Modeling;
 
 namespace LorlaTo.Core.Data.Cards
 {

@@ -1,10 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.Xml;
-using BaseFramework.Core.Diagnostics;
+using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
-using BaseFramework.Core.Modeling;
-using BaseFramework.Core.Utils;
+using BaseFramework.Modeling;
 
 namespace LorlaTo.Core.Data.Cards
 {

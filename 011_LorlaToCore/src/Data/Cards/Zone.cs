@@ -3,10 +3,9 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Xml;
-using BaseFramework.Core.Diagnostics;
+using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
-using BaseFramework.Core.Modeling;
-using BaseFramework.Core.Utils;
+using BaseFramework.Modeling;
 
 namespace LorlaTo.Core.Data.Cards
 {
