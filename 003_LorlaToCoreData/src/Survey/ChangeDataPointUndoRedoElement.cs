@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using BaseFramework.Core.Exceptions;
-using BaseFramework.Core.Restoration;
+using BaseFramework.Modeling.Restoration;
 using LorlaTo.Core.Data;
 using LorlaTo.Core.Data.Survey;
 
