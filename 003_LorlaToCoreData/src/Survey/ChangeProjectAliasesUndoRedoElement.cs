@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using BaseFramework.Core.Exceptions;
 using BaseFramework.Modeling.Restoration;
+using LorlaTo.Base.Entities;
 using LorlaTo.Core.Data;
 using LorlaTo.Core.Data.Survey;
 
