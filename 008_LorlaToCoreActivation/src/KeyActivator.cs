@@ -297,7 +297,7 @@ namespace LorlaTo.Core.Activation
 
                     try
                     {
-                        Log(ImportanceType.Trace, "KeyActivator: Check activation.");
+                        Log(ImportanceType.Verbose, "KeyActivator: Check activation.");
 
                         // A null result from the client is handled as a failed check.
                         Core.Activation.ActivationCheckResult result = m_Client.CheckActivation();

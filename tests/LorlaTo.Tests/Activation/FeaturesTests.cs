@@ -24,7 +24,7 @@ namespace LorlaTo.Tests.Activation
             Assert.False(features.ProjectView(false, AppearanceType.Survey, false));
             Assert.False(features.ZoneCreation(false, AppearanceType.Survey, false, 1));
             Assert.False(features.HiddenSsidDetection(false));
-            Assert.Throws<BaseFramework.Exceptions.ParameterException>(() => features.SnapshotCombination(false, AppearanceType.Planning, false, 1));
+            Assert.Throws<global::BaseFramework.Exceptions.ParameterException>(() => features.SnapshotCombination(false, AppearanceType.Planning, false, 1));
 
             Assert.False(features.DataPointCreation(true, false, 1));
             var args = await blocked.Task;

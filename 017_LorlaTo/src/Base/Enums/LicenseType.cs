@@ -5,6 +5,14 @@ namespace LorlaTo.Base.Enums
     /// </summary>
     public enum LicenseType
     {
+        /// <summary>
+        /// No licence is known, as when no activation holds or it has expired.
+        /// </summary>
+        Unknown = -1,
+        /// <summary>
+        /// A key whose licence could not be read.
+        /// </summary>
+        BadLicense = -2,
         Free = 0,
         Home = 1,
         Pro = 2,
