@@ -661,8 +661,8 @@ namespace LorlaTo.Core.Scan
 			m_Rssi = AccessPointParameters.GetDefaultValue(AccessPointParameterType.Rssi);
 			m_Noise = AccessPointParameters.GetDefaultValue(AccessPointParameterType.Noise);
 			m_Transmit = AccessPointParameters.GetDefaultValue(AccessPointParameterType.Transmit);
-			m_HttpDownload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.HttpDownload);
-			m_HttpUpload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.HttpUpload);
+			m_HttpDownload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.Download);
+			m_HttpUpload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.Upload);
 			m_IperfTcpDownload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfTcpDownload);
 			m_IperfTcpUpload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfTcpUpload);
 			// The limit fields take the defaults of the matching speed parameters, because there
@@ -683,8 +683,8 @@ namespace LorlaTo.Core.Scan
 		/// <returns>The formatted text.</returns>
 		private string GetDebuggerDisplay()
 		{   return DebuggerDisplayHelper.GetDebugName(this)
-				.And(Bssid, atBegin: false, quote: true)
-				.And(Ssid, atBegin: true, quote: true); 
+				.And(Bssid, newLine: false, quotes: true)
+				.And(Ssid, newLine: true, quotes: true); 
 		}
 	} // class AccessPointScanResult
 } // namespace LorlaTo.Core.Scan

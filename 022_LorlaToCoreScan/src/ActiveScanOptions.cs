@@ -311,7 +311,7 @@ namespace LorlaTo.Core.Scan
 		/// <returns>The formatted text.</returns>
 		private string GetDebuggerDisplay()
 		{   return DebuggerDisplayHelper.GetDebugName(this)
-				.AndNamed(nameof(Delay), Delay, atBegin: false, quote: true);
+				.AndNamed(nameof(Delay), Delay, newLine: false, quotes: true);
 		}
 	} // class ActiveScanOptions
 } // namespace LorlaTo.Core.Scan

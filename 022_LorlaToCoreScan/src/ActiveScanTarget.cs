@@ -123,9 +123,9 @@ namespace LorlaTo.Core.Scan
 		/// <returns>The formatted text.</returns>
 		private string GetDebuggerDisplay()
 		{   return DebuggerDisplayHelper.GetDebugName(this)
-				.AndNamed(nameof(Type), Type, atBegin: false, quote: true)
+				.AndNamed(nameof(Type), Type, newLine: false, quotes: true)
 				.And(String.Format("{0} has {1} element(s)", nameof(Ssids), Ssids.Count),
-					atBegin: false, quote: true); 
+					newLine: false, quotes: true); 
 		}
 
 		/// <summary>

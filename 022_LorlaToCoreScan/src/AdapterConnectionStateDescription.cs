@@ -149,10 +149,10 @@ namespace LorlaTo.Core.Scan
 		public override string ToString()
 		{
 			return (DebuggerDisplayHelper.GetDebugName(this)
-				.And(m_Ssid, atBegin: false, quote: true)
-				.And(m_Bssid, atBegin: false, quote: true)
+				.And(m_Ssid, newLine: false, quotes: true)
+				.And(m_Bssid, newLine: false, quotes: true)
 				.And(String.Format(CultureInfo.CurrentCulture, "{0:#0.#} Mb/s", m_ConnectionDataTransferRate),
-					atBegin: false, quote: true));
+					newLine: false, quotes: true));
 		}
 
 		/// <summary>

@@ -48,7 +48,7 @@ namespace LorlaTo.Core.Scan
 		public override string ToString()
 		{   
 			return DebuggerDisplayHelper.GetDebugName(this)
-					.And(m_AdapterDescription, atBegin: false, quote: true); 
+					.And(m_AdapterDescription, newLine: false, quotes: true); 
 		}
 	} // AdapterDescriptionEventArgs
 } // namespace LorlaTo.Core.Scan

@@ -132,7 +132,7 @@ namespace LorlaTo.Core.Scan
 			List<string> profiles = new List<string>();
 			// Null entries from the provider are left out, so the returned list holds only real
 			// names and is a new list each call.
-			string[] items = m_Provider.GetProfiles(m_AdapterDescription);
+			IEnumerable<string> items = m_Provider.GetProfiles(m_AdapterDescription);
 			foreach (string s in items) {
 				if (s != null) {
 					profiles.Add(s);
@@ -232,8 +232,8 @@ namespace LorlaTo.Core.Scan
 		private string GetDebuggerDisplay()
 		{   
 			return DebuggerDisplayHelper.GetDebugName(this)
-					.And(m_Provider.Description, atBegin: false, quote: true)
-					.And(m_AdapterDescription, atBegin: false, quote: true);
+					.And(m_Provider.Description, newLine: false, quotes: true)
+					.And(m_AdapterDescription, newLine: false, quotes: true);
 		}
 	} // class AdapterServiceManagement
 } // namespace LorlaTo.Core.Scan

@@ -96,8 +96,8 @@ namespace LorlaTo.Core.Scan
 		/// <returns>The formatted text.</returns>
 		private string GetDebuggerDisplay()
 		{   return DebuggerDisplayHelper.GetDebugName(this)
-				.AndNamed(nameof(ProbeCount), ProbeCount, atBegin: false, quote: true)
-				.AndNamed(nameof(IsHiddenIncluded), IsHiddenIncluded, atBegin: false, quote: true);
+				.AndNamed(nameof(ProbeCount), ProbeCount, newLine: false, quotes: true)
+				.AndNamed(nameof(IsHiddenIncluded), IsHiddenIncluded, newLine: false, quotes: true);
 		}
 	} // class BaseScanOptions
 } // namespace LorlaTo.Core.Scan

@@ -129,9 +129,9 @@ namespace LorlaTo.Core.Scan
 		private string GetDebuggerDisplay()
 		{   
 			return DebuggerDisplayHelper.GetDebugName(this)
-				.AndNamed(nameof(IsEnabled), IsEnabled, atBegin: false, quote: true)
-				.AndNamed(nameof(Host), Host, atBegin: false, quote: true)
-				.AndNamed(nameof(ByteCount), ByteCount, atBegin: false, quote: true);
+				.AndNamed(nameof(IsEnabled), IsEnabled, newLine: false, quotes: true)
+				.AndNamed(nameof(Host), Host, newLine: false, quotes: true)
+				.AndNamed(nameof(ByteCount), ByteCount, newLine: false, quotes: true);
 		}
 	} // class HttpSpeedTestOptions
 } // namespace LorlaTo.Core.Scan

@@ -18,7 +18,7 @@ namespace LorlaTo.Core.Scan
     /// <summary>
     /// Runs one scan at a time: a passive survey of several probes merged per access point, then
     /// optional active speed tests. Failures are handed to ScanInterrupted subscribers, whose
-    /// decision (Continue, Cancel, Retry) steers each step.
+    /// decision (Ignore to continue, Abort to cancel, Confirm to retry) steers each step.
     /// </summary>
     [DebuggerDisplay("{GetDebuggerDisplay(),nq}")]
     public class ScanManagement : Notifying, IDisposable
@@ -230,7 +230,7 @@ namespace LorlaTo.Core.Scan
         #region Do Scan
         /// <summary>
         /// Finds an adapter, then runs the passive scan and the requested active tests. An
-        /// interruption decision of Retry or Default restarts from the adapter lookup. Continue
+        /// interruption decision of Confirm (retry) restarts from the adapter lookup. Continue
         /// leaves with whatever result exists, possibly null. Cancel throws.
         /// </summary>
         private ScanResult DoScan(ScanOptions options, ScanProgress progress, CancellationToken cancel)
@@ -273,12 +273,12 @@ namespace LorlaTo.Core.Scan
                         {
                             switch (options.Active.Target.Type)
                             {
-                                case ActiveScanTargetType.NoActiveRequested:
+                                case ActiveScanTargetType.Disabled:
                                     break;
-                                case ActiveScanTargetType.ActiveForCurrent:
+                                case ActiveScanTargetType.ForCurrent:
                                     DoActiveScanForCurrent(result, adapter, options, progress, cancel);
                                     break;
-                                case ActiveScanTargetType.ActiveForSelected:
+                                case ActiveScanTargetType.ForSelected:
                                     DoActiveScanForSelected(result, adapter, options, progress, cancel);
                                     break;
                                 default:
@@ -325,21 +325,21 @@ namespace LorlaTo.Core.Scan
 
                 if (interruption != null)
                 {
-                    // The event is raised with Default. With no subscriber the decision stays
-                    // Default and is handled like Retry, so the step repeats until the token is
+                    // The event is raised with Confirm. With no subscriber the decision stays
+                    // Confirm and is handled as a retry, so the step repeats until the token is
                     // cancelled.
-                    var decision = RaiseScanInterruptedEvent(decision: UserDecisionType.Default, details: interruption).decision;
+                    var decision = RaiseScanInterruptedEvent(decision: UserDecisionType.Confirm, details: interruption).decision;
                     m_Debug?.Log(ImportanceType.Info, $"{nameof(ScanManagement)}: The operation was resumed with: {decision}");
 
                     switch (decision)
                     {
-                        case UserDecisionType.Continue:
+                        case UserDecisionType.Ignore:
                             // In a do-while, continue jumps to the condition. Resume is still
                             // false, so this exits the loop and keeps the current result.
                             continue;
-                        case UserDecisionType.Cancel:
+                        case UserDecisionType.Abort:
                             throw new OperationCanceledException(cancel);
-                        case UserDecisionType.Retry:
+                        case UserDecisionType.Confirm:
                         default:
                             break;
                     }
@@ -423,17 +423,17 @@ namespace LorlaTo.Core.Scan
 
                 if (interruption != null)
                 {
-                    var decision = RaiseScanInterruptedEvent(decision: UserDecisionType.Default, details: interruption).decision;
+                    var decision = RaiseScanInterruptedEvent(decision: UserDecisionType.Confirm, details: interruption).decision;
                     m_Debug?.Log(ImportanceType.Info, $"{nameof(ScanManagement)}: The operation was resumed with: {decision}");
 
                     switch (decision)
                     {
-                        case UserDecisionType.Continue:
+                        case UserDecisionType.Ignore:
                             // Skips this probe and goes on with the next one.
                             break;
-                        case UserDecisionType.Cancel:
+                        case UserDecisionType.Abort:
                             throw new OperationCanceledException(cancel);
-                        case UserDecisionType.Retry:
+                        case UserDecisionType.Confirm:
                         default:
                             resume = true;
                             break;
@@ -628,7 +628,7 @@ namespace LorlaTo.Core.Scan
         }
 
         /// <summary>
-        /// Reads the adapter's connection state. Retry or Default asks again. Continue returns
+        /// Reads the adapter's connection state. Confirm (retry) asks again. Continue returns
         /// false with the Default state. Cancel throws.
         /// </summary>
         private bool TryGetAdapterConnectionStateDescription(AdapterServiceManagement adapter, ScanOptions options, ScanProgress progress, CancellationToken cancel, out AdapterConnectionStateDescription state)
@@ -678,16 +678,16 @@ namespace LorlaTo.Core.Scan
 
                 if (interruption != null)
                 {
-                    var decision = RaiseScanInterruptedEvent(decision: UserDecisionType.Default, details: interruption).decision;
+                    var decision = RaiseScanInterruptedEvent(decision: UserDecisionType.Confirm, details: interruption).decision;
                     m_Debug?.Log(ImportanceType.Info, $"{nameof(ScanManagement)}: The operation was resumed with: {decision}");
 
                     switch (decision)
                     {
-                        case UserDecisionType.Continue:
+                        case UserDecisionType.Ignore:
                             continue;
-                        case UserDecisionType.Cancel:
+                        case UserDecisionType.Abort:
                             throw new OperationCanceledException(cancel);
-                        case UserDecisionType.Retry:
+                        case UserDecisionType.Confirm:
                         default:
                             break;
                     }
@@ -781,16 +781,16 @@ namespace LorlaTo.Core.Scan
 
                 if (interruption != null)
                 {
-                    var decision = RaiseScanInterruptedEvent(decision: UserDecisionType.Default, details: interruption).decision;
+                    var decision = RaiseScanInterruptedEvent(decision: UserDecisionType.Confirm, details: interruption).decision;
                     m_Debug?.Log(ImportanceType.Info, $"{nameof(ScanManagement)}: The operation was resumed with: {decision}");
 
                     switch (decision)
                     {
-                        case UserDecisionType.Continue:
+                        case UserDecisionType.Ignore:
                             continue;
-                        case UserDecisionType.Cancel:
+                        case UserDecisionType.Abort:
                             throw new OperationCanceledException(cancel);
-                        case UserDecisionType.Retry:
+                        case UserDecisionType.Confirm:
                         default:
                             break;
                     }
@@ -858,16 +858,16 @@ namespace LorlaTo.Core.Scan
 
                 if (interruption != null)
                 {
-                    var decision = RaiseScanInterruptedEvent(decision: UserDecisionType.Default, details: interruption).decision;
+                    var decision = RaiseScanInterruptedEvent(decision: UserDecisionType.Confirm, details: interruption).decision;
                     m_Debug?.Log(ImportanceType.Info, $"{nameof(ScanManagement)}: The operation was resumed with: {decision}");
 
                     switch (decision)
                     {
-                        case UserDecisionType.Continue:
+                        case UserDecisionType.Ignore:
                             continue;
-                        case UserDecisionType.Cancel:
+                        case UserDecisionType.Abort:
                             throw new OperationCanceledException(cancel);
-                        case UserDecisionType.Retry:
+                        case UserDecisionType.Confirm:
                         default:
                             break;
                     }
@@ -1072,12 +1072,12 @@ namespace LorlaTo.Core.Scan
 
                         if (interruption != null)
                         {
-                            (var decision, var isRemembered) = RaiseScanInterruptedEvent(decision: UserDecisionType.Default, details: interruption);
+                            (var decision, var isRemembered) = RaiseScanInterruptedEvent(decision: UserDecisionType.Confirm, details: interruption);
                             m_Debug?.Log(ImportanceType.Info, $"{nameof(ScanManagement)}: The operation was resumed with: {decision}");
 
                             switch (decision)
                             {
-                                case UserDecisionType.Continue:
+                                case UserDecisionType.Ignore:
                                     // "Remember" with Continue means the user gave up on this
                                     // network, so the remaining tests are not tried.
                                     if (isRemembered)
@@ -1085,11 +1085,11 @@ namespace LorlaTo.Core.Scan
                                         faulty = true;
                                     }
                                     break;
-                                case UserDecisionType.Cancel:
+                                case UserDecisionType.Abort:
                                     throw new OperationCanceledException(cancel);
-                                case UserDecisionType.Retry:
+                                case UserDecisionType.Confirm:
                                 default:
-                                    // Retry and Default rerun only the current test. Tests already
+                                    // Confirm (retry) reruns only the current test. Tests already
                                     // measured keep their values.
                                     resume = true;
                                     break;

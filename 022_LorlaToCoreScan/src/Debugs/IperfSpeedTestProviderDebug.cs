@@ -127,7 +127,7 @@ namespace LorlaTo.Core.Scan.Debugs
     /// <para>-or-</para>
     /// <para><paramref name="limit"/> is negative.</para>
     /// </exception>
-    public (double bps, double ms) RunUdpDownloadSpeedTest(string host, ushort port, TimeSpan duration, int? window, int? parallel, double limit, CancellationToken cancel)
+    public (double SpeedMBits, double Jitter) RunUdpDownloadSpeedTest(string host, ushort port, TimeSpan duration, int? window, int? parallel, double limit, CancellationToken cancel)
     {
       if (host == null) throw new ParameterException(nameof(host), host);
       if (port == 0) throw new ParameterException(nameof(port), port);
@@ -141,7 +141,7 @@ namespace LorlaTo.Core.Scan.Debugs
 
       Thread.Sleep(m_Delay);
 
-      // The tuple pairs the next speed value with the next jitter value, named bps and ms.
+      // The tuple pairs the next speed value with the next jitter value.
       return (m_RandomRangeSpeed.Next(), m_RandomRangeJitter.Next());
     }
     /// <inheritdoc />
@@ -158,7 +158,7 @@ namespace LorlaTo.Core.Scan.Debugs
     /// <para>-or-</para>
     /// <para><paramref name="limit"/> is negative.</para>
     /// </exception>
-    public (double bps, double ms) RunUdpUploadSpeedTest(string host, ushort port, TimeSpan duration, int? window, int? parallel, double limit, CancellationToken cancel)
+    public (double SpeedMBits, double Jitter) RunUdpUploadSpeedTest(string host, ushort port, TimeSpan duration, int? window, int? parallel, double limit, CancellationToken cancel)
     {
       if (host == null) throw new ParameterException(nameof(host), host);
       if (port == 0) throw new ParameterException(nameof(port), port);

@@ -152,10 +152,10 @@ namespace LorlaTo.Core.Scan.Debugs
                     var ap = new AccessPointScanResult(Mac.GetRandom(this.m_Random))
                     {
                         Ssid          = networkNameList[i % networkNameList.Count],
-                        Type          = AccessPointType.Bss,
+                        Type          = AccessPointType.Infrastructure,
                         Channel       = channelList[i % channelList.Count],
                         PhyTypes      = PhyType.Unknown,
-                        SecurityTypes = SecurityType.Set
+                        SecurityTypes = SecurityType.Unknown
                     };
 
                     this.m_AccessPoints.Add(ap);
