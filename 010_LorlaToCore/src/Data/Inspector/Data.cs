@@ -282,7 +282,7 @@ namespace LorlaTo.Core.Data.Inspector
 
             m_Ssid = null;
             m_IsHidden = false;
-            m_Type = AccessPointType.Unknown;
+            m_Type = AccessPointType.Any;
             m_Channel = Channel.Default;
             m_PhyTypes = PhyType.Unknown;
             m_SecurityTypes = SecurityType.Unknown;

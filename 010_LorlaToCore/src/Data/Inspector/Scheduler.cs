@@ -468,7 +468,7 @@ namespace LorlaTo.Core.Data.Inspector
                 }
                 catch (Exception e)
                 {
-                    m_Debug.Log(ImportanceType.Moderate, e);
+                    m_Debug.Log(ImportanceType.Warning, e);
                 }
             }
             return profiles;
