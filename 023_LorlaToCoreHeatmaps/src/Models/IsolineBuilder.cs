@@ -53,7 +53,7 @@ namespace LorlaTo.Core.Heatmaps.Models
                     closed.RemoveAt(i);
 
             // CLOSE ISOLINES --------
-            IList<Point> envelope = new List<Point>(surface.Triangulation.ConvexEnvelopePoints);
+            List<Point> envelope = new List<Point>(surface.Triangulation.ConvexEnvelopePoints);
             if (unclosed.Count == 0)
             {
                 // HANDLE THE CASE WHEN WE HAVE ONLY HOLE WITHOUT CORRESPONDING SPOT
