@@ -13,7 +13,7 @@ namespace BaseFramework.Modeling
     /// <typeparam name="TKey">キーの型名</typeparam>
     /// <typeparam name="TElement">要素の型名</typeparam>
     [DebuggerDisplay("{GetDebuggerDisplay(),nq}")]
-    public class NotifyingDictionary<TKey, TElement> : INotifyingCollection<TKey, TElement>
+    public class NotifyingDictionary<TKey, TElement> : INotifyingCollection<TKey, TElement>, IReadOnlyDictionary<TKey, TElement>
     {
         private readonly Dictionary<TKey, TElement> m_Elements;
 

@@ -10,7 +10,7 @@ namespace BaseFramework.Modeling
     /// </summary>
     /// <typeparam name="TElement">Тип элементов коллекции.</typeparam>
     [System.Diagnostics.DebuggerDisplay("{GetDebuggerDisplay(),nq}")]
-    public class NotifyingList<TElement> : INotifyingCollection<int, TElement>
+    public class NotifyingList<TElement> : INotifyingCollection<int, TElement>, IList<TElement>, IReadOnlyList<TElement>
     {
         /// <summary>
         /// Инициализирует новый пустой экземпляр типа.

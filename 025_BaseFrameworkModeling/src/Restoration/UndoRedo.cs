@@ -93,6 +93,19 @@ namespace BaseFramework.Modeling.Restoration
     public class GenericUndoRedoElement<TDelegate> : IUndoRedoElement where TDelegate : Delegate
     {
         /// <summary>
+        /// Инициализирует новый экземпляр.
+        /// </summary>
+        /// <param name="undo">Делегат отмены.</param>
+        /// <param name="redo">Делегат повтора.</param>
+        /// <param name="params">Параметры, передаваемые обоим делегатам.</param>
+        public GenericUndoRedoElement(TDelegate undo, TDelegate redo, params object[] @params)
+        {
+            m_Undo = undo;
+            m_Redo = redo;
+            m_Params = @params;
+        }
+
+        /// <summary>
         /// Освобождает текущий экземпляр.
         /// </summary>
         public void Dispose()

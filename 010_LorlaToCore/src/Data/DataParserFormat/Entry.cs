@@ -347,16 +347,16 @@ namespace LorlaTo.Core.Data.DataParserFormat
 
         public override String ToString()
         {
-            return this.GetDebugName().AndNamed(ID, Id.ToString("D"), quoted: true);
+            return this.GetDebugName().AndNamed(ID, Id.ToString("D"), quotes: true);
         }
 
         String GetDebuggerDisplay()
         {
             return this.GetDebugName()
-                .AndNamed(ID, Id.ToString("D"), quoted: true)
-                .AndNamed(BSSID, String.Join(":", Bssid.Select(o => o.ToString("X2"))), quoted: true)
-                .AndNamed(FREQ_MHZ, FreqMHz, quoted: true)
-                .AndNamed(IE_DATA, String.Format("Byte[{0}]", IeData.Length), quoted: true);
+                .AndNamed(ID, Id.ToString("D"), quotes: true)
+                .AndNamed(BSSID, String.Join(":", Bssid.Select(o => o.ToString("X2"))), quotes: true)
+                .AndNamed(FREQ_MHZ, FreqMHz, quotes: true)
+                .AndNamed(IE_DATA, String.Format("Byte[{0}]", IeData.Length), quotes: true);
         }
     }
 

@@ -54,7 +54,7 @@ namespace LorlaTo.Core.Data.Projects
             {
                 // Illegal names throw. The name change raises a notification but does not call
                 // MarkAsChanged, so renaming alone does not stamp the parent.
-                if (Naming.IsLegal(value, Naming.Rule.AccessPointOrGroupName))
+                if (Naming.IsLegal(value, Naming.Rule.Common))
                 {
                     if (m_Name != value)
                     {

@@ -63,7 +63,7 @@ namespace LorlaTo.Core.Data.Projects
             get => m_Parent.BuildingNameScope.Get(this);
             set
             {
-                if (Naming.IsLegal(value, Naming.Rule.BuildingName))
+                if (Naming.IsLegal(value, Naming.Rule.Building))
                 {
                     if (!m_Parent.BuildingNameScope.IsEquals(this, value))
                     {
@@ -194,7 +194,7 @@ namespace LorlaTo.Core.Data.Projects
             m_IsContained = false;
             // Naming.Revise adjusts the requested name against the names already taken in the
             // scope, so two buildings never share a name.
-            m_Parent.BuildingNameScope.Set(this, Naming.Revise(name, m_Parent.BuildingNameScope.GetIllegalStrings(this), true, null, false, Naming.Rule.BuildingName));
+            m_Parent.BuildingNameScope.Set(this, Naming.Revise(name, m_Parent.BuildingNameScope.GetIllegalStrings(this), true, null, false, Naming.Rule.Building));
             m_Description = string.Empty;
             m_CreationTime = now;
             // Creation and change times start equal and come from the same UTC instant.
@@ -225,7 +225,7 @@ namespace LorlaTo.Core.Data.Projects
             m_IsContained = false;
             // The ending is appended only when one is supplied, to tell the copy apart from its
             // prototype.
-            m_Parent.BuildingNameScope.Set(this, Naming.Revise(prototype.Name, m_Parent.BuildingNameScope.GetIllegalStrings(this), true, ending, ending != null, Naming.Rule.BuildingName));
+            m_Parent.BuildingNameScope.Set(this, Naming.Revise(prototype.Name, m_Parent.BuildingNameScope.GetIllegalStrings(this), true, ending, ending != null, Naming.Rule.Building));
             m_Description = prototype.m_Description;
             // Times are copied from the prototype, so a clone keeps the original history rather
             // than the clone time.

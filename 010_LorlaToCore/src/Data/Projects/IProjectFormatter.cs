@@ -1,4 +1,3 @@
-using LorlaTo.Core.Data.Projects.Actions;
 using BaseFramework.Modeling.Scenarios;
 using System;
 using System.Threading;

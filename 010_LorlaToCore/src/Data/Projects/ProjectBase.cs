@@ -6,6 +6,7 @@ using BaseFramework.Exceptions;
 using BaseFramework.Diagnostics;
 using BaseFramework.Modeling;
 using LorlaTo.Base.Entities;
+using LorlaTo.Base.Helpers;
 using static LorlaTo.Base.Helpers.Constraints;
 
 namespace LorlaTo.Core.Data.Projects
@@ -404,7 +405,7 @@ namespace LorlaTo.Core.Data.Projects
             //
             m_Id = prototype.m_Id;
             m_Parent.ProjectNameScope.Set(m_Card, Constraints.Naming.Revise(prototype.Name,
-                m_Parent.ProjectNameScope.GetIllegalStrings(m_Card), ending: ending, suffix: (ending != null)));
+                m_Parent.ProjectNameScope.GetIllegalStrings(m_Card), postfix: ending, usePostfixImmediately: (ending != null)));
             m_Description = prototype.m_Description;
             m_CreationTime = prototype.m_CreationTime;
             m_Os = prototype.m_Os;
@@ -541,7 +542,7 @@ namespace LorlaTo.Core.Data.Projects
             {
                 // On a clear event the old elements are not disposed or unflagged here, but the
                 // project is still marked changed.
-                if (args.Type != NotifyingCollectionChangeType.Clear)
+                if (args.Type != NotifyingCollectionChangeType.Reset)
                 {
                     foreach (Building bl in args.OldElements)
                     {
@@ -561,7 +562,7 @@ namespace LorlaTo.Core.Data.Projects
             ZoneBase zn;
             if (sender is NotifyingList<ZoneBase> zns)
             {
-                if (args.Type != NotifyingCollectionChangeType.Clear)
+                if (args.Type != NotifyingCollectionChangeType.Reset)
                 {
                     // Starts from the current zone and drops it only if it was among the removed
                     // ones; then the first added zone, or else the first remaining zone, becomes

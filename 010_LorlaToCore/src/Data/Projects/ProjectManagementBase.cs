@@ -4,7 +4,6 @@ using BaseFramework.Modeling;
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;
-using LorlaTo.Core.Data.Environments;
 using LorlaTo.Core.Scan;
 using System;
 using System.Collections.Generic;
@@ -309,7 +308,7 @@ namespace LorlaTo.Core.Data.Projects
                             if (buldingNames.Contains(building.Name))
                             {
                                 var buildingCopy = new Building(b, building);
-                                buildingCopy.Name = Naming.Revise(buildingCopy.Name, b.BuildingNameScope.GetIllegalStrings(buildingCopy), true, null, true, Naming.Rule.CanNotBeNull);
+                                buildingCopy.Name = Naming.Revise(buildingCopy.Name, b.BuildingNameScope.GetIllegalStrings(buildingCopy), true, null, true, Naming.Rule.Building);
                                 buildingCopy.MarkAsCompleted();
                                 b.Buildings.Add(buildingCopy);
                                 // Add throws if the same source building is listed twice, and the

@@ -3,7 +3,6 @@ using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Helpers;
-using LorlaTo.Core.Data.Environments;
 using LorlaTo.Core.Heatmaps;
 using LorlaTo.Core.Heatmaps.Shapes;
 using System;
@@ -88,7 +87,7 @@ namespace LorlaTo.Core.Data.Projects
             get => m_Parent.SnapshotNameScope.Get(this);
             set
             {
-                if (!Naming.IsLegal(value, Naming.Rule.CanNotBeEmpty))
+                if (!Naming.IsLegal(value, Naming.Rule.Snapshot))
                 {
                     throw new PropertyAssignmentException(value, nameof(Name));
                 }
@@ -222,7 +221,7 @@ namespace LorlaTo.Core.Data.Projects
             m_Id = Guid.NewGuid();
             // The given name is revised against the names already used by sibling snapshots, so
             // the new snapshot takes a unique name.
-            m_Parent.SnapshotNameScope.Set(this, Naming.Revise(name, m_Parent.SnapshotNameScope.GetIllegalStrings(this), true, null, false, Naming.Rule.CanNotBeEmpty));
+            m_Parent.SnapshotNameScope.Set(this, Naming.Revise(name, m_Parent.SnapshotNameScope.GetIllegalStrings(this), true, null, false, Naming.Rule.Snapshot));
             m_Description = string.Empty;
             m_CreationTime = timeUtc;
             m_ChangingTime = timeUtc;
@@ -257,7 +256,7 @@ namespace LorlaTo.Core.Data.Projects
             m_Id = prototype.m_Id;
             // An ending is appended only when one is given; otherwise the name is changed only
             // where it clashes with a sibling.
-            m_Parent.SnapshotNameScope.Set(this, Naming.Revise(prototype.Name, m_Parent.SnapshotNameScope.GetIllegalStrings(this), true, ending, null != ending, Naming.Rule.CanNotBeEmpty));
+            m_Parent.SnapshotNameScope.Set(this, Naming.Revise(prototype.Name, m_Parent.SnapshotNameScope.GetIllegalStrings(this), true, ending, null != ending, Naming.Rule.Snapshot));
             m_Description = prototype.m_Description;
             m_CreationTime = prototype.m_CreationTime;
             m_ChangingTime = prototype.m_ChangingTime;
@@ -305,7 +304,7 @@ namespace LorlaTo.Core.Data.Projects
         {
             return new AccessPointGroup(this)
             {
-                Name = Naming.Revise(name, m_AccessPointGroups.Select(o => o.Name), add: true),
+                Name = Naming.Revise(name, m_AccessPointGroups.Select(o => o.Name), useBrackets: true),
             };
         }
         #endregion

@@ -126,7 +126,7 @@ namespace LorlaTo.Core.Data.Projects
 			get { return m_Description; }
 			set
 			{
-				if (!value.IsDescriptionLegal())
+				if (!IsDescriptionLegal(value))
 				{
 					throw new PropertyAssignmentException(value, "Description");
 				}
@@ -143,7 +143,7 @@ namespace LorlaTo.Core.Data.Projects
 			get { return m_CreationTime; }
 			set
 			{
-				if (!value.IsTimeLegal())
+				if (!IsTimeLegal(value))
 				{
 					throw new PropertyAssignmentException(value, "CreationTime");
 				}
@@ -160,7 +160,7 @@ namespace LorlaTo.Core.Data.Projects
 			get { return m_ChangingTime; }
 			set
 			{
-				if (!value.IsTimeLegal())
+				if (!IsTimeLegal(value))
 				{
 					throw new PropertyAssignmentException(value, "ChangingTime");
 				}
@@ -207,7 +207,7 @@ namespace LorlaTo.Core.Data.Projects
 			get { return m_MapScale; }
 			set
 			{
-				if (!value.IsMapScaleLegal())
+				if (!IsMapScaleLegal(value))
 				{
 					throw new PropertyAssignmentException(value, "MapScale");
 				}
@@ -321,7 +321,7 @@ namespace LorlaTo.Core.Data.Projects
 			get { return m_Height; }
 			set
 			{
-				if (!value.IsZoneHeightLegal())
+				if (!IsZoneHeightLegal(value))
 				{
 					throw new PropertyAssignmentException(value, "Height");
 				}
@@ -451,7 +451,7 @@ namespace LorlaTo.Core.Data.Projects
 			m_Id = Guid.NewGuid();
 			// Revise adjusts the requested name against names already taken in the scope, so a
 			// duplicate name does not throw here.
-			m_Parent.ZoneNameScope.Set(this, name.Revise(m_Parent.ZoneNameScope.GetIllegalStrings(this)));
+			m_Parent.ZoneNameScope.Set(this, Naming.Revise(name, m_Parent.ZoneNameScope.GetIllegalStrings(this)));
 			m_Description = string.Empty;
 			m_CreationTime = theNow;
 			m_ChangingTime = theNow;
@@ -492,7 +492,7 @@ namespace LorlaTo.Core.Data.Projects
 			// The copy keeps the prototype's Id and times, so it counts as the same zone until it
 			// is changed after completion.
 			m_Id = prototype.m_Id;
-			m_Parent.ZoneNameScope.Set(this, prototype.Name.Revise(m_Parent.ZoneNameScope.GetIllegalStrings(this), isEndingNeeded: ending != null, ending: ending));
+			m_Parent.ZoneNameScope.Set(this, Naming.Revise(prototype.Name, m_Parent.ZoneNameScope.GetIllegalStrings(this), postfix: ending, usePostfixImmediately: ending != null));
 			m_Description = prototype.m_Description;
 			m_CreationTime = prototype.m_CreationTime;
 			m_ChangingTime = prototype.m_ChangingTime;
@@ -662,7 +662,7 @@ namespace LorlaTo.Core.Data.Projects
 		{
 			if (sender is NotifyingList<SnapshotBase> list)
 			{
-				if (args.Type != NotifyingCollectionChangeType.Read)
+				if (args.Type != NotifyingCollectionChangeType.Reset)
 				{
 					// If the current snapshot is removed, the first added one takes over,
 					// otherwise the first in the list; the value is null only when the list
@@ -693,7 +693,7 @@ namespace LorlaTo.Core.Data.Projects
 					SnapshotCurrent = newCurrent;
 				}
 
-				// Runs for every change type, Read included; it has effect only after the zone is
+				// Runs for every change type, Reset included; it has effect only after the zone is
 				// completed.
 				MarkAsChanged(DateTime.UtcNow);
 			}

@@ -46,7 +46,7 @@ namespace LorlaTo.Core.Data.Survey
         /// <param name="autosave">Autosaver.</param>
         /// <param name="debug">Optional debug output. Defaults to null.</param>
         public ProjectManagement(IProjectFormatter[] formatters, string cards, IProjectAutosave autosave, IDebug debug = null) 
-            : base(AppearanceType.Desktop, formatters, cards, autosave, debug)
+            : base(AppearanceType.Survey, formatters, cards, autosave, debug)
         {
             m_IsDisposed = false;
         }

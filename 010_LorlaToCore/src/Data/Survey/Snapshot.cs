@@ -1566,7 +1566,7 @@ namespace LorlaTo.Core.Data.Survey
             var container = sender as NotifyingDictionary<Mac, Point>;
             if (container != null)
             {
-                if (args.Type != NotifyingCollectionChangeType.Clear)
+                if (args.Type != NotifyingCollectionChangeType.Reset)
                 {
                     // Descriptions are looked up by the changed keys, so a BSSID that is not in
                     // the descriptions throws.
@@ -1694,7 +1694,7 @@ namespace LorlaTo.Core.Data.Survey
                 throw new ParameterException("type", type);
             }
 
-            var phyTypes = new PhyType[] { PhyType.None, PhyType.B, PhyType.Ga, PhyType.A, PhyType.Gn, PhyType.An, PhyType.Ac };
+            var phyTypes = new PhyType[] { PhyType.Unknown, PhyType.B_HrDsss, PhyType.G_Erp, PhyType.A_Ofdm, PhyType.N_Ht, PhyType.Ac_Vht };
 
             var result = new Dictionary<PhyType, List<WeightedTriangulation>>(phyTypes.Length);
 
@@ -1705,8 +1705,8 @@ namespace LorlaTo.Core.Data.Survey
 
                 foreach (var phyType in phyTypes)
                 {
-                    // HasFlag(PhyType.None) is always true when None is zero, so under that
-                    // assumption every access point also goes into the None group.
+                    // HasFlag(PhyType.Unknown) is always true when Unknown is zero, so under that
+                    // assumption every access point also goes into the Unknown group.
                     if (ap.PhyTypes.HasFlag(phyType))
                     {
                         List<WeightedTriangulation> collection;
