@@ -24,7 +24,7 @@ namespace LorlaTo.Tests.CoreData
         /// <summary>
         /// CompositionRoot gives the management a ProjectAutosave; nothing here is saved.
         /// </summary>
-        private sealed class NoAutosave : IProjectAutosave
+        internal sealed class NoAutosave : IProjectAutosave
         {
             public string FilePath => string.Empty;
             public TimeSpan TimeInterval { get; set; }
