@@ -38,7 +38,7 @@ namespace LorlaTo.Tests.Survey
         private static DataPoint Scanned(Snapshot snapshot, double x, double y, double rssi)
         {
             var result = new ScanResult();
-            result.Registry.Set(BSSID, new AccessPointScanResult(BSSID) { Ssid = "Lobby", Rssi = rssi });
+            result.Registry.Set(BSSID, new AccessPointScanResult(BSSID) { Ssid = "Lobby", Rssi = rssi, Channel = new Channel(5180) });
             return new DataPoint(snapshot, 0, new Point(x, y), DateTime.UtcNow, result);
         }
 
@@ -62,6 +62,8 @@ namespace LorlaTo.Tests.Survey
             Assert.Equal(new Point(40, 0), ap.Position);
             Assert.True(snapshot.IsCalculable);
             Assert.True(snapshot.TryGetWeightDescriptionForPoint(new Point(40, 0), out _));
+            // The band layer draws each access point under the band of its channel.
+            Assert.Single(snapshot.GetSurfacesForBandType(new[] { ap }, AccessPointParameterType.Rssi)[BandType.Band5]);
             Assert.True(project.HasChanges);
 
             snapshot.History.Undo();

@@ -1676,6 +1676,42 @@ namespace LorlaTo.Core.Data.Survey
         }
         
         /// <summary>
+        /// Gets surface models for an access points grouped by the band of their channels identified by their descriptions and parameter type.
+        /// </summary>
+        /// <param name="descriptions">Access point description list.</param>
+        /// <param name="type">Type of access point parameter.</param>
+        /// <returns>Surface models grouped by band types.</returns>
+        /// <exception cref="ParameterException">In case of invalid parameter type.</exception>
+        public Dictionary<BandType, List<WeightedTriangulation>> GetSurfacesForBandType(IEnumerable<AccessPointDescription> descriptions, AccessPointParameterType type)
+        {
+            if (descriptions == null || descriptions.Any(o => o == null))
+            {
+                throw new ParameterException("descriptions", descriptions);
+            }
+
+            if (!Enum.IsDefined(typeof(AccessPointParameterType), type))
+            {
+                throw new ParameterException("type", type);
+            }
+
+            var result = new Dictionary<BandType, List<WeightedTriangulation>>();
+
+            foreach (var ap in descriptions)
+            {
+                List<WeightedTriangulation> collection;
+                if (!result.TryGetValue(ap.Channel.Band, out collection))
+                {
+                    collection = new List<WeightedTriangulation>();
+                    result.Add(ap.Channel.Band, collection);
+                }
+
+                collection.Add(GetSurfaceFor(ap.Bssid, type));
+            }
+
+            return result;
+        }
+
+        /// <summary>
         /// Gets surface models for an access points grouped by supported phy types identified by their descriptions and parameter type.
         /// </summary>
         /// <param name="descriptions">Access point description list.</param>
