@@ -1566,7 +1566,7 @@ namespace LorlaTo.Core.Data.Survey
             var container = sender as NotifyingDictionary<Mac, Point>;
             if (container != null)
             {
-                if (args.Type != NotifyingCollectionChangeType.Clear)
+                if (args.Type != NotifyingCollectionChangeType.Reset)
                 {
                     // Descriptions are looked up by the changed keys, so a BSSID that is not in
                     // the descriptions throws.
@@ -1676,6 +1676,42 @@ namespace LorlaTo.Core.Data.Survey
         }
         
         /// <summary>
+        /// Gets surface models for an access points grouped by the band of their channels identified by their descriptions and parameter type.
+        /// </summary>
+        /// <param name="descriptions">Access point description list.</param>
+        /// <param name="type">Type of access point parameter.</param>
+        /// <returns>Surface models grouped by band types.</returns>
+        /// <exception cref="ParameterException">In case of invalid parameter type.</exception>
+        public Dictionary<BandType, List<WeightedTriangulation>> GetSurfacesForBandType(IEnumerable<AccessPointDescription> descriptions, AccessPointParameterType type)
+        {
+            if (descriptions == null || descriptions.Any(o => o == null))
+            {
+                throw new ParameterException("descriptions", descriptions);
+            }
+
+            if (!Enum.IsDefined(typeof(AccessPointParameterType), type))
+            {
+                throw new ParameterException("type", type);
+            }
+
+            var result = new Dictionary<BandType, List<WeightedTriangulation>>();
+
+            foreach (var ap in descriptions)
+            {
+                List<WeightedTriangulation> collection;
+                if (!result.TryGetValue(ap.Channel.Band, out collection))
+                {
+                    collection = new List<WeightedTriangulation>();
+                    result.Add(ap.Channel.Band, collection);
+                }
+
+                collection.Add(GetSurfaceFor(ap.Bssid, type));
+            }
+
+            return result;
+        }
+
+        /// <summary>
         /// Gets surface models for an access points grouped by supported phy types identified by their descriptions and parameter type.
         /// </summary>
         /// <param name="descriptions">Access point description list.</param>
@@ -1694,7 +1730,7 @@ namespace LorlaTo.Core.Data.Survey
                 throw new ParameterException("type", type);
             }
 
-            var phyTypes = new PhyType[] { PhyType.None, PhyType.B, PhyType.Ga, PhyType.A, PhyType.Gn, PhyType.An, PhyType.Ac };
+            var phyTypes = new PhyType[] { PhyType.Unknown, PhyType.B_HrDsss, PhyType.G_Erp, PhyType.A_Ofdm, PhyType.N_Ht, PhyType.Ac_Vht };
 
             var result = new Dictionary<PhyType, List<WeightedTriangulation>>(phyTypes.Length);
 
@@ -1705,8 +1741,8 @@ namespace LorlaTo.Core.Data.Survey
 
                 foreach (var phyType in phyTypes)
                 {
-                    // HasFlag(PhyType.None) is always true when None is zero, so under that
-                    // assumption every access point also goes into the None group.
+                    // HasFlag(PhyType.Unknown) is always true when Unknown is zero, so under that
+                    // assumption every access point also goes into the Unknown group.
                     if (ap.PhyTypes.HasFlag(phyType))
                     {
                         List<WeightedTriangulation> collection;
