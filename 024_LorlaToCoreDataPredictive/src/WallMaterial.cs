@@ -1,6 +1,6 @@
 using System;
 using BaseFramework.Core.Exceptions;
-using BaseFramework.Core.Modeling;
+using BaseFramework.Modeling;
 
 namespace LorlaTo.Core.Data.Predictive
 {

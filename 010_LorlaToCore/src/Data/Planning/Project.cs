@@ -247,7 +247,7 @@ namespace LorlaTo.Core.Data.Planning
 				{
 					// Renaming changes the passed object itself, which is why the lookup below is
 					// repeated: the revised name may now match an antenna that IsSame accepts.
-					antenna.Name = Naming.Revise(antenna.Name, set.GetIllegalStrings(antenna), oneAsDefault: true);
+					antenna.Name = Naming.Revise(antenna.Name, set.GetIllegalStrings(antenna), useBrackets: true);
 				}
 
 				same = m_Antennas.FirstOrDefault(o => Antenna.IsSame(o, antenna));
@@ -349,7 +349,7 @@ namespace LorlaTo.Core.Data.Planning
 		{
 			// Cleared notifications are ignored, so clearing the zone list leaves the Holders of
 			// every antenna as they were.
-			if (sender is NotifyingList<ZoneBase> && args.Type != NotifyingCollectionChangeType.Cleared)
+			if (sender is NotifyingList<ZoneBase> && args.Type != NotifyingCollectionChangeType.Reset)
 			{
 				// Removal runs before addition, so a zone that is both removed and added in one
 				// change ends up counted once in Holders.

@@ -125,7 +125,7 @@ namespace LorlaTo.Core.Data.Planning
 		public ProjectManagement(IProjectFormatter[] formatters, string cards,
 			IProjectAutosave autosave, IClassicPlanningEngine classic, IRasterPlanningEngine raster,
 			IRaysPlanningEngine rays, IParametersProvider paramsProvider, IDebug debug = null) :
-			base(AppearanceType.LorlaToWorkPlanning, formatters, cards, autosave, debug)
+			base(AppearanceType.Planning, formatters, cards, autosave, debug)
 		{
 			// The raster engine is not checked here, yet its ProgressChanged is subscribed below,
 			// so a null raster engine throws NullReferenceException there.

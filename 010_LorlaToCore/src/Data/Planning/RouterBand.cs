@@ -85,15 +85,15 @@ namespace LorlaTo.Core.Data.Planning
                 // A 5 GHz band counts as lowest whether or not it is checked. A 2.4 GHz band
                 // counts only if no 5 GHz band is checked. A 60 GHz band counts only if no 5 or
                 // 2.4 GHz band is checked. Any other band type yields false.
-                if (Type == BandType.Ghz5)
+                if (Type == BandType.Band5)
                 {
                     return true;
                 }
-                if (Type == BandType.Ghz24 && !m_Parent.Bands.Any(b => b.Type == BandType.Ghz5 && b.IsChecked))
+                if (Type == BandType.Band24 && !m_Parent.Bands.Any(b => b.Type == BandType.Band5 && b.IsChecked))
                 {
                     return true;
                 }
-                if (Type == BandType.Ghz60 && !m_Parent.Bands.Any(b => (b.Type == BandType.Ghz5 || b.Type == BandType.Ghz24) && b.IsChecked))
+                if (Type == BandType.Band6 && !m_Parent.Bands.Any(b => (b.Type == BandType.Band5 || b.Type == BandType.Band24) && b.IsChecked))
                 {
                     return true;
                 }
@@ -264,7 +264,7 @@ namespace LorlaTo.Core.Data.Planning
         /// <param name="parent">The parent router.</param>
         /// <param name="type">The band type.</param>
         /// <param name="id">The ID of the band.</param>
-        public RouterBand(Router parent, BandType type = BandType.Empty, int id = 0)
+        public RouterBand(Router parent, BandType type = BandType.Unknown, int id = 0)
         {
             if (parent == null) { throw new ParameterException(nameof(parent), parent); }
             // Values that are not declared in BandType are rejected.
@@ -280,7 +280,7 @@ namespace LorlaTo.Core.Data.Planning
             m_IsChecked = true;
             m_PhyTypes = 0;
             m_Type = type;
-            m_Security = SecurityType.None;
+            m_Security = SecurityType.Unknown;
             m_Ssid = "";
             m_Bssid = new Mac();
             m_Vendor = "";

@@ -111,9 +111,9 @@ namespace LorlaTo.Core.Data.Planning
 		public RouterBandCopier()
 		{
 			m_IsChecked = true;
-			m_PhyTypes = PhyType.Legacy;
-			m_Type = BandType.Type24;
-			m_Security = SecurityType.NetworkNonAuthenticated;
+			m_PhyTypes = PhyType.Unknown;
+			m_Type = BandType.Band24;
+			m_Security = SecurityType.Open;
 			m_Ssid = "";
 			// -1 is outside any real transmit power and marks a power that has not been set yet.
 			m_TransmitPower = -1; // dBm

@@ -94,6 +94,11 @@ namespace LorlaTo.Core.Data.Planning
 		}
 
 		/// <summary>
+		/// The ID of the custom router model, which routers keep in <see cref="Router.Model"/>.
+		/// </summary>
+		public const int Custom = 1;
+
+		/// <summary>
 		/// Set to true if the router model used as custom router model with unknown bands.
 		/// </summary>
 		public bool IsCustom

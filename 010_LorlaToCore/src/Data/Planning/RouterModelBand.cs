@@ -78,7 +78,7 @@ namespace LorlaTo.Core.Data.Planning
 			m_Type = type;
 
 			// Instantiate private values.
-			m_PhyTypes = PhyType.Legacy;
+			m_PhyTypes = PhyType.Unknown;
 			// Null means no channel list has been set, which is distinct from an empty array.
 			m_Channels = null;
 		}

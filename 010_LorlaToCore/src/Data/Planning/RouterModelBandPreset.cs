@@ -167,11 +167,11 @@ namespace LorlaTo.Core.Data.Planning
 			m_IsChecked = true;
 
 			// Copy default settings for the band.
-			m_PhyTypes = PhyType.Legacy;
+			m_PhyTypes = PhyType.Unknown;
 			// Repeats the assignment made above; both store the same value.
 			m_Type = type;
 			// A preset defaults to WPA2Personal, while RouterBandCopier defaults to no security.
-			m_Security = SecurityType.WPA2Personal;
+			m_Security = SecurityType.Wpa2Personal;
 			m_Ssid = string.Empty;
 			// A real default of 20 dBm, unlike the -1 unset marker in RouterBandCopier.
 			m_Power = 20; // dBm

@@ -527,7 +527,7 @@ namespace LorlaTo.Core.Data.Planning
 				var gridBoxX = (int)Math.Round(scaledPoint.X / gridStep);
 				var gridBoxY = (int)Math.Round(scaledPoint.Y / gridStep);
 
-				var rawDataMinThreshold = AccessPointParameters.GetMinValue(AccessPointParameterType.WiFiSignal);
+				var rawDataMinThreshold = AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi);
 				var sirMinThreshold = AccessPointParameters.GetMinValue(AccessPointParameterType.Sir);
 				// The first grid's size stands for all grids, so every grid in the raster heatmap
 				// must share the same dimensions. The first dimension is rows (Y) and the second
@@ -547,14 +547,14 @@ namespace LorlaTo.Core.Data.Planning
 
 						// Values are rounded before the threshold checks, so a value just under
 						// the minimum can round up to it and still be reported.
-						rss = Math.Round(m_HeatmapDataGrids[accessPoint][gridBoxY, gridBoxX][AccessPointParameterType.WiFiSignal]);
+						rss = Math.Round(m_HeatmapDataGrids[accessPoint][gridBoxY, gridBoxX][AccessPointParameterType.Rssi]);
 						sir = Math.Round(m_HeatmapDataGrids[accessPoint][gridBoxY, gridBoxX][AccessPointParameterType.Sir]);
 
 						// A value below the parameter's minimum leaves the box entry unset rather
 						// than storing a floor value.
 						if (rawDataMinThreshold <= rss)
 						{
-							box[AccessPointParameterType.WiFiSignal] = rss;
+							box[AccessPointParameterType.Rssi] = rss;
 						}
 
 						if (sirMinThreshold <= sir)
@@ -584,7 +584,7 @@ namespace LorlaTo.Core.Data.Planning
 				foreach (var heatmap in RaysHeatmapCache)
 				{
 					// The signal minimum is the weight used when no region contains the point.
-					var weight = AccessPointParameters.GetMinValue(AccessPointParameterType.WiFiSignal);
+					var weight = AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi);
 					//go in a back order, since the smallest and most local regions are higher in the list
 					for (int i = heatmap.Value.Count - 1; 0 <= i; i--)
 					{
@@ -595,7 +595,7 @@ namespace LorlaTo.Core.Data.Planning
 						}
 					}
 					var box = new WgBox();
-					box[AccessPointParameterType.WiFiSignal] = weight;
+					box[AccessPointParameterType.Rssi] = weight;
 
 					pack[heatmap.Key.Bssid] = box;
 				}
@@ -658,7 +658,7 @@ namespace LorlaTo.Core.Data.Planning
 								// SIR is this band's signal minus the strongest intersecting
 								// signal in the same cell. For example, -50 against a strongest
 								// -65 gives 15.
-								grid.Value[i, j][AccessPointParameterType.Sir] = grid.Value[i, j][AccessPointParameterType.WiFiSignal] - intersectingGrids.Max(el => el.Value[i, j][AccessPointParameterType.WiFiSignal]);
+								grid.Value[i, j][AccessPointParameterType.Sir] = grid.Value[i, j][AccessPointParameterType.Rssi] - intersectingGrids.Max(el => el.Value[i, j][AccessPointParameterType.Rssi]);
 							}
 						}
 
@@ -672,7 +672,7 @@ namespace LorlaTo.Core.Data.Planning
 						{
 							for (var j = 0; j < maxX; j++)
 							{
-								grid.Value[i, j][AccessPointParameterType.Sir] = grid.Value[i, j][AccessPointParameterType.WiFiSignal] - min;
+								grid.Value[i, j][AccessPointParameterType.Sir] = grid.Value[i, j][AccessPointParameterType.Rssi] - min;
 							}
 						}
 					}
@@ -692,7 +692,7 @@ namespace LorlaTo.Core.Data.Planning
 		{
 			// Replace events are skipped, so swapping an element in place does not change
 			// containment or antenna stats.
-			if (sender is NotifyingList<Router> && args.Type != NotifyingCollectionChangeType.Replaced)
+			if (sender is NotifyingList<Router> && args.Type != NotifyingCollectionChangeType.Replace)
 			{
 				foreach (var router in args.OldElements)
 				{
