@@ -1,11 +1,13 @@
 using System;
+using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
-using BaseFramework.Core.Diagnostics;
+using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
-using BaseFramework.Core.Modeling;
-using LorlaTo.Core;
+using LorlaTo.Base.Enums;
+using LorlaTo.Base.Misc;
 using LorlaTo.Core.Activation;
+using Newtonsoft.Json;
 
 namespace LorlaTo.Infrastructure.Activation
 {
@@ -67,8 +69,9 @@ namespace LorlaTo.Infrastructure.Activation
 		/// <param name="defaultKey">Default key of the client.</param>
 		/// <param name="actFilePath">Absolute path to the client's activation file.</param>
 		/// <param name="regKeyGuid">GUID for the client's registry key.</param>
+		/// <param name="regValue">Name of the registry value under that key.</param>
 		/// <param name="debug">An object that will be used by this instance for logging debug events. May be null.</param>
-		public KeyActivatorClient(string defaultKey, string actFilePath, string regKeyGuid, IDebug debug = null)
+		public KeyActivatorClient(string defaultKey, string actFilePath, string regKeyGuid, string regValue, IDebug debug = null)
 		{
 			if (defaultKey == null)
 				throw new ParameterException("defaultKey", defaultKey);
@@ -95,7 +98,7 @@ namespace LorlaTo.Infrastructure.Activation
 			// The library keeps its state under a per-user registry key named by the supplied
 			// GUID.
 			m_RegKey = String.Concat("HKEY_CURRENT_USER\\SOFTWARE\\", regKeyGuid);
-			m_RegValue = "InternalParams";
+			m_RegValue = regValue;
 
 			m_Debug = debug;
 			m_IsFirstTime = true;
@@ -168,10 +171,10 @@ namespace LorlaTo.Infrastructure.Activation
 			{
 				try
 				{
-					m_Debug?.Log(ImportanceType.Unwanted, String.Concat("Attempt to loading DLL: \"", Methods.DLL, "\""));
+					m_Debug?.Log(ImportanceType.Warning, String.Concat("Attempt to loading DLL: \"", Methods.DLL, "\""));
 					InteropLoader.Load(Methods.DLL);
 					m_IsLibraryLoaded = true;
-					m_Debug?.Log(ImportanceType.Unwanted, "Done.");
+					m_Debug?.Log(ImportanceType.Warning, "Done.");
 				}
 				catch (Exception ex)
 				{
@@ -188,9 +191,9 @@ namespace LorlaTo.Infrastructure.Activation
 					var debugLevel = 1 + ((int?)m_Debug?.Level ?? 3);
 
 					Methods.SetLogLevel(debugLevel);
-					m_Debug?.Log(ImportanceType.Unwanted, $"The logging level for Activator library is: {debugLevel}");
+					m_Debug?.Log(ImportanceType.Warning, $"The logging level for Activator library is: {debugLevel}");
 
-					m_Debug?.Log(ImportanceType.Unwanted, "Attempt to initializing a new activator context...");
+					m_Debug?.Log(ImportanceType.Warning, "Attempt to initializing a new activator context...");
 					m_Context = Methods.Init(m_IsOem,
 											 m_WinProductId,
 											 m_MacProductId,
@@ -207,14 +210,14 @@ namespace LorlaTo.Infrastructure.Activation
 
 					if (m_Context != IntPtr.Zero)
 					{
-						m_Debug?.Log(ImportanceType.Unwanted, "Done.");
-						// A new context has not been started yet, so the next ActivateLicense must
+						m_Debug?.Log(ImportanceType.Warning, "Done.");
+						// A new context has not been started yet, so the next Activate must
 						// call Start rather than UpdateStatus.
 						m_IsFirstTime = true;
 					}
 					else
 					{
-						m_Debug?.Log(ImportanceType.Unwanted, "Failed.");
+						m_Debug?.Log(ImportanceType.Warning, "Failed.");
 					}
 				}
 				catch (AccessViolationException ex)
@@ -235,17 +238,17 @@ namespace LorlaTo.Infrastructure.Activation
 			{
 				try
 				{
-					m_Debug?.Log(ImportanceType.Unwanted, "Attempt to install the activator environment...");
+					m_Debug?.Log(ImportanceType.Warning, "Attempt to install the activator environment...");
 					m_IsInstalled = Methods.Install(m_Context);
 					PopLog();
 
 					if (m_IsInstalled)
 					{
-						m_Debug?.Log(ImportanceType.Unwanted, "Done.");
+						m_Debug?.Log(ImportanceType.Warning, "Done.");
 					}
 					else
 					{
-						m_Debug?.Log(ImportanceType.Unwanted, "Failed.");
+						m_Debug?.Log(ImportanceType.Warning, "Failed.");
 					}
 				}
 				catch (AccessViolationException ex)
@@ -268,8 +271,8 @@ namespace LorlaTo.Infrastructure.Activation
 		/// <summary>
 		/// Activates or updates the license installed on the local computer.
 		/// </summary>
-		/// <returns>Whether the license was activated successfully.</returns>
-		public (bool, License) ActivateLicense()
+		/// <returns>The license.</returns>
+		public License Activate()
 		{
 			bool isLicenseActivated;
 			License license;
@@ -282,20 +285,19 @@ namespace LorlaTo.Infrastructure.Activation
 					// UpdateStatus.
 					if (m_IsFirstTime)
 					{
-						m_Debug?.Log(ImportanceType.Unwanted, "Attempt to starting activation of the current license...");
+						m_Debug?.Log(ImportanceType.Warning, "Attempt to starting activation of the current license...");
 						isLicenseActivated = Methods.Start(m_Context);
 						PopLog();
 						m_IsFirstTime = false;
 					}
 					else
 					{
-						m_Debug?.Log(ImportanceType.Unwanted, "Attempt to updating activation of the current license...");
+						m_Debug?.Log(ImportanceType.Warning, "Attempt to updating activation of the current license...");
 						isLicenseActivated = Methods.UpdateStatus(m_Context);
 						PopLog();
 					}
 
-					var licenseType = Methods.GetLicenseName(m_Context);
-					PopLog();
+					var info = ReadActivationInfo();
 
 					var licenseStatus = Methods.GetLicenseStatus(m_Context);
 					PopLog();
@@ -304,10 +306,9 @@ namespace LorlaTo.Infrastructure.Activation
 					PopLog();
 
 					// The raw status code is cast directly, so the library's codes must match the
-					// LicenseStateType values.
-					license = new License(ParseLicenseType(licenseType),
-										  (LicenseStateType)licenseStatus,
-										  daysLimit);
+					// ActivationStatus values. The library tells no clock set back and no grace
+					// period; its days limit is the license's.
+					license = new License(info, (ActivationStatus)licenseStatus, false, false, daysLimit);
 				}
 				catch (AccessViolationException ex)
 				{
@@ -325,7 +326,27 @@ namespace LorlaTo.Infrastructure.Activation
 				throw new RuntimeException("The activator client is not initialized.");
 			}
 
-			return (isLicenseActivated, license);
+			m_Debug?.Log(ImportanceType.Verbose, $"The license is activated: {isLicenseActivated}.");
+
+			return license;
+		}
+
+		/// <summary>
+		/// Checks the license installed on the local computer, as <see cref="Activate"/> does.
+		/// </summary>
+		/// <returns>The license, or the error that kept it from being read.</returns>
+		public ActivationCheckResult CheckActivation()
+		{
+			var attemptTime = DateTime.UtcNow;
+
+			try
+			{
+				return new ActivationCheckResult(Activate(), attemptTime, DateTime.UtcNow);
+			}
+			catch (Exception ex)
+			{
+				return new ActivationCheckResult(null, attemptTime, DateTime.UtcNow, ex);
+			}
 		}
 
 		/// <summary>
@@ -333,9 +354,9 @@ namespace LorlaTo.Infrastructure.Activation
 		/// </summary>
 		/// <param name="key">Key to be used to activate the new license.</param>
 		/// <returns>Whether the license was activated successfully.</returns>
-		public (ErrorType, License) ActivateLicenseByKey(string key)
+		public (ActivationResultCode, License) ActivateUsingKey(string key)
 		{
-			ErrorType errorCode;
+			ActivationResultCode errorCode;
 			License license;
 
 			if (Init())
@@ -344,17 +365,16 @@ namespace LorlaTo.Infrastructure.Activation
 				// that call is not used.
 				if (m_IsFirstTime)
 				{
-					ActivateLicense();
+					Activate();
 				}
 
 				try
 				{
-					m_Debug?.Log(ImportanceType.Unwanted, "Attempt to activating a new license using key...");
-					errorCode = (ErrorType)Methods.ActivateKey(m_Context, GetStringBuilderFor(key));
+					m_Debug?.Log(ImportanceType.Warning, "Attempt to activating a new license using key...");
+					errorCode = (ActivationResultCode)Methods.ActivateKey(m_Context, GetStringBuilderFor(key));
 					PopLog();
 
-					var licenseType = Methods.GetLicenseName(m_Context);
-					PopLog();
+					var info = ReadActivationInfo();
 
 					var licenseStatus = Methods.GetLicenseStatus(m_Context);
 					PopLog();
@@ -362,9 +382,7 @@ namespace LorlaTo.Infrastructure.Activation
 					var daysLimit = Methods.GetDaysLimit(m_Context);
 					PopLog();
 
-					license = new License(ParseLicenseType(licenseType),
-										  (LicenseStateType)licenseStatus,
-										  daysLimit);
+					license = new License(info, (ActivationStatus)licenseStatus, false, false, daysLimit);
 				}
 				catch (AccessViolationException ex)
 				{
@@ -390,7 +408,7 @@ namespace LorlaTo.Infrastructure.Activation
 		/// </summary>
 		/// <param name="key">Key to be used to activate the new license.</param>
 		/// <returns>Request string.</returns>
-		public string GetRequestForKey(string key)
+		public string GetRequest(string key)
 		{
 			string requestString;
 
@@ -398,7 +416,7 @@ namespace LorlaTo.Infrastructure.Activation
 			{
 				try
 				{
-					m_Debug?.Log(ImportanceType.Unwanted, "Attempt to getting request for activating a new license...");
+					m_Debug?.Log(ImportanceType.Warning, "Attempt to getting request for activating a new license...");
 					requestString = Methods.GetActivationRequest(m_Context, GetStringBuilderFor(key));
 					PopLog();
 				}
@@ -426,9 +444,9 @@ namespace LorlaTo.Infrastructure.Activation
 		/// </summary>
 		/// <param name="response">Response received from the server.</param>
 		/// <returns>Whether the license was activated successfully.</returns>
-		public (ErrorType, License) ActivateLicenseByResponse(byte[] response)
+		public (ActivationResultCode, License) ActivateUsingResponse(byte[] response)
 		{
-			ErrorType errorCode;
+			ActivationResultCode errorCode;
 			License license;
 
 			if (Init())
@@ -437,18 +455,17 @@ namespace LorlaTo.Infrastructure.Activation
 				// context.
 				if (m_IsFirstTime)
 				{
-					ActivateLicense();
+					Activate();
 				}
 
 				try
 				{
-					m_Debug?.Log(ImportanceType.Unwanted, "Attempt to activating a new license using server response...");
+					m_Debug?.Log(ImportanceType.Warning, "Attempt to activating a new license using server response...");
 					// The whole array is passed with its length; response must not be null.
-					errorCode = (ErrorType)Methods.ActivateResponse(m_Context, response, response.Length);
+					errorCode = (ActivationResultCode)Methods.ActivateResponse(m_Context, response, response.Length);
 					PopLog();
 
-					var licenseType = Methods.GetLicenseName(m_Context);
-					PopLog();
+					var info = ReadActivationInfo();
 
 					var licenseStatus = Methods.GetLicenseStatus(m_Context);
 					PopLog();
@@ -456,9 +473,7 @@ namespace LorlaTo.Infrastructure.Activation
 					var daysLimit = Methods.GetDaysLimit(m_Context);
 					PopLog();
 
-					license = new License(ParseLicenseType(licenseType),
-										  (LicenseStateType)licenseStatus,
-										  daysLimit);
+					license = new License(info, (ActivationStatus)licenseStatus, false, false, daysLimit);
 				}
 				catch (AccessViolationException ex)
 				{
@@ -484,19 +499,19 @@ namespace LorlaTo.Infrastructure.Activation
 		/// </summary>
 		/// <param name="key">Key to get information about.</param>
 		/// <returns>Key information.</returns>
-		public KeyInformationResponse CheckForKeyInformation(string key)
+		public KeyInfo GetKeyInfo(string key)
 		{
-			KeyInformationResponse response;
+			KeyInfo response;
 
 			if (Init())
 			{
 				try
 				{
-					m_Debug?.Log(ImportanceType.Unwanted, "Attempt to getting information about the specified key...");
-					var value = Methods.GetKeyInfo(m_Context, GetStringBuilderFor(key));
+					m_Debug?.Log(ImportanceType.Warning, "Attempt to getting information about the specified key...");
+					var value = Methods.GetKeyInfoInJson(m_Context, GetStringBuilderFor(key));
 					PopLog();
 
-					response = ParseKeyInformationResponse(value);
+					response = ParseKeyInfo(value);
 				}
 				catch (AccessViolationException ex)
 				{
@@ -518,6 +533,38 @@ namespace LorlaTo.Infrastructure.Activation
 		}
 
 		/// <summary>
+		/// Gets the activation information of the license installed on the local computer or, for
+		/// an activation file, the key embedded in it.
+		/// </summary>
+		/// <param name="filepath">Absolute path to an activation file; null for the installed license.</param>
+		/// <returns>Activation information.</returns>
+		public ActivationInfo GetActivationInfo(string filepath = null)
+		{
+			if (filepath != null)
+			{
+				return new ActivationInfo { LicenseKeyCode = GetKeyFromActFile(filepath) };
+			}
+
+			if (!Init())
+			{
+				throw new RuntimeException("The activator client is not initialized.");
+			}
+
+			try
+			{
+				return ReadActivationInfo();
+			}
+			catch (AccessViolationException ex)
+			{
+				m_Debug?.Log(ImportanceType.Error, ex, "An error occurred while getting the activation information.");
+
+				PopLog();
+
+				throw new RuntimeException("The process memory was corrupted.");
+			}
+		}
+
+		/// <summary>
 		/// Gets a key string embedded in the specified activation file.
 		/// </summary>
 		/// <param name="filepath">Absolute path to an activation file.</param>
@@ -530,7 +577,7 @@ namespace LorlaTo.Infrastructure.Activation
 			{
 				try
 				{
-					m_Debug?.Log(ImportanceType.Unwanted, "Attempt to getting the key from the specified activation file...");
+					m_Debug?.Log(ImportanceType.Warning, "Attempt to getting the key from the specified activation file...");
 					key = Methods.GetKeyFromFile(m_Context, GetStringBuilderFor(filepath));
 					PopLog();
 				}
@@ -556,11 +603,11 @@ namespace LorlaTo.Infrastructure.Activation
 		/// </summary>
 		/// <param name="response">Response with key description.</param>
 		/// <returns>Whether the key describes a paid license.</returns>
-		public bool IsKeyLegacyPaid(KeyInformationResponse response)
+		public bool IsKeyLegacyPaid(KeyInfo response)
 		{
 			if (response != null)
 			{
-				if (response.Success)
+				if (response.ErrorCode == ErrorCode.None)
 				{
 					if (response.ProductId == m_MacProductId ||
 						response.ProductId == m_WinProductId ||
@@ -568,11 +615,11 @@ namespace LorlaTo.Infrastructure.Activation
 					{
 						// Legacy keys cap the version strictly between 0 and the current version:
 						// with version 5, a max of 1 to 4 counts, while 0 or 5 does not.
-						if (0 < response.MaxProductVersion && response.MaxProductVersion < m_UniProductVersion)
+						if (0 < response.ProductVersionMax && response.ProductVersionMax < m_UniProductVersion)
 						{
 							if (response.LicenseType != LicenseType.Unknown)
 							{
-								return response.KeyType == 0;
+								return response.KeyType == KeyType.Standard;
 							}
 						}
 					}
@@ -587,11 +634,11 @@ namespace LorlaTo.Infrastructure.Activation
 		/// </summary>
 		/// <param name="response">Response with key description.</param>
 		/// <returns>Whether the key describes a actual paid license.</returns>
-		public bool IsKeyActualPaid(KeyInformationResponse response)
+		public bool IsKeyActualPaid(KeyInfo response)
 		{
 			if (response != null)
 			{
-				if (response.Success)
+				if (response.ErrorCode == ErrorCode.None)
 				{
 					if (response.ProductId == m_MacProductId ||
 						response.ProductId == m_WinProductId ||
@@ -600,11 +647,11 @@ namespace LorlaTo.Infrastructure.Activation
 						// Here 0 counts as no version cap, so a max of 0 or exactly 5 counts as
 						// current and 3 or 6 does not. Both checks also require a known license
 						// type and KeyType 0.
-						if (response.MaxProductVersion == 0 || response.MaxProductVersion == m_UniProductVersion)
+						if (response.ProductVersionMax == 0 || response.ProductVersionMax == m_UniProductVersion)
 						{
 							if (response.LicenseType != LicenseType.Unknown)
 							{
-								return response.KeyType == 0;
+								return response.KeyType == KeyType.Standard;
 							}
 						}
 					}
@@ -636,7 +683,7 @@ namespace LorlaTo.Infrastructure.Activation
 					// Turns a bare "\n" into the platform newline; the lookbehind leaves an
 					// existing "\r\n" alone, so it never becomes "\r\r\n".
 					log = Regex.Replace(log, @"(?<!\r)\n", Environment.NewLine);
-					m_Debug?.Log(ImportanceType.Unwanted, "Log from Activator library:" + Environment.NewLine + Environment.NewLine + log);
+					m_Debug?.Log(ImportanceType.Warning, "Log from Activator library:" + Environment.NewLine + Environment.NewLine + log);
 				}
 			}
 			catch (AccessViolationException ex)
@@ -663,91 +710,83 @@ namespace LorlaTo.Infrastructure.Activation
 		}
 
 		/// <summary>
-		/// Parses the specified string value and returns a result converted to a KeyInformationResponse instance.
+		/// Parses the key information the library gives in JSON (<see cref="KeyData"/>).
 		/// </summary>
 		/// <param name="value">Value to parse.</param>
 		/// <returns>A result of parsing.</returns>
-		private KeyInformationResponse ParseKeyInformationResponse(string value)
+		private KeyInfo ParseKeyInfo(string value)
 		{
-			var response = new KeyInformationResponse();
+			var data = JsonConvert.DeserializeObject<KeyData>(value);
 
-			if (value != null)
+			return new KeyInfo
 			{
-				string[] pairs;
-				int divideAt;
-				string key;
-				string v;
+				ErrorCode = (ErrorCode)ParseInt(data.ErrorCode, (int)ErrorCode.Unknown),
+				ProductId = ParseInt(data.ProductId, -1),
+				ProductVersionMax = ParseInt(data.ProductVersionMax, -1),
+				LicenseKeyCode = data.LicenseKeyCode ?? "(none)",
+				LicenseType = ParseLicenseType(data.LicenseName ?? String.Empty),
+				KeyType = (KeyType)ParseInt(data.KeyType, (int)KeyType.Standard),
+				LicenseOptions = ParseInt(data.LicenseOptions, -1),
+				KeyOptions = ParseInt(data.KeyOptions, -1),
+				IsKeyActive = ParseInt(data.KeyActive, 0) != 0,
+			};
+		}
 
-				// Input is "name=value" pairs joined by '&', e.g. "errorCode=0&product_id=7".
-				pairs = value.Split('&');
+		/// <summary>
+		/// Reads the activation information of the current context, which the library gives in JSON
+		/// (<see cref="ActivationData"/>).
+		/// </summary>
+		/// <returns>Activation information.</returns>
+		private ActivationInfo ReadActivationInfo()
+		{
+			var value = Methods.GetActInfoInJson(m_Context);
+			PopLog();
 
-				foreach (var pair in pairs)
-				{
-					// Only the first '=' splits, so a value may itself contain '='. Pairs without
-					// '=' or with an empty name are skipped.
-					divideAt = pair.IndexOf('=');
+			var data = JsonConvert.DeserializeObject<ActivationData>(value);
 
-					if (divideAt != -1)
-					{
-						key = pair.Substring(0, divideAt);
-						v = pair.Substring(divideAt + 1);
+			return new ActivationInfo
+			{
+				ErrorCode = (ErrorCode)ParseInt(data.ErrorCode, (int)ErrorCode.None),
+				KeyType = (KeyType)ParseInt(data.KeyType, (int)KeyType.Standard),
+				LicenseKeyCode = data.LicenseKeyCode ?? "(none)",
+				LicenseType = ParseLicenseType(data.LicenseName ?? String.Empty),
+				RegistedName = data.RegistedName ?? "(noname)",
+				Hid = data.Hid ?? "(unknown)",
+				KeyOptions = ParseInt(data.KeyOptions, -1),
+				LicenseOptions = ParseInt(data.LicenseOptions, -1),
+				ProductName = data.ProductName ?? "(noname)",
+				ProductId = ParseInt(data.ProductId, -1),
+				ProductVersion = ParseInt(data.ProductVersion, -1),
+				ActivationTime = ParseTime(data.ActivationDate),
+				FirstActivationTime = ParseTime(data.FirstActivation),
+				NextActivationTime = ParseTime(data.NextActivation),
+				// Date and time come as two fields.
+				ServerTime = ParseTime(String.Concat(data.ServerDate, " ", data.ServerTime)),
+				IsSubscriptionEnabled = ParseInt(data.Subscription, 0) != 0,
+				SubscriptionStartTime = ParseTime(data.SubscriptionStartDate),
+				SubscriptionExpirationTime = ParseTime(data.SubscriptionExpirationDate),
+				SubscriptionAutoRenewStatus = (AutoRenewStatus)ParseInt(data.SubscriptionAutoRenewStatus, 0),
+				SubscriptionTrialDays = ParseInt(data.SubscriptionTrialDays, -1),
+				SubscriptionBillingType = ParseInt(data.SubscriptionBillingType, -1),
+				SubscriptionBillingPeriod = (BillingPeriod)ParseInt(data.SubscriptionBillingPeriod, 0),
+			};
+		}
 
-						if (key != String.Empty)
-						{
-							try
-							{
-								switch (key)
-								{
-									case "errorCode":
-										// A code of 0 means success; any nonzero code means
-										// failure.
-										response.Success = !Convert.ToBoolean(Int32.Parse(v));
-										break;
+		/// <summary>
+		/// Parses an integer the library gives as text; a missing or unreadable one gives the fallback.
+		/// </summary>
+		private static int ParseInt(string value, int fallback)
+		{
+			return Int32.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : fallback;
+		}
 
-									case "license_key_code":
-										response.Key = (Key)v;
-										break;
-
-									case "key_type":
-										response.KeyType = Int32.Parse(v);
-										break;
-
-									case "key_active":
-										response.IsKeyActivated = Convert.ToBoolean(Int32.Parse(v));
-										break;
-
-									case "product_id":
-										response.ProductId = Int32.Parse(v);
-										break;
-
-									case "product_version_max":
-										response.MaxProductVersion = Int32.Parse(v);
-										break;
-
-									case "licenseName":
-										response.LicenseType = ParseLicenseType(v);
-										break;
-								}
-							}
-							catch (Exception ex)
-							{
-								m_Debug?.Log(ImportanceType.Error,
-											ex,
-											String.Concat("An error occurred while parsing \"", key, "=", v, "\" pair for the KeyInformationResponse."));
-							}
-
-							// Every named pair is kept in Raw, including names the switch does not
-							// recognize.
-							response.Raw.Set(key, v);
-						}
-					}
-				}
-			}
-
-			((Freezable)response).Freeze();
-
-			// The response is frozen before it is returned, so callers receive it read-only.
-			return response;
+		/// <summary>
+		/// Parses a date (and time) the library gives as text; a missing or unreadable one gives
+		/// DateTime.MinValue.
+		/// </summary>
+		private static DateTime ParseTime(string value)
+		{
+			return DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out var result) ? result : DateTime.MinValue;
 		}
 
 		/// <summary>
@@ -771,7 +810,7 @@ namespace LorlaTo.Infrastructure.Activation
 					break;
 
 				case "technician pro":
-					type = LicenseType.TechnicianPro;
+					type = LicenseType.ProTechnician;
 					break;
 
 				case "enterprise":
@@ -779,7 +818,7 @@ namespace LorlaTo.Infrastructure.Activation
 					break;
 
 				case "technician enterprise":
-					type = LicenseType.TechnicianEnterprise;
+					type = LicenseType.EnterpriseTechnician;
 					break;
 			}
 

@@ -5,9 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 
-using LorlaTo.Core.Data;
-using LorlaTo.Core.Data.Scan;
-using LorlaTo.Infrastructure.WiFi.Zeroconf;
+using LorlaTo.Base.Entities;
+using LorlaTo.Base.Enums;
+using LorlaTo.Base.Helpers;
+using LorlaTo.Core.Scan;
+using LorlaTo.Infrastructure.Zeroconf;
 
 using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
@@ -174,7 +176,7 @@ namespace LorlaTo.Infrastructure.WiFi
                 if (innerException != null && innerException.NativeErrorCode == 1062)
                 {
                     throw new WlanServiceException(
-                        WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                        WlanServiceErrorType.ServiceDisabled,
                         "An error occurred while interacting with WLAN API.",
                         e);
                 }
@@ -201,13 +203,13 @@ namespace LorlaTo.Infrastructure.WiFi
                     {
                         case 5: // From WTypes.h: E_ACCESSDENIED
                             throw new WlanServiceException(
-                                WlanServiceErrorType.UnauthorizedAccessDenied,
+                                WlanServiceErrorType.GeolocationDisabled,
                                 "An error occurred while interacting with WLAN API.",
                                 e);
 
                         case 1062: // From WinError.h: ERROR_SERVICE_NOT_ACTIVE
                             throw new WlanServiceException(
-                                WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                                WlanServiceErrorType.ServiceDisabled,
                                 "An error occurred while interacting with WLAN API.",
                                 e);
                     }
@@ -310,7 +312,7 @@ namespace LorlaTo.Infrastructure.WiFi
                 if (innerException != null && innerException.NativeErrorCode == 1062)
                 {
                     throw new WlanServiceException(
-                        WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                        WlanServiceErrorType.ServiceDisabled,
                         "An error occurred while interacting with WLAN API.",
                         e);
                 }
@@ -370,7 +372,7 @@ namespace LorlaTo.Infrastructure.WiFi
                 if (innerException != null && innerException.NativeErrorCode == 1062)
                 {
                     throw new WlanServiceException(
-                        WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                        WlanServiceErrorType.ServiceDisabled,
                         "An error occurred while interacting with WLAN API.",
                         e);
                 }
@@ -392,17 +394,17 @@ namespace LorlaTo.Infrastructure.WiFi
         {
             AdapterStateType stateType;
 
-            // Only Connected and Disconnected are mapped, and every other state gives Unknown. On
-            // and Off here describe the link state, not the radio.
+            // Only Connected and Disconnected are mapped, and every other state gives Unknown.
+            // Connected and Ready here describe the link state, not the radio.
             switch (state)
             {
                 case WlanInterfaceState.Connected:
-                    stateType = AdapterStateType.On;
+                    stateType = AdapterStateType.Connected;
 
                     break;
 
                 case WlanInterfaceState.Disconnected:
-                    stateType = AdapterStateType.Off;
+                    stateType = AdapterStateType.Ready;
 
                     break;
 
@@ -446,7 +448,7 @@ namespace LorlaTo.Infrastructure.WiFi
                 if (innerException != null && innerException.NativeErrorCode == 1062)
                 {
                     throw new WlanServiceException(
-                        WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                        WlanServiceErrorType.ServiceDisabled,
                         "An error occurred while interacting with WLAN API.",
                         e);
                 }
@@ -477,19 +479,19 @@ namespace LorlaTo.Infrastructure.WiFi
                         {
                             case unchecked ((int)0x80342002L): // From WinError.h: ERROR_NDIS_DOT11_MEDIA_IN_USE area, not connected
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.NotConnected,
+                                    WlanServiceErrorType.AdapterDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 5: // From WTypes.h: E_ACCESSDENIED
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.UnauthorizedAccessDenied,
+                                    WlanServiceErrorType.GeolocationDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 1062: // From WinError.h: ERROR_SERVICE_NOT_ACTIVE
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                                    WlanServiceErrorType.ServiceDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
                         }
@@ -561,19 +563,19 @@ namespace LorlaTo.Infrastructure.WiFi
                         {
                             case unchecked ((int)0x80342002L): // From WinError.h: ERROR_NDIS_DOT11_MEDIA_IN_USE area, not connected
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.NotConnected,
+                                    WlanServiceErrorType.AdapterDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 5: // From WTypes.h: E_ACCESSDENIED
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.UnauthorizedAccessDenied,
+                                    WlanServiceErrorType.GeolocationDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 1062: // From WinError.h: ERROR_SERVICE_NOT_ACTIVE
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                                    WlanServiceErrorType.ServiceDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
                         }
@@ -603,19 +605,19 @@ namespace LorlaTo.Infrastructure.WiFi
                         {
                             case unchecked ((int)0x80342002L): // From WinError.h: ERROR_NDIS_DOT11_MEDIA_IN_USE area, not connected
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.NotConnected,
+                                    WlanServiceErrorType.AdapterDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 5: // From WTypes.h: E_ACCESSDENIED
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.UnauthorizedAccessDenied,
+                                    WlanServiceErrorType.GeolocationDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 1062: // From WinError.h: ERROR_SERVICE_NOT_ACTIVE
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                                    WlanServiceErrorType.ServiceDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
                         }
@@ -646,19 +648,19 @@ namespace LorlaTo.Infrastructure.WiFi
                         {
                             case unchecked ((int)0x80342002L): // From WinError.h: ERROR_NDIS_DOT11_MEDIA_IN_USE area, not connected
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.NotConnected,
+                                    WlanServiceErrorType.AdapterDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 5: // From WTypes.h: E_ACCESSDENIED
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.UnauthorizedAccessDenied,
+                                    WlanServiceErrorType.GeolocationDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 1062: // From WinError.h: ERROR_SERVICE_NOT_ACTIVE
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                                    WlanServiceErrorType.ServiceDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
                         }
@@ -809,7 +811,7 @@ namespace LorlaTo.Infrastructure.WiFi
                 {
                     // Falls back to B | G | N when no source mapped to a known type, so this path
                     // never ends with Unknown.
-                    result.PhyTypes = PhyType.B | PhyType.G | PhyType.N;
+                    result.PhyTypes = PhyType.B_HrDsss | PhyType.G_Erp | PhyType.N_Ht;
                 }
             }
 
@@ -844,21 +846,21 @@ namespace LorlaTo.Infrastructure.WiFi
             AccessPointType result;
 
             // Only infrastructure and independent BSS types are mapped; anything else gives
-            // Unknown.
+            // Any.
             switch (bss)
             {
                 case Dot11BssType.Infrastructure:
-                    result = AccessPointType.BSS;
+                    result = AccessPointType.Infrastructure;
 
                     break;
 
                 case Dot11BssType.Independent:
-                    result = AccessPointType.IBSS;
+                    result = AccessPointType.AdHoc;
 
                     break;
 
                 default:
-                    result = AccessPointType.Unknown;
+                    result = AccessPointType.Any;
 
                     break;
             }
@@ -881,32 +883,32 @@ namespace LorlaTo.Infrastructure.WiFi
             switch (type)
             {
                 case Dot11PhyType.Ofdm:
-                    result = PhyType.A;
+                    result = PhyType.A_Ofdm;
 
                     break;
 
                 case Dot11PhyType.HrDsss:
-                    result = PhyType.B;
+                    result = PhyType.B_HrDsss;
 
                     break;
 
                 case Dot11PhyType.Erp:
-                    result = PhyType.G;
+                    result = PhyType.G_Erp;
 
                     break;
 
                 case Dot11PhyType.Ht:
-                    result = PhyType.N;
+                    result = PhyType.N_Ht;
 
                     break;
 
                 case Dot11PhyType.Vht:
-                    result = PhyType.AC;
+                    result = PhyType.Ac_Vht;
 
                     break;
 
                 case Dot11PhyType.Ofdma:
-                    result = PhyType.AX;
+                    result = PhyType.Ax_He;
 
                     break;
 
@@ -929,49 +931,49 @@ namespace LorlaTo.Infrastructure.WiFi
         {
             SecurityType result;
 
-            // Wpa3Sae and Owe both map to WPA3PSK, and Wpa3 and Wpa3Ent both map to WPA3Ent.
+            // Wpa3Sae and Owe both map to Wpa3Personal, and Wpa3 and Wpa3Ent both map to Wpa3Enterprise.
             // Algorithms not listed give Unknown.
             switch (algorithm)
             {
                 case Dot11AuthAlgorithm.Open:
-                    result = SecurityType.None;
+                    result = SecurityType.Open;
 
                     break;
 
                 case Dot11AuthAlgorithm.SharedKey:
-                    result = SecurityType.WEP;
+                    result = SecurityType.Wep;
 
                     break;
 
                 case Dot11AuthAlgorithm.Wpa:
-                    result = SecurityType.WPAEnt;
+                    result = SecurityType.WpaEnterprise;
 
                     break;
 
                 case Dot11AuthAlgorithm.WpaPsk:
-                    result = SecurityType.WPAPSK;
+                    result = SecurityType.WpaPersonal;
 
                     break;
 
                 case Dot11AuthAlgorithm.Rsna:
-                    result = SecurityType.WPA2Ent;
+                    result = SecurityType.Wpa2Enterprise;
 
                     break;
 
                 case Dot11AuthAlgorithm.RsnaPsk:
-                    result = SecurityType.WPA2PSK;
+                    result = SecurityType.Wpa2Personal;
 
                     break;
 
                 case Dot11AuthAlgorithm.Wpa3Sae:
                 case Dot11AuthAlgorithm.Owe:
-                    result = SecurityType.WPA3PSK;
+                    result = SecurityType.Wpa3Personal;
 
                     break;
 
                 case Dot11AuthAlgorithm.Wpa3:
                 case Dot11AuthAlgorithm.Wpa3Ent:
-                    result = SecurityType.WPA3Ent;
+                    result = SecurityType.Wpa3Enterprise;
 
                     break;
 
@@ -1013,7 +1015,7 @@ namespace LorlaTo.Infrastructure.WiFi
                 if (innerException != null && innerException.NativeErrorCode == 1062)
                 {
                     throw new WlanServiceException(
-                        WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                        WlanServiceErrorType.ServiceDisabled,
                         "An error occurred while interacting with WLAN API.",
                         e);
                 }
@@ -1063,7 +1065,7 @@ namespace LorlaTo.Infrastructure.WiFi
                 if (innerException != null && innerException.NativeErrorCode == 1062)
                 {
                     throw new WlanServiceException(
-                        WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                        WlanServiceErrorType.ServiceDisabled,
                         "An error occurred while interacting with WLAN API.",
                         e);
                 }
@@ -1087,8 +1089,8 @@ namespace LorlaTo.Infrastructure.WiFi
                 throw new ParameterException(nameof(password), password);
             }
 
-            // Undefined enum values are rejected here. Defined values other than WPAPSK and
-            // WPA2PSK are rejected by the switch below.
+            // Undefined enum values are rejected here. Defined values other than WpaPersonal and
+            // Wpa2Personal are rejected by the switch below.
             if (!Enum.IsDefined(typeof(SecurityType), security))
             {
                 throw new ParameterException(nameof(security), security);
@@ -1110,11 +1112,11 @@ namespace LorlaTo.Infrastructure.WiFi
             // announce its SSID.
             switch (security)
             {
-                case SecurityType.WPAPSK:
+                case SecurityType.WpaPersonal:
                     filename = hidden ? "WpaPersonalNonBroadcastProfile.xml" : "WpaPersonalProfile.xml";
                     break;
 
-                case SecurityType.WPA2PSK:
+                case SecurityType.Wpa2Personal:
                     filename = hidden ? "Wpa2PersonalNonBroadcastProfile.xml" : "Wpa2PersonalProfile.xml";
                     break;
 
@@ -1151,7 +1153,7 @@ namespace LorlaTo.Infrastructure.WiFi
                         if (innerException != null && innerException.NativeErrorCode == 1062)
                         {
                             throw new WlanServiceException(
-                                WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                                WlanServiceErrorType.ServiceDisabled,
                                 "An error occurred while interacting with WLAN API.",
                                 e);
                         }
@@ -1207,19 +1209,19 @@ namespace LorlaTo.Infrastructure.WiFi
                         {
                             case unchecked ((int)0x80342002L): // From WinError.h: ERROR_NDIS_DOT11_MEDIA_IN_USE area, not connected
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.NotConnected,
+                                    WlanServiceErrorType.AdapterDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 5: // From WTypes.h: E_ACCESSDENIED
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.UnauthorizedAccessDenied,
+                                    WlanServiceErrorType.GeolocationDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 1062: // From WinError.h: ERROR_SERVICE_NOT_ACTIVE
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                                    WlanServiceErrorType.ServiceDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
                         }
@@ -1259,13 +1261,13 @@ namespace LorlaTo.Infrastructure.WiFi
                         {
                             case unchecked ((int)0x80342002L): // From WinError.h: ERROR_NDIS_DOT11_MEDIA_IN_USE area, not connected
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.NotConnected,
+                                    WlanServiceErrorType.AdapterDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 1062: // From WinError.h: ERROR_SERVICE_NOT_ACTIVE
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                                    WlanServiceErrorType.ServiceDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
                         }
@@ -1321,19 +1323,19 @@ namespace LorlaTo.Infrastructure.WiFi
                         {
                             case unchecked ((int)0x80342002L): // From WinError.h: ERROR_NDIS_DOT11_MEDIA_IN_USE area, not connected
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.NotConnected,
+                                    WlanServiceErrorType.AdapterDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 5: // From WTypes.h: E_ACCESSDENIED
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.UnauthorizedAccessDenied,
+                                    WlanServiceErrorType.GeolocationDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 1062: // From WinError.h: ERROR_SERVICE_NOT_ACTIVE
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                                    WlanServiceErrorType.ServiceDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
                         }
@@ -1374,13 +1376,13 @@ namespace LorlaTo.Infrastructure.WiFi
                         {
                             case unchecked ((int)0x80342002L): // From WinError.h: ERROR_NDIS_DOT11_MEDIA_IN_USE area, not connected
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.NotConnected,
+                                    WlanServiceErrorType.AdapterDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
 
                             case 1062: // From WinError.h: ERROR_SERVICE_NOT_ACTIVE
                                 throw new WlanServiceException(
-                                    WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                                    WlanServiceErrorType.ServiceDisabled,
                                     "An error occurred while interacting with WLAN API.",
                                     e);
                         }
@@ -1421,7 +1423,7 @@ namespace LorlaTo.Infrastructure.WiFi
                 if (innerException != null && innerException.NativeErrorCode == 1062)
                 {
                     throw new WlanServiceException(
-                        WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                        WlanServiceErrorType.ServiceDisabled,
                         "An error occurred while interacting with WLAN API.",
                         e);
                 }
@@ -1461,13 +1463,13 @@ namespace LorlaTo.Infrastructure.WiFi
                             {
                                 case unchecked ((int)0x80342002L): // From WinError.h: ERROR_NDIS_DOT11_MEDIA_IN_USE area, not connected
                                     throw new WlanServiceException(
-                                        WlanServiceErrorType.NotConnected,
+                                        WlanServiceErrorType.AdapterDisabled,
                                         "An error occurred while interacting with WLAN API.",
                                         e);
 
                                 case 1062: // From WinError.h: ERROR_SERVICE_NOT_ACTIVE
                                     throw new WlanServiceException(
-                                        WlanServiceErrorType.WlanApiServiceIsNotRunning,
+                                        WlanServiceErrorType.ServiceDisabled,
                                         "An error occurred while interacting with WLAN API.",
                                         e);
                             }

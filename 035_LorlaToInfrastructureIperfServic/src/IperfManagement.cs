@@ -18,11 +18,14 @@ namespace LorlaTo.Infrastructure.IperfServices
     public class IperfManagement : IIperfManagement, IDisposable
     {
         private readonly IDebug m_Debug;
+        private readonly string m_Directory;
         private Process m_IperfServerProcess;
 
-        public IperfManagement(IDebug debug = null)
+        /// <param name="directory">The working directory of the iperf3 processes; null for the current one.</param>
+        public IperfManagement(IDebug debug = null, string directory = null)
         {
             m_Debug = debug;
+            m_Directory = directory;
             m_IperfServerProcess = null;
         }
 
@@ -51,6 +54,7 @@ namespace LorlaTo.Infrastructure.IperfServices
                 {
                     iperf.StartInfo.FileName = arch +"/iperf3.exe";
                     iperf.StartInfo.Arguments = parametersString;
+                    iperf.StartInfo.WorkingDirectory = m_Directory ?? string.Empty;
                     iperf.StartInfo.UseShellExecute = false;
                     iperf.StartInfo.CreateNoWindow = true;
                     iperf.StartInfo.RedirectStandardOutput = true;
@@ -75,6 +79,30 @@ namespace LorlaTo.Infrastructure.IperfServices
             }
         }
 
+        /// <summary>
+        /// Returns what "iperf3 --version" prints: the version line, then the system and the
+        /// optional features.
+        /// </summary>
+        public string GetVersion()
+        {
+            using (var iperf = new Process())
+            {
+                iperf.StartInfo.FileName = (IntPtr.Size == 8 ? "x64" : "x86") + "/iperf3.exe";
+                iperf.StartInfo.Arguments = "--version";
+                iperf.StartInfo.WorkingDirectory = m_Directory ?? string.Empty;
+                iperf.StartInfo.UseShellExecute = false;
+                iperf.StartInfo.CreateNoWindow = true;
+                iperf.StartInfo.RedirectStandardOutput = true;
+
+                if (!iperf.Start())
+                {
+                    throw new StateException("Process.Start() returns false.");
+                }
+
+                return iperf.StandardOutput.ReadToEnd();
+            }
+        }
+
         #endregion
 
         #region Servers
@@ -93,6 +121,7 @@ namespace LorlaTo.Infrastructure.IperfServices
                     
                     process.StartInfo.FileName = arch + "/iperf3.exe";
                     process.StartInfo.Arguments = parameters;
+                    process.StartInfo.WorkingDirectory = m_Directory ?? string.Empty;
                     process.StartInfo.UseShellExecute = false;
                     process.StartInfo.CreateNoWindow = true;
                     process.StartInfo.RedirectStandardOutput = true;
@@ -264,7 +293,7 @@ namespace LorlaTo.Infrastructure.IperfServices
 
         #region Udp
 
-        public (double speed, double jitter) RunUdpDownloadSpeedTest(string host, ushort port, TimeSpan duration, uint limit, string parameters)
+        public (double bytesPerSecond, double packetsLossPercentage) RunUdpDownloadSpeedTest(string host, ushort port, TimeSpan duration, uint limit, string parameters)
         {
             if (host == null)
                 throw new ParameterException("host", host);
@@ -311,7 +340,7 @@ namespace LorlaTo.Infrastructure.IperfServices
             return (speed, jitter);
         }
 
-        public (double speed, double jitter) RunUdpUploadSpeedTest(string host, ushort port, TimeSpan duration, uint limit, string parameters)
+        public (double bytesPerSecond, double packetsLossPercentage) RunUdpUploadSpeedTest(string host, ushort port, TimeSpan duration, uint limit, string parameters)
         {
             if (host == null)
                 throw new ParameterException("host", host);
