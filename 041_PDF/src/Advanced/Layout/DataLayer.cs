@@ -175,7 +175,7 @@ namespace PDF.Advanced.Layout
 
             // The logo is PNG data and is only scaled down, never up. ScaleToFit keeps the aspect
             // ratio. For example, a 1046 x 300 logo becomes 523 x 150.
-            var logo = Image.GetInstance(data.Logo, ImageFormat.Png);
+            var logo = Images.GetInstance(data.Logo, ImageFormat.Png);
             logo.Alignment = Element.ALIGN_CENTER;
             if (logo.Width > 523 || logo.Height > 300)
                 logo.ScaleToFit(523, 300);
@@ -439,7 +439,7 @@ namespace PDF.Advanced.Layout
             p = ParagraphBuilder.GetText(string.Format(Lang.ADR_VSL_SUBHEADER, visualization.ParentSnapshot.ParentZone.Name, visualization.ParentSnapshot.Name), Fonts.TextFont);
 			p.Leading = 16;
 			
-            var image = Image.GetInstance(visualization.MapImage, ImageFormat.Png);
+            var image = Images.GetInstance(visualization.MapImage, ImageFormat.Png);
             image.Alignment = Element.ALIGN_CENTER;
             if (image.Width > 500 || image.Height > 350)
                 image.ScaleToFit(500, 350);
@@ -489,7 +489,7 @@ namespace PDF.Advanced.Layout
             p = ParagraphBuilder.GetText(Lang.ADR_VSL_LEGEND, Fonts.TextFont);
 			p.SpacingAfter = 3;
 			
-			image = Image.GetInstance(visualization.ScaleImage, ImageFormat.Png);
+			image = Images.GetInstance(visualization.ScaleImage, ImageFormat.Png);
             image.Alignment = Element.ALIGN_CENTER;
 			// The legend is always fitted into 380 x 25, even if it is smaller, unlike the map and
 			// logo.

@@ -219,7 +219,7 @@ namespace PDF.Quick.Layout
             Rectangle page = Document.PageSize;
             // The map is scaled only when it exceeds 800 by 460 points, so a smaller map keeps its
             // natural size.
-            Image image = Image.GetInstance(data.MapImage, ImageFormat.Png);
+            Image image = Images.GetInstance(data.MapImage, ImageFormat.Png);
             image.Alignment = Element.ALIGN_CENTER;
             if (800f < image.Width || 460f < image.Height)
             {
@@ -227,7 +227,7 @@ namespace PDF.Quick.Layout
             }
             Document.Add(image);
 
-            image = Image.GetInstance(data.ScaleImage, ImageFormat.Png);
+            image = Images.GetInstance(data.ScaleImage, ImageFormat.Png);
             image.Alignment = Element.ALIGN_CENTER;
             // The legend is always fitted to 240 by 25 points, scaling it up or down as needed.
             image.ScaleToFit(240f, 25f);
