@@ -1,9 +1,9 @@
 using BaseFramework.Core;
-using BaseFramework.Core.Diagnostics;
+using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
 using Newtonsoft.Json;
-using LorlaTo.Core;
-using LorlaTo.Core.Diagnostics;
+using LorlaTo.Base.Misc;
+using LorlaTo.Base.Services;
 using LorlaTo.Infrastructure.Analytics.Payload;
 using System;
 using System.Collections.Generic;
@@ -111,13 +111,20 @@ namespace LorlaTo.Infrastructure.Analytics
 
             if (m_Debug != null)
             {
-                m_Debug.Log(ImportanceType.Max, $"SoftMeter library version: {Marshal.PtrToStringAnsi(Methods.GetVersion())}");
+                m_Debug.Log(ImportanceType.Fatal, $"SoftMeter library version: {Marshal.PtrToStringAnsi(Methods.GetVersion())}");
             }
 
             // The handler is attached now, but the timer only runs after Start, so a provider that
             // never logs never flushes.
             m_Timer.Elapsed += Timer_Elapsed;
         }
+
+        /// <summary>
+        /// The form CompositionRoot registers: the settings come as one <see cref="ApiParams"/>.
+        /// </summary>
+        public GoogleAnalyticsServiceProvider(ApiParams apiParams, bool isDebugModeEnabled, IDebug debug = default(IDebug))
+            : this(apiParams.MeasurementId, apiParams.ApiSecret, apiParams.ClientId, apiParams.SubcriptionId, apiParams.SubscriptionType, apiParams.AppName, apiParams.AppVersion, apiParams.AppLicense, apiParams.AppEdition, isDebugModeEnabled, debug)
+        { }
 
         ~GoogleAnalyticsServiceProvider()
         {
@@ -187,7 +194,7 @@ namespace LorlaTo.Infrastructure.Analytics
                 Methods.EnableLogFile("LorlaTo", "");
                 if (m_Debug != null)
                 {
-                    m_Debug.Log(ImportanceType.Informational, $"SoftMeter log filename: {Marshal.PtrToStringAnsi(Methods.GetLogFileName())}");
+                    m_Debug.Log(ImportanceType.Info, $"SoftMeter log filename: {Marshal.PtrToStringAnsi(Methods.GetLogFileName())}");
                 }
                 if (m_SubcriptionId != null && m_SubscriptionType != null)
                 {
@@ -243,7 +250,7 @@ namespace LorlaTo.Infrastructure.Analytics
             {
                 if (m_Debug != null)
                 {
-                    m_Debug.Log(ImportanceType.Informational, $"Analytic Event: {name}");
+                    m_Debug.Log(ImportanceType.Info, $"Analytic Event: {name}");
                 }
             }
         }

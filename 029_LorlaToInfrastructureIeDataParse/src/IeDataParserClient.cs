@@ -5,8 +5,9 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
-using LorlaTo.Core.Data;
-using LorlaTo.Core.Data.Scan;
+using LorlaTo.Base.Entities;
+using LorlaTo.Base.Enums;
+using LorlaTo.Core.Scan;
 
 namespace LorlaTo.Infrastructure.IeDataParser
 {
@@ -68,7 +69,7 @@ namespace LorlaTo.Infrastructure.IeDataParser
                 if (m_IsLibraryLoaded)
                 {
                     // Only unload after Init loaded it; a failed load leaves nothing to release.
-                    Core.InteropLoader.Unload(Methods.DLL);
+                    Base.Misc.InteropLoader.Unload(Methods.DLL);
                     m_IsLibraryLoaded = false;
                 }
 
@@ -108,7 +109,7 @@ namespace LorlaTo.Infrastructure.IeDataParser
                 // parse IE
                 try
                 {
-                    m_Debug?.Log(ImportanceType.Trace,  $"Trying to parse information elements...");
+                    m_Debug?.Log(ImportanceType.Verbose,  $"Trying to parse information elements...");
 
                     // The lengths are passed separately because the arrays reach the native side
                     // as raw pointers. The returned JSON has the shape of ParsingResult. The
@@ -156,16 +157,16 @@ namespace LorlaTo.Infrastructure.IeDataParser
             {
                 try
                 {
-                    m_Debug?.Log(ImportanceType.Trace, $"Attempt to loading DLL: \"{Methods.DLL}\"");
+                    m_Debug?.Log(ImportanceType.Verbose, $"Attempt to loading DLL: \"{Methods.DLL}\"");
 
-                    Core.InteropLoader.Load(Methods.DLL);
+                    Base.Misc.InteropLoader.Load(Methods.DLL);
                     // The flag is set before SetLogLevel, so a failure there still counts the
                     // library as loaded, Parse proceeds, and Dispose unloads it.
                     m_IsLibraryLoaded = true;
 
                     Methods.SetLogLevel(0);
 
-                    m_Debug?.Log(ImportanceType.Trace, "Done.");
+                    m_Debug?.Log(ImportanceType.Verbose, "Done.");
                 }
                 catch (Exception e)
                 {
@@ -210,6 +211,7 @@ namespace LorlaTo.Infrastructure.IeDataParser
             catch(Exception e)
             {
                 m_Debug?.Log(ImportanceType.Warning, e, $"An error occurred while converting a json value.");
+                result = null;
             }
 
             return result;
@@ -221,13 +223,13 @@ namespace LorlaTo.Infrastructure.IeDataParser
             // Unknown.
             switch (value)
             {
-                case "[OFDM_802_11_A]":     return PhyType.Ofdm_80211a;
-                case "[HR_DSSS_802_11_B]":  return PhyType.HrDsss_80211b;
-                case "[ERP_802_11_G]":      return PhyType.Erp_80211g;
-                case "[HT_802_11_N]":       return PhyType.Ht_80211n;
-                case "[VHT_802_11_AC]":     return PhyType.Vht_80211ac;
-                case "[HE_802_11_AX]":      return PhyType.He_80211ax;
-                case "[EHT_802_11_BE]":     return PhyType.Eht_80211be;
+                case "[OFDM_802_11_A]":     return PhyType.A_Ofdm;
+                case "[HR_DSSS_802_11_B]":  return PhyType.B_HrDsss;
+                case "[ERP_802_11_G]":      return PhyType.G_Erp;
+                case "[HT_802_11_N]":       return PhyType.N_Ht;
+                case "[VHT_802_11_AC]":     return PhyType.Ac_Vht;
+                case "[HE_802_11_AX]":      return PhyType.Ax_He;
+                case "[EHT_802_11_BE]":     return PhyType.Be_Eht;
                 default:                    return PhyType.Unknown;
             }
         }
@@ -239,7 +241,7 @@ namespace LorlaTo.Infrastructure.IeDataParser
             if (value != null)
             {
                 // Tokens are '|'-separated and OR-combined, e.g. "[HT_802_11_N]|[VHT_802_11_AC]"
-                // yields Ht_80211n | Vht_80211ac. Null or empty input leaves Unknown; empty tokens
+                // yields N_Ht | Ac_Vht. Null or empty input leaves Unknown; empty tokens
                 // from "||" are skipped.
                 foreach (var v in value.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
                 {
@@ -254,7 +256,7 @@ namespace LorlaTo.Infrastructure.IeDataParser
         {
             switch (value)
             {
-                case "[NONE]":      return SecurityType.None;
+                case "[NONE]":      return SecurityType.Open;
                 case "[WEP]":       return SecurityType.Wep;
                 case "[WPA_PSK]":   return SecurityType.WpaPersonal;
                 case "[WPA_ENT]":   return SecurityType.WpaEnterprise;
@@ -297,7 +299,7 @@ namespace LorlaTo.Infrastructure.IeDataParser
                     log = Regex.Replace(log, @"(?<!\r)\n", "\r\n");
 
                     // write a log message
-                    m_Debug?.Log(ImportanceType.Trace, $"Log from IeDataParser library:\r\n\r\n" + log);
+                    m_Debug?.Log(ImportanceType.Verbose, $"Log from IeDataParser library:\r\n\r\n" + log);
                 }
             }
             catch(AccessViolationException e)
