@@ -73,12 +73,6 @@ namespace LorlaTo.Tests.Pdf
             var data = new PDF.Advanced.Report { Name = "HQ survey", SurveyorsName = "Ann", CompanyName = "", Logo = new Bitmap(200, 60) };
             var zone = new PDF.Advanced.Zone { Name = "Floor 1", MapSize = new SizeF(40, 25) };
             data.Add(zone);
-            var reporter = new Reporter();
-
-            // title, contents, general information and the zone
-            reporter.Prepare(data);
-            Assert.Equal(4, Export(reporter));
-
             for (var i = 0; i < 2; i++)
             {
                 var snapshot = new PDF.Advanced.Snapshot { Name = "Pass", StartTime = new DateTime(2024, 5, 1, 9 + i, 0, 0) };
@@ -89,10 +83,15 @@ namespace LorlaTo.Tests.Pdf
                 visualization.Add(new PDF.Advanced.Network { Name = "corp", Vendor = "Acme" });
                 snapshot.Add(visualization);
             }
+            var reporter = new Reporter();
+
+            // title, contents, general information, the zone, and per snapshot its page and its
+            // visualization's
+            reporter.Prepare(data);
+            Assert.Equal(8, Export(reporter));
+
             reporter.IsAdvancedReportIncludeTitlePage = false;
             reporter.IsAdvancedReportIncludeTocPage = false;
-
-            // general information, the zone, and per snapshot its page and its visualization's
             reporter.Prepare(data);
             Assert.Equal(6, Export(reporter));
         }

@@ -45,7 +45,8 @@ namespace PDF.Advanced.Layout
             if (font == null)
                 throw new ArgumentNullException(nameof(font), Errors.ARGUMENT_IS_NULL);
 
-            var result = new Paragraph(text, font);
+            // Built from one chunk even for empty text, since callers set actions on Chunks[0].
+            var result = new Paragraph(new Chunk(text, font));
             result.Alignment = Element.ALIGN_LEFT;
             return result;
         }
