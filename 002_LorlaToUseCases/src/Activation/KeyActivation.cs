@@ -43,7 +43,7 @@ namespace LorlaTo.UseCases.Activation
             var offline = false;
 
             bool retry;
-            // Each pass clears retry first, so only a ServerError whose handler sets retry causes
+            // Each pass clears retry first, so only a NoResponse whose handler sets retry causes
             // another round trip.
             do
             {
@@ -53,24 +53,24 @@ namespace LorlaTo.UseCases.Activation
                 // success whatever the engine returned.
                 if (key != m_Engine.ResetKey)
                 {
-                    m_Interaction.TrackResult(result == ActivationResultCode.Ok);
+                    m_Interaction.TrackResult(result == ActivationResultCode.Activated);
 
                     switch (result)
                     {
-                        case ActivationResultCode.Ok:
+                        case ActivationResultCode.Activated:
                         {
                             m_Interaction.HandleSuccess(m_Engine.License.CurrentLicenseType);
                             success = true;
                             break;
                         }
 
-                        case ActivationResultCode.LimitReachedError:
+                        case ActivationResultCode.MaxHids:
                         {
                             m_Interaction.HandleMaxHidsError();
                             break;
                         }
 
-                        case ActivationResultCode.ServerError:
+                        case ActivationResultCode.NoResponse:
                         {
                             // Both out values come from the user's choice; offline is kept after
                             // the loop ends, so the last choice decides.

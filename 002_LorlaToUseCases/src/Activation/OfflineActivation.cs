@@ -66,7 +66,7 @@ namespace LorlaTo.UseCases.Activation
                 // user instead of propagating to the caller.
                 try
                 {
-                    m_Debug.Log(ImportanceType.ForUser, "OfflineActivation: Get request.");
+                    m_Debug.Log(ImportanceType.Info, "OfflineActivation: Get request.");
                     var request = await m_Engine.GetRequest(key);
                     m_Storage.WriteRequest(filepath, request);
                 }
@@ -92,20 +92,20 @@ namespace LorlaTo.UseCases.Activation
                 // exceptions from storage or the engine reach the caller.
                 var response = m_Storage.ReadResponse(filepath);
 
-                m_Debug.Log(ImportanceType.ForUser, "OfflineActivation: Activate using response.");
+                m_Debug.Log(ImportanceType.Info, "OfflineActivation: Activate using response.");
                 var result = await m_Engine.ActivateUsingResponse(response);
-                // There is no ServerError branch here because no network retry applies offline;
+                // There is no NoResponse branch here because no network retry applies offline;
                 // unlisted codes fall to the generic error.
                 switch (result)
                 {
-                    case ActivationResultCode.Ok:
+                    case ActivationResultCode.Activated:
                     {
                         m_Interaction.HandleSuccess(m_Engine.License.CurrentLicenseType);
                         success = true;
                         break;
                     }
 
-                    case ActivationResultCode.LimitReachedError:
+                    case ActivationResultCode.MaxHids:
                     {
                         m_Interaction.HandleMaxHidsError();
                         break;
