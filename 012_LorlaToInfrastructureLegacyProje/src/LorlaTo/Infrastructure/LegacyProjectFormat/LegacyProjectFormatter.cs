@@ -15,7 +15,6 @@ using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;
 using LorlaTo.Core;
 using LorlaTo.Core.Data;
-using LorlaTo.Core.Data.MapProviders;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Core.Data.Survey;
 using LorlaTo.Core.Heatmaps.Shapes;
@@ -103,7 +102,7 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
             var group = null as AccessPointGroup;
             var report = null as ScanResult;
             var network = null as AccessPointScanResult;
-            var bssid = Mac.InvalidMac;
+            var bssid = Mac.Default;
             var ct = token ?? CancellationToken.None;
             var k = 5d;
 
@@ -125,7 +124,7 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                         // Fill project in
 
                         // Project
-                        project = new Project(management as ProjectManagement, card, Naming.GetLegalFrom(legacyProject.Name, Naming.Rule.Path))
+                        project = new Project(management as ProjectManagement, card, Naming.GetLegalFrom(legacyProject.Name, Naming.Rule.Project))
                         {
                             Description = Constraints.GetLegalDescriptionFrom(legacyProject.Description)
                         };
@@ -137,13 +136,13 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                             zonesWasFound++;
 
                             // Legacy zone
-                            zone = project.CreateZone(Naming.GetLegalFrom(legacyZone.Name, Naming.Rule.Content)) as Zone;
+                            zone = project.CreateZone(Naming.GetLegalFrom(legacyZone.Name, Naming.Rule.Zone)) as Zone;
                             zone.Description = Constraints.GetLegalDescriptionFrom(legacyZone.Description);
                             
                             // Legacy snapshots
                             foreach (var legacySnapshot in legacyZone.Snapshots)
                             {
-                                snapshot = (Snapshot)zone.CreateSnapshot(Naming.GetLegalFrom(legacySnapshot.Name, Naming.Rule.Content));
+                                snapshot = (Snapshot)zone.CreateSnapshot(Naming.GetLegalFrom(legacySnapshot.Name, Naming.Rule.Snapshot));
                                 snapshot.Description = Constraints.GetLegalDescriptionFrom(legacySnapshot.Description);
 
                                 // Map image
@@ -200,7 +199,7 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
 
                                             network.SecurityTypes = Convert(legacyNetwork.SecurityType, legacyProject.Version);
                                             network.Rssi = legacyNetwork.Rssi;
-                                            network.Noise = AccessPointParameters.GetDefaultValue(AccessPointParameterType.SgiNoise);
+                                            network.Noise = AccessPointParameters.GetDefaultValue(AccessPointParameterType.Noise);
                                             network.IeData = legacyNetwork.IeData;
                                             report.Registry.Set(network.Bssid, network);
                                         }
@@ -219,13 +218,13 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                                                 network.Transmit = legacyNetwork.TransmitRateBitsPerSec / 1000000d;
                                                 network.HttpDownload = legacyNetwork.HttpDownloadBitsPerSec / 1000000d;
                                                 network.HttpUpload = legacyNetwork.HttpUploadBitsPerSec / 1000000d;
-                                                network.IperfTcpDownload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.AutoTcpDownload);
-                                                network.IperfTcpUpload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.AutoTcpUpload);
-                                                network.IperfUdpDownloadLimit = AccessPointParameters.GetDefaultValue(AccessPointParameterType.AutoUdpDownloadLimit);
-                                                network.IperfUdpDownload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.AutoUdpDownloadLimit);
-                                                network.IperfUdpUploadLimit = AccessPointParameters.GetDefaultValue(AccessPointParameterType.AutoUdpUploadLimit);
-                                                network.IperfUdpUpload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.AutoUdpUploadLimit);
-                                                network.IperfUdpJitter = AccessPointParameters.GetDefaultValue(AccessPointParameterType.AutoUdpJitter);
+                                                network.IperfTcpDownload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfTcpDownload);
+                                                network.IperfTcpUpload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfTcpUpload);
+                                                network.IperfUdpDownloadLimit = AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpDownload);
+                                                network.IperfUdpDownload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpDownload);
+                                                network.IperfUdpUploadLimit = AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpUpload);
+                                                network.IperfUdpUpload = AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpUpload);
+                                                network.IperfUdpJitter = AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpJitter);
                                             }
                                         }
 
@@ -278,7 +277,7 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                                 // Custom groups
                                 foreach (var g in legacySnapshot.CustomGroups)
                                 {
-                                    group = snapshot.CreateAccessPointGroup(Naming.GetLegalFrom(g.Key, Naming.Rule.Anything));
+                                    group = snapshot.CreateAccessPointGroup(Naming.GetLegalFrom(g.Key, Naming.Rule.Common));
                                     foreach(var b in g.Value)
                                     {
                                         if (Mac.TryParse(b, out bssid))
@@ -332,7 +331,7 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                         // Check zones
                         if (0 < zonesWasFound && 0 == project.Zones.Count)
                         {
-                            throw new ProjectImportingException(ProjectImportingErrorType.InvalidHeatmap);
+                            throw new ProjectImportingException(ProjectImportingErrorType.NoZoneImported);
                         }
 
                         // Mark project's structure as completed
@@ -340,7 +339,7 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                     }
                     else
                     {
-                        throw new ProjectImportingException(ProjectImportingErrorType.InvalidFile);
+                        throw new ProjectImportingException(ProjectImportingErrorType.LegacyProjectDeserializitionFailure);
                     }
                 }
             }
@@ -428,7 +427,7 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                 case 0:
                 {
                     var newValue = (AccessPointType)(int)value;
-                    return (AccessPointType)(AccessPointType.Adhoc == newValue ? AccessPointType.Infrastructure : newValue + 1);
+                    return (AccessPointType)(AccessPointType.AdHoc == newValue ? AccessPointType.Infrastructure : newValue + 1);
                 }
                 case 1:
                 default:
@@ -477,11 +476,11 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                     {
                         case 0: return LorlaTo.Base.Enums.SecurityType.Open;
                         case 1: return LorlaTo.Base.Enums.SecurityType.Wep;
-                        case 2: return LorlaTo.Base.Enums.SecurityType.Psk;
-                        case 3: return LorlaTo.Base.Enums.SecurityType.Eap;
-                        case 4: return LorlaTo.Base.Enums.SecurityType.PreRsn;
-                        case 5: return LorlaTo.Base.Enums.SecurityType.PrePsk;
-                        case 6: return LorlaTo.Base.Enums.SecurityType.PreEap;
+                        case 2: return LorlaTo.Base.Enums.SecurityType.Wpa2Personal;
+                        case 3: return LorlaTo.Base.Enums.SecurityType.Wpa2Enterprise;
+                        case 4: return LorlaTo.Base.Enums.SecurityType.WpaEnterprise;
+                        case 5: return LorlaTo.Base.Enums.SecurityType.WpaPersonal;
+                        case 6: return LorlaTo.Base.Enums.SecurityType.WpaEnterprise;
                         default: return LorlaTo.Base.Enums.SecurityType.Unknown;
                     }
                 }
@@ -492,11 +491,11 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                     {
                         case 0: return LorlaTo.Base.Enums.SecurityType.Open;
                         case 1: return LorlaTo.Base.Enums.SecurityType.Wep;
-                        case 2: return LorlaTo.Base.Enums.SecurityType.Psk;
-                        case 3: return LorlaTo.Base.Enums.SecurityType.PreRsn;
-                        case 4: return LorlaTo.Base.Enums.SecurityType.Eap;
-                        case 5: return LorlaTo.Base.Enums.SecurityType.PreEap;
-                        case 6: return LorlaTo.Base.Enums.SecurityType.PrePsk;
+                        case 2: return LorlaTo.Base.Enums.SecurityType.Wpa2Personal;
+                        case 3: return LorlaTo.Base.Enums.SecurityType.WpaEnterprise;
+                        case 4: return LorlaTo.Base.Enums.SecurityType.Wpa2Enterprise;
+                        case 5: return LorlaTo.Base.Enums.SecurityType.WpaEnterprise;
+                        case 6: return LorlaTo.Base.Enums.SecurityType.WpaPersonal;
                         case 7: return LorlaTo.Base.Enums.SecurityType.Unknown;
                         default: return LorlaTo.Base.Enums.SecurityType.Unknown;
                     }
@@ -524,7 +523,7 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                     { "LorlaTo.SurveyData", "LorlaTo.Infrastructure.LegacyProjectFormat.Types.Snapshot" },
                     { "LorlaTo.Core.Survey.Legacy.Snapshot", "LorlaTo.Infrastructure.LegacyProjectFormat.Types.Snapshot" },
                     { "LorlaTo.PointNS", "LorlaTo.Infrastructure.LegacyProjectFormat.Types.Vertex" },
-                    { "LorlaTo.DataPoint", "LorlaTo.Infrastructure.Types.Survey.Vertex" },
+                    { "LorlaTo.DataPoint", "LorlaTo.Infrastructure.LegacyProjectFormat.Types.Vertex" },
                     { "LorlaTo.Survey.DataPoint", "LorlaTo.Infrastructure.LegacyProjectFormat.Types.Vertex" },
                     { "LorlaTo.Survey.II.Vertex", "LorlaTo.Infrastructure.LegacyProjectFormat.Types.Vertex" },
                     { "LorlaTo.Core.Survey.Legacy.Vertex", "LorlaTo.Infrastructure.LegacyProjectFormat.Types.Vertex" },
