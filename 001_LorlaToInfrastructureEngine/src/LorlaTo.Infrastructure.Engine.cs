@@ -350,12 +350,12 @@ namespace LorlaTo.Infrastructure.Engine
         {
             switch (band)
             {
-                case BandType.Band2_4GHz:
+                case BandType.Band24:
                     // These are nominal band values in MHz; any other band type throws.
                     return 2400;
-                case BandType.Band5GHz:
+                case BandType.Band5:
                     return 5000;
-                case BandType.Band6GHz:
+                case BandType.Band6:
                     return 6000;
                 default: throw new ParameterException("band", band);
             }

@@ -537,7 +537,7 @@ namespace LorlaTo.Infrastructure.Engine
 
                     // The signal ceiling is the span between transmit power and the minimum
                     // receive level, so propagation beyond that loss is not traced.
-                    Methods.SetMaxLevelOfSignal(c, -(float)(AccessPointParameters.GetMinValue(AccessPointParameterType.RxLevel) - truePower));
+                    Methods.SetMaxLevelOfSignal(c, -(float)(AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi) - truePower));
 
                     Methods.SetInvestigateArea(c,
                         (float)FloorToStep(viewport.Begin.X, mStep),
@@ -637,10 +637,10 @@ namespace LorlaTo.Infrastructure.Engine
                             // A zero value means no signal was computed there and maps to the
                             // minimum receive level; otherwise the loss is subtracted from the
                             // band power.
-                            grid[i, j][AccessPointParameterType.RxLevel] =
-                                array[pos] == 0 ? AccessPointParameters.GetMinValue(AccessPointParameterType.RxLevel) :
+                            grid[i, j][AccessPointParameterType.Rssi] =
+                                array[pos] == 0 ? AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi) :
                                                   AccessPointParameters.Normalize(
-                                                                                AccessPointParameterType.RxLevel,
+                                                                                AccessPointParameterType.Rssi,
                                                                                 baseBandPower - array[pos]);
                             pos += m_Multiplier;
                         }

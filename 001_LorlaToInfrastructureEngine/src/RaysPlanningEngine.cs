@@ -218,8 +218,8 @@ namespace LorlaTo.Infrastructure.Engine
         /// empty, because First throws otherwise.
         /// </summary>
         public static PathGeometry GetPathGeometry(IEnumerable<Core.Heatmaps.Shapes.Point> collection) => new PathGeometry(Enumerable.Repeat(new PathFigure(
-                                                                                                                           collection.First(),
-                                                                                                                           collection.Skip(1).Select(o => new LineSegment(o, true)),
+                                                                                                                           (System.Windows.Point)collection.First(),
+                                                                                                                           collection.Skip(1).Select(o => new LineSegment((System.Windows.Point)o, true)),
                                                                                                                            true), 1),
                                                                                                                            FillRule.EvenOdd,
                                                                                                                            Transform.Identity);
@@ -311,7 +311,7 @@ namespace LorlaTo.Infrastructure.Engine
         /// <summary>
         /// Возвращает описание значимой части текущего экземпляра.
         /// </summary>
-        private string GetDebuggerDisplay() => DebuggerDisplayHelper.GetDebugName(this).AndNamed(nameof(Begin), m_Begin, valueRequired: true)
-                                                                                      .AndNamed(nameof(End), m_End, valueRequired: true);
+        private string GetDebuggerDisplay() => DebuggerDisplayHelper.GetDebugName(this).AndNamed(nameof(Begin), m_Begin, assert: true)
+                                                                                      .AndNamed(nameof(End), m_End, assert: true);
     }
 }
