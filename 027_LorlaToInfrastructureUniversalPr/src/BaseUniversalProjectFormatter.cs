@@ -256,7 +256,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         /// Returns names in id order, or an empty list when the table is absent. whereClause is
         /// inserted verbatim and must start with its own keyword, such as "where".
         /// </summary>
-        protected static List<String> ReadOrderedNames(SQLiteConnection connection, String table, String nameColumn, String idColumn, String whereClause)
+        protected static List<String> ReadOrderedNames(SQLiteConnection connection, String table, String nameColumn, String idColumn, String whereClause = null)
         {
             var list = new List<String>();
 
@@ -276,7 +276,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         /// case-insensitive name first, then remaining ones by position. If the leftovers differ in
         /// count they stay unpaired, so the result may be shorter than either list.
         /// </summary>
-        protected static List<(String Name, T Entity)> MatchStoredNames<T>(IList<String> storedNames, IList<T> entities, Func<T, String> getName)
+        protected static List<(String StoredName, T Item)> MatchStoredNames<T>(IList<String> storedNames, IList<T> entities, Func<T, String> getName)
         {
             var matches = new List<(String, T)>();
 
@@ -392,7 +392,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
             }
             catch (Exception e)
             {
-                throw new ProjectImportingException(ProjectImportingErrorType.Unhandled, e);
+                throw new ProjectImportingException(ProjectImportingErrorType.Unknown, e);
             }
         }
 
@@ -643,7 +643,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
             }
             else
             {
-                bytes = ImageManagement.GetImageBytes(image, ImageManagement.ImageFormat.PNG);
+                bytes = ImageManagement.GetImageBytes(image, ImageManagement.ImageFormat.Png);
                 asset = bytes != null ? name + ".png" : String.Empty;
             }
 
@@ -663,9 +663,9 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
             switch (value.ToLower())
             {
                 case "lorlato for windows": return OsType.Windows;
-                case "lorlato for mac": return OsType.Mac_OS;
+                case "lorlato for mac": return OsType.Mac;
                 case "lorlato for android": return OsType.Android;
-                case "lorlato for ios": return OsType.iOS;
+                case "lorlato for ios": return OsType.Ios;
             }
 
             return (OsType)(-1);
@@ -677,18 +677,18 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         /// </summary>
         protected static PhyType ParsePhyTypes(String value)
         {
-            var result = PhyType.Undefined;
+            var result = PhyType.Unknown;
 
             foreach (var type in value.ToLower().Split('/'))
                 switch (type)
                 {
-                    case "a": result |= PhyType.Type80211a; break;
-                    case "b": result |= PhyType.Type80211b; break;
-                    case "g": result |= PhyType.Type80211g; break;
-                    case "n": result |= PhyType.Type80211n; break;
-                    case "ac": result |= PhyType.Type80211ac; break;
-                    case "ax": result |= PhyType.Type80211ax; break;
-                    case "be": result |= PhyType.Type80211be; break;
+                    case "a": result |= PhyType.A_Ofdm; break;
+                    case "b": result |= PhyType.B_HrDsss; break;
+                    case "g": result |= PhyType.G_Erp; break;
+                    case "n": result |= PhyType.N_Ht; break;
+                    case "ac": result |= PhyType.Ac_Vht; break;
+                    case "ax": result |= PhyType.Ax_He; break;
+                    case "be": result |= PhyType.Be_Eht; break;
                 }
 
             return result;
@@ -708,13 +708,13 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     String code;
                     switch (one)
                     {
-                        case PhyType.Type80211a: code = "a"; break;
-                        case PhyType.Type80211b: code = "b"; break;
-                        case PhyType.Type80211g: code = "g"; break;
-                        case PhyType.Type80211n: code = "n"; break;
-                        case PhyType.Type80211ac: code = "ac"; break;
-                        case PhyType.Type80211ax: code = "ax"; break;
-                        case PhyType.Type80211be: code = "be"; break;
+                        case PhyType.A_Ofdm: code = "a"; break;
+                        case PhyType.B_HrDsss: code = "b"; break;
+                        case PhyType.G_Erp: code = "g"; break;
+                        case PhyType.N_Ht: code = "n"; break;
+                        case PhyType.Ac_Vht: code = "ac"; break;
+                        case PhyType.Ax_He: code = "ax"; break;
+                        case PhyType.Be_Eht: code = "be"; break;
 
                         default: code = null; break;
                     }

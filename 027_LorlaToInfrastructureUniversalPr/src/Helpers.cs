@@ -10,6 +10,7 @@ using System.Windows.Media.Imaging;
 using BaseFramework.Core.Diagnostics;
 using BaseFramework.Core.Exceptions;
 
+using LorlaTo.Base.Entities;
 using LorlaTo.Core;
 using LorlaTo.Core.Data;
 
@@ -449,7 +450,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
             else
             {
                 // Otherwise the decoded image is encoded again; the asset name gets .png.
-                bytes = ImageManagement.GetImageBytes(image);
+                bytes = ImageManagement.GetImageBytes(image, ImageManagement.ImageFormat.Png);
                 // On failure the asset name is empty and the method returns false.
                 asset = (bytes != null) ? $"{name}.png" : String.Empty;
             }

@@ -47,7 +47,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 			if (antProvider == null)
 				throw new ParameterException("antProvider", (object) antProvider);
 
-			m_Names = base.m_Names as PlanningNames;
+			m_Names = u as PlanningNames;
 			m_AntennaFormatter = antFormatter;
 			m_AntennaProvider = antProvider;
 		}
@@ -79,7 +79,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 							card,
 							Naming.GetLegalFrom(row.GetStringOrDefault(m_Names.Col_Projects_Name, ""), Naming.Rule.Project))
 						{
-							Description = row.GetStringOrDefault(m_Names.Col_Projects_Description, "").GetLegalDescriptionFrom(),
+							Description = GetLegalDescriptionFrom(row.GetStringOrDefault(m_Names.Col_Projects_Description, "")),
 							Os = ParseOsType(row.GetStringOrDefault(m_Names.Col_Projects_Author, "")),
 							ChangingTime = row.GetDateTimeOrDefault(m_Names.Col_Projects_ChangingTime, DateTime.UtcNow),
 							CreationTime = new DateTime(Math.Min(row.GetDateTimeOrDefault(m_Names.Col_Projects_CreationTime, DateTime.UtcNow).Ticks, 
@@ -89,7 +89,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 
 						project.WallMaterialsJSON = ReadJsonFile(root, "WallMaterials.json");
 
-						if (purpose != ProjectImportPurposeType.Metadata)
+						if (purpose != ProjectImportPurposeType.Details)
 						{
 							project.RouterModelsJSON = ReadJsonFile(root, "RouterModels.json");
 						}
@@ -97,7 +97,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 						var buildings = ReadBuildings(connection, project, id, version, token);
 
 						Dictionary<long, Antenna> antennas;
-						if (purpose == ProjectImportPurposeType.Metadata)
+						if (purpose == ProjectImportPurposeType.Details)
 						{
 							project.HasDeferredScanData = true;
 							antennas = new Dictionary<long, Antenna>();
@@ -113,19 +113,19 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 
 						if (0 < zoneRowCount && importedZoneCount == 0)
 						{
-							throw new ProjectImportingException(ProjectImportingErrorType.NoZones);
+							throw new ProjectImportingException(ProjectImportingErrorType.NoZoneImported);
 						}
 
 						// Ensure the project is valid after formatting.
 						project.MarkAsCompleted();
 						break;
 					}
-					throw new ProjectImportingException(ProjectImportingErrorType.UnsupportedVersion);
+					throw new ProjectImportingException(ProjectImportingErrorType.ProjectVersionUnsupported);
 				}
 			}
 
 			if (project == null) {
-				throw new ProjectImportingException (ProjectImportingErrorType.DatabaseError);
+				throw new ProjectImportingException (ProjectImportingErrorType.NoProjectImported);
 			}
 
 			return project;
@@ -152,7 +152,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 			double x, y;
 			long id;
 
-			var metadataOnly = purpose == ProjectImportPurposeType.Metadata;
+			var metadataOnly = purpose == ProjectImportPurposeType.Details;
 			zoneRowCount = 0;
 			importedZoneCount = 0;
 
@@ -168,7 +168,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 					zoneRowCount++;
 					id = row.GetLongOrDefault(m_Names.Col_Zones_Id, 0L);
 					zone = (Zone) project.CreateZone (Naming.GetLegalFrom (row.GetStringOrDefault (m_Names.Col_Zones_Name, ""), Naming.Rule.Zone));
-					zone.Description = row.GetStringOrDefault (m_Names.Col_Zones_Description, "").GetLegalDescriptionFrom();
+					zone.Description = GetLegalDescriptionFrom(row.GetStringOrDefault (m_Names.Col_Zones_Description, ""));
 					var hasPreviewFile = metadataOnly && project.Card != null && project.Card.HasZonePreviewImage(zone.Name);
 					if (!hasPreviewFile)
 					{
@@ -338,7 +338,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 			Snapshot snapshot;
 			long id;
 
-			var metadataOnly = purpose == ProjectImportPurposeType.Metadata;
+			var metadataOnly = purpose == ProjectImportPurposeType.Details;
 
 			if (IsTableExists(connection, m_Names.Table_Snapshots))
 			{
@@ -350,7 +350,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 				{
 					id = row.GetLongOrDefault(m_Names.Col_Snapshots_Id, 0L);
 					snapshot = (Snapshot)zone.CreateSnapshot(Naming.GetLegalFrom(row.GetStringOrDefault(m_Names.Col_Snapshots_Name, ""), Naming.Rule.Snapshot));
-					snapshot.Description = row.GetStringOrDefault (m_Names.Col_Snapshots_Description, "").GetLegalDescriptionFrom();
+					snapshot.Description = GetLegalDescriptionFrom(row.GetStringOrDefault (m_Names.Col_Snapshots_Description, ""));
 					snapshot.IsMerged = row.GetBooleanOrDefault (m_Names.Col_Snapshots_IsMerged, false);
 					snapshot.Id = row.GetGuidOrDefault(m_Names.Col_Snapshots_SnapshotGuid, default(Guid));
 
@@ -661,7 +661,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 					building = new Building (
 						project,
 						Naming.GetLegalFrom (row.GetStringOrDefault (m_Names.Col_Buildings_Name, "")));
-					building.Description = row.GetStringOrDefault (m_Names.Col_Buildings_Description, "").GetLegalDescriptionFrom();
+					building.Description = GetLegalDescriptionFrom(row.GetStringOrDefault (m_Names.Col_Buildings_Description, ""));
 
 					if (version >= 6) {
 						building.ChangingTime = row.GetDateTimeOrDefault (m_Names.Col_Buildings_ChangingTime, DateTime.UtcNow);
@@ -1166,13 +1166,13 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 		{
 			switch (type)
 			{
-				case BandType._24:
+				case BandType.Band24:
 					encode = "0";
 					break;
-				case BandType._5:
+				case BandType.Band5:
 					encode = "1";
 					break;
-				case BandType._6:
+				case BandType.Band6:
 					encode = "2";
 					break;
 				default:
@@ -1186,19 +1186,19 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 			switch (type)
 			{
 				case 0:
-					decode = BandType._24;
+					decode = BandType.Band24;
 					break;
 				case 1:
-					decode = BandType._5;
+					decode = BandType.Band5;
 					break;
 				case 2:
-					decode = BandType._6;
+					decode = BandType.Band6;
 					break;
 				default:
-					decode = BandType.Undefined;
+					decode = BandType.Unknown;
 					break;
 			}
-			return decode != BandType.Undefined;
+			return decode != BandType.Unknown;
 		}
 
 		private String EncodeBandChannelWidth(Int32 channel)
@@ -1270,11 +1270,11 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 		{
 			switch (type)
 			{
-				case 1: return MaterialType.Brick;
-				case 2: return MaterialType.Concrete;
-				case 3: return MaterialType.Metal;
-				case 4: return MaterialType.Wood;
-				default: return MaterialType.Empty;
+				case 1: return MaterialType.Wall;
+				case 2: return MaterialType.Door;
+				case 3: return MaterialType.Window;
+				case 4: return MaterialType.Shelf;
+				default: return MaterialType.None;
 			}
 		}
 

@@ -5,8 +5,6 @@ using System.IO;
 using System.Linq;
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
-using System.Ext;
-using System.Linq.Ext;
 using System.Threading;
 using System.Data.Common;
 using System.Data.SQLite;
@@ -63,11 +61,11 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     version = row.GetLongOrDefault(m_Names.Col_Projects_Version, 0);
 
                     if (!IsProjectVersionSupported(version))
-                        throw new ProjectImportingException(ProjectImportingErrorType.UnsupportedFormat);
+                        throw new ProjectImportingException(ProjectImportingErrorType.ProjectVersionUnsupported);
 
                     p = new Project(management as ProjectManagement, card,
-                        Constraints.Naming.GetLegalFrom(row.GetStringOrDefault(m_Names.Col_Projects_Name, ""), Constraints.Naming.Rule.LocationName));
-                    p.Description = row.GetStringOrDefault(m_Names.Col_Projects_Description, "").GetLegalDescriptionFrom();
+                        Constraints.Naming.GetLegalFrom(row.GetStringOrDefault(m_Names.Col_Projects_Name, ""), Constraints.Naming.Rule.Project));
+                    p.Description = Constraints.GetLegalDescriptionFrom(row.GetStringOrDefault(m_Names.Col_Projects_Description, ""));
                     p.Os = ParseOsType(row.GetStringOrDefault(m_Names.Col_Projects_Author, ""));
                     p.ChangingTime = row.GetDateTimeOrDefault(m_Names.Col_Projects_ChangingTime, DateTime.UtcNow);
                     // Creation time is clamped so it never falls after the changing time. For
@@ -82,7 +80,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     // For a rename-only import, scan data is not loaded. The snapshots only get
                     // counts and survey intervals, and the project is flagged so that it cannot be
                     // exported through WriteProject.
-                    if (purpose == ProjectImportPurposeType.ForRename)
+                    if (purpose == ProjectImportPurposeType.Details)
                         p.HasDeferredScanData = true;
                     else if (IsTableExists(connection, m_Names.Table_DataPoints))
                         totalPoints = CountAllDataPoints(connection);
@@ -98,7 +96,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     // none had a map), the import fails. An empty project is not returned in that
                     // case. A file with no zone rows at all still imports.
                     if (0 < zoneRowCount && 0 == importedZoneCount)
-                        throw new ProjectImportingException(ProjectImportingErrorType.AllZonesImportFailed);
+                        throw new ProjectImportingException(ProjectImportingErrorType.NoZoneImported);
 
                     p.MarkAsCompleted();
 
@@ -111,7 +109,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
             }
 
             if (p == null)
-                throw new ProjectImportingException(ProjectImportingErrorType.NoProject);
+                throw new ProjectImportingException(ProjectImportingErrorType.NoProjectImported);
 
             // Cancellation is checked once more after the whole project is built. A late cancel
             // therefore discards the result instead of returning it.
@@ -129,7 +127,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                 {
                     var bssid = row.GetMacOrDefault(m_Names.Col_Aliases_Bssid, default(Mac));
                     // Aliases are cut to 32 characters. A missing BSSID becomes the default MAC.
-                    var alias = row.GetStringOrDefault(m_Names.Col_Aliases_Alias, "").TrimToLength(32);
+                    var alias = Constraints.TrimToLength(row.GetStringOrDefault(m_Names.Col_Aliases_Alias, ""), 32);
                     project.AliasStorageDefault.Set(bssid, alias);
                 }
             }
@@ -155,8 +153,8 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                 {
                     zoneRowCount++;
                     dbKey = row.GetLongOrDefault(m_Names.Col_Zones_Id, 0);
-                    zone = (Zone) project.CreateZone(Constraints.Naming.GetLegalFrom(row.GetStringOrDefault(m_Names.Col_Zones_Name, ""), Constraints.Naming.Rule.SurveyZoneName));
-                    zone.Description= row.GetStringOrDefault(m_Names.Col_Zones_Description, "").GetLegalDescriptionFrom();
+                    zone = (Zone) project.CreateZone(Constraints.Naming.GetLegalFrom(row.GetStringOrDefault(m_Names.Col_Zones_Name, ""), Constraints.Naming.Rule.Zone));
+                    zone.Description= Constraints.GetLegalDescriptionFrom(row.GetStringOrDefault(m_Names.Col_Zones_Description, ""));
 
                     ReadMap(connection, row.GetLongOrDefault(m_Names.Col_Zones_MapId, 0), zone, catalog);
 
@@ -282,7 +280,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         {
             Snapshot snapshot;
             long dbKey;
-            var skipDataPoints = purpose == ProjectImportPurposeType.ForRename;
+            var skipDataPoints = purpose == ProjectImportPurposeType.Details;
             int dataPointCount;
             DateTime deferredBegin;
             DateTime deferredEnd;
@@ -295,8 +293,8 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     m_Names.Table_Snapshots, m_Names.Col_Snapshots_ZoneId, zoneId, m_Names.Col_Snapshots_Id), CommandBehavior.Default))
                 {
                     dbKey = row.GetLongOrDefault(m_Names.Col_Snapshots_Id, 0);
-                    snapshot = (Snapshot) zone.CreateSnapshot(Constraints.Naming.GetLegalFrom(row.GetStringOrDefault(m_Names.Col_Snapshots_Name, ""), Constraints.Naming.Rule.SnapshotName));
-                    snapshot.Description = row.GetStringOrDefault(m_Names.Col_Snapshots_Description, "").GetLegalDescriptionFrom();
+                    snapshot = (Snapshot) zone.CreateSnapshot(Constraints.Naming.GetLegalFrom(row.GetStringOrDefault(m_Names.Col_Snapshots_Name, ""), Constraints.Naming.Rule.Snapshot));
+                    snapshot.Description = Constraints.GetLegalDescriptionFrom(row.GetStringOrDefault(m_Names.Col_Snapshots_Description, ""));
                     snapshot.IsMerged = row.GetBooleanOrDefault(m_Names.Col_Snapshots_IsMerged, false);
                     snapshot.Id = row.GetGuidOrDefault(m_Names.Col_Snapshots_SnapshotGuid, default(Guid));
 
@@ -525,9 +523,9 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     ap.Ssid = row.GetStringOrDefault(m_Names.Col_AccessPointSnapshots_Ssid, "");
                     // Any stored type other than the Managed value, including a missing one, is
                     // read as Standalone.
-                    ap.Type = (long) AccessPointType.Managed == row.GetLongOrDefault(m_Names.Col_AccessPointSnapshots_Type, 0)
-                        ? AccessPointType.Managed
-                        : AccessPointType.Standalone;
+                    ap.Type = (long) AccessPointType.Infrastructure == row.GetLongOrDefault(m_Names.Col_AccessPointSnapshots_Type, 0)
+                        ? AccessPointType.Infrastructure
+                        : AccessPointType.AdHoc;
                     chanBase = (int) row.GetLongOrDefault(m_Names.Col_AccessPointSnapshots_ChannelPrimary, 0);
                     chanPrimary = (int) row.GetLongOrDefault(m_Names.Col_AccessPointSnapshots_ChannelCenter, 0);
                     chanWidth = ParseChannelWidth(row.GetStringOrDefault(m_Names.Col_AccessPointSnapshots_ChannelWidth, ""));
@@ -536,7 +534,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     ap.Channel = GetChannel(chanBase, chanPrimary, chanBand);
                     ap.PhyTypes = ParsePhyTypes(row.GetStringOrDefault(m_Names.Col_AccessPointSnapshots_PhyTypes, ""));
                     ap.SecurityTypes = SecurityTypeHelpers.TryParse(row.GetStringOrDefault(m_Names.Col_AccessPointSnapshots_Security, ""), out st)
-                            ? st : SecurityType.DefaultValue;
+                            ? st : SecurityType.Unknown;
                     ap.Rssi = row.GetDoubleOrDefault(m_Names.Col_AccessPointSnapshots_Rssi,
                         AccessPointParameters.GetDefaultValue(AccessPointParameterType.Rssi));
                     ap.Noise = row.GetDoubleOrDefault(m_Names.Col_AccessPointSnapshots_Noise,
@@ -564,21 +562,21 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                         ap.Transmit = row.GetDoubleOrDefault(m_Names.Col_ActiveScanResults_Transmit,
                             AccessPointParameters.GetDefaultValue(AccessPointParameterType.Transmit));
                         ap.HttpDownload = row.GetDoubleOrDefault(m_Names.Col_ActiveScanResults_Download,
-                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.HttpDownload));
+                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.Download));
                         ap.HttpUpload = row.GetDoubleOrDefault(m_Names.Col_ActiveScanResults_Upload,
-                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.HttpUpload));
+                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.Upload));
                         ap.IperfTcpDownload = row.GetDoubleOrDefault(m_Names.Col_ActiveScanResults_IperfTcpDownload,
                             AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfTcpDownload));
                         ap.IperfTcpUpload = row.GetDoubleOrDefault(m_Names.Col_ActiveScanResults_IperfTcpUpload,
                             AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfTcpUpload));
                         ap.IperfUdpDownloadLimit = row.GetDoubleOrDefault(m_Names.Col_ActiveScanResults_IperfUdpDownloadLimit,
-                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpDownloadLimit));
+                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpDownload));
                         ap.IperfUdpDownload = row.GetDoubleOrDefault(m_Names.Col_ActiveScanResults_IperfUdpDownload,
-                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpDownloadLimit));
+                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpDownload));
                         ap.IperfUdpUploadLimit = row.GetDoubleOrDefault(m_Names.Col_ActiveScanResults_IperfUdpUploadLimit,
-                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpUploadLimit));
+                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpUpload));
                         ap.IperfUdpUpload = row.GetDoubleOrDefault(m_Names.Col_ActiveScanResults_IperfUdpUpload,
-                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpUploadLimit));
+                            AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpUpload));
                         // Jitter is stored in seconds and held in milliseconds. For example, 0.004
                         // becomes 4. The default is divided by 1000 first, so a missing value
                         // still comes back as the plain default after the multiplication.
@@ -687,7 +685,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     m_Names.Col_AccessPointGroups_SnapshotId, snapshotId), CommandBehavior.Default))
                 {
                     dbKey = row.GetLongOrDefault(m_Names.Col_AccessPointGroups_Id, 0);
-                    gr = snapshot.CreateAccessPointGroup(Constraints.Naming.GetLegalFrom(row.GetStringOrDefault(m_Names.Col_AccessPointGroups_Name, ""), Constraints.Naming.Rule.GroupName));
+                    gr = snapshot.CreateAccessPointGroup(Constraints.Naming.GetLegalFrom(row.GetStringOrDefault(m_Names.Col_AccessPointGroups_Name, ""), Constraints.Naming.Rule.Common));
 
                     ReadAccessPointGroupElements(connection, gr, dbKey);
 
@@ -739,10 +737,10 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
             BandType bandType, band;
             band = wifiband switch
             {
-                0 => BandType.TwoPointFiveGHz,
-                1 => BandType.FiveGHz,
-                2 => BandType.SixGHz,
-                _ => BandType.Undefined
+                0 => BandType.Band24,
+                1 => BandType.Band5,
+                2 => BandType.Band6,
+                _ => BandType.Unknown
             };
 
             bandType = band;
@@ -751,14 +749,14 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
             // then the band-aware one.
             if (1000 <= baseFrequency)
                 s = baseFrequency;
-            else if (band != BandType.Undefined
+            else if (band != BandType.Unknown
                      || !Channel.TryConvertLegacyNumberToFrequency(baseFrequency, out s))
                 if (!Channel.TryConvertNumberToFrequency(baseFrequency, bandType, out s))
                     s = 0;
 
             if (1000 <= primaryFrequency)
                 p = primaryFrequency;
-            else if (band != BandType.Undefined
+            else if (band != BandType.Unknown
                      || !Channel.TryConvertLegacyNumberToFrequency(primaryFrequency, out p))
                 if (!Channel.TryConvertNumberToFrequency(primaryFrequency, bandType, out p))
                     p = 0;
@@ -926,7 +924,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                 WriteRow(connection, table, item);
             }
 
-            if (snapshot.ActiveScanTargetCurrent.Type == ActiveScanTargetType.SelectedSsids)
+            if (snapshot.ActiveScanTargetCurrent.Type == ActiveScanTargetType.ForSelected)
             {
                 foreach (string ssid in snapshot.ActiveScanTargetCurrent.Ssids)
                 {
@@ -938,7 +936,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     WriteRow(connection, table, item);
                 }
             }
-            else if (snapshot.ActiveScanTargetCurrent.Type == ActiveScanTargetType.CurrentSsid)
+            else if (snapshot.ActiveScanTargetCurrent.Type == ActiveScanTargetType.ForCurrent)
             {
                 table = m_Names.Table_ActiveScanNetworks;
                 item = new Dictionary<string, object> { { m_Names.Col_ActiveScanNetworks_SnapshotId, snapshotDbKey.ToString() } };
@@ -1035,7 +1033,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     {m_Names.Col_AccessPointSnapshots_ChannelCenter, ap.Channel.PrimaryNumber.ToString()},
                     {m_Names.Col_AccessPointSnapshots_ChannelWidth, "MHZ_" + (int) ap.Channel.PrimaryWidth},
                     {m_Names.Col_AccessPointSnapshots_IeData, ap.IeData},
-                    {m_Names.Col_AccessPointSnapshots_Type, Convert.ToInt32(ap.Type == AccessPointType.Managed).ToString()},
+                    {m_Names.Col_AccessPointSnapshots_Type, Convert.ToInt32(ap.Type == AccessPointType.Infrastructure).ToString()},
                     {m_Names.Col_AccessPointSnapshots_PhyTypes, Encode(ap.PhyTypes)},
                     {m_Names.Col_AccessPointSnapshots_Security, SecurityTypeHelpers.Encode(ap.SecurityTypes)},
                     {m_Names.Col_AccessPointSnapshots_WiFiBand, Encode(ap.Channel.Band)}
@@ -1049,10 +1047,10 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     {m_Names.Col_ActiveScanResults_Ssid, ap.Ssid},
                     {m_Names.Col_ActiveScanResults_Bssid, ap.Bssid.ToString()}
                 };
-                if (ap.HttpDownload != AccessPointParameters.GetDefaultValue(AccessPointParameterType.HttpDownload))
+                if (ap.HttpDownload != AccessPointParameters.GetDefaultValue(AccessPointParameterType.Download))
                     item.Add(m_Names.Col_ActiveScanResults_Download, ap.HttpDownload.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-                if (ap.HttpUpload != AccessPointParameters.GetDefaultValue(AccessPointParameterType.HttpUpload))
+                if (ap.HttpUpload != AccessPointParameters.GetDefaultValue(AccessPointParameterType.Upload))
                     item.Add(m_Names.Col_ActiveScanResults_Upload, ap.HttpUpload.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                 if (ap.Transmit != AccessPointParameters.GetDefaultValue(AccessPointParameterType.Transmit))
@@ -1062,15 +1060,15 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     item.Add(m_Names.Col_ActiveScanResults_IperfTcpDownload, ap.IperfTcpDownload.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 if (ap.IperfTcpUpload != AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfTcpUpload))
                     item.Add(m_Names.Col_ActiveScanResults_IperfTcpUpload, ap.IperfTcpUpload.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                if (ap.IperfUdpDownload != AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpDownloadLimit))
+                if (ap.IperfUdpDownload != AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpDownload))
                     item.Add(m_Names.Col_ActiveScanResults_IperfUdpDownload, ap.IperfUdpDownload.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                if (ap.IperfUdpUpload != AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpUploadLimit))
+                if (ap.IperfUdpUpload != AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpUpload))
                     item.Add(m_Names.Col_ActiveScanResults_IperfUdpUpload, ap.IperfUdpUpload.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 if (ap.IperfUdpJitter != AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpJitter))
                     item.Add(m_Names.Col_ActiveScanResults_IperfUdpJitter, (ap.IperfUdpJitter / 1000).ToString(System.Globalization.CultureInfo.InvariantCulture));
-                if (ap.IperfUdpDownloadLimit != AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpDownloadLimit))
+                if (ap.IperfUdpDownloadLimit != AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpDownload))
                     item.Add(m_Names.Col_ActiveScanResults_IperfUdpDownloadLimit, ap.IperfUdpDownloadLimit.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                if (ap.IperfUdpUploadLimit != AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpUploadLimit))
+                if (ap.IperfUdpUploadLimit != AccessPointParameters.GetDefaultValue(AccessPointParameterType.IperfUdpUpload))
                     item.Add(m_Names.Col_ActiveScanResults_IperfUdpUploadLimit, ap.IperfUdpUploadLimit.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 // The row always starts with three fields: data point id, SSID and BSSID. It is
                 // written only when at least one measured value differs from its default, so
@@ -1097,13 +1095,13 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     string o;
                     switch (value)
                     {
-                        case PhyType.PhyDot11a: o = "a"; break;
-                        case PhyType.PhyDot11b: o = "b"; break;
-                        case PhyType.PhyDot11g: o = "g"; break;
-                        case PhyType.PhyDot11n: o = "n"; break;
-                        case PhyType.PhyDot11ac: o = "ac"; break;
-                        case PhyType.PhyDot11ax: o = "ax"; break;
-                        case PhyType.PhyDot11be: o = "be"; break;
+                        case PhyType.A_Ofdm: o = "a"; break;
+                        case PhyType.B_HrDsss: o = "b"; break;
+                        case PhyType.G_Erp: o = "g"; break;
+                        case PhyType.N_Ht: o = "n"; break;
+                        case PhyType.Ac_Vht: o = "ac"; break;
+                        case PhyType.Ax_He: o = "ax"; break;
+                        case PhyType.Be_Eht: o = "be"; break;
                         default: o = null; break;
                     }
 
@@ -1120,9 +1118,9 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         /// </summary>
         private string Encode(BandType band) => band switch
         {
-            BandType.TwoPointFiveGHz => "0",
-            BandType.FiveGHz => "1",
-            BandType.SixGHz => "2",
+            BandType.Band24 => "0",
+            BandType.Band5 => "1",
+            BandType.Band6 => "2",
             _ => "-1"
         };
 
