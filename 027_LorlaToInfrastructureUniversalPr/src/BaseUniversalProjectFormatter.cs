@@ -651,7 +651,8 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         }
 
 
-        private static readonly System.Data.SQLite.SQLiteFactory s_DatabaseFactory = (System.Data.SQLite.SQLiteFactory)System.Data.Common.DbProviderFactories.GetFactory("System.Data.SQLite");
+        // The provider's own instance: no config registers System.Data.SQLite with DbProviderFactories.
+        private static readonly System.Data.SQLite.SQLiteFactory s_DatabaseFactory = System.Data.SQLite.SQLiteFactory.Instance;
 
 
         // ========================================================================================================================= Encoding

@@ -22,7 +22,8 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
     public static class Helpers
     {
         // Field
-        private static readonly SQLiteFactory s_DatabaseFactory = (SQLiteFactory) DbProviderFactories.GetFactory("System.Data.SQLite");
+        // The provider's own instance: no config registers System.Data.SQLite with DbProviderFactories.
+        private static readonly SQLiteFactory s_DatabaseFactory = SQLiteFactory.Instance;
 
         /// <summary>
         /// Opens a <see cref="SQLiteConnection"/> to the specified project file.

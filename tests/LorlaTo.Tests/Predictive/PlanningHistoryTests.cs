@@ -36,7 +36,7 @@ namespace LorlaTo.Tests.Predictive
         /// CompositionRoot registers the native engines and the parameters provider; nothing here
         /// computes a heatmap or reads a router model database.
         /// </summary>
-        private sealed class NoEngines : IClassicPlanningEngine, IRasterPlanningEngine, IRaysPlanningEngine, IParametersProvider
+        internal sealed class NoEngines : IClassicPlanningEngine, IRasterPlanningEngine, IRaysPlanningEngine, IParametersProvider
         {
             public event ScenarioProgressChangedEventHandler<object> ProgressChanged { add { } remove { } }
             public ClassicHeatmap CalcClassicHeatmap(Snapshot s, double step, double max, CancellationToken t) => throw new NotSupportedException();
