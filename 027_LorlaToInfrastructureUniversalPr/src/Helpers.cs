@@ -10,6 +10,7 @@ using System.Windows.Media.Imaging;
 using BaseFramework.Core.Diagnostics;
 using BaseFramework.Core.Exceptions;
 
+using LorlaTo.Base.Entities;
 using LorlaTo.Core;
 using LorlaTo.Core.Data;
 
@@ -21,7 +22,8 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
     public static class Helpers
     {
         // Field
-        private static readonly SQLiteFactory s_DatabaseFactory = (SQLiteFactory) DbProviderFactories.GetFactory("System.Data.SQLite");
+        // The provider's own instance: no config registers System.Data.SQLite with DbProviderFactories.
+        private static readonly SQLiteFactory s_DatabaseFactory = SQLiteFactory.Instance;
 
         /// <summary>
         /// Opens a <see cref="SQLiteConnection"/> to the specified project file.
@@ -449,7 +451,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
             else
             {
                 // Otherwise the decoded image is encoded again; the asset name gets .png.
-                bytes = ImageManagement.GetImageBytes(image);
+                bytes = ImageManagement.GetImageBytes(image, ImageManagement.ImageFormat.Png);
                 // On failure the asset name is empty and the method returns false.
                 asset = (bytes != null) ? $"{name}.png" : String.Empty;
             }
