@@ -14,7 +14,7 @@ using LorlaTo.Core.Scan;
 using LorlaTo.Infrastructure.UniversalProjectFormat;
 using LorlaTo.Tests.Predictive;
 using Xunit;
-using Survey = LorlaTo.Core.Data.Survey;
+using SurveyModel = LorlaTo.Core.Data.Survey;
 
 namespace LorlaTo.Tests.UniversalFormat
 {
@@ -64,33 +64,33 @@ namespace LorlaTo.Tests.UniversalFormat
 
         private static MapSource NewMap() => MapSource.CreatePngMapSource(ImageManagement.CreateImage(300, 300, Colors.White));
 
-        private Survey.ProjectManagement NewSurveyManagement() =>
-            new Survey.ProjectManagement(new IProjectFormatter[] { new SurveyUniversalProjectFormatter(m_Folder, new Version(1, 2, 3, 4)) }, Path.Combine(m_Folder, "cards"), new NoAutosave());
+        private SurveyModel.ProjectManagement NewSurveyManagement() =>
+            new SurveyModel.ProjectManagement(new IProjectFormatter[] { new SurveyUniversalProjectFormatter(m_Folder, new Version(1, 2, 3, 4)) }, Path.Combine(m_Folder, "cards"), new NoAutosave());
 
         [Fact]
         public void SurveyProjectComesBackWithItsZonePointsAndAccessPoints()
         {
             var management = NewSurveyManagement();
-            var project = (Survey.Project)management.CreateProject(new Card(AppearanceType.Survey), "Office");
-            var zone = (Survey.Zone)project.CreateZone("Floor 1");
+            var project = (SurveyModel.Project)management.CreateProject(new Card(AppearanceType.Survey), "Office");
+            var zone = (SurveyModel.Zone)project.CreateZone("Floor 1");
             zone.Map = NewMap();
             zone.MapScale = 10;
             zone.Cuttings.Add(new Cutting(new[] { new Point(0, 0), new Point(50, 0), new Point(0, 50) }));
-            var snapshot = (Survey.Snapshot)zone.CreateSnapshot("Walk 1");
+            var snapshot = (SurveyModel.Snapshot)zone.CreateSnapshot("Walk 1");
             zone.Snapshots.Add(snapshot);
             project.Zones.Add(zone);
             var scan = new ScanResult();
             scan.Registry.Set(BSSID, new AccessPointScanResult(BSSID) { Ssid = "Lobby", Rssi = -60, Channel = new Channel(5180) });
-            snapshot.History.Do(new Survey.ChangeDataPointUndoRedoElement(snapshot, null, new Survey.DataPoint(snapshot, 0, new Point(120, 80), UniversalProjectFileTests.Time, scan)));
+            snapshot.History.Do(new SurveyModel.ChangeDataPointUndoRedoElement(snapshot, null, new SurveyModel.DataPoint(snapshot, 0, new Point(120, 80), UniversalProjectFileTests.Time, scan)));
             var path = Path.Combine(m_Folder, "Office.netspu");
 
             management.ExportProject(project, path);
-            var opened = (Survey.Project)management.ImportProject(path, new Card(AppearanceType.Survey));
+            var opened = (SurveyModel.Project)management.ImportProject(path, new Card(AppearanceType.Survey));
 
-            var openedZone = (Survey.Zone)opened.Zones.Single();
+            var openedZone = (SurveyModel.Zone)opened.Zones.Single();
             Assert.Equal(("Floor 1", 10d, 300), (openedZone.Name, openedZone.MapScale, openedZone.Map.Image.PixelWidth));
             Assert.Equal(zone.Cuttings[0].Points, openedZone.Cuttings.Single().Points);
-            var point = ((Survey.Snapshot)openedZone.Snapshots.Single()).DataPoints.Single();
+            var point = ((SurveyModel.Snapshot)openedZone.Snapshots.Single()).DataPoints.Single();
             Assert.Equal((new Point(120, 80), UniversalProjectFileTests.Time), (point.Position, point.Time));
             var ap = point.ScanResult.Registry[BSSID];
             Assert.Equal(("Lobby", -60d, new Channel(5180)), (ap.Ssid, ap.Rssi, ap.Channel));
