@@ -111,9 +111,9 @@ namespace LorlaTo.Deployment.Models
         /// </returns>
         public async Task<AppDeploymentComponentErrorCode> PrepareAsync()
         {
-            // The manifest address is fixed. A malformed URI would surface as UriFormat from the
-            // worker.
-            var uri = new Uri("https://www.vendor.example/download/Win/LorlaTo.application");
+            // The manifest address comes from the settings. A malformed URI would surface as
+            // UriFormat from the worker.
+            var uri = new Uri(Properties.Settings.Default.DeploymentManifest);
 
             var result = await Worker.PrepareAsync(uri).ConfigureAwait(false);
             var code = result.ErrorCode;
@@ -254,7 +254,7 @@ namespace LorlaTo.Deployment.Models
 
             if (report == null) { return; }
 
-            var deliver = new Uri("https://www.vendor.example/uploads/feedback/submit.php?project=LorlaToWinInstaller&utm_nooverride=1");
+            var deliver = new Uri(Properties.Settings.Default.FeedbackReportSubmit);
             if (!(await Reporter.ReportAsync(deliver, report).ConfigureAwait(false)))
             {
                 // A failed send puts the report back so it can be retried. This replaces any

@@ -12,5 +12,23 @@ namespace LorlaTo.Deployment.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8931/download/Win/LorlaTo.application")]
+        public string DeploymentManifest {
+            get {
+                return ((string)(this["DeploymentManifest"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8931/feedback/submit?project=LorlaToWinInstaller")]
+        public string FeedbackReportSubmit {
+            get {
+                return ((string)(this["FeedbackReportSubmit"]));
+            }
+        }
     }
 }
