@@ -20,6 +20,9 @@ namespace LorlaTo.Tests.Engine
             Assert.Equal(("Panel", "Acme", 8.0), (antenna.Name, antenna.VendorName, antenna.Gain));
             Assert.Equal(4, antenna.Horizontal.Length);
             Assert.Equal(4, antenna.Vertical.Length);
+            // the file's losses are the pattern's gains below the main lobe
+            Assert.Equal(-20, antenna.Horizontal[2]);
+            Assert.Null(new AntennaParser().Parse(Msi, ".ant"));
         }
     }
 }

@@ -36,7 +36,6 @@ namespace LorlaTo.Base.Misc
         /// </summary>
         /// <param name="name"> Assembly name.</param>
         /// <exception cref="ParameterException"> Assembly name is null.</exception>
-        /// <exception cref="NotSupportedException" />
         /// <exception cref="Win32Exception" />
         /// <seealso cref="Exception"/>
         /// <seealso cref="Win32Exception"/>
@@ -47,9 +46,11 @@ namespace LorlaTo.Base.Misc
                 throw new ParameterException(nameof(name), name);
             }
 
+            // Off Windows (Mono) nothing is preloaded: Mono resolves each DllImport itself, by the
+            // dllmap lines of the assembly's config.
             if (Environment.OSVersion.Platform != PlatformID.Win32NT)
             {
-                throw new NotSupportedException("Operation is not supported.");
+                return;
             }
 
             // Names are normalized to end in ".DLL", so "foo" and "foo.dll" share an entry. The
@@ -94,7 +95,6 @@ namespace LorlaTo.Base.Misc
         /// </summary>
         /// <param name="name">Assembly name.</param>
         /// <exception cref="ParameterException"> Assembly name is null.</exception>
-        /// <exception cref="NotSupportedException" />
         /// <exception cref="Win32Exception" />
         /// <seealso cref="Exception"/>
         /// <seealso cref="Win32Exception"/>
@@ -107,7 +107,7 @@ namespace LorlaTo.Base.Misc
 
             if (Environment.OSVersion.Platform != PlatformID.Win32NT)
             {
-                throw new NotSupportedException("Operation is not supported.");
+                return false;
             }
 
             if (!name.ToUpper().EndsWith(".DLL"))
