@@ -206,9 +206,10 @@ namespace PDF {
             try {
                 // The stored bytes are re-read and stamped into the open file stream, so the
                 // output is a complete PDF that the reader has parsed, not a raw byte dump. Close
-                // on the stamper finishes the write and, by iTextSharp's default, also closes the
-                // output stream. If parsing or stamping throws, this code never closes the stream.
-                new PdfStamper(new PdfReader(DocumentBytes), os).Close();
+                // on the stamper finishes the write; the port of iTextSharp leaves the output
+                // stream open, so it is closed here, also when parsing or stamping throws.
+                using (os)
+                    new PdfStamper(new PdfReader(DocumentBytes), os).Close();
             }
             catch (Exception e) {
                 throw new AggregateException(Errors.REPORT_WRITING_ERROR, e);
