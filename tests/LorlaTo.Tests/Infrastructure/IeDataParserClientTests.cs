@@ -10,8 +10,8 @@ namespace LorlaTo.Tests.Infrastructure
 {
     public class IeDataParserClientTests
     {
-        // The native parser's JSON is read by a private step of Parse; the native call itself waits
-        // for its stand-in (issue 7).
+        // The native parser's JSON is read by a private step of Parse (Stubs/IeDataParserTests parse
+        // through the native replacement).
         private static IeDataInfo FromJson(string json)
         {
             var method = typeof(IeDataParserClient).GetMethod("CreateFromJson", BindingFlags.Instance | BindingFlags.NonPublic);
