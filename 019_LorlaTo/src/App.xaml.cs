@@ -17,8 +17,6 @@ using LorlaTo.Core.Heatmaps.Render;
 using LorlaTo.Core.Installation;
 using LorlaTo.Core.Scan;
 using LorlaTo.Models;
-using LorlaTo.Models.Modal;
-using LorlaTo.Models.Protobuf;
 using LorlaTo.Models.Reports;
 using LorlaTo.Resources;
 using LorlaTo.Resources.Xml;

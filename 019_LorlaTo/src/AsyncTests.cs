@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-using BaseFramework.Core.Diagnostics;
+using BaseFramework.Diagnostics;
 
 namespace LorlaTo
 {
@@ -19,9 +19,9 @@ namespace LorlaTo
         /// </summary>
         public static void RunTest_1(IDebug debug = null)
         {
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
             DoSomeOperations_1(debug);
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 6");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 6");
         }
         /// <summary>
         /// Returns to the caller at the first await; what follows the await runs later, on the
@@ -29,11 +29,11 @@ namespace LorlaTo
         /// </summary>
         private static async void DoSomeOperations_1(IDebug debug = null)
         {
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
             // The debug object travels as the state argument, so the background method receives it
             // as object and must type-test it.
             await Task.Factory.StartNew(DoBackgroundOperations_1, debug);
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 5");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 5");
         }
         /// <summary>
         /// Runs on a pool thread; with a null state it only sleeps and logs nothing.
@@ -41,10 +41,10 @@ namespace LorlaTo
         private static void DoBackgroundOperations_1(object state)
         {
             if (state is IDebug debug)
-                debug.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
+                debug.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
             Thread.Sleep(2000);
             if (state is IDebug debug2)
-                debug2.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
+                debug2.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
         }
         // This does the same that previously mentioned functions
         public static async void RunTest_1_Inlined(IDebug debug = null)
@@ -54,15 +54,15 @@ namespace LorlaTo
             Action<object> DoBackgroundOperations = (object state) =>
             {
                 if (state is IDebug stateDebug)
-                    stateDebug.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
+                    stateDebug.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
                 Thread.Sleep(2000);
                 if (state is IDebug stateDebug2)
-                    stateDebug2.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
+                    stateDebug2.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
             };
 
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
             await Task.Factory.StartNew(DoBackgroundOperations, debug);
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
         }
 
         /// <summary>
@@ -71,25 +71,25 @@ namespace LorlaTo
         /// </summary>
         public static async void RunTest_2(IDebug debug = null)
         {
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
             // Any exception from the background work surfaces here, but this async void method
             // cannot pass it to its caller.
             await DoSomeOperations_2(debug);
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 6");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 6");
         }
         private static async Task DoSomeOperations_2(IDebug debug = null)
         {
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
             await Task.Factory.StartNew(DoBackgroundOperations_2, debug);
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 5");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 5");
         }
         private static void DoBackgroundOperations_2(object state)
         {
             if (state is IDebug debug)
-                debug.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
+                debug.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
             Thread.Sleep(2000);
             if (state is IDebug debug2)
-                debug2.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
+                debug2.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
         }
         // This does the same that previously mentioned functions
         public static async void RunTest_2_Inlined(IDebug debug = null)
@@ -97,15 +97,15 @@ namespace LorlaTo
             Action<object> DoBackgroundOperations = (object state) =>
             {
                 if (state is IDebug stateDebug)
-                    stateDebug.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
+                    stateDebug.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
                 Thread.Sleep(2000);
                 if (state is IDebug stateDebug2)
-                    stateDebug2.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
+                    stateDebug2.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
             };
 
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
             await Task.Factory.StartNew(DoBackgroundOperations, debug);
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
         }
 
         /// <summary>
@@ -114,28 +114,28 @@ namespace LorlaTo
         /// </summary>
         public static async void RunTest_3(IDebug debug = null)
         {
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
             int rs = await DoSomeOperations_3(debug);
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 6");
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: rs = {rs}");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 6");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: rs = {rs}");
         }
         private static async Task<int> DoSomeOperations_3(IDebug debug = null)
         {
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
             // The explicit int type argument selects the Func overload, making the task a Task of
             // int whose result is rs.
             int rs = await Task.Factory.StartNew<int>(DoBackgroundOperations_3, debug);
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 5");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 5");
             return rs;
         }
         private static int DoBackgroundOperations_3(object state)
         {
             if (state is IDebug debug)
-                debug.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
+                debug.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
             Thread.Sleep(2000);
             int rs = 50;
             if (state is IDebug debug2)
-                debug2.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
+                debug2.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
             return rs;
         }
         // This does the same that previously mentioned functions
@@ -146,18 +146,18 @@ namespace LorlaTo
             Func<object, int> DoBackgroundOperations = (object state) =>
             {
                 if (state is IDebug stateDebug)
-                    stateDebug.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
+                    stateDebug.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 2");
                 Thread.Sleep(2000);
                 int value = 50;
                 if (state is IDebug stateDebug2)
-                    stateDebug2.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
+                    stateDebug2.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 3");
                 return value;
             };
 
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 1");
             int rs = await Task.Factory.StartNew<int>(DoBackgroundOperations, debug);
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
-            debug?.Log(ImportanceType.Notification, $"Thread #{Thread.CurrentThread.ManagedThreadId}: rs = {rs}");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: Control Point # 4");
+            debug?.Log(ImportanceType.Info, $"Thread #{Thread.CurrentThread.ManagedThreadId}: rs = {rs}");
         }
     }
 }

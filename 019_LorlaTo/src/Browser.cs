@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using BaseFramework.Diagnostics;
 using LorlaTo.Core;
 using LorlaTo.Core.Exceptions;
 
@@ -33,7 +34,7 @@ namespace LorlaTo {
             }
 
             try {
-                m_Debug?.Log(ImportanceType.Information, string.Format("Attempt to go to: {0}", uri));
+                m_Debug?.Log(ImportanceType.Info, string.Format("Attempt to go to: {0}", uri));
                 Process.Start(uri.AbsoluteUri);
                 return true;
             } catch (Exception e) {

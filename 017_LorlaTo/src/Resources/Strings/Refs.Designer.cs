@@ -47,9 +47,45 @@ namespace LorlaTo.Resources.Strings {
             }
         }
         
+        public static string AboutWindowUpgradeFromFreePage {
+            get {
+                return ResourceManager.GetString("AboutWindowUpgradeFromFreePage", resourceCulture);
+            }
+        }
+        
+        public static string AboutWindowUpgradeFromHomePage {
+            get {
+                return ResourceManager.GetString("AboutWindowUpgradeFromHomePage", resourceCulture);
+            }
+        }
+        
+        public static string AboutWindowUpgradeFromProPage {
+            get {
+                return ResourceManager.GetString("AboutWindowUpgradeFromProPage", resourceCulture);
+            }
+        }
+        
         public static string AbsorptionReflectionPage {
             get {
                 return ResourceManager.GetString("AbsorptionReflectionPage", resourceCulture);
+            }
+        }
+        
+        public static string ActivationWindowUpgradeFromFreePage {
+            get {
+                return ResourceManager.GetString("ActivationWindowUpgradeFromFreePage", resourceCulture);
+            }
+        }
+        
+        public static string ActivationWindowUpgradeFromHomePage {
+            get {
+                return ResourceManager.GetString("ActivationWindowUpgradeFromHomePage", resourceCulture);
+            }
+        }
+        
+        public static string ActivationWindowUpgradeFromProPage {
+            get {
+                return ResourceManager.GetString("ActivationWindowUpgradeFromProPage", resourceCulture);
             }
         }
         
@@ -248,6 +284,24 @@ namespace LorlaTo.Resources.Strings {
         public static string PrivacyPolicyPage {
             get {
                 return ResourceManager.GetString("PrivacyPolicyPage", resourceCulture);
+            }
+        }
+        
+        public static string PromoWindowUpgradeFromFreePage {
+            get {
+                return ResourceManager.GetString("PromoWindowUpgradeFromFreePage", resourceCulture);
+            }
+        }
+        
+        public static string PromoWindowUpgradeFromHomePage {
+            get {
+                return ResourceManager.GetString("PromoWindowUpgradeFromHomePage", resourceCulture);
+            }
+        }
+        
+        public static string PromoWindowUpgradeFromProPage {
+            get {
+                return ResourceManager.GetString("PromoWindowUpgradeFromProPage", resourceCulture);
             }
         }
         

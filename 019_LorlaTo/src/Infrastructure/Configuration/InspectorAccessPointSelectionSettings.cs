@@ -129,7 +129,7 @@ namespace LorlaTo.Infrastructure.Configuration
         /// <summary>
         /// Saves checked and pinned state for the Access Points in a single transaction.
         /// </summary>
-        public void Save(IReadOnlyList<(Mac Bssid, bool IsChecked, bool IsPinned)> accessPoints)
+        public void Save(IReadOnlyList<(Mac AccessPointBssid, bool IsChecked, bool IsPinned)> accessPoints)
         {
             if (accessPoints == null)
             {

@@ -4725,5 +4725,63 @@ namespace LorlaTo.Resources.Strings
             = GLOB_ZONES;
 
         #endregion
+
+        #region Promo
+
+        // From 017's Doc, which held these texts of the promo window; unlike the fields above they
+        // read Langs on every access.
+        public static string Promo_Caption => Langs.Promo_Caption;
+        public static string Promo_Text_HeaderForUnknown => Langs.Promo_Text_HeaderForUnknown;
+        public static string Promo_Text_HeaderForFeatures => Langs.UPGRADE_PRO_LICENSE_MENU_ITEM_TITLE;
+        public static string Promo_Text_DescriptionForUnknown => Langs.Promo_Text_DescriptionForUnknown;
+        public static string Promo_Text_DescriptionForOtherFeatures => Langs.NEW_PROMO_NOT_FREE_DEFAULT_MESSAGE;
+        public static string Promo_Text_DescriptionForSurvey => Langs.NEW_PROMO_MESSAGE_SURVEY;
+        public static string Promo_Text_DescriptionForInspectorExport => Langs.NEW_PROMO_MESSAGE_DISCOVER_EXPORT;
+        public static string Promo_Text_DescriptionForMaxZones => Langs.NEW_PROMO_MESSAGE_MAX_ZONES;
+        public static string Promo_Text_DescriptionForMaxSnapshots => Langs.NEW_PROMO_MESSAGE_MAX_SNAPSHOTS;
+        public static string Promo_Text_DescriptionForMaxDataPoints => Langs.NEW_PROMO_MESSAGE_MAX_DATA_POINTS;
+        public static string Promo_Text_DescriptionForActiveScan => Langs.NEW_PROMO_MESSAGE_ACTIVE_SCAN;
+        public static string Promo_Text_DescriptionForVisualization => Langs.NEW_PROMO_MESSAGE_VISUALIZATION;
+        public static string Promo_Text_DescriptionForMergeProjects => Langs.NEW_PROMO_MESSAGE_CROSS_PROJ_IMPORT;
+        public static string Promo_Text_DescriptionForAdvancedExport => Langs.NEW_PROMO_MESSAGE_ADV_EXPORT;
+        public static string Promo_Text_DescriptionForAutoSave => Langs.NEW_PROMO_MESSAGE_FEATURE_AUTOSAVE;
+        public static string Promo_Text_DescriptionForDataExport => Langs.NEW_PROMO_MESSAGE_FEATURE_EXPORT;
+        public static string Promo_Text_DescriptionForScanHidden => Langs.NEW_PROMO_MESSAGE_FEATURE_SCAN_HIDDEN;
+        public static string Promo_Text_DescriptionForAliases => Langs.NEW_PROMO_MESSAGE_FEATURE_ALIAS;
+        public static string Promo_Text_DescriptionForNetworkGrouping => Langs.NEW_PROMO_MESSAGE_FEATURE_NETWORK_GROUP;
+        public static string Promo_Text_DescriptionForDetailedDataPointMarkers => Langs.NEW_PROMO_MESSAGE_FEATURE_DETAILED_SAMPLE_POINT;
+        public static string Promo_Text_DescriptionForMaxRouters => Langs.NEW_PROMO_MESSAGE_MAX_ROUTERS;
+        public static string Promo_Text_DescriptionForPredictive => Langs.NEW_PROMO_MESSAGE_PLANNING;
+        /// <summary>
+        /// A template. Callers fill in the access point limit.
+        /// </summary>
+        public static string Promo_Text_DescriptionForMaxAccessPoints => Langs.NEW_PROMO_MESSAGE_MAX_APS_TEMPLATE;
+        public static string Promo_Text_DescriptionForMergeSnapshots => Langs.NEW_PROMO_MESSAGE_MERGE_SNAPSHOTS;
+        public static string Promo_Text_SubDescription => Langs.PROMO_DISCOUNT_MESSAGE;
+
+        public static string Promo_Text_SurveyFeatureHeader => Langs.PROMO_FEATURE_SURVEY_TITLE;
+        public static string Promo_Text_SurveyFeatureDescription => Langs.PROMO_FEATURE_SURVEY_DESCRIPTION;
+        public static string Promo_Text_HeatmapsFeatureHeader => Langs.PROMO_FEATURE_HEATMAPS_TITLE;
+        public static string Promo_Text_HeatmapsFeatureDescription => Langs.PROMO_FEATURE_HEATMAPS_DESCRIPTION;
+        public static string Promo_Text_PredictiveFeatureHeader => Langs.PROMO_FEATURE_PLANING_TITLE;
+        public static string Promo_Text_PredictiveFeatureDescription => Langs.PROMO_FEATURE_PLANING_DESCRIPTION;
+        public static string Promo_Text_ActiveScanFeatureHeader => Langs.PROMO_FEATURE_ACTIVE_SCAN_TITLE;
+        public static string Promo_Text_ActiveScanFeatureDescription => Langs.PROMO_FEATURE_ACTIVE_SCAN_DESCRIPTION;
+
+        public static string Promo_Text_ComplexityFeatureHeader => Langs.PROMO_FEATURE_COMPLEXITY_TITLE;
+        public static string Promo_Text_ComplexityFeatureDescription => Langs.PROMO_FEATURE_COMPLEXITY_DESCRIPTION;
+        public static string Promo_Text_UsersFeatureHeader => Langs.PROMO_FEATURE_USERS_TITLE;
+        public static string Promo_Text_UsersFeatureDescription => Langs.PROMO_FEATURE_USERS_DESCRIPTION;
+        public static string Promo_Text_LargeProjectsFeatureHeader => Langs.PROMO_FEATURE_LARGE_TITLE;
+        public static string Promo_Text_LargeProjectsFeatureDescription => Langs.PROMO_FEATURE_LARGE_DESCRIPTION;
+        public static string Promo_Text_UnlimitedFeatureHeader => Langs.PROMO_FEATURE_UNLIMITED_TITLE;
+        public static string Promo_Text_UnlimitedFeatureDescription => Langs.PROMO_FEATURE_UNLIMITED_DESCRIPTION;
+        public static string Promo_Text_TechnicianUsersFeatureHeader => Langs.PROMO_FEATURE_TECHNICIAN_TITLE;
+        public static string Promo_Text_TechnicianUsersFeatureDescription => Langs.PROMO_FEATURE_TECHNICIAN_DESCRIPTION;
+
+        public static string Promo_Button_GetLicense => Langs.PROMO_BUTTON_GET_LICENCE_TITLE;
+        public static string Promo_Button_GetLicenseWithDiscount => Langs.PROMO_DISCOUNT_UPGRADE_BUTTON_TITLE;
+
+        #endregion
     }
 }

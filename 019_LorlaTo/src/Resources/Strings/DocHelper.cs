@@ -2,9 +2,8 @@ using System;
 using System.Globalization;
 using BaseFramework.Exceptions;
 using LorlaTo.Base.Enums;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Activation;
-using LorlaTo.Resources.Values;
 using LorlaTo.ViewModels;
 
 namespace LorlaTo.Resources.Strings
