@@ -7,6 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 
+using BaseFramework.Diagnostics;
 using LorlaTo.Core.Diagnostics;
 using LorlaTo.Core.Exceptions;
 
@@ -65,7 +66,7 @@ namespace LorlaTo
           // collecting of latent warnings during its API calls.
           catch (Exception x)
           {
-            App.Components.Debug.Log(ImportanceType.Warning, x);
+            App.Debug.Log(ImportanceType.Warning, x);
           }
           finally
           {

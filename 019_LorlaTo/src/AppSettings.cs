@@ -2679,6 +2679,15 @@ namespace LorlaTo
             SetPropertyValue(GetPropertyDefaultValue(property), property);
         }
 
+        /// <summary>
+        /// True while the setting reads as its definition default, which a range bound always does
+        /// while its scale is Default.
+        /// </summary>
+        private bool IsPropertyValueAtDefaultScale<TObject>(string property)
+        {
+            return object.Equals(GetPropertyValue<TObject>(property), GetPropertyDefaultValue(property));
+        }
+
         private void RaisePropertyChangedEvent(string property)
         {
             var eventArgs = new PropertyChangedEventArgs(property);

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using BaseFramework.Diagnostics;
 using LorlaTo.Core;
 using LorlaTo.Core.Exceptions;
 
@@ -24,7 +25,7 @@ namespace LorlaTo {
             try {
                 return operation.DynamicInvoke(parameters);
             } catch (Exception e) {
-                App.Components.Debug.Log(ImportanceType.Error, e);
+                App.Debug.Log(ImportanceType.Error, e);
                 throw new RuntimeException(e);
             }
         }

@@ -116,14 +116,14 @@ namespace LorlaTo.Infrastructure.Configuration
 		public bool IsRssiGraphsAutoscrollEnabled { get => m_GetAutoscroll(); set => m_SetAutoscroll(value); }
 		public bool IsRssiGraphsVisible { get => m_GetVisibility(); set => m_SetVisibility(value); }
 		/// <summary>
-		/// Each graph band has one property per band. Only Band2, Band5 and Band6 are mapped by the
+		/// Each graph band has one property per band. Only Band24, Band5 and Band6 are mapped by the
 		/// static helpers, so a new BandType value needs a new case there as well as a new
 		/// property.
 		/// </summary>
-		public bool IsBand2GraphsVisible { get => m_GetBandVisibility(BandType.Band2); set => m_SetBandVisibility(BandType.Band2, value); }
+		public bool IsBand2GraphsVisible { get => m_GetBandVisibility(BandType.Band24); set => m_SetBandVisibility(BandType.Band24, value); }
 		public bool IsBand5GraphsVisible { get => m_GetBandVisibility(BandType.Band5); set => m_SetBandVisibility(BandType.Band5, value); }
 		public bool IsBand6GraphsVisible { get => m_GetBandVisibility(BandType.Band6); set => m_SetBandVisibility(BandType.Band6, value); }
-		public bool IsBand2GraphsInactiveNetworksVisible { get => m_GetInactiveNetworksVisibility(BandType.Band2); set => m_SetInactiveNetworksVisibility(BandType.Band2, value); }
+		public bool IsBand2GraphsInactiveNetworksVisible { get => m_GetInactiveNetworksVisibility(BandType.Band24); set => m_SetInactiveNetworksVisibility(BandType.Band24, value); }
 		public bool IsBand5GraphsInactiveNetworksVisible { get => m_GetInactiveNetworksVisibility(BandType.Band5); set => m_SetInactiveNetworksVisibility(BandType.Band5, value); }
 		public bool IsBand6GraphsInactiveNetworksVisible { get => m_GetInactiveNetworksVisibility(BandType.Band6); set => m_SetInactiveNetworksVisibility(BandType.Band6, value); }
 
@@ -251,7 +251,7 @@ namespace LorlaTo.Infrastructure.Configuration
 		/// </summary>
 		private static bool GetInactiveNetworksVisibility(AppSettings settings, BandType band) => band switch
 		{
-			BandType.Band2 => settings.IsBand2GraphsInactiveNetworksVisible,
+			BandType.Band24 => settings.IsBand2GraphsInactiveNetworksVisible,
 			BandType.Band5 => settings.IsBand5GraphsInactiveNetworksVisible,
 			BandType.Band6 => settings.IsBand6GraphsInactiveNetworksVisible,
 			_ => throw new ParameterException(nameof(band), band)
@@ -264,7 +264,7 @@ namespace LorlaTo.Infrastructure.Configuration
 		{
 			switch (band)
 			{
-				case BandType.Band2: settings.IsBand2GraphsInactiveNetworksVisible = value; break;
+				case BandType.Band24: settings.IsBand2GraphsInactiveNetworksVisible = value; break;
 				case BandType.Band5: settings.IsBand5GraphsInactiveNetworksVisible = value; break;
 				case BandType.Band6: settings.IsBand6GraphsInactiveNetworksVisible = value; break;
 				default: throw new ParameterException(nameof(band), band);
@@ -277,7 +277,7 @@ namespace LorlaTo.Infrastructure.Configuration
 		/// </summary>
 		private static bool GetBandVisibility(AppSettings settings, BandType band) => band switch
 		{
-			BandType.Band2 => settings.IsBand2GraphsVisible,
+			BandType.Band24 => settings.IsBand2GraphsVisible,
 			BandType.Band5 => settings.IsBand5GraphsVisible,
 			BandType.Band6 => settings.IsBand6GraphsVisible,
 			_ => throw new ParameterException(nameof(band), band)
@@ -290,7 +290,7 @@ namespace LorlaTo.Infrastructure.Configuration
 		{
 			switch (band)
 			{
-				case BandType.Band2: settings.IsBand2GraphsVisible = isVisible; break;
+				case BandType.Band24: settings.IsBand2GraphsVisible = isVisible; break;
 				case BandType.Band5: settings.IsBand5GraphsVisible = isVisible; break;
 				case BandType.Band6: settings.IsBand6GraphsVisible = isVisible; break;
 				default: throw new ParameterException(nameof(band), band);

@@ -187,10 +187,10 @@ namespace LorlaTo.Resources.Strings
 
             // The date part is always formatted with en-US month abbreviations, whatever the UI
             // culture is, so the snapshot name does not follow the user's locale. For example, num
-            // 3 on March 5 gives "#3 Mar 5, 2024" before Naming applies the SpaceMerge rule.
+            // 3 on March 5 gives "#3 Mar 5, 2024" before Naming applies the Snapshot rule.
             return Naming.GetLegalFrom(
                 string.Format("#{0} {1}", num, DateTime.Now.ToString("MMM d, yyyy", CultureInfo.GetCultureInfo("en-US"))), 
-                Naming.Rule.SpaceMerge);
+                Naming.Rule.Snapshot);
         }
 
         public static string GetDefaultUserAccessPointGroupName()
@@ -228,13 +228,13 @@ namespace LorlaTo.Resources.Strings
                 case LicenseType.Pro:
                     return Doc.Pro;
 
-                case LicenseType.ProTech:
+                case LicenseType.ProTechnician:
                     return Doc.ProTech;
 
                 case LicenseType.Enterprise:
                     return Doc.Enterprise;
 
-                case LicenseType.EnterpriseTech:
+                case LicenseType.EnterpriseTechnician:
                     return Doc.EnterpriseTech;
 
                 default:
@@ -264,7 +264,7 @@ namespace LorlaTo.Resources.Strings
                         : new Uri(Refs.AboutWindowUpgradeFromFreePage);
 
                 case LicenseType.Pro:
-                case LicenseType.ProTech:
+                case LicenseType.ProTechnician:
                     return license.ExpirationInDays == -1
                         ? new Uri(Refs.AboutWindowUpgradeFromProPage)
                         : new Uri(Refs.AboutWindowUpgradeFromFreePage);
@@ -293,7 +293,7 @@ namespace LorlaTo.Resources.Strings
                         : new Uri(Refs.ActivationWindowUpgradeFromFreePage);
 
                 case LicenseType.Pro:
-                case LicenseType.ProTech:
+                case LicenseType.ProTechnician:
                     return license.ExpirationInDays == -1 
                         ? new Uri(Refs.ActivationWindowUpgradeFromProPage) 
                         : new Uri(Refs.ActivationWindowUpgradeFromFreePage);
@@ -322,7 +322,7 @@ namespace LorlaTo.Resources.Strings
                         : new Uri(Refs.PromoWindowUpgradeFromFreePage);
 
                 case LicenseType.Pro:
-                case LicenseType.ProTech:
+                case LicenseType.ProTechnician:
                     return license.ExpirationInDays == -1 
                         ? new Uri(Refs.PromoWindowUpgradeFromProPage) 
                         : new Uri(Refs.PromoWindowUpgradeFromFreePage);

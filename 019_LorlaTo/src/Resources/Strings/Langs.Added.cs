@@ -1,5 +1,6 @@
 namespace LorlaTo.Resources.Strings {
-    // The keys of the promo texts that Doc takes from 017's Doc (PromoViewModel reads them).
+    // The keys Doc reads that 017's Langs has and 019's lacks (the promo texts, the wait, welcome
+    // and zoom texts) and year, which Doc reads beside day and month.
     public partial class Langs {
         public static string NEW_PROMO_MESSAGE_FEATURE_AUTOSAVE {
             get {
@@ -136,6 +137,144 @@ namespace LorlaTo.Resources.Strings {
         public static string Promo_Text_HeaderForUnknown {
             get {
                 return ResourceManager.GetString("Promo_Text_HeaderForUnknown", resourceCulture);
+            }
+        }
+        
+        public static string WELCOME_WINDOW_BUTTON_START_TITLE {
+            get {
+                return ResourceManager.GetString("WELCOME_WINDOW_BUTTON_START_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string WELCOME_WINDOW_EULA_STR {
+            get {
+                return ResourceManager.GetString("WELCOME_WINDOW_EULA_STR", resourceCulture);
+            }
+        }
+        
+        public static string WELCOME_WINDOW_EULA_TEMPLATE_STR_WIN {
+            get {
+                return ResourceManager.GetString("WELCOME_WINDOW_EULA_TEMPLATE_STR_WIN", resourceCulture);
+            }
+        }
+        
+        public static string WELCOME_WINDOW_PRIVACY_STR {
+            get {
+                return ResourceManager.GetString("WELCOME_WINDOW_PRIVACY_STR", resourceCulture);
+            }
+        }
+        
+        public static string WELCOME_WINDOW_SUBTITLE {
+            get {
+                return ResourceManager.GetString("WELCOME_WINDOW_SUBTITLE", resourceCulture);
+            }
+        }
+        
+        public static string WELCOME_WINDOW_TITLE {
+            get {
+                return ResourceManager.GetString("WELCOME_WINDOW_TITLE", resourceCulture);
+            }
+        }
+        
+        public static string Wait_Caption_AppUpdate {
+            get {
+                return ResourceManager.GetString("Wait_Caption_AppUpdate", resourceCulture);
+            }
+        }
+        
+        public static string Wait_Description_AppUpdateDownloadFormat {
+            get {
+                return ResourceManager.GetString("Wait_Description_AppUpdateDownloadFormat", resourceCulture);
+            }
+        }
+        
+        public static string Wait_Text_AdvancedExport {
+            get {
+                return ResourceManager.GetString("Wait_Text_AdvancedExport", resourceCulture);
+            }
+        }
+        
+        public static string Wait_Text_AdvancedExportProgressFormat {
+            get {
+                return ResourceManager.GetString("Wait_Text_AdvancedExportProgressFormat", resourceCulture);
+            }
+        }
+        
+        public static string Wait_Text_AppUpdateDownloadFormat {
+            get {
+                return ResourceManager.GetString("Wait_Text_AppUpdateDownloadFormat", resourceCulture);
+            }
+        }
+        
+        public static string Wait_Text_CheckingForUpdates {
+            get {
+                return ResourceManager.GetString("Wait_Text_CheckingForUpdates", resourceCulture);
+            }
+        }
+        
+        public static string Wait_Text_CreatingMergedProjectFormat {
+            get {
+                return ResourceManager.GetString("Wait_Text_CreatingMergedProjectFormat", resourceCulture);
+            }
+        }
+        
+        public static string Wait_Text_LoadingImage {
+            get {
+                return ResourceManager.GetString("Wait_Text_LoadingImage", resourceCulture);
+            }
+        }
+        
+        public static string Wait_Text_OpeningProject {
+            get {
+                return ResourceManager.GetString("Wait_Text_OpeningProject", resourceCulture);
+            }
+        }
+        
+        public static string Wait_Text_SavingProject {
+            get {
+                return ResourceManager.GetString("Wait_Text_SavingProject", resourceCulture);
+            }
+        }
+        
+        public static string Wait_Text_SavingZoneMap {
+            get {
+                return ResourceManager.GetString("Wait_Text_SavingZoneMap", resourceCulture);
+            }
+        }
+        
+        public static string WarehouseShelving {
+            get {
+                return ResourceManager.GetString("WarehouseShelving", resourceCulture);
+            }
+        }
+        
+        public static string Wood {
+            get {
+                return ResourceManager.GetString("Wood", resourceCulture);
+            }
+        }
+        
+        public static string ZONES_AND_SNAPSHOT_MODE_NAME {
+            get {
+                return ResourceManager.GetString("ZONES_AND_SNAPSHOT_MODE_NAME", resourceCulture);
+            }
+        }
+        
+        public static string ZONE_TYPE_OUTDOR_MEDIUM_HOUSING {
+            get {
+                return ResourceManager.GetString("ZONE_TYPE_OUTDOR_MEDIUM_HOUSING", resourceCulture);
+            }
+        }
+        
+        public static string ZOOM_POPUP_FIT {
+            get {
+                return ResourceManager.GetString("ZOOM_POPUP_FIT", resourceCulture);
+            }
+        }
+        
+        public static string year {
+            get {
+                return ResourceManager.GetString("year", resourceCulture);
             }
         }
     }
