@@ -317,7 +317,7 @@ namespace LorlaTo
             {
                 m_IsUnhandledExceptionOccurred = true;
 
-                Debug.Log(ImportanceType.High, args.Exception, "An unhandled exception occurred.");
+                Debug.Log(ImportanceType.Error, args.Exception, "An unhandled exception occurred.");
                 Navigator.Report(Report.CreateCrashReport(m_Version, args.Exception));
                 args.Handled = true;
             }

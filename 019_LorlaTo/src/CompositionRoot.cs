@@ -526,7 +526,7 @@ namespace LorlaTo
                 .TypeCtorParameterOne<IInspectorIntervalSettings>(true)
                 .ObjectCtorParameter(m_IoC.GetOne<AliasManagement>(true).AliasStorageDefault)
                 .TypeCtorParameterOne<IPrefsAliasesViewModelContext>(true)
-                .ObjectCtorParameter<Func<VisualizationType, bool>>(value => m_IoC.GetOne<Features>(true).VisualizationView(true, AppearanceType.Professional, false, value))
+                .ObjectCtorParameter<Func<VisualizationType, bool>>(value => m_IoC.GetOne<Features>(true).VisualizationView(true, AppearanceType.Survey, false, value))
                 .ObjectCtorParameter<Func<bool>>(() => m_IoC.GetOne<Features>(true).DataPointDetailsView(true, false))
                 .ObjectCtorParameter<Func<string>>(() => m_IoC.GetOne<IperfServiceManagement>(true).IperfVersion)
                 .TypeCtorParameterOne<IPrefsScanViewModelContext>(true)
