@@ -17,8 +17,6 @@ using LorlaTo.Core.Heatmaps.Render;
 using LorlaTo.Core.Installation;
 using LorlaTo.Core.Scan;
 using LorlaTo.Models;
-using LorlaTo.Models.Modal;
-using LorlaTo.Models.Protobuf;
 using LorlaTo.Models.Reports;
 using LorlaTo.Resources;
 using LorlaTo.Resources.Xml;
@@ -319,7 +317,7 @@ namespace LorlaTo
             {
                 m_IsUnhandledExceptionOccurred = true;
 
-                Debug.Log(ImportanceType.High, args.Exception, "An unhandled exception occurred.");
+                Debug.Log(ImportanceType.Error, args.Exception, "An unhandled exception occurred.");
                 Navigator.Report(Report.CreateCrashReport(m_Version, args.Exception));
                 args.Handled = true;
             }

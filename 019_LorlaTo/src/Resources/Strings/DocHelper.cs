@@ -2,9 +2,8 @@ using System;
 using System.Globalization;
 using BaseFramework.Exceptions;
 using LorlaTo.Base.Enums;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Activation;
-using LorlaTo.Resources.Values;
 using LorlaTo.ViewModels;
 
 namespace LorlaTo.Resources.Strings
@@ -188,10 +187,10 @@ namespace LorlaTo.Resources.Strings
 
             // The date part is always formatted with en-US month abbreviations, whatever the UI
             // culture is, so the snapshot name does not follow the user's locale. For example, num
-            // 3 on March 5 gives "#3 Mar 5, 2024" before Naming applies the SpaceMerge rule.
+            // 3 on March 5 gives "#3 Mar 5, 2024" before Naming applies the Snapshot rule.
             return Naming.GetLegalFrom(
                 string.Format("#{0} {1}", num, DateTime.Now.ToString("MMM d, yyyy", CultureInfo.GetCultureInfo("en-US"))), 
-                Naming.Rule.SpaceMerge);
+                Naming.Rule.Snapshot);
         }
 
         public static string GetDefaultUserAccessPointGroupName()
@@ -229,13 +228,13 @@ namespace LorlaTo.Resources.Strings
                 case LicenseType.Pro:
                     return Doc.Pro;
 
-                case LicenseType.ProTech:
+                case LicenseType.ProTechnician:
                     return Doc.ProTech;
 
                 case LicenseType.Enterprise:
                     return Doc.Enterprise;
 
-                case LicenseType.EnterpriseTech:
+                case LicenseType.EnterpriseTechnician:
                     return Doc.EnterpriseTech;
 
                 default:
@@ -265,7 +264,7 @@ namespace LorlaTo.Resources.Strings
                         : new Uri(Refs.AboutWindowUpgradeFromFreePage);
 
                 case LicenseType.Pro:
-                case LicenseType.ProTech:
+                case LicenseType.ProTechnician:
                     return license.ExpirationInDays == -1
                         ? new Uri(Refs.AboutWindowUpgradeFromProPage)
                         : new Uri(Refs.AboutWindowUpgradeFromFreePage);
@@ -294,7 +293,7 @@ namespace LorlaTo.Resources.Strings
                         : new Uri(Refs.ActivationWindowUpgradeFromFreePage);
 
                 case LicenseType.Pro:
-                case LicenseType.ProTech:
+                case LicenseType.ProTechnician:
                     return license.ExpirationInDays == -1 
                         ? new Uri(Refs.ActivationWindowUpgradeFromProPage) 
                         : new Uri(Refs.ActivationWindowUpgradeFromFreePage);
@@ -323,7 +322,7 @@ namespace LorlaTo.Resources.Strings
                         : new Uri(Refs.PromoWindowUpgradeFromFreePage);
 
                 case LicenseType.Pro:
-                case LicenseType.ProTech:
+                case LicenseType.ProTechnician:
                     return license.ExpirationInDays == -1 
                         ? new Uri(Refs.PromoWindowUpgradeFromProPage) 
                         : new Uri(Refs.PromoWindowUpgradeFromFreePage);
