@@ -14,7 +14,6 @@ using LorlaTo.Base.Enums;
 using LorlaTo.Configuration;
 using LorlaTo.Core.Activation;
 using LorlaTo.Core.Diagnostics;
-using LorlaTo.Models.Communication.Updater;
 using LorlaTo.Resources.Strings;
 using LorlaTo.UseCases.Activation;
 using LorlaTo.ViewModels;
