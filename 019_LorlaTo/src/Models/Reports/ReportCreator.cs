@@ -1265,7 +1265,7 @@ namespace LorlaTo.Models.Reports
 			foreach (var property in heatmap.Properties)
 			{
 				// Any property type other than GoodEvent gets the bad icon.
-				image = property.Type == PropertyType.GoodEvent ? Images.Good : Images.Bad;
+				image = property.Type == PropertyType.Good ? Images.Good : Images.Bad;
 				properties.Add((image, property.Value, property.Name));
 			}
 

@@ -65,7 +65,7 @@ public static class Tables
 
 		// The first column grows by 24pt per indent level. For example, indent 2 gives 4 + 48 =
 		// 52pt, which pushes nested entries to the right.
-		Unit[] wp = { "4pt" + Unit.FromPoint(indent * hp.Point), "17pt", Unit.Zero, "50pt" };
+		Unit[] wp = { "4pt".AsDU() + Unit.FromPoint(indent * hp.Point), "17pt", Unit.Zero, "50pt" };
 
 		var table = new Table { Rows = { VerticalAlignment = VerticalAlignment.Center, LeftIndent = 0 } };
 
@@ -198,7 +198,7 @@ public static class Tables
 		// The content width, minus two 16pt borders, is split into three equal blocks of 17pt icon
 		// plus text. For example, w = 500pt gives wm = 156pt and wp = 139pt, so 16 + 3 × 156 + 16
 		// = 500.
-		Unit wb = "16pt", wm = (w - (2 * wb.Point)) / 3, wp = wm - "17pt";
+		Unit wb = "16pt", wm = (w - (2 * wb.Point)) / 3, wp = wm - "17pt".AsDU();
 
 		Unit[] wa = { wb, "17pt", Unit.Zero, "17pt", Unit.Zero, "17pt", Unit.Zero, wb };
 
@@ -293,7 +293,7 @@ public static class Tables
 		var w = ps.PageWidth - ps.LeftMargin - ps.RightMargin;
 		// This has the same width split as the timing table: 16 + 3 × wm + 16 equals the content
 		// width.
-		Unit wb = "16pt", wm = (w - (2 * wb.Point)) / 3, wp = wm - "17pt";
+		Unit wb = "16pt", wm = (w - (2 * wb.Point)) / 3, wp = wm - "17pt".AsDU();
 
 		Unit[] wa = { wb, "17pt", Unit.Zero, "17pt", Unit.Zero, "17pt", Unit.Zero, wb };
 
@@ -377,7 +377,7 @@ public static class Tables
 		var w = ps.PageWidth - ps.LeftMargin - ps.RightMargin;
 		// This has the same width split as the timing table: 16 + 3 × wm + 16 equals the content
 		// width.
-		Unit wb = "16pt", wm = (w - (2 * wb.Point)) / 3, wp = wm - "17pt";
+		Unit wb = "16pt", wm = (w - (2 * wb.Point)) / 3, wp = wm - "17pt".AsDU();
 
 		Unit[] wa = { wb, "17pt", Unit.Zero, "17pt", Unit.Zero, "17pt", Unit.Zero, wb };
 

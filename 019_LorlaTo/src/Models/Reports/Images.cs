@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using PdfSharpCore.Utils;
+using SixLabors.ImageSharp.PixelFormats;
+using LorlaTo.Models.Reports.Data;
+
+namespace LorlaTo.Models.Reports
+{
+	/// <summary>
+	/// The report's icons (PNG resources) and pictures, each written to a temporary file the images
+	/// are read from when the document renders; Delete removes them.
+	/// </summary>
+	public static class Images
+	{
+		/// <summary>
+		/// Maps a resource name, or a fresh GUID for byte-sourced images, to its temporary file.
+		/// </summary>
+		private static readonly Dictionary<string, string> s_Images = new Dictionary<string, string>();
+
+		static Images()
+		{
+			// MigraDocCore reads image files through the ImageSharp source PdfSharpCore ships.
+			if (ImageSource.ImageSourceImpl == null)
+			{
+				ImageSource.ImageSourceImpl = new ImageSharpImageSource<Rgba32>();
+			}
+		}
+
+		public static Image Transparent => GetFromResource("Pdf_Transparent.png");
+
+		public static Image Black => GetFromResource("Pdf_Black.png");
+
+		public static Image SurveyPixel => GetFromResource("Pdf_Pixel_S.png");
+
+		public static Image PlanningPixel => GetFromResource("Pdf_Pixel_P.png");
+
+		public static Image SurveyArrow => GetFromResource("Pdf_Arrow_S.png");
+
+		public static Image PlanningArrow => GetFromResource("Pdf_Arrow_P.png");
+
+		public static Image SurveyProjectElement => GetFromResource("Pdf_Info_S.png");
+
+		public static Image PlanningProjectElement => GetFromResource("Pdf_Info_P.png");
+
+		public static Image SurveyZoneElement => GetFromResource("Pdf_Zone_S.png");
+
+		public static Image SurveyDataPointElement => GetFromResource("Pdf_Samples.png");
+
+		public static Image PlanningZoneElement => GetFromResource("Pdf_Zone_P.png");
+
+		public static Image PlanningBuildingElement => GetFromResource("Pdf_Building_P.png");
+
+		public static Image PlanningOtherAreasElement => GetFromResource("Pdf_OtherAreas_P.png");
+
+		public static Image SurveySnapshotElement => GetFromResource("Pdf_Snapshot_S.png");
+
+		public static Image PlanningSnapshotElement => GetFromResource("Pdf_Snapshot_P.png");
+
+		public static Image PlanningRouterElement => GetFromResource("Pdf_Routers.png");
+
+		public static Image Surveyor => GetFromResource("Pdf_Surveyor.png");
+
+		public static Image Company => GetFromResource("Pdf_CompanyInCharge.png");
+
+		public static Image Client => GetFromResource("Pdf_Client.png");
+
+		public static Image Location => GetFromResource("Pdf_Location.png");
+
+		public static Image MapSize => GetFromResource("Pdf_Size.png");
+
+		public static Image Heatmaps => GetFromResource("Pdf_Viz.png");
+
+		public static Image SurveyDuration => GetFromResource("Pdf_Duration.png");
+
+		public static Image PlanningCalendar => GetFromResource("Pdf_Calendar.png");
+
+		public static Image GreenCircle => GetFromResource("Pdf_GreenCircle.png");
+
+		public static Image RedCircle => GetFromResource("Pdf_RedCircle.png");
+
+		public static Image Good => GetFromResource("Pdf_Good.png");
+
+		public static Image Bad => GetFromResource("Pdf_Bad.png");
+
+		public static Image Info => GetFromResource("Pdf_AdditionalInfo.png");
+
+		public static Image QRCode => GetFromResource("Pdf_QRCode.png");
+
+		/// <summary>
+		/// A picture shrunk, aspect kept, to fit the box (never enlarged); none gives the
+		/// transparent placeholder.
+		/// </summary>
+		public static Image GetImageScaled(ImageData data, Unit fitWidth, Unit fitHeight)
+		{
+			if (data == null)
+			{
+				return Transparent;
+			}
+
+			var image = GetFromBytes(data.Bytes);
+			if (fitWidth.Point < data.Width || fitHeight.Point < data.Height)
+			{
+				var s = 1d / Math.Max(data.Width / fitWidth.Point, data.Height / fitHeight.Point);
+				image.Width = Unit.FromPoint(s * data.Width);
+				image.Height = Unit.FromPoint(s * data.Height);
+			}
+
+			return image;
+		}
+
+		public static Image GetFromBytes(byte[] bytes)
+		{
+			var file = ExtractToFile(bytes);
+			s_Images.Add(Guid.NewGuid().ToString("D"), file);
+			return new Image { Source = ImageSource.FromFile(file) };
+		}
+
+		private static Image GetFromResource(string resource)
+		{
+			if (!s_Images.TryGetValue(resource, out var file))
+			{
+				file = ExtractToFile(GetEmbeddedResource(resource));
+				s_Images.Add(resource, file);
+			}
+
+			return new Image { Source = ImageSource.FromFile(file) };
+		}
+
+		private static byte[] GetEmbeddedResource(string resource)
+		{
+			using (var s = Assembly.GetExecutingAssembly().GetManifestResourceStream("LorlaTo.Resources.Images." + resource))
+			{
+				var tmp = new byte[s.Length];
+				s.Read(tmp, 0, (int)s.Length);
+				return tmp;
+			}
+		}
+
+		private static string ExtractToFile(byte[] bytes)
+		{
+			var file = Path.GetTempFileName();
+			File.WriteAllBytes(file, bytes);
+			return file;
+		}
+
+		/// <summary>
+		/// Call only after the document has been rendered, since its images still read these files.
+		/// </summary>
+		public static void Delete()
+		{
+			foreach (var file in s_Images.Values)
+			{
+				try
+				{
+					File.Delete(file);
+				}
+				catch (Exception)
+				{
+					// A file still held open stays in the temporary folder.
+				}
+			}
+
+			s_Images.Clear();
+		}
+	}
+}

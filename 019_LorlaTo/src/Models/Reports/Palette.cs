@@ -1,0 +1,21 @@
+using MigraDocCore.DocumentObjectModel;
+
+namespace LorlaTo.Models.Reports
+{
+	/// <summary>
+	/// The report colours. The table colours are the greys the other tables use: dividers as light
+	/// as LightGray, headers and index numbers as DarkGray, section rows a light shade.
+	/// </summary>
+	public static class Palette
+	{
+		public static Color Black { get; } = new Color(0, 0, 0);
+		public static Color DarkGray { get; } = new Color(60, 60, 60);
+		public static Color LightGray { get; } = new Color(200, 200, 200);
+		public static Color Blue { get; } = new Color(60, 120, 255);
+		public static Color Violet { get; } = new Color(180, 90, 200);
+		public static Color TableHeaderText { get; } = DarkGray;
+		public static Color TableDataIndexText { get; } = DarkGray;
+		public static Color TableRowDivider { get; } = LightGray;
+		public static Color TableSectionBackground { get; } = new Color(240, 240, 240);
+	}
+}
