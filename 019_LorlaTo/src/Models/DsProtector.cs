@@ -141,14 +141,14 @@ namespace LorlaTo.Models
             {
                 if (!this.CheckFileForDigitalSignature(path))
                 {
-                    this.m_Debug?.Log(ImportanceType.Basic, "Digital signature verification failed at: " + path);
+                    this.m_Debug?.Log(ImportanceType.Info, "Digital signature verification failed at: " + path);
                     result = false;
                     break;
                 }
             }
             if (result)
             {
-                this.m_Debug?.Log(ImportanceType.Normal, "Digital signature verification complete.");
+                this.m_Debug?.Log(ImportanceType.Info, "Digital signature verification complete.");
             }
             return result;
         }
@@ -178,7 +178,7 @@ namespace LorlaTo.Models
             {
                 // Logged at the lowest importance because a single failure is already reported by
                 // the caller.
-                this.m_Debug?.Log(ImportanceType.Unimportant, ex, "An error occurred while checking the digital signature of the specified file.");
+                this.m_Debug?.Log(ImportanceType.Debug, ex, "An error occurred while checking the digital signature of the specified file.");
             }
             return result;
         }

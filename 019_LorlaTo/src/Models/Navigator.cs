@@ -203,7 +203,7 @@ namespace LorlaTo.Models
             {
                 try
                 {
-                    m_Debug?.Log(ImportanceType.Relevant, $"Creating and opening the \"{typeof(TView).Name}\" window as dialog.");
+                    m_Debug?.Log(ImportanceType.Info, $"Creating and opening the \"{typeof(TView).Name}\" window as dialog.");
 
                     var firstPossibleOwner = GetFirstPossibleOwner();
 
@@ -224,7 +224,7 @@ namespace LorlaTo.Models
                     // this returns.
                     window.DataContext = null;
 
-                    m_Debug?.Log(ImportanceType.Relevant, $"Dialog result: {dialogResult}.");
+                    m_Debug?.Log(ImportanceType.Info, $"Dialog result: {dialogResult}.");
                 }
                 catch (Exception error)
                 {
@@ -311,7 +311,7 @@ namespace LorlaTo.Models
             }
             else
             {
-                m_Debug?.Log(ImportanceType.Relevant, "Creating and opening the DgBoxWindow as dialog window.");
+                m_Debug?.Log(ImportanceType.Info, "Creating and opening the DgBoxWindow as dialog window.");
 
                 try
                 {
@@ -336,7 +336,7 @@ namespace LorlaTo.Models
                 // result the model holds by default.
                 result = model.Result;
 
-                m_Debug?.Log(ImportanceType.Relevant, $"Result of the {nameof(DgBoxWindow)} is {result}.");
+                m_Debug?.Log(ImportanceType.Info, $"Result of the {nameof(DgBoxWindow)} is {result}.");
             }
 
             return result;
@@ -405,7 +405,7 @@ namespace LorlaTo.Models
             {
                 try
                 {
-                    m_Debug?.Log(ImportanceType.Relevant, "Creating and opening the \"WaitWindow\" window as dialog.");
+                    m_Debug?.Log(ImportanceType.Info, "Creating and opening the \"WaitWindow\" window as dialog.");
 
                     var firstPossibleOwner = GetFirstPossibleOwner();
 
@@ -458,7 +458,7 @@ namespace LorlaTo.Models
         /// when the OK button was pressed. Leave <see langword="null"/> not to display any checkboxes.</param>
         public bool FolderDialog(out string? dirpath, DgCheckBox? dgCheckBox = null)
         {
-            m_Debug?.Log(ImportanceType.Relevant, "Creating and opening native folder browser dialog.");
+            m_Debug?.Log(ImportanceType.Info, "Creating and opening native folder browser dialog.");
 
             CommonFileDialogCheckBox? _checkBox;
 
@@ -494,7 +494,7 @@ namespace LorlaTo.Models
                 if (dialogResult is CommonFileDialogResult.Ok)
                 {
                     dirpath = dialog.FileName;
-                    m_Debug?.Log(ImportanceType.Relevant, $"Choice confirmed: \"{dirpath}\"");
+                    m_Debug?.Log(ImportanceType.Info, $"Choice confirmed: \"{dirpath}\"");
                     return true;
                 }
                 else
@@ -531,7 +531,7 @@ namespace LorlaTo.Models
             // filter is the one selected first.
             var defaultFilter = new CommonFileDialogFilter(Doc.FileFilter_Default, "*.*");
 
-            m_Debug?.Log(ImportanceType.Relevant, "Creating and opening native file browser dialog.");
+            m_Debug?.Log(ImportanceType.Info, "Creating and opening native file browser dialog.");
 
             var firstPossibleOwner = GetFirstPossibleOwner();
 
@@ -548,7 +548,7 @@ namespace LorlaTo.Models
                 if (dialog.ShowDialog(firstPossibleOwner) == CommonFileDialogResult.Ok)
                 {
                     filepath = dialog.FileName;
-                    m_Debug?.Log(ImportanceType.Relevant, $"Choice confirmed: \"{filepath}\"");
+                    m_Debug?.Log(ImportanceType.Info, $"Choice confirmed: \"{filepath}\"");
                     return true;
                 }
                 else
@@ -588,7 +588,7 @@ namespace LorlaTo.Models
                 throw new ParameterException(nameof(dgFilter), dgFilter);
             }
 
-            m_Debug?.Log(ImportanceType.Relevant, "Creating and opening native file browser dialog.");
+            m_Debug?.Log(ImportanceType.Info, "Creating and opening native file browser dialog.");
 
             CommonFileDialogCheckBox? _checkBox;
 
@@ -630,7 +630,7 @@ namespace LorlaTo.Models
                 if (dialogResult == CommonFileDialogResult.Ok)
                 {
                     filepath = dialog.FileName;
-                    m_Debug?.Log(ImportanceType.Relevant, $"Choice confirmed: \"{filepath}\"");
+                    m_Debug?.Log(ImportanceType.Info, $"Choice confirmed: \"{filepath}\"");
                     return true;
                 }
                 else
@@ -656,7 +656,7 @@ namespace LorlaTo.Models
 
             try
             {
-                m_Debug?.Log(ImportanceType.Relevant, $"Starting the Windows Explorer for folder: \"{dirpath}\"");
+                m_Debug?.Log(ImportanceType.Info, $"Starting the Windows Explorer for folder: \"{dirpath}\"");
                 // The path is passed unquoted. Explorer receives it exactly as given, including
                 // any spaces.
                 _ = Process.Start("explorer.exe", dirpath);
@@ -682,7 +682,7 @@ namespace LorlaTo.Models
 
             try
             {
-                m_Debug?.Log(ImportanceType.Relevant, $"Starting the Windows Explorer for file: \"{filepath}\"");
+                m_Debug?.Log(ImportanceType.Info, $"Starting the Windows Explorer for file: \"{filepath}\"");
                 // Quoting keeps paths with spaces intact. Explorer then opens the containing
                 // folder with the file selected.
                 _ = Process.Start("explorer.exe", $"/select, \"{filepath}\"");
@@ -707,7 +707,7 @@ namespace LorlaTo.Models
 
             try
             {
-                m_Debug?.Log(ImportanceType.Relevant, $"Starting the default application for file: \"{filepath}\"");
+                m_Debug?.Log(ImportanceType.Info, $"Starting the default application for file: \"{filepath}\"");
                 // Relies on the shell association for the file type, because .NET Framework's
                 // Process.Start uses shell execute by default.
                 _ = Process.Start(filepath);
@@ -725,7 +725,7 @@ namespace LorlaTo.Models
         {
             try
             {
-                m_Debug?.Log(ImportanceType.Relevant, "Opening system settings for: privacy-location");
+                m_Debug?.Log(ImportanceType.Info, "Opening system settings for: privacy-location");
                 // Unlike the other launch methods, a failure here is only logged and not thrown,
                 // so callers never see it.
                 _ = Process.Start("ms-settings:privacy-location");
@@ -753,7 +753,7 @@ namespace LorlaTo.Models
 
             try
             {
-                m_Debug?.Log(ImportanceType.Relevant, $"Starting the default web-browser for uri: \"{model}\"");
+                m_Debug?.Log(ImportanceType.Info, $"Starting the default web-browser for uri: \"{model}\"");
                 // The URI text is handed to the shell, which opens it with the default handler for
                 // its scheme.
                 _ = Process.Start(model);
@@ -822,7 +822,7 @@ namespace LorlaTo.Models
                 m_SurveyScanOptionsFactory,
                 m_SurveyDisplaySettings);
 
-            m_Debug?.Log(ImportanceType.Relevant, "Creating and opening the \"MainWindow\" window.");
+            m_Debug?.Log(ImportanceType.Info, "Creating and opening the \"MainWindow\" window.");
 
             var window = new MainWindow()
             {
@@ -836,7 +836,7 @@ namespace LorlaTo.Models
 
             model.AdapterSelector.Refresh();
 
-            if (AppSettings.Default.AppearanceTypeCurrent == AppearanceType.Wifi)
+            if (AppSettings.Default.AppearanceTypeCurrent == AppearanceType.Inspector)
             {
                 model.Inspector.IsPeriodicScanEnabled = true;
             }
@@ -877,11 +877,11 @@ namespace LorlaTo.Models
                 // The state is tested again after the promo discount loads, because the await can
                 // let a check run in between.
                 if (m_ActivationLifecycle.LastCheckResult?.IsRetryNeeded == false &&
-                    m_ActivationLifecycle.License.CurrentLicenseType == LicenseType.None)
+                    m_ActivationLifecycle.License.CurrentLicenseType == LicenseType.Unknown)
                 {
                     await m_ActivationLifecycle.InitializePromoDiscount();
                     if (m_ActivationLifecycle.LastCheckResult?.IsRetryNeeded == false &&
-                        m_ActivationLifecycle.License.CurrentLicenseType == LicenseType.None)
+                        m_ActivationLifecycle.License.CurrentLicenseType == LicenseType.Unknown)
                     {
                         Dialog<NewPromoWindow>(new NewPromoViewModel(
                             m_ActivationLifecycle.IsPromoDiscountEnabled,
@@ -945,11 +945,11 @@ namespace LorlaTo.Models
             // license state is tested again after the promo discount loads, because the await can
             // let another check change it.
             if (!result.IsRetryNeeded &&
-                m_ActivationLifecycle.License.CurrentLicenseType == LicenseType.None)
+                m_ActivationLifecycle.License.CurrentLicenseType == LicenseType.Unknown)
             {
                 await m_ActivationLifecycle.InitializePromoDiscount();
                 if (m_ActivationLifecycle.LastCheckResult?.IsRetryNeeded == false &&
-                    m_ActivationLifecycle.License.CurrentLicenseType == LicenseType.None)
+                    m_ActivationLifecycle.License.CurrentLicenseType == LicenseType.Unknown)
                 {
                     Dialog<NewPromoWindow>(new NewPromoViewModel(
                         m_ActivationLifecycle.IsPromoDiscountEnabled,

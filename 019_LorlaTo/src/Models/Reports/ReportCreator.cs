@@ -1598,7 +1598,7 @@ namespace LorlaTo.Models.Reports
 				AccessPointParameterType.Snr => Resources.Strings.Doc.Report_MaxSnr,
 				AccessPointParameterType.Download => Resources.Strings.Doc.Report_DownloadMax,
 				AccessPointParameterType.Upload => Resources.Strings.Doc.Report_UploadMax,
-				AccessPointParameterType.WanSpeed => Resources.Strings.Doc.Report_TransmitMax,
+				AccessPointParameterType.Transmit => Resources.Strings.Doc.Report_TransmitMax,
 				AccessPointParameterType.IperfTcpDownload => Resources.Strings.Doc.Report_IperfTcpDownloadMax,
 				AccessPointParameterType.IperfTcpUpload => Resources.Strings.Doc.Report_IperfTcpUploadMax,
 				AccessPointParameterType.IperfUdpDownload => Resources.Strings.Doc.Report_IperfUdpDownloadMax,
