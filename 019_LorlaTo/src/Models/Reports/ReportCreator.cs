@@ -6,22 +6,22 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using BaseFramework.Exceptions;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using LorlaTo.Base.Enums;
 using LorlaTo.Models.Reports.Data;
 using LorlaTo.Models.Reports.Options;
 using LorlaTo.Resources.Strings;
-using PdfSharp.Fonts;
-using PdfSharp.Pdf;
+using PdfSharpCore.Fonts;
+using PdfSharpCore.Pdf;
 using Building = LorlaTo.Models.Reports.Data.Building;
 using Heatmap = LorlaTo.Models.Reports.Data.Heatmap;
-using Image = MigraDoc.DocumentObjectModel.Shapes.Image;
+using Image = MigraDocCore.DocumentObjectModel.Shapes.Image;
 using Project = LorlaTo.Models.Reports.Data.Project;
-using Shape = MigraDoc.DocumentObjectModel.Shapes.Shape;
-using Unit = MigraDoc.DocumentObjectModel.Unit;
+using Shape = MigraDocCore.DocumentObjectModel.Shapes.Shape;
+using Unit = MigraDocCore.DocumentObjectModel.Unit;
 using Zone = LorlaTo.Models.Reports.Data.Zone;
 
 // ReSharper disable CyclomaticComplexity
@@ -1265,7 +1265,7 @@ namespace LorlaTo.Models.Reports
 			foreach (var property in heatmap.Properties)
 			{
 				// Any property type other than GoodEvent gets the bad icon.
-				image = property.Type == PropertyType.GoodEvent ? Images.Good : Images.Bad;
+				image = property.Type == PropertyType.Good ? Images.Good : Images.Bad;
 				properties.Add((image, property.Value, property.Name));
 			}
 
@@ -1598,7 +1598,7 @@ namespace LorlaTo.Models.Reports
 				AccessPointParameterType.Snr => Resources.Strings.Doc.Report_MaxSnr,
 				AccessPointParameterType.Download => Resources.Strings.Doc.Report_DownloadMax,
 				AccessPointParameterType.Upload => Resources.Strings.Doc.Report_UploadMax,
-				AccessPointParameterType.WanSpeed => Resources.Strings.Doc.Report_TransmitMax,
+				AccessPointParameterType.Transmit => Resources.Strings.Doc.Report_TransmitMax,
 				AccessPointParameterType.IperfTcpDownload => Resources.Strings.Doc.Report_IperfTcpDownloadMax,
 				AccessPointParameterType.IperfTcpUpload => Resources.Strings.Doc.Report_IperfTcpUploadMax,
 				AccessPointParameterType.IperfUdpDownload => Resources.Strings.Doc.Report_IperfUdpDownloadMax,
