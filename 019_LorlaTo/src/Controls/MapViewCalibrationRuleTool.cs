@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
-using LorlaTo.Controls.Utils;
 
 namespace LorlaTo.Controls
 {

@@ -14,7 +14,9 @@ using LorlaTo.Core.Heatmaps;
 using LorlaTo.Core.Heatmaps.Models;
 using LorlaTo.Core.Heatmaps.Shapes;
 using Point = System.Windows.Point;
+using Vector = System.Windows.Vector;
 using ShapePoint = LorlaTo.Core.Heatmaps.Shapes.Point;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using BaseFramework.Exceptions;
-using LorlaTo.App.Controls;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -9,6 +9,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Point = System.Windows.Point;
 using Vector = System.Windows.Vector;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

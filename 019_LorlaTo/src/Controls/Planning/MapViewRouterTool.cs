@@ -8,6 +8,7 @@ using System.Windows.Media;
 using LorlaTo.Resources.Cursors;
 using LorlaTo.Core;
 using BaseFramework.Exceptions;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Media;
 using LorlaTo.Core;
 using BaseFramework.Exceptions;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

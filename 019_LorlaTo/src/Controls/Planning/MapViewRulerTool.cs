@@ -6,6 +6,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using LorlaTo.Resources.Cursors;
 using BaseFramework.Exceptions;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

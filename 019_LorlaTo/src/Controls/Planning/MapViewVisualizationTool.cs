@@ -6,7 +6,6 @@ using BaseFramework.Exceptions;
 using System.Collections.Generic;
 using BaseFramework.Diagnostics;
 using LorlaTo.Resources.Cursors;
-using LorlaTo.Core.Heatmaps.HeatmapDataProvider;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -4,12 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using LorlaTo.Controls.Primitives;
 using LorlaTo.Core;
 using LorlaTo.Core.Heatmaps;
 using LorlaTo.Core.Scan;
-using LorlaTo.Interface.Controls;
-using LorlaTo.Work.ServerData;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

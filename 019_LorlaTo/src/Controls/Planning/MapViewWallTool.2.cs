@@ -4,12 +4,12 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using BaseFramework.Exceptions;
-using LorlaTo.Utils;
 
 using WPFPoint = System.Windows.Point;
 using WPFVector = System.Windows.Vector;
 using WPFRectangle = System.Windows.Rect;
 using System.Windows.Input;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

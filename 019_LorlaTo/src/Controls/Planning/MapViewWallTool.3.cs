@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

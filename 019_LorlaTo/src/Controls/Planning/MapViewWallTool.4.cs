@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using LorlaTo.Models.Elements;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -5,9 +5,8 @@ namespace LorlaTo.Controls.Planning
 	using System.Linq;
 	using System.Windows;
 	using System.Windows.Input;
+	using LorlaTo.Views.Controls;
 
-	using LorlaTo.Core.Entities;
-	using LorlaTo.Diagnostics;
 
 	public partial class MapViewWallTool : MapViewTool, IDisposable
 	{

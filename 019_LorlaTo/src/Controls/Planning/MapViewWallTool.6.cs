@@ -6,8 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using BaseFramework.Exceptions;
-using LorlaTo.MapProcessor.Projects.Objects;
-using LorlaTo.MapProcessor.Projects.Objects.Operations;
+using LorlaTo.Views.Controls;
 
 /// <summary>
 /// Map view wall editing tool.

@@ -7,6 +7,7 @@ using System.Linq;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 using LorlaTo.Resources.Cursors;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -3,12 +3,12 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using System.Collections.Generic;
-using LorlaTo.Map.Plan;
 using ArcSegment = System.Windows.Media.ArcSegment;
 using Point = System.Windows.Point;
 using Rect = System.Windows.Rect;
 using Size = System.Windows.Size;
 using Vector = System.Windows.Vector;
+using LorlaTo.Views.Controls;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -1,14 +1,7 @@
 using BaseFramework.Composition;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
-using LorlaTo.Application;
 using LorlaTo.Base;
-using LorlaTo.Base.Collections.Generic;
-using LorlaTo.Core.Heatmaps.Contracts;
-using LorlaTo.Core.Scan.Processors;
-using LorlaTo.Models.Common;
-using LorlaTo.Models.Grid;
-using LorlaTo.Models.Static;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
