@@ -112,8 +112,7 @@ namespace LorlaTo.Controls
 			GuidelineSet guidelines = new GuidelineSet();
 
 			int counter = 0;
-			// Passed by ref on every channel; if conversion fails the number from the previous
-			// channel stays and is drawn again.
+			// Set on every channel; if conversion fails the number is 0 and 0 is drawn.
 			int channelNumber = default;
 			BandType bandType = default;
 
@@ -129,7 +128,7 @@ namespace LorlaTo.Controls
 				if (source.Left <= channel && channel <= source.Right)
 				{
 					var formattedChannel = GetFormattedText(channel.ToString("#0"));
-					Channel.TryConvertFrequencyToNumber(channel, ref channelNumber, ref bandType);
+					Channel.TryConvertFrequencyToNumber(channel, out channelNumber, out bandType);
 					var formattedChannelNumber = GetFormattedText(channelNumber.ToString("#0"));
 
 					Point topPoint = transform.Transform(new Point(channel, source.Top));

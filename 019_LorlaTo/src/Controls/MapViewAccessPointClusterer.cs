@@ -135,7 +135,7 @@ internal static class MapViewAccessPointClusterer {
   /// Greedy grid clustering: each point joins the nearest group within the radius; points with
   /// separatingKey always go into one final group appended last.
   /// </summary>
-  public static List<List<int>> Group<TKey>(IList<Point> centers, IList<double> iconWidths, IList<double> iconHeights, IList<TKey> keys, TKey separatingKey, double radiusPadding) where TKey : class {
+  public static List<List<int>> Group<TKey>(IList<Point> centers, IList<double> iconWidths, IList<double> iconHeights, IList<TKey> keys, TKey separatingKey = null, double radiusPadding = 0.0) where TKey : class {
     int count = centers.Count;
     List<List<int>> groups = new List<List<int>>();
     List<int> separated = new List<int>();
@@ -243,7 +243,7 @@ internal static class MapViewAccessPointClusterer {
   /// One group per point, with separated points placed after all others, mirroring the order Group
   /// uses.
   /// </summary>
-  public static List<List<int>> GroupWithoutClustering<TKey>(IList<TKey> keys, TKey separatingKey) where TKey : class {
+  public static List<List<int>> GroupWithoutClustering<TKey>(IList<TKey> keys, TKey separatingKey = null) where TKey : class {
     int i;
     List<List<int>> groups = new List<List<int>>();
     List<int> item;

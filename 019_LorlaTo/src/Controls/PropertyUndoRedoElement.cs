@@ -19,7 +19,7 @@ public sealed class PropertyUndoRedoElement<T> : IUndoRedoElement, IDisposable
     /// The invalidate callback is optional, and both Do and Undo skip it when it is null. The
     /// setter must not be null.
     /// </summary>
-    public PropertyUndoRedoElement( Action<T> setter, T oldValue, T newValue, Action invalidate )
+    public PropertyUndoRedoElement( Action<T> setter, T oldValue, T newValue, Action invalidate = null )
     {
         m_Setter     = setter;
         m_OldValue   = oldValue;

@@ -302,12 +302,12 @@ namespace LorlaTo.Controls.Planning
                     var wall = element as MapViewWallElement;
                     if (wall != null)
                     {
-                        var visualStateFlags = MapViewWallElement.VisualStateFlags.Normal;
+                        var visualStateFlags = MapViewWallElement.VisualStateFlags.None;
                         if (m_OverlappingWallElements.Contains(wall))
                         {
                             // An overlapping wall is shown as an error only when the single
                             // selected wall covers it fully; a partial overlap is drawn as normal.
-                            visualStateFlags = IsFullOverlappingWall(wall) ? MapViewWallElement.VisualStateFlags.Error : MapViewWallElement.VisualStateFlags.Normal;
+                            visualStateFlags = IsFullOverlappingWall(wall) ? MapViewWallElement.VisualStateFlags.Overlapping : MapViewWallElement.VisualStateFlags.None;
                         }
                         else
                         {
@@ -315,7 +315,7 @@ namespace LorlaTo.Controls.Planning
                                 ReferenceEquals(m_EndSeparationWallElement, wall) ||
                                 overlappedWalls.Contains(wall))
                             {
-                                visualStateFlags = MapViewWallElement.VisualStateFlags.Highlighted;
+                                visualStateFlags = MapViewWallElement.VisualStateFlags.Separation;
                             }
                         }
                         wall.Render(renderer, navigator, isDrag, visualStateFlags);

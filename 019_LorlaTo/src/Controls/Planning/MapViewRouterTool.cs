@@ -443,7 +443,7 @@ namespace LorlaTo.Controls.Planning
             {
                 m_PlanningElement.Render(renderer, navigator);
 
-                var visualStateFlags = IsDrag ? MapViewRouterElement.VisualStateFlags.IsDrag : MapViewRouterElement.VisualStateFlags.None;
+                var visualStateFlags = IsDrag ? MapViewRouterElement.VisualStateFlags.Moving : MapViewRouterElement.VisualStateFlags.None;
 
                 // The selected router is skipped here and drawn last, so it lies on top of the
                 // others.

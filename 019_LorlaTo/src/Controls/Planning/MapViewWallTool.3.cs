@@ -361,7 +361,7 @@ namespace LorlaTo.Controls.Planning
             // Guide lines stay only where they lie on an edge of the new group bounds, compared at
             // 3 decimals. Removal walks a copied array, so the live list can change safely during
             // the loop.
-            foreach (double horizontalLine in m_AuxiliaryHorizontalLines.ToArray().Reverse())
+            foreach (double horizontalLine in Enumerable.Reverse(m_AuxiliaryHorizontalLines.ToArray()))
             {
                 if (Math.Round(horizontalLine, 3) != Math.Round(bounds.Top, 3) && Math.Round(horizontalLine, 3) != Math.Round(bounds.Bottom, 3))
                 {
@@ -369,7 +369,7 @@ namespace LorlaTo.Controls.Planning
                 }
             }
 
-            foreach (double verticalLine in m_AuxiliaryVerticalLines.ToArray().Reverse())
+            foreach (double verticalLine in Enumerable.Reverse(m_AuxiliaryVerticalLines.ToArray()))
             {
                 if (Math.Round(verticalLine, 3) != Math.Round(bounds.Right, 3) && Math.Round(verticalLine, 3) != Math.Round(bounds.Left, 3))
                 {

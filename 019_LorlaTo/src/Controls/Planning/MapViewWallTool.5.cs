@@ -102,7 +102,7 @@ namespace LorlaTo.Controls.Planning
 
 				var projectPoint = default(Point);
 
-				if (m_WallToolModeType == MapViewWallToolModeType.None &&
+				if (m_WallToolModeType == MapViewWallToolModeType.Move &&
 					wall.Type == WallElementType.Wall &&
 					wall.Bend != 0 &&
 					!isOtherChecked &&

@@ -432,7 +432,7 @@ public partial class MapViewWallTool : MapViewTool, IDisposable
 
         var step = 1.0;
 
-        if (m_WallToolModeType == MapViewWallToolModeType.Edit)
+        if (m_WallToolModeType == MapViewWallToolModeType.Move)
         {
             if (0 < m_GroupSelectedElement.Count)
             {

@@ -483,7 +483,7 @@ namespace LorlaTo.Controls.Planning
         {
             // Only a Clear resets selection, guide lines, hover and joints. Adds and single
             // removals are not handled here.
-            if (args.Type == NotifyingCollectionChangeType.Clear)
+            if (args.Type == NotifyingCollectionChangeType.Reset)
             {
                 m_GroupSelectedElement?.Aggregation.Elements.Clear();
                 m_AuxiliaryHorizontalLines.Clear();
@@ -677,7 +677,7 @@ namespace LorlaTo.Controls.Planning
                             if (!m_IsWallCreationDragInProgress && m_GroupSelectedElement?.Count == 1
                                 && m_GroupSelectedElement.Aggregation.Elements.First() is MapViewWallElement mapViewWallElement)
                             {
-                                DragContinueLocationPointWallElement(navigator, point, mapViewWallElement);
+                                DragContinueLocationPointWallElement(navigator, point, mapViewWallElement, false);
                                 OnWallsPointsChanged(EventArgs.Empty);
                                 newPoint = mapViewWallElement.EndPoint;
                             }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using LorlaTo.Controls.Survey;
-using Dw = System.Windows.Media;
+using Dw = System.Windows;
 using BaseFramework.Exceptions;
 using BaseFramework.Controls;
 

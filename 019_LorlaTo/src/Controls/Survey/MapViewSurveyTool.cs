@@ -454,7 +454,7 @@ namespace LorlaTo.Controls.Survey
                         if (originRect.Contains(origin)) {
                             var sdRes = m_SurveyElement.DataRouteElement?.HitTest(navigator, origin);
                             if ((sdRes != null) &&
-                                (sdRes.Type == MapViewDataRouteElement.HitTestResultType.Default)) {
+                                (sdRes.Type == MapViewDataRouteElement.HitTestResultType.Empty)) {
                                 res = CreateDragCaptureRequest(AppCursors.SurveyScanCursor);
                             }
                         }
