@@ -16,7 +16,7 @@ using LorlaTo.Core.Heatmaps.Shapes;
 using Point = System.Windows.Point;
 using Vector = System.Windows.Vector;
 using ShapePoint = LorlaTo.Core.Heatmaps.Shapes.Point;
-using LorlaTo.Views.Controls;
+using MathShape = LorlaTo.Views.Controls.MathShape;
 
 namespace LorlaTo.Controls
 {

@@ -6,7 +6,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using LorlaTo.Resources.Cursors;
 using BaseFramework.Exceptions;
-using LorlaTo.Views.Controls;
+using MathShape = LorlaTo.Views.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 using BaseFramework.Exceptions;
-using LorlaTo.Views.Controls;
+using MathShape = LorlaTo.Views.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {

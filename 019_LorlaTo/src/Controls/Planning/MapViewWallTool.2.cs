@@ -9,7 +9,7 @@ using WPFPoint = System.Windows.Point;
 using WPFVector = System.Windows.Vector;
 using WPFRectangle = System.Windows.Rect;
 using System.Windows.Input;
-using LorlaTo.Views.Controls;
+using MathShape = LorlaTo.Views.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -7,7 +7,7 @@ using System.Linq;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 using LorlaTo.Resources.Cursors;
-using LorlaTo.Views.Controls;
+using MathShape = LorlaTo.Views.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -8,7 +8,7 @@ using Point = System.Windows.Point;
 using Rect = System.Windows.Rect;
 using Size = System.Windows.Size;
 using Vector = System.Windows.Vector;
-using LorlaTo.Views.Controls;
+using MathShape = LorlaTo.Views.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {
