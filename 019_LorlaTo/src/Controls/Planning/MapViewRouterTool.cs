@@ -8,6 +8,7 @@ using System.Windows.Media;
 using LorlaTo.Resources.Cursors;
 using LorlaTo.Core;
 using BaseFramework.Exceptions;
+using MathShape = LorlaTo.Views.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {
@@ -442,7 +443,7 @@ namespace LorlaTo.Controls.Planning
             {
                 m_PlanningElement.Render(renderer, navigator);
 
-                var visualStateFlags = IsDrag ? MapViewRouterElement.VisualStateFlags.IsDrag : MapViewRouterElement.VisualStateFlags.None;
+                var visualStateFlags = IsDrag ? MapViewRouterElement.VisualStateFlags.Moving : MapViewRouterElement.VisualStateFlags.None;
 
                 // The selected router is skipped here and drawn last, so it lies on top of the
                 // others.

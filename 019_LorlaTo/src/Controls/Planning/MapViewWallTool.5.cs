@@ -5,9 +5,8 @@ namespace LorlaTo.Controls.Planning
 	using System.Linq;
 	using System.Windows;
 	using System.Windows.Input;
+	using MathShape = LorlaTo.Views.Controls.MathShape;
 
-	using LorlaTo.Core.Entities;
-	using LorlaTo.Diagnostics;
 
 	public partial class MapViewWallTool : MapViewTool, IDisposable
 	{
@@ -103,7 +102,7 @@ namespace LorlaTo.Controls.Planning
 
 				var projectPoint = default(Point);
 
-				if (m_WallToolModeType == MapViewWallToolModeType.None &&
+				if (m_WallToolModeType == MapViewWallToolModeType.Move &&
 					wall.Type == WallElementType.Wall &&
 					wall.Bend != 0 &&
 					!isOtherChecked &&

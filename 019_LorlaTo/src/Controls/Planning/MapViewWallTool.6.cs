@@ -6,8 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using BaseFramework.Exceptions;
-using LorlaTo.MapProcessor.Projects.Objects;
-using LorlaTo.MapProcessor.Projects.Objects.Operations;
+using MathShape = LorlaTo.Views.Controls.MathShape;
 
 /// <summary>
 /// Map view wall editing tool.
@@ -433,7 +432,7 @@ public partial class MapViewWallTool : MapViewTool, IDisposable
 
         var step = 1.0;
 
-        if (m_WallToolModeType == MapViewWallToolModeType.Edit)
+        if (m_WallToolModeType == MapViewWallToolModeType.Move)
         {
             if (0 < m_GroupSelectedElement.Count)
             {
