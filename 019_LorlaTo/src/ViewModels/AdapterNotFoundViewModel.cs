@@ -1,9 +1,4 @@
 using BaseFramework.ViewModels;
-using LorlaTo.Core.Base.Models;
-using LorlaTo.Core.Base.Serialization;
-using LorlaTo.Core.Base.ViewModels;
-using LorlaTo.Core.Base.Windows;
-using LorlaTo.Models.Survey.Serialization;
 using LorlaTo.Properties;
 using LorlaTo.ViewModels.Survey;
 

@@ -4,7 +4,7 @@ using BaseFramework.Exceptions;
 using BaseFramework.Extensions;
 using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Resources.Strings;
 using LorlaTo.ViewModels.Planning;

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Resources.Strings;
 

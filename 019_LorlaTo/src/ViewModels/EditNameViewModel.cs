@@ -6,7 +6,7 @@ using System.Windows.Input;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 
 using Strings = LorlaTo.Resources.Strings.Doc;
 

@@ -1,6 +1,5 @@
 using LorlaTo.Core;
 using LorlaTo.Core.Activation;
-using LorlaTo.Models.AppInfo;
 
 namespace LorlaTo.ViewModels
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using LorlaTo.Configuration;
 using LorlaTo.Core;
 using LorlaTo.Core.Activation;
-using LorlaTo.Core.Update;
 using LorlaTo.Infrastructure.Activation;
 
 namespace LorlaTo.ViewModels

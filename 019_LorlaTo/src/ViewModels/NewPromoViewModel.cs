@@ -9,7 +9,6 @@ using BaseFramework.ViewModels;
 
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
-using LorlaTo.Base.Services.AnalyticManagement;
 using LorlaTo.Core.Activation;
 using LorlaTo.Infrastructure.Analytics;
 using LorlaTo.Views;

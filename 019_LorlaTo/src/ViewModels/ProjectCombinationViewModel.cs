@@ -3,7 +3,7 @@ using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Base.Enums;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Models;
 using LorlaTo.Resources.Strings;

@@ -14,10 +14,9 @@ using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Base.Enums;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core;
 using LorlaTo.Core.Data;
-using LorlaTo.Core.Settings;
 using LorlaTo.Models;
 using LorlaTo.Resources.Strings;
 

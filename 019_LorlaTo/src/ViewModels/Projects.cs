@@ -7,9 +7,8 @@ using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
 
 using LorlaTo.Base.Enums;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Projects;
-using LorlaTo.Models.Hints;
 using LorlaTo.Resources.Projects;
 using LorlaTo.Resources.Strings;
 

@@ -9,7 +9,7 @@ using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Base.Entities;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Resources.Strings;
 using LorlaTo.Views;
 using Doc = LorlaTo.Resources.Strings.Doc;

@@ -10,7 +10,7 @@ using System.Windows.Threading;
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Controls;
 using LorlaTo.Core.Data.Inspector;
 using LorlaTo.Resources.Strings;

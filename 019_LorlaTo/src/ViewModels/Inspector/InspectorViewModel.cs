@@ -32,7 +32,6 @@ using LorlaTo.Core.Data.DataParserFormat;
 using LorlaTo.Core.Data.Inspector;
 using LorlaTo.Core.Diagnostics;
 using LorlaTo.Core.Scan;
-using LorlaTo.Core.Workspace;
 using LorlaTo.Models;
 using LorlaTo.Resources.Strings;
 using LorlaTo.Views;

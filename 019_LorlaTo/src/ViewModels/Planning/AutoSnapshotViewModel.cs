@@ -7,11 +7,9 @@ using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;
-using LorlaTo.Base.Helpers.Constraints;
-using LorlaTo.Base.ViewModels.Maps;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Models;
-using LorlaTo.Models.Planning;
 using LorlaTo.Resources.Strings;
 using LorlaTo.Views.Planning;
 

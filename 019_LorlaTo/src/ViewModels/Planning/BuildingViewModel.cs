@@ -3,7 +3,6 @@ using BaseFramework.Exceptions;
 using JetBrains.Annotations;
 using LorlaTo.Configuration;
 using LorlaTo.Core.Activation;
-using LorlaTo.Core.Planning;
 using LorlaTo.Infrastructure.Activation;
 using LorlaTo.Infrastructure.UniversalProjectFormat;
 using CalibratingMeasureType = LorlaTo.ViewModels.Planning.CalibratingMeasureType;

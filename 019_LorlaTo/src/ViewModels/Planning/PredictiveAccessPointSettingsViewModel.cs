@@ -7,7 +7,7 @@ using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Resources.Strings;
 

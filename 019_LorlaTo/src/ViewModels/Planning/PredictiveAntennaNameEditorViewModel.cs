@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Resources.Strings;
 
 namespace LorlaTo.ViewModels.Planning

@@ -7,7 +7,7 @@ using System.Windows.Input;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using static BaseFramework.ViewModels.Cmd;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 
 
 namespace LorlaTo.ViewModels.Planning

@@ -8,11 +8,9 @@ using BaseFramework.Diagnostics;
 using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
 using static BaseFramework.ViewModels.Cmd;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Planning;
-using LorlaTo.Extensions;
 using LorlaTo.Models;
-using LorlaTo.Models.Planning.Configuration;
 using LorlaTo.Views;
 using Strings = LorlaTo.Resources.Strings.Doc;
 

@@ -7,7 +7,7 @@ using System.Windows.Input;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using LorlaTo.Base.Enums;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Resources.Strings;

@@ -7,10 +7,8 @@ using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Heatmaps;
-using LorlaTo.ViewModels.Visualizers;
 using BaseFramework.Exceptions;
 using LorlaTo.Core.Data.Projects;
-using LorlaTo.ViewModels.Planning.Parameters;
 
 namespace LorlaTo.ViewModels.Planning
 {

@@ -6,23 +6,16 @@ using LorlaTo.Base;
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
 using LorlaTo.Configuration;
-using LorlaTo.Configuration.Planning;
 using LorlaTo.Controls;
 using LorlaTo.Controls.Planning;
 using LorlaTo.Core;
 using LorlaTo.Core.Activation;
-using LorlaTo.Core.Analytics.Events.Planning;
 using LorlaTo.Core.Heatmaps;
-using LorlaTo.Core.Planning;
-using LorlaTo.Core.Planning.Data;
-using LorlaTo.Core.Planning.Meta;
-using LorlaTo.Core.Planning.Predictability;
 using LorlaTo.Infrastructure.Activation;
 using LorlaTo.Infrastructure.Analytics;
 using LorlaTo.Models;
 using LorlaTo.Models.Reports;
 using LorlaTo.Models.Reports.Data;
-using Shape = LorlaTo.Core.Planning.Shape;
 
 namespace LorlaTo.ViewModels.Planning
 {

@@ -10,14 +10,11 @@ using LorlaTo.Base.Enums;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Heatmaps.Shapes;
 using LorlaTo.Infrastructure.Analytics;
-using LorlaTo.UI.Base;
-using LorlaTo.UI.Player.Controls.MapView;
 using LorlaTo.Core.Data.Projects;
 using BaseFramework.ViewModels;
 using static BaseFramework.ViewModels.Cmd;
 using LorlaTo.Controls;
 using LorlaTo.Controls.Planning;
-using LorlaTo.Core.Data.Planning.Helpers;
 using Point = System.Windows.Point;
 
 namespace LorlaTo.ViewModels.Planning

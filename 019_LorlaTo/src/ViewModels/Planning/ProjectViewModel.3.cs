@@ -1,12 +1,10 @@
 using BaseFramework;
 using BaseFramework.ViewModels;
 using LorlaTo.Base.Enums;
-using LorlaTo.Core.Activation.Entities.Enums;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Core.Heatmaps;
 using LorlaTo.Properties;
-using LorlaTo.Resources.Localization.Planning;
 using LorlaTo.Views;
 using System;
 using System.Collections.Generic;

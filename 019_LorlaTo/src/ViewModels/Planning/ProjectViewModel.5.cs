@@ -13,20 +13,15 @@ using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
 using LorlaTo.Controls;
 using LorlaTo.Controls.Planning;
-using LorlaTo.Controls.Planning.Elements;
-using LorlaTo.Controls.Planning.Tools;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Core.Heatmaps;
-using LorlaTo.Core.Heatmaps.Infrastructure;
 using LorlaTo.Core.Heatmaps.Models;
 using LorlaTo.Core.Heatmaps.Render;
 using LorlaTo.Core.Heatmaps.Shapes;
-using LorlaTo.ViewModels.Analytics;
 using LorlaTo.Properties;
 using static LorlaTo.ViewModels.DgBox;
 using static LorlaTo.ViewModels.Planning.MapPanelType;
-using static LorlaTo.ViewModels.Planning.MapViewContextMenuType;
 using static LorlaTo.ViewModels.Planning.PredictiveInfoPanelType;
 
 namespace LorlaTo.ViewModels.Planning

@@ -12,7 +12,6 @@ using System.Windows;
 using LorlaTo;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;
-using LorlaTo.Controls.Common;
 using LorlaTo.Controls.Planning;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Data.Projects;

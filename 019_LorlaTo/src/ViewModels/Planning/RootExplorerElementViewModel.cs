@@ -8,8 +8,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Data.Projects;
-using LorlaTo.ViewModels.Presentations.ReportCreationSteps;
-using LorlaTo.ViewModels.Presentations.ReportSettings;
 
 namespace LorlaTo.ViewModels.Planning
 {

@@ -16,9 +16,6 @@ using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Infrastructure.Reporting;
 using LorlaTo.Resources.Strings;
-using LorlaTo.Resources.Strings.Enums;
-using LorlaTo.Views.Rankings;
-using LorlaTo.Views.Reports;
 using UsEnv = System.Environment;
 
 namespace LorlaTo.ViewModels.Planning

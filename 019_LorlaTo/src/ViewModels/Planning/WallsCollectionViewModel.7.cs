@@ -1,29 +1,19 @@
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using BaseFramework.Composition;
 using BaseFramework.Extensions;
 using BaseFramework.Modeling;
 using BaseFramework.Modeling.Restoration;
 using BaseFramework.ViewModels;
-using LorlaTo.Application.Commands.Map.Walls;
-using LorlaTo.Application.Commands.Restoration.Map;
-using LorlaTo.Base.Global.ViewModels;
-using LorlaTo.Base.Helpers.Bindings;
-using LorlaTo.Collections;
 using LorlaTo.Controls.Planning;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Heatmaps;
 using LorlaTo.Core.Heatmaps.Shapes;
-using LorlaTo.Core.ScanResults;
-using LorlaTo.Models.Heatmaps;
-using LorlaTo.Models.Modifications;
-using LorlaTo.Models.Planning;
 using LorlaTo.Properties;
 using LorlaTo.Resources;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using System.Linq;
-using MessageBox = LorlaTo.UI.MessageBox;
 
 namespace LorlaTo.ViewModels.Planning
 {

@@ -10,7 +10,7 @@ using Core.Data.Planning;
 using Core.Heatmaps.Shapes;
 using Controls.Planning;
 using Controls;
-using Base.Helpers.Constraints;
+using static Base.Helpers.Constraints;
 
 public partial class WallsCollectionViewModel: ViewModel, IDisposable {
     #region Methods

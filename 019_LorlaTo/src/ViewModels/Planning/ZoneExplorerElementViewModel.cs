@@ -9,7 +9,7 @@ using System.Windows.Input;
 using BaseFramework.Modeling;
 using BaseFramework.Modeling.Restoration;
 using BaseFramework.Exceptions;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using System.ComponentModel;
 using LorlaTo.Base.Enums;
 

@@ -16,12 +16,10 @@ namespace LorlaTo.ViewModels.Survey
   using BaseFramework.Modeling;
   using BaseFramework.ViewModels;
   using static BaseFramework.ViewModels.Cmd;
-  using LorlaTo.Base.Constants;
   using LorlaTo.Base.Entities;
   using LorlaTo.Base.Enums;
   using LorlaTo.Base.Services;
   using LorlaTo.Configuration;
-  using LorlaTo.Core.Data.AppAgents;
   using LorlaTo.Core.Data.Projects;
   using LorlaTo.Core.Data.Survey;
   using LorlaTo.Models;

@@ -1,5 +1,4 @@
 using LorlaTo.Base.Entities;
-using LorlaTo.Base.Events;
 using LorlaTo.Configuration;
 using LorlaTo.Properties;
 using JetBrains.Annotations;

@@ -6,7 +6,6 @@ namespace LorlaTo.ViewModels.Survey
     using System.Windows.Input;
     using BaseFramework.Exceptions;
     using BaseFramework.ViewModels;
-    using LorlaTo.App;
     using LorlaTo.Controls;
     using LorlaTo.Controls.Survey;
     using LorlaTo.Resources.Strings;

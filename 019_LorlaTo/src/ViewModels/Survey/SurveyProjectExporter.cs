@@ -20,7 +20,7 @@ using LorlaTo.Base.Helpers;
 using LorlaTo.Configuration;
 using LorlaTo.Core;
 using LorlaTo.Core.Data.Survey;
-using LorlaTo.Core.ImageManagement;
+using static LorlaTo.Core.ImageManagement;
 using LorlaTo.Core.Scan;
 using LorlaTo.Models;
 using LorlaTo.Models.Reports;
@@ -29,7 +29,6 @@ using LorlaTo.Models.Reports.Options;
 using LorlaTo.Resources.Strings;
 using LorlaTo.Views;
 
-using static LorlaTo.Base.Entities.ChannelExtensions;
 
 using static System.Math;
 
@@ -49,7 +48,7 @@ namespace LorlaTo.ViewModels.Survey
     {
         #region internal fields
 
-        private readonly LorlaTo.Models.RemainingTimeEvaluator m_TimeEvaluator;
+        private readonly LorlaTo.Core.RemainingTimeEvaluator m_TimeEvaluator;
 
         #endregion
 
@@ -514,7 +513,7 @@ namespace LorlaTo.ViewModels.Survey
             m_WaitViewModel = null;
             m_Cts = null;
 
-            m_TimeEvaluator = new LorlaTo.Models.RemainingTimeEvaluator();
+            m_TimeEvaluator = new LorlaTo.Core.RemainingTimeEvaluator();
 
             // Both events belong to long-lived objects, so Dispose must be called to detach this
             // instance from them.

@@ -5,7 +5,6 @@ using BaseFramework.Modeling;
 using LorlaTo.Base;
 using LorlaTo.Base.Enums;
 using LorlaTo.Core.Data.Projects;
-using LorlaTo.Resources.Localization;
 
 namespace LorlaTo.ViewModels.Survey
 {

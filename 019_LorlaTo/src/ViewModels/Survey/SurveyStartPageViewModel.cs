@@ -4,16 +4,12 @@ using BaseFramework.Exceptions;
 using BaseFramework.Extensions;
 using LorlaTo.Base;
 using LorlaTo.Base.Enums;
-using LorlaTo.Base.ExplorerModel;
 using LorlaTo.Configuration;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Core.Data.Survey;
-using LorlaTo.Messages;
 using LorlaTo.Models;
-using LorlaTo.Resources.Localization;
 using LorlaTo.ViewModels;
 using LorlaTo.ViewModels.Survey;
-using LorlaTo.Visuals.Messages;
 
 namespace LorlaTo.ViewModels.Survey
 {

@@ -13,10 +13,9 @@ using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;
-using LorlaTo.Base.Helpers.Constraints;
+using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Configuration;
 using LorlaTo.Core.Data.Projects;
-using LorlaTo.HelpMe.Features;
 using LorlaTo.Resources.Strings;
 
 namespace LorlaTo.ViewModels.Survey
