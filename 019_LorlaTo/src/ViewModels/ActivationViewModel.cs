@@ -8,6 +8,7 @@ using System.Windows.Input;
 
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
+using Key = LorlaTo.Core.Activation.Key;
 
 
 namespace LorlaTo.ViewModels

@@ -10,6 +10,7 @@ using BaseFramework.ViewModels;
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
 using LorlaTo.Core.Activation;
+using static LorlaTo.Base.Services.AnalyticManagement;
 using LorlaTo.Infrastructure.Analytics;
 using LorlaTo.Views;
 

@@ -8,6 +8,7 @@ using BaseFramework.Core.Exceptions;
 using BaseFramework.ViewModels;
 using BaseFramework.Controls;
 using LorlaTo.Core.Activation;
+using LorlaTo.Base.Entities;
 using LorlaTo.Core.Data;
 using LorlaTo.Resources.Strings;
 using LorlaTo.Views;

@@ -24,7 +24,16 @@ namespace BaseFramework.ViewModels
             if (name is null)
                 throw new ParameterException(nameof(name), name);
 
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+            OnPropertyChanged(new PropertyChangedEventArgs(name));
+        }
+
+        /// <summary>
+        /// Raises <see cref="PropertyChanged"/>; view models override it to follow their own
+        /// properties' changes.
+        /// </summary>
+        protected virtual void OnPropertyChanged(PropertyChangedEventArgs args)
+        {
+            PropertyChanged?.Invoke(this, args);
         }
 
         /// <summary>

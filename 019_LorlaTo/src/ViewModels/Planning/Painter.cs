@@ -24,6 +24,8 @@ using LorlaTo.Core.Heatmaps.Shapes;
 using LorlaTo.Models.Reports.Data;
 using LorlaTo.Resources.Strings;
 using Point = LorlaTo.Core.Heatmaps.Shapes.Point;
+using Snapshot = LorlaTo.Core.Data.Planning.Snapshot;
+using Zone = LorlaTo.Core.Data.Planning.Zone;
 
 namespace LorlaTo.ViewModels.Planning
 {

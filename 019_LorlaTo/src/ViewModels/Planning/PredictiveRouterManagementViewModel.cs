@@ -7,6 +7,7 @@ using System.Windows.Input;
 using BaseFramework.Diagnostics;
 using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
+using JetBrains.Annotations;
 using static BaseFramework.ViewModels.Cmd;
 using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Planning;

@@ -91,7 +91,7 @@ namespace LorlaTo.ViewModels.Survey
         }
 
         protected override object CombineProjects(string name,
-            IEnumerable<(ProjectBase project, IEnumerable<string> visible, IEnumerable<string> sticky)> list, bool merging, string filepath, System.Threading.CancellationToken token)
+            IEnumerable<(ProjectBase Origin, IEnumerable<string> Levels, IEnumerable<string> Areas)> list, bool merging, string filepath, System.Threading.CancellationToken token)
         {
             ProjectViewModel viewModel = null;
             // Only a survey project is wrapped; any other or null result yields null, which
