@@ -9,11 +9,8 @@ using BaseFramework.Controls;
 
 namespace LorlaTo.Views.Planning;
 
-public class PredictiveNameEditorWindow : Window, IComponentConnector
+public partial class PredictiveNameEditorWindow : Window
 {
-    internal AdvancedTextBox ValueTextBox;
-    private bool _contentLoaded;
-
     public PredictiveNameEditorWindow()
     {
         InitializeComponent();
@@ -28,42 +25,5 @@ public class PredictiveNameEditorWindow : Window, IComponentConnector
     {
         ValueTextBox.Focus();
         ValueTextBox.CaretIndex = ValueTextBox.Text.Length;
-    }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-    public void InitializeComponent()
-    {
-        if (_contentLoaded)
-        {
-            return;
-        }
-
-        _contentLoaded = true;
-        var resourceLocater = new Uri("/LorlaTo;component/views/planning/predictivenameeditorwindow.xaml",
-            UriKind.Relative);
-        Application.LoadComponent(this, resourceLocater);
-    }
-
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "10.0.11.0")]
-    void IComponentConnector.Connect(int connectionId, object target)
-    {
-        switch (connectionId)
-        {
-            case 1:
-                ((PredictiveNameEditorWindow)target).Activated += Window_Activated;
-                break;
-            case 2:
-                ValueTextBox = (AdvancedTextBox)target;
-                break;
-            case 3:
-                ((Button)target).Click += CancelButton_Click;
-                break;
-            default:
-                _contentLoaded = true;
-                break;
-        }
     }
 }
