@@ -485,7 +485,7 @@ namespace LorlaTo.ViewModels.Planning
                     if (checkAttach)
                     {
                         eachItem.Prototype.Overlap.Thickness = AppSettings.Default.OverlapThickness;
-                        eachItem.Prototype.Overlap.Material = eachItem.OverlapViewModel.MaterialList.GetDefaultMaterial(MaterialType.OverlapBetweenFloors);
+                        eachItem.Prototype.Overlap.Material = eachItem.OverlapViewModel.MaterialList.GetDefaultMaterial(MaterialType.Overlap);
                     }
                 }
 

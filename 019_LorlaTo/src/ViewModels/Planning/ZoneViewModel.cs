@@ -1403,7 +1403,7 @@ namespace LorlaTo.ViewModels.Planning
 
             if (Prototype.Building != null)
             {
-                Prototype.Overlap.Material = App.PlanningMaterialManagement.CheckMaterial(Prototype.Overlap.Material, MaterialType.Ceiling);
+                Prototype.Overlap.Material = App.PlanningMaterialManagement.CheckMaterial(Prototype.Overlap.Material, MaterialType.Overlap);
             }
             foreach (Wall wall in Prototype.Walls)
             {
