@@ -4,16 +4,12 @@ using BaseFramework.Exceptions;
 using BaseFramework.Extensions;
 using LorlaTo.Base;
 using LorlaTo.Base.Enums;
-using LorlaTo.Base.ExplorerModel;
 using LorlaTo.Configuration;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Core.Data.Survey;
-using LorlaTo.Messages;
 using LorlaTo.Models;
-using LorlaTo.Resources.Localization;
 using LorlaTo.ViewModels;
 using LorlaTo.ViewModels.Survey;
-using LorlaTo.Visuals.Messages;
 
 namespace LorlaTo.ViewModels.Survey
 {
@@ -95,7 +91,7 @@ namespace LorlaTo.ViewModels.Survey
         }
 
         protected override object CombineProjects(string name,
-            IEnumerable<(ProjectBase project, IEnumerable<string> visible, IEnumerable<string> sticky)> list, bool merging, string filepath, System.Threading.CancellationToken token)
+            IEnumerable<(ProjectBase Origin, IEnumerable<string> Levels, IEnumerable<string> Areas)> list, bool merging, string filepath, System.Threading.CancellationToken token)
         {
             ProjectViewModel viewModel = null;
             // Only a survey project is wrapped; any other or null result yields null, which
