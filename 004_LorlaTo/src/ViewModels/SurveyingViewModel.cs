@@ -8,16 +8,16 @@ using System.Windows;
 using System.Windows.Input;
 using BaseFramework.Core;
 using BaseFramework.Core.Exceptions;
-using BaseFramework.Core.Restoration;
+using BaseFramework.Modeling.Restoration;
 using BaseFramework.ViewModels;
 using LorlaTo.Core.Data;
-using LorlaTo.Core.Data.Scan;
+using LorlaTo.Core.Scan;
 using LorlaTo.Core.Data.Survey;
 using LorlaTo.Resources.Sounds;
-using LorlaTo.Views.Controls;
+using LorlaTo.Controls.Survey;
 using Point = System.Windows.Point;
 
-namespace LorlaTo.ViewModels
+namespace LorlaTo.ViewModels.Survey
 {
     /// <summary>
     /// View model for creating survey data points on a map view.

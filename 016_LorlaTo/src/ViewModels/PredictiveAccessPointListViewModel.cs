@@ -6,17 +6,17 @@ using System.Linq;
 using System.Windows.Input;
 using BaseFramework.Controls;
 using BaseFramework.Core.Exceptions;
-using BaseFramework.Core.Modeling;
-using BaseFramework.Core.Modeling.Hierarchical;
+using BaseFramework.Modeling;
+using LorlaTo.Base.Entities;
 using BaseFramework.ViewModels;
-using LorlaTo.Core;
+using LorlaTo.Base.Enums;
 
 using LorlaTo.Core.Data;
-using LorlaTo.Core.Data.Predictive;
+using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Resources;
 
-namespace LorlaTo.ViewModels
+namespace LorlaTo.ViewModels.Planning
 {
     /// <summary>
     /// Lists the planned access points of one snapshot as a two-level tree: groups at the top, one

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using BaseFramework.Core.Exceptions;
-using BaseFramework.UICore.Exceptions;
+using LorlaTo.Base.Enums;
 using LorlaTo.Core.Data;
-using LorlaTo.ViewModels.Windows;
 
 namespace LorlaTo.ViewModels
 {

@@ -1,3 +1,5 @@
+using BaseFramework.ViewModels;
+
 namespace LorlaTo.ViewModels
 {
     /// <summary>

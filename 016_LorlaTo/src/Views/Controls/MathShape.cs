@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 
-namespace LorlaTo.Views.Controls
+namespace LorlaTo.Controls
 {
     public static class MathShape
     {
