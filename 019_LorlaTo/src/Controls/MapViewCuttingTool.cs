@@ -16,7 +16,7 @@ using LorlaTo.Core.Heatmaps.Shapes;
 using Point = System.Windows.Point;
 using Vector = System.Windows.Vector;
 using ShapePoint = LorlaTo.Core.Heatmaps.Shapes.Point;
-using MathShape = LorlaTo.Views.Controls.MathShape;
+using MathShape = LorlaTo.Controls.MathShape;
 
 namespace LorlaTo.Controls
 {

@@ -1,5 +1,5 @@
 using BaseFramework.Core;
-using BaseFramework.Core.Diagnostics;
+using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
 using System;
 using System.Windows;
@@ -32,7 +32,7 @@ namespace LorlaTo.Resources.Sounds {
                 s_MediaPlayer.Open(resource);
                 s_MediaPlayer.Play();
             } catch (Exception e) {
-                Root.Default.Debug.Log(ImportanceType.Warning, e, "An error occurred while playing sound: " + resource);
+                App.Debug.Log(ImportanceType.Warning, e, "An error occurred while playing sound: " + resource);
             }
         }
 

@@ -9,7 +9,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Point = System.Windows.Point;
 using Vector = System.Windows.Vector;
-using MathShape = LorlaTo.Views.Controls.MathShape;
+using MathShape = LorlaTo.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {

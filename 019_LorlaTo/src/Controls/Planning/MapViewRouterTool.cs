@@ -8,7 +8,7 @@ using System.Windows.Media;
 using LorlaTo.Resources.Cursors;
 using LorlaTo.Core;
 using BaseFramework.Exceptions;
-using MathShape = LorlaTo.Views.Controls.MathShape;
+using MathShape = LorlaTo.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Media;
 using LorlaTo.Core;
 using BaseFramework.Exceptions;
-using MathShape = LorlaTo.Views.Controls.MathShape;
+using MathShape = LorlaTo.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -6,7 +6,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using LorlaTo.Resources.Cursors;
 using BaseFramework.Exceptions;
-using MathShape = LorlaTo.Views.Controls.MathShape;
+using MathShape = LorlaTo.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using LorlaTo.Core;
 using LorlaTo.Core.Heatmaps;
 using LorlaTo.Core.Scan;
-using MathShape = LorlaTo.Views.Controls.MathShape;
+using MathShape = LorlaTo.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {

@@ -9,7 +9,7 @@ using WPFPoint = System.Windows.Point;
 using WPFVector = System.Windows.Vector;
 using WPFRectangle = System.Windows.Rect;
 using System.Windows.Input;
-using MathShape = LorlaTo.Views.Controls.MathShape;
+using MathShape = LorlaTo.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {

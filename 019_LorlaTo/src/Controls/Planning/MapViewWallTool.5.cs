@@ -5,7 +5,7 @@ namespace LorlaTo.Controls.Planning
 	using System.Linq;
 	using System.Windows;
 	using System.Windows.Input;
-	using MathShape = LorlaTo.Views.Controls.MathShape;
+	using MathShape = LorlaTo.Controls.MathShape;
 
 
 	public partial class MapViewWallTool : MapViewTool, IDisposable

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using BaseFramework.Exceptions;
-using MathShape = LorlaTo.Views.Controls.MathShape;
+using MathShape = LorlaTo.Controls.MathShape;
 
 /// <summary>
 /// Map view wall editing tool.

@@ -7,7 +7,7 @@ using System.Linq;
 using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 using LorlaTo.Resources.Cursors;
-using MathShape = LorlaTo.Views.Controls.MathShape;
+using MathShape = LorlaTo.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {

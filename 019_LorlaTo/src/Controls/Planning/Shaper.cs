@@ -8,7 +8,7 @@ using Point = System.Windows.Point;
 using Rect = System.Windows.Rect;
 using Size = System.Windows.Size;
 using Vector = System.Windows.Vector;
-using MathShape = LorlaTo.Views.Controls.MathShape;
+using MathShape = LorlaTo.Controls.MathShape;
 
 namespace LorlaTo.Controls.Planning
 {
