@@ -14,7 +14,7 @@ namespace LorlaTo.Base.Helpers
         /// <param name="type">The <see cref="AccessPointType"/>.</param>
         /// <returns>The string formatted value.</returns>
         /// <exception cref="ParameterException">Invalid <see cref="AccessPointType"/>.</exception>
-        public static string Format(AccessPointType type)
+        public static string Format(this AccessPointType type)
         {
             // Infrastructure is shown as "managed". Values outside the enum throw.
             switch (type)

@@ -15,7 +15,7 @@ namespace LorlaTo.Base.Helpers
         /// <param name="phys">The PHY.</param>
         /// <param name="unknown">Returns if the <see cref="PhyType"/> value is unknown.</param>
         /// <returns>The string format.</returns>
-        public static string Format(PhyType phys, string unknown = null)
+        public static string Format(this PhyType phys, string unknown = null)
         {
             var names = Enum.GetValues(typeof(PhyType));
             var result = new List<string>(names.Length);

@@ -23,7 +23,7 @@ namespace LorlaTo.Base.Helpers
         /// </summary>
         /// <param name="value">The value.</param>
         /// <returns>The predefined signal range type.</returns>
-        public static RssiType GetRssiType(double value)
+        public static RssiType GetRssiType(this double value)
         {
             // The checks go from weakest to strongest, and each boundary belongs to the higher
             // band. For example, -67 is Good and -67.1 is Average. Values below -95 are still

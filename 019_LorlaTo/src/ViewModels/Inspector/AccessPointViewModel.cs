@@ -262,7 +262,7 @@ namespace LorlaTo.ViewModels.Inspector
 
 		public bool IsSecured
 		{
-			get { return !m_IsEmpty && m_State.SecurityTypes != SecurityType.None; }
+			get { return !m_IsEmpty && m_State.SecurityTypes != SecurityType.Open; }
 		}
 
 		public bool IsPresent
@@ -518,7 +518,7 @@ namespace LorlaTo.ViewModels.Inspector
 
 					// The caption chosen for add or edit goes into Message; the variable name does
 					// not describe its content.
-					var model = new EditNameViewModel(Doc.Caption_Default, label, string.Empty, text, Naming.Rule.None);
+					var model = new EditNameViewModel(Doc.Caption_Default, label, string.Empty, text, Naming.Rule.Common);
 					model.Message = mac;
 
 					// Note: show window only if enabled by license and dialog was accepted
@@ -1117,9 +1117,9 @@ namespace LorlaTo.ViewModels.Inspector
 				// enabled for its band.
 				m_ChartTrapezeElement.IsVisible = m_AccessPointDescription.IsChecked && m_IsSuited && (
 					IsPresent ||
-					m_State.Channel.Band == BandType.FrequencyBand2_4 && m_Parent.IsBand2GraphsInactiveNetworksVisible ||
-					m_State.Channel.Band == BandType.FrequencyBand5 && m_Parent.IsBand5GraphsInactiveNetworksVisible ||
-					m_State.Channel.Band == BandType.FrequencyBand6 && m_Parent.IsBand6GraphsInactiveNetworksVisible);
+					m_State.Channel.Band == BandType.Band24 && m_Parent.IsBand2GraphsInactiveNetworksVisible ||
+					m_State.Channel.Band == BandType.Band5 && m_Parent.IsBand5GraphsInactiveNetworksVisible ||
+					m_State.Channel.Band == BandType.Band6 && m_Parent.IsBand6GraphsInactiveNetworksVisible);
 			}
 		}
 

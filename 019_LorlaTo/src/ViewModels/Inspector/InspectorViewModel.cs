@@ -38,6 +38,7 @@ using LorlaTo.Views;
 using Csv = BaseFramework.Formats.Csv;
 using Dpf = LorlaTo.Core.Data.DataParserFormat;
 using InspectorData = LorlaTo.Core.Data.Inspector;
+using Strings = LorlaTo.Resources.Strings;
 
 namespace LorlaTo.ViewModels.Inspector
 {
@@ -1009,24 +1010,24 @@ namespace LorlaTo.ViewModels.Inspector
             {
                 if (m_DisplaySettings.IsBand2GraphsVisible)
                 {
-                    visible = BandType.B24;
+                    visible = BandType.Band24;
                 }
                 else if (m_DisplaySettings.IsBand5GraphsVisible)
                 {
-                    visible = BandType.B5;
+                    visible = BandType.Band5;
                 }
                 else if (m_DisplaySettings.IsBand6GraphsVisible)
                 {
-                    visible = BandType.B6;
+                    visible = BandType.Band6;
                 }
                 else
                 {
-                    visible = BandType.B24 | BandType.B5 | BandType.B6;
+                    visible = BandType.Band24 | BandType.Band5 | BandType.Band6;
                 }
             }
             else
             {
-                visible = BandType.B24 | BandType.B5 | BandType.B6;
+                visible = BandType.Band24 | BandType.Band5 | BandType.Band6;
             }
 
             return visible;
@@ -1369,21 +1370,21 @@ namespace LorlaTo.ViewModels.Inspector
             // returns false.
             switch (args.Details.Error)
             {
-                case ScanErrorType.UnknownReason:
+                case ScanErrorType.Unknown:
                     {
                         switch (App.Navigator.Alert(DgBox.GetScanUnknownErrorViewModel()))
                         {
                             case DgBoxButtonResult.Primary:
-                                args.UserDecision = UserDecisionType.Cancel;
+                                args.UserDecision = UserDecisionType.Abort;
                                 break;
                             case DgBoxButtonResult.Tertiary:
-                                args.UserDecision = UserDecisionType.Submit;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 App.Navigator.Report(Report.CreateFeedbackReport(App.Version));
                                 break;
                             case DgBoxButtonResult.Secondary:
                             case DgBoxButtonResult.Cancel:
                             default:
-                                args.UserDecision = UserDecisionType.Submit;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                         }
 
@@ -1395,16 +1396,16 @@ namespace LorlaTo.ViewModels.Inspector
                         switch (App.Navigator.Alert(DgBox.GetScanServiceDisabledErrorViewModel()))
                         {
                             case DgBoxButtonResult.Primary:
-                                args.UserDecision = UserDecisionType.Cancel;
+                                args.UserDecision = UserDecisionType.Abort;
                                 break;
                             case DgBoxButtonResult.Tertiary:
-                                args.UserDecision = UserDecisionType.Submit;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 App.Navigator.Report(Report.CreateFeedbackReport(App.Version));
                                 break;
                             case DgBoxButtonResult.Secondary:
                             case DgBoxButtonResult.Cancel:
                             default:
-                                args.UserDecision = UserDecisionType.Submit;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                         }
 
@@ -1416,11 +1417,11 @@ namespace LorlaTo.ViewModels.Inspector
                         switch (App.Navigator.Alert(DgBox.GetScanGeolocationDisabledErrorViewModel(OpenSettings, null)))
                         {
                             case DgBoxButtonResult.Secondary:
-                                args.UserDecision = UserDecisionType.Submit;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                             case DgBoxButtonResult.Primary:
                             default:
-                                args.UserDecision = UserDecisionType.Cancel;
+                                args.UserDecision = UserDecisionType.Abort;
                                 break;
                         }
 
@@ -1432,16 +1433,16 @@ namespace LorlaTo.ViewModels.Inspector
                         switch (App.Navigator.Alert(DgBox.GetScanNoAdaptersFoundErrorViewModel()))
                         {
                             case DgBoxButtonResult.Primary:
-                                args.UserDecision = UserDecisionType.Cancel;
+                                args.UserDecision = UserDecisionType.Abort;
                                 break;
                             case DgBoxButtonResult.Tertiary:
-                                args.UserDecision = UserDecisionType.Submit;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 App.Navigator.Report(Report.CreateFeedbackReport(App.Version));
                                 break;
                             case DgBoxButtonResult.Secondary:
                             case DgBoxButtonResult.Cancel:
                             default:
-                                args.UserDecision = UserDecisionType.Submit;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                         }
 
@@ -1453,16 +1454,16 @@ namespace LorlaTo.ViewModels.Inspector
                         switch (App.Navigator.Alert(DgBox.GetScanAdapterNotFoundErrorViewModel()))
                         {
                             case DgBoxButtonResult.Primary:
-                                args.UserDecision = UserDecisionType.Cancel;
+                                args.UserDecision = UserDecisionType.Abort;
                                 break;
                             case DgBoxButtonResult.Tertiary:
-                                args.UserDecision = UserDecisionType.Submit;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 App.Navigator.Report(Report.CreateFeedbackReport(App.Version));
                                 break;
                             case DgBoxButtonResult.Secondary:
                             case DgBoxButtonResult.Cancel:
                             default:
-                                args.UserDecision = UserDecisionType.Submit;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                         }
 
@@ -1474,16 +1475,16 @@ namespace LorlaTo.ViewModels.Inspector
                         switch (App.Navigator.Alert(DgBox.GetScanAdapterDisabledErrorViewModel()))
                         {
                             case DgBoxButtonResult.Primary:
-                                args.UserDecision = UserDecisionType.Cancel;
+                                args.UserDecision = UserDecisionType.Abort;
                                 break;
                             case DgBoxButtonResult.Tertiary:
-                                args.UserDecision = UserDecisionType.Submit;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 App.Navigator.Report(Report.CreateFeedbackReport(App.Version));
                                 break;
                             case DgBoxButtonResult.Secondary:
                             case DgBoxButtonResult.Cancel:
                             default:
-                                args.UserDecision = UserDecisionType.Submit;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                         }
 
@@ -1589,7 +1590,7 @@ namespace LorlaTo.ViewModels.Inspector
             {
                 // Re-reads the feature flag after each successful scan, so hidden-network
                 // detection can follow feature changes without reactivating the page.
-                m_Scheduler.IsHiddenIncluded = App.Features.HiddenSsidDetection();
+                m_Scheduler.IsHiddenIncluded = App.Features.HiddenSsidDetection(false);
             }
         }
         internal List<InspectorData.Record> GetRecordsCopy()
@@ -1847,15 +1848,15 @@ namespace LorlaTo.ViewModels.Inspector
 
                 switch (item.State!.Channel.Band)
                 {
-                    case BandType.B24:
+                    case BandType.Band24:
                         band24ChartElements.Add(item.ChartTrapezeElement);
                         break;
 
-                    case BandType.B5:
+                    case BandType.Band5:
                         band5ChartElements.Add(item.ChartTrapezeElement);
                         break;
 
-                    case BandType.B6:
+                    case BandType.Band6:
                         band6ChartElements.Add(item.ChartTrapezeElement);
                         break;
                 }
