@@ -41,6 +41,8 @@ namespace LorlaTo.ViewModels.Survey
         /// </summary>
         private readonly MapViewSurveyTool m_Tool;
 
+        private readonly SurveyScanOptionsFactory m_ScanOptionsFactory;
+
         /// <summary>
         /// Scanning flag
         /// </summary>
@@ -239,7 +241,7 @@ namespace LorlaTo.ViewModels.Survey
         /// <param name="tool"> Map view tool to display survey elements on </param>
         /// <exception cref="ParameterException"> Thrown if parent is null </exception>
         /// <exception cref="ParameterException"> Thrown if tool is null </exception>
-        public SurveyingViewModel(SnapshotViewModel parent, MapViewSurveyTool tool)
+        public SurveyingViewModel(SnapshotViewModel parent, MapViewSurveyTool tool, SurveyScanOptionsFactory scanOptionsFactory)
         {
             if (parent == null)
                 throw new ParameterException(nameof(parent), parent);
@@ -250,6 +252,7 @@ namespace LorlaTo.ViewModels.Survey
             m_IsDisposed = false;
             m_Parent = parent;
             m_Tool = tool;
+            m_ScanOptionsFactory = scanOptionsFactory;
 
             m_IsScanning = false;
             m_IsActiveScanBegins = false;

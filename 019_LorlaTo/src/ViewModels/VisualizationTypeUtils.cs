@@ -43,7 +43,7 @@ namespace LorlaTo.ViewModels
         /// Returns the localized display name of a view. Every view in the enum that is shown to
         /// the user needs a case here, or formatting it throws.
         /// </summary>
-        public static string Format(VisualizationType type)
+        public static string Format(this VisualizationType type)
         {
             switch (type)
             {
@@ -227,7 +227,7 @@ namespace LorlaTo.ViewModels
         /// one view leaves the others as they are unless ApplyDataScaleTypeToAllVisualizations is
         /// called.
         /// </summary>
-        public static HeatmapDataScaleType GetDataScaleType(VisualizationType type)
+        public static HeatmapDataScaleType GetDataScaleType(this VisualizationType type)
         {
             switch (type)
             {

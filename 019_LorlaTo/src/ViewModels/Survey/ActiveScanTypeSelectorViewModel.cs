@@ -52,7 +52,7 @@ namespace LorlaTo.ViewModels.Survey
 
                     // Choosing Selected with no SSIDs opens the picker at once. OpenSelectorWindow
                     // is async void, so the setter returns before the dialog closes.
-                    if (m_ActiveScanTypeCurrent == ActiveScanTargetType.Selected && m_ActiveScanSsids.Count == 0)
+                    if (m_ActiveScanTypeCurrent == ActiveScanTargetType.ForSelected && m_ActiveScanSsids.Count == 0)
                         OpenSelectorWindow();
                 }
             }
@@ -93,8 +93,8 @@ namespace LorlaTo.ViewModels.Survey
                 String prefixText = m_ActiveScanTypeCurrent switch
                 {
                     ActiveScanTargetType.Disabled => ActiveScanTypeDisabled,
-                    ActiveScanTargetType.Current => ActiveScanTypeForCurrent,
-                    ActiveScanTargetType.Selected => ActiveScanTypeForSelected,
+                    ActiveScanTargetType.ForCurrent => ActiveScanTypeForCurrent,
+                    ActiveScanTargetType.ForSelected => ActiveScanTypeForSelected,
                     _ => string.Empty
                 };
                 return $"{formatText} {prefixText}";
@@ -109,7 +109,7 @@ namespace LorlaTo.ViewModels.Survey
             get
             {
                 Cmd.Operation operation = () => OpenSelectorWindow();
-                Cmd.Condition condition = () => m_ActiveScanTypeCurrent == ActiveScanTargetType.Selected;
+                Cmd.Condition condition = () => m_ActiveScanTypeCurrent == ActiveScanTargetType.ForSelected;
                 return Cmd.Create(operation, condition);
             }
         }
@@ -123,8 +123,8 @@ namespace LorlaTo.ViewModels.Survey
             {
                 return m_ActiveScanTypeCurrent switch
                 {
-                    ActiveScanTargetType.Current => ActiveScanTarget.ForCurrent,
-                    ActiveScanTargetType.Selected => ActiveScanTarget.TryCreateForSelected(m_ActiveScanSsids),
+                    ActiveScanTargetType.ForCurrent => ActiveScanTarget.ForCurrent,
+                    ActiveScanTargetType.ForSelected => ActiveScanTarget.TryCreateForSelected(m_ActiveScanSsids),
                     _ => ActiveScanTarget.Disabled
                 };
             }

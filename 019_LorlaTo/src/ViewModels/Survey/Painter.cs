@@ -281,7 +281,7 @@ namespace LorlaTo.ViewModels.Survey
                 case VisualizationType.Snr:
                 case VisualizationType.Sir:
                 case VisualizationType.SecondaryRssi:
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                 case VisualizationType.Download:
                 case VisualizationType.Upload:
                 case VisualizationType.Transmit:
@@ -310,10 +310,10 @@ namespace LorlaTo.ViewModels.Survey
                     break;
                 // Band and PHY layers need surfaces split per band or PHY type rather than one
                 // list, so they use their own snapshot calls.
-                case VisualizationType.BandType:
+                case VisualizationType.BandCoverage:
                     cSurfaces = snapshot.GetSurfacesForBandType(descriptions, pointParameterType);
                     break;
-                case VisualizationType.PhyType:
+                case VisualizationType.PhyCoverage:
                     dSurfaces = snapshot.GetSurfacesForPhyType(descriptions, pointParameterType);
                     break;
                 // Any type without a surface strategy is rejected here, before rendering starts.
@@ -322,9 +322,9 @@ namespace LorlaTo.ViewModels.Survey
             }
             CoverageVisualizationParameters cvp = type switch
             {
-                VisualizationType.AccessPointQuantity => options.AccessPointQuantity,
-                VisualizationType.BandType => options.Band,
-                VisualizationType.PhyType => options.Phy,
+                VisualizationType.AccessPointQuantityCoverage => options.AccessPointQuantity,
+                VisualizationType.BandCoverage => options.Band,
+                VisualizationType.PhyCoverage => options.Phy,
                 _ => null
             };
 
@@ -378,20 +378,20 @@ namespace LorlaTo.ViewModels.Survey
                         DeepnessType.Primary,
                         mapSize,
                         progress),
-                VisualizationType.AccessPointQuantity => App.HeatmapRenderer.GetAccessPointCoverageVisualizationLayerSet(
+                VisualizationType.AccessPointQuantityCoverage => App.HeatmapRenderer.GetAccessPointCoverageVisualizationLayerSet(
                     cvp,
                     BasePainter.GetAccessPointQuantityColorPicker(),
                     surfaces,
                     mapSize,
                     progress),
-                VisualizationType.BandType => App.HeatmapRenderer.GetCoverageVisualizationLayerSet(
+                VisualizationType.BandCoverage => App.HeatmapRenderer.GetCoverageVisualizationLayerSet(
                     cvp,
                     BasePainter.GetBandColorPicker(),
                     BasePainter.GetBandColorIndexer(),
                     cSurfaces,
                     mapSize,
                     progress),
-                VisualizationType.PhyType => App.HeatmapRenderer.GetCoverageVisualizationLayerSet(
+                VisualizationType.PhyCoverage => App.HeatmapRenderer.GetCoverageVisualizationLayerSet(
                     cvp,
                     BasePainter.GetPhyColorPicker(),
                     BasePainter.GetPhyColorIndexer(),
@@ -542,9 +542,9 @@ namespace LorlaTo.ViewModels.Survey
                 throw new ParameterException(nameof(descriptions), descriptions);
             }
 
-            // An Invisible marker type yields null instead of an empty element, so callers must
+            // A None marker type yields null instead of an empty element, so callers must
             // accept a null markers element.
-            if (options.AccessPointMarkerTypeCurrent == AccessPointMarkerType.Invisible)
+            if (options.AccessPointMarkerTypeCurrent == AccessPointMarkerType.None)
             {
                 return null;
             }
@@ -789,7 +789,7 @@ namespace LorlaTo.ViewModels.Survey
                         VisualizationType.Snr or
                         VisualizationType.Sir or
                         VisualizationType.SecondaryRssi or
-                        VisualizationType.AccessPointQuantity or
+                        VisualizationType.AccessPointQuantityCoverage or
                         VisualizationType.Download or
                         VisualizationType.Upload or
                         VisualizationType.Transmit or
@@ -805,8 +805,8 @@ namespace LorlaTo.ViewModels.Survey
                         VisualizationType.LowSecondaryRssi or
                         VisualizationType.LowDownload or
                         VisualizationType.LowUpload => snapshot.HasValuesFor(ap.Bssid, VisualizationTypeHelpers.GetParameterType(type)),
-                    VisualizationType.BandType => ap.Channel.Band != BandType.Unknown && snapshot.HasValuesFor(ap.Bssid, AccessPointParameterType.Rssi),
-                    VisualizationType.PhyType => ap.PhyTypes != PhyType.Unknown && snapshot.HasValuesFor(ap.Bssid, AccessPointParameterType.Rssi),
+                    VisualizationType.BandCoverage => ap.Channel.Band != BandType.Unknown && snapshot.HasValuesFor(ap.Bssid, AccessPointParameterType.Rssi),
+                    VisualizationType.PhyCoverage => ap.PhyTypes != PhyType.Unknown && snapshot.HasValuesFor(ap.Bssid, AccessPointParameterType.Rssi),
                     _ => false
                 };
             }

@@ -68,7 +68,7 @@ namespace LorlaTo.ViewModels.Survey
         {
             get
             {
-                return Cmd.Create(op: () =>
+                return Cmd.Create(operation: () =>
                 {
                     // The snapshot must be editable and the feature must be allowed for this
                     // project before anything changes.
@@ -274,7 +274,7 @@ namespace LorlaTo.ViewModels.Survey
             bool CanSelectVisualization(VisualizationType type, bool loud)
             {
                 var projectCurrent = App.SurveyProjectManagement.ProjectCurrent;
-                return projectCurrent == null || type == VisualizationType.None || App.Features.VisualizationView(loud, AppearanceType.Survey, projectCurrent.IsSample, type);
+                return projectCurrent == null || type == VisualizationType.NoVisualization || App.Features.VisualizationView(loud, AppearanceType.Survey, projectCurrent.IsSample, type);
             }
             void ReportSampleSelection(VisualizationType type)
             {
@@ -353,7 +353,7 @@ namespace LorlaTo.ViewModels.Survey
             // in dictionary order, or to None when nothing is available.
             if (!m_VisualizationParameters.Visualizations[m_VisualizationParameters.VisualizationTypeCurrent])
             {
-                VisualizationType visualizationType = VisualizationType.None;
+                VisualizationType visualizationType = VisualizationType.NoVisualization;
                 foreach (var pair in m_VisualizationParameters.Visualizations)
                 {
                     if (pair.Value)
@@ -375,18 +375,10 @@ namespace LorlaTo.ViewModels.Survey
             AccessPointParameterType parameterType = VisualizationTypeHelpers.GetParameterType(visualizationType);
             switch (visualizationType)
             {
-                case VisualizationType.None:
-                case VisualizationType.SignalStrength:
-                case VisualizationType.Goodput:
-                case VisualizationType.ChannelCongestion:
-                case VisualizationType.ChannelOverlapping:
-                case VisualizationType.ChannelOverlappingAdjacent:
-                case VisualizationType.ChannelWeighted:
-                case VisualizationType.ChannelUtilization:
-                case VisualizationType.SignalToInterference:
-                case VisualizationType.SignalToInterferenceAdjacent:
-                case VisualizationType.SignalToNoise:
-                case VisualizationType.ChannelExposure:
+                case VisualizationType.NoVisualization:
+                case VisualizationType.Rssi:
+                case VisualizationType.Sir:
+                case VisualizationType.Snr:
                     {
                         IEnumerable<Mac> bssids = Painter.GetAccessPointDescriptionsForVisualization(Prototype, visualizationType).Select(selector: o =>
                         {
@@ -397,7 +389,7 @@ namespace LorlaTo.ViewModels.Survey
                         m_VisualizationParameters.Legend.Current = BasePainter.GetMaxOrDefault(weight, bssids, visualizationType);
                         break;
                     }
-                case VisualizationType.ApCountOverlapping:
+                case VisualizationType.AccessPointQuantityCoverage:
                     {
                         if (weight != null)
                         {
@@ -406,7 +398,7 @@ namespace LorlaTo.ViewModels.Survey
                             // readings sitting exactly at the floor from being counted. For
                             // example, with a minimum of -90 that is also the floor, the threshold
                             // becomes -89.99.
-                            double num = AppSettings.Default.HeatmapAccessPointQuantityMin + 0.01 * Convert.ToInt32(AppSettings.Default.HeatmapAccessPointQuantityMin == AccessPointParameters.GetMinValue(AccessPointParameterType.SignalStrength));
+                            double num = AppSettings.Default.HeatmapAccessPointQuantityMin + 0.01 * Convert.ToInt32(AppSettings.Default.HeatmapAccessPointQuantityMin == AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi));
                             int num2 = 0;
                             foreach (AccessPointDescription current in Painter.GetAccessPointDescriptionsForVisualization(Prototype, visualizationType))
                             {
@@ -434,15 +426,8 @@ namespace LorlaTo.ViewModels.Survey
                         }
                         break;
                     }
-                case VisualizationType.SignalToNoiseRatio:
-                case VisualizationType.SignalStrengthToNoiseRatio:
-                case VisualizationType.ChannelOverlappingSignal:
-                case VisualizationType.ChannelOverlappingSignalAdjacent:
-                case VisualizationType.ChannelCongestionTx:
-                case VisualizationType.ChannelCongestionTxAdjacent:
-                case VisualizationType.SignalCombination:
-                case VisualizationType.ChannelCongestionAirTime:
-                case VisualizationType.ChannelCongestionAirTimeAdjacent:
+                case VisualizationType.BandCoverage:
+                case VisualizationType.PhyCoverage:
                     {
                         foreach (LegendSegmentViewModel current in m_VisualizationParameters.Legend.Segments)
                         {

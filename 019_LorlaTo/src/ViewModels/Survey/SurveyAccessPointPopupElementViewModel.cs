@@ -57,28 +57,28 @@ namespace LorlaTo.ViewModels.Survey
         {
             get 
             { 
-                return m_Snapshot.Parent.Parent.Os != OsType.Iphone && m_Prototype.Bssid != Base.Entities.Mac.Default ? m_Prototype.Bssid.VendorName ?? Doc.NoValue : Doc.NoValue; 
+                return m_Snapshot.Parent.Parent.Os != OsType.Ios && m_Prototype.Bssid != Base.Entities.Mac.Default ? m_Prototype.Bssid.VendorName ?? Doc.NoValue : Doc.NoValue; 
             }
         }
         public string Phy
         {
             get 
             { 
-                return m_Snapshot.Parent.Parent.Os != OsType.Iphone && m_Prototype.Bssid != Base.Entities.Mac.Default ? PhyTypeHelpers.Format(m_Prototype.PhyTypes, Doc.NoValue) : Doc.NoValue; 
+                return m_Snapshot.Parent.Parent.Os != OsType.Ios && m_Prototype.Bssid != Base.Entities.Mac.Default ? PhyTypeHelpers.Format(m_Prototype.PhyTypes, Doc.NoValue) : Doc.NoValue; 
             }
         }
         public string Security
         {
             get 
             {
-                return m_Snapshot.Parent.Parent.Os != OsType.Iphone && m_Prototype.Bssid != Base.Entities.Mac.Default ? SecurityTypeHelpers.Format(m_Prototype.SecurityTypes, Doc.NoValue) : Doc.NoValue; 
+                return m_Snapshot.Parent.Parent.Os != OsType.Ios && m_Prototype.Bssid != Base.Entities.Mac.Default ? SecurityTypeHelpers.Format(m_Prototype.SecurityTypes, Doc.NoValue) : Doc.NoValue; 
             }
         }
         public string Channel
         {
             get
             {
-                return m_Snapshot.Parent.Parent.Os != OsType.Iphone && m_Prototype.Bssid != Base.Entities.Mac.Default
+                return m_Snapshot.Parent.Parent.Os != OsType.Ios && m_Prototype.Bssid != Base.Entities.Mac.Default
                     ? $"{m_Prototype.Channel.GetChannelFormatted()} ({BandTypeHelpers.Format(m_Prototype.Channel.Band, Doc.GHz)}, {m_Prototype.Channel.GetWidthFormatted()} {Doc.MHz})"
                     : Doc.NoValue;
             }

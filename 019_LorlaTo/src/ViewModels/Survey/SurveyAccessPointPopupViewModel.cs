@@ -77,7 +77,7 @@ namespace LorlaTo.ViewModels.Survey
             get
             {
                 return Cmd.Create(
-                    op: () =>
+                    operation: () =>
                     {
                         if (0 <= m_Index - 1)
                         {
@@ -101,7 +101,7 @@ namespace LorlaTo.ViewModels.Survey
             get
             {
                 return Cmd.Create(
-                    op: () =>
+                    operation: () =>
                     {
                         if (m_Index + 1 < m_Elements.Count)
                         {

@@ -410,14 +410,11 @@ namespace LorlaTo.ViewModels.Survey {
             // There are three groups: passive scan, active scan and troubleshooting. The order
             // within each list is the order the heatmaps are listed in.
             var visualizationTypes = new System.Collections.Generic.List<LorlaTo.Base.Enums.VisualizationType>() {
-                LorlaTo.Base.Enums.VisualizationType.Signal,
-                LorlaTo.Base.Enums.VisualizationType.NoiseFloor,
-                LorlaTo.Base.Enums.VisualizationType.SignalToNoise,
-                LorlaTo.Base.Enums.VisualizationType.Throughput,
-                LorlaTo.Base.Enums.VisualizationType.DataRate,
-                LorlaTo.Base.Enums.VisualizationType.Channel,
-                LorlaTo.Base.Enums.VisualizationType.AccessPointCount,
-                LorlaTo.Base.Enums.VisualizationType.ApSignal,
+                LorlaTo.Base.Enums.VisualizationType.Rssi,
+                LorlaTo.Base.Enums.VisualizationType.Noise,
+                LorlaTo.Base.Enums.VisualizationType.Snr,
+                LorlaTo.Base.Enums.VisualizationType.Transmit,
+                LorlaTo.Base.Enums.VisualizationType.AccessPointQuantityCoverage,
             };
 
             // Every element created here reads its saved flags from the application settings and
@@ -426,27 +423,13 @@ namespace LorlaTo.ViewModels.Survey {
             m_VisualizationGroups.Add(visualizationGroup);
 
             visualizationTypes = new System.Collections.Generic.List<LorlaTo.Base.Enums.VisualizationType>() {
-                LorlaTo.Base.Enums.VisualizationType.ApPing,
-                LorlaTo.Base.Enums.VisualizationType.DataPing,
-                LorlaTo.Base.Enums.VisualizationType.IperfBandwidth,
-                LorlaTo.Base.Enums.VisualizationType.IperfSpeed,
-                LorlaTo.Base.Enums.VisualizationType.IperfResource,
-                LorlaTo.Base.Enums.VisualizationType.IperfPacketLoss,
-                LorlaTo.Base.Enums.VisualizationType.IperfJitter,
-                LorlaTo.Base.Enums.VisualizationType.PingLoss,
+                LorlaTo.Base.Enums.VisualizationType.IperfUdpJitter,
             };
 
             visualizationGroup = new SurveyAdvancedReportVisualizationGroup(this, LorlaTo.Resources.Strings.Doc.Text_ActiveScanVisualizations, visualizationTypes);
             m_VisualizationGroups.Add(visualizationGroup);
 
             visualizationTypes = new System.Collections.Generic.List<LorlaTo.Base.Enums.VisualizationType>() {
-                LorlaTo.Base.Enums.VisualizationType.GsmBands,
-                LorlaTo.Base.Enums.VisualizationType.GsmRxLevel,
-                LorlaTo.Base.Enums.VisualizationType.GsmBer,
-                LorlaTo.Base.Enums.VisualizationType.GsmCellId,
-                LorlaTo.Base.Enums.VisualizationType.GsmTa,
-                LorlaTo.Base.Enums.VisualizationType.GsmDops,
-                LorlaTo.Base.Enums.VisualizationType.GsmBandCoverage,
             };
 
             visualizationGroup = new SurveyAdvancedReportVisualizationGroup(this, LorlaTo.Resources.Strings.Doc.Text_TroubleshootingVisualizations, visualizationTypes);

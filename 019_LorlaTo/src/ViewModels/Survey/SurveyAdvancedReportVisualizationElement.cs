@@ -44,10 +44,11 @@ namespace LorlaTo.ViewModels.Survey {
             }
         }
         /// <summary>
-        /// Per access point output does not apply to Throughput or GsmTa.
-        /// SelectAllVisualizationsCommand uses this flag to skip those types.
+        /// Per access point output applies to every type the report lists (Throughput and GsmTa,
+        /// which it did not apply to, have no equivalent here).
+        /// SelectAllVisualizationsCommand uses this flag to skip types it does not apply to.
         /// </summary>
-        public bool IsPerApEnabled { get => !((Type == LorlaTo.Base.Enums.VisualizationType.Throughput) || (Type == LorlaTo.Base.Enums.VisualizationType.GsmTa)); }
+        public bool IsPerApEnabled { get => true; }
         public SurveyAdvancedReportVisualizationElement(SurveyAdvancedReportVisualizationGroup parent, LorlaTo.Base.Enums.VisualizationType type) {
             if (parent == null) { throw new BaseFramework.Exceptions.ParameterException("parent", parent, null); }
             if (!System.Enum.IsDefined(typeof(LorlaTo.Base.Enums.VisualizationType), type)) { throw new BaseFramework.Exceptions.ParameterException("type", type, null); }

@@ -248,11 +248,11 @@ namespace LorlaTo.ViewModels.Survey
 
         /// <summary>
         /// Active scan counts as enabled whenever the selector's result type is anything other than
-        /// Unknown.
+        /// Disabled.
         /// </summary>
         private void UpdateDataPointSampleElement() =>
             m_DataPointSampleElement.IsActiveScanEnabled = m_ActiveScanTypeSelector.ActiveScanTargetResult.Type
-                                                           != Core.Scan.ActiveScanType.Unknown;
+                                                           != Base.Enums.ActiveScanTargetType.Disabled;
 
         private void OnGoBackRequested(EventArgs args) => GoBackRequested?.Invoke(this, args);
 

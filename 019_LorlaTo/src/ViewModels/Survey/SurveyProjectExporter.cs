@@ -36,6 +36,8 @@ using Size = System.Windows.Size;
 using Project = LorlaTo.Core.Data.Survey.Project;
 using Zone = LorlaTo.Core.Data.Survey.Zone;
 using Snapshot = LorlaTo.Core.Data.Survey.Snapshot;
+using DgFilter = LorlaTo.Models.DgFilter;
+using DgCheckBox = LorlaTo.Models.DgCheckBox;
 
 using System.Windows.Media.Imaging;
 
@@ -146,7 +148,7 @@ namespace LorlaTo.ViewModels.Survey
                 {
                     switch(m_ExportProjectTypeCurrent)
                     {
-                        case ProjectExportingType.Full:
+                        case ProjectExportingType.Advanced:
                             switch(m_ExportProjectPageTypeCurrent)
                             {
                                 //-------------------------------------
@@ -180,7 +182,7 @@ namespace LorlaTo.ViewModels.Survey
                             if(window != null) window.Close();
                         break;
                         //----------------------------------------------
-                        case ProjectExportingType.Heatmap:
+                        case ProjectExportingType.OnlyHeatmap:
                             if(window != null) window.Close();
                         break;
                         //----------------------------------------------
@@ -209,7 +211,7 @@ namespace LorlaTo.ViewModels.Survey
                 switch(m_ExportProjectTypeCurrent)
                 {
                     //-----------------------------
-                    case ProjectExportingType.Full:
+                    case ProjectExportingType.Advanced:
                         switch(m_ExportProjectPageTypeCurrent)
                         {
                             //------------------------------
@@ -234,7 +236,7 @@ namespace LorlaTo.ViewModels.Survey
                     case ProjectExportingType.Quick:
                         return Doc.Button_Cancel;
                     //-----------------------------
-                    case ProjectExportingType.Heatmap:
+                    case ProjectExportingType.OnlyHeatmap:
                         return Doc.Button_Cancel;
                     //-----------------------------
                     case ProjectExportingType.RawData:
@@ -266,7 +268,7 @@ namespace LorlaTo.ViewModels.Survey
                             switch(m_ExportProjectTypeCurrent)
                             {
                                 //-------------------------------------
-                                case ProjectExportingType.Full:
+                                case ProjectExportingType.Advanced:
                                     switch(m_ExportProjectPageTypeCurrent)
                                     {
                                         //---------------------------------
@@ -298,13 +300,13 @@ namespace LorlaTo.ViewModels.Survey
 
                                                 m_WaitViewModel = new WaitViewModel
                                                 (
-                                                    title:       Doc.Caption_AdvancedExport,
+                                                    caption:     Doc.Caption_AdvancedExport,
                                                     message:     Doc.Text_AdvancedExport,
                                                     description: String.Empty,
-                                                    cancelButton: true,
+                                                    indeterminate: true,
                                                     cts: m_Cts,
-                                                    action:             new Action<Project, string, CancellationToken>(DoAdvancedExport),
-                                                    argumentsForAction: new object[]
+                                                    operation:          new Action<Project, string, CancellationToken>(DoAdvancedExport),
+                                                    parameters:         new object[]
                                                     {
                                                         m_Project.Prototype,
                                                         dirpath,
@@ -344,7 +346,7 @@ namespace LorlaTo.ViewModels.Survey
                                     }
                                 break;
                                 //-------------------------------------
-                                case ProjectExportingType.Heatmap:
+                                case ProjectExportingType.OnlyHeatmap:
                                     defaultName = GetDefaultFileName();
                                     // The legend checkbox starts checked, and its value is read
                                     // after the dialog closes.
@@ -385,7 +387,7 @@ namespace LorlaTo.ViewModels.Survey
                         }
                         catch(Exception exception)
                         {
-                            App.Debug.Log(ImportanceType.Critical, exception, "An error occurred while exporting a survey-project.");
+                            App.Debug.Log(ImportanceType.Fatal, exception, "An error occurred while exporting a survey-project.");
                             App.Navigator.Alert(DgBox.GetCreateReportErrorViewModel());
                         }
                     }
@@ -395,7 +397,7 @@ namespace LorlaTo.ViewModels.Survey
                 Condition<Window> canExecute = delegate (Window window)
                 {
                     bool canGoForward;
-                    if(m_ExportProjectTypeCurrent == ProjectExportingType.Full)
+                    if(m_ExportProjectTypeCurrent == ProjectExportingType.Advanced)
                     {
                         switch(m_ExportProjectPageTypeCurrent)
                         {
@@ -457,7 +459,7 @@ namespace LorlaTo.ViewModels.Survey
                 switch(m_ExportProjectTypeCurrent)
                 {
                     //-----------------------------
-                    case ProjectExportingType.Full:
+                    case ProjectExportingType.Advanced:
                         switch(m_ExportProjectPageTypeCurrent)
                         {
                             //------------------------------
@@ -482,7 +484,7 @@ namespace LorlaTo.ViewModels.Survey
                     case ProjectExportingType.Quick:
                         return Doc.Button_Next;
                     //-----------------------------
-                    case ProjectExportingType.Heatmap:
+                    case ProjectExportingType.OnlyHeatmap:
                         return Doc.Button_Next;
                     //-----------------------------
                     case ProjectExportingType.RawData:
@@ -507,7 +509,7 @@ namespace LorlaTo.ViewModels.Survey
             m_Project = project;
             m_DisplaySettings = displaySettings;
 
-            m_ExportProjectTypeCurrent = ProjectExportingType.Full;
+            m_ExportProjectTypeCurrent = ProjectExportingType.Advanced;
             m_AdvancedReport = new SurveyAdvancedReport(project.Prototype);
             m_ExportProjectPageTypeCurrent = SurveyExportProjectPageType.Main;
             m_WaitViewModel = null;
@@ -695,22 +697,22 @@ namespace LorlaTo.ViewModels.Survey
                                             // heatmap but go into no per-band group.
                                             switch(channel.Band)
                                             {
-                                                case BandType.Ghz_24:
+                                                case BandType.Band24:
                                                     g_24ghz.Add(description);
                                                 break;
-                                                case BandType.Ghz_5:
+                                                case BandType.Band5:
                                                     g_5ghz.Add(description);
                                                 break;
-                                                case BandType.Ghz_6:
+                                                case BandType.Band6:
                                                     g_6ghz.Add(description);
                                                 break;
                                             }
                                         }
                                         // A band group is added only when it has networks, so no
                                         // empty per-band heatmap is ever rendered.
-                                        if(g_24ghz.Count > 0) heatmapGroups.Add(($"{visElement.Name} ({BandTypeHelpers.Format(BandType.Ghz_24, Doc.GHz)})", g_24ghz));
-                                        if(g_5ghz.Count > 0) heatmapGroups.Add(($"{visElement.Name} ({BandTypeHelpers.Format(BandType.Ghz_5, Doc.GHz)})", g_5ghz));
-                                        if(g_6ghz.Count > 0) heatmapGroups.Add(($"{visElement.Name} ({BandTypeHelpers.Format(BandType.Ghz_6, Doc.GHz)})", g_6ghz));
+                                        if(g_24ghz.Count > 0) heatmapGroups.Add(($"{visElement.Name} ({BandTypeHelpers.Format(BandType.Band24, Doc.GHz)})", g_24ghz));
+                                        if(g_5ghz.Count > 0) heatmapGroups.Add(($"{visElement.Name} ({BandTypeHelpers.Format(BandType.Band5, Doc.GHz)})", g_5ghz));
+                                        if(g_6ghz.Count > 0) heatmapGroups.Add(($"{visElement.Name} ({BandTypeHelpers.Format(BandType.Band6, Doc.GHz)})", g_6ghz));
                                     }
                                     foreach((string name, var descs) in heatmapGroups)
                                     {
@@ -810,7 +812,7 @@ namespace LorlaTo.ViewModels.Survey
                     options.IsNetworkTableVisible = m_AdvancedReport.IsAccessPointListPageIncluded;
                     // The application reference is hidden for both evaluation license types and
                     // shown for every other license.
-                    options.IsAppReferenceVisible = !(LorlaTo.App.KeyActivator.License.CurrentLicenseType == LicenseType.Evaluation || LorlaTo.App.KeyActivator.License.CurrentLicenseType == LicenseType.BasicEvaluation);
+                    options.IsAppReferenceVisible = !(LorlaTo.App.KeyActivator.License.CurrentLicenseType == LicenseType.Free || LorlaTo.App.KeyActivator.License.CurrentLicenseType == LicenseType.Unknown);
 
             try
             {
@@ -894,7 +896,7 @@ namespace LorlaTo.ViewModels.Survey
                 // The quick report always includes the network table. No option for it exists in
                 // this flow.
                 options.IsNetworkTableVisible = true;
-                options.IsAppReferenceVisible = !(LorlaTo.App.KeyActivator.License.CurrentLicenseType == LicenseType.Evaluation || LorlaTo.App.KeyActivator.License.CurrentLicenseType == LicenseType.BasicEvaluation);
+                options.IsAppReferenceVisible = !(LorlaTo.App.KeyActivator.License.CurrentLicenseType == LicenseType.Free || LorlaTo.App.KeyActivator.License.CurrentLicenseType == LicenseType.Unknown);
 
             try
             {

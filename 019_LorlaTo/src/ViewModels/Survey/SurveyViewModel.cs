@@ -492,7 +492,7 @@ namespace LorlaTo.ViewModels.Survey
                 cancellationTokenSource,
                 new Func<String, CancellationToken, ProjectViewModel>((path, token) =>
                 {
-                    var model = (Core.Data.Survey.Project)App.SurveyProjectManagement.ImportProject(path, m_StartPage.GetCardForBackupProject(path), token, ProjectImportPurposeType.OpenProject, progress);
+                    var model = (Core.Data.Survey.Project)App.SurveyProjectManagement.ImportProject(path, m_StartPage.GetCardForBackupProject(path), token, ProjectImportPurposeType.Full, progress);
                     model.LastOpeningTime = DateTime.UtcNow;
                     // A project imported without a file path gets a generated one, so
                     // CanSaveProject and auto-save have a target.
@@ -529,7 +529,7 @@ namespace LorlaTo.ViewModels.Survey
             if (waitResult.IsOperationFailed)
             {
                 if (waitResult.OperationFailureDetails is ProjectImportingException exception &&
-                    exception.ErrorType == ProjectImportingErrorType.WrongVersion)
+                    exception.ErrorType == ProjectImportingErrorType.ProjectVersionUnsupported)
                 {
                     if (App.Navigator.Alert(DgBox.GetOpenProjectWrongVersionErrorViewModel()) == DgBoxButtonResult.Button1)
                     {
@@ -575,7 +575,7 @@ namespace LorlaTo.ViewModels.Survey
                 cancellationTokenSource,
                 new Func<String, CancellationToken, ProjectViewModel>((path, token) =>
                 {
-                    var model = (Core.Data.Survey.Project)App.SurveyProjectManagement.ImportProject(path, new Card(AppearanceType.Survey), token, ProjectImportPurposeType.OpenProject, progress);
+                    var model = (Core.Data.Survey.Project)App.SurveyProjectManagement.ImportProject(path, new Card(AppearanceType.Survey), token, ProjectImportPurposeType.Full, progress);
                     // The restored project is bound to the auto-save path, not to the backup file
                     // it was read from, and is marked changed so the user is asked to save it.
                     model.FilePath = AppSettings.Default.AutoSaveCurrentProjectFilePathSurvey;
@@ -595,7 +595,7 @@ namespace LorlaTo.ViewModels.Survey
             if (waitResult.IsOperationFailed)
             {
                 if (waitResult.OperationFailureDetails is ProjectImportingException exception &&
-                    exception.ErrorType == ProjectImportingErrorType.WrongVersion)
+                    exception.ErrorType == ProjectImportingErrorType.ProjectVersionUnsupported)
                 {
                     if (App.Navigator.Alert(DgBox.GetOpenProjectWrongVersionErrorViewModel()) == DgBoxButtonResult.Button1)
                     {
@@ -641,7 +641,7 @@ namespace LorlaTo.ViewModels.Survey
             if (waitResult.IsOperationFailed)
             {
                 if (waitResult.OperationFailureDetails is ProjectImportingException exception &&
-                    exception.ErrorType == ProjectImportingErrorType.WrongVersion)
+                    exception.ErrorType == ProjectImportingErrorType.ProjectVersionUnsupported)
                 {
                     if (App.Navigator.Alert(DgBox.GetOpenProjectWrongVersionErrorViewModel()) == DgBoxButtonResult.Button1)
                     {
@@ -664,12 +664,12 @@ namespace LorlaTo.ViewModels.Survey
             {
                 // Sample projects are extracted first and the extracted path is used from then on;
                 // the extracted copy is disposed once the import has read it.
-                if (AppSampleProjects.TryExtractSampleProject(AppearanceType.Survey, filepath, out var sampleProjectRef, App.Debug))
+                if (AppSampleProjects.TryExtractSampleProject(AppSampleProjects.SectionType.Survey, filepath, out var sampleProjectRef, App.Debug))
                 {
                     filepath = sampleProjectRef.FilePath;
                 }
 
-                var project = (Core.Data.Survey.Project)App.SurveyProjectManagement.ImportProject(filepath, card, token, ProjectImportPurposeType.ViewDetails, null);
+                var project = (Core.Data.Survey.Project)App.SurveyProjectManagement.ImportProject(filepath, card, token, ProjectImportPurposeType.Details, null);
                 // Details view only: the project is not added to project management, so it is
                 // marked unchanged and has no visualizations started.
                 project.FilePath = filepath;
@@ -711,13 +711,13 @@ namespace LorlaTo.ViewModels.Survey
                 cancellationTokenSource,
                 new Func<String, Card, CancellationToken, ProjectViewModel>((filepath, card, token) =>
                 {
-                    if (AppSampleProjects.TryExtractSampleProject(AppearanceType.Survey, filepath, out var sampleProjectRef, App.Debug))
+                    if (AppSampleProjects.TryExtractSampleProject(AppSampleProjects.SectionType.Survey, filepath, out var sampleProjectRef, App.Debug))
                     {
                         filepath = sampleProjectRef.FilePath;
                     }
 
                     var project =
-                        (Core.Data.Survey.Project)App.SurveyProjectManagement.ImportProject(filepath, card, token, ProjectImportPurposeType.OpenProject, progress);
+                        (Core.Data.Survey.Project)App.SurveyProjectManagement.ImportProject(filepath, card, token, ProjectImportPurposeType.Full, progress);
                     project.FilePath = filepath;
                     project.LastOpeningTime = DateTime.UtcNow;
                     project.HasChanges = false;
@@ -744,7 +744,7 @@ namespace LorlaTo.ViewModels.Survey
             if (waitResult.IsOperationFailed)
             {
                 if (waitResult.OperationFailureDetails is ProjectImportingException exception &&
-                    exception.ErrorType == ProjectImportingErrorType.WrongVersion)
+                    exception.ErrorType == ProjectImportingErrorType.ProjectVersionUnsupported)
                 {
                     if (App.Navigator.Alert(DgBox.GetOpenProjectWrongVersionErrorViewModel()) == DgBoxButtonResult.Button1)
                     {

@@ -357,7 +357,7 @@ namespace LorlaTo.ViewModels.Survey
             // project, it falls back to Signal.
             if (!m_CanSelectVisualization.Invoke(m_DisplaySettings.SurveyVisualizationTypeCurrent, false))
             {
-                m_DisplaySettings.SurveyVisualizationTypeCurrent = VisualizationType.Signal;
+                m_DisplaySettings.SurveyVisualizationTypeCurrent = VisualizationType.Rssi;
             }
         }
 

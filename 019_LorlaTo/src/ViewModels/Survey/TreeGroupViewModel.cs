@@ -142,7 +142,7 @@ namespace LorlaTo.ViewModels.Survey
                             {
                                 // Clipboard access can fail while another process holds it; the
                                 // failure is only logged and the copy is skipped.
-                                App.Debug.Log(ImportanceType.Potential, e, "Clipboard error.");
+                                App.Debug.Log(ImportanceType.Warning, e, "Clipboard error.");
                             }
                         }
                     },
@@ -440,47 +440,47 @@ namespace LorlaTo.ViewModels.Survey
 
                 switch (m_SortingRule.Sort)
                 {
-                    case AccessPointSortingType.Bssid:
+                    case AccessPointSortingType.ByBssid:
                         result = StringComparer.CurrentCulture.Compare((string)o.Prototype.Bssid, (string)t.Prototype.Bssid);
                         break;
 
-                    case AccessPointSortingType.Vendor:
+                    case AccessPointSortingType.ByVendor:
                         result = StringComparer.CurrentCulture.Compare(o.Prototype.Bssid.VendorName, t.Prototype.Bssid.VendorName);
                         break;
 
-                    case AccessPointSortingType.Channel:
+                    case AccessPointSortingType.ByChannel:
                         result = o.Prototype.Channel.CompareTo(t.Prototype.Channel);
                         break;
 
-                    case AccessPointSortingType.Bandwidth:
+                    case AccessPointSortingType.ByChannelWidth:
                         result = o.Prototype.Channel.Width.CompareTo(t.Prototype.Channel.Width);
                         break;
 
-                    case AccessPointSortingType.Band:
+                    case AccessPointSortingType.ByBand:
                         result = o.Prototype.Channel.Band.CompareTo(t.Prototype.Channel.Band);
                         break;
 
-                    case AccessPointSortingType.Phy:
+                    case AccessPointSortingType.ByPhyTypes:
                         result = o.Prototype.PhyTypes.CompareTo(t.Prototype.PhyTypes);
                         break;
 
-                    case AccessPointSortingType.Security:
+                    case AccessPointSortingType.BySecurityTypes:
                         result = o.Prototype.SecurityTypes.CompareTo(t.Prototype.SecurityTypes);
                         break;
 
-                    case AccessPointSortingType.Signal:
-                        result = o.Prototype.MaxValues[AccessPointParameterType.Signal].CompareTo(t.Prototype.MaxValues[AccessPointParameterType.Signal]);
+                    case AccessPointSortingType.ByRssi:
+                        result = o.Prototype.MaxValues[AccessPointParameterType.Rssi].CompareTo(t.Prototype.MaxValues[AccessPointParameterType.Rssi]);
                         break;
 
-                    case AccessPointSortingType.SNR:
-                        result = o.Prototype.MaxValues[AccessPointParameterType.SignalNoiseRatio].CompareTo(t.Prototype.MaxValues[AccessPointParameterType.SignalNoiseRatio]);
+                    case AccessPointSortingType.BySnr:
+                        result = o.Prototype.MaxValues[AccessPointParameterType.Snr].CompareTo(t.Prototype.MaxValues[AccessPointParameterType.Snr]);
                         break;
 
-                    case AccessPointSortingType.Noise:
+                    case AccessPointSortingType.ByNoise:
                         result = o.Prototype.MaxValues[AccessPointParameterType.Noise].CompareTo(t.Prototype.MaxValues[AccessPointParameterType.Noise]);
                         break;
 
-                    case AccessPointSortingType.TimeActivity:
+                    case AccessPointSortingType.ByTime:
                         result = o.Prototype.Time.CompareTo(t.Prototype.Time);
                         break;
 
@@ -546,8 +546,8 @@ namespace LorlaTo.ViewModels.Survey
             if (renamable != null)
             {
                 // Remove any illegal characters
-                string normalized = renamable.Name.GetLegalFrom();
-                if (!renamable.Name.IsEquals(normalized))
+                string normalized = Naming.GetLegalFrom(renamable.Name);
+                if (!Naming.IsEquals(renamable.Name, normalized))
                 {
                     // Revert ViewModel changes
                     renamable.Name = normalized;
@@ -563,9 +563,9 @@ namespace LorlaTo.ViewModels.Survey
                 }
 
                 // Check for duplicate name
-                normalized = renamable.Name.Revise(
+                normalized = Naming.Revise(renamable.Name,
                     m_Prototype.Parent.AccessPointGroups.Select(o => (o != m_Prototype) ? o.Name : null).Append(Doc.Ungrouped));
-                if (!renamable.Name.IsEquals(normalized))
+                if (!Naming.IsEquals(renamable.Name, normalized))
                 {
                     // OK accepts the suggested unique name; any other answer restores the stored
                     // name.
@@ -577,7 +577,7 @@ namespace LorlaTo.ViewModels.Survey
                 }
 
                 // Rename group
-                if (!m_Prototype.Name.IsEquals(normalized))
+                if (!Naming.IsEquals(m_Prototype.Name, normalized))
                 {
                     m_Prototype.Name = renamable.Name;
                     m_Prototype.MarkAsChanged(DateTime.UtcNow);

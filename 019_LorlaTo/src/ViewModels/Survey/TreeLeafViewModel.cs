@@ -389,7 +389,7 @@ namespace LorlaTo.ViewModels.Survey
             // alias-creation feature, which differs for sample projects.
             m_NameViewModel.CanRenamePostDelegate = delegate
                 {
-                    return App.Features.AliasCreation(true, AppearanceType.User, m_Parent.Parent.Prototype.Parent.Parent.IsSample);
+                    return App.Features.AliasCreation(true, AppearanceType.Survey, m_Parent.Parent.Prototype.Parent.Parent.IsSample);
                 };
             m_NameViewModel.ToolTipText = GetTextForToolTip();
             // Checked state comes from the survey's checked BSSID list, not from the leaf, so the
@@ -544,7 +544,7 @@ namespace LorlaTo.ViewModels.Survey
                 ? Doc.NoValue : m_Prototype.Channel.GetChannelFormatted() + " (" + BandTypeHelpers.Format(m_Prototype.Channel.Band, Doc.GHz) + ", " + m_Prototype.Channel.GetWidthFormatted() + " " + Doc.MHz + ")";
             string alias = m_Parent.Parent.Prototype.Parent.Parent.AliasStorageDefault.Get(m_Prototype.Bssid);
 
-            return global::LorlaTo.Utils.GetTextForAccessPointToolTip(ssid, bssid, vendor, phyTypes, securityTypes, channel, alias);
+            return global::LorlaTo.ViewModels.Utils.GetTextForAccessPointToolTip(ssid, bssid, vendor, phyTypes, securityTypes, channel, alias);
         }
 
         #region Event handlers

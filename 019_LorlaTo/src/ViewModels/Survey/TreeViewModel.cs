@@ -149,9 +149,8 @@ namespace LorlaTo.ViewModels.Survey
 
             set
             {
-                // Count is a sentinel value and not a real grouping, so it is rejected along with
-                // undefined values.
-                if (!Enum.IsDefined(typeof(AccessPointGroupingType), value) || (value == AccessPointGroupingType.Count))
+                // Undefined values are rejected.
+                if (!Enum.IsDefined(typeof(AccessPointGroupingType), value))
                 {
                     throw new PropertyAssignmentException(value, "AccessPointGroupingTypeCurrent");
                 }
@@ -193,22 +192,22 @@ namespace LorlaTo.ViewModels.Survey
                     case AccessPointGroupingType.Custom:
                         group = Doc.MenuItem_Custom;
                         break;
-                    case AccessPointGroupingType.SsidNetworkName:
+                    case AccessPointGroupingType.BySsid:
                         group = Doc.MenuItem_SsidNetworkName;
                         break;
-                    case AccessPointGroupingType.Vendor:
+                    case AccessPointGroupingType.ByVendor:
                         group = Doc.MenuItem_Vendor;
                         break;
-                    case AccessPointGroupingType.Channel:
+                    case AccessPointGroupingType.ByChannel:
                         group = Doc.MenuItem_Channel;
                         break;
-                    case AccessPointGroupingType.Band:
+                    case AccessPointGroupingType.ByBand:
                         group = Doc.MenuItem_Band;
                         break;
-                    case AccessPointGroupingType.PhyTypes:
+                    case AccessPointGroupingType.ByPhyTypes:
                         group = Doc.MenuItem_PhyTypes;
                         break;
-                    case AccessPointGroupingType.SecurityTypes:
+                    case AccessPointGroupingType.BySecurityTypes:
                         group = Doc.MenuItem_SecurityTypes;
                         break;
                     default:
@@ -548,22 +547,22 @@ namespace LorlaTo.ViewModels.Survey
                     case AccessPointGroupingType.Custom:
                         groupName = GetGroupNameForCustomGroupType(description.Bssid);
                         break;
-                    case AccessPointGroupingType.SsidNetworkName:
+                    case AccessPointGroupingType.BySsid:
                         groupName = description.IsHidden ? Doc.HiddenSsid : description.Ssid;
                         break;
-                    case AccessPointGroupingType.Vendor:
+                    case AccessPointGroupingType.ByVendor:
                         groupName = description.Bssid.VendorName ?? Doc.Unknown;
                         break;
-                    case AccessPointGroupingType.Channel:
+                    case AccessPointGroupingType.ByChannel:
                         groupName = description.Channel.Band != BandType.Unknown ? $"{description.Channel.BaseNumber} ({description.Channel.Band.Format(Doc.GHz)})" : Doc.Unknown;
                         break;
-                    case AccessPointGroupingType.Band:
+                    case AccessPointGroupingType.ByBand:
                         groupName = description.Channel.Band != BandType.Unknown ? description.Channel.Band.Format(Doc.GHz) : Doc.Unknown;
                         break;
-                    case AccessPointGroupingType.PhyTypes:
+                    case AccessPointGroupingType.ByPhyTypes:
                         groupName = description.PhyTypes.Format(Doc.Unknown);
                         break;
-                    case AccessPointGroupingType.SecurityTypes:
+                    case AccessPointGroupingType.BySecurityTypes:
                         groupName = description.SecurityTypes.Format(Doc.Unknown);
                         break;
                     default:
@@ -578,17 +577,17 @@ namespace LorlaTo.ViewModels.Survey
                 switch (m_AccessPointGroupingTypeCurrent)
                 {
                     case AccessPointGroupingType.Custom:
-                    case AccessPointGroupingType.Vendor:
-                    case AccessPointGroupingType.Channel:
-                    case AccessPointGroupingType.Band:
-                    case AccessPointGroupingType.PhyTypes:
-                    case AccessPointGroupingType.SecurityTypes:
+                    case AccessPointGroupingType.ByVendor:
+                    case AccessPointGroupingType.ByChannel:
+                    case AccessPointGroupingType.ByBand:
+                    case AccessPointGroupingType.ByPhyTypes:
+                    case AccessPointGroupingType.BySecurityTypes:
                         // In every grouping except network name, a leaf shows "SSID / BSSID", or
                         // only the SSID when the BSSID is the default value. For example, "Office
                         // / 00:11:22:33:44:55".
                         name = description.Bssid.IsDefault ? ssid : $"{ssid} / {description.Bssid}";
                         break;
-                    case AccessPointGroupingType.SsidNetworkName:
+                    case AccessPointGroupingType.BySsid:
                         // Under network-name grouping the group header already holds the SSID, so
                         // a leaf shows only its BSSID, or the no-value text when the BSSID is the
                         // default value.
@@ -615,7 +614,7 @@ namespace LorlaTo.ViewModels.Survey
             // Under network-name grouping, each network with a single access point is folded into
             // one "Ungrouped" group. For example, networks A(3), B(1) and C(1) become A(3) and
             // Ungrouped(2).
-            if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.SsidNetworkName)
+            if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.BySsid)
             {
                 // The "Ungrouped" group is created before the loop, so singletons have a target.
                 // If it ends up empty, the cleanup below removes it.

@@ -704,7 +704,7 @@ public class VisualizingViewModel : ViewModel, IDisposable
     {
         return Task.Run(delegate
         {
-            snapshot.UpdateDataPointProperties(precisely: true, token, progress);
+            snapshot.UpdateDataPointProperties(calculateVisualizations: true, token, progress);
         }, token);
     }
 
@@ -1047,10 +1047,10 @@ public class VisualizingViewModel : ViewModel, IDisposable
                     string value2;
                     switch (type)
                     {
-                    case VisualizationType.Channel:
+                    case VisualizationType.BandCoverage:
                         value2 = accessPointDescriptionsForPointElement.Channel!.Band.Format(Doc.GHz) + " (" + accessPointDescriptionsForPointElement.Channel!.GetChannelFormatted() + ")";
                         break;
-                    case VisualizationType.Phy:
+                    case VisualizationType.PhyCoverage:
                         value2 = accessPointDescriptionsForPointElement.PhyTypes.Format(Doc.NoValue);
                         break;
                     default:
@@ -1061,10 +1061,10 @@ public class VisualizingViewModel : ViewModel, IDisposable
                     double order;
                     switch (type)
                     {
-                    case VisualizationType.Channel:
+                    case VisualizationType.BandCoverage:
                         order = (int)accessPointDescriptionsForPointElement.Channel!.Band;
                         break;
-                    case VisualizationType.Phy:
+                    case VisualizationType.PhyCoverage:
                         order = (int)accessPointDescriptionsForPointElement.PhyTypes;
                         break;
                     default:
@@ -1300,19 +1300,19 @@ public class VisualizingViewModel : ViewModel, IDisposable
             }
             break;
         case "HeatmapAccessPointQuantityMin":
-            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.AccessPointQuantity)
+            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.AccessPointQuantityCoverage)
             {
                 UpdateSurveyElement();
             }
             break;
         case "HeatmapBandMin":
-            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.Channel)
+            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.BandCoverage)
             {
                 UpdateSurveyElement();
             }
             break;
         case "HeatmapPhyMin":
-            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.Phy)
+            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.PhyCoverage)
             {
                 UpdateSurveyElement();
             }
@@ -1453,19 +1453,19 @@ public class VisualizingViewModel : ViewModel, IDisposable
             }
             break;
         case "HeatmapDataScaleTypeAccessPointQuantityCurrent":
-            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.AccessPointQuantity)
+            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.AccessPointQuantityCoverage)
             {
                 UpdateForDataScaleTypeChange();
             }
             break;
         case "HeatmapDataScaleTypeBandCurrent":
-            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.Channel)
+            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.BandCoverage)
             {
                 UpdateForDataScaleTypeChange();
             }
             break;
         case "HeatmapDataScaleTypePhyCurrent":
-            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.Phy)
+            if (m_DisplaySettings.SurveyVisualizationTypeCurrent == VisualizationType.PhyCoverage)
             {
                 UpdateForDataScaleTypeChange();
             }

@@ -128,9 +128,9 @@ namespace LorlaTo.ViewModels.Survey
             {
                 CuttingViewModel.CuttingTool.TargetElement = surveyElement;
                 CuttingViewModel.CuttingTool.CuttingLayer = visualizationElement.CuttingLayer;
-                // The tool starts in remove mode when the zone already has a non-empty cutting,
-                // and in add mode otherwise.
-                CuttingViewModel.CuttingToolTypeCurrent = Prototype.Cuttings.Any(o => !o.IsEmpty()) ? CuttingToolType.Remove : CuttingToolType.Add;
+                // The tool starts with the hand (to edit or remove areas) when the zone already has
+                // a non-empty cutting, and with the rectangle (to add one) otherwise.
+                CuttingViewModel.CuttingToolTypeCurrent = Prototype.Cuttings.Any(o => !o.IsEmpty()) ? CuttingToolType.Hand : CuttingToolType.Rect;
                 CuttingViewModel.IsEnabled = true;
             }
         }, () =>
