@@ -9,7 +9,10 @@ using System.Windows.Input;
 using BaseFramework.Core;
 using BaseFramework.Core.Exceptions;
 using BaseFramework.Modeling.Restoration;
+using BaseFramework.Modeling.Scenarios;
 using BaseFramework.ViewModels;
+using LorlaTo.Base.Entities;
+using LorlaTo.Base.Enums;
 using LorlaTo.Core.Data;
 using LorlaTo.Core.Scan;
 using LorlaTo.Core.Data.Survey;
@@ -40,6 +43,11 @@ namespace LorlaTo.ViewModels.Survey
         /// Map view tool to display survey elements on
         /// </summary>
         private readonly MapViewSurveyTool m_Tool;
+
+        /// <summary>
+        /// Factory of the options of the scan taken at a data point
+        /// </summary>
+        private readonly SurveyScanOptionsFactory m_ScanOptionsFactory;
 
         /// <summary>
         /// Scanning flag
@@ -142,7 +150,7 @@ namespace LorlaTo.ViewModels.Survey
         {
             get
             {
-                void Do() => BaseConfiguration.ScanManagement.Cancel();
+                void Do() => App.ScanManagement.Cancel();
 
                 bool Can() => m_IsScanning;
 
@@ -237,9 +245,10 @@ namespace LorlaTo.ViewModels.Survey
         /// </summary>
         /// <param name="parent"> Snapshot view model </param>
         /// <param name="tool"> Map view tool to display survey elements on </param>
+        /// <param name="scanOptionsFactory"> Factory of the options of the scan taken at a data point </param>
         /// <exception cref="ParameterException"> Thrown if parent is null </exception>
         /// <exception cref="ParameterException"> Thrown if tool is null </exception>
-        public SurveyingViewModel(SnapshotViewModel parent, MapViewSurveyTool tool)
+        public SurveyingViewModel(SnapshotViewModel parent, MapViewSurveyTool tool, SurveyScanOptionsFactory scanOptionsFactory)
         {
             if (parent == null)
                 throw new ParameterException(nameof(parent), parent);
@@ -250,6 +259,7 @@ namespace LorlaTo.ViewModels.Survey
             m_IsDisposed = false;
             m_Parent = parent;
             m_Tool = tool;
+            m_ScanOptionsFactory = scanOptionsFactory;
 
             m_IsScanning = false;
             m_IsActiveScanBegins = false;
@@ -292,7 +302,7 @@ namespace LorlaTo.ViewModels.Survey
         {
             // The feature check counts the point about to be made, so with N points it asks
             // whether N + 1 is allowed. A refusal returns before any state changes.
-            if (Root.Default.Features.DataPointCreation(true, m_Parent.Prototype.Parent.Parent.IsSample, m_Parent.Prototype.DataPointCount + 1) == false)
+            if (App.Features.DataPointCreation(true, m_Parent.Prototype.Parent.Parent.IsSample, m_Parent.Prototype.DataPointCount + 1) == false)
                 return;
 
             // IsScanning is set before the first await, so the clicks and commands that test it
@@ -307,97 +317,20 @@ namespace LorlaTo.ViewModels.Survey
             if (m_Tool.SurveyElement.DataRouteElement != null)
                 m_Tool.SurveyElement.DataRouteElement.CurrentDataPoint = position;
 
-            // OperationTimeOut is 30 minutes and AttemptCount is 3. Package sizes are stored in
-            // KiB and multiplied by 1024 to give bytes, so a size of 512 gives 524288 bytes.
-            ScanOptions options = new()
-                                  {
-                                      OperationTimeOut = TimeSpan.FromMinutes(30),
-                                      AttemptCount = 3,
-                                      Base =
-                                             {
-                                                 ProbeCount = AppSettings.Default.ScanSampleCount,
-                                                 IsHiddenIncluded = Root.Default.Features.HiddenSsidDetection(false)
-                                             },
-                                      Active =
-                                               {
-                                                   Target = Root.Default.Features.ActiveScan(
-                                                                     false,
-                                                                     m_Parent.Prototype.Parent.Parent.IsSample)
-                                                                     ? m_Parent.Prototype.ActiveScanTargetCurrent
-                                                                     : ActiveScanTarget.Disabled,
-                                                   Delay = AppSettings.Default.ActiveScanDelay,
-                                                   HttpDownload =
-                                                                  {
-                                                                      IsEnabled = AppSettings.Default.IsHttpsTestsEnabled,
-                                                                      Host = AppSettings.Default.HttpsDownloadTestUri.ToString(),
-                                                                      ByteCount = 1024 * AppSettings.Default.HttpsDownloadTestPackageSize
-                                                                  },
-                                                   HttpUpload =
-                                                                {
-                                                                    IsEnabled = AppSettings.Default.IsHttpsTestsEnabled,
-                                                                    Host = AppSettings.Default.HttpsUploadTestUri.ToString(),
-                                                                    ByteCount = 1024 * AppSettings.Default.HttpsUploadTestPackageSize
-                                                                },
-                                                   IperfTcpDownload =
-                                                                      {
-                                                                          IsEnabled = AppSettings.Default.IsIperfTcpTestsEnabled,
-                                                                          Host = AppSettings.Default.IperfHost,
-                                                                          Port = AppSettings.Default.IperfPort,
-                                                                          Duration = AppSettings.Default.IperfTestDuration,
-                                                                          IsWindowSizeEnabled = AppSettings.Default.IsIperfWindowSizeEnabled,
-                                                                          WindowSize = AppSettings.Default.IperfWindowSize,
-                                                                          IsParallelStreamCountEnabled = AppSettings.Default.IsIperfParallelStreamCountEnabled,
-                                                                          ParallelStreamCount = AppSettings.Default.IperfParallelStreamCount
-                                                                      },
-                                                   IperfTcpUpload =
-                                                                    {
-                                                                        IsEnabled = AppSettings.Default.IsIperfTcpTestsEnabled,
-                                                                        Host = AppSettings.Default.IperfHost,
-                                                                        Port = AppSettings.Default.IperfPort,
-                                                                        Duration = AppSettings.Default.IperfTestDuration,
-                                                                        IsWindowSizeEnabled = AppSettings.Default.IsIperfWindowSizeEnabled,
-                                                                        WindowSize = AppSettings.Default.IperfWindowSize,
-                                                                        IsParallelStreamCountEnabled = AppSettings.Default.IsIperfParallelStreamCountEnabled,
-                                                                        ParallelStreamCount = AppSettings.Default.IperfParallelStreamCount
-                                                                    },
-                                                   IperfUdpDownload =
-                                                       {
-                                                           IsEnabled = AppSettings.Default.IsIperfUdpTestsEnabled,
-                                                           Host = AppSettings.Default.IperfHost,
-                                                           Port = AppSettings.Default.IperfPort,
-                                                           Duration = AppSettings.Default.IperfTestDuration,
-                                                           IsWindowSizeEnabled = AppSettings.Default.IsIperfWindowSizeEnabled,
-                                                           WindowSize = AppSettings.Default.IperfWindowSize,
-                                                           IsParallelStreamCountEnabled = AppSettings.Default.IsIperfParallelStreamCountEnabled,
-                                                           ParallelStreamCount = AppSettings.Default.IperfParallelStreamCount,
-                                                           Limit = AppSettings.Default.IperfUdpTestsSpeedLimit,
-                                                           UseLimitFromTcpTestResult = AppSettings.Default.UseIperfTcpSpeedForIperfUdpTests
-                                                       },
-                                                   IperfUdpUpload =
-                                                       {
-                                                           IsEnabled = AppSettings.Default.IsIperfUdpTestsEnabled,
-                                                           Host = AppSettings.Default.IperfHost,
-                                                           Port = AppSettings.Default.IperfPort,
-                                                           Duration = AppSettings.Default.IperfTestDuration,
-                                                           IsWindowSizeEnabled = AppSettings.Default.IsIperfWindowSizeEnabled,
-                                                           WindowSize = AppSettings.Default.IperfWindowSize,
-                                                           IsParallelStreamCountEnabled = AppSettings.Default.IsIperfParallelStreamCountEnabled,
-                                                           ParallelStreamCount = AppSettings.Default.IperfParallelStreamCount,
-                                                           Limit = AppSettings.Default.IperfUdpTestsSpeedLimit,
-                                                           UseLimitFromTcpTestResult = AppSettings.Default.UseIperfTcpSpeedForIperfUdpTests
-                                                       }
-                                               },
-                                      Context = "Survey"
-                                  };
+            ScanOptions options = m_ScanOptionsFactory.Create(
+                App.Features.ActiveScan(false, m_Parent.Prototype.Parent.Parent.IsSample)
+                    ? m_Parent.Prototype.ActiveScanTargetCurrent
+                    : ActiveScanTarget.Disabled,
+                App.Features.HiddenSsidDetection(false));
 
-            BaseConfiguration.ScanManagement.ScanProgressChanged += ScanManagement_ScanProgressChanged;
-            BaseConfiguration.ScanManagement.ScanInterrupted += ScanManagement_ScanInterrupted;
+            App.ScanManagement.ScanProgressChanged += ScanManagement_ScanProgressChanged;
+            App.ScanManagement.ScanInterrupted += ScanManagement_ScanInterrupted;
             // DoScan is awaited on the calling context, so everything after it runs back on the UI
             // thread; the handlers are attached before the call and detached after it, so they see
             // only this scan's events, on success and on interruption alike.
-            ScanResult result = await BaseConfiguration.ScanManagement.DoScan(options);
-            BaseConfiguration.ScanManagement.ScanInterrupted -= ScanManagement_ScanInterrupted;
-            BaseConfiguration.ScanManagement.ScanProgressChanged -= ScanManagement_ScanProgressChanged;
+            ScanResult result = await App.ScanManagement.DoScan(options);
+            App.ScanManagement.ScanInterrupted -= ScanManagement_ScanInterrupted;
+            App.ScanManagement.ScanProgressChanged -= ScanManagement_ScanProgressChanged;
             // A null result means the scan was cancelled or aborted: no data point is stored and
             // the marker is interrupted instead of completed.
             if (result != null)
@@ -408,7 +341,7 @@ namespace LorlaTo.ViewModels.Survey
                 AddDataPointToSnapshot(new DataPoint(
                                            m_Parent.Prototype,
                                            0,
-                                           new Core.Heatmaps.Point(position.X, position.Y),
+                                           new Core.Heatmaps.Shapes.Point(position.X, position.Y),
                                            DateTime.UtcNow,
                                            result));
 
@@ -481,7 +414,7 @@ namespace LorlaTo.ViewModels.Survey
             // point.
             try
             {
-                storedProfiles = BaseConfiguration.WlanServiceManagement.AdapterServiceManagementCurrent?.GetProfiles();
+                storedProfiles = App.WlanServiceManagement.AdapterServiceManagementCurrent?.GetProfiles();
             }
             catch (Exception)
             {
@@ -499,7 +432,7 @@ namespace LorlaTo.ViewModels.Survey
                 {
                     // Matching is by SSID against the stored profile names, so every new BSSID of
                     // a known network is marked checked.
-                    if (storedProfiles.Contains(ap.Ssid) && Root.Default.Features.AccessPointView(
+                    if (storedProfiles.Contains(ap.Ssid) && App.Features.AccessPointView(
                                                              false,
                                                              this.m_Parent.Prototype.Parent.Parent.IsSample,
                                                              checksCounter + 1))
@@ -522,7 +455,7 @@ namespace LorlaTo.ViewModels.Survey
             Dictionary<Mac, string> bssidAliases = new();
             foreach (AccessPointScanResult ap in newAccessPoints)
             {
-                if (BaseConfiguration.AliasManagement.AliasStorageDefault.TryGet(ap.Bssid, out string alias))
+                if (App.AliasManagement.AliasStorageDefault.TryGet(ap.Bssid, out string alias))
                     bssidAliases.Add(ap.Bssid, alias);
             }
 
@@ -559,7 +492,7 @@ namespace LorlaTo.ViewModels.Survey
             // mode.
             if (m_Tool.DataPointForRelocation is { } origin)
             {
-                Core.Heatmaps.Point p = new(origin.X, origin.Y);
+                Core.Heatmaps.Shapes.Point p = new(origin.X, origin.Y);
                 // Points are matched by exact position. SingleOrDefault throws if two points share
                 // a position, so it relies on positions being unique within a prototype.
                 DataPoint dataPoint = m_Parent.Prototype.DataPoints.SingleOrDefault(x => x.Position == p);
@@ -573,7 +506,7 @@ namespace LorlaTo.ViewModels.Survey
                                                       new DataPoint(
                                                           m_Parent.Prototype,
                                                           dataPoint.Route,
-                                                          new Core.Heatmaps.Point(position.X, position.Y),
+                                                          new Core.Heatmaps.Shapes.Point(position.X, position.Y),
                                                           dataPoint.Time,
                                                           dataPoint.ScanResult)));
                 }
@@ -591,7 +524,7 @@ namespace LorlaTo.ViewModels.Survey
         {
             // Removal is a change from the point to null, so undo puts it back. A position with no
             // point does nothing.
-            Core.Heatmaps.Point p = new(position.X, position.Y);
+            Core.Heatmaps.Shapes.Point p = new(position.X, position.Y);
             DataPoint dataPoint = m_Parent.Prototype.DataPoints.SingleOrDefault(x => x.Position == p);
             if (dataPoint != null)
             {
@@ -703,7 +636,7 @@ namespace LorlaTo.ViewModels.Survey
         /// <param name="args"> Event arguments </param>
         private void ScanManagement_ScanProgressChanged(
             object sender,
-            OperationProgressChangedEventArgs<ScanProgressChangedDetails> args)
+            ScenarioProgressChangedEventArgs<ScanProgressChangedDetails> args)
         {
             // Scan events can be raised on a worker thread; the handler re-enters itself through a
             // synchronous Dispatcher.Invoke so the property changes and marker updates always run
@@ -712,7 +645,7 @@ namespace LorlaTo.ViewModels.Survey
             if (Thread.CurrentThread != Application.Current?.Dispatcher.Thread)
             {
                 Application.Current?.Dispatcher.Invoke(
-                    new OperationProgressChangedEventHandler<ScanProgressChangedDetails>(
+                    new ScenarioProgressChangedEventHandler<ScanProgressChangedDetails>(
                         this.ScanManagement_ScanProgressChanged),
                     sender,
                     args);
@@ -741,13 +674,13 @@ namespace LorlaTo.ViewModels.Survey
         /// <param name="args"> Event arguments </param>
         private void ScanManagement_ScanInterrupted(
             object sender,
-            OperationInterruptedEventArgs<ScanInterruptedDetails> args)
+            ScenarioInterruptedEventArgs<UserDecisionType, ScanInterruptedDetails> args)
         {
             // Returning false stops any further callback handling of the dialog button after the
             // settings page is opened.
             bool OpenSettings(object context)
             {
-                Root.Default.Router.OpenSettingsPrivacyLocation();
+                App.Navigator.SetPrivacyLocation();
 
                 // Stop any callback handling
                 return false;
@@ -759,7 +692,7 @@ namespace LorlaTo.ViewModels.Survey
             if (Thread.CurrentThread != Application.Current?.Dispatcher.Thread)
             {
                 Application.Current?.Dispatcher.Invoke(
-                    new OperationInterruptedEventHandler<ScanInterruptedDetails>(this.ScanManagement_ScanInterrupted),
+                    new ScenarioInterruptedEventHandler<UserDecisionType, ScanInterruptedDetails>(this.ScanManagement_ScanInterrupted),
                     sender,
                     args);
                 return;
@@ -777,10 +710,10 @@ namespace LorlaTo.ViewModels.Survey
                     case ScanErrorType.None:
                         break;
                     case ScanErrorType.Unknown:
-                        switch (Root.Default.Router.OpenDgBox(DgBox.GetScanUnknownErrorViewModel()))
+                        switch (App.Navigator.Alert(DgBox.GetScanUnknownErrorViewModel()))
                         {
                             case DgBoxButtonResult.Left:
-                                args.UserDecision = UserDecisionType.Retry;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                             // Abort is paired with a feedback report window for errors the user
                             // cannot fix from the dialog.
@@ -788,8 +721,8 @@ namespace LorlaTo.ViewModels.Survey
                                 args.UserDecision = UserDecisionType.Abort;
 
                                 // Show reporter
-                                Root.Default.Router.OpenReporterWindow(
-                                    Core.Diagnostics.Report.CreateFeedbackReport(Root.Default.AppVersion));
+                                App.Navigator.Report(
+                                    Core.Diagnostics.Report.CreateFeedbackReport(App.Version));
 
                                 break;
                             default:
@@ -799,17 +732,17 @@ namespace LorlaTo.ViewModels.Survey
 
                         break;
                     case ScanErrorType.ServiceDisabled:
-                        switch (Root.Default.Router.OpenDgBox(DgBox.GetScanServiceDisabledErrorViewModel()))
+                        switch (App.Navigator.Alert(DgBox.GetScanServiceDisabledErrorViewModel()))
                         {
                             case DgBoxButtonResult.Left:
-                                args.UserDecision = UserDecisionType.Retry;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                             case DgBoxButtonResult.MiddleRight:
                                 args.UserDecision = UserDecisionType.Abort;
 
                                 // Show reporter
-                                Root.Default.Router.OpenReporterWindow(
-                                    Core.Diagnostics.Report.CreateFeedbackReport(Root.Default.AppVersion));
+                                App.Navigator.Report(
+                                    Core.Diagnostics.Report.CreateFeedbackReport(App.Version));
 
                                 break;
                             default:
@@ -819,7 +752,7 @@ namespace LorlaTo.ViewModels.Survey
 
                         break;
                     case ScanErrorType.GeolocationDisabled:
-                        switch (Root.Default.Router.OpenDgBox(
+                        switch (App.Navigator.Alert(
                                     DgBox.GetScanGeolocationDisabledErrorViewModel(OpenSettings, null)))
                         {
                             // For the geolocation dialog any unlisted result, including the
@@ -827,7 +760,7 @@ namespace LorlaTo.ViewModels.Survey
                             // the scan is tried again after the user changes the setting.
                             default:
                             case DgBoxButtonResult.Left:
-                                args.UserDecision = UserDecisionType.Retry;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                             case DgBoxButtonResult.Middle:
                                 args.UserDecision = UserDecisionType.Abort;
@@ -836,17 +769,17 @@ namespace LorlaTo.ViewModels.Survey
 
                         break;
                     case ScanErrorType.NoAdaptersFound:
-                        switch (Root.Default.Router.OpenDgBox(DgBox.GetScanNoAdaptersFoundErrorViewModel()))
+                        switch (App.Navigator.Alert(DgBox.GetScanNoAdaptersFoundErrorViewModel()))
                         {
                             case DgBoxButtonResult.Left:
-                                args.UserDecision = UserDecisionType.Retry;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                             case DgBoxButtonResult.MiddleRight:
                                 args.UserDecision = UserDecisionType.Abort;
 
                                 // Show reporter
-                                Root.Default.Router.OpenReporterWindow(
-                                    Core.Diagnostics.Report.CreateFeedbackReport(Root.Default.AppVersion));
+                                App.Navigator.Report(
+                                    Core.Diagnostics.Report.CreateFeedbackReport(App.Version));
 
                                 break;
                             default:
@@ -856,17 +789,17 @@ namespace LorlaTo.ViewModels.Survey
 
                         break;
                     case ScanErrorType.AdapterNotFound:
-                        switch (Root.Default.Router.OpenDgBox(DgBox.GetScanAdapterNotFoundErrorViewModel()))
+                        switch (App.Navigator.Alert(DgBox.GetScanAdapterNotFoundErrorViewModel()))
                         {
                             case DgBoxButtonResult.Left:
-                                args.UserDecision = UserDecisionType.Retry;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                             case DgBoxButtonResult.MiddleRight:
                                 args.UserDecision = UserDecisionType.Abort;
 
                                 // Show reporter
-                                Root.Default.Router.OpenReporterWindow(
-                                    Core.Diagnostics.Report.CreateFeedbackReport(Root.Default.AppVersion));
+                                App.Navigator.Report(
+                                    Core.Diagnostics.Report.CreateFeedbackReport(App.Version));
 
                                 break;
                             default:
@@ -876,17 +809,17 @@ namespace LorlaTo.ViewModels.Survey
 
                         break;
                     case ScanErrorType.AdapterDisabled:
-                        switch (Root.Default.Router.OpenDgBox(DgBox.GetScanAdapterDisabledErrorViewModel()))
+                        switch (App.Navigator.Alert(DgBox.GetScanAdapterDisabledErrorViewModel()))
                         {
                             case DgBoxButtonResult.Left:
-                                args.UserDecision = UserDecisionType.Retry;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                             case DgBoxButtonResult.MiddleRight:
                                 args.UserDecision = UserDecisionType.Abort;
 
                                 // Show reporter
-                                Root.Default.Router.OpenReporterWindow(
-                                    Core.Diagnostics.Report.CreateFeedbackReport(Root.Default.AppVersion));
+                                App.Navigator.Report(
+                                    Core.Diagnostics.Report.CreateFeedbackReport(App.Version));
 
                                 break;
                             default:
@@ -897,39 +830,39 @@ namespace LorlaTo.ViewModels.Survey
                         break;
                     // Only Retry and the two Continue buttons are mapped; any other result leaves
                     // UserDecision as it was.
-                    case ScanErrorType.ActiveScanConnectionFailed:
-                        switch (Root.Default.Router.OpenDgBox(
+                    case ScanErrorType.ConnectionFailed:
+                        switch (App.Navigator.Alert(
                                     DgBox.GetScanConnectionFailedErrorViewModel(
                                         args.Details.Progress.ActiveScanSsidCurrent)))
                         {
                             case DgBoxButtonResult.Left:
-                                args.UserDecision = UserDecisionType.Retry;
+                                args.UserDecision = UserDecisionType.Confirm;
                                 break;
                             case DgBoxButtonResult.Middle:
-                                args.UserDecision = UserDecisionType.Continue;
+                                args.UserDecision = UserDecisionType.Ignore;
                                 break;
                             // Excluding the SSID may leave no target, so ActiveScanTypeCurrent is
                             // checked right after the exclusion and the user is told that active
                             // scanning is now off. The current scan still continues without it.
                             case DgBoxButtonResult.MiddleRight:
-                                args.UserDecision = UserDecisionType.Continue;
+                                args.UserDecision = UserDecisionType.Ignore;
                                 this.m_Parent.ActiveScanTypeSelector.ExcludeNetwork(
                                     args.Details.Progress.ActiveScanSsidCurrent);
                                 if (this.m_Parent.ActiveScanTypeSelector.ActiveScanTypeCurrent ==
                                     ActiveScanTargetType.Disabled)
                                 {
                                     // Notify that active scan is disabled
-                                    Root.Default.Router.OpenDgBox(DgBox.GetActiveScanDisabledInfoViewModel());
+                                    App.Navigator.Alert(DgBox.GetActiveScanDisabledInfoViewModel());
                                 }
 
                                 break;
                         }
 
                         break;
-                    case ScanErrorType.ActiveScanSpeedTestFailed:
+                    case ScanErrorType.SpeedTestFailed:
                         if (args.Details.Progress.ActiveScanTestTypeCurrent == ActiveScanSpeedTestType.HttpDownload)
                         {
-                            switch (Root.Default.Router.OpenDgBox(
+                            switch (App.Navigator.Alert(
                                         DgBox.GetScanHttpDownloadSpeedTestFailedErrorViewModel(
                                             args.Details.Progress.ActiveScanSsidCurrent)))
                             {
@@ -938,121 +871,122 @@ namespace LorlaTo.ViewModels.Survey
                                 // holds in args.
                                 default: return;
                                 case DgBoxButtonResult.Left:
-                                    args.UserDecision = UserDecisionType.Retry;
+                                    args.UserDecision = UserDecisionType.Confirm;
                                     break;
                                 case DgBoxButtonResult.Middle:
-                                    args.UserDecision = UserDecisionType.Continue;
+                                    args.UserDecision = UserDecisionType.Ignore;
                                     break;
                                 case DgBoxButtonResult.Right:
-                                    args.UserDecision = UserDecisionType.Skip;
+                                    args.UserDecision = UserDecisionType.Ignore;
+                                    args.IsRememberNeeded = true;
                                     break;
                             }
                         }
                         else if (args.Details.Progress.ActiveScanTestTypeCurrent ==
                                  ActiveScanSpeedTestType.HttpUpload)
                         {
-                            switch (Root.Default.Router.OpenDgBox(
+                            switch (App.Navigator.Alert(
                                         DgBox.GetScanHttpUploadSpeedTestFailedErrorViewModel(
                                             args.Details.Progress.ActiveScanSsidCurrent)))
                             {
                                 default: return;
                                 case DgBoxButtonResult.Left:
-                                    args.UserDecision = UserDecisionType.Retry;
+                                    args.UserDecision = UserDecisionType.Confirm;
                                     break;
                                 case DgBoxButtonResult.Middle:
-                                    args.UserDecision = UserDecisionType.Continue;
+                                    args.UserDecision = UserDecisionType.Ignore;
                                     break;
                                 case DgBoxButtonResult.Right:
-                                    args.UserDecision = UserDecisionType.Skip;
+                                    args.UserDecision = UserDecisionType.Ignore;
+                                    args.IsRememberNeeded = true;
                                     break;
                             }
                         }
                         else if (args.Details.Progress.ActiveScanTestTypeCurrent
                               == ActiveScanSpeedTestType.IperfTcpDownload)
                         {
-                            switch (Root.Default.Router.OpenDgBox(
+                            switch (App.Navigator.Alert(
                                         DgBox.GetScanIperfTcpDownloadSpeedTestFailedErrorViewModel(
                                             args.Details.Progress.ActiveScanSsidCurrent,
                                             args.Details.Message)))
                             {
                                 default: return;
                                 case DgBoxButtonResult.Left:
-                                    args.UserDecision = UserDecisionType.Retry;
+                                    args.UserDecision = UserDecisionType.Confirm;
                                     break;
                                 case DgBoxButtonResult.Middle:
-                                    args.UserDecision = UserDecisionType.Continue;
+                                    args.UserDecision = UserDecisionType.Ignore;
                                     break;
                                 case DgBoxButtonResult.Right:
-                                    args.UserDecision = UserDecisionType.Skip;
+                                    args.UserDecision = UserDecisionType.Ignore;
+                                    args.IsRememberNeeded = true;
                                     break;
                             }
                         }
                         else if (args.Details.Progress.ActiveScanTestTypeCurrent
                               == ActiveScanSpeedTestType.IperfTcpUpload)
                         {
-                            switch (Root.Default.Router.OpenDgBox(
+                            switch (App.Navigator.Alert(
                                         DgBox.GetScanIperfTcpUploadSpeedTestFailedErrorViewModel(
                                             args.Details.Progress.ActiveScanSsidCurrent,
                                             args.Details.Message)))
                             {
                                 default: return;
                                 case DgBoxButtonResult.Left:
-                                    args.UserDecision = UserDecisionType.Retry;
+                                    args.UserDecision = UserDecisionType.Confirm;
                                     break;
                                 case DgBoxButtonResult.Middle:
-                                    args.UserDecision = UserDecisionType.Continue;
+                                    args.UserDecision = UserDecisionType.Ignore;
                                     break;
                                 case DgBoxButtonResult.Right:
-                                    args.UserDecision = UserDecisionType.Skip;
+                                    args.UserDecision = UserDecisionType.Ignore;
+                                    args.IsRememberNeeded = true;
                                     break;
                             }
                         }
                         else if (args.Details.Progress.ActiveScanTestTypeCurrent
                               == ActiveScanSpeedTestType.IperfUdpDownload)
                         {
-                            switch (Root.Default.Router.OpenDgBox(
+                            switch (App.Navigator.Alert(
                                         DgBox.GetScanIperfUdpDownloadSpeedTestFailedErrorViewModel(
                                             args.Details.Progress.ActiveScanSsidCurrent,
                                             args.Details.Message)))
                             {
                                 default: return;
                                 case DgBoxButtonResult.Left:
-                                    args.UserDecision = UserDecisionType.Retry;
+                                    args.UserDecision = UserDecisionType.Confirm;
                                     break;
                                 case DgBoxButtonResult.Middle:
-                                    args.UserDecision = UserDecisionType.Continue;
+                                    args.UserDecision = UserDecisionType.Ignore;
                                     break;
                                 case DgBoxButtonResult.Right:
-                                    args.UserDecision = UserDecisionType.Skip;
+                                    args.UserDecision = UserDecisionType.Ignore;
+                                    args.IsRememberNeeded = true;
                                     break;
                             }
                         }
                         else if (args.Details.Progress.ActiveScanTestTypeCurrent
                               == ActiveScanSpeedTestType.IperfUdpUpload)
                         {
-                            switch (Root.Default.Router.OpenDgBox(
+                            switch (App.Navigator.Alert(
                                         DgBox.GetScanIperfUdpUploadSpeedTestFailedErrorViewModel(
                                             args.Details.Progress.ActiveScanSsidCurrent,
                                             args.Details.Message)))
                             {
                                 default: return;
                                 case DgBoxButtonResult.Left:
-                                    args.UserDecision = UserDecisionType.Retry;
+                                    args.UserDecision = UserDecisionType.Confirm;
                                     break;
                                 case DgBoxButtonResult.Middle:
-                                    args.UserDecision = UserDecisionType.Continue;
+                                    args.UserDecision = UserDecisionType.Ignore;
                                     break;
                                 case DgBoxButtonResult.Right:
-                                    args.UserDecision = UserDecisionType.Skip;
+                                    args.UserDecision = UserDecisionType.Ignore;
+                                    args.IsRememberNeeded = true;
                                     break;
                             }
                         }
 
-                        break;
-                    // An unknown active scan failure continues without asking and without a
-                    // dialog, though the fail sound has already played.
-                    case ScanErrorType.ActiveScanUnknownFailed:
-                        args.UserDecision = UserDecisionType.Continue;
                         break;
                 }
             }
