@@ -10,11 +10,14 @@ using BaseFramework.Modeling;
 using LorlaTo.Base.Entities;
 using BaseFramework.ViewModels;
 using LorlaTo.Base.Enums;
+using LorlaTo.Base.Helpers;
+using LorlaTo.Base.Misc;
 
 using LorlaTo.Core.Data;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Resources;
+using Strings = LorlaTo.Resources.Strings;
 
 namespace LorlaTo.ViewModels.Planning
 {
@@ -28,7 +31,9 @@ namespace LorlaTo.ViewModels.Planning
         IComparer<TreeElementViewModel>, IDisposable
     {
         private bool m_IsDisposed;
+        private readonly SnapshotViewModel m_Parent;
         private Snapshot m_Snapshot;
+        private Router m_HighlightedRouter;
         private PredictiveRootElementViewModel m_RootElement;
         private TreeElementViewModel m_HighlightedElement;
         private AccessPointGroupingType m_AccessPointGroupingTypeCurrent;
@@ -58,7 +63,6 @@ namespace LorlaTo.ViewModels.Planning
                         // The list is cleared in place rather than replaced, because
                         // ChannelsViewModel was given this exact instance in the constructor.
                         m_RouterBands.Clear();
-                        m_Snapshot.PropertyChanged -= Snapshot_PropertyChanged;
                         m_Snapshot.Routers.Changed -= Routers_Changed;
 
                         foreach (var router in m_Snapshot.Routers)
@@ -74,14 +78,13 @@ namespace LorlaTo.ViewModels.Planning
                     }
 
                     // The highlight is cleared while m_Snapshot still points at the old snapshot.
-                    // The setter may write RouterCurrent, so it must act on the snapshot the
+                    // The setter may write HighlightedRouter, so it must act on the snapshot the
                     // highlight came from.
                     HighlightedElement = null;
                     m_Snapshot = value;
 
                     if (m_Snapshot != null)
                     {
-                        m_Snapshot.PropertyChanged += Snapshot_PropertyChanged;
                         m_Snapshot.Routers.Changed += Routers_Changed;
 
                         foreach (var router in m_Snapshot.Routers)
@@ -153,9 +156,9 @@ namespace LorlaTo.ViewModels.Planning
                 return m_HighlightedElement;
             }
             // The highlight is pushed into the model. Highlighting a group with a router clears
-            // that router's BandCurrent. Highlighting a group with no router clears the snapshot's
-            // RouterCurrent. Highlighting a band makes it its router's BandCurrent. The owning
-            // router then becomes RouterCurrent.
+            // that router's BandCurrent. Highlighting a group with no router clears the
+            // HighlightedRouter. Highlighting a band makes it its router's BandCurrent. The owning
+            // router then becomes HighlightedRouter, and the snapshot view model's selection follows.
             set
             {
                 if (m_IsDisposed)
@@ -199,7 +202,7 @@ namespace LorlaTo.ViewModels.Planning
                             {
                                 // This writes to m_Snapshot with no null check. Highlighting a
                                 // group therefore assumes a snapshot is loaded.
-                                m_Snapshot.RouterCurrent = null;
+                                m_HighlightedRouter = null;
                             }
                             else
                             {
@@ -218,10 +221,12 @@ namespace LorlaTo.ViewModels.Planning
                     }
 
                     // Select parent for the band or group
-                    if (router != null && m_Snapshot.RouterCurrent != router)
+                    if (router != null && m_HighlightedRouter != router)
                     {
-                        m_Snapshot.RouterCurrent = router;
+                        m_HighlightedRouter = router;
                     }
+
+                    m_Parent.SelectedNetworkTreeElement = m_HighlightedElement;
 
                     // InfoPanelTypeCurrent depends on the kind of highlighted element, so it is
                     // announced together with HighlightedElement.
@@ -230,6 +235,10 @@ namespace LorlaTo.ViewModels.Planning
                 }
             }
         }
+        /// <summary>
+        /// The router of the highlighted element, or the one last selected on the map.
+        /// </summary>
+        public Router HighlightedRouter => m_HighlightedRouter;
         public PredictiveInfoPanelType InfoPanelTypeCurrent
         {
             get
@@ -241,7 +250,7 @@ namespace LorlaTo.ViewModels.Planning
 
                 // The project layout setting takes priority. While it is on, the snapshot panel
                 // shows whatever is highlighted.
-                return LorlaTo.AppSettings.Default.IsProjectLayoutChecked ? PredictiveInfoPanelType.SnapshotInfo :
+                return LorlaTo.AppSettings.Default.IsProjectLayoutChecked ? PredictiveInfoPanelType.ZoneInfo :
                     (m_HighlightedElement is PredictiveAccessPointGroupViewModel ? PredictiveInfoPanelType.AccessPointGroupInfo :
                     (m_HighlightedElement is PredictiveAccessPointGroupElementViewModel ? PredictiveInfoPanelType.AccessPointInfo : PredictiveInfoPanelType.Empty));
             }
@@ -276,26 +285,15 @@ namespace LorlaTo.ViewModels.Planning
                 // correctly now.
                 if (m_AccessPointGroupingTypeCurrent != value)
                 {
-                    if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.CustomGroup)
+                    if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Custom)
                     {
                         foreach (var g in m_RootElement.Items)
                         {
-                            // The Ungrouped group never gets Renamed or RemoveRequested handlers,
-                            // so it is skipped here, matching how they were attached.
+                            // The Ungrouped group never gets a Renamed handler, so it is skipped
+                            // here, matching how they were attached.
                             if (g is PredictiveAccessPointGroupViewModel m && g.NameViewModel.Name != Strings.Doc.Ungrouped)
                             {
                                 m.NameViewModel.Renamed -= NameViewModel_Renamed;
-                                m.RemoveRequested -= Group_RemoveRequested;
-                            }
-                        }
-                    }
-                    else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Device)
-                    {
-                        foreach (var g in m_RootElement.Items)
-                        {
-                            if (g is PredictiveAccessPointGroupViewModel m)
-                            {
-                                m.RemoveRequested -= Group_RemoveRequested;
                             }
                         }
                     }
@@ -322,35 +320,35 @@ namespace LorlaTo.ViewModels.Planning
 
                 switch (m_AccessPointGroupingTypeCurrent)
                 {
-                    case AccessPointGroupingType.CustomGroup:
+                    case AccessPointGroupingType.Custom:
                         MyValue = Strings.Doc.MenuItem_Custom;
 
                         break;
-                    case AccessPointGroupingType.BssSsid:
+                    case AccessPointGroupingType.BySsid:
                         MyValue = Strings.Doc.MenuItem_SsidNetworkName;
 
                         break;
-                    case AccessPointGroupingType.Vendor:
+                    case AccessPointGroupingType.ByVendor:
                         MyValue = Strings.Doc.MenuItem_Vendor;
 
                         break;
-                    case AccessPointGroupingType.Channel:
+                    case AccessPointGroupingType.ByChannel:
                         MyValue = Strings.Doc.MenuItem_Channel;
 
                         break;
-                    case AccessPointGroupingType.Band:
+                    case AccessPointGroupingType.ByBand:
                         MyValue = Strings.Doc.MenuItem_Band;
 
                         break;
-                    case AccessPointGroupingType.PhyType:
+                    case AccessPointGroupingType.ByPhyTypes:
                         MyValue = Strings.Doc.MenuItem_PhyTypes;
 
                         break;
-                    case AccessPointGroupingType.Security:
+                    case AccessPointGroupingType.BySecurityTypes:
                         MyValue = Strings.Doc.MenuItem_SecurityTypes;
 
                         break;
-                    case AccessPointGroupingType.Device:
+                    case AccessPointGroupingType.ByDevice:
                         MyValue = Strings.Doc.MenuItem_Device;
                         break;
                     default:
@@ -438,7 +436,7 @@ namespace LorlaTo.ViewModels.Planning
                                 {
                                     if (item2.IsChecked.Value)
                                     {
-                                        list.Add(item2.Prototype.Bssid);
+                                        list.Add(((PredictiveAccessPointGroupElementViewModel)item2).Prototype.Bssid);
                                     }
                                 }
                             }
@@ -447,7 +445,7 @@ namespace LorlaTo.ViewModels.Planning
                         // Items are moved by BSSID. A BSSID is taken out of every other group, so
                         // it ends up in one group at most. A target that matches no group name
                         // leaves it ungrouped.
-                        MoveToGroup(list, target);
+                        MoveToGroup(m_Snapshot, list, target);
                         UpdateRootElement();
                     }
                 }
@@ -579,15 +577,16 @@ namespace LorlaTo.ViewModels.Planning
         /// Grouping starts by Device, and sorting starts by signal strength ascending. That sort
         /// type has no case in Compare, so bands start ordered by SSID, then BSSID.
         /// </summary>
-        public PredictiveAccessPointListViewModel()
+        public PredictiveAccessPointListViewModel(SnapshotViewModel parent)
         {
             m_IsDisposed = false;
+            m_Parent = parent;
             m_Snapshot = null;
             m_RootElement = null;
             m_HighlightedElement = null;
-            m_AccessPointGroupingTypeCurrent = AccessPointGroupingType.Device;
+            m_AccessPointGroupingTypeCurrent = AccessPointGroupingType.ByDevice;
             m_TargetGroupNames = new ObservableCollection<string>();
-            m_PredictiveAccessPointSortingRuleCurrent = new SortingRule<AccessPointSortingType>(AccessPointSortingType.SignalStrength, SortingDirectionType.Ascending);
+            m_PredictiveAccessPointSortingRuleCurrent = new SortingRule<AccessPointSortingType>(AccessPointSortingType.ByRssi, SortingDirectionType.Ascending);
             m_RouterBands = new List<RouterBand>();
             // The list is passed by reference. Every later Add and Remove on m_RouterBands changes
             // what the channels view sees.
@@ -601,6 +600,7 @@ namespace LorlaTo.ViewModels.Planning
             // With no snapshot yet, this builds an empty root, so RootElement is never null after
             // construction.
             UpdateRootElement();
+            Snapshot = parent.Prototype;
         }
 
         public void Dispose()
@@ -612,7 +612,6 @@ namespace LorlaTo.ViewModels.Planning
 
                 if (m_Snapshot != null)
                 {
-                    m_Snapshot.PropertyChanged -= Snapshot_PropertyChanged;
                     m_Snapshot.Routers.Changed -= Routers_Changed;
 
                     foreach (var router in m_Snapshot.Routers)
@@ -635,24 +634,13 @@ namespace LorlaTo.ViewModels.Planning
 
                     // Handlers are detached under the same rules as the grouping-type setter,
                     // because both must undo exactly what UpdateRootElement attached.
-                    if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.CustomGroup)
+                    if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Custom)
                     {
                         foreach (var g in m_RootElement.Items)
                         {
                             if (g is PredictiveAccessPointGroupViewModel m && g.NameViewModel.Name != Strings.Doc.Ungrouped)
                             {
                                 m.NameViewModel.Renamed -= NameViewModel_Renamed;
-                                m.RemoveRequested -= Group_RemoveRequested;
-                            }
-                        }
-                    }
-                    else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Device)
-                    {
-                        foreach (var g in m_RootElement.Items)
-                        {
-                            if (g is PredictiveAccessPointGroupViewModel m)
-                            {
-                                m.RemoveRequested -= Group_RemoveRequested;
                             }
                         }
                     }
@@ -678,6 +666,21 @@ namespace LorlaTo.ViewModels.Planning
             GetCheckedAccessPointGroupElement(m_RootElement, MyList);
 
             return MyList;
+        }
+
+        /// <summary>
+        /// Gets the BSSIDs of the checked bands of the snapshot; false when none is checked.
+        /// </summary>
+        public bool TryGetCheckedInSnapshot(Snapshot snapshot, out IEnumerable<Mac> bssids)
+        {
+            bssids = GetCheckedAccessPointGroupElements().Where(o => o.Snapshot == snapshot).Select(o => o.Prototype.Bssid).ToList();
+
+            return bssids.Any();
+        }
+
+        public bool IsAnyCheckedInSnapshot(Snapshot snapshot)
+        {
+            return TryGetCheckedInSnapshot(snapshot, out _);
         }
 
         /// <summary>
@@ -734,35 +737,35 @@ namespace LorlaTo.ViewModels.Planning
 
                         switch (m_AccessPointGroupingTypeCurrent)
                         {
-                            case AccessPointGroupingType.CustomGroup:
+                            case AccessPointGroupingType.Custom:
                                 name = GetGroupNameForCustomGroupType(MySnapshot, item2.Bssid);
 
                                 break;
-                            case AccessPointGroupingType.BssSsid:
+                            case AccessPointGroupingType.BySsid:
                                 name = item2.Ssid;
 
                                 break;
-                            case AccessPointGroupingType.Vendor:
+                            case AccessPointGroupingType.ByVendor:
                                 name = item2.Vendor == Strings.Doc.NoValue ? Strings.Doc.Unknown : item2.Vendor;
 
                                 break;
-                            case AccessPointGroupingType.Channel:
-                                name = string.Format("{0} ({1})", item2.Channel, item2.Type.Format(Strings.Doc.App_GHz));
+                            case AccessPointGroupingType.ByChannel:
+                                name = string.Format("{0} ({1})", item2.Channel, item2.Type.Format(Strings.Doc.GHz));
 
                                 break;
-                            case AccessPointGroupingType.Band:
-                                name = item2.Type.Format(Strings.Doc.App_GHz);
+                            case AccessPointGroupingType.ByBand:
+                                name = item2.Type.Format(Strings.Doc.GHz);
 
                                 break;
-                            case AccessPointGroupingType.PhyType:
-                                name = item2.Mode;
+                            case AccessPointGroupingType.ByPhyTypes:
+                                name = PhyTypeHelpers.Format(item2.PhyTypes, Strings.Doc.NoValue);
 
                                 break;
-                            case AccessPointGroupingType.Security:
+                            case AccessPointGroupingType.BySecurityTypes:
                                 name = item2.Security.Format(Strings.Doc.Unknown);
 
                                 break;
-                            case AccessPointGroupingType.Device:
+                            case AccessPointGroupingType.ByDevice:
                                 name = item2.Parent.Alias;
                                 break;
                             default:
@@ -787,7 +790,7 @@ namespace LorlaTo.ViewModels.Planning
 
                 // Under SSID grouping, an SSID used by only one band is merged into Ungrouped. For
                 // example, SSIDs A(3), B(1) and C(1) leave A(3) and Ungrouped(2).
-                if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.BssSsid)
+                if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.BySsid)
                 {
                     string name = Strings.Doc.Ungrouped;
 
@@ -827,7 +830,7 @@ namespace LorlaTo.ViewModels.Planning
                         MyAccessPointElementsGroups.Remove(item);
                     }
                 }
-                else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.CustomGroup)
+                else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Custom)
                 {
                     // In custom mode, user groups with no members still get a bucket, so empty
                     // groups stay visible and can be targets.
@@ -850,24 +853,22 @@ namespace LorlaTo.ViewModels.Planning
 
                 // Custom and Device groups are tied to their model object, so they can be renamed
                 // or removed. Other modes produce plain labeled groups.
-                if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.CustomGroup && item.Key != Strings.Doc.Ungrouped)
+                if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Custom && item.Key != Strings.Doc.Ungrouped)
                 {
                     // The custom group is looked up by name. Two user groups with the same name
                     // would both bind to the first one.
-                    model = new PredictiveAccessPointGroupViewModel(this, MySnapshot.AccessPointGroups.First(m => m.Name == item.Key), item.Value, this);
+                    model = new PredictiveAccessPointGroupViewModel(this, MySnapshot.AccessPointGroups.First(m => m.Name == item.Key), item.Value, true, this);
                     model.NameViewModel.Renamed += NameViewModel_Renamed;
-                    model.RemoveRequested += Group_RemoveRequested;
                 }
-                else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Device)
+                else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByDevice)
                 {
                     // The router is looked up by alias. Routers sharing an alias were already
                     // merged into one bucket and bind to the first router found.
-                    model = new PredictiveAccessPointGroupViewModel(this, MySnapshot.Routers.First(m => m.Alias == item.Key), item.Value, this);
-                    model.RemoveRequested += Group_RemoveRequested;
+                    model = new PredictiveAccessPointGroupViewModel(this, MySnapshot.Routers.First(m => m.Alias == item.Key), item.Value, true, this);
                 }
                 else
                 {
-                    model = new PredictiveAccessPointGroupViewModel(this, item.Key, item.Value, this);
+                    model = new PredictiveAccessPointGroupViewModel(this, item.Key, MySnapshot, item.Value, true, this);
                 }
 
                 MyItems.Add(model);
@@ -879,7 +880,7 @@ namespace LorlaTo.ViewModels.Planning
             switch (m_HighlightedElement)
             {
                 case PredictiveAccessPointGroupViewModel g:
-                    if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Device)
+                    if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByDevice)
                     {
                         var foundRouter = MyItems.FirstOrDefault(el => el?.RouterPrototype == g.RouterPrototype);
 
@@ -894,7 +895,7 @@ namespace LorlaTo.ViewModels.Planning
                             RaisePropertyChangedEvent(() => InfoPanelTypeCurrent);
                         }
                     }
-                    else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.CustomGroup)
+                    else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Custom)
                     {
                         var foundGroup = MyItems.FirstOrDefault(el => el?.GroupPrototype == g.GroupPrototype);
 
@@ -927,7 +928,7 @@ namespace LorlaTo.ViewModels.Planning
                         m_HighlightedElement = foundGroupWithBand.Items.FirstOrDefault(o => o is PredictiveAccessPointGroupElementViewModel a && a.Prototype == e.Prototype);
                         (m_HighlightedElement as PredictiveAccessPointGroupElementViewModel).IsHighlighted = true;
                     }
-                    else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Device && MyItems.Any(el => el?.RouterPrototype == e.Prototype.Parent))
+                    else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByDevice && MyItems.Any(el => el?.RouterPrototype == e.Prototype.Parent))
                     {
                         m_HighlightedElement = MyItems.FirstOrDefault(el => el?.RouterPrototype == e.Prototype.Parent);
                         (m_HighlightedElement as PredictiveAccessPointGroupViewModel).IsHighlighted = true;
@@ -992,7 +993,7 @@ namespace LorlaTo.ViewModels.Planning
         {
             var snapshotObject = m_Snapshot;
 
-            if (snapshotObject != null && m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.CustomGroup)
+            if (snapshotObject != null && m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Custom)
             {
                 m_TargetGroupNames.Clear();
 
@@ -1009,14 +1010,14 @@ namespace LorlaTo.ViewModels.Planning
         /// Makes target the only group containing bssid. Passing null, or a name that matches no
         /// group, removes it from all groups, which makes it ungrouped.
         /// </summary>
-        public void MoveToGroup(Mac bssid, string target = null)
+        public void MoveToGroup(Snapshot snapshot, Mac bssid, string target = null)
         {
             if (m_IsDisposed)
             {
                 throw new ObjectDisposedException("Object was disposed.");
             }
 
-            foreach (var group in m_Snapshot.AccessPointGroups)
+            foreach (var group in snapshot.AccessPointGroups)
             {
                 if (group.Name != target)
                 {
@@ -1036,11 +1037,11 @@ namespace LorlaTo.ViewModels.Planning
         /// The model is changed one BSSID at a time and nothing is rebuilt here. Callers run
         /// UpdateRootElement afterwards.
         /// </summary>
-        public void MoveToGroup(IEnumerable<Mac> bssids, string target = null)
+        public void MoveToGroup(Snapshot snapshot, IEnumerable<Mac> bssids, string target = null)
         {
             foreach (var bssid in bssids)
             {
-                MoveToGroup(bssid, target);
+                MoveToGroup(snapshot, bssid, target);
             }
         }
 
@@ -1066,27 +1067,27 @@ namespace LorlaTo.ViewModels.Planning
             {
                 switch (m_PredictiveAccessPointSortingRuleCurrent.Sort)
                 {
-                    case AccessPointSortingType.Bssid:
+                    case AccessPointSortingType.ByBssid:
                         result = StringComparer.CurrentCulture.Compare((string)O2.Prototype.Bssid, (string)T2.Prototype.Bssid);
 
                         break;
-                    case AccessPointSortingType.Vendor:
+                    case AccessPointSortingType.ByVendor:
                         result = StringComparer.CurrentCulture.Compare(O2.Prototype.Vendor, T2.Prototype.Vendor);
 
                         break;
-                    case AccessPointSortingType.Channel:
+                    case AccessPointSortingType.ByChannel:
                         result = O2.Prototype.Channel.CompareTo(T2.Prototype.Channel);
 
                         break;
-                    case AccessPointSortingType.PhyType:
+                    case AccessPointSortingType.ByPhyTypes:
                         result = O2.Prototype.Type.CompareTo(T2.Prototype.Type);
 
                         break;
-                    case AccessPointSortingType.ChannelWidth:
-                        result = O2.Prototype.Mode.CompareTo(T2.Prototype.Mode);
+                    case AccessPointSortingType.ByChannelWidth:
+                        result = O2.Prototype.ChannelWidth.CompareTo(T2.Prototype.ChannelWidth);
 
                         break;
-                    case AccessPointSortingType.Security:
+                    case AccessPointSortingType.BySecurityTypes:
                         result = O2.Prototype.Security.CompareTo(T2.Prototype.Security);
 
                         break;
@@ -1098,7 +1099,7 @@ namespace LorlaTo.ViewModels.Planning
 
                 // Only the PhyType sort breaks ties by band Id before falling back to SSID and
                 // BSSID.
-                if (result == 0 && m_PredictiveAccessPointSortingRuleCurrent.Sort == AccessPointSortingType.PhyType)
+                if (result == 0 && m_PredictiveAccessPointSortingRuleCurrent.Sort == AccessPointSortingType.ByPhyTypes)
                 {
                     result = O2.Prototype.Id.CompareTo(T2.Prototype.Id);
                 }
@@ -1148,19 +1149,11 @@ namespace LorlaTo.ViewModels.Planning
         }
 
         /// <summary>
-        /// The channel edits are recorded as one batch in the undo history, then a single
-        /// SelectionChanged is raised. BeginSelect must have run first, or the handler is attached
-        /// twice.
+        /// A single SelectionChanged is raised for the channel edits. BeginSelect must have run
+        /// first, or the handler is attached twice.
         /// </summary>
         private void ChannelsViewModel_EndSelect(object sender, EventArgs args)
         {
-            var actions = m_ChannelsViewModel.Actions;
-
-            if (0 < actions.Count)
-            {
-                m_Snapshot.ActionHistory.AddActions(actions);
-            }
-
             RootElement.ItemSelectionChanged += RootElement_ItemSelectionChanged;
             OnSelectionChanged(EventArgs.Empty);
         }
@@ -1183,65 +1176,72 @@ namespace LorlaTo.ViewModels.Planning
             }
         }
 
-        private void Snapshot_PropertyChanged(object sender, NotifyingPropertyChangedEventArgs args)
+        /// <summary>
+        /// Selects the router as the map does: under Device grouping the group of the router is
+        /// highlighted unless the highlight already belongs to that router; a band id makes that
+        /// band the router's current band, which highlights its element.
+        /// </summary>
+        public void SelectElementByRouter(Router router, int? bandId = null)
         {
-            // Only RouterCurrent matters here. Under Device grouping, the group of the current
-            // router is highlighted unless the highlight already belongs to that router.
-            if (sender is Snapshot s && args.PropertyName == nameof(Snapshot.RouterCurrent))
+            m_HighlightedRouter = router;
+
+            if (router != null && bandId.HasValue)
             {
-                if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Device)
+                router.BandCurrent = router.Bands.FirstOrDefault(o => o.Id == bandId.Value);
+            }
+
+            if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByDevice)
+            {
+                if (router != null)
                 {
-                    if (s.RouterCurrent != null)
+                    switch (m_HighlightedElement)
                     {
-                        switch (m_HighlightedElement)
-                        {
-                            case PredictiveAccessPointGroupViewModel g:
-                                if (g.RouterPrototype == s.RouterCurrent)
-                                {
-                                    return;
-                                }
+                        case PredictiveAccessPointGroupViewModel g:
+                            if (g.RouterPrototype == router)
+                            {
+                                return;
+                            }
 
-                                break;
+                            break;
 
-                            case PredictiveAccessPointGroupElementViewModel e:
-                                if (e.Prototype.Parent == s.RouterCurrent)
-                                {
-                                    return;
-                                }
+                        case PredictiveAccessPointGroupElementViewModel e:
+                            if (e.Prototype.Parent == router)
+                            {
+                                return;
+                            }
 
-                                break;
+                            break;
 
-                            default:
-                                // An element of any other kind that is already highlighted is left
-                                // in place.
-                                if (m_HighlightedElement != null)
-                                {
-                                    return;
-                                }
+                        default:
+                            // An element of any other kind that is already highlighted is left
+                            // in place.
+                            if (m_HighlightedElement != null)
+                            {
+                                return;
+                            }
 
-                                break;
-                        }
-
-                        HighlightedElement = m_RootElement.Items.FirstOrDefault(i =>
-                        {
-                            return i is PredictiveAccessPointGroupViewModel a && a.RouterPrototype == s.RouterCurrent;
-                        });
+                            break;
                     }
-                    else
+
+                    HighlightedElement = m_RootElement.Items.FirstOrDefault(i =>
                     {
-                        HighlightedElement = null;
-                    }
+                        return i is PredictiveAccessPointGroupViewModel a && a.RouterPrototype == router;
+                    });
                 }
                 else
                 {
-                    // In other modes, a highlighted band is dropped when its router is no longer
-                    // current. Group highlights are kept.
-                    if (m_HighlightedElement is PredictiveAccessPointGroupElementViewModel elementView)
+                    HighlightedElement = null;
+                }
+            }
+            else
+            {
+                // In other modes, a highlighted band is dropped when its router is no longer
+                // current. Group highlights are kept.
+                if (m_HighlightedElement is PredictiveAccessPointGroupElementViewModel elementView)
+                {
+                    if (router == null || elementView.Prototype.Parent != router)
                     {
-                        if (s.RouterCurrent == null || elementView.Prototype.Parent != s.RouterCurrent)
-                        {
-                            HighlightedElement = null;
-                        }
+                        HighlightedElement = null;
                     }
                 }
             }
@@ -1253,7 +1253,7 @@ namespace LorlaTo.ViewModels.Planning
         /// </summary>
         private void Routers_Changed(object sender, NotifyingCollectionChangedEventArgs<int, Router> args)
         {
-            if (sender is NotifyingList<Router, Snapshot>)
+            if (sender is NotifyingList<Router>)
             {
                 switch (args.Type)
                 {
@@ -1283,7 +1283,7 @@ namespace LorlaTo.ViewModels.Planning
 
                         break;
 
-                    case NotifyingCollectionChangeType.Insert:
+                    case NotifyingCollectionChangeType.Add:
                         args.NewElements[0].Element.Bands.Changed += RouterBands_Changed;
                         args.NewElements[0].Element.PropertyChanged += Router_PropertyChanged;
 
@@ -1318,11 +1318,11 @@ namespace LorlaTo.ViewModels.Planning
 
         private void RouterBands_Changed(object sender, NotifyingCollectionChangedEventArgs<int, RouterBand> args)
         {
-            if (sender is NotifyingList<RouterBand, Router>)
+            if (sender is NotifyingList<RouterBand>)
             {
                 switch (args.Type)
                 {
-                    case NotifyingCollectionChangeType.Insert:
+                    case NotifyingCollectionChangeType.Add:
                         m_RouterBands.Add(args.NewElements[0].Element);
                         args.NewElements[0].Element.PropertyChanged += RouterBand_PropertyChanged;
                         m_ChannelsViewModel.Refresh();
@@ -1360,7 +1360,7 @@ namespace LorlaTo.ViewModels.Planning
                     // into Ungrouped, so the tree is rebuilt. Otherwise SSID only affects the
                     // tie-break order, so re-sorting is enough.
                     case nameof(RouterBand.Ssid):
-                        if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.BssSsid)
+                        if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.BySsid)
                         {
                             UpdateRootElement();
                             break;
@@ -1370,15 +1370,16 @@ namespace LorlaTo.ViewModels.Planning
                         break;
                     // A band is rebuilt only when the changed value decides its group or the
                     // current sort key.
-                    case nameof(RouterBand.Mode):
-                        if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.PhyType || m_PredictiveAccessPointSortingRuleCurrent.Sort == AccessPointSortingType.ChannelWidth)
+                    case nameof(RouterBand.PhyTypes):
+                    case nameof(RouterBand.ChannelWidth):
+                        if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByPhyTypes || m_PredictiveAccessPointSortingRuleCurrent.Sort == AccessPointSortingType.ByChannelWidth)
                         {
                             UpdateRootElement();
                         }
 
                         break;
                     case nameof(RouterBand.Security):
-                        if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Security || m_PredictiveAccessPointSortingRuleCurrent.Sort == AccessPointSortingType.Security)
+                        if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.BySecurityTypes || m_PredictiveAccessPointSortingRuleCurrent.Sort == AccessPointSortingType.BySecurityTypes)
                         {
                             UpdateRootElement();
                         }
@@ -1389,7 +1390,7 @@ namespace LorlaTo.ViewModels.Planning
                         // not depend on it.
                         m_ChannelsViewModel.Refresh();
 
-                        if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Channel || m_PredictiveAccessPointSortingRuleCurrent.Sort == AccessPointSortingType.Channel)
+                        if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByChannel || m_PredictiveAccessPointSortingRuleCurrent.Sort == AccessPointSortingType.ByChannel)
                         {
                             UpdateRootElement();
                         }
@@ -1407,7 +1408,7 @@ namespace LorlaTo.ViewModels.Planning
                 {
                     // Only the current router's band choice is mirrored. A BandCurrent change on
                     // any other router is ignored.
-                    if (router == m_Snapshot.RouterCurrent)
+                    if (router == m_HighlightedRouter)
                     {
                         if (router.BandCurrent != null)
                         {
@@ -1425,12 +1426,12 @@ namespace LorlaTo.ViewModels.Planning
                         {
                             // When the band is cleared, the highlight moves up to its Device
                             // group. In other modes it is dropped. The field is written directly,
-                            // so RouterCurrent and BandCurrent are not written back.
+                            // so HighlightedRouter and BandCurrent are not written back.
                             if (m_HighlightedElement is PredictiveAccessPointGroupElementViewModel e)
                             {
                                 e.IsHighlighted = false;
 
-                                if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Device)
+                                if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByDevice)
                                 {
                                     foreach (var item in m_RootElement.Items)
                                     {
@@ -1480,9 +1481,9 @@ namespace LorlaTo.ViewModels.Planning
         /// Removing a device group goes through the undo history, and the tree is rebuilt by the
         /// Routers_Changed handler that this triggers.
         /// </summary>
-        private void Group_RemoveRequested(object sender, EventArgs args)
+        public void GroupRemove(PredictiveAccessPointGroupViewModel model)
         {
-            if (sender is PredictiveAccessPointGroupViewModel model)
+            if (model != null)
             {
                 if (model.GroupPrototype != null)
                 {
@@ -1492,7 +1493,7 @@ namespace LorlaTo.ViewModels.Planning
                     {
                         // A copy of Bssids is passed because MoveToGroup removes items from that
                         // same set while the loop runs.
-                        MoveToGroup(new List<Mac>(group.Bssids), null);
+                        MoveToGroup(m_Snapshot, new List<Mac>(group.Bssids), null);
                         m_Snapshot.AccessPointGroups.Remove(group);
                         UpdateRootElement();
                     }
@@ -1501,7 +1502,7 @@ namespace LorlaTo.ViewModels.Planning
                 {
                     if (m_Snapshot?.Routers?.Contains(model.RouterPrototype) == true)
                     {
-                        m_Snapshot.ActionHistory.RemoveRouter(model.RouterPrototype);
+                        m_Snapshot.History.Do(UndoRedoElementHelper.RemovingRouter(m_Snapshot, model.RouterPrototype));
                         OnSelectionChanged(EventArgs.Empty);
                     }
                 }
