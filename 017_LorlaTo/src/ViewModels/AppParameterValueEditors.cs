@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using BaseFramework.Core.Exceptions;
 using LorlaTo.Base.Enums;
+using LorlaTo.Base.Helpers;
 using LorlaTo.Core.Data;
 
 namespace LorlaTo.ViewModels
@@ -215,15 +216,15 @@ namespace LorlaTo.ViewModels
         {
             // The fixed range for proximity comes from the parameter type. Both of its boundaries
             // are constants, so this editor has no paired setting.
-            Double minValue = AccessPointParameters.GetMinValue(AccessPointParameterType.Proximity);
-            Double maxValue = AccessPointParameters.GetMaxValue(AccessPointParameterType.Proximity);
+            Double minValue = AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi);
+            Double maxValue = AccessPointParameters.GetMaxValue(AccessPointParameterType.Rssi);
 
             IReadOnlyObservableValue<Double> minBoundaryValue = new AppParameterReadOnlyObservableValue<Double>(minValue);
             IReadOnlyObservableValue<Double> maxBoundaryValue = new AppParameterReadOnlyObservableValue<Double>(maxValue);
 
             IObservableValue<Double> value = s_SettingsParameterValues[nameof(AppSettings.AccessPointDetectionProximity)];
 
-            String unitName = AccessPointParameters.GetParameterTypeUnitName(AccessPointParameterType.Proximity);
+            String unitName = AccessPointParameters.GetParameterTypeUnitName(AccessPointParameterType.Rssi);
 
             // Both inclusive flags are true, so the stored value may equal either end of the fixed
             // range.
@@ -285,7 +286,7 @@ namespace LorlaTo.ViewModels
                     // The arguments after the value range are the lower boundary, whether it is
                     // inclusive, the upper boundary, and whether it is inclusive. Here false on
                     // the upper side keeps RssiMin strictly below RssiMax.
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_RssiMin, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_RssiMin, unitName, nameof(AppSettings.HeatmapRssiMin),
                         minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -299,7 +300,7 @@ namespace LorlaTo.ViewModels
 
                     // The first inclusive flag is false, so RssiMax must stay strictly above
                     // RssiMin, while it may reach the fixed maximum.
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_RssiMax, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_RssiMax, unitName, nameof(AppSettings.HeatmapRssiMax),
                         minValue, maxValue, minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -312,7 +313,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapNoiseMin)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_NoiseMin, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_NoiseMin, unitName, nameof(AppSettings.HeatmapNoiseMin),
                         minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -322,7 +323,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapNoiseMax)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_NoiseMax, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_NoiseMax, unitName, nameof(AppSettings.HeatmapNoiseMax),
                         minValue, maxValue, minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -335,7 +336,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapSnrMin)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_SnrMin, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_SnrMin, unitName, nameof(AppSettings.HeatmapSnrMin),
                         minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -345,7 +346,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapSnrMax)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_SnrMax, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_SnrMax, unitName, nameof(AppSettings.HeatmapSnrMax),
                         minValue, maxValue, minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -358,7 +359,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapSirMin)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_SirMin, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_SirMin, unitName, nameof(AppSettings.HeatmapSirMin),
                         minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -368,7 +369,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapSirMax)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_SirMax, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_SirMax, unitName, nameof(AppSettings.HeatmapSirMax),
                         minValue, maxValue, minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -381,8 +382,8 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapSecondaryRssiMin)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_SecondaryRssiMin,
-                        unitName, minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, false, value);
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_SecondaryRssiMin,
+                        unitName, nameof(AppSettings.HeatmapSecondaryRssiMin), minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
 
@@ -391,7 +392,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapSecondaryRssiMax)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_SecondaryRssiMax, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_SecondaryRssiMax, unitName, nameof(AppSettings.HeatmapSecondaryRssiMax),
                         minValue, maxValue, minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -400,14 +401,14 @@ namespace LorlaTo.ViewModels
 
                 // A single coverage threshold has no partner, so both boundaries are fixed
                 // constants and both ends are inclusive.
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     minBoundaryValue = new AppParameterReadOnlyObservableValue<Double>(minValue);
                     maxBoundaryValue = new AppParameterReadOnlyObservableValue<Double>(maxValue);
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapAccessPointQuantityMin)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_AccessPointQuantityCoverageLevel, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_AccessPointQuantityCoverageLevel, unitName, nameof(AppSettings.HeatmapAccessPointQuantityMin), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -416,14 +417,14 @@ namespace LorlaTo.ViewModels
 
                 // Same single-threshold form as AccessPointQuantity, with its own setting and
                 // label.
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     minBoundaryValue = new AppParameterReadOnlyObservableValue<Double>(minValue);
                     maxBoundaryValue = new AppParameterReadOnlyObservableValue<Double>(maxValue);
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapBandMin)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_BandCoverageLevel, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_BandCoverageLevel, unitName, nameof(AppSettings.HeatmapBandMin), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -431,14 +432,14 @@ namespace LorlaTo.ViewModels
                     break;
 
                 // Same single-threshold form, using the Phy setting.
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     minBoundaryValue = new AppParameterReadOnlyObservableValue<Double>(minValue);
                     maxBoundaryValue = new AppParameterReadOnlyObservableValue<Double>(maxValue);
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapPhyMin)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_PhyCoverageLevel,
-                        unitName, minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, true, value);
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_PhyCoverageLevel,
+                        unitName, nameof(AppSettings.HeatmapPhyMin), minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
 
@@ -453,7 +454,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapDownloadMin)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_DownloadMin, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_DownloadMin, unitName, nameof(AppSettings.HeatmapDownloadMin),
                         minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -463,7 +464,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapDownloadMax)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_DownloadMax, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_DownloadMax, unitName, nameof(AppSettings.HeatmapDownloadMax),
                         minValue, maxValue, minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -476,7 +477,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapUploadMin)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_UploadMin, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_UploadMin, unitName, nameof(AppSettings.HeatmapUploadMin),
                         minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -486,7 +487,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapUploadMax)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_UploadMax, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_UploadMax, unitName, nameof(AppSettings.HeatmapUploadMax),
                         minValue, maxValue, minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -499,7 +500,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapTransmitMin)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_TransmitMin, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_TransmitMin, unitName, nameof(AppSettings.HeatmapTransmitMin),
                         minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -509,7 +510,7 @@ namespace LorlaTo.ViewModels
 
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapTransmitMax)];
 
-                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.App_Text_TransmitMax, unitName,
+                    parameterValueEditor = new AppParameterValueEditor(Resources.Strings.Doc.Text_TransmitMax, unitName, nameof(AppSettings.HeatmapTransmitMax),
                         minValue, maxValue, minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -523,7 +524,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapIperfTcpDownloadMin)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_IperfTcpDownloadMin, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_IperfTcpDownloadMin, unitName, nameof(AppSettings.HeatmapIperfTcpDownloadMin), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -534,7 +535,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapIperfTcpDownloadMax)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_IperfTcpDownloadMax, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_IperfTcpDownloadMax, unitName, nameof(AppSettings.HeatmapIperfTcpDownloadMax), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -548,7 +549,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapIperfTcpUploadMin)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_IperfTcpUploadMin, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_IperfTcpUploadMin, unitName, nameof(AppSettings.HeatmapIperfTcpUploadMin), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -559,7 +560,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapIperfTcpUploadMax)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_IperfTcpUploadMax, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_IperfTcpUploadMax, unitName, nameof(AppSettings.HeatmapIperfTcpUploadMax), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -573,7 +574,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapIperfUdpDownloadMin)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_IperfUdpDownloadMin, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_IperfUdpDownloadMin, unitName, nameof(AppSettings.HeatmapIperfUdpDownloadMin), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -584,7 +585,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapIperfUdpDownloadMax)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_IperfUdpDownloadMax, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_IperfUdpDownloadMax, unitName, nameof(AppSettings.HeatmapIperfUdpDownloadMax), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -598,7 +599,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapIperfUdpUploadMin)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_IperfUdpUploadMin, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_IperfUdpUploadMin, unitName, nameof(AppSettings.HeatmapIperfUdpUploadMin), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -609,7 +610,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapIperfUdpUploadMax)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_IperfUdpUploadMax, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_IperfUdpUploadMax, unitName, nameof(AppSettings.HeatmapIperfUdpUploadMax), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -623,7 +624,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapIperfUdpJitterMin)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_IperfUdpJitterMin, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_IperfUdpJitterMin, unitName, nameof(AppSettings.HeatmapIperfUdpJitterMin), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -634,7 +635,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapIperfUdpJitterMax)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_IperfUdpJitterMax, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_IperfUdpJitterMax, unitName, nameof(AppSettings.HeatmapIperfUdpJitterMax), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -653,7 +654,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowSnrCritical)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_SnrCritical, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_SnrCritical, unitName, nameof(AppSettings.HeatmapLowSnrCritical), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -666,7 +667,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowSnrAcceptable)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_SnrAcceptable, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_SnrAcceptable, unitName, nameof(AppSettings.HeatmapLowSnrAcceptable), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -681,7 +682,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowRssiCritical)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_RssiCritical, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_RssiCritical, unitName, nameof(AppSettings.HeatmapLowRssiCritical), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -692,7 +693,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowRssiAcceptable)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_RssiAcceptable, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_RssiAcceptable, unitName, nameof(AppSettings.HeatmapLowRssiAcceptable), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -709,7 +710,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapHighNoiseCritical)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_NoiseCritical, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_NoiseCritical, unitName, nameof(AppSettings.HeatmapHighNoiseCritical), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -723,7 +724,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapHighNoiseAcceptable)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_NoiseAcceptable, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_NoiseAcceptable, unitName, nameof(AppSettings.HeatmapHighNoiseAcceptable), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -738,7 +739,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowSirCritical)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_SirCritical, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_SirCritical, unitName, nameof(AppSettings.HeatmapLowSirCritical), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -749,7 +750,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowSirAcceptable)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_SirAcceptable, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_SirAcceptable, unitName, nameof(AppSettings.HeatmapLowSirAcceptable), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -764,7 +765,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowSecondaryRssiCritical)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_SecondaryRssiCritical, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_SecondaryRssiCritical, unitName, nameof(AppSettings.HeatmapLowSecondaryRssiCritical), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -775,7 +776,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowSecondaryRssiAcceptable)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_SecondaryRssiAcceptable, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_SecondaryRssiAcceptable, unitName, nameof(AppSettings.HeatmapLowSecondaryRssiAcceptable), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -790,7 +791,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowDownloadCritical)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_DownloadCritical, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_DownloadCritical, unitName, nameof(AppSettings.HeatmapLowDownloadCritical), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -801,7 +802,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowDownloadAcceptable)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_DownloadAcceptable, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_DownloadAcceptable, unitName, nameof(AppSettings.HeatmapLowDownloadAcceptable), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);
@@ -816,7 +817,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowUploadCritical)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_UploadCritical, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_UploadCritical, unitName, nameof(AppSettings.HeatmapLowUploadCritical), minValue, maxValue,
                         minBoundaryValue, true, maxBoundaryValue, false, value);
 
                     editors.Add(parameterValueEditor);
@@ -827,7 +828,7 @@ namespace LorlaTo.ViewModels
                     value = s_SettingsParameterValues[nameof(AppSettings.HeatmapLowUploadAcceptable)];
 
                     parameterValueEditor = new AppParameterValueEditor(
-                        Resources.Strings.Doc.App_Text_UploadAcceptable, unitName, minValue, maxValue,
+                        Resources.Strings.Doc.Text_UploadAcceptable, unitName, nameof(AppSettings.HeatmapLowUploadAcceptable), minValue, maxValue,
                         minBoundaryValue, false, maxBoundaryValue, true, value);
 
                     editors.Add(parameterValueEditor);

@@ -9,7 +9,7 @@ namespace LorlaTo.ViewModels
     ///     making it exposed as an observable value that can bind to controls.
     /// </summary>
     /// <typeparam name="TValue">A type for the parameter.</typeparam>
-    public class AppSettingsParameterObservableValue<TValue> : ViewModel, IObservableValue<TValue>
+    public class AppSettingsParameterObservableValue<TValue> : ViewModel, IObservableValue<TValue>, IReadOnlyObservableValue<TValue>
     {
         #region Private properties
 
