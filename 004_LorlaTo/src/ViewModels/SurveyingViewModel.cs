@@ -988,6 +988,11 @@ namespace LorlaTo.ViewModels.Survey
                         }
 
                         break;
+                    // A failure to disconnect after the active scan continues without asking and
+                    // without a dialog, though the fail sound has already played.
+                    case ScanErrorType.DisconnectionFailed:
+                        args.UserDecision = UserDecisionType.Ignore;
+                        break;
                 }
             }
         }
