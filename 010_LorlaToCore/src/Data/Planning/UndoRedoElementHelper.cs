@@ -33,7 +33,7 @@ namespace LorlaTo.Core.Data.Planning {
 			}
 		}
 
-		public static IUndoRedoElement RemovingWall(Zone zone, Wall wall) {
+		public static IUndoRedoElement RemovingWall(this Zone zone, Wall wall) {
 			return new GenericUndoRedoElement<Action<Zone, Wall>>(Undo, Redo, zone, wall);
 
 			void Redo(Zone z, Wall w) {
@@ -48,13 +48,13 @@ namespace LorlaTo.Core.Data.Planning {
 			return new PropertyUndoRedoElement(wall, property, value);
 		}
 
-		public static IUndoRedoElement AddingWallJoint(Zone zone,
+		public static IUndoRedoElement AddingWallJoint(this Zone zone,
 			(Dictionary<Wall, int>, Dictionary<Wall, int>) joint) {
 			return new GenericUndoRedoElement<Action<Zone, (Dictionary<Wall, int>, Dictionary<Wall, int>)>>(
 				(z, j) => z.RemoveWallJoint(j.Item1, j.Item2), (z, j) => z.AddWallJoint(j.Item1, j.Item2), zone, joint);
 		}
 
-		public static IUndoRedoElement RemovingWallJoint(Zone zone,
+		public static IUndoRedoElement RemovingWallJoint(this Zone zone,
 			(Dictionary<Wall, int>, Dictionary<Wall, int>) joint) {
 			return new GenericUndoRedoElement<Action<Zone, (Dictionary<Wall, int>, Dictionary<Wall, int>)>>(
 				(z, j) => z.AddWallJoint(j.Item1, j.Item2), (z, j) => z.RemoveWallJoint(j.Item1, j.Item2), zone, joint);
@@ -64,7 +64,7 @@ namespace LorlaTo.Core.Data.Planning {
 		/// Undo re-adds the whole set as one joint, while redo removes every joint listed in the
 		/// dictionary.
 		/// </summary>
-		public static IUndoRedoElement RemovingWallJoint2(Zone zone, Dictionary<Wall, int> joint) {
+		public static IUndoRedoElement RemovingWallJoint2(this Zone zone, Dictionary<Wall, int> joint) {
 			return new GenericUndoRedoElement<Action<Zone, Dictionary<Wall, int>>>(
 				(z, j) => z.AddWallJoint(j), (z, j) => z.RemoveListJoints(j), zone, joint);
 		}
@@ -73,7 +73,7 @@ namespace LorlaTo.Core.Data.Planning {
 		/// The tuple holds the joint before the change (Item1) and after it (Item2); undo and redo
 		/// swap which one is removed and which is restored.
 		/// </summary>
-		public static IUndoRedoElement UpdatingWallJoint(Zone zone,
+		public static IUndoRedoElement UpdatingWallJoint(this Zone zone,
 			(Dictionary<Wall, int>, Dictionary<Wall, int>) joint) {
 			return new GenericUndoRedoElement<Action<Zone, (Dictionary<Wall, int>, Dictionary<Wall, int>)>>(Undo, Redo,
 				zone, joint);

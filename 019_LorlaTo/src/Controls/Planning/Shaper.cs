@@ -535,7 +535,7 @@ namespace LorlaTo.Controls.Planning
 			return intersect;
 		}
 
-		public static bool IsEqualPointsRounding(Point p1, Point p2, int round)
+		public static bool IsEqualPointsRounding(this Point p1, Point p2, int round)
 		{
 			// Values are compared after rounding, not with a tolerance. Two values just either
 			// side of a rounding boundary, such as 0.0004999 and 0.0005 at 3 digits, count as

@@ -128,7 +128,7 @@ namespace LorlaTo.ViewModels.Planning
                         isNew = false;
                     }
 
-                    var vm = new PredictiveRouterManagementViewModel(m_Project, m_Router, isNew);
+                    var vm = new PredictiveRouterManagementViewModel(m_Project, m_Router, isNew, -1);
                     vm.ManagementType = PredictiveRouterManagementType.ModelList;
                     vm.SettingsViewModel.SettingsType = PredictiveRouterSettingsType.AccessPoint;
                     vm.SettingsViewModel.HasChanges = true;
@@ -172,7 +172,7 @@ namespace LorlaTo.ViewModels.Planning
             {
                 // Clamped to the bounds defined for the minimal signal parameter, so values
                 // outside them are pulled to the nearest bound.
-                value = Math.Max(AccessPointParameters.GetMinValue(AccessPointParameterType.MinimalSignal), Math.Min(value, AccessPointParameters.GetMaxValue(AccessPointParameterType.MinimalSignal)));
+                value = Math.Max(AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi), Math.Min(value, AccessPointParameters.GetMaxValue(AccessPointParameterType.Rssi)));
                 if (m_MinSignal != value)
                 {
                     m_MinSignal = value;
@@ -226,7 +226,7 @@ namespace LorlaTo.ViewModels.Planning
             m_Description = string.Empty;
             m_RouterCount = 1;
             // Starts at the lowest allowed minimal signal.
-            m_MinSignal = AccessPointParameters.GetMinValue(AccessPointParameterType.MinimalSignal);
+            m_MinSignal = AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi);
             m_IllegalNames = new List<string>(illegalNames);
 
             RegisterDataErrorInfoProperty("Name");
@@ -245,9 +245,9 @@ namespace LorlaTo.ViewModels.Planning
             string result = null;
             // Names follow the project name rule; the error lists the characters that rule
             // forbids.
-            if ((name == "Name") && !Naming.IsLegal(m_Name, Naming.Rule.ProjectName))
+            if ((name == "Name") && !Naming.IsLegal(m_Name, Naming.Rule.Project))
             {
-                result = string.Format(Doc.Text_IllegalName, Naming.GetIllegalCharactersInString(Naming.Rule.ProjectName));
+                result = string.Format(Doc.Text_IllegalName, Naming.GetIllegalCharactersInString(Naming.Rule.Project));
             }
             return result;
         }
@@ -264,7 +264,7 @@ namespace LorlaTo.ViewModels.Planning
                 success = false;
                 // The user is offered a revised name; accepting it adopts that name and passes the
                 // check, otherwise acceptance is refused.
-                var revised = Naming.Revise(m_Name, m_IllegalNames, generateAppropriateName: true, rule: Naming.Rule.ProjectName);
+                var revised = Naming.Revise(m_Name, m_IllegalNames, rule: Naming.Rule.Project);
                 if (App.Navigator.Alert(DgBox.GetNameAlreadyExistsErrorViewModel(revised)) == DgBoxButtonResult.OK)
                 {
                     Name = revised;

@@ -181,7 +181,7 @@ namespace LorlaTo.ViewModels.Planning
                 {
                     // A zone that carries an overlap view model shows the overlap panel instead of
                     // the plain zone panel.
-                    return explorerElementViewModel.OverlapViewModel != null ? PredictiveInfoPanelType.ZoneOverlapInfo : PredictiveInfoPanelType.ZoneInfo;
+                    return explorerElementViewModel.OverlapViewModel != null ? PredictiveInfoPanelType.FloorOverlapInfo : PredictiveInfoPanelType.ZoneInfo;
                 }
                 if (hightlightedElement is FloorOverlapExplorerElementViewModel)
                 {
@@ -237,7 +237,7 @@ namespace LorlaTo.ViewModels.Planning
                 {
                     if (!m_IsDisposed)
                     {
-                        App.Navigator.Dialog<DetailsWindow>(new DetailsViewModel(AppearanceType.Predictive, m_Parent.Prototype, m_Parent.Prototype.ZoneCurrent?.Building));
+                        App.Navigator.Dialog<DetailsWindow>(new DetailsViewModel(AppearanceType.Planning, m_Parent.Prototype, m_Parent.Prototype.ZoneCurrent?.Building));
                     }
                 }, () => !m_IsDisposed);
             }
@@ -275,7 +275,7 @@ namespace LorlaTo.ViewModels.Planning
                         // TryGetZonePreviewImage may leave the image null when there is no card or
                         // no image. CreateListPreview then builds the list preview from the zone
                         // alone.
-                        card?.TryGetZonePreviewImage(zone.Name, ref previewImage);
+                        card?.TryGetZonePreviewImage(zone.Name, out previewImage);
                         previewImage = ZoneCombinationViewModel.CreateListPreview(zone, previewImage);
 
                         ZoneCombinationElementViewModel combinationElement = new ZoneCombinationElementViewModel(zone, previewImage);
@@ -852,7 +852,7 @@ namespace LorlaTo.ViewModels.Planning
         {
             // The feature check receives the zone count after the addition. Example: 4 zones are
             // checked as 5.
-            if (App.Features.ZoneCreation(true, AppearanceType.Predictive, prototype.Parent.IsSample, prototype.Parent.Zones.Count + 1))
+            if (App.Features.ZoneCreation(true, AppearanceType.Planning, prototype.Parent.IsSample, prototype.Parent.Zones.Count + 1))
             {
                 ZoneBase zone = prototype.Parent.CreateZone(prototype, DocHelper.GetDuplicationPostfix());
                 zone.MarkAsCompleted();
@@ -864,7 +864,7 @@ namespace LorlaTo.ViewModels.Planning
         {
             // Every floor of the copy counts toward the limit. Example: 4 zones and a 3-floor
             // building are checked as 7.
-            if (App.Features.ZoneCreation(true, AppearanceType.Predictive, prototype.Parent.IsSample, prototype.Parent.Zones.Count + prototype.Floors.Count))
+            if (App.Features.ZoneCreation(true, AppearanceType.Planning, prototype.Parent.IsSample, prototype.Parent.Zones.Count + prototype.Floors.Count))
             {
                 Building building = new Building(m_Parent.Prototype, prototype, DocHelper.GetDuplicationPostfix());
                 foreach (Zone floor in prototype.Floors)
@@ -883,7 +883,7 @@ namespace LorlaTo.ViewModels.Planning
 
         private void DuplicateFloor(ZoneBase prototype)
         {
-            if (App.Features.ZoneCreation(true, AppearanceType.Predictive, prototype.Parent.IsSample, prototype.Parent.Zones.Count + 1))
+            if (App.Features.ZoneCreation(true, AppearanceType.Planning, prototype.Parent.IsSample, prototype.Parent.Zones.Count + 1))
             {
                 ZoneBase zone = prototype.Parent.CreateZone(prototype, DocHelper.GetDuplicationPostfix());
                 // The copy becomes the top floor. Example: if the highest floor is 3, the copy
@@ -1114,7 +1114,7 @@ namespace LorlaTo.ViewModels.Planning
         private void Buildings_Changed(Object sender, NotifyingCollectionChangedEventArgs<Int32, Building> args)
         {
             // Update notifications are ignored. Only additions and removals change the tree.
-            if (sender is NotifyingList<Building> && args.Type != NotifyingCollectionChangeType.Update)
+            if (sender is NotifyingList<Building> && args.Type != NotifyingCollectionChangeType.Replace)
             {
                 foreach (NotifyingElement<Int32, Building> oldElement in args.OldElements)
                 {
@@ -1163,7 +1163,7 @@ namespace LorlaTo.ViewModels.Planning
 
         private void Zones_Changed(Object sender, NotifyingCollectionChangedEventArgs<Int32, ZoneBase> args)
         {
-            if (sender is NotifyingList<ZoneBase> && args.Type != NotifyingCollectionChangeType.Update)
+            if (sender is NotifyingList<ZoneBase> && args.Type != NotifyingCollectionChangeType.Replace)
             {
                 Boolean doRestoreHighlight = false;
 

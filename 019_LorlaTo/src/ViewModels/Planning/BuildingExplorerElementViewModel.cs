@@ -112,7 +112,7 @@ namespace LorlaTo.ViewModels.Planning
             {
                 if (!m_IsDisposed && m_Prototype != null)
                 {
-                    App.Navigator.Dialog<DetailsWindow>(new DetailsViewModel(AppearanceType.Buildings, m_Prototype.Parent, m_Prototype));
+                    App.Navigator.Dialog<DetailsWindow>(new DetailsViewModel(AppearanceType.Planning, m_Prototype.Parent, m_Prototype));
                 }
             }
             , () => !m_IsDisposed && m_Prototype != null
@@ -140,7 +140,7 @@ namespace LorlaTo.ViewModels.Planning
             {
                 if (!m_IsDisposed && !IsUngrouped)
                 {
-                    var viewModel = new EditNameViewModel(Doc.Caption_Default, Doc.Text_NameProperty, Doc.Text_BuildingName, m_Prototype.Name, Naming.IdentifierRules);
+                    var viewModel = new EditNameViewModel(Doc.Caption_Default, Doc.Text_NameProperty, Doc.Text_BuildingName, m_Prototype.Name, Naming.Rule.Building);
                     viewModel.Message = Doc.Caption_RenameBuilding;
                     if (App.Navigator.Dialog<EditNameWindow>(viewModel))
                     {
@@ -318,7 +318,7 @@ namespace LorlaTo.ViewModels.Planning
         {
             // Whole-list replacement is ignored; only incremental project changes are mirrored
             // here.
-            if ((sender is NotifyingList<ZoneBase>) && args.Type != NotifyingCollectionChangeType.ReplaceWhole)
+            if ((sender is NotifyingList<ZoneBase>) && args.Type != NotifyingCollectionChangeType.Reset)
             {
                 foreach (var element in args.OldElements)
                 {
@@ -351,7 +351,7 @@ namespace LorlaTo.ViewModels.Planning
                 // The order matters: illegal characters are cleaned first, then blank names are
                 // reverted, then uniqueness is checked; each correction sets Name again and
                 // re-enters this handler.
-                var editedName = Naming.GetLegalFrom(viewModel.Name, Naming.IdentifierRules);
+                var editedName = Naming.GetLegalFrom(viewModel.Name, Naming.Rule.Building);
                 if (!Naming.IsEquals(viewModel.Name, editedName))
                 {
                     viewModel.Name = editedName;
@@ -366,7 +366,7 @@ namespace LorlaTo.ViewModels.Planning
 
                 // Revise yields a unique variant when the name clashes within the building's name
                 // scope; the user may accept it or keep the old name.
-                editedName = Naming.Revise(viewModel.Name, m_Prototype.NameScope.GetIllegalStrings(m_Prototype), true, null, true, Naming.IdentifierRules);
+                editedName = Naming.Revise(viewModel.Name, m_Prototype.NameScope.GetIllegalStrings(m_Prototype), true, null, true, Naming.Rule.Building);
                 if (!Naming.IsEquals(viewModel.Name, editedName))
                 {
                     var dgResult = App.Navigator.Alert(DgBox.GetNameAlreadyExistsErrorViewModel(editedName));

@@ -134,7 +134,7 @@ namespace LorlaTo.ViewModels.Planning
                 if (!m_IsDisposed)
                 {
                     App.Navigator.Dialog<DetailsWindow>(new DetailsViewModel(
-                        AppearanceType.Overlap, m_Prototype.Parent, m_Prototype.Overlap));
+                        AppearanceType.Planning, m_Prototype.Parent, m_Prototype.Overlap));
                 }
             },
             () => !m_IsDisposed);

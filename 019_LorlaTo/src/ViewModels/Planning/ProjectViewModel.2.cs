@@ -72,12 +72,11 @@ namespace LorlaTo.ViewModels.Planning
                                 ZoneCurrent.SnapshotCurrent.Prototype.History.Redo();
                                 // If redo leaves no routers, there is nothing to visualise, so the
                                 // view drops back to Snapshot mode. Otherwise the heatmap is
-                                // rebuilt only when weights are missing or the speedometer
-                                // visualisation is active. Any other case keeps the existing
-                                // heatmap.
+                                // rebuilt only when weights are missing. Any other case keeps the
+                                // existing heatmap.
                                 if (!ZoneCurrent.SnapshotCurrent.Prototype.IsExistsRouters)
                                     TryChangeMapPanelType(MapPanelType.Snapshot, false);
-                                else if (ZoneCurrent.SnapshotCurrent.Prototype.Weights == null || AppSettings.Default.PredictiveVisualizationTypeCurrent == VisualizationType.SpeedoMeter)
+                                else if (ZoneCurrent.SnapshotCurrent.Prototype.Weights == null)
                                     BuildHeatmap();
                                 break;
                             case MapPanelType.CuttingHeatmap:
@@ -98,7 +97,7 @@ namespace LorlaTo.ViewModels.Planning
                                     m_BuildingAlignLevelsViewModel.Redo();
                                 break;
                         }
-                    },
+                    }),
                     () =>
                         !m_IsDisposed && ZoneCurrent != null && ZoneCurrent.SnapshotCurrent != null &&
                         ((m_MapPanelType == MapPanelType.Layout && ZoneCurrent.Prototype.History.CanRedo) ||
@@ -110,7 +109,7 @@ namespace LorlaTo.ViewModels.Planning
                          m_BuildingOverlapCuttingViewModel?.RedoCommand.CanExecute(null) ==
                          true) ||
                         (m_MapPanelType == MapPanelType.AlignLevels &&
-                         m_BuildingAlignLevelsViewModel.CanRedo))));
+                         m_BuildingAlignLevelsViewModel.CanRedo)));
 
         /// <summary>
         /// Escape only acts in Layout and AlignLevels. Other modes fall out of the switch with no
@@ -155,13 +154,13 @@ namespace LorlaTo.ViewModels.Planning
 
                                 break;
                         }
-                    },
+                    }),
                     () =>
                         !m_IsDisposed && ZoneCurrent != null &&
                         ((m_MapPanelType == MapPanelType.Layout && 
                          ZoneCurrent.MapViewWallToolModeType != MapViewWallToolModeType.Move) ||
                         (m_MapPanelType == MapPanelType.AlignLevels &&
-                         !m_BuildingAlignLevelsViewModel.MapViewTool.IsDrag))));
+                         !m_BuildingAlignLevelsViewModel.MapViewTool.IsDrag)));
 
         /// <summary>
         /// Select-all only works in Layout, with the wall tool in Move mode and no drag running.
@@ -177,14 +176,14 @@ namespace LorlaTo.ViewModels.Planning
                         if (ZoneCurrent?.MapViewWallToolModeType == MapViewWallToolModeType.Move &&
                             !ZoneCurrent.MapViewWallTool.IsDrag)
                             ZoneCurrent.MapViewWallTool.SelectAllWallElements();
-                    },
+                    }),
                     () =>
                     {
                         if (m_IsDisposed || m_MapPanelType != MapPanelType.Layout)
                             return false;
                         return ZoneCurrent?.MapViewWallToolModeType ==
                                MapViewWallToolModeType.Move && !ZoneCurrent.MapViewWallTool.IsDrag;
-                    }));
+                    });
 
         /// <summary>
         /// What is copied depends on the mode: all current walls in Layout, the highlighted router
@@ -225,7 +224,7 @@ namespace LorlaTo.ViewModels.Planning
 
                                 break;
                         }
-                    },
+                    }),
                     () =>
                     {
                         if (m_IsDisposed) return false;
@@ -241,7 +240,7 @@ namespace LorlaTo.ViewModels.Planning
                         }
 
                         return false;
-                    }));
+                    });
 
         /// <summary>
         /// In Layout, removal needs a group selection and Move mode. FloorCutouts removes the
@@ -303,7 +302,7 @@ namespace LorlaTo.ViewModels.Planning
                                 RaisePropertyChangedEvent(nameof(IsInPreviewHeatmapMode));
                                 break;
                         }
-                    },
+                    }),
                     () =>
                     {
                         if (m_IsDisposed) return false;
@@ -321,7 +320,7 @@ namespace LorlaTo.ViewModels.Planning
                             default:
                                 return false;
                         }
-                    }));
+                    });
 
         #endregion
 
@@ -381,7 +380,7 @@ namespace LorlaTo.ViewModels.Planning
                                 .CuttingTool.Areas[(int)index].Points.Select(o => new Point(
                                     o.X / m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale,
                                     o.Y / m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale));
-                    },
+                    }),
                     () =>
                     {
                         if (m_IsDisposed || ZoneCurrent == null)
@@ -411,7 +410,7 @@ namespace LorlaTo.ViewModels.Planning
                             default:
                                 return false;
                         }
-                    }));
+                    });
 
         /// <summary>
         /// Paste needs a Point as the context-menu target. The buffer type must match the mode: a
@@ -483,7 +482,7 @@ namespace LorlaTo.ViewModels.Planning
                                         cuttingLocation);
                                 break;
                         }
-                    },
+                    }),
                     () =>
                     {
                         // All modes require a Point target, so the repeated Point check in the
@@ -506,7 +505,7 @@ namespace LorlaTo.ViewModels.Planning
                                                              .ObjectBuffer is IEnumerable<Point>,
                             _ => false
                         };
-                    }));
+                    });
 
         /// <summary>
         /// Duplicate performs the same actions as context-menu copy. For walls and routers that
@@ -552,7 +551,7 @@ namespace LorlaTo.ViewModels.Planning
                                             o.Y / m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale));
                                 break;
                         }
-                    },
+                    }),
                     () =>
                     {
                         if (m_IsDisposed || ZoneCurrent == null)
@@ -578,7 +577,7 @@ namespace LorlaTo.ViewModels.Planning
                                                              .CuttingTool.Areas.Count,
                             _ => false
                         };
-                    }));
+                    });
         #endregion
     }
 }

@@ -26,7 +26,7 @@ namespace LorlaTo.ViewModels.Planning
             get
             {
                 return Cmd.Create(
-                    execute: () => {
+                    operation: () => {
                         if (m_IsDisposed)
                         {
                             return;
@@ -54,8 +54,8 @@ namespace LorlaTo.ViewModels.Planning
                                      !ZoneCurrent.MapViewRouterTool.IsDrag &&
                                      !ZoneCurrent.MapViewVisualizationTool.IsDrag &&
                                      App.Features.RouterCreation(
-                                         limitPremium: true,
-                                         isSample: Prototype.IsSample) &&
+                                         usage: true,
+                                         sample: Prototype.IsSample) &&
                                      App.PlanningProjectManagement.ObjectBuffer is RouterCopier routerCopier)
                                 {
                                     double mapScale = ZoneCurrent.Prototype.MapScale;
@@ -103,7 +103,7 @@ namespace LorlaTo.ViewModels.Planning
                                 break;
                         }
                     },
-                    canExecute: () => {
+                    condition: () => {
                         if (m_IsDisposed)
                         {
                             return false;
@@ -143,7 +143,7 @@ namespace LorlaTo.ViewModels.Planning
             get
             {
                 return Cmd.Create(
-                    execute: () => {
+                    operation: () => {
                         if (m_IsDisposed)
                         {
                             return;
@@ -179,13 +179,13 @@ namespace LorlaTo.ViewModels.Planning
                                 if (m_BuildingOverlapCuttingViewModel?.CuttingTool.SelectedArea is not null)
                                 {
                                     m_BuildingOverlapCuttingViewModel?.CuttingTool.DuplicateArea(
-                                mapNavigator: m_BuildingOverlapCuttingViewModel.Parent.SnapshotCurrent.ZoomSelectorViewModel.Navigator,
+                                navigator: m_BuildingOverlapCuttingViewModel.Parent.SnapshotCurrent.ZoomSelectorViewModel.Navigator,
                                 m_BuildingOverlapCuttingViewModel.CuttingTool.SelectedArea);
                                 }
                                 break;
                         }
                     },
-                    canExecute: () => {
+                    condition: () => {
                         if (m_IsDisposed)
                         {
                             return false;
@@ -216,7 +216,7 @@ namespace LorlaTo.ViewModels.Planning
             get
             {
                 return Cmd.Create(
-                    execute: () => {
+                    operation: () => {
                         if (m_IsDisposed)
                         {
                             return;
@@ -281,7 +281,7 @@ namespace LorlaTo.ViewModels.Planning
                                         // The switch to AlignLevels runs even when the current
                                         // zone was not changed above, for example on an unaligned
                                         // floor other than 1.
-                                        TryChangeMapPanelType(MapPanelType.AlignLevels, skipChanges: false);
+                                        TryChangeMapPanelType(MapPanelType.AlignLevels, silent: false);
                                         return;
                                     }
                                 }
@@ -296,11 +296,11 @@ namespace LorlaTo.ViewModels.Planning
                                     // Sample projects are left out of analytics.
                                     App.Analytics.HeatmapView(Prototype.ZoneCurrent.SnapshotCurrent.Routers.Count);
                                 }
-                                TryChangeMapPanelType(MapPanelType.Heatmap, skipChanges: false);
+                                TryChangeMapPanelType(MapPanelType.Heatmap, silent: false);
                             }
                         }
                     },
-                    canExecute: () => {
+                    condition: () => {
                         if (m_IsDisposed)
                         {
                             return false;
@@ -362,25 +362,25 @@ namespace LorlaTo.ViewModels.Planning
             get
             {
                 return Cmd.Create<ZoneViewModel>(
-                    execute: (a) => {
+                    operation: (a) => {
                         if (m_IsDisposed)
                         {
                             return;
                         }
                         App.Navigator.Dialog<DetailsWindow>(new DetailsViewModel(AppearanceType.Planning, Prototype));
                     },
-                    canExecute: (a) => { return !m_IsDisposed; });
+                    condition: (a) => { return !m_IsDisposed; });
             }
         }
 
         public ICommand ManageZonesCommand => Cmd.Create(
-            execute: () => {
+            operation: () => {
                 if (!m_IsDisposed)
                 {
                     App.Navigator.Dialog<DetailsWindow>(new DetailsViewModel(AppearanceType.Planning, Prototype, Prototype.ZoneCurrent));
                 }
             },
-            canExecute: () => !m_IsDisposed);
+            condition: () => !m_IsDisposed);
 
         /// <summary>
         /// Gets current MapPanelType.
@@ -464,7 +464,7 @@ namespace LorlaTo.ViewModels.Planning
             get
             {
                 return Cmd.Create(
-                    execute: () => {
+                    operation: () => {
                         if (m_IsDisposed)
                         {
                             return;
@@ -475,7 +475,7 @@ namespace LorlaTo.ViewModels.Planning
                         if (MapPanelType == MapPanelType.AlignLevels)
                         {
                             // Leaving AlignLevels here throws away unsaved alignment changes.
-                            result = TryExitAlignLevelsMode(MapPanelType.Layout, skipChanges: true);
+                            result = TryExitAlignLevelsMode(MapPanelType.Layout, isSilentExit: true);
                         }
                         else if (MapPanelType == MapPanelType.FloorCutouts)
                         {
@@ -512,7 +512,7 @@ namespace LorlaTo.ViewModels.Planning
                             }
                         }
                     },
-                    canExecute: () => !m_IsDisposed);
+                    condition: () => !m_IsDisposed);
             }
         }
 
@@ -521,7 +521,7 @@ namespace LorlaTo.ViewModels.Planning
             get
             {
                 return Cmd.Create(
-                    execute: () => {
+                    operation: () => {
                         if (m_IsDisposed)
                         {
                             return;
@@ -546,9 +546,9 @@ namespace LorlaTo.ViewModels.Planning
                         {
                             changeTo = MapPanelType.Heatmap;
                         }
-                        TryChangeMapPanelType(changeTo, skipChanges: true);
+                        TryChangeMapPanelType(changeTo, silent: true);
                     },
-                    canExecute: () => !m_IsDisposed && m_MapPanelType == MapPanelType.AlignLevels);
+                    condition: () => !m_IsDisposed && m_MapPanelType == MapPanelType.AlignLevels);
             }
         }
 
@@ -557,7 +557,7 @@ namespace LorlaTo.ViewModels.Planning
             get
             {
                 return Cmd.Create(
-                    execute: () => {
+                    operation: () => {
                         if (m_IsDisposed)
                         {
                             return;
@@ -573,9 +573,9 @@ namespace LorlaTo.ViewModels.Planning
                         {
                             changeTo = MapPanelType.Heatmap;
                         }
-                        TryChangeMapPanelType(changeTo, skipChanges: true);
+                        TryChangeMapPanelType(changeTo, silent: true);
                     },
-                    canExecute: () => !m_IsDisposed && m_MapPanelType == MapPanelType.AlignLevels);
+                    condition: () => !m_IsDisposed && m_MapPanelType == MapPanelType.AlignLevels);
             }
         }
 

@@ -38,7 +38,7 @@ namespace LorlaTo.ViewModels.Planning
                 // Background builds are stopped first so they cannot touch zones or parameters
                 // after those are disposed below. The router-move build is waited for; the main
                 // build is only cancelled, and its later checks see m_IsDisposed.
-                CancelRouterMoveHeatmapBuild(waitForCompletion: true);
+                CancelRouterMoveHeatmapBuild();
                 CancelBuildHeatmap();
                 m_ChangingSettingsHeatmapCancelTokenSource?.Cancel();
                 m_ChangingSettingsHeatmapCancelTokenSource?.Dispose();
@@ -136,7 +136,7 @@ namespace LorlaTo.ViewModels.Planning
                 viewModel.CuttingViewModel.Cancelled -= CuttingViewModel_Cancelled;
                 viewModel.CuttingViewModel.CuttingTool.OriginPositionChanged -= MapCuttingTool_OriginPositionChanged;
             }
-            CancelRouterMoveHeatmapBuild(waitForCompletion: true);
+            CancelRouterMoveHeatmapBuild();
             CancelBuildHeatmap();
         }
 
@@ -194,7 +194,7 @@ namespace LorlaTo.ViewModels.Planning
                     {
                         if (m_MapPanelType == MapPanelType.Snapshot || m_MapPanelType == MapPanelType.AlignLevels)
                         {
-                            TryChangeMapPanelType(MapPanelType.Snapshot, checkCuttingWarning: false);
+                            TryChangeMapPanelType(MapPanelType.Snapshot);
                             RaisePropertyChangedEvent("CanBuildPreviewHeatmap");
                             RaisePropertyChangedEvent("IsInPreviewHeatmapMode");
                             if (IsInPreviewHeatmapMode)
@@ -204,7 +204,7 @@ namespace LorlaTo.ViewModels.Planning
                         }
                         else if (m_MapPanelType == MapPanelType.Layout || m_MapPanelType == MapPanelType.FloorCutouts)
                         {
-                            TryChangeMapPanelType(MapPanelType.Layout, checkCuttingWarning: false);
+                            TryChangeMapPanelType(MapPanelType.Layout);
                         }
                         else
                         {
@@ -217,7 +217,7 @@ namespace LorlaTo.ViewModels.Planning
                         // reset before switching to the snapshot panel.
                         IsProgressBuildHeatmap = false;
                         ProgressBuildHeatmap = 0;
-                        TryChangeMapPanelType(MapPanelType.Snapshot, checkCuttingWarning: false);
+                        TryChangeMapPanelType(MapPanelType.Snapshot);
                     }
                     else if (m_MapPanelType == MapPanelType.Snapshot && AppSettings.Default.IsRaysMethodEnabled)
                     {
@@ -367,7 +367,7 @@ namespace LorlaTo.ViewModels.Planning
         {
             ZoneCurrent.SnapshotCurrent.SetRoutersCenterDependingOnStep(step);
             var gridsRequired = snapshot.IsAnyAccessPointInBuildingChecked && (snapshot.HeatmapDataGrids == null || snapshot.IsHeatmapModified);
-            var sirRequired = (AppSettings.Default.PredictiveVisualizationTypeCurrent == VisualizationType.SirTime || AppSettings.Default.PredictiveVisualizationTypeCurrent == VisualizationType.SirVolume) && (!snapshot.IsSirCalculated || snapshot.IsHeatmapModified);
+            var sirRequired = AppSettings.Default.PredictiveVisualizationTypeCurrent == VisualizationType.Sir && (!snapshot.IsSirCalculated || snapshot.IsHeatmapModified);
             Zone zone = snapshot.Parent;
             m_BuildingHeatmapStepCount = 3;
             m_BuildingHeatmapStep = 0;
@@ -403,7 +403,7 @@ namespace LorlaTo.ViewModels.Planning
                 m_BuildingHeatmapStepCount = 6;
                 if (gridsRequired)
                 {
-                    // These flags are read by the next CalculateRoutersBandsGrid call, so they
+                    // These flags are read by the next CalculationHeatmapRaster call, so they
                     // must be set before it starts. The rough pass limits itself to 2.4 GHz bands
                     // only when no SIR pass follows.
                     App.PlanningProjectManagement.SetIfNextRasterCalcRough(true);
@@ -418,7 +418,7 @@ namespace LorlaTo.ViewModels.Planning
                         // The step is multiplied by roughnessMultiplier on both axes. For example,
                         // a step of 0.5 with a multiplier of 8 gives a cell size of 4 for the
                         // rough grid.
-                        return App.PlanningProjectManagement.CalculateRoutersBandsGrid(s, st * new Vector(rlim, rlim), tok); }, (snapshot, step, roughnessMultiplier, token));
+                        return App.PlanningProjectManagement.CalculationHeatmapRaster(s, st, rlim, tok); }, (snapshot, step, roughnessMultiplier, token));
                     // The await may resume after the view model was disposed or the zone or
                     // snapshot was deleted, so all of these are re-checked before the result is
                     // written into the snapshot.
@@ -437,7 +437,7 @@ namespace LorlaTo.ViewModels.Planning
                 {
                     await Task.Factory.StartNew((object obj) => {
                         var (s, prog) = ((Snapshot, Progress))obj;
-                        s.UpdateMmgSirAllPixels(prog); }, (snapshot, new Progress(UpdateProgressBuildHeatmapVisualization, token, null)));
+                        s.CalculateSir(prog); }, (snapshot, new Progress(UpdateProgressBuildHeatmapVisualization, token, null)));
                 }
                 // Shows the rough result right away. This call is async void and is not awaited,
                 // so the full-detail pass below starts while the preview is still being rendered.
@@ -464,7 +464,7 @@ namespace LorlaTo.ViewModels.Planning
                         }
                         RasterHeatmap grids = await System.Threading.Tasks.Task.Factory.StartNew<RasterHeatmap>((object obj) => {
                             var (s, st, rlim, tok) = ((Snapshot, double, int, CancellationToken))obj;
-                            return App.PlanningProjectManagement.CalculateRoutersBandsGrid(s, st * new Vector(rlim, rlim), tok); }, (snapshot, step, roughnessMultiplier, token));
+                            return App.PlanningProjectManagement.CalculationHeatmapRaster(s, st, rlim, tok); }, (snapshot, step, roughnessMultiplier, token));
                         if (m_IsDisposed || !Prototype.Zones.Contains(zone) || !zone.Snapshots.Contains(snapshot) || token.IsCancellationRequested || !ZoneCurrent.Prototype.IsInAlignedOrNonBuilding || ZoneCurrent.IsCreatedZone)
                         {
                             IsProgressBuildHeatmap = false;
@@ -483,7 +483,7 @@ namespace LorlaTo.ViewModels.Planning
                     {
                         await Task.Factory.StartNew((object obj) => {
                             var (s, prog) = ((Snapshot, Progress))obj;
-                            s.UpdateMmgSirAllPixels(prog); }, (snapshot, new Progress(UpdateProgressBuildHeatmapVisualization, token, null)));
+                            s.CalculateSir(prog); }, (snapshot, new Progress(UpdateProgressBuildHeatmapVisualization, token, null)));
                     }
                 }
             }
@@ -507,7 +507,7 @@ namespace LorlaTo.ViewModels.Planning
             ProgressBuildHeatmap = Math.Max(MINIMUM_PROGRESS_VALUE, (100 * m_BuildingHeatmapStep) / m_BuildingHeatmapStepCount);
             MapViewVisualizationElement heatmap2 = await Task.Factory.StartNew<MapViewVisualizationElement>((object obj) => {
                 var (s, rh, vType, prog) = ((Snapshot, RasterHeatmap, VisualizationType, Progress))obj;
-                return s.BuildPredictiveHeatmap(rh, vType, prog);
+                return Painter.GetVisualizationElementRaster(s, rh, vType, progress: prog);
             }, (snapshot, heatmap, AppSettings.Default.PredictiveVisualizationTypeCurrent, new Progress(UpdateProgressBuildHeatmapVisualization, token, null)));
             // Throws the result away if a router-move build is pending or this build was
             // cancelled, so an older heatmap never overwrites a newer one.
@@ -555,7 +555,7 @@ namespace LorlaTo.ViewModels.Planning
             ProgressBuildHeatmap = Math.Max(MINIMUM_PROGRESS_VALUE, (100 * m_BuildingHeatmapStep) / m_BuildingHeatmapStepCount);
             MapViewVisualizationElement heatmap2 = await Task.Factory.StartNew<MapViewVisualizationElement>((object obj) => {
                 var (s, rh, vType, prog) = ((Snapshot, RasterHeatmap, VisualizationType, Progress))obj;
-                return s.BuildPredictiveHeatmap(rh, vType, prog);
+                return Painter.GetVisualizationElementRaster(s, rh, vType, progress: prog);
             }, (snapshot, heatmap, AppSettings.Default.PredictiveVisualizationTypeCurrent, new Progress(UpdateProgressBuildHeatmapVisualization, token, null)));
             if (IsHeatmapVisualizationApplySuppressed(token) || heatmap2 == null)
             {

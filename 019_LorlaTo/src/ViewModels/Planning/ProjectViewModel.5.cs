@@ -81,7 +81,7 @@ namespace LorlaTo.ViewModels.Planning
                                                                 double stp = obj.Step;
                                                                 double boxOptimize = obj.MaxBoxOptimize;
                                                                 var tkn = obj.Token;
-                                                                return Painter.BuildHeatmap(
+                                                                return App.PlanningProjectManagement.CalculationHeatmap(
                                                                                             s,
                                                                                             stp,
                                                                                             boxOptimize,
@@ -170,7 +170,7 @@ namespace LorlaTo.ViewModels.Planning
                     var tkn = obj.Token;
                     var hnd = obj.Handler;
 
-                    return Painter.BuildTriangulation(lst, tkn, hnd);
+                    return Painter.GetDelaunayTriangulation(lst, tkn, hnd);
                 },
                 (
                     Weights: weights.Keys.ToList(),
@@ -212,7 +212,7 @@ namespace LorlaTo.ViewModels.Planning
                                                 VisualizationType heatmapType = obj.HeatmapType;
                                                 Progress progress = obj.Progress;
 
-                                                MapViewVisualizationElement element = Painter.GetHeatmapElements(snap, trgls, wgts, heatmapType, progress);
+                                                MapViewVisualizationElement element = Painter.GetVisualizationElement(snap, trgls, wgts, heatmapType, progress: progress);
 
                                                 return element;
                                             },
@@ -293,13 +293,13 @@ namespace LorlaTo.ViewModels.Planning
                                                                        var step = obj.Step;
                                                                        CancellationToken tk = obj.Cancel;
 
-                                                                       MapViewVisualizationElement element = Painter.GetRaysHeatmapElements(snapshot, heatmapType, step, tk);
+                                                                       MapViewVisualizationElement element = Painter.GetVisualizationElement(snapshot, heatmapType, step, tk);
 
                                                                        return element;
                                                                    },
                                                                    (
                                                                        Snapshot: ZoneCurrent.SnapshotCurrent.Prototype,
-                                                                       HeatmapType: VisualizationType.Ray,
+                                                                       HeatmapType: VisualizationType.Rssi,
                                                                        Step: ZoneCurrent.StepHeatmap,
                                                                        Cancel: token
                                                                    ), token);
@@ -346,7 +346,7 @@ namespace LorlaTo.ViewModels.Planning
                             {
                                 ZoneCurrent.WallsCurrent.HasChanges = false;
 
-                                if (ZoneCurrent.MapViewWallTool.WallToolModeType != MapViewWallToolModeType.None)
+                                if (ZoneCurrent.MapViewWallTool.WallToolModeType != MapViewWallToolModeType.Move)
                                 {
                                     // Leaving layout with an active wall tool drops back to Move
                                     // mode and rebuilds wall corners from the current joints, so
@@ -507,8 +507,8 @@ namespace LorlaTo.ViewModels.Planning
                             // it opens in drawing mode.
                             BuildingOverlapCuttingViewModel = new CuttingViewModel(ZoneCurrent, CuttingViewModel.CuttingType.Overlap);
                             m_BuildingOverlapCuttingViewModel.CuttingToolTypeCurrent = ZoneCurrent.Prototype.Overlap.Cuttings.Any(o => !o.IsEmpty()) ?
-                                                                                        CuttingToolType.Editing :
-                                                                                        CuttingToolType.Drawing;
+                                                                                        CuttingToolType.Hand :
+                                                                                        CuttingToolType.Polyline;
                             m_BuildingOverlapCuttingViewModel.CuttingTool.TargetElement = ZoneCurrent.MapViewPlanningElement;
                             m_BuildingOverlapCuttingViewModel.CuttingTool.CuttingLayer = ZoneCurrent.MapViewPlanningElement.OverlapCutting;
                             IsSettingsPanelOpen = false;

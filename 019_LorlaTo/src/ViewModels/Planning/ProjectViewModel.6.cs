@@ -45,7 +45,7 @@ namespace LorlaTo.ViewModels.Planning
 			{
 				switch (args.Type)
 				{
-					case NotifyingCollectionChangeType.Added:
+					case NotifyingCollectionChangeType.Add:
 						{
 							//If the user has clicked too quickly (if the user copies the Floor),
 							// then the visualization panel can display the old results for performance purposes.
@@ -93,7 +93,7 @@ namespace LorlaTo.ViewModels.Planning
 							}
 						}
 						break;
-					case NotifyingCollectionChangeType.Removed:
+					case NotifyingCollectionChangeType.Remove:
 						//If the user has clicked too quickly (if the user changes the Floor)
 						//Then the Floor can be null
 						ZoneViewModel zone =
@@ -552,10 +552,10 @@ namespace LorlaTo.ViewModels.Planning
 						String stringValue;
 						switch (type)
 						{
-							case VisualizationType.AccessPointBand:
+							case VisualizationType.BandCoverage:
 								stringValue = $"{BandTypeHelpers.Format(band.Type, Doc.GHz)} ({band.ChannelStruct.GetChannelFormatted()})";
 								break;
-							case VisualizationType.AccessPointMode:
+							case VisualizationType.PhyCoverage:
 								stringValue = PhyTypeHelpers.Format(band.PhyTypes, Doc.NoValue);
 								break;
 							default:
@@ -566,10 +566,10 @@ namespace LorlaTo.ViewModels.Planning
 						Double orderValue;
 						switch (type)
 						{
-							case VisualizationType.AccessPointBand:
+							case VisualizationType.BandCoverage:
 								orderValue = (int)band.Type;
 								break;
-							case VisualizationType.AccessPointMode:
+							case VisualizationType.PhyCoverage:
 								// Mode rows all share one order value, so the sort leaves their
 								// relative order unspecified.
 								orderValue = 1;
@@ -596,16 +596,6 @@ namespace LorlaTo.ViewModels.Planning
 			// comes first.
 			list.Sort((x, y) => y.Order.CompareTo(x.Order));
 
-			if (list.Count > 0)
-			{
-				if (type == VisualizationType.AccessPointCCQ ||
-				    type == VisualizationType.AccessPointDataRate)
-				{
-					// For CCQ and data rate the top row is also grayed out after sorting.
-					list[0].IsGrayedOut = true;
-				}
-			}
-
 			return list;
 		}
 
@@ -628,7 +618,7 @@ namespace LorlaTo.ViewModels.Planning
 				}
 
 				// The RSSI class is taken from the RSSI value whatever parameter is displayed;
-				// with no pack or no RSSI it is Unknown.
+				// with no pack or no RSSI it is Weak.
 				if (weight != null && weight[accessPointGroup.Prototype.Bssid].TryGetParameterValue(
 					    AccessPointParameterType.Rssi, out double rssi))
 				{
@@ -636,7 +626,7 @@ namespace LorlaTo.ViewModels.Planning
 				}
 				else
 				{
-					accessPointGroup.RssiType = RssiType.Unknown;
+					accessPointGroup.RssiType = RssiType.Weak;
 				}
 			}
 		}

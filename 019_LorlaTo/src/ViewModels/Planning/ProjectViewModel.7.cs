@@ -68,20 +68,15 @@ namespace LorlaTo.ViewModels.Planning
 
 				switch (visualizationType)
 				{
-					case VisualizationType.RssiMax:
+					case VisualizationType.Rssi:
 						m_VisualizationParameters.Legend.Current = visibleHeatmapGrids.Values.Max(grid => grid[indexY, indexX][AccessPointParameterType.Rssi]);
 						break;
 
-					case VisualizationType.SirMax:
+					case VisualizationType.Sir:
 						m_VisualizationParameters.Legend.Current = visibleHeatmapGrids.Values.Max(grid => grid[indexY, indexX][AccessPointParameterType.Sir]);
 						break;
 
-					case VisualizationType.RssiSimpleAverage:
-						m_VisualizationParameters.Legend.Current = BasePainter.GetPrimaryOrSecondaryWeight(visibleHeatmapGrids.Values.Select(grid => grid[indexY, indexX][AccessPointParameterType.Rssi]),
-							DeepnessType.Primary, AppSettings.Default.HeatmapRssiMin);
-						break;
-
-					case VisualizationType.BandType:
+					case VisualizationType.AccessPointQuantityCoverage:
 						int deepness;
 						if (snapshotCore.IsAnyAccessPointInBuildingChecked)
 						{
@@ -109,7 +104,7 @@ namespace LorlaTo.ViewModels.Planning
 						}
 						break;
 
-					case VisualizationType.BandStrongest:
+					case VisualizationType.BandCoverage:
 						var bandTypes = new HashSet<LegendSegmentViewModel>();
 						if (snapshotCore.IsAnyAccessPointInBuildingChecked)
 						{
@@ -130,7 +125,7 @@ namespace LorlaTo.ViewModels.Planning
 						}
 						break;
 
-					case VisualizationType.PhyType:
+					case VisualizationType.PhyCoverage:
 						var phyTypes = new HashSet<LegendSegmentViewModel>();
 						if (snapshotCore.IsAnyAccessPointInBuildingChecked)
 						{
@@ -152,38 +147,23 @@ namespace LorlaTo.ViewModels.Planning
 						}
 						break;
 
-					case VisualizationType.CoChannels:
-					case VisualizationType.AcBandwidth:
-						break;
-
-					case VisualizationType.ThroughputSimpleAverage:
-					case VisualizationType.ThroughputReal:
-						break;
-
-					case VisualizationType.TroubleshootingRssi:
-					case VisualizationType.TroubleshootingSir:
-					case VisualizationType.TroubleshootingRxSensitivity:
+					case VisualizationType.LowRssi:
+					case VisualizationType.LowSir:
 						double value;
 						double lowAcceptableLimit;
 						double lowCriticalLimit;
 
 						switch (visualizationType)
 						{
-							case VisualizationType.TroubleshootingRssi:
+							case VisualizationType.LowRssi:
 								value = visibleHeatmapGrids.Values.Max(grid => grid[indexY, indexX][AccessPointParameterType.Rssi]);
 								lowAcceptableLimit = AppSettings.Default.HeatmapLowRssiAcceptable;
 								lowCriticalLimit = AppSettings.Default.HeatmapLowRssiCritical;
 								break;
-							case VisualizationType.TroubleshootingSir:
+							case VisualizationType.LowSir:
 								value = visibleHeatmapGrids.Values.Max(grid => grid[indexY, indexX][AccessPointParameterType.Sir]);
 								lowAcceptableLimit = AppSettings.Default.HeatmapLowSirAcceptable;
 								lowCriticalLimit = AppSettings.Default.HeatmapLowSirCritical;
-								break;
-							case VisualizationType.TroubleshootingRxSensitivity:
-								value = BasePainter.GetPrimaryOrSecondaryWeight(visibleHeatmapGrids.Values.Select(grid => grid[indexY, indexX][AccessPointParameterType.Rssi]),
-									DeepnessType.Primary, AppSettings.Default.HeatmapRssiMin);
-								lowAcceptableLimit = AppSettings.Default.HeatmapLowRssiAcceptable;
-								lowCriticalLimit = AppSettings.Default.HeatmapLowRssiCritical;
 								break;
 							default:
 								value = 0;
@@ -195,10 +175,10 @@ namespace LorlaTo.ViewModels.Planning
 						// The critical limit is checked before the acceptable one. This relies on
 						// the critical limit being the lower of the two.
 						var regionType = value < lowCriticalLimit
-							? TroubleshootingRegionType.BelowLowCriticalLimit
+							? TroubleshootingRegionType.Critical
 							: value < lowAcceptableLimit
-								? TroubleshootingRegionType.BelowLowAcceptableLimit
-								: TroubleshootingRegionType.AboveLowAcceptableLimit;
+								? TroubleshootingRegionType.Acceptable
+								: TroubleshootingRegionType.Good;
 
 						foreach (var segment in m_VisualizationParameters.Legend.Segments)
 						{
@@ -256,16 +236,15 @@ namespace LorlaTo.ViewModels.Planning
 
 			switch (visualizationType)
 			{
-				case VisualizationType.RssiMax:
-				case VisualizationType.SirMax:
-				case VisualizationType.RssiSimpleAverage:
+				case VisualizationType.Rssi:
+				case VisualizationType.Sir:
 					var visibleAccessPointGroupElements = AccessPointListViewModel.GetCheckedAccessPointGroupElements();
 					// The legend value is the maximum across the checked access points' BSSIDs in
 					// the pack under the cursor. A null pack is passed as is.
 					m_VisualizationParameters.Legend.Current = BasePainter.GetMaxOrDefault(weight, visibleAccessPointGroupElements.Select(o => o.Prototype.Bssid), visualizationType);
 					break;
 
-				case VisualizationType.BandType:
+				case VisualizationType.AccessPointQuantityCoverage:
 					int selectedDeepness;
 					if (origin.HasValue && ZoneCurrent?.SnapshotCurrent?.Prototype.IsAnyAccessPointInBuildingChecked == true)
 					{
@@ -297,8 +276,8 @@ namespace LorlaTo.ViewModels.Planning
 					}
 					break;
 
-				case VisualizationType.BandStrongest:
-				case VisualizationType.PhyType:
+				case VisualizationType.BandCoverage:
+				case VisualizationType.PhyCoverage:
 					var selectedSegments = new List<LegendSegmentViewModel>();
 					if (origin.HasValue && ZoneCurrent?.SnapshotCurrent?.Prototype.IsAnyAccessPointInBuildingChecked == true)
 					{
@@ -318,17 +297,8 @@ namespace LorlaTo.ViewModels.Planning
 					}
 					break;
 
-				case VisualizationType.CoChannels:
-				case VisualizationType.AcBandwidth:
-					break;
-
-				case VisualizationType.ThroughputSimpleAverage:
-				case VisualizationType.ThroughputReal:
-					break;
-
-				case VisualizationType.TroubleshootingRssi:
-				case VisualizationType.TroubleshootingSir:
-				case VisualizationType.TroubleshootingRxSensitivity:
+				case VisualizationType.LowRssi:
+				case VisualizationType.LowSir:
 					LegendSegmentViewModel selectedSegment = null;
 
 					if (origin.HasValue && ZoneCurrent?.SnapshotCurrent?.Prototype.IsAnyAccessPointInBuildingChecked == true)
@@ -362,8 +332,8 @@ namespace LorlaTo.ViewModels.Planning
 		private void UpdateMapRssiLegendParameters(WgPack weight)
 		{
 			var visibleAccessPointGroupElements = AccessPointListViewModel.GetCheckedAccessPointGroupElements();
-			var signal = BasePainter.GetMaxOrDefault(weight, visibleAccessPointGroupElements.Select(o => o.Prototype.Bssid), VisualizationType.RssiMax);
-			m_VisualizationParameters.RssiLegend.RssiTypeCurrent = signal.HasValue ? RssiTypeHelpers.GetRssiType(signal.Value) : RssiType.Unknown;
+			var signal = BasePainter.GetMaxOrDefault(weight, visibleAccessPointGroupElements.Select(o => o.Prototype.Bssid), VisualizationType.Rssi);
+			m_VisualizationParameters.RssiLegend.RssiTypeCurrent = signal.HasValue ? RssiTypeHelpers.GetRssiType(signal.Value) : RssiType.Weak;
 		}
 
 		private void MapViewVisualizationTool_OriginPositionChanged(object sender, EventArgs args)

@@ -66,9 +66,9 @@ namespace LorlaTo.ViewModels.Planning
                     case nameof(AppSettings.HeatmapSirMax) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.Sir:
                     case nameof(AppSettings.HeatmapSecondaryRssiMin) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.SecondaryRssi:
                     case nameof(AppSettings.HeatmapSecondaryRssiMax) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.SecondaryRssi:
-                    case nameof(AppSettings.HeatmapAccessPointQuantityMin) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.AccessPointQuantity:
-                    case nameof(AppSettings.HeatmapBandMin) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.Band:
-                    case nameof(AppSettings.HeatmapPhyMin) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.Phy:
+                    case nameof(AppSettings.HeatmapAccessPointQuantityMin) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.AccessPointQuantityCoverage:
+                    case nameof(AppSettings.HeatmapBandMin) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.BandCoverage:
+                    case nameof(AppSettings.HeatmapPhyMin) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.PhyCoverage:
                     case nameof(AppSettings.HeatmapLowRssiCritical) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.LowRssi:
                     case nameof(AppSettings.HeatmapLowRssiAcceptable) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.LowRssi:
                     case nameof(AppSettings.HeatmapLowSirAcceptable) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.LowSir:
@@ -84,9 +84,9 @@ namespace LorlaTo.ViewModels.Planning
                     case nameof(AppSettings.HeatmapDataScaleTypeSnrCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.Snr:
                     case nameof(AppSettings.HeatmapDataScaleTypeSirCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.Sir:
                     case nameof(AppSettings.HeatmapDataScaleTypeSecondaryRssiCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.SecondaryRssi:
-                    case nameof(AppSettings.HeatmapDataScaleTypeAccessPointQuantityCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.AccessPointQuantity:
-                    case nameof(AppSettings.HeatmapDataScaleTypeBandCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.Band:
-                    case nameof(AppSettings.HeatmapDataScaleTypePhyCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.Phy:
+                    case nameof(AppSettings.HeatmapDataScaleTypeAccessPointQuantityCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.AccessPointQuantityCoverage:
+                    case nameof(AppSettings.HeatmapDataScaleTypeBandCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.BandCoverage:
+                    case nameof(AppSettings.HeatmapDataScaleTypePhyCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.PhyCoverage:
                     case nameof(AppSettings.HeatmapDataScaleTypeDownloadCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.Download:
                     case nameof(AppSettings.HeatmapDataScaleTypeUploadCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.Upload:
                     case nameof(AppSettings.HeatmapDataScaleTypeTransmitCurrent) when appSettings.PredictiveVisualizationTypeCurrent == VisualizationType.Transmit:
@@ -307,7 +307,7 @@ namespace LorlaTo.ViewModels.Planning
             {
                 foreach (var floor in building.Floors)
                 {
-                    foreach (var snapshot in floor.Snapshots)
+                    foreach (Snapshot snapshot in floor.Snapshots)
                     {
                         snapshot.Weights = null;
                         snapshot.HeatmapDataGrids = null;
@@ -421,7 +421,7 @@ namespace LorlaTo.ViewModels.Planning
             // visualization-specific hint.
             m_Hints.HintKeyCurrent = m_MapPanelType switch
             {
-                MapPanelType.None or MapPanelType.Layout => null,
+                MapPanelType.Layout => null,
                 MapPanelType.Snapshot => @"HintAddRouters",
                 MapPanelType.AlignLevels => @"HintAlignLevels",
                 MapPanelType.FloorCutouts => @"HintFloorCutouts",
@@ -431,9 +431,9 @@ namespace LorlaTo.ViewModels.Planning
                     VisualizationType.Rssi => @"HintRssiPredictive",
                     VisualizationType.Sir => @"HintSirPredictive",
                     VisualizationType.SecondaryRssi => @"HintSecondaryRssi",
-                    VisualizationType.AccessPointQuantity => @"HintAccessPointQuantity",
-                    VisualizationType.Band => @"HintBand",
-                    VisualizationType.Phy => @"HintPhy",
+                    VisualizationType.AccessPointQuantityCoverage => @"HintAccessPointQuantity",
+                    VisualizationType.BandCoverage => @"HintBand",
+                    VisualizationType.PhyCoverage => @"HintPhy",
                     VisualizationType.LowRssi => @"HintLowRssi",
                     VisualizationType.LowSir => @"HintLowSir",
                     VisualizationType.LowSecondaryRssi => @"HintLowSecondaryRssi",

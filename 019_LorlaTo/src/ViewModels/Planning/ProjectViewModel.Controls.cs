@@ -71,12 +71,11 @@ namespace LorlaTo.ViewModels.Planning
 								// Single throws if no router or more than one router in the
 								// current snapshot carries this id, so the selected element must
 								// belong to the current snapshot.
-								var routerViewModel = ZoneCurrent.SnapshotCurrent.Routers.Single(o => o.Data.Id == routerElement.Id);
+								var routerViewModel = ZoneCurrent.SnapshotCurrent.Routers.Single(o => o.Data.Id == routerElement.Router.Id);
 
 								// Remove selected router.
-								ZoneCurrent.SnapshotCurrent.UnTransfer();
 								// Removal goes through history so it can be undone.
-								ZoneCurrent.SnapshotCurrent.History.Do(UndoRedoElementHelper.RemovingRouter(ZoneCurrent.SnapshotCurrent, routerViewModel.Data));
+								ZoneCurrent.SnapshotCurrent.Prototype.History.Do(UndoRedoElementHelper.RemovingRouter(ZoneCurrent.SnapshotCurrent.Prototype, routerViewModel.Data));
 								// The heatmap depends on the set of routers, so it is rebuilt
 								// whenever it is on screen, including preview mode.
 								if (m_MapPanelType == MapPanelType.Heatmap || IsInPreviewHeatmapMode)
@@ -124,25 +123,9 @@ namespace LorlaTo.ViewModels.Planning
 									areaIndex = mapViewContextMenuElement.Item2;
 								}
 
-								var building = ((ZoneBase)ZoneCurrent.Prototype).Building;
-								// The clone is taken before removal so the deleted shape survives
-								// in DeletedAreas after the tool list no longer holds it.
-								var deletedArea = (Polygon)m_BuildingOverlapCuttingViewModel.CuttingTool.Areas[areaIndex].Clone();
-								// The cutout is cloned and removed from the tool first, then the
-								// same index is removed from the building's opening list; both
-								// lists must stay index-aligned or a later removal would drop the
-								// wrong opening.
-								m_BuildingOverlapCuttingViewModel.CuttingTool.Areas.RemoveAt(areaIndex); // After refreshing the UI, elements can be null and changed. (CuttingTool.Area[index]...)
-								building.FloorOpeningAreas.RemoveAt(areaIndex);
-								building.DeletedAreas.Add(deletedArea);
-
-								ZoneCurrent.RefreshFloorOpenings();
-								ZoneCurrent.RefreshFloorIcons();
-
-								// Re-anchors the tool's first visible element using the index
-								// saved before removal; for a plain int selection this resets to
-								// element 0.
-								m_BuildingOverlapCuttingViewModel.CuttingTool.SetFirstLeftElement(m_BuildingOverlapCuttingViewModel.CuttingTool.GetLeftElement(lastLeftIndex));
+								// The cutout is removed through the tool's history; the overlap's
+								// cuttings take the change when the floor-cutouts edit is applied.
+								m_BuildingOverlapCuttingViewModel.CuttingTool.RemoveArea(areaIndex); // After refreshing the UI, elements can be null and changed. (CuttingTool.Area[index]...)
 							}
 						}),
 					new Cmd.Condition(
@@ -228,15 +211,15 @@ namespace LorlaTo.ViewModels.Planning
 
 							switch (jointType)
 							{
-								case JointType.Joined:
+								case JointType.None:
 								{
 									// Unjoin selected joints.
 									ZoneCurrent.RemoveJoints(walls);
 									break;
 								}
 
-								case JointType.JoinedToCurrent:
-								case JointType.JoinedToSelected:
+								case JointType.Start:
+								case JointType.End:
 								{
 									// Directional unjoin only makes sense for exactly one wall;
 									// other counts are ignored.
@@ -279,15 +262,15 @@ namespace LorlaTo.ViewModels.Planning
 
 							switch (jointType)
 							{
-								case JointType.Joined:
+								case JointType.None:
 								{
 									// For Joined, availability is delegated to IsRemovedJoints on
 									// the whole selection.
 									return ZoneCurrent.IsRemovedJoints(walls);
 								}
 
-								case JointType.JoinedToCurrent:
-								case JointType.JoinedToSelected:
+								case JointType.Start:
+								case JointType.End:
 								{
 									if (walls.Count != 1)
 									{
@@ -526,7 +509,7 @@ namespace LorlaTo.ViewModels.Planning
 								// Analytics service needs to know if designer configured the router
 								App.Analytics.AccessPointCreationEnd(
 									routerClone.Model,
-									routerClone.Bands.Any(o => o.Antenna.IsDefault && o.Antenna.DirectionType == DirectionType.Omnidirectional),
+									routerClone.Bands.Any(o => o.Antenna.IsDefault && o.Antenna.DirectionType == 0),
 									routerClone.Bands.Any(o => o.Antenna.IsDefault == false));
 
 								// Nothing is pushed to history, and the heatmap is left alone,
@@ -744,7 +727,7 @@ namespace LorlaTo.ViewModels.Planning
 					// Analytics service needs to know if designer configured the router
 					App.Analytics.AccessPointCreationEnd(
 						router.Model,
-						router.Bands.Any(o => o.Antenna.IsDefault && o.Antenna.DirectionType == DirectionType.Omnidirectional),
+						router.Bands.Any(o => o.Antenna.IsDefault && o.Antenna.DirectionType == 0),
 						router.Bands.Any(o => o.Antenna.IsDefault == false));
 				}
 

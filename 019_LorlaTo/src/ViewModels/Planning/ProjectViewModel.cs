@@ -163,7 +163,7 @@ namespace LorlaTo.ViewModels.Planning
 					switch (MapPanelType)
 					{
 						case MapPanelType.AlignLevels:
-							if (TryExitAlignLevelsMode(MapPanelType.Layout, forShowPopup: true))
+							if (TryExitAlignLevelsMode(MapPanelType.Layout, isSilentExit: true))
 							{
 								OnAddNewZone(new BuildingEventArgs());
 								m_BuildingAndZoneListViewModel.RemoveMultiHighlight(true);
@@ -213,7 +213,7 @@ namespace LorlaTo.ViewModels.Planning
 					switch (MapPanelType)
 					{
 						case MapPanelType.AlignLevels:
-							if (TryExitAlignLevelsMode(MapPanelType.Layout, forShowPopup: true))
+							if (TryExitAlignLevelsMode(MapPanelType.Layout, isSilentExit: true))
 							{
 								Core.Data.Projects.Building building = Prototype.ZoneCurrent?.Building;
 								OnAddNewZone(building != null ? new BuildingEventArgs(building) : new BuildingEventArgs());
@@ -719,7 +719,7 @@ namespace LorlaTo.ViewModels.Planning
 						// when the walls actually changed.
 						if (ZoneCurrent.IsCreatedZone)
 						{
-							TryChangeMapPanelType(MapPanelType.Snapshot, forShowPopup: false);
+							TryChangeMapPanelType(MapPanelType.Snapshot);
 
 							ZoneCurrent.RefreshVisualizationParameters();
 
@@ -737,7 +737,7 @@ namespace LorlaTo.ViewModels.Planning
 								ZoneCurrent.RefreshVisualizationParameters();
 							}
 
-							TryChangeMapPanelType(m_OldMapPanelType, forShowPopup: false);
+							TryChangeMapPanelType(m_OldMapPanelType);
 						}
 
 
@@ -809,13 +809,12 @@ namespace LorlaTo.ViewModels.Planning
 
 								// If undo removed the last access point, there is nothing left to
 								// draw, so the view falls back to placement. Otherwise the heatmap
-								// is rebuilt when weights are missing or the AQ visualization is
-								// active.
+								// is rebuilt when weights are missing.
 								if (!ZoneCurrent.SnapshotCurrent.Prototype.IsExistsRouters)
 								{
 									TryChangeMapPanelType(MapPanelType.Snapshot);
 								}
-								else if ((ZoneCurrent.SnapshotCurrent.Prototype.Weights == null) || (AppSettings.Default.PredictiveVisualizationTypeCurrent == VisualizationType.AQ))
+								else if (ZoneCurrent.SnapshotCurrent.Prototype.Weights == null)
 								{
 									BuildHeatmap();
 								}
@@ -826,14 +825,14 @@ namespace LorlaTo.ViewModels.Planning
 
 						case MapPanelType.CuttingHeatmap: // Отменить
 
-							ZoneCurrent.CuttingViewModel.UndoCommand.Execute();
+							ZoneCurrent.CuttingViewModel.UndoCommand.Execute(null);
 							break;
 
 
 
 						case MapPanelType.FloorCutouts: // Отменить
 
-							m_BuildingOverlapCuttingViewModel?.UndoCommand.Execute();
+							m_BuildingOverlapCuttingViewModel?.UndoCommand.Execute(null);
 							break;
 
 
@@ -874,14 +873,14 @@ namespace LorlaTo.ViewModels.Planning
 
 						case MapPanelType.CuttingHeatmap: // Отменить
 
-							result = ZoneCurrent.CuttingViewModel.UndoCommand.CanExecute();
+							result = ZoneCurrent.CuttingViewModel.UndoCommand.CanExecute(null);
 							break;
 
 
 
 						case MapPanelType.FloorCutouts: // Отменить
 
-							result = m_BuildingOverlapCuttingViewModel?.UndoCommand.CanExecute() ?? false;
+							result = m_BuildingOverlapCuttingViewModel?.UndoCommand.CanExecute(null) ?? false;
 							break;
 
 

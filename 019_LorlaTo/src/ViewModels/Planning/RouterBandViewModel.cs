@@ -41,7 +41,7 @@ namespace LorlaTo.ViewModels.Planning
         public string Alias => m_Data?.Parent.Alias;
         public string Vendor => m_Data?.Vendor;
         public string Model => m_Data?.Model;
-        public string Security => SecurityTypeHelpers.Format(m_Data == null ? SecurityType.None : m_Data.Security, Doc.NoValue);
+        public string Security => SecurityTypeHelpers.Format(m_Data == null ? SecurityType.Unknown : m_Data.Security, Doc.NoValue);
         public int ChannelWidth => m_Data?.ChannelWidth ?? 0;
 
         public string ChannelSide
@@ -90,7 +90,7 @@ namespace LorlaTo.ViewModels.Planning
             m_Data = band;
             
             // ReSharper disable once UseObjectOrCollectionInitializer
-            if(m_Data.Antenna == null) m_Data.Antenna = m_Data.DirectionType == Base.Wifi.Models.Enums.DirectionType.Omnidirectional ? App.AntennaProvider.Omnidirectional : App.AntennaProvider.Directional;
+            if(m_Data.Antenna == null) m_Data.Antenna = m_Data.DirectionType == 0 ? App.AntennaProvider.Omnidirectional : App.AntennaProvider.Directional;
 
             ((Notifying)m_Data).PropertyChanged += Data_PropertyChanged;
         }

@@ -368,7 +368,7 @@ namespace LorlaTo.ViewModels.Planning
             {
                 // The name is first made legal. If it changed, the assignment starts the checks
                 // again on the legal form.
-                var modifiedName = Naming.GetLegalFrom(nmvm.Name, Naming.Rule.PlanningObjectName);
+                var modifiedName = Naming.GetLegalFrom(nmvm.Name, Naming.Rule.Common);
                 if (modifiedName != nmvm.Name)
                 {
                     nmvm.Name = modifiedName;

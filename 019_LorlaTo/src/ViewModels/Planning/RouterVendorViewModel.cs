@@ -114,7 +114,7 @@ namespace LorlaTo.ViewModels.Planning
             RouterModelViewModel model;
             switch (args.Type)
             {
-                case NotifyingCollectionChangeType.Added:
+                case NotifyingCollectionChangeType.Add:
                     foreach (RouterModel o in args.NewElements)
                     {
                         // The check skips a model that is already wrapped, so a repeated add does
@@ -127,7 +127,7 @@ namespace LorlaTo.ViewModels.Planning
                         }
                     }
                     break;
-                case NotifyingCollectionChangeType.Removed:
+                case NotifyingCollectionChangeType.Remove:
                     // Removed entries are unhooked but not disposed here.
                     foreach (RouterModel o in args.OldElements)
                     {

@@ -58,7 +58,7 @@ namespace LorlaTo.ViewModels.Planning
         {
             get
             {
-                return AppearanceType.Snapshot;
+                return AppearanceType.Planning;
             }
         }
 
@@ -89,7 +89,7 @@ namespace LorlaTo.ViewModels.Planning
                     {
                         if (!m_IsDisposed)
                         {
-                            App.Navigator.Dialog<DetailsWindow>(new DetailsViewModel(AppearanceType.Snapshot, Prototype.Parent.Parent, Prototype));
+                            App.Navigator.Dialog<DetailsWindow>(new DetailsViewModel(AppearanceType.Planning, Prototype.Parent.Parent, Prototype));
                         }
                     },
                     () => !m_IsDisposed);
@@ -169,7 +169,7 @@ namespace LorlaTo.ViewModels.Planning
                     {
                         // A group node stands for a router only when grouping is by client
                         // devices. With any other grouping type it leaves router selection alone.
-                        if (m_SelectedNetworkTreeElement is PredictiveAccessPointGroupViewModel group && newGroupRouterPrototype != group.RouterPrototype && m_RouterListViewModel.AccessPointGroupingTypeCurrent == AccessPointGroupingType.GroupByClientDevices)
+                        if (m_SelectedNetworkTreeElement is PredictiveAccessPointGroupViewModel group && newGroupRouterPrototype != group.RouterPrototype && m_RouterListViewModel.AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByDevice)
                         {
                             HandleRouterUnselect(group.RouterPrototype);
                         }
@@ -186,7 +186,7 @@ namespace LorlaTo.ViewModels.Planning
                     {
                         // Selecting a whole group clears the current band and marks every checked
                         // band of the router as selected.
-                        if (value is PredictiveAccessPointGroupViewModel group1 && m_RouterListViewModel.AccessPointGroupingTypeCurrent == AccessPointGroupingType.GroupByClientDevices)
+                        if (value is PredictiveAccessPointGroupViewModel group1 && m_RouterListViewModel.AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByDevice)
                         {
                             selectedNetworkRouter = m_Routers.FirstOrDefault(r => r.Data == group1.RouterPrototype);
                             if (selectedNetworkRouter != null)
@@ -329,7 +329,7 @@ namespace LorlaTo.ViewModels.Planning
             Prototype.Routers.Changed += Routers_Changed;
             UpdateIcon();
 
-            m_RouterListViewModel = new PredictiveAccessPointListViewModel(this);
+            m_RouterListViewModel = new PredictiveAccessPointListViewModel { Snapshot = Prototype };
         }
 
         public override void Dispose()
@@ -636,7 +636,7 @@ namespace LorlaTo.ViewModels.Planning
                     }
                     else
                     {
-                        antenna = (b.AntennaType == DirectionType.Omnidirectional ? (Antenna)App.AntennaProvider.Omnidirectional : (Antenna)App.AntennaProvider.Directional);
+                        antenna = (b.AntennaType == 0 ? (Antenna)App.AntennaProvider.Omnidirectional : (Antenna)App.AntennaProvider.Directional);
                     }
 
                     band = new RouterBand(routerPrototype, b.Type)

@@ -83,7 +83,7 @@ namespace LorlaTo.ViewModels.Planning
                     // history.
                     if (0 < m_Walls.Count && (m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.Wall || m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.WallSquare ||
                                               m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.Door || m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.Shelf ||
-                                              m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.Ceiling))
+                                              m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.Window))
                     {
                         foreach (var wall in m_Walls)
                         {
@@ -285,7 +285,7 @@ namespace LorlaTo.ViewModels.Planning
                 }
                 else if (m_Parent.MapViewWallToolModeType == MapViewWallToolModeType.Wall || m_Parent.MapViewWallToolModeType == MapViewWallToolModeType.WallSquare ||
                          m_Parent.MapViewWallToolModeType == MapViewWallToolModeType.Door || m_Parent.MapViewWallToolModeType == MapViewWallToolModeType.Shelf ||
-                         m_Parent.MapViewWallToolModeType == MapViewWallToolModeType.Ceiling)
+                         m_Parent.MapViewWallToolModeType == MapViewWallToolModeType.Window)
                 {
                     type = m_Parent.MapViewWallTool.GetWallElementType();
                 }
@@ -405,14 +405,12 @@ namespace LorlaTo.ViewModels.Planning
         {
             get
             {
-                // The information panel is shown for the same tools as the wall panel, and also
-                // for DrawWallTool.
+                // The information panel is shown for the same tools as the wall panel.
                 return 0 < m_Walls.Count || m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.Wall ||
                        m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.WallSquare ||
                        m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.Door ||
                        m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.Shelf ||
-                       m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.Ceiling ||
-                       m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.DrawWallTool;
+                       m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.Window;
             }
         }
 
@@ -427,7 +425,7 @@ namespace LorlaTo.ViewModels.Planning
                        m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.WallSquare ||
                        m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.Door ||
                        m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.Shelf ||
-                       m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.Ceiling;
+                       m_Parent?.MapViewWallToolModeType == MapViewWallToolModeType.Window;
             }
         }
 
@@ -655,7 +653,7 @@ namespace LorlaTo.ViewModels.Planning
                     }
                     else if (0 < m_Walls.Count && (m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.Wall || m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.WallSquare ||
                                                    m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.Door || m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.Shelf ||
-                                                   m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.Ceiling))
+                                                   m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.Window))
                     {
                         foreach (var wall in m_Walls)
                         {

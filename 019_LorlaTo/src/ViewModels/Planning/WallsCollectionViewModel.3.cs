@@ -623,11 +623,11 @@ namespace LorlaTo.ViewModels.Planning
                 // wall tool modes; any other mode leaves the -1 placeholders.
                 switch (m_Parent.MapViewWallToolModeType)
                 {
-                    case MapViewWallToolModeType.DrawWall:
-                    case MapViewWallToolModeType.JoinWalls:
-                    case MapViewWallToolModeType.EraseWall:
-                    case MapViewWallToolModeType.MoveWall:
-                    case MapViewWallToolModeType.EditWall:
+                    case MapViewWallToolModeType.Wall:
+                    case MapViewWallToolModeType.Door:
+                    case MapViewWallToolModeType.Window:
+                    case MapViewWallToolModeType.Shelf:
+                    case MapViewWallToolModeType.WallSquare:
                         type = m_Parent.MapViewWallTool.GetWallElementType();
                         materialType = MaterialListViewModel.EncodeMaterial(type);
 

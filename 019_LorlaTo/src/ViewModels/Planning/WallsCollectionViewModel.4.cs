@@ -187,10 +187,10 @@ namespace LorlaTo.ViewModels.Planning
                         case WallElementType.Wall:
                         case WallElementType.Door:
                         case WallElementType.Window:
-                            if ((wall.StartPoint.IsEqualPointsRounding(wallElement.StartPoint) &&
-                                wall.EndPoint.IsEqualPointsRounding(wallElement.EndPoint)) ||
-                                (wall.StartPoint.IsEqualPointsRounding(wallElement.EndPoint) &&
-                                wall.EndPoint.IsEqualPointsRounding(wallElement.StartPoint)))
+                            if ((wall.StartPoint.IsEqualPointsRounding(wallElement.StartPoint, 3) &&
+                                wall.EndPoint.IsEqualPointsRounding(wallElement.EndPoint, 3)) ||
+                                (wall.StartPoint.IsEqualPointsRounding(wallElement.EndPoint, 3) &&
+                                wall.EndPoint.IsEqualPointsRounding(wallElement.StartPoint, 3)))
                             {
                                 coincidentCount++;
                                 // A straight wall that matches even one other is a duplicate. A
@@ -267,7 +267,7 @@ namespace LorlaTo.ViewModels.Planning
             {
                 foreach (Wall item in m_Parent.Prototype.Walls)
                 {
-                    if (item != wall && item.Type != WallType.Shelf)
+                    if (item != wall && item.Type != (int)WallElementType.Shelf)
                     {
                         // Both endpoints of every other non-shelf wall are tested. i + 1 passes
                         // which end matched, 1 for Begin and 2 for End.
@@ -282,9 +282,9 @@ namespace LorlaTo.ViewModels.Planning
                             // pixel of the line, expressed in map units as 1 / MapScale. It must
                             // also project inside the segment and not onto either end, because
                             // touching an end is an ordinary joint rather than an insertion.
-                            if (LorlaTo.Controls.MathShape.LengthLine(p, p4) <= 1.0 / m_Parent.Prototype.MapScale && LorlaTo.Controls.MathShape.IsContainsLinePoint(p2.X, p2.Y, p3.X, p3.Y, p4.X, p4.Y) && !p4.IsEqualPointsRounding(p2) && !p4.IsEqualPointsRounding(p3))
+                            if (LorlaTo.Controls.MathShape.LengthLine(p, p4) <= 1.0 / m_Parent.Prototype.MapScale && LorlaTo.Controls.MathShape.IsContainsLinePoint(p2.X, p2.Y, p3.X, p3.Y, p4.X, p4.Y) && !p4.IsEqualPointsRounding(p2, 3) && !p4.IsEqualPointsRounding(p3, 3))
                             {
-                                list.AddRange(RemoveJointInsertionElement(wall, item, pointToWallsDictionary, i + 1, previewChanged: false, new LorlaTo.Core.Heatmaps.Shapes.Point(p4.X, p4.Y)));
+                                list.AddRange(RemoveJointInsertionElement(wall, item, pointToWallsDictionary, i + 1, isRemoved: false, new LorlaTo.Core.Heatmaps.Shapes.Point(p4.X, p4.Y)));
                             }
                         }
                     }

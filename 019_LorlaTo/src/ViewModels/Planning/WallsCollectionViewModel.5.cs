@@ -80,11 +80,11 @@ namespace LorlaTo.ViewModels.Planning
                     // test.
                     var isEqual = overlappingElement.Bend == 0.0
                                   && element.Bend == 0.0
-                                  || (Shaper.IsEqualPointsRounding(overlappingElement.StartPoint, element.StartPoint)
-                                  && Shaper.IsEqualPointsRounding(overlappingElement.EndPoint,  element.EndPoint)
+                                  || (Shaper.IsEqualPointsRounding(overlappingElement.StartPoint, element.StartPoint, 3)
+                                  && Shaper.IsEqualPointsRounding(overlappingElement.EndPoint,  element.EndPoint, 3)
                                   ? overlappingElement.Bend == element.Bend
-                                  : Shaper.IsEqualPointsRounding(overlappingElement.StartPoint, element.EndPoint)
-                                  && Shaper.IsEqualPointsRounding(overlappingElement.EndPoint,  element.StartPoint)
+                                  : Shaper.IsEqualPointsRounding(overlappingElement.StartPoint, element.EndPoint, 3)
+                                  && Shaper.IsEqualPointsRounding(overlappingElement.EndPoint,  element.StartPoint, 3)
                                   && overlappingElement.Bend == -element.Bend);
 
                     dataWalls.Add(dataWall, (overlappingElement, isEqual));

@@ -42,7 +42,7 @@ public partial class WallsCollectionViewModel: ViewModel, IDisposable {
       Dictionary<Point, (Dictionary<Wall, int>, Dictionary<Wall, int>)> separationPoints,
       Point point,
       out Point existingKey,
-      out (Dictionary<Wall, int>, Dictionary<Wall, int>) existingValue) {
+      out (Dictionary<Wall, int> joints1, Dictionary<Wall, int> joints2) existingValue) {
 
         var contains = false;
         existingKey = default;

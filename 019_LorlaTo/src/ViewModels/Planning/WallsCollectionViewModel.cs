@@ -291,7 +291,7 @@ namespace LorlaTo.ViewModels.Planning
 					{
 						// A bent wall of the Circle type has no straight length to edit; only an
 						// unbent one (Bend 0) allows it.
-						return wallData.Data.Type != (int)BaseType.Circle || wallData.Data.Bend == 0;
+						return wallData.Data.Type != (int)WallElementType.Wall || wallData.Data.Bend == 0;
 					}
 				}
 
@@ -376,7 +376,7 @@ namespace LorlaTo.ViewModels.Planning
 				{
 					this.SetDefaultElementWidth(this.m_Parent.MapViewWallTool.GetWallElementType(), thicknessValue);
 				}
-				else if (0 < this.m_Walls.Count && (this.m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.WallRectangle || this.m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.WallPolyline || this.m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.WallPolygon || this.m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.WallSquare || this.m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.WallCircle))
+				else if (0 < this.m_Walls.Count && (this.m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.Wall || this.m_Parent.MapViewWallTool.WallToolModeType == MapViewWallToolModeType.WallSquare))
 				{
 					foreach (var wall in this.m_Walls)
 					{
@@ -437,10 +437,7 @@ namespace LorlaTo.ViewModels.Planning
 					switch (this.m_Parent?.MapViewWallToolModeType)
 					{
 						case MapViewWallToolModeType.WallSquare:
-						case MapViewWallToolModeType.WallCircle:
-						case MapViewWallToolModeType.WallRectangle:
-						case MapViewWallToolModeType.WallPolyline:
-						case MapViewWallToolModeType.WallPolygon:
+						case MapViewWallToolModeType.Wall:
 							res = true;
 							break;
 					}
@@ -807,7 +804,7 @@ namespace LorlaTo.ViewModels.Planning
 			{
 				// Only Circle-type walls carry a bend; other walls in a mixed selection are
 				// ignored.
-				IEnumerable<WallViewModel> bendWalls = m_Walls.Where(w => w.Data.Type == (int) BaseType.Circle);
+				IEnumerable<WallViewModel> bendWalls = m_Walls.Where(w => w.Data.Type == (int) WallElementType.Wall);
 
 				if (bendWalls.Any())
 				{
@@ -818,9 +815,9 @@ namespace LorlaTo.ViewModels.Planning
 				}
 				else
 				{
-					// Without bent walls, the drawing modes other than WallPolygon show "-"; every
-					// other mode shows an empty field.
-					return m_Parent.MapViewWallToolModeType is MapViewWallToolModeType.WallSquare or MapViewWallToolModeType.WallCircle or MapViewWallToolModeType.WallRectangle or MapViewWallToolModeType.WallPolyline ? "-" : string.Empty;
+					// Without bent walls, the wall drawing modes show "-"; every other mode shows
+					// an empty field.
+					return m_Parent.MapViewWallToolModeType is MapViewWallToolModeType.WallSquare or MapViewWallToolModeType.Wall ? "-" : string.Empty;
 				}
 			}
 

@@ -1146,7 +1146,7 @@ namespace LorlaTo.ViewModels.Planning
                 // The first pass only enforces length and legal characters. If it changes the
                 // name, setting Name raises Renamed again, and that second call carries on with
                 // the corrected name.
-                string legalName = Naming.GetLegalFrom(nameViewModel.Name, Naming.Rule.None | Naming.Rule.Length);
+                string legalName = Naming.GetLegalFrom(nameViewModel.Name, Naming.Rule.Zone);
                 if (!Naming.IsEquals(nameViewModel.Name, legalName))
                 {
                     nameViewModel.Name = legalName;
@@ -1167,7 +1167,7 @@ namespace LorlaTo.ViewModels.Planning
                     true,
                     null,
                     true,
-                    Naming.Rule.None | Naming.Rule.Length
+                    Naming.Rule.Zone
                 );
 
                 if (!Naming.IsEquals(nameViewModel.Name, regularName))

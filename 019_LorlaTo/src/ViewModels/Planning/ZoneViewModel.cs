@@ -25,6 +25,7 @@ using LorlaTo.Views;
 using LorlaTo.Views.Planning;
 using Material = LorlaTo.Core.Data.Projects.Material;
 using Point = LorlaTo.Core.Heatmaps.Shapes.Point;
+using Vector = System.Windows.Vector;
 
 namespace LorlaTo.ViewModels.Planning
 {
@@ -125,7 +126,7 @@ namespace LorlaTo.ViewModels.Planning
                                       if (m_IsDisposed) return;
                                       this.CuttingViewModel.CuttingTool.TargetElement = m_MapViewPlanningElement;
                                       this.CuttingViewModel.CuttingTool.CuttingLayer = m_MapViewPlanningElement.VisualizationElement.CuttingLayer;
-                                      this.CuttingViewModel.CuttingToolTypeCurrent = this.Prototype.Cuttings.Any(o => !o.IsEmpty()) ? CuttingToolType.Edit : CuttingToolType.Create;
+                                      this.CuttingViewModel.CuttingToolTypeCurrent = this.Prototype.Cuttings.Any(o => !o.IsEmpty()) ? CuttingToolType.Hand : CuttingToolType.Polyline;
                                       this.CuttingViewModel.IsEnabled = true;
                                       this.Parent.TryChangeMapPanelType(MapPanelType.CuttingHeatmap, false);
                                   },
@@ -235,7 +236,7 @@ namespace LorlaTo.ViewModels.Planning
                                       switch (Parent.MapPanelType)
                                       {
                                           case MapPanelType.AlignLevels:
-                                              interruptIfEnabled = Parent.TryExitAlignLevelsMode(MapPanelType.Layout, applyResult: true);
+                                              interruptIfEnabled = Parent.TryExitAlignLevelsMode(MapPanelType.Layout, isSilentExit: true);
                                               break;
                                           case MapPanelType.FloorCutouts:
                                               interruptIfEnabled = Parent.BuildingOverlapCuttingViewModel?.InterruptIfEnabled() ?? true;
@@ -443,7 +444,7 @@ namespace LorlaTo.ViewModels.Planning
             // metric, or about 15.24 px per foot.
             factor = 1.0 / LengthTypeHelpers.ConvertLength(1.0 / prototype.MapScale,
                                                                                 LengthType.Meters,
-                                                                                (LengthType)(AppSettings.Default.IsMetric ? MeasureLengths.Meters : MeasureLengths.Feet));
+                                                                                (LengthType)(AppSettings.Default.IsMetric ? LengthType.Meters : LengthType.Feet));
             m_MapViewWallTool = new MapViewWallTool(m_MapViewPlanningElement);
             // The minimum wall is 0.05 model units expressed in pixels, for example 2.5 px at
             // MapScale 50.
@@ -1428,7 +1429,7 @@ namespace LorlaTo.ViewModels.Planning
                     }
                     m_WallsCurrent.AddRange(walls);
                     break;
-                case NotifyingCollectionChangeType.Clear:
+                case NotifyingCollectionChangeType.Reset:
                 case NotifyingCollectionChangeType.Remove:
                     walls = new List<WallViewModel>();
                     foreach (MapViewElement o in args.OldElements)
@@ -1497,7 +1498,7 @@ namespace LorlaTo.ViewModels.Planning
                     case nameof(Zone.MapScale):
                         factor = 1.0 / LengthTypeHelpers.ConvertLength(1.0 / this.Prototype.MapScale,
                                                                        LengthType.Meters,
-                                                                       (LengthType)(AppSettings.Default.IsMetric ? MeasureLengths.Meters : MeasureLengths.Feet));
+                                                                       (LengthType)(AppSettings.Default.IsMetric ? LengthType.Meters : LengthType.Feet));
                         m_MapViewWallTool.WallMinLength = 0.05 * this.Prototype.MapScale;
                         m_MapViewWallTool.Scale = factor;
                         m_MapViewRulerTool.Scale = factor;
