@@ -666,23 +666,6 @@ namespace LorlaTo.ViewModels.Planning
             }
         }
 
-        /// <summary>
-        /// The router of the highlighted band or router group; null when nothing is highlighted.
-        /// </summary>
-        public Router HighlightedRouter => (m_HighlightedElement as PredictiveAccessPointGroupElementViewModel)?.Prototype.Parent ?? (m_HighlightedElement as PredictiveAccessPointGroupViewModel)?.RouterPrototype;
-
-        /// <summary>
-        /// Highlights the router's band with the given id, or without one the router's group (its
-        /// first band when groups are not routers); a null router clears the highlight.
-        /// </summary>
-        public void SelectElementByRouter(Router router, int? bandId = null)
-        {
-            var elements = m_RootElement.Items.SelectMany(o => o.Items).OfType<PredictiveAccessPointGroupElementViewModel>().Where(o => router != null && o.Prototype.Parent == router).ToList();
-            HighlightedElement = bandId.HasValue
-                ? elements.FirstOrDefault(o => o.Prototype.Id == bandId.Value)
-                : (TreeElementViewModel)m_RootElement.Items.OfType<PredictiveAccessPointGroupViewModel>().FirstOrDefault(o => router != null && o.RouterPrototype == router) ?? elements.FirstOrDefault();
-        }
-
         public List<PredictiveAccessPointGroupElementViewModel> GetCheckedAccessPointGroupElements()
         {
             if (m_IsDisposed)

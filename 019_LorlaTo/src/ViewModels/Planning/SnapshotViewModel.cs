@@ -329,7 +329,7 @@ namespace LorlaTo.ViewModels.Planning
             Prototype.Routers.Changed += Routers_Changed;
             UpdateIcon();
 
-            m_RouterListViewModel = new PredictiveAccessPointListViewModel { Snapshot = Prototype };
+            m_RouterListViewModel = new PredictiveAccessPointListViewModel(this);
         }
 
         public override void Dispose()
