@@ -206,12 +206,24 @@ namespace LorlaTo.ViewModels
         }
         
         /// <summary>
+        /// Tells whether the named setting is one of the range boundaries edited here (a
+        /// visualization's min/max or critical/acceptable value).
+        /// </summary>
+        public static Boolean IsRangeMinMaxPropertyName(String propertyName)
+        {
+            return propertyName != nameof(AppSettings.AccessPointDetectionProximity) && s_SettingsParameterValues.ContainsKey(propertyName);
+        }
+
+        /// <summary>
         /// Gets access point detection proximity value editor.
         /// </summary>
+        /// <param name="title">
+        /// The editor's title; the survey's caption when not given.
+        /// </param>
         /// <returns>
         /// Access point detection proximity value editor.
         /// </returns>
-        public static AppParameterValueEditor GetAccessPointDetectionProximityEditor()
+        public static AppParameterValueEditor GetAccessPointDetectionProximityEditor(String title = null)
         {
             // The fixed range for proximity comes from the parameter type. Both of its boundaries
             // are constants, so this editor has no paired setting.
@@ -227,7 +239,7 @@ namespace LorlaTo.ViewModels
 
             // Both inclusive flags are true, so the stored value may equal either end of the fixed
             // range.
-            return new AppParameterValueEditor(Resources.Strings.Doc.Survey_Text_AccessPointDetectionProximity, unitName,
+            return new AppParameterValueEditor(title ?? Resources.Strings.Doc.Survey_Text_AccessPointDetectionProximity, unitName,
                 minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, true, value);
         }
 

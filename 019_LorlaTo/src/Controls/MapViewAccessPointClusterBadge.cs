@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Media;
 using BaseFramework.Controls;
-using LorlaTo.Resources;
+using Strings = LorlaTo.Resources.Strings;
 
 namespace LorlaTo.Controls {
 /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using LorlaTo.Resources;
+using Strings = LorlaTo.Resources.Strings;
 using static LorlaTo.AppSettings;
 using static BaseFramework.ViewModels.Cmd;
 using BaseFramework.Exceptions;

@@ -83,9 +83,9 @@ namespace LorlaTo.Infrastructure.Preferences
 				var filepath = m_OpenFile(new DgFilter(Doc.FileFilter_SupportedFileTypes, "*.csv"));
 				if (filepath != null)
 				{
-					// Import expects a header row and tolerates missing quotes and escapes; export
-					// below writes no header.
-					var initModel = new CsvFormatOptionsViewModel(isHeaderVisible: true, isQuotationOptional: true, isEscapeOptional: true);
+					// The dialog is for import here and for export below; both offer the Auto and
+					// Custom formats.
+					var initModel = new CsvFormatOptionsViewModel(isImport: true, isAutoAvailable: true, isCustomAvailable: true);
 					if (m_ShowCsvFormatOptions(initModel))
 					{
 						try
@@ -113,7 +113,7 @@ namespace LorlaTo.Infrastructure.Preferences
 
 		public void ExportAliases(AliasStorage storage)
 		{
-			var initModel = new CsvFormatOptionsViewModel(isHeaderVisible: false, isQuotationOptional: true, isEscapeOptional: true);
+			var initModel = new CsvFormatOptionsViewModel(isImport: false, isAutoAvailable: true, isCustomAvailable: true);
 			// The default name carries a time stamp, for example "LorlaTo aliases 05-03-2024
 			// 14-07-09"; it avoids ':' so it stays a valid file name.
 			var filepath = m_SaveFile($"LorlaTo aliases {DateTime.Now:dd-MM-yyyy HH-mm-ss}", new DgFilter(Doc.FileFilter_SupportedFileTypes, "*.csv"));
