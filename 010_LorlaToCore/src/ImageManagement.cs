@@ -363,7 +363,7 @@ namespace LorlaTo.Core
         /// Argument errors throw. Write or encode failures return false and are logged only when
         /// debug is given. FileMode.Create overwrites any existing file.
         /// </summary>
-        public static bool SaveImage(BitmapSource image, string filepath, ImageFormat format, IDebug debug = null)
+        public static bool SaveImage(this BitmapSource image, string filepath, ImageFormat format, IDebug debug = null)
         {
             if (image == null) throw new ParameterException(nameof(image), image);
             if (filepath == null) throw new ParameterException(nameof(filepath), filepath);

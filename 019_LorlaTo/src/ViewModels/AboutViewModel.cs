@@ -69,9 +69,9 @@ namespace LorlaTo.ViewModels
             {
                 return m_License.Info.SubscriptionBillingPeriod switch
                 {
-                    BillingPeriod.Daily => Doc.Daily,
-                    BillingPeriod.Monthly => Doc.Monthly,
-                    BillingPeriod.Yearly => Doc.Yearly,
+                    BillingPeriod.Day => Doc.Daily,
+                    BillingPeriod.Month => Doc.Monthly,
+                    BillingPeriod.Year => Doc.Yearly,
                     _ => Doc.NoValue
                 };
             }
@@ -137,7 +137,7 @@ namespace LorlaTo.ViewModels
 
         public String UpgradeCommandName => m_License.CurrentLicenseType switch
         {
-            LicenseType.Enterprise or LicenseType.EnterpriseActivator => Doc.Button_VisitSite,
+            LicenseType.Enterprise or LicenseType.EnterpriseTechnician => Doc.Button_VisitSite,
             _ => Doc.Button_Upgrade
         };
 

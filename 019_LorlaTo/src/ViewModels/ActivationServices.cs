@@ -17,9 +17,9 @@ public static class ActivationServices
         var key = default(Key);
         var discount = false;
 
-        App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Important, "ActivationServices: Init.");
+        App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Error, "ActivationServices: Init.");
 
-        App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Important,
+        App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Error,
             "ActivationServices: Get key info from activation file of an old version app.");
         var legacyFilepath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Peldatro",
             "LorlaTo", "LorlaTo.act");
@@ -32,7 +32,7 @@ public static class ActivationServices
             discount |= legacyDiscount;
         }
 
-        App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Important,
+        App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Error,
             "ActivationServices: Get key info from activation file of the current version app.");
         var filepath = Path.Combine(App.GetSpecialDirectoryPath(SpecialDirectoryType.Root), "LorlaTo.act");
         var (nextKey, nextDiscount) = await GetKeyFromFile(filepath);
@@ -47,20 +47,20 @@ public static class ActivationServices
         // Stored activation runs first. The keys from the files are used only when it leaves no
         // license at all.
         await Activate();
-        if (App.KeyActivator.License.CurrentLicenseType == LicenseType.None)
+        if (App.KeyActivator.License.CurrentLicenseType == LicenseType.Unknown)
         {
             // The discount flag is set only when no license is active, so licensed users keep
             // whatever value it already had.
             s_IsPromoDiscountEnabled = discount;
             if (key != default)
             {
-                App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Important, "ActivationServices: Activate again.");
+                App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Error, "ActivationServices: Activate again.");
                 await App.KeyActivator.ActivateUsingKey(key);
                 // If the file key also finds no license, the default key is used so the app still
                 // ends up with a license state.
-                if (App.KeyActivator.License.Status == ActivationStatus.NoLicenseFound)
+                if (App.KeyActivator.License.Status == ActivationStatus.NotActivated)
                 {
-                    App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Important,
+                    App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Error,
                         "ActivationServices: Activate using default key.");
                     await App.KeyActivator.ActivateUsingKey(App.KeyActivator.DefaultKey);
                 }
@@ -103,7 +103,7 @@ public static class ActivationServices
     /// </summary>
     public static async Task Activate()
     {
-        App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Important, "ActivationServices: Activate.");
+        App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Error, "ActivationServices: Activate.");
         await App.KeyActivator.Activate();
         // A clock set backwards is checked before the grace period, and only one alert is shown
         // per start.
@@ -158,12 +158,12 @@ public static class ActivationServices
             }
             else
             {
-                if (App.KeyActivator.License.Status == ActivationStatus.NoLicenseFound)
+                if (App.KeyActivator.License.Status == ActivationStatus.NotActivated)
                 {
                     // The alert is shown before the fallback activation, so the user sees it even
                     // if the default key then activates.
                     App.Navigator.Alert(DgBox.GetActDemoOverErrorViewModel());
-                    App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Important,
+                    App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Error,
                         "ActivationServices: Activate using default key.");
                     await App.KeyActivator.ActivateUsingKey(App.KeyActivator.DefaultKey);
                 }
@@ -187,37 +187,37 @@ public static class ActivationServices
         {
             // This is reset each pass so an earlier retry choice cannot loop forever.
             again = false;
-            App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Important, "ActivationServices: Activate using key.");
+            App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Error, "ActivationServices: Activate using key.");
             var result = await App.KeyActivator.ActivateUsingKey(key);
             // The reset key skips analytics and error handling. The About window is shown and the
             // call counts as a success whatever the result.
             if (key != App.KeyActivator.ResetKey)
             {
-                App.Analytics.KeyActivationResult(result == ActivationResultCode.Success);
+                App.Analytics.KeyActivationResult(result == ActivationResultCode.Activated);
                 switch (result)
                 {
-                    case ActivationResultCode.Success:
+                    case ActivationResultCode.Activated:
                         HandleSuccess(App.KeyActivator.License.CurrentLicenseType);
                         success = true;
                         break;
-                    case ActivationResultCode.MaxHidsLimitHit:
+                    case ActivationResultCode.MaxHids:
                         HandleMaxHidsError();
                         break;
-                    case ActivationResultCode.NoInternetAccess:
+                    case ActivationResultCode.NoResponse:
                         // Both out values are written on every pass, so offline reflects only the
                         // last no-internet answer.
                         HandleNoInternetError(out again, out offline);
                         break;
-                    case ActivationResultCode.LicenseSubscriptionNotStarted:
+                    case ActivationResultCode.SubscriptionNotStarted:
                         HandleSubNotStartedError(App.KeyActivator.License.Info.SubscriptionStartTime);
                         break;
-                    case ActivationResultCode.LicenseSubscriptionPaused:
+                    case ActivationResultCode.SubscriptionPaused:
                         HandleSubPausedError();
                         break;
-                    case ActivationResultCode.LicenseSubscriptionPastDue:
+                    case ActivationResultCode.SubscriptionPastDue:
                         HandleSubPastDueError();
                         break;
-                    case ActivationResultCode.LicenseSubscriptionExpired:
+                    case ActivationResultCode.SubscriptionExpired:
                         HandleSubExpiredError();
                         break;
                     default:
@@ -227,7 +227,7 @@ public static class ActivationServices
             }
             else
             {
-                App.Navigator.Dialog<AboutWindow>(new AboutViewModel(App.KeyActivator.License));
+                App.Navigator.Dialog<AboutWindow>(new AboutViewModel(App.KeyActivator.License, App.Version, App.Navigator.Browse, App.Navigator.OpenActivation));
                 success = true;
             }
         } while (again);
@@ -235,7 +235,7 @@ public static class ActivationServices
         // The offline choice is handled after the loop ends. The dialog's result replaces success.
         if (offline)
         {
-            success = App.Navigator.Dialog<ActivationOfflineWindow>(new ActivationOfflineViewModel(key));
+            success = App.Navigator.Dialog<ActivationOfflineWindow>(new ActivationOfflineViewModel(key, App.IoC.GetOne<IActivationOfflineViewModelContext>()));
         }
 
         return success;
@@ -255,7 +255,7 @@ public static class ActivationServices
             // save-request error.
             try
             {
-                App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Important, "ActivationServices: Get request.");
+                App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Error, "ActivationServices: Get request.");
                 var data = await App.KeyActivator.GetRequest(key);
                 File.WriteAllText(filepath, data);
             }
@@ -279,30 +279,30 @@ public static class ActivationServices
         {
             // The read happens outside any try, so an unreadable file raises to the caller.
             var response = File.ReadAllBytes(filepath);
-            App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Important,
+            App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Error,
                 "ActivationServices: Activate using response.");
             var result = await App.KeyActivator.ActivateUsingResponse(response);
             // There is no no-internet case here, since a response file needs no connection.
             // Unknown results fall to the generic error.
             switch (result)
             {
-                case ActivationResultCode.Success:
+                case ActivationResultCode.Activated:
                     HandleSuccess(App.KeyActivator.License.CurrentLicenseType);
                     success = true;
                     break;
-                case ActivationResultCode.MaxHidsLimitHit:
+                case ActivationResultCode.MaxHids:
                     HandleMaxHidsError();
                     break;
-                case ActivationResultCode.LicenseSubscriptionNotStarted:
+                case ActivationResultCode.SubscriptionNotStarted:
                     HandleSubNotStartedError(App.KeyActivator.License.Info.SubscriptionStartTime);
                     break;
-                case ActivationResultCode.LicenseSubscriptionPaused:
+                case ActivationResultCode.SubscriptionPaused:
                     HandleSubPausedError();
                     break;
-                case ActivationResultCode.LicenseSubscriptionPastDue:
+                case ActivationResultCode.SubscriptionPastDue:
                     HandleSubPastDueError();
                     break;
-                case ActivationResultCode.LicenseSubscriptionExpired:
+                case ActivationResultCode.SubscriptionExpired:
                     HandleSubExpiredError();
                     break;
                 default:

@@ -31,8 +31,8 @@ namespace LorlaTo.ViewModels
             m_Description = type switch
             {
                 LicenseType.Home => Doc.Text_DescriptionHome,
-                LicenseType.Pro or LicenseType.Standalone => Doc.Text_DescriptionPro,
-                LicenseType.Enterprise or LicenseType.EnterpriseActivator => Doc.Text_DescriptionEnterprise,
+                LicenseType.Pro or LicenseType.ProTechnician => Doc.Text_DescriptionPro,
+                LicenseType.Enterprise or LicenseType.EnterpriseTechnician => Doc.Text_DescriptionEnterprise,
                 _ =>String.Empty
             };
             m_SeeMore = Doc.Text_SeeMore;

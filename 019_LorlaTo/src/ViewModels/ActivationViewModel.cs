@@ -126,7 +126,7 @@ namespace LorlaTo.ViewModels
 
         public String UpgradeCommandName => m_License.CurrentLicenseType switch
         {
-            LicenseType.Enterprise or LicenseType.EnterpriseActivator => Doc.Button_VisitSite,
+            LicenseType.Enterprise or LicenseType.EnterpriseTechnician => Doc.Button_VisitSite,
             _ => Doc.Button_Upgrade
         };
     }

@@ -437,9 +437,9 @@ namespace LorlaTo.ViewModels
 			// Channel and vendor parts start with no options; UpdateOptions fills them from the
 			// definer, which receives the part name as its key.
 			AppFilterRulePart part = new AppFilterRulePart(Doc.Band);
-			part.Options.Add(new AppFilterRulePartOption(@"2.4 " + Doc.GHz, BandType.Radio24));
-			part.Options.Add(new AppFilterRulePartOption(@"5 " + Doc.GHz, BandType.Radio5));
-			part.Options.Add(new AppFilterRulePartOption(@"6 " + Doc.GHz, BandType.Radio6));
+			part.Options.Add(new AppFilterRulePartOption(@"2.4 " + Doc.GHz, BandType.Band24));
+			part.Options.Add(new AppFilterRulePartOption(@"5 " + Doc.GHz, BandType.Band5));
+			part.Options.Add(new AppFilterRulePartOption(@"6 " + Doc.GHz, BandType.Band6));
 			m_Parts.Add(part);
 
 			part = new AppFilterRulePart(Doc.MenuItem_Rssi);
@@ -451,24 +451,26 @@ namespace LorlaTo.ViewModels
 			m_Parts.Add(part);
 
 			part = new AppFilterRulePart(Doc.MenuItem_SecurityTypes);
-			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Type_WEP), SecurityType.Type_WEP));
-			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Type_WPA1), SecurityType.Type_WPA1));
-			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Type_WPA2), SecurityType.Type_WPA2));
-			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Type_WPA3), SecurityType.Type_WPA3));
-			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Type_OWE), SecurityType.Type_OWE));
-			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Type_WAPI), SecurityType.Type_WAPI));
-			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Flag_ENT), SecurityType.Flag_ENT));
-			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Flag_PSK), SecurityType.Flag_PSK));
+			// The program's security types, in the order AppFilterExplorer saves their tags (open, wep,
+			// wpa, wpapsk, wpa2, wpa2psk, wpa3).
+			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Open), SecurityType.Open));
+			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Wep), SecurityType.Wep));
+			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.WpaEnterprise), SecurityType.WpaEnterprise));
+			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.WpaPersonal), SecurityType.WpaPersonal));
+			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Wpa2Enterprise), SecurityType.Wpa2Enterprise));
+			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Wpa2Personal), SecurityType.Wpa2Personal));
+			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Wpa3Enterprise), SecurityType.Wpa3Enterprise));
+			part.Options.Add(new AppFilterRulePartOption(SecurityTypeHelpers.Format(SecurityType.Wpa3Personal), SecurityType.Wpa3Personal));
 			m_Parts.Add(part);
 
 			part = new AppFilterRulePart(Doc.MenuItem_PhyTypes);
-			part.Options.Add(new AppFilterRulePartOption("a", PhyType.a));
-			part.Options.Add(new AppFilterRulePartOption("b", PhyType.b));
-			part.Options.Add(new AppFilterRulePartOption("g", PhyType.g));
-			part.Options.Add(new AppFilterRulePartOption("n", PhyType.n));
-			part.Options.Add(new AppFilterRulePartOption("ac", PhyType.ac));
-			part.Options.Add(new AppFilterRulePartOption("ax", PhyType.ax));
-			part.Options.Add(new AppFilterRulePartOption("be", PhyType.be));
+			part.Options.Add(new AppFilterRulePartOption("a", PhyType.A_Ofdm));
+			part.Options.Add(new AppFilterRulePartOption("b", PhyType.B_HrDsss));
+			part.Options.Add(new AppFilterRulePartOption("g", PhyType.G_Erp));
+			part.Options.Add(new AppFilterRulePartOption("n", PhyType.N_Ht));
+			part.Options.Add(new AppFilterRulePartOption("ac", PhyType.Ac_Vht));
+			part.Options.Add(new AppFilterRulePartOption("ax", PhyType.Ax_He));
+			part.Options.Add(new AppFilterRulePartOption("be", PhyType.Be_Eht));
 			m_Parts.Add(part);
 
 			part = new AppFilterRulePart(Doc.MenuItem_Channel);

@@ -75,7 +75,7 @@ namespace LorlaTo.ViewModels
                     break;
             }
 
-            return new GradientColorPicker(isReversed ? colors.Reverse().ToArray() : colors);
+            return new GradientColorPicker(isReversed ? Enumerable.Reverse(colors).ToArray() : colors);
         }
 
         /// <summary>

@@ -292,7 +292,7 @@ namespace LorlaTo.ViewModels
 					case CsvFormatEscapeCharacterType.Auto:
 						name = Doc.MenuItem_AutoFormat;
 						break;
-					case CsvFormatEscapeCharacterType.DoubleQuote:
+					case CsvFormatEscapeCharacterType.DoubleQuotes:
 						name = Doc.MenuItem_EscapeCharacterDoubleQuote;
 						break;
 					case CsvFormatEscapeCharacterType.SingleQuote:
@@ -389,7 +389,7 @@ namespace LorlaTo.ViewModels
 			m_ValueDelimiterTypeCurrent = CsvFormatValueDelimiterType.Comma;
 			m_CustomValueDelimiter = null;
 			
-			m_EscapeCharacterTypeCurrent = CsvFormatEscapeCharacterType.DoubleQuote;
+			m_EscapeCharacterTypeCurrent = CsvFormatEscapeCharacterType.DoubleQuotes;
 			m_CustomEscapeCharacter = null;
 			
 			// Only the three custom text fields are validated; the type properties are checked by

@@ -462,7 +462,7 @@ namespace LorlaTo.ViewModels
             // while there are some interactions in progress.
             switch (cutTool.CuttingToolTypeCurrent)
             {
-                case CuttingToolType.None:
+                case CuttingToolType.Hand:
                 {
                     // An index of -1 means nothing was hit. When the area was hit but no point
                     // was, only the area index is stored, which distinguishes the two menu cases.
@@ -497,8 +497,8 @@ namespace LorlaTo.ViewModels
                 }
                 // A right click during a move or a cut returns to the hand tool instead of opening
                 // a menu.
-                case CuttingToolType.MovePoint:
-                case CuttingToolType.Cutting:
+                case CuttingToolType.Polyline:
+                case CuttingToolType.Rect:
                     CuttingToolTypeCurrent = CuttingToolType.Hand;
                     break;
             }

@@ -359,7 +359,7 @@ namespace LorlaTo.ViewModels
                 }
 
                 // The name must also be unique within its scope, compared after trimming.
-                if (Constraints.Naming.IsLegal(DirtyName, Constraints.Naming.Rule.TrimmedNoEmptyCondensed) &&
+                if (Constraints.Naming.IsLegal(DirtyName, Constraints.Naming.Rule.Building) &&
                     m_Prototype.NameScope.IsLegal(m_Prototype, DirtyName.Trim()))
                 {
                     Name = DirtyName.Trim();
@@ -386,7 +386,7 @@ namespace LorlaTo.ViewModels
                     {
                         DirtyName = trimmedDirtyName;
                     }
-                    else if (Constraints.Naming.IsLegal(DirtyName, Constraints.Naming.Rule.TrimmedNoEmptyCondensed))
+                    else if (Constraints.Naming.IsLegal(DirtyName, Constraints.Naming.Rule.Building))
                     {
                         if (m_Prototype.NameScope.IsLegal(m_Prototype, DirtyName))
                         {
@@ -398,7 +398,7 @@ namespace LorlaTo.ViewModels
                             // OK accepts it, and anything else reverts to the current model name.
                             var revised = Constraints.Naming.Revise(DirtyName,
                                 m_Prototype.NameScope.GetIllegalStrings(m_Prototype), true, null, false,
-                                Constraints.Naming.Rule.TrimmedNoEmptyCondensed);
+                                Constraints.Naming.Rule.Building);
                             var result = App.Navigator.Alert(
                                 DgBox.GetNameAlreadyExistsErrorViewModel(revised));
                             if (result == DgBoxButtonResult.OK)
@@ -415,7 +415,7 @@ namespace LorlaTo.ViewModels
                     {
                         error = String.Format(Doc.Text_IllegalName,
                             Constraints.Naming.GetIllegalCharactersInString(Constraints.Naming.Rule
-                                .TrimmedNoEmptyCondensed));
+                                .Building));
                     }
 
                     break;

@@ -5,6 +5,7 @@ using BaseFramework.Extensions;
 using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
 using static LorlaTo.Base.Helpers.Constraints;
+using LorlaTo.Base.Helpers;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Resources.Strings;
 using LorlaTo.ViewModels.Planning;
@@ -99,13 +100,13 @@ namespace LorlaTo.ViewModels
 		/// The header unit follows AppSettings.IsMetric and is refreshed by
 		/// AppSettings_PropertyChanged when that setting flips.
 		/// </summary>
-		public string ThicknessPropertyHeader => string.Format(Doc.Text_OverlapThicknessProperty, DocHelper.GetLengthTypeTinyName(AppSettings.Default.IsMetric ? LengthType.Meters : LengthType.Feets));
+		public string ThicknessPropertyHeader => string.Format(Doc.Text_OverlapThicknessProperty, DocHelper.GetLengthTypeTinyName(AppSettings.Default.IsMetric ? LengthType.Meters : LengthType.Feet));
 
 		public double Thickness
 		{
 			// Storage is always in meters; the value shown is converted to the current unit and
 			// rounded to two decimals, so 0.3 m in imperial mode reads about 0.98.
-			get => Math.Round(LengthTypeHelpers.ConvertLength(m_Prototype.Thickness, LengthType.Meters, AppSettings.Default.IsMetric ? LengthType.Meters : LengthType.Feets), 2);
+			get => Math.Round(LengthTypeHelpers.ConvertLength(m_Prototype.Thickness, LengthType.Meters, AppSettings.Default.IsMetric ? LengthType.Meters : LengthType.Feet), 2);
 			set
 			{
 				if (value < 0.0)
@@ -115,7 +116,7 @@ namespace LorlaTo.ViewModels
 				// The input is converted back to meters and clamped to 0.1–3.0 m, so 20 ft (about
 				// 6.1 m) is stored as 3.0. No equality check is made, so every set marks the zone
 				// changed and invalidates the heatmap.
-				m_Prototype.Thickness = Math.Max(0.1, Math.Min(LengthTypeHelpers.ConvertLength(value, AppSettings.Default.IsMetric ? LengthType.Meters : LengthType.Feets, LengthType.Meters), 3.0));
+				m_Prototype.Thickness = Math.Max(0.1, Math.Min(LengthTypeHelpers.ConvertLength(value, AppSettings.Default.IsMetric ? LengthType.Meters : LengthType.Feet, LengthType.Meters), 3.0));
 				m_Prototype.Parent.MarkAsChanged(DateTime.UtcNow);
 				m_Prototype.Parent.InvalidateHeatmap();
 			}
@@ -141,9 +142,9 @@ namespace LorlaTo.ViewModels
 		public string MaterialName => Painter.GetMaterialName(Material);
 
 		/// <summary>
-		/// Uses the cubic unit for absorption, unlike the thickness header.
+		/// Uses the same unit as the thickness header (LengthType has no cubic unit).
 		/// </summary>
-		public string AbsorptionPropertyHeader => string.Format(Doc.Text_OverlapAbsorptionProperty, DocHelper.GetLengthTypeTinyName(AppSettings.Default.IsMetric ? LengthType.Meters : LengthType.Feets3));
+		public string AbsorptionPropertyHeader => string.Format(Doc.Text_OverlapAbsorptionProperty, DocHelper.GetLengthTypeTinyName(AppSettings.Default.IsMetric ? LengthType.Meters : LengthType.Feet));
 
 		public bool IsSelected
 		{
@@ -211,10 +212,10 @@ namespace LorlaTo.ViewModels
 			string result = null;
 			if (name == nameof(DirtyName))
 			{
-				if (Constraints.Naming.IsLegal(DirtyName, Constraints.Naming.Rule.ShortEmail))
+				if (Constraints.Naming.IsLegal(DirtyName, Constraints.Naming.Rule.Common))
 					Name = DirtyName;
 				else
-					result = string.Format(Doc.Text_IllegalName, Constraints.Naming.GetIllegalCharactersInString(Constraints.Naming.Rule.ShortEmail));
+					result = string.Format(Doc.Text_IllegalName, Constraints.Naming.GetIllegalCharactersInString(Constraints.Naming.Rule.Common));
 			}
 			return result;
 		}

@@ -6,6 +6,7 @@ using BaseFramework.Exceptions;
 using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
 using static LorlaTo.Base.Helpers.Constraints;
+using LorlaTo.Base.Helpers;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Resources.Strings;
 
@@ -316,7 +317,7 @@ namespace LorlaTo.ViewModels
 																				Description = DirtyDescription;
 																// Name legality is checked before uniqueness; the
 																// uniqueness check uses the trimmed text.
-																if (Constraints.Naming.IsLegal(DirtyName, Constraints.Naming.Rule.Standard) && m_Prototype.NameScope.IsLegal(m_Prototype.Card, DirtyName.Trim()))
+																if (Constraints.Naming.IsLegal(DirtyName, Constraints.Naming.Rule.Project) && m_Prototype.NameScope.IsLegal(m_Prototype.Card, DirtyName.Trim()))
 																				Name = DirtyName.Trim();
 																foreach (DetailsBuildingViewModel building in m_Buildings)
 																				building.CommitPendingEdits();
@@ -353,7 +354,7 @@ namespace LorlaTo.ViewModels
 																								{
 																												DirtyName = text;
 																								}
-																								else if (Constraints.Naming.IsLegal(DirtyName, Constraints.Naming.Rule.Standard))
+																								else if (Constraints.Naming.IsLegal(DirtyName, Constraints.Naming.Rule.Project))
 																								{
 																												if (!m_Prototype.NameScope.IsLegal(m_Prototype.Card, DirtyName))
 																												{
@@ -361,7 +362,7 @@ namespace LorlaTo.ViewModels
 																																// already taken in NameScope. The user then accepts
 																																// the suggestion or gets the stored Name back, and
 																																// either assignment triggers validation again.
-																																string revisedName = Constraints.Naming.Revise(DirtyName, m_Prototype.NameScope.GetIllegalStrings(m_Prototype.Card), true, null, false, Constraints.Naming.Rule.Standard);
+																																string revisedName = Constraints.Naming.Revise(DirtyName, m_Prototype.NameScope.GetIllegalStrings(m_Prototype.Card), true, null, false, Constraints.Naming.Rule.Project);
 																																if (App.Navigator.Alert(DgBox.GetNameAlreadyExistsErrorViewModel(revisedName)) == DgBoxButtonResult.Yes)
 																																				DirtyName = revisedName;
 																																else
@@ -374,7 +375,7 @@ namespace LorlaTo.ViewModels
 																								}
 																								else
 																								{
-																												result = string.Format(Doc.Text_IllegalName, Constraints.Naming.GetIllegalCharactersInString(Constraints.Naming.Rule.Standard));
+																												result = string.Format(Doc.Text_IllegalName, Constraints.Naming.GetIllegalCharactersInString(Constraints.Naming.Rule.Project));
 																								}
 																								break;
 																				}

@@ -310,7 +310,7 @@ namespace LorlaTo.ViewModels
             {
                 // Each branch writes back to renVM.Name, which may raise Renamed again; the next
                 // pass then meets an already legal name.
-                string legalName = Base.Helpers.Constraints.Naming.GetLegalFrom(renVM.Name, Base.Helpers.Constraints.Naming.Rule.FileName);
+                string legalName = Base.Helpers.Constraints.Naming.GetLegalFrom(renVM.Name, Base.Helpers.Constraints.Naming.Rule.Project);
                 if (legalName != renVM.Name)
                 {
                     renVM.Name = legalName;
@@ -329,7 +329,7 @@ namespace LorlaTo.ViewModels
                     }
                     else
                     {
-                        string revisedName = Base.Helpers.Constraints.Naming.Revise(renVM.Name, m_NameScope.GetIllegalStrings(m_Prototype), true, null, false, Base.Helpers.Constraints.Naming.Rule.FileName);
+                        string revisedName = Base.Helpers.Constraints.Naming.Revise(renVM.Name, m_NameScope.GetIllegalStrings(m_Prototype), true, null, false, Base.Helpers.Constraints.Naming.Rule.Project);
                         // Accepting the alert uses the suggested unique name, which comes back
                         // through Renamed and is then saved; declining restores the current name.
                         renVM.Name = App.Navigator.Alert(DgBox.GetNameAlreadyExistsErrorViewModel(revisedName)) == BaseFramework.ViewModels.DgBoxButtonResult.First ? revisedName : Prototype.Name; // Revert to the original name.

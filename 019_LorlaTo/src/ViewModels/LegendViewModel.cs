@@ -249,7 +249,7 @@ namespace LorlaTo.ViewModels
         public LegendViewModel(AppearanceType appearance, Func<VisualizationType, Func<(double, double)?>> actualRangeResolver = null)
         {
             // Only Real and Virtual map to a visualization type setting.
-            if (appearance != AppearanceType.Real && appearance != AppearanceType.Virtual)
+            if (appearance != AppearanceType.Survey && appearance != AppearanceType.Planning)
             {
                 throw new ParameterException(nameof(appearance), appearance);
             }
@@ -325,9 +325,9 @@ namespace LorlaTo.ViewModels
 
             switch (appearance)
             {
-                case AppearanceType.Real:
+                case AppearanceType.Survey:
                     return settings.SurveyVisualizationTypeCurrent;
-                case AppearanceType.Virtual:
+                case AppearanceType.Planning:
                     return settings.PredictiveVisualizationTypeCurrent;
                 default:
                     throw new ParameterException(nameof(appearance), appearance);
@@ -407,16 +407,13 @@ namespace LorlaTo.ViewModels
                     break;
                 // Categorical and troubleshooting types have no numeric scale, so the range is set
                 // to the whole double span.
-                case VisualizationType.Quantity:
-                case VisualizationType.Band:
-                case VisualizationType.Phy:
-                case VisualizationType.TroubleshootingRssi:
-                case VisualizationType.TroubleshootingNoise:
-                case VisualizationType.TroubleshootingSnr:
-                case VisualizationType.TroubleshootingSir:
-                case VisualizationType.TroubleshootingLinkQuality:
-                case VisualizationType.TroubleshootingMaxNominalRate:
-                case VisualizationType.TroubleshootingRateAtUserTarget:
+                case VisualizationType.AccessPointQuantityCoverage:
+                case VisualizationType.BandCoverage:
+                case VisualizationType.PhyCoverage:
+                case VisualizationType.LowRssi:
+                case VisualizationType.HighNoise:
+                case VisualizationType.LowSnr:
+                case VisualizationType.LowSir:
                     Begin = double.MinValue;
                     End = double.MaxValue;
                     break;
@@ -504,25 +501,22 @@ namespace LorlaTo.ViewModels
                     // troubleshooting labels.
                     width = 30;
                     break;
-                case VisualizationType.Quantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     sectors = BasePainter.GetAccessPointQuantityLegendSectors();
                     width = 30;
                     break;
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     sectors = BasePainter.GetBandLegendSectors();
                     width = 60;
                     break;
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     sectors = BasePainter.GetPhyLegendSectors();
                     width = 30;
                     break;
-                case VisualizationType.TroubleshootingRssi:
-                case VisualizationType.TroubleshootingNoise:
-                case VisualizationType.TroubleshootingSnr:
-                case VisualizationType.TroubleshootingSir:
-                case VisualizationType.TroubleshootingLinkQuality:
-                case VisualizationType.TroubleshootingMaxNominalRate:
-                case VisualizationType.TroubleshootingRateAtUserTarget:
+                case VisualizationType.LowRssi:
+                case VisualizationType.HighNoise:
+                case VisualizationType.LowSnr:
+                case VisualizationType.LowSir:
                     sectors = BasePainter.GetTroubleshootingLegendSectors();
                     width = 60;
                     break;
@@ -549,7 +543,7 @@ namespace LorlaTo.ViewModels
                 {
                     case nameof(AppSettings.SurveyVisualizationTypeCurrent):
                         {
-                            if (m_Appearance == AppearanceType.Real)
+                            if (m_Appearance == AppearanceType.Survey)
                             {
                                 UpdateIsContinuous(type);
                                 UpdateBeginEnd(settings, type);
@@ -560,7 +554,7 @@ namespace LorlaTo.ViewModels
                         break;
                     case nameof(AppSettings.PredictiveVisualizationTypeCurrent):
                         {
-                            if (m_Appearance == AppearanceType.Virtual)
+                            if (m_Appearance == AppearanceType.Planning)
                             {
                                 UpdateIsContinuous(type);
                                 UpdateBeginEnd(settings, type);
@@ -700,7 +694,7 @@ namespace LorlaTo.ViewModels
                     // rebuilt completely for Virtual only.
                     case nameof(AppSettings.IsRaysMethodEnabled):
                         {
-                            if (m_Appearance == AppearanceType.Virtual)
+                            if (m_Appearance == AppearanceType.Planning)
                             {
                                 UpdateIsContinuous(type);
                                 UpdateBeginEnd(settings, type);

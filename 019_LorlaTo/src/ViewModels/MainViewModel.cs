@@ -164,8 +164,8 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand OpenProjectDetailsCommand => Cmd.Create
             (
-                execute: () => OpenProjectDetails(),
-                canExecute: () =>
+                operation: () => OpenProjectDetails(),
+                condition: () =>
                 {
                     var viewModel = GetMainPageViewModel(AppSettings.Default.AppearanceTypeCurrent);
                     return viewModel.IsProjectSupportEnabled && viewModel.HasLoadedProject && viewModel.CanOpenProjectDetails;
@@ -177,14 +177,14 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand CreateProjectCommand => Cmd.Create
             (
-                execute: () =>
+                operation: () =>
                 {
                     if (GetMainPageViewModel(AppSettings.Default.AppearanceTypeCurrent).CloseProject())
                     {
                         CreateProject();
                     }
                 },
-                canExecute: () => GetMainPageViewModel(AppSettings.Default.AppearanceTypeCurrent).IsProjectSupportEnabled
+                condition: () => GetMainPageViewModel(AppSettings.Default.AppearanceTypeCurrent).IsProjectSupportEnabled
             );
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand ImportProjectCommand => Cmd.Create
             (
-                execute: () => ImportProject()
+                operation: () => ImportProject()
             );
 
         /// <summary>
@@ -200,8 +200,8 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand SaveProjectCommand => Cmd.Create
             (
-                execute: () => SaveProject(),
-                canExecute: () =>
+                operation: () => SaveProject(),
+                condition: () =>
                 {
                     var viewModel = GetMainPageViewModel(AppSettings.Default.AppearanceTypeCurrent);
                     return viewModel.IsProjectSupportEnabled && viewModel.HasLoadedProject && viewModel.CanSaveProject;
@@ -213,8 +213,8 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand ExportProjectCommand => Cmd.Create
             (
-                execute: () => ExportProject(),
-                canExecute: () =>
+                operation: () => ExportProject(),
+                condition: () =>
                 {
                     var viewModel = GetMainPageViewModel(AppSettings.Default.AppearanceTypeCurrent);
                     return viewModel.IsProjectSupportEnabled && viewModel.HasLoadedProject && viewModel.CanExportProject;
@@ -226,8 +226,8 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand ExportMapCommand => Cmd.Create
             (
-                execute: () => ExportMap(),
-                canExecute: () => GetMainPageViewModel(AppSettings.Default.AppearanceTypeCurrent).CanExportMap
+                operation: () => ExportMap(),
+                condition: () => GetMainPageViewModel(AppSettings.Default.AppearanceTypeCurrent).CanExportMap
             );
 
         /// <summary>
@@ -235,8 +235,8 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand ExportReportCommand => Cmd.Create
             (
-                execute: () => ExportReport(),
-                canExecute: () =>
+                operation: () => ExportReport(),
+                condition: () =>
                 {
                     var viewModel = GetMainPageViewModel(AppSettings.Default.AppearanceTypeCurrent);
                     return viewModel.IsProjectSupportEnabled && viewModel.HasLoadedProject && viewModel.CanExportReport;
@@ -248,8 +248,8 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand CloseProjectCommand => Cmd.Create
             (
-                execute: () => CloseProject(),
-                canExecute: () =>
+                operation: () => CloseProject(),
+                condition: () =>
                 {
                     var viewModel = GetMainPageViewModel(AppSettings.Default.AppearanceTypeCurrent);
                     return viewModel.IsProjectSupportEnabled && viewModel.HasLoadedProject;
@@ -261,7 +261,7 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand OpenPreferencesWindowCommand => Cmd.Create
             (
-                execute: () => App.Navigator.OpenPreferences()
+                operation: () => App.Navigator.OpenPreferences()
             );
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand OpenActivationWindowCommand => Cmd.Create
             (
-                execute: () => App.Navigator.OpenActivation(App.KeyActivator.License)
+                operation: () => App.Navigator.OpenActivation(App.KeyActivator.License)
             );
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand OpenAboutWindowCommand => Cmd.Create
             (
-                execute: () => App.Navigator.OpenAbout(App.KeyActivator.License)
+                operation: () => App.Navigator.OpenAbout(App.KeyActivator.License)
             );
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace LorlaTo.ViewModels
 
                 return Cmd.Create
                     (
-                        execute: Do
+                        operation: Do
                     );
             }
         }
@@ -301,7 +301,7 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand OpenReporterWindowCommand => Cmd.Create
             (
-                execute: () => App.Navigator.Report(Report.CreateFeedbackReport(App.Version))
+                operation: () => App.Navigator.Report(Report.CreateFeedbackReport(App.Version))
             );
 
         /// <summary>
@@ -309,7 +309,7 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand ExitCommand => Cmd.Create
             (
-                execute: () =>
+                operation: () =>
                 {
                     // Shutdown happens only after the project closes, so a cancelled save prompt
                     // keeps the app running.
@@ -338,12 +338,12 @@ namespace LorlaTo.ViewModels
         /// <summary>
         /// Gets command that hide hint "PageSelector".
         /// </summary>
-        public ICommand HideHintPageSelectorCommand => Cmd.Create(execute: () => AppSettings.Default.IsHintPageSelectorVisible = false);
+        public ICommand HideHintPageSelectorCommand => Cmd.Create(operation: () => AppSettings.Default.IsHintPageSelectorVisible = false);
 
         /// <summary>
         /// Gets command that toggle hint "PageSelector".
         /// </summary>
-        public ICommand ToggleHintPageSelectorCommand => Cmd.Create(execute: () => AppSettings.Default.IsHintPageSelectorVisible = !AppSettings.Default.IsHintPageSelectorVisible);
+        public ICommand ToggleHintPageSelectorCommand => Cmd.Create(operation: () => AppSettings.Default.IsHintPageSelectorVisible = !AppSettings.Default.IsHintPageSelectorVisible);
 
         /// <summary>
         /// Gets string of command that toggle hint "PageSelector".

@@ -33,7 +33,7 @@ namespace LorlaTo.ViewModels {
 		private readonly License m_License;
 		private readonly Feature m_Feature;
 		/// <summary>
-		/// Records which button closed the window; OnClosed reports it. It stays WindowClosed when
+		/// Records which button closed the window; OnClosed reports it. It stays Close when
 		/// the window is shut without a button.
 		/// </summary>
 		private PromoResult m_PromoResult;
@@ -110,7 +110,7 @@ namespace LorlaTo.ViewModels {
 					window => {
 						// The result is set before Close, so the value reported on close reflects
 						// the button pressed.
-						m_PromoResult = PromoResult.WindowClosed;
+						m_PromoResult = PromoResult.Close;
 						window?.Close();
 					},
 					null // always executable
@@ -122,7 +122,7 @@ namespace LorlaTo.ViewModels {
 			get {
 				return Cmd.Create<Window>(
 					window => {
-						m_PromoResult = PromoResult.UserEnterActivationKey;
+						m_PromoResult = PromoResult.OnKeyEnter;
 						window?.Close();
 						// The activation view opens only after the promo window has closed.
 						App.Navigator.OpenActivation(m_License);
@@ -138,7 +138,7 @@ namespace LorlaTo.ViewModels {
 			get {
 				return Cmd.Create<Window>(
 					window => {
-						m_PromoResult = PromoResult.UserGetLicense;
+						m_PromoResult = PromoResult.OnWebSite;
 						window?.Close();
 						// Discount builds use a fixed promo link; other builds take the link from
 						// the licence.
@@ -161,10 +161,10 @@ namespace LorlaTo.ViewModels {
 			m_IsPromoDiscountEnabled = discount;
 			m_License = license;
 			m_Feature = feature;
-			m_PromoResult = PromoResult.WindowClosed;
-			// IsByReason is false only for FeatureType.None, where the promo is shown without a
+			m_PromoResult = PromoResult.Close;
+			// IsByReason is false only for FeatureType.Unknown, where the promo is shown without a
 			// specific blocked feature.
-			m_IsByReason = feature.Type != FeatureType.None;
+			m_IsByReason = feature.Type != FeatureType.Unknown;
 			// An Enterprise current licence switches every header, description, icon and button to
 			// the Enterprise variants.
 			m_IsEnterpriseUpgrade = license.CurrentLicenseType == LorlaTo.Base.Enums.LicenseType.Enterprise;
@@ -183,98 +183,98 @@ namespace LorlaTo.ViewModels {
 
 			// set description
 			switch (feature.Type) {
-				case FeatureType.None:
+				case FeatureType.Unknown:
 					m_Description = BaseStrings.Text_PromoForUnknown;
 					break;
 
-				case FeatureType.InspectorExporting:
+				case FeatureType.InspectorExport:
 					m_Description = BaseStrings.Text_PromoForInspectorExport;
 					break;
 
-				case FeatureType.ProjectExporting:
-				case FeatureType.ProjectExportingDoc:
+				case FeatureType.SurveyDataExport:
+				case FeatureType.PredictiveDataExport:
 					// Export features must carry a (bool, ProjectExportingType) tuple in Tag; any
-					// other Tag throws. Only ProjectExportingType.All gets the advanced export
+					// other Tag throws. Only ProjectExportingType.Advanced gets the advanced export
 					// text.
 					if (feature.Tag is (bool _, ProjectExportingType exportingType)) {
-						m_Description = exportingType == ProjectExportingType.All ? BaseStrings.Text_PromoForAdvancedExport : BaseStrings.Text_PromoForDataExport;
+						m_Description = exportingType == ProjectExportingType.Advanced ? BaseStrings.Text_PromoForAdvancedExport : BaseStrings.Text_PromoForDataExport;
 						break;
 					}
 					throw new ParameterException(nameof(feature), feature);
 
-				case FeatureType.AutomaticScanSupport:
-				case FeatureType.ManualScanSupport:
-				case FeatureType.ActiveSurveySupport:
-				case FeatureType.PassiveSurveySupport:
+				case FeatureType.SurveyProjectCreation:
+				case FeatureType.SurveyProjectView:
+				case FeatureType.SurveyZoneEdit:
+				case FeatureType.SurveySnapshotEdit:
 					m_Description = BaseStrings.Text_PromoForSurvey;
 					break;
 
-				case FeatureType.MaxZones:
-				case FeatureType.MaxZonesForPassiveSurvey:
+				case FeatureType.SurveyZoneCreation:
+				case FeatureType.PredictiveZoneCreation:
 					m_Description = m_IsEnterpriseUpgrade ? BaseStrings.Text_PromoEnterpriseForMaxZones : BaseStrings.Text_PromoForMaxZones;
 					break;
 
-				case FeatureType.MaxSnapshots:
-				case FeatureType.MaxSnapshotsForPassiveSurvey:
+				case FeatureType.SurveySnapshotCreation:
+				case FeatureType.PredictiveSnapshotCreation:
 					m_Description = m_IsEnterpriseUpgrade ? BaseStrings.Text_PromoEnterpriseForMaxSnapshots : BaseStrings.Text_PromoForMaxSnapshots;
 					break;
 
-				case FeatureType.MaxMergeSnapshot:
+				case FeatureType.SurveyMergedSnapshotCreation:
 					m_Description = BaseStrings.Text_PromoForMergeSnapshots;
 					break;
 
-				case FeatureType.MaxDataPoints:
+				case FeatureType.SurveyDataPointCreation:
 					m_Description = m_IsEnterpriseUpgrade ? BaseStrings.Text_PromoEnterpriseForMaxDataPoints : BaseStrings.Text_PromoForMaxDataPoints;
 					break;
 
-				case FeatureType.ActualActivity:
+				case FeatureType.SurveyActiveScan:
 					m_Description = BaseStrings.Text_PromoForActiveScan;
 					break;
 
-				case FeatureType.DetailedHeatmap:
+				case FeatureType.SurveyVisualizationView:
 					m_Description = BaseStrings.Text_PromoForVisualization;
 					break;
 
-				case FeatureType.MaxAccessPoints:
+				case FeatureType.SurveyAccessPointCheck:
 					m_Description = BaseStrings.Text_PromoForMaxAccessPoints;
 					break;
 
-				case FeatureType.NetworkGrouping:
+				case FeatureType.SurveyAccessPointGroupingEdit:
 					m_Description = BaseStrings.Text_PromoForNetworkGrouping;
 					break;
 
-				case FeatureType.AddMeasurementPoints:
+				case FeatureType.SurveyDataPointDetailedMarkersUsage:
 					m_Description = BaseStrings.Text_PromoForDetailedDataPointMarkers;
 					break;
 
-				case FeatureType.MaxProjectsForMerge:
-				case FeatureType.MaxProjectsForMergeDoc:
+				case FeatureType.SurveyProjectCombination:
+				case FeatureType.PredictiveProjectCombination:
 					m_Description = BaseStrings.Text_PromoForMergeProjects;
 					break;
 
-				case FeatureType.Predictive:
-				case FeatureType.PredictiveDoc:
-				case FeatureType.PredictiveInProjectAccess:
-				case FeatureType.PredictiveInBuildingAccess:
+				case FeatureType.PredictiveProjectCreation:
+				case FeatureType.PredictiveProjectView:
+				case FeatureType.PredictiveZoneEdit:
+				case FeatureType.PredictiveSnapshotEdit:
 					m_Description = BaseStrings.Text_PromoForPredictive;
 					break;
 
-				case FeatureType.MaxRouters:
+				case FeatureType.PredictiveRouterCreation:
 					m_Description = BaseStrings.Text_PromoForMaxRouters;
 					break;
 
-				case FeatureType.ScanHiddenNetworks:
+				case FeatureType.HiddenNetworksDetection:
 					m_Description = BaseStrings.Text_PromoForScanHidden;
 					break;
 
-				case FeatureType.Aliases:
-				case FeatureType.AliasesDoc:
-				case FeatureType.AliasesInProjectAccess:
+				case FeatureType.AliasCreation:
+				case FeatureType.PredictiveProjectAliasCreation:
+				case FeatureType.SurveyProjectAliasCreation:
 					m_Description = BaseStrings.Text_PromoForAliases;
 					break;
 
-				case FeatureType.Undefined:
-				case FeatureType.UnlimitedVersion:
+				case FeatureType.SurveyDataPointRadiusEdit:
+				case FeatureType.SettingsShare:
 					m_Description = BaseStrings.Text_PromoForOtherFeatures;
 					break;
 

@@ -29,7 +29,7 @@ namespace LorlaTo.ViewModels
             set
             {
                 if (!Enum.IsDefined(typeof(PrefsActiveScanType), value)) {
-                    throw new PropertyAssignmentException(value, nameof(TypeCurrent));
+                    throw new BaseFramework.Exceptions.PropertyAssignmentException(value, nameof(TypeCurrent));
                 }
 
                 if (this.m_TypeCurrent != value) {

@@ -263,7 +263,7 @@ namespace LorlaTo.ViewModels
             }
             m_IsDisposed = false;
 
-            m_VisualizationTypeCurrent = VisualizationType.SignalLevel;
+            m_VisualizationTypeCurrent = VisualizationType.Rssi;
             m_RequestVisualization = requestVisualization;
 
             m_AccessPointDetectionProximityEditor = AppParameterValueEditors.GetAccessPointDetectionProximityEditor(

@@ -177,7 +177,7 @@ namespace LorlaTo.ViewModels
             {
                 // Illegal characters are stripped first; setting the cleaned name is expected to
                 // raise Renamed again and rerun these checks on it.
-                string legalName = Base.Helpers.Constraints.Naming.GetLegalFrom(viewModel.Name, Base.Helpers.Constraints.Naming.Rule.Name);
+                string legalName = Base.Helpers.Constraints.Naming.GetLegalFrom(viewModel.Name, Base.Helpers.Constraints.Naming.Rule.Project);
                 if (!Base.Helpers.Constraints.Naming.IsEquals(viewModel.Name, legalName))
                 {
                     viewModel.Name = legalName;
@@ -193,7 +193,7 @@ namespace LorlaTo.ViewModels
 
                 // Revision against names already used in the same scope; a difference means the
                 // typed name clashes with another one.
-                string reviseName = Base.Helpers.Constraints.Naming.Revise(viewModel.Name, m_Prototype.NameScope.GetIllegalStrings(m_Prototype.Card), true, null, false, Base.Helpers.Constraints.Naming.Rule.Name);
+                string reviseName = Base.Helpers.Constraints.Naming.Revise(viewModel.Name, m_Prototype.NameScope.GetIllegalStrings(m_Prototype.Card), true, null, false, Base.Helpers.Constraints.Naming.Rule.Project);
                 if (!Base.Helpers.Constraints.Naming.IsEquals(viewModel.Name, reviseName))
                 {
                     var viewModelAlert = DgBox.GetNameAlreadyExistsErrorViewModel(reviseName);

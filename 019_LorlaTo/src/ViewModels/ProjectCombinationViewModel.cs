@@ -7,6 +7,7 @@ using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Projects;
 using LorlaTo.Models;
 using LorlaTo.Resources.Strings;
+using Strings = LorlaTo.Resources.Strings;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -198,7 +199,7 @@ namespace LorlaTo.ViewModels
                         true,
                         null,
                         false,
-                        Naming.Rule.ProjectsTabOther);
+                        Naming.Rule.Project);
 
             m_IllegalNames = new List<String>(illegalNames);
             m_Buildings = new ObservableCollection<ProjectCombinationBuildingElementViewModel>(buildings);
@@ -240,9 +241,9 @@ namespace LorlaTo.ViewModels
 
             if (name == nameof(Name))
             {
-                if (!Naming.IsLegal(m_Name, Naming.Rule.ProjectsTabOther))
+                if (!Naming.IsLegal(m_Name, Naming.Rule.Project))
                 {
-                    error = String.Format(Strings.Doc.Text_IllegalName, Naming.GetIllegalCharactersInString(Naming.Rule.ProjectsTabOther));
+                    error = String.Format(Strings.Doc.Text_IllegalName, Naming.GetIllegalCharactersInString(Naming.Rule.Project));
                 }
             }
 
@@ -304,7 +305,7 @@ namespace LorlaTo.ViewModels
             }
             else
             {
-                var newName = Naming.Revise(m_Name, m_IllegalNames, true, null, false, Naming.Rule.ProjectsTabOther);
+                var newName = Naming.Revise(m_Name, m_IllegalNames, true, null, false, Naming.Rule.Project);
                 // The user either accepts the proposed unique name or cancels. Cancelling leaves
                 // the name unchanged and blocks the merge.
                 if (App.Navigator.Alert(DgBox.GetNameAlreadyExistsErrorViewModel(newName)) == DgBoxButtonResult.Ok)
@@ -337,7 +338,7 @@ namespace LorlaTo.ViewModels
                 {
                     // Building names are revised in row order against the names already taken. If
                     // two checked buildings share a name, the later one gets the revised name.
-                    building.BuildingNewName = Naming.Revise(building.BuildingCurrentName, buildingsNames, true, null, false, Naming.Rule.ProjectDialog);
+                    building.BuildingNewName = Naming.Revise(building.BuildingCurrentName, buildingsNames, true, null, false, Naming.Rule.Building);
                     buildingsNames.Add(building.BuildingNewName);
                 }
 
@@ -350,7 +351,7 @@ namespace LorlaTo.ViewModels
                             // Only visible zones take part in de-duplication. Zones folded into
                             // another zone keep their own name, since they do not appear in the
                             // result.
-                            element.DisplayNewName = Naming.Revise(element.ZoneName, zoneNames, true, null, false, Naming.Rule.SurveyScreen);
+                            element.DisplayNewName = Naming.Revise(element.ZoneName, zoneNames, true, null, false, Naming.Rule.Zone);
                             zoneNames.Add(element.DisplayNewName);
                         }
                         else

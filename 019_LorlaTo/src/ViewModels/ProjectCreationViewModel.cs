@@ -203,10 +203,10 @@ namespace LorlaTo.ViewModels
                                     string.Format(Doc.Text_ImageLoadingProgress,
                                         Path.GetFileName(imageFilePath)),
                                     string.Empty,
-                                    cancel: true,
-                                    tokenSource: null,
-                                    processor: new Func<string, (OpeningImageErrorType, MapSource, MapScale)>(OpenImage),
-                                    args: new object[] { imageFilePath });
+                                    indeterminate: true,
+                                    cts: null,
+                                    operation: new Func<string, (OpeningImageErrorType, MapSource, MapScale)>(OpenImage),
+                                    arguments: new object[] { imageFilePath });
 
                                 if (load.IsOperationCancelled)
                                     break;

@@ -71,17 +71,17 @@ namespace LorlaTo.ViewModels
                     break;
                 // Coverage types ignore actualRange entirely and always report the single
                 // configured minimum as a Good level.
-                case VisualizationType.CoverageByAps:
+                case VisualizationType.AccessPointQuantityCoverage:
                     {
                         list.Add(new Property(Doc.Report_AccessPointQuantityCoverageLevel, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapAccessPointQuantityMin), PropertyType.Good));
                     }
                     break;
-                case VisualizationType.CoverageByBand:
+                case VisualizationType.BandCoverage:
                     {
                         list.Add(new Property(Doc.Report_BandCoverageLevel, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapBandMin), PropertyType.Good));
                     }
                     break;
-                case VisualizationType.CoverageByPhy:
+                case VisualizationType.PhyCoverage:
                     {
                         list.Add(new Property(Doc.Report_PhyCoverageLevel, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapPhyMin), PropertyType.Good));
                     }
@@ -138,13 +138,13 @@ namespace LorlaTo.ViewModels
                     break;
                 // Critical-zone types never use actualRange. They list the configured critical
                 // level as Bad first, then the acceptable level as Good.
-                case VisualizationType.SnrCriticalZones:
+                case VisualizationType.LowSnr:
                     {
                         list.Add(new Property(Doc.Report_SnrCritical, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowSnrCritical), PropertyType.Bad));
                         list.Add(new Property(Doc.Report_SnrAcceptable, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowSnrAcceptable), PropertyType.Good));
                     }
                     break;
-                case VisualizationType.RssiCriticalZones:
+                case VisualizationType.LowRssi:
                     {
                         list.Add(new Property(Doc.Report_RssiCritical, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowRssiCritical), PropertyType.Bad));
                         list.Add(new Property(Doc.Report_RssiAcceptable, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowRssiAcceptable), PropertyType.Good));
@@ -152,31 +152,31 @@ namespace LorlaTo.ViewModels
                     break;
                 // Noise zones read the High settings while the other zone types read the Low
                 // settings, because for noise it is the high values that are critical.
-                case VisualizationType.NoiseCriticalZones:
+                case VisualizationType.HighNoise:
                     {
                         list.Add(new Property(Doc.Report_NoiseCritical, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapHighNoiseCritical), PropertyType.Bad));
                         list.Add(new Property(Doc.Report_NoiseAcceptable, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapHighNoiseAcceptable), PropertyType.Good));
                     }
                     break;
-                case VisualizationType.SirCriticalZones:
+                case VisualizationType.LowSir:
                     {
                         list.Add(new Property(Doc.Report_SirCritical, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowSirCritical), PropertyType.Bad));
                         list.Add(new Property(Doc.Report_SirAcceptable, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowSirAcceptable), PropertyType.Good));
                     }
                     break;
-                case VisualizationType.SecondaryRssiCriticalZones:
+                case VisualizationType.LowSecondaryRssi:
                     {
                         list.Add(new Property(Doc.Report_SecondaryRssiCritical, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowSecondaryRssiCritical), PropertyType.Bad));
                         list.Add(new Property(Doc.Report_SecondaryRssiAcceptable, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowSecondaryRssiAcceptable), PropertyType.Good));
                     }
                     break;
-                case VisualizationType.DownloadCriticalZones:
+                case VisualizationType.LowDownload:
                     {
                         list.Add(new Property(Doc.Report_DownloadCritical, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowDownloadCritical), PropertyType.Bad));
                         list.Add(new Property(Doc.Report_DownloadAcceptable, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowDownloadAcceptable), PropertyType.Good));
                     }
                     break;
-                case VisualizationType.UploadCriticalZones:
+                case VisualizationType.LowUpload:
                     {
                         list.Add(new Property(Doc.Report_UploadCritical, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowUploadCritical), PropertyType.Bad));
                         list.Add(new Property(Doc.Report_UploadAcceptable, AccessPointParameters.GetFormattedParameterValue(parameter, AppSettings.Default.HeatmapLowUploadAcceptable), PropertyType.Good));

@@ -78,13 +78,13 @@ namespace LorlaTo.ViewModels
             var projectMetadataUpdateTime = DateTime.UtcNow;
             var cancellationSource = new CancellationTokenSource();
             var result = App.Navigator.Wait(
-                title: Doc.Caption_WaitDefault,
+                caption: Doc.Caption_WaitDefault,
                 message: string.Format(Doc.Text_SavingProjectFormat, newName),
-                hint: string.Empty,
-                allowCancel: true,
-                cancellationSource: cancellationSource,
-                action: new Action<string, string, string, string, DateTime, Guid, CancellationToken>(GetProjectManagement(card).UpdateProject),
-                args: new object[] { card.FilePath, card.FilePath, oldName, newName, projectMetadataUpdateTime, Guid.NewGuid(), cancellationSource.Token }
+                description: string.Empty,
+                indeterminate: true,
+                cts: cancellationSource,
+                operation: new Action<string, string, string, string, DateTime, Guid, CancellationToken>(GetProjectManagement(card).UpdateProject),
+                arguments: new object[] { card.FilePath, card.FilePath, oldName, newName, projectMetadataUpdateTime, Guid.NewGuid(), cancellationSource.Token }
             );
 
             // The card is changed only after a successful, uncancelled update. On failure or
@@ -149,12 +149,12 @@ namespace LorlaTo.ViewModels
 
             // The name is made unique against every name in the card scope by adding the
             // duplication postfix.
-            var newName = card.Name.Revise(
-                otherValues: GetProjectManagement(card).CardManagement.NameScope.GetAllStrings(),
-                canBeChanged: true,
+            var newName = Naming.Revise(card.Name,
+                illegalNames: GetProjectManagement(card).CardManagement.NameScope.GetAllStrings(),
+                useBrackets: true,
                 postfix: DocHelper.GetDuplicationPostfix(),
-                canBeSame: true,
-                nameRule: Naming.Rule.Project
+                usePostfixImmediately: true,
+                rule: Naming.Rule.Project
             );
 
             // "Duplicate project file" part
@@ -163,13 +163,13 @@ namespace LorlaTo.ViewModels
             var cancellationSource = new CancellationTokenSource();
 
             var result = App.Navigator.Wait(
-                title: Doc.Caption_WaitDefault,
+                caption: Doc.Caption_WaitDefault,
                 message: string.Format(Doc.Text_SavingProjectFormat, newName),
-                hint: string.Empty,
-                allowCancel: true,
-                cancellationSource: cancellationSource,
-                action: new Action<Card, string, string, DateTime, Guid, CancellationToken>(Do),
-                args: new object[] { card, path, newName, projectFileUpdateTime, guid, cancellationSource.Token }
+                description: string.Empty,
+                indeterminate: true,
+                cts: cancellationSource,
+                operation: new Action<Card, string, string, DateTime, Guid, CancellationToken>(Do),
+                arguments: new object[] { card, path, newName, projectFileUpdateTime, guid, cancellationSource.Token }
             );
 
             // Returns null on both failure and cancellation; only the failure case shows an alert.
@@ -211,9 +211,9 @@ namespace LorlaTo.ViewModels
         {
             switch (card.Type)
             {
-                case AppearanceType.Surveyor: return App.SurveyProjectManagement;
-                case AppearanceType.Planner: return App.PlanningProjectManagement;
-                // Only Surveyor and Planner projects are supported; any other type throws.
+                case AppearanceType.Survey: return App.SurveyProjectManagement;
+                case AppearanceType.Planning: return App.PlanningProjectManagement;
+                // Only Survey and Planning projects are supported; any other type throws.
                 default: throw new ParameterException(nameof(card), card);
             }
         }
@@ -232,8 +232,8 @@ namespace LorlaTo.ViewModels
             {
                 var extension = appearance switch
                 {
-                    AppearanceType.Surveyor => ".netspu",
-                    AppearanceType.Planner => ".netspp",
+                    AppearanceType.Survey => ".netspu",
+                    AppearanceType.Planning => ".netspp",
                     _ => throw new ParameterException(nameof(appearance), appearance),
                 };
                 filepath = Path.Combine(App.GetSpecialDirectoryPath(SpecialDirectoryType.Projects), $"Project_{Hashing.GetRandomString(32)}{extension}");
@@ -256,15 +256,15 @@ namespace LorlaTo.ViewModels
 
             var type = appearance switch
             {
-                AppearanceType.Surveyor => SpecialDirectoryType.SurveyBackups,
-                AppearanceType.Planner => SpecialDirectoryType.PlanningBackups,
+                AppearanceType.Survey => SpecialDirectoryType.SurveyBackups,
+                AppearanceType.Planning => SpecialDirectoryType.PlanningBackups,
                 _ => throw new ParameterException(nameof(appearance), appearance),
             };
 
             var extension = appearance switch
             {
-                AppearanceType.Surveyor => ".netspu",
-                AppearanceType.Planner => ".netspp",
+                AppearanceType.Survey => ".netspu",
+                AppearanceType.Planning => ".netspp",
                 _ => throw new ParameterException(nameof(appearance), appearance),
             };
 

@@ -148,7 +148,7 @@ namespace LorlaTo.ViewModels
                     if (!m_IsDisposed)
                     {
                         var viewModel = new EditNameViewModel(
-                            Doc.Caption_Default, Doc.Text_NameProperty, Doc.TextBox_SnapshotName, m_Prototype.Name, Naming.Rule.General)
+                            Doc.Caption_Default, Doc.Text_NameProperty, Doc.TextBox_SnapshotName, m_Prototype.Name, Naming.Rule.Snapshot)
                         {
                             Message = Doc.Caption_RenameSnapshot
                         };
@@ -343,7 +343,7 @@ namespace LorlaTo.ViewModels
             if (target != null)
             {
                 // Checking for illegal characters...
-                var revisedName = Naming.GetLegalFrom(target.Name, Naming.Rule.General);
+                var revisedName = Naming.GetLegalFrom(target.Name, Naming.Rule.Snapshot);
                 // Illegal characters are stripped and the cleaned name is written back, which
                 // raises Renamed again for the remaining checks.
                 if (!Naming.IsEquals(target.Name, revisedName))
@@ -358,7 +358,7 @@ namespace LorlaTo.ViewModels
                 else
                 {
                     // Checking for existence...
-                    revisedName = Naming.Revise(target.Name, m_Prototype.NameScope.GetIllegalStrings(m_Prototype), true, null, false, Naming.Rule.General);
+                    revisedName = Naming.Revise(target.Name, m_Prototype.NameScope.GetIllegalStrings(m_Prototype), true, null, false, Naming.Rule.Snapshot);
                     // The name clashes with another in the scope; the user can accept the
                     // suggested unique name or keep the old one.
                     if (!Naming.IsEquals(target.Name, revisedName))

@@ -197,7 +197,7 @@ namespace LorlaTo.ViewModels
 
             // The default name counts the elements plus one and is made unique against every name
             // in the scope using the merging postfix.
-            m_Name = Naming.Revise(DocHelper.GetDefaultSnapshotName(m_Elements.Count + 1), m_NameScope.GetAllStrings(), true, DocHelper.GetMergingPostfix(), true, Naming.Rule.General);
+            m_Name = Naming.Revise(DocHelper.GetDefaultSnapshotName(m_Elements.Count + 1), m_NameScope.GetAllStrings(), true, DocHelper.GetMergingPostfix(), true, Naming.Rule.Snapshot);
             m_NameMaxLength = 32;
 
             RegisterDataErrorInfoProperty("Name");
@@ -215,9 +215,9 @@ namespace LorlaTo.ViewModels
             {
                 // Only illegal characters are reported here; duplicate names are handled when
                 // merging.
-                if (!Naming.IsLegal(m_Name, Naming.Rule.General))
+                if (!Naming.IsLegal(m_Name, Naming.Rule.Snapshot))
                 {
-                    result = string.Format(Doc.Text_IllegalName, Naming.GetIllegalCharactersInString(Naming.Rule.General));
+                    result = string.Format(Doc.Text_IllegalName, Naming.GetIllegalCharactersInString(Naming.Rule.Snapshot));
                 }
             }
 
@@ -243,7 +243,7 @@ namespace LorlaTo.ViewModels
             {
                 // The suggested name is made unique against all names in the scope; if the user
                 // declines, the merge does not proceed.
-                var revisedName = Naming.Revise(Name, m_NameScope.GetAllStrings(), true, null, false, Naming.Rule.General);
+                var revisedName = Naming.Revise(Name, m_NameScope.GetAllStrings(), true, null, false, Naming.Rule.Snapshot);
                 if (DgBoxButtonResult.OK == App.Navigator.Alert(DgBox.GetNameAlreadyExistsErrorViewModel(revisedName)))
                 {
                     Name = revisedName;

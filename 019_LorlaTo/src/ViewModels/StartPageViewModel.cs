@@ -409,7 +409,7 @@ namespace LorlaTo.ViewModels
 						DgFilter filter;
 						switch (m_AppearanceTypeCurrent)
 						{
-							case AppearanceType.Wifi:
+							case AppearanceType.Survey:
 								filter = new DgFilter(Doc.FileFilter_SurveyProject, "*.netspu");
 								break;
 							case AppearanceType.Planning:
@@ -446,7 +446,7 @@ namespace LorlaTo.ViewModels
 								}
 								catch (Exception e)
 								{
-									App.Debug.Log(ImportanceType.Normal, e, "An error occurred while exporting project.");
+									App.Debug.Log(ImportanceType.Info, e, "An error occurred while exporting project.");
 									result = false;
 								}
 
@@ -776,7 +776,7 @@ namespace LorlaTo.ViewModels
 				string pattern;
 				switch (m_AppearanceTypeCurrent)
 				{
-					case AppearanceType.Wifi:
+					case AppearanceType.Survey:
 						pattern = "*.netspu";
 						break;
 					case AppearanceType.Planning:
@@ -789,13 +789,13 @@ namespace LorlaTo.ViewModels
 				
 				if (Directory.Exists(projectfolder) && pattern != null)
 				{
-					App.Debug.Log(ImportanceType.Important, "The search for lost projects has begun.");
+					App.Debug.Log(ImportanceType.Error, "The search for lost projects has begun.");
 
 					foreach (string filepath in Directory.EnumerateFiles(projectfolder, pattern, SearchOption.TopDirectoryOnly))
 					{
 						if (m_ProjectManagement.CardManagement.Cards.All(o => o.FilePath != filepath))
 						{
-							App.Debug.Log(ImportanceType.Important, $"Trying to restore a project from: {filepath}");
+							App.Debug.Log(ImportanceType.Error, $"Trying to restore a project from: {filepath}");
 
 							// A new source replaces the previous one for each file, so on exit
 							// only the latest import is cancelled.
@@ -836,12 +836,12 @@ namespace LorlaTo.ViewModels
 						}
 					}
 
-					App.Debug.Log(ImportanceType.Important, "The search for lost projects has been completed.");
+					App.Debug.Log(ImportanceType.Error, "The search for lost projects has been completed.");
 				}
 			}
 			catch (Exception e)
 			{
-				App.Debug.Log(ImportanceType.Normal, e, "An error occurred while restoring lost projects.");
+				App.Debug.Log(ImportanceType.Info, e, "An error occurred while restoring lost projects.");
 			}
 		}
 
@@ -914,7 +914,7 @@ namespace LorlaTo.ViewModels
 				}
 				catch (Exception e)
 				{
-					App.Debug.Log(ImportanceType.Normal, e);
+					App.Debug.Log(ImportanceType.Info, e);
 				}
 			}
 

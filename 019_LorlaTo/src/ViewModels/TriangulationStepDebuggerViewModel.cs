@@ -64,7 +64,7 @@ namespace LorlaTo.ViewModels
                     // UpdateProgress, which blocks that thread while paused.
                     await Task.Factory.StartNew(() => new DelaunayTriangulation(m_Points, UpdateProgress));
                 }
-                catch (Exception x) { App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Desaster, x); m_MapTool.Reset(); }
+                catch (Exception x) { App.Debug.Log(BaseFramework.Diagnostics.ImportanceType.Fatal, x); m_MapTool.Reset(); }
                 finally { m_Cts = null; RaisePropertyChangedEvent(nameof(StartStopCommandName)); }
             }
         }, null);

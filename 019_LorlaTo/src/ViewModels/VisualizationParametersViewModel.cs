@@ -88,9 +88,9 @@ namespace LorlaTo.ViewModels
         /// <param name="actualRangeResolver">Default implementation for the <see cref="LegendViewModel.ActualRangeResolver"/>.</param>
         protected VisualizationParametersViewModel(AppearanceType appearance, Func<VisualizationType, Func<(double From, double To)?>> actualRangeResolver = null)
         {
-            // Only the Light and Dark values are accepted. Any other value, including one cast
+            // Only the Survey and Planning values are accepted. Any other value, including one cast
             // from an integer, throws before the legends are built.
-            if (appearance != AppearanceType.Light && appearance != AppearanceType.Dark)
+            if (appearance != AppearanceType.Survey && appearance != AppearanceType.Planning)
             {
                 throw new ParameterException(nameof(appearance), appearance);
             }

@@ -19,9 +19,9 @@ namespace LorlaTo.ViewModels
                 VisualizationType.Snr,
                 VisualizationType.Sir,
                 VisualizationType.SecondaryRssi,
-                VisualizationType.AccessPointQuantity,
-                VisualizationType.Band,
-                VisualizationType.Phy,
+                VisualizationType.AccessPointQuantityCoverage,
+                VisualizationType.BandCoverage,
+                VisualizationType.PhyCoverage,
                 VisualizationType.Download,
                 VisualizationType.Upload,
                 VisualizationType.Transmit,
@@ -57,11 +57,11 @@ namespace LorlaTo.ViewModels
                     return Doc.VisualizationSir;
                 case VisualizationType.SecondaryRssi:
                     return Doc.VisualizationSecondaryRssi;
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     return Doc.VisualizationAccessPointQuantityCoverage;
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     return Doc.VisualizationBandCoverage;
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     return Doc.VisualizationPhyCoverage;
                 case VisualizationType.Download:
                     return Doc.VisualizationDownload;
@@ -118,11 +118,11 @@ namespace LorlaTo.ViewModels
                     return AppSettings.Default.HeatmapSirMin;
                 case VisualizationType.SecondaryRssi:
                     return AppSettings.Default.HeatmapSecondaryRssiMin;
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     return AppSettings.Default.HeatmapAccessPointQuantityMin;
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     return AppSettings.Default.HeatmapBandMin;
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     return AppSettings.Default.HeatmapPhyMin;
                 case VisualizationType.Download:
                     return AppSettings.Default.HeatmapDownloadMin;
@@ -179,11 +179,11 @@ namespace LorlaTo.ViewModels
                     return AppSettings.Default.HeatmapSirMax;
                 case VisualizationType.SecondaryRssi:
                     return AppSettings.Default.HeatmapSecondaryRssiMax;
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     return AppSettings.Default.HeatmapAccessPointQuantityMin;
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     return AppSettings.Default.HeatmapBandMin;
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     return AppSettings.Default.HeatmapPhyMin;
                 case VisualizationType.Download:
                     return AppSettings.Default.HeatmapDownloadMax;
@@ -241,11 +241,11 @@ namespace LorlaTo.ViewModels
                     return AppSettings.Default.HeatmapDataScaleTypeSirCurrent;
                 case VisualizationType.SecondaryRssi:
                     return AppSettings.Default.HeatmapDataScaleTypeSecondaryRssiCurrent;
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     return AppSettings.Default.HeatmapDataScaleTypeAccessPointQuantityCurrent;
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     return AppSettings.Default.HeatmapDataScaleTypeBandCurrent;
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     return AppSettings.Default.HeatmapDataScaleTypePhyCurrent;
                 case VisualizationType.Download:
                     return AppSettings.Default.HeatmapDataScaleTypeDownloadCurrent;
@@ -305,13 +305,13 @@ namespace LorlaTo.ViewModels
                 case VisualizationType.SecondaryRssi:
                     AppSettings.Default.HeatmapDataScaleTypeSecondaryRssiCurrent = value;
                     break;
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     AppSettings.Default.HeatmapDataScaleTypeAccessPointQuantityCurrent = value;
                     break;
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     AppSettings.Default.HeatmapDataScaleTypeBandCurrent = value;
                     break;
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     AppSettings.Default.HeatmapDataScaleTypePhyCurrent = value;
                     break;
                 case VisualizationType.Download:
@@ -426,11 +426,11 @@ namespace LorlaTo.ViewModels
                 case "HeatmapDataScaleTypeSecondaryRssiCurrent":
                     return VisualizationType.SecondaryRssi;
                 case "HeatmapDataScaleTypeAccessPointQuantityCurrent":
-                    return VisualizationType.AccessPointQuantity;
+                    return VisualizationType.AccessPointQuantityCoverage;
                 case "HeatmapDataScaleTypeBandCurrent":
-                    return VisualizationType.Band;
+                    return VisualizationType.BandCoverage;
                 case "HeatmapDataScaleTypePhyCurrent":
-                    return VisualizationType.Phy;
+                    return VisualizationType.PhyCoverage;
                 case "HeatmapDataScaleTypeDownloadCurrent":
                     return VisualizationType.Download;
                 case "HeatmapDataScaleTypeUploadCurrent":
@@ -495,11 +495,11 @@ namespace LorlaTo.ViewModels
                 // AccessPointQuantity, Band and Phy have only a Min key listed, so for these three
                 // views only that key maps back.
                 case "HeatmapAccessPointQuantityMin":
-                    return VisualizationType.AccessPointQuantity;
+                    return VisualizationType.AccessPointQuantityCoverage;
                 case "HeatmapBandMin":
-                    return VisualizationType.Band;
+                    return VisualizationType.BandCoverage;
                 case "HeatmapPhyMin":
-                    return VisualizationType.Phy;
+                    return VisualizationType.PhyCoverage;
                 case "HeatmapDownloadMin":
                 case "HeatmapDownloadMax":
                     return VisualizationType.Download;
@@ -635,11 +635,11 @@ namespace LorlaTo.ViewModels
                     return "IsExportSirChecked";
                 case VisualizationType.SecondaryRssi:
                     return "IsExportSecondaryRssiChecked";
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     return "IsExportAccessPointQuantityChecked";
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     return "IsExportBandChecked";
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     return "IsExportPhyChecked";
                 case VisualizationType.Download:
                     return "IsExportDownloadChecked";
@@ -694,11 +694,11 @@ namespace LorlaTo.ViewModels
                     return "IsExportSirPerAccessPointRequested";
                 case VisualizationType.SecondaryRssi:
                     return "IsExportSecondaryRssiPerAccessPointRequested";
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     return "IsExportAccessPointQuantityPerAccessPointRequested";
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     return "IsExportBandPerAccessPointRequested";
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     return "IsExportPhyPerAccessPointRequested";
                 case VisualizationType.Download:
                     return "IsExportDownloadPerAccessPointRequested";
@@ -753,11 +753,11 @@ namespace LorlaTo.ViewModels
                     return "IsExportSirPerFrequencyBandRequested";
                 case VisualizationType.SecondaryRssi:
                     return "IsExportSecondaryRssiPerFrequencyBandRequested";
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     return "IsExportAccessPointQuantityPerFrequencyBandRequested";
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     return "IsExportBandPerFrequencyBandRequested";
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     return "IsExportPhyPerFrequencyBandRequested";
                 case VisualizationType.Download:
                     return "IsExportDownloadPerFrequencyBandRequested";

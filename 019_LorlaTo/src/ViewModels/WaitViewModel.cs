@@ -301,7 +301,7 @@ namespace LorlaTo.ViewModels
                         }
                         catch (OperationCanceledException ex)
                         {
-                            App.Debug.Log(ImportanceType.Default, ex, "An operation was cancelled.");
+                            App.Debug.Log(ImportanceType.Info, ex, "An operation was cancelled.");
                             m_Result = new WaitResult(null, true, false);
                         }
                         catch (Exception ex) when (m_AsyncOperation != null)
@@ -444,7 +444,7 @@ namespace LorlaTo.ViewModels
         /// </summary>
         private void us(Exception error)
         {
-            App.Debug.Log(ImportanceType.Default, error, "An error occurred while performing operation.");
+            App.Debug.Log(ImportanceType.Info, error, "An error occurred while performing operation.");
             m_Result = new WaitResult(null, false, true, error);
         }
 
@@ -459,7 +459,7 @@ namespace LorlaTo.ViewModels
             }
             catch (TargetInvocationException ex) when (ex.InnerException is OperationCanceledException)
             {
-                App.Debug.Log(ImportanceType.Default, ex.InnerException, "An operation was cancelled.");
+                App.Debug.Log(ImportanceType.Info, ex.InnerException, "An operation was cancelled.");
                 m_Result = new WaitResult(null, true, false);
             }
             catch (Exception ex)

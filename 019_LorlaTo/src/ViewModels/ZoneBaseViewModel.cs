@@ -171,7 +171,7 @@ namespace LorlaTo.ViewModels
                 {
                     if (m_IsDisposed == false)
                     {
-                        var environment = new EditNameViewModel(Resources.Strings.Doc.Caption_Default, Resources.Strings.Doc.Text_NameProperty, Resources.Strings.Doc.TextBox_ZoneName, m_Prototype.Name, LorlaTo.Base.Helpers.Constraints.Naming.Rule.ProjectZone) { Message = Resources.Strings.Doc.Caption_RenameZone };
+                        var environment = new EditNameViewModel(Resources.Strings.Doc.Caption_Default, Resources.Strings.Doc.Text_NameProperty, Resources.Strings.Doc.TextBox_ZoneName, m_Prototype.Name, LorlaTo.Base.Helpers.Constraints.Naming.Rule.Zone) { Message = Resources.Strings.Doc.Caption_RenameZone };
 
                         // The name view model is updated only when the dialog returns true.
                         // NameViewModel_Renamed then validates the name and writes it back to the
@@ -202,7 +202,7 @@ namespace LorlaTo.ViewModels
                         // The new zone is counted as Zones.Count + 1 so the feature check judges
                         // the project as it would be after duplication. Cutting is interrupted
                         // first, and nothing is created if that is refused.
-                        if (m_CuttingViewModel.InterruptIfEnabled() && App.Features.ZoneCreation(isUserInteract: true, AppearanceTypeCurrent, isSample: m_Prototype.Parent.IsSample, zonesCount: m_Prototype.Parent.Zones.Count + 1))
+                        if (m_CuttingViewModel.InterruptIfEnabled() && App.Features.ZoneCreation(usage: true, AppearanceTypeCurrent, sample: m_Prototype.Parent.IsSample, count: m_Prototype.Parent.Zones.Count + 1))
                         {
                             var zone = m_Prototype.Parent.CreateZone(m_Prototype, Resources.Strings.DocHelper.GetDuplicationPostfix());
                             if (m_Prototype.Building != null)
@@ -403,7 +403,7 @@ namespace LorlaTo.ViewModels
             {
                 // First the name is forced into a legal form. If it changed, the new value is
                 // written back, which is expected to raise Renamed again for the next stage.
-                var n = LorlaTo.Base.Helpers.Constraints.Naming.GetLegalFrom(model.Name, LorlaTo.Base.Helpers.Constraints.Naming.Rule.ProjectZone);
+                var n = LorlaTo.Base.Helpers.Constraints.Naming.GetLegalFrom(model.Name, LorlaTo.Base.Helpers.Constraints.Naming.Rule.Zone);
                 if (LorlaTo.Base.Helpers.Constraints.Naming.IsEquals(model.Name, n) == false)
                     model.Name = n;
                 else
@@ -414,7 +414,7 @@ namespace LorlaTo.ViewModels
                     // Here the name is checked for clashes with the other names in the zone's
                     // scope. If it clashes, the user may accept the revised name or keep the old
                     // one.
-                    n = LorlaTo.Base.Helpers.Constraints.Naming.Revise(model.Name, m_Prototype.NameScope.GetIllegalStrings(m_Prototype), true, null, false, LorlaTo.Base.Helpers.Constraints.Naming.Rule.ProjectZone);
+                    n = LorlaTo.Base.Helpers.Constraints.Naming.Revise(model.Name, m_Prototype.NameScope.GetIllegalStrings(m_Prototype), true, null, false, LorlaTo.Base.Helpers.Constraints.Naming.Rule.Zone);
                     if (LorlaTo.Base.Helpers.Constraints.Naming.IsEquals(model.Name, n) == false)
                     {
                         if (App.Navigator.Alert(DgBox.GetNameAlreadyExistsErrorViewModel(n)) == DgBoxButtonResult.Yes)

@@ -71,7 +71,7 @@ namespace LorlaTo.Base.Helpers
 		/// </summary>
 		/// <param name="type">Visualization type.</param>
 		/// <returns>Collection of visualization types for survey.</returns>
-		public static AccessPointParameterType GetParameterType(VisualizationType type)
+		public static AccessPointParameterType GetParameterType(this VisualizationType type)
 		{
 			switch (type)
 			{
@@ -115,7 +115,7 @@ namespace LorlaTo.Base.Helpers
 		/// </summary>
 		/// <param name="type">A <see cref="VisualizationType"/>.</param>
 		/// <returns><c>true</c> if <paramref name="type"/> is for <see cref="RangeVisualizationGradient"/>; <c>false</c> otherwise.</returns>
-		public static bool IsVisualizationTypeForRangeVisualizationGradient(VisualizationType type)
+		public static bool IsVisualizationTypeForRangeVisualizationGradient(this VisualizationType type)
 		{
 			// This check relies on the enum's numeric order: every value up to SecondaryRssi, and
 			// the contiguous block from LowSnr to LowUpload, use the range gradient. Reordering or

@@ -1,7 +1,10 @@
 using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;
+using LorlaTo.Base.Enums;
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows;
 using System.Windows.Resources;
 
@@ -231,6 +234,37 @@ namespace LorlaTo.Resources.Projects {
                 }
             }
             return reference != null;
+        }
+
+        /// <summary>
+        /// The samples' section for the program's appearance: Survey, or Predictive for Planning.
+        /// </summary>
+        private static SectionType GetSection(AppearanceType appearance) {
+            switch (appearance) {
+                case AppearanceType.Survey: return SectionType.Survey;
+                case AppearanceType.Planning: return SectionType.Predictive;
+                default: throw new ParameterException(nameof(appearance), appearance, null);
+            }
+        }
+
+        public static bool TryExtractSampleProject(AppearanceType appearance, string hashcode, out SampleProjectRef reference, IDebug debug = null) {
+            return TryExtractSampleProject(GetSection(appearance), hashcode, out reference, debug);
+        }
+
+        /// <summary>
+        /// The hash codes of the appearance's samples, the ones TryExtractSampleProject knows:
+        /// "*0" and "*1" for Survey, "*0" for Planning.
+        /// </summary>
+        public static IEnumerable<string> GetSampleProjectHashCodes(AppearanceType appearance) {
+            int count = GetSection(appearance) == SectionType.Survey ? 2 : 1;
+            return Enumerable.Range(0, count).Select(index => HASHCODE_SYMBOL + index);
+        }
+
+        /// <summary>
+        /// Tells whether a card's file path is one of the appearance's sample hash codes.
+        /// </summary>
+        public static bool IsSampleProjectHashCode(AppearanceType appearance, string filepath) {
+            return GetSampleProjectHashCodes(appearance).Contains(filepath);
         }
         #endregion
     }
