@@ -177,6 +177,11 @@ namespace LorlaTo
             set { SetPropertyValue(value); }
         }
 
+        public bool Updater_Enabled
+        {
+            get { return GetPropertyValue<bool>(); }
+        }
+
         public string ReporterEmail
         {
             get { return GetPropertyValue<string>(); }

@@ -86,6 +86,11 @@ namespace LorlaTo.Properties {
         [UserScopedSetting, DefaultSettingValue("True")]
         public bool IsAutoDownloadUpdateEnabled { get => (bool)this[nameof(IsAutoDownloadUpdateEnabled)]; set => this[nameof(IsAutoDownloadUpdateEnabled)] = value; }
 
+        // Application scope: set in the program's config file, read-only to the user; the updater's
+        // "check for updates" tells the user updates are disabled while it is False.
+        [ApplicationScopedSetting, DefaultSettingValue("True")]
+        public bool Updater_Enabled => (bool)this[nameof(Updater_Enabled)];
+
         [UserScopedSetting, DefaultSettingValue("")]
         public string ReporterEmail { get => (string)this[nameof(ReporterEmail)]; set => this[nameof(ReporterEmail)] = value; }
 

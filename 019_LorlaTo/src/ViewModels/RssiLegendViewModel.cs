@@ -112,19 +112,19 @@ namespace LorlaTo.ViewModels
                 // value, including the initial -1, gives -1 and no highlight.
                 switch (m_RssiTypeCurrent)
                 {
-                    case RssiType.StrengthMin:
+                    case RssiType.Weak:
                         return 0;
 
-                    case RssiType.StrengthMax:
+                    case RssiType.Poor:
                         return 1;
 
-                    case RssiType.StrengthAvg:
+                    case RssiType.Average:
                         return 2;
 
-                    case RssiType.PhyRateDl:
+                    case RssiType.Good:
                         return 3;
 
-                    case RssiType.PhyRateUl:
+                    case RssiType.Strong:
                         return 4;
                 }
 
@@ -141,21 +141,21 @@ namespace LorlaTo.ViewModels
             {
                 switch (m_RssiTypeCurrent)
                 {
-                    case RssiType.StrengthMin:
+                    case RssiType.Weak:
                         // The dBm bounds are fixed here: weak at -89 or below, then -89..-78,
                         // -78..-67, -67..-55, and strong from -55.
                         return string.Format(Doc.Text_SignalRangeWeak, -89d);
 
-                    case RssiType.StrengthMax:
+                    case RssiType.Poor:
                         return string.Format(Doc.Text_SignalRangePoor, -89d, -78d);
 
-                    case RssiType.StrengthAvg:
+                    case RssiType.Average:
                         return string.Format(Doc.Text_SignalRangeAverage, -78d, -67d);
 
-                    case RssiType.PhyRateDl:
+                    case RssiType.Good:
                         return string.Format(Doc.Text_SignalRangeGood, -67d, -55d);
 
-                    case RssiType.PhyRateUl:
+                    case RssiType.Strong:
                         return string.Format(Doc.Text_SignalRangeStrong, -55d);
                 }
 

@@ -811,7 +811,7 @@ namespace LorlaTo.ViewModels
 								{
 									try
 									{
-										x = m_ProjectManagement.ImportProject(f0, new Card(m_ProjectManagement.CardManagement.AppearanceType), t1, ProjectImportPurposeType.Default, null);
+										x = m_ProjectManagement.ImportProject(f0, new Card(m_ProjectManagement.CardManagement.AppearanceType), t1, ProjectImportPurposeType.Full, null);
 										x.FilePath = f0;
 
 										if (x != null)
@@ -860,7 +860,7 @@ namespace LorlaTo.ViewModels
 
 						if (state is ITuple tuple && tuple.Length == 2 && tuple[0] is string f0 && tuple[1] is CancellationToken t1 && AppSampleProjects.TryExtractSampleProject(m_AppearanceTypeCurrent, f0, out AppSampleProjects.SampleProjectRef sample, App.Debug))
 						{
-							o = m_ProjectManagement.ImportProject(sample.FilePath, new Card(m_ProjectManagement.CardManagement.AppearanceType), t1, ProjectImportPurposeType.Default, null);
+							o = m_ProjectManagement.ImportProject(sample.FilePath, new Card(m_ProjectManagement.CardManagement.AppearanceType), t1, ProjectImportPurposeType.Full, null);
 							o.FilePath = f0;
 							sample.Dispose();
 						}
@@ -1424,7 +1424,7 @@ namespace LorlaTo.ViewModels
 				{
 					string filepath = AppSampleProjects.TryExtractSampleProject(m_AppearanceTypeCurrent, item.Filepath, out AppSampleProjects.SampleProjectRef sample, App.Debug) ? sample.FilePath : item.Filepath;
 
-					projects.Add(m_ProjectManagement.ImportProject(filepath, item.Prototype, token, ProjectImportPurposeType.Default));
+					projects.Add(m_ProjectManagement.ImportProject(filepath, item.Prototype, token, ProjectImportPurposeType.Full));
 
 					if (sample != null)
 					{
@@ -1446,7 +1446,7 @@ namespace LorlaTo.ViewModels
 			{
 				// A version mismatch offers an update check; any other failure shows the generic
 				// open error. A cancelled open returns null without any message.
-				if (wait.OperationFailureDetails is ProjectImportingException pie && pie.ErrorType == ProjectImportingErrorType.WrongVersion)
+				if (wait.OperationFailureDetails is ProjectImportingException pie && pie.ErrorType == ProjectImportingErrorType.ProjectVersionUnsupported)
 				{
 					if (App.Navigator.Alert(DgBox.GetOpenProjectWrongVersionErrorViewModel()) == DgBoxButtonResult.Yes)
 					{

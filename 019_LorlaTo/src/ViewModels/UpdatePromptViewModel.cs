@@ -63,7 +63,7 @@ namespace LorlaTo.ViewModels
         public ICommand ConfirmCommand => Cmd.Create<Window>((Window window) =>
         {
             if (window != null)
-            { window.DialogResult = true; UserDecision = UserDecisionType.Confirmed; m_Confirm(m_IsAutoDownloadEnabled); }
+            { window.DialogResult = true; UserDecision = UserDecisionType.Confirm; m_Confirm(m_IsAutoDownloadEnabled); }
         }, CanDo);
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand IgnoreCommand => Cmd.Create<Window>((Window window) =>
         {
-            if (window != null) { window.DialogResult = false; UserDecision = UserDecisionType.Ignored; }
+            if (window != null) { window.DialogResult = false; UserDecision = UserDecisionType.Ignore; }
         }, CanDo);
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public ICommand AbortCommand => Cmd.Create<Window>((Window window) =>
         {
-            if (window != null) { window.DialogResult = false; UserDecision = UserDecisionType.Aborted; m_Abort(m_AvailableVersion); }
+            if (window != null) { window.DialogResult = false; UserDecision = UserDecisionType.Abort; m_Abort(m_AvailableVersion); }
         }, CanDo);
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace LorlaTo.ViewModels
             m_Abort = abort;
             m_IsAutoDownloadEnabled = isAutoDownloadEnabled;
             // Ignored is the default outcome until a command sets another one.
-            m_UserDecision = UserDecisionType.Ignored;
+            m_UserDecision = UserDecisionType.Ignore;
         }
 
         /// <summary>

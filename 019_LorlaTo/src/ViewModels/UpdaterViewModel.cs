@@ -99,12 +99,12 @@ namespace LorlaTo.ViewModels
                                         true, result.AvailablePackage.ChangeLogUri);
                                     switch (decision)
                                     {
-                                        case UserDecisionType.Confirmed:
+                                        case UserDecisionType.Confirm:
                                             {
                                                 Install(result);
                                                 break;
                                             }
-                                        case UserDecisionType.Aborted:
+                                        case UserDecisionType.Abort:
                                             {
                                                 App.UpdateManagement.RemoveDownloaded(result);
                                                 break;
@@ -118,13 +118,13 @@ namespace LorlaTo.ViewModels
                                         false, result.AvailablePackage.ChangeLogUri);
                                     switch (decision)
                                     {
-                                        case UserDecisionType.Confirmed:
+                                        case UserDecisionType.Confirm:
                                             {
                                                 DownloadLoud(result);
                                                 break;
                                             }
-                                        case UserDecisionType.Ignored: break;
-                                        case UserDecisionType.Aborted: break;
+                                        case UserDecisionType.Ignore: break;
+                                        case UserDecisionType.Abort: break;
                                     }
                                 }
                                 else
@@ -169,12 +169,12 @@ namespace LorlaTo.ViewModels
                                 true, result.AvailablePackage.ChangeLogUri);
                             switch (decision)
                             {
-                                case UserDecisionType.Confirmed:
+                                case UserDecisionType.Confirm:
                                     {
                                         Install(result);
                                         break;
                                     }
-                                case UserDecisionType.Aborted:
+                                case UserDecisionType.Abort:
                                     {
                                         App.UpdateManagement.RemoveDownloaded(result);
                                         break;
@@ -195,13 +195,13 @@ namespace LorlaTo.ViewModels
                                     false, result.AvailablePackage.ChangeLogUri);
                                 switch (decision)
                                 {
-                                    case UserDecisionType.Confirmed:
+                                    case UserDecisionType.Confirm:
                                         {
                                             DownloadLoud(result);
                                             break;
                                         }
-                                    case UserDecisionType.Ignored: break;
-                                    case UserDecisionType.Aborted: break;
+                                    case UserDecisionType.Ignore: break;
+                                    case UserDecisionType.Abort: break;
                                 }
                             }
                         }
@@ -276,12 +276,12 @@ namespace LorlaTo.ViewModels
                         true, status.AvailablePackage.ChangeLogUri);
                     switch (decision)
                     {
-                        case UserDecisionType.Confirmed:
+                        case UserDecisionType.Confirm:
                             {
                                 Install(status);
                                 break;
                             }
-                        case UserDecisionType.Aborted:
+                        case UserDecisionType.Abort:
                             {
                                 App.UpdateManagement.RemoveDownloaded(status);
                                 break;

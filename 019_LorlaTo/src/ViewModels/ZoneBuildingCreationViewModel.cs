@@ -216,7 +216,7 @@ namespace LorlaTo.ViewModels
             m_MapSource = MapSource.Default;
             // The map scale starts at 100. CreateCommand replaces it only after a successful load
             // or draw.
-            m_MapImageScale = new MapScale(100);
+            m_MapImageScale = new MapScale(100, LengthType.Meters);
 
             // Error tracking is registered only for fields that are visible in the current mode.
             // Hidden fields therefore never block HasDataErrors.
@@ -265,7 +265,7 @@ namespace LorlaTo.ViewModels
             {
                 case LEVEL_NAME:
                     if (!Naming.IsLegal(m_LevelName))
-                        errorMessage = string.Format(Doc.Text_IllegalName, Naming.GetIllegalCharactersInString());
+                        errorMessage = string.Format(Doc.Text_IllegalName, Naming.GetIllegalCharactersInString(Naming.Rule.Common));
                     break;
                 case CANVAS_WIDTH:
                     // The aspect-ratio error is cleared first so it is recomputed on each width or
@@ -468,7 +468,7 @@ namespace LorlaTo.ViewModels
             {
                 App.Debug.Log(ImportanceType.Warning, exc);
             }
-            return new(error, mapImage, new MapScale(100));
+            return new(error, mapImage, new MapScale(100, LengthType.Meters));
         }
 
         /// <summary>
