@@ -409,7 +409,7 @@ namespace LorlaTo.ViewModels
 						DgFilter filter;
 						switch (m_AppearanceTypeCurrent)
 						{
-							case AppearanceType.Wifi:
+							case AppearanceType.Survey:
 								filter = new DgFilter(Doc.FileFilter_SurveyProject, "*.netspu");
 								break;
 							case AppearanceType.Planning:
@@ -446,7 +446,7 @@ namespace LorlaTo.ViewModels
 								}
 								catch (Exception e)
 								{
-									App.Debug.Log(ImportanceType.Normal, e, "An error occurred while exporting project.");
+									App.Debug.Log(ImportanceType.Info, e, "An error occurred while exporting project.");
 									result = false;
 								}
 
@@ -776,7 +776,7 @@ namespace LorlaTo.ViewModels
 				string pattern;
 				switch (m_AppearanceTypeCurrent)
 				{
-					case AppearanceType.Wifi:
+					case AppearanceType.Survey:
 						pattern = "*.netspu";
 						break;
 					case AppearanceType.Planning:
@@ -789,13 +789,13 @@ namespace LorlaTo.ViewModels
 				
 				if (Directory.Exists(projectfolder) && pattern != null)
 				{
-					App.Debug.Log(ImportanceType.Important, "The search for lost projects has begun.");
+					App.Debug.Log(ImportanceType.Error, "The search for lost projects has begun.");
 
 					foreach (string filepath in Directory.EnumerateFiles(projectfolder, pattern, SearchOption.TopDirectoryOnly))
 					{
 						if (m_ProjectManagement.CardManagement.Cards.All(o => o.FilePath != filepath))
 						{
-							App.Debug.Log(ImportanceType.Important, $"Trying to restore a project from: {filepath}");
+							App.Debug.Log(ImportanceType.Error, $"Trying to restore a project from: {filepath}");
 
 							// A new source replaces the previous one for each file, so on exit
 							// only the latest import is cancelled.
@@ -811,7 +811,7 @@ namespace LorlaTo.ViewModels
 								{
 									try
 									{
-										x = m_ProjectManagement.ImportProject(f0, new Card(m_ProjectManagement.CardManagement.AppearanceType), t1, ProjectImportPurposeType.Default, null);
+										x = m_ProjectManagement.ImportProject(f0, new Card(m_ProjectManagement.CardManagement.AppearanceType), t1, ProjectImportPurposeType.Full, null);
 										x.FilePath = f0;
 
 										if (x != null)
@@ -836,12 +836,12 @@ namespace LorlaTo.ViewModels
 						}
 					}
 
-					App.Debug.Log(ImportanceType.Important, "The search for lost projects has been completed.");
+					App.Debug.Log(ImportanceType.Error, "The search for lost projects has been completed.");
 				}
 			}
 			catch (Exception e)
 			{
-				App.Debug.Log(ImportanceType.Normal, e, "An error occurred while restoring lost projects.");
+				App.Debug.Log(ImportanceType.Info, e, "An error occurred while restoring lost projects.");
 			}
 		}
 
@@ -860,7 +860,7 @@ namespace LorlaTo.ViewModels
 
 						if (state is ITuple tuple && tuple.Length == 2 && tuple[0] is string f0 && tuple[1] is CancellationToken t1 && AppSampleProjects.TryExtractSampleProject(m_AppearanceTypeCurrent, f0, out AppSampleProjects.SampleProjectRef sample, App.Debug))
 						{
-							o = m_ProjectManagement.ImportProject(sample.FilePath, new Card(m_ProjectManagement.CardManagement.AppearanceType), t1, ProjectImportPurposeType.Default, null);
+							o = m_ProjectManagement.ImportProject(sample.FilePath, new Card(m_ProjectManagement.CardManagement.AppearanceType), t1, ProjectImportPurposeType.Full, null);
 							o.FilePath = f0;
 							sample.Dispose();
 						}
@@ -914,7 +914,7 @@ namespace LorlaTo.ViewModels
 				}
 				catch (Exception e)
 				{
-					App.Debug.Log(ImportanceType.Normal, e);
+					App.Debug.Log(ImportanceType.Info, e);
 				}
 			}
 
@@ -1424,7 +1424,7 @@ namespace LorlaTo.ViewModels
 				{
 					string filepath = AppSampleProjects.TryExtractSampleProject(m_AppearanceTypeCurrent, item.Filepath, out AppSampleProjects.SampleProjectRef sample, App.Debug) ? sample.FilePath : item.Filepath;
 
-					projects.Add(m_ProjectManagement.ImportProject(filepath, item.Prototype, token, ProjectImportPurposeType.Default));
+					projects.Add(m_ProjectManagement.ImportProject(filepath, item.Prototype, token, ProjectImportPurposeType.Full));
 
 					if (sample != null)
 					{
@@ -1446,7 +1446,7 @@ namespace LorlaTo.ViewModels
 			{
 				// A version mismatch offers an update check; any other failure shows the generic
 				// open error. A cancelled open returns null without any message.
-				if (wait.OperationFailureDetails is ProjectImportingException pie && pie.ErrorType == ProjectImportingErrorType.WrongVersion)
+				if (wait.OperationFailureDetails is ProjectImportingException pie && pie.ErrorType == ProjectImportingErrorType.ProjectVersionUnsupported)
 				{
 					if (App.Navigator.Alert(DgBox.GetOpenProjectWrongVersionErrorViewModel()) == DgBoxButtonResult.Yes)
 					{
