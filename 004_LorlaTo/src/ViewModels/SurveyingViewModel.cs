@@ -47,11 +47,6 @@ namespace LorlaTo.ViewModels.Survey
         private readonly SurveyScanOptionsFactory m_ScanOptionsFactory;
 
         /// <summary>
-        /// Factory of the options of the scan taken at a data point
-        /// </summary>
-        private readonly SurveyScanOptionsFactory m_ScanOptionsFactory;
-
-        /// <summary>
         /// Scanning flag
         /// </summary>
         private bool m_IsScanning;

@@ -240,7 +240,7 @@ namespace LorlaTo.ViewModels
 
             // Both inclusive flags are true, so the stored value may equal either end of the fixed
             // range.
-            return new AppParameterValueEditor(title ?? Resources.Strings.Doc.Survey_Text_AccessPointDetectionProximity, unitName,
+            return new AppParameterValueEditor(title ?? Resources.Strings.Doc.Text_AccessPointDetectionProximity, unitName, nameof(AppSettings.AccessPointDetectionProximity),
                 minValue, maxValue, minBoundaryValue, true, maxBoundaryValue, true, value);
         }
 
