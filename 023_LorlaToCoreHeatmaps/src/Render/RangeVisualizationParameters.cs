@@ -25,7 +25,7 @@ namespace LorlaTo.Core.Heatmaps.Render {
         public Int32 Count => m_Count;
         #endregion
 
-        public RangeVisualizationParameters(Double min, Double max, Int32 count) {
+        public RangeVisualizationParameters(Double min, Double max, Int32 count = 100) {
             #region Argument check
             if (!IsNumValid(min))
                 throw new ParameterException(nameof(min), min);

@@ -15,7 +15,7 @@ namespace LorlaTo.Base.Helpers
         /// <param name="type">The <see cref="AccessPointParameterType"/>.</param>
         /// <returns>The value.</returns>
         /// <exception cref="ParameterException">Invalid <see cref="AccessPointParameterType"/>.</exception>
-        public static double GetMinValue(AccessPointParameterType type)
+        public static double GetMinValue(this AccessPointParameterType type)
         {
             // The min, max and default tables must cover the same members. A type missing from any
             // of them throws ParameterException in GetPercentage and Normalize.
@@ -49,7 +49,7 @@ namespace LorlaTo.Base.Helpers
         /// <param name="type">The <see cref="AccessPointParameterType"/>.</param>
         /// <returns>The value.</returns>
         /// <exception cref="ParameterException">Invalid <see cref="AccessPointParameterType"/>.</exception>
-        public static double GetMaxValue(AccessPointParameterType type)
+        public static double GetMaxValue(this AccessPointParameterType type)
         {
             switch (type)
             {
@@ -174,7 +174,7 @@ namespace LorlaTo.Base.Helpers
         /// <param name="mandatoryAfterDot">The mandatory count of digits after the dot to display in the result.</param>
         /// <returns>The formatted string.</returns>
         /// <exception cref="ParameterException">Invalid <see cref="AccessPointParameterType"/>.</exception>
-        public static string GetFormattedParameterValue(AccessPointParameterType type, double value, bool units = true,
+        public static string GetFormattedParameterValue(this AccessPointParameterType type, double value, bool units = true,
             int mandatoryAfterDot = 0)
         {
             // With zero or fewer mandatory digits, the value is rounded to a whole number.

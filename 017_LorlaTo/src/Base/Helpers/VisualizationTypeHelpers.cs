@@ -71,7 +71,7 @@ namespace LorlaTo.Base.Helpers
 		/// </summary>
 		/// <param name="type">Visualization type.</param>
 		/// <returns>Collection of visualization types for survey.</returns>
-		public static AccessPointParameterType GetParameterType(VisualizationType type)
+		public static AccessPointParameterType GetParameterType(this VisualizationType type)
 		{
 			switch (type)
 			{
@@ -130,7 +130,7 @@ namespace LorlaTo.Base.Helpers
 		/// </summary>
 		/// <param name="type">Visualization type.</param>
 		/// <returns><c>true</c> if this <see cref="VisualizationType"/> is interference visualization and uses interference heat map colors; <c>false</c> otherwise.</returns>
-		public static bool IsUsingInterference(VisualizationType type)
+		public static bool IsUsingInterference(this VisualizationType type)
 		{
 			// Only the two SIR views use the interference colours.
 			return type == VisualizationType.Sir || type == VisualizationType.LowSir;

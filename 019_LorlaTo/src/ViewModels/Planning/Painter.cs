@@ -92,8 +92,8 @@ namespace LorlaTo.ViewModels.Planning
             {
                 switch (wall.Type)
                 {
-                    case DrawingElementTypeInt.Door:
-                    case DrawingElementTypeInt.Window:
+                    case (int)WallElementType.Door:
+                    case (int)WallElementType.Window:
                         // Doors and windows get a fixed 0.05 step, whatever their width.
                         wallStep = Math.Round(0.05f, 2);
                         break;
@@ -117,7 +117,7 @@ namespace LorlaTo.ViewModels.Planning
 
                 // Only bent walls count here. The product of width and straight end-to-end length
                 // estimates how many cells a winding wall covers.
-                boxForElement = wall.Type == DrawingElementTypeInt.Wall && wall.Bend != 0
+                boxForElement = wall.Type == (int)WallElementType.Wall && wall.Bend != 0
                     ? wall.Width * (wall.End - wall.Begin).Length
                     : 0;
 
@@ -225,7 +225,7 @@ namespace LorlaTo.ViewModels.Planning
 
             // The signal-to-interference views need SIR values on the cached grids. They are
             // computed once and reused, guarded by IsSirCalculated.
-            if (type == VisualizationType.SirHeatmap || type == VisualizationType.TroubleshootingSir)
+            if (type == VisualizationType.Sir || type == VisualizationType.LowSir)
             {
                 if (!snapshot.IsSirCalculated)
                 {
@@ -604,7 +604,7 @@ namespace LorlaTo.ViewModels.Planning
 
             AccessPointParameterType parameter =
                 visualizationType.IsUsingInterference()
-                    ? AccessPointParameterType.Sinr
+                    ? AccessPointParameterType.Sir
                     : AccessPointParameterType.Rssi;
 
             // The starting value is only a placeholder. hasValue forces the first real value to be
@@ -725,52 +725,52 @@ namespace LorlaTo.ViewModels.Planning
             // Interference views render SINR from the grids, all other views render RSSI.
             AccessPointParameterType accessPointParameterType =
                 type.IsUsingInterference()
-                    ? AccessPointParameterType.Sinr
+                    ? AccessPointParameterType.Sir
                     : AccessPointParameterType.Rssi;
             // Picks the settings-driven parameters for the view. Range views, coverage views and
             // troubleshooting views each fill a different object, and the others stay null.
             switch (type)
             {
-                case VisualizationType.RssiHeatmap:
+                case VisualizationType.Rssi:
                     primaryValuesForRangeVisualization = new RangeVisualizationParameters(
                         AppSettings.Default.HeatmapRssiMin,
                         AppSettings.Default.HeatmapRssiMax);
                     break;
-                case VisualizationType.SirHeatmap:
+                case VisualizationType.Sir:
                     primaryValuesForRangeVisualization = new RangeVisualizationParameters(
                         AppSettings.Default.HeatmapSirMin,
                         AppSettings.Default.HeatmapSirMax);
                     break;
-                case VisualizationType.SecondaryRssiHeatmap:
+                case VisualizationType.SecondaryRssi:
                     primaryValuesForRangeVisualization = new RangeVisualizationParameters(
                         AppSettings.Default.HeatmapSecondaryRssiMin,
                         AppSettings.Default.HeatmapSecondaryRssiMax);
                     break;
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     valuesForCoverageVisualization =
                         new CoverageVisualizationParameters(
                             AppSettings.Default.HeatmapAccessPointQuantityMin);
                     break;
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     valuesForCoverageVisualization =
                         new CoverageVisualizationParameters(AppSettings.Default.HeatmapBandMin);
                     break;
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     valuesForCoverageVisualization =
                         new CoverageVisualizationParameters(
                             AppSettings.Default.HeatmapPhyMin);
                     break;
-                case VisualizationType.TroubleshootingRssi:
+                case VisualizationType.LowRssi:
                     valuesForTroubleshooting = new TroubleshootingVisualizationParameters(
                         AppSettings.Default.HeatmapLowRssiAcceptable,
                         AppSettings.Default.HeatmapLowRssiCritical);
                     break;
-                case VisualizationType.TroubleshootingSir:
+                case VisualizationType.LowSir:
                     valuesForTroubleshooting = new TroubleshootingVisualizationParameters(
                         AppSettings.Default.HeatmapLowSirAcceptable,
                         AppSettings.Default.HeatmapLowSirCritical);
                     break;
-                case VisualizationType.TroubleshootingSecondaryRssi:
+                case VisualizationType.LowSecondaryRssi:
                     valuesForTroubleshooting = new TroubleshootingVisualizationParameters(
                         AppSettings.Default.HeatmapLowSecondaryRssiAcceptable,
                         AppSettings.Default.HeatmapLowSecondaryRssiCritical);
@@ -838,7 +838,7 @@ namespace LorlaTo.ViewModels.Planning
                             : default(double?);
                     switch (type)
                     {
-                        case VisualizationType.RssiHeatmap:
+                        case VisualizationType.Rssi:
                             images = App.RasterHeatmapRenderer.MakeImageFromHeatmap(
                                 input.ToDictionary(o => (object)o.Key, o => o.Value),
                                 accessPointParameterType,
@@ -852,7 +852,7 @@ namespace LorlaTo.ViewModels.Planning
                                 AppVisualState.Default.PureDpiX,
                                 AppVisualState.Default.PureDpiY);
                             break;
-                        case VisualizationType.SirHeatmap:
+                        case VisualizationType.Sir:
                             images = App.RasterHeatmapRenderer.MakeImageFromHeatmap(
                                 input.ToDictionary(o => (object)o.Key, o => o.Value),
                                 accessPointParameterType,
@@ -866,7 +866,7 @@ namespace LorlaTo.ViewModels.Planning
                                 AppVisualState.Default.PureDpiX,
                                 AppVisualState.Default.PureDpiY);
                             break;
-                        case VisualizationType.SecondaryRssiHeatmap:
+                        case VisualizationType.SecondaryRssi:
                             images = App.RasterHeatmapRenderer.MakeImageFromHeatmap(
                                 input.ToDictionary(o => (object)o.Key, o => o.Value),
                                 accessPointParameterType,
@@ -880,7 +880,7 @@ namespace LorlaTo.ViewModels.Planning
                                 AppVisualState.Default.PureDpiX,
                                 AppVisualState.Default.PureDpiY);
                             break;
-                        case VisualizationType.AccessPointQuantity:
+                        case VisualizationType.AccessPointQuantityCoverage:
                             images = App.RasterHeatmapRenderer.MakeApCoverageImageFromHeatmap(
                                 input.ToDictionary(o => (object)o.Key, o => o.Value),
                                 valuesForCoverageVisualization,
@@ -891,7 +891,7 @@ namespace LorlaTo.ViewModels.Planning
                                 AppVisualState.Default.PureDpiX,
                                 AppVisualState.Default.PureDpiY);
                             break;
-                        case VisualizationType.Band:
+                        case VisualizationType.BandCoverage:
                             // Band coverage keys grids by (BSSID, band type), so one BSSID can
                             // show in several bands.
                             images = App.RasterHeatmapRenderer.MakeBandCoverageImageFromHeatmap(
@@ -905,7 +905,7 @@ namespace LorlaTo.ViewModels.Planning
                                 AppVisualState.Default.PureDpiX,
                                 AppVisualState.Default.PureDpiY);
                             break;
-                        case VisualizationType.Phy:
+                        case VisualizationType.PhyCoverage:
                             // Phy coverage keys grids by (BSSID, phy flags), and the renderer
                             // draws it as one layer.
                             images = App.RasterHeatmapRenderer
@@ -920,7 +920,7 @@ namespace LorlaTo.ViewModels.Planning
                                     AppVisualState.Default.PureDpiX,
                                     AppVisualState.Default.PureDpiY);
                             break;
-                        case VisualizationType.TroubleshootingSir:
+                        case VisualizationType.LowSir:
                             images = App.RasterHeatmapRenderer.MakeTroubleshootingImageFromHeatmap(
                                 input.ToDictionary(o => (object)o.Key, o => o.Value),
                                 accessPointParameterType,
@@ -933,7 +933,7 @@ namespace LorlaTo.ViewModels.Planning
                                 AppVisualState.Default.PureDpiX,
                                 AppVisualState.Default.PureDpiY);
                             break;
-                        case VisualizationType.TroubleshootingRssi:
+                        case VisualizationType.LowRssi:
                             images = App.RasterHeatmapRenderer.MakeTroubleshootingImageFromHeatmap(
                                 input.ToDictionary(o => (object)o.Key, o => o.Value),
                                 accessPointParameterType,
@@ -946,7 +946,7 @@ namespace LorlaTo.ViewModels.Planning
                                 AppVisualState.Default.PureDpiX,
                                 AppVisualState.Default.PureDpiY);
                             break;
-                        case VisualizationType.TroubleshootingSecondaryRssi:
+                        case VisualizationType.LowSecondaryRssi:
                             images = App.RasterHeatmapRenderer.MakeTroubleshootingImageFromHeatmap(
                                 input.ToDictionary(o => (object)o.Key, o => o.Value),
                                 accessPointParameterType,
@@ -1077,21 +1077,21 @@ namespace LorlaTo.ViewModels.Planning
             // by band type or by standard.
             switch (type)
             {
-                case VisualizationType.RssiHeatmap:
-                case VisualizationType.SirHeatmap:
-                case VisualizationType.SecondaryRssiHeatmap:
-                case VisualizationType.TroubleshootingRssi:
-                case VisualizationType.TroubleshootingSir:
-                case VisualizationType.TroubleshootingSecondaryRssi:
+                case VisualizationType.Rssi:
+                case VisualizationType.Sir:
+                case VisualizationType.SecondaryRssi:
+                case VisualizationType.LowRssi:
+                case VisualizationType.LowSir:
+                case VisualizationType.LowSecondaryRssi:
                     overallList = GetSurfaces(accessPoints, triangulation, heatmapPointWeights, param);
                     break;
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     overallList = GetSurfaces(accessPoints, triangulation, heatmapPointWeights, param);
                     break;
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     bandList = GetSurfacesForBand(accessPoints, triangulation, heatmapPointWeights, param);
                     break;
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     phyList = GetSurfacesForPhy(accessPoints, triangulation, heatmapPointWeights, param);
                     break;
                 default:
@@ -1100,49 +1100,49 @@ namespace LorlaTo.ViewModels.Planning
 
             switch (type)
             {
-                case VisualizationType.RssiHeatmap:
+                case VisualizationType.Rssi:
                     primaryValuesForRangeVisualization =
                         new RangeVisualizationParameters(
                             AppSettings.Default.HeatmapRssiMin,
                             AppSettings.Default.HeatmapRssiMax);
                     break;
-                case VisualizationType.SirHeatmap:
+                case VisualizationType.Sir:
                     primaryValuesForRangeVisualization =
                         new RangeVisualizationParameters(
                             AppSettings.Default.HeatmapSirMin,
                             AppSettings.Default.HeatmapSirMax);
                     break;
-                case VisualizationType.SecondaryRssiHeatmap:
+                case VisualizationType.SecondaryRssi:
                     primaryValuesForRangeVisualization =
                         new RangeVisualizationParameters(
                             AppSettings.Default.HeatmapSecondaryRssiMin,
                             AppSettings.Default.HeatmapSecondaryRssiMax);
                     break;
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     valuesForCoverageVisualization =
                         new CoverageVisualizationParameters(
                             AppSettings.Default.HeatmapAccessPointQuantityMin);
                     break;
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     valuesForCoverageVisualization =
                         new CoverageVisualizationParameters(AppSettings.Default.HeatmapBandMin);
                     break;
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     valuesForCoverageVisualization =
                         new CoverageVisualizationParameters(
                             AppSettings.Default.HeatmapPhyMin);
                     break;
-                case VisualizationType.TroubleshootingRssi:
+                case VisualizationType.LowRssi:
                     valuesForTroubleshooting = new TroubleshootingVisualizationParameters(
                         AppSettings.Default.HeatmapLowRssiAcceptable,
                         AppSettings.Default.HeatmapLowRssiCritical);
                     break;
-                case VisualizationType.TroubleshootingSir:
+                case VisualizationType.LowSir:
                     valuesForTroubleshooting = new TroubleshootingVisualizationParameters(
                         AppSettings.Default.HeatmapLowSirAcceptable,
                         AppSettings.Default.HeatmapLowSirCritical);
                     break;
-                case VisualizationType.TroubleshootingSecondaryRssi:
+                case VisualizationType.LowSecondaryRssi:
                     valuesForTroubleshooting = new TroubleshootingVisualizationParameters(
                         AppSettings.Default.HeatmapLowSecondaryRssiAcceptable,
                         AppSettings.Default.HeatmapLowSecondaryRssiCritical);
@@ -1168,8 +1168,8 @@ namespace LorlaTo.ViewModels.Planning
             LayerSet layerSet;
             switch (type)
             {
-                case VisualizationType.RssiHeatmap:
-                case VisualizationType.SirHeatmap:
+                case VisualizationType.Rssi:
+                case VisualizationType.Sir:
                     layerSet = App.HeatmapRenderer.GetRangeVisualizationLayerSet(
                         primaryValuesForRangeVisualization,
                         BasePainter.GetHeatmapGradientColorPicker(
@@ -1179,7 +1179,7 @@ namespace LorlaTo.ViewModels.Planning
                         targetImageDimensions,
                         progress);
                     break;
-                case VisualizationType.SecondaryRssiHeatmap:
+                case VisualizationType.SecondaryRssi:
                     layerSet = App.HeatmapRenderer.GetRangeVisualizationLayerSet(
                         primaryValuesForRangeVisualization,
                         BasePainter.GetHeatmapGradientColorPicker(
@@ -1189,7 +1189,7 @@ namespace LorlaTo.ViewModels.Planning
                         targetImageDimensions,
                         progress);
                     break;
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     layerSet = App.HeatmapRenderer.GetAccessPointCoverageVisualizationLayerSet(
                         valuesForCoverageVisualization,
                         BasePainter.GetAccessPointQuantityColorPicker(),
@@ -1197,7 +1197,7 @@ namespace LorlaTo.ViewModels.Planning
                         targetImageDimensions,
                         progress);
                     break;
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     layerSet = App.HeatmapRenderer.GetCoverageVisualizationLayerSet(
                         valuesForCoverageVisualization,
                         BasePainter.GetBandColorPicker(),
@@ -1206,7 +1206,7 @@ namespace LorlaTo.ViewModels.Planning
                         targetImageDimensions,
                         progress);
                     break;
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     layerSet = App.HeatmapRenderer.GetCoverageVisualizationLayerSet(
                         valuesForCoverageVisualization,
                         BasePainter.GetPhyColorPicker(),
@@ -1215,8 +1215,8 @@ namespace LorlaTo.ViewModels.Planning
                         targetImageDimensions,
                         progress);
                     break;
-                case VisualizationType.TroubleshootingSir:
-                case VisualizationType.TroubleshootingRssi:
+                case VisualizationType.LowSir:
+                case VisualizationType.LowRssi:
                     layerSet = App.HeatmapRenderer.GetTroubleshootingVisualizationLayerSet(
                         valuesForTroubleshooting,
                         BasePainter.GetTroubleshootingColorPicker(),
@@ -1226,7 +1226,7 @@ namespace LorlaTo.ViewModels.Planning
                         progress,
                         false);
                     break;
-                case VisualizationType.TroubleshootingSecondaryRssi:
+                case VisualizationType.LowSecondaryRssi:
                     layerSet = App.HeatmapRenderer.GetTroubleshootingVisualizationLayerSet(
                         valuesForTroubleshooting,
                         BasePainter.GetTroubleshootingColorPicker(),
@@ -1261,7 +1261,7 @@ namespace LorlaTo.ViewModels.Planning
                         new RectangleGeometry(new Rect(targetImageDimensions)),
                         overallList,
                         primaryValuesForRangeVisualization.Min,
-                        type == VisualizationType.SecondaryRssiHeatmap
+                        type == VisualizationType.SecondaryRssi
                             ? DeepnessType.Secondary
                             : DeepnessType.Primary);
                     result.IsBelowMinimumHidden = true;
@@ -1313,68 +1313,64 @@ namespace LorlaTo.ViewModels.Planning
             double[] limitValues = null;
             switch (type)
             {
-                case VisualizationType.RssiHeatmap:
-                case VisualizationType.SirHeatmap:
-                case VisualizationType.SecondaryRssiHeatmap:
+                case VisualizationType.Rssi:
+                case VisualizationType.Sir:
+                case VisualizationType.SecondaryRssi:
                     // Fixed RSSI thresholds for the ray preview. Settings do not change them, and
                     // they are also used for the SIR view.
                     rssiValues = new FastRangeVisualizationParameters();
-                    rssiValues.Add(-95, RssiType.VeryBad);
-                    rssiValues.Add(-89, RssiType.Bad);
-                    rssiValues.Add(-78, RssiType.Ok);
+                    rssiValues.Add(-95, RssiType.Weak);
+                    rssiValues.Add(-89, RssiType.Poor);
+                    rssiValues.Add(-78, RssiType.Average);
                     rssiValues.Add(-67, RssiType.Good);
-                    rssiValues.Add(-55, RssiType.Excellent);
+                    rssiValues.Add(-55, RssiType.Strong);
                     // Thresholds handed to the ray calculation, so it returns regions bounded at
                     // these levels.
                     limitValues = rssiValues.Select(o => o.Item1).ToArray();
 
                     break;
-                case VisualizationType.AccessPointQuantity:
+                case VisualizationType.AccessPointQuantityCoverage:
                     coverageValues =
                         new CoverageVisualizationParameters(
                             AppSettings.Default.HeatmapAccessPointQuantityMin);
                     limitValues = coverageValues.ToArray();
 
                     break;
-                case VisualizationType.Band:
+                case VisualizationType.BandCoverage:
                     coverageValues =
                         new CoverageVisualizationParameters(AppSettings.Default.HeatmapBandMin);
                     limitValues = coverageValues.ToArray();
 
                     break;
-                case VisualizationType.Phy:
+                case VisualizationType.PhyCoverage:
                     coverageValues =
                         new CoverageVisualizationParameters(
                             AppSettings.Default.HeatmapPhyMin);
                     limitValues = coverageValues.ToArray();
 
                     break;
-                case VisualizationType.TroubleshootingRssi:
+                case VisualizationType.LowRssi:
                     troubleshootingValues = new TroubleshootingVisualizationParameters(
                         AppSettings.Default.HeatmapLowRssiAcceptable,
                         AppSettings.Default.HeatmapLowRssiCritical);
-                    limitValues = troubleshootingValues.ToArray();
+                    limitValues = new[] { troubleshootingValues.Critical, troubleshootingValues.Acceptable };
 
                     break;
-                case VisualizationType.TroubleshootingSir:
+                case VisualizationType.LowSir:
                     troubleshootingValues = new TroubleshootingVisualizationParameters(
                         AppSettings.Default.HeatmapLowSirAcceptable,
                         AppSettings.Default.HeatmapLowSirCritical);
-                    limitValues = troubleshootingValues.ToArray();
+                    limitValues = new[] { troubleshootingValues.Critical, troubleshootingValues.Acceptable };
 
                     break;
-                case VisualizationType.TroubleshootingSecondaryRssi:
+                case VisualizationType.LowSecondaryRssi:
                     troubleshootingValues = new TroubleshootingVisualizationParameters(
                         AppSettings.Default.HeatmapLowSecondaryRssiAcceptable,
                         AppSettings.Default.HeatmapLowSecondaryRssiCritical);
-                    limitValues = troubleshootingValues.ToArray();
+                    limitValues = new[] { troubleshootingValues.Critical, troubleshootingValues.Acceptable };
                     break;
-                // Alignment and unknown views leave limitValues null, so no calculation is done
+                // Other views leave limitValues null, so no calculation is done
                 // and null is returned.
-                case VisualizationType.TroubleshootingRssiAlignment:
-                    break;
-                case VisualizationType.TroubleshootingSirAlignment:
-                    break;
                 default:
                     break;
             }
@@ -1431,7 +1427,7 @@ namespace LorlaTo.ViewModels.Planning
                 // layer set and a null element.
                 switch (type)
                 {
-                    case VisualizationType.RssiHeatmap:
+                    case VisualizationType.Rssi:
                         layerSet = App.FastHeatmapRenderer.GetRangeVisualizationLayerSet(
                             rssiValues,
                             BasePainter.GetFastRssiColorPicker(
@@ -1441,7 +1437,7 @@ namespace LorlaTo.ViewModels.Planning
                             targetImageDimentions, 
                             progress);
                         break;
-                    case VisualizationType.SecondaryRssiHeatmap:
+                    case VisualizationType.SecondaryRssi:
                         layerSet = App.FastHeatmapRenderer.GetRangeVisualizationLayerSet(
                             rssiValues,
                             BasePainter.GetFastRssiColorPicker(
@@ -1451,7 +1447,7 @@ namespace LorlaTo.ViewModels.Planning
                             targetImageDimentions,
                             progress);
                         break;
-                    case VisualizationType.AccessPointQuantity:
+                    case VisualizationType.AccessPointQuantityCoverage:
                         layerSet = App.FastHeatmapRenderer.GetAccessPointCoverageVisualizationLayerSet(
                             coverageValues,
                             BasePainter.GetAccessPointQuantityColorPicker(),
@@ -1459,7 +1455,7 @@ namespace LorlaTo.ViewModels.Planning
                             targetImageDimentions, 
                             progress);
                         break;
-                    case VisualizationType.Band:
+                    case VisualizationType.BandCoverage:
                         layerSet = App.FastHeatmapRenderer
                             .GetCoverageVisualizationLayerSet(
                                 coverageValues,
@@ -1469,7 +1465,7 @@ namespace LorlaTo.ViewModels.Planning
                                 targetImageDimentions,
                                 progress);
                         break;
-                    case VisualizationType.Phy:
+                    case VisualizationType.PhyCoverage:
                         layerSet = App.FastHeatmapRenderer
                             .GetCoverageVisualizationLayerSet(
                                 coverageValues,
@@ -1479,7 +1475,7 @@ namespace LorlaTo.ViewModels.Planning
                                 targetImageDimentions,
                                 progress);
                         break;
-                    case VisualizationType.TroubleshootingRssi:
+                    case VisualizationType.LowRssi:
                         layerSet = App.FastHeatmapRenderer.GetTroubleshootingVisualizationLayerSet(
                             troubleshootingValues,
                             BasePainter.GetTroubleshootingColorPicker(),
@@ -1489,7 +1485,7 @@ namespace LorlaTo.ViewModels.Planning
                             progress,
                             false);
                         break;
-                    case VisualizationType.TroubleshootingSecondaryRssi:
+                    case VisualizationType.LowSecondaryRssi:
                         layerSet = App.FastHeatmapRenderer.GetTroubleshootingVisualizationLayerSet(
                             troubleshootingValues,
                             BasePainter.GetTroubleshootingColorPicker(),
@@ -1525,13 +1521,13 @@ namespace LorlaTo.ViewModels.Planning
             string keyMax;
             switch (type)
             {
-                case VisualizationType.RssiHeatmap:
+                case VisualizationType.Rssi:
                     (keyMin, keyMax) = ("HeatmapRssiMin", "HeatmapRssiMax");
                     break;
-                case VisualizationType.SirHeatmap:
+                case VisualizationType.Sir:
                     (keyMin, keyMax) = ("HeatmapSirMin", "HeatmapSirMax");
                     break;
-                case VisualizationType.SecondaryRssiHeatmap:
+                case VisualizationType.SecondaryRssi:
                     (keyMin, keyMax) = ("HeatmapSecondaryRssiMin", "HeatmapSecondaryRssiMax");
                     break;
                 default:
@@ -1601,7 +1597,7 @@ namespace LorlaTo.ViewModels.Planning
             if (input != null && accessPoints != null)
             {
                 var parameter = type.IsUsingInterference()
-                    ? AccessPointParameterType.Sinr
+                    ? AccessPointParameterType.Sir
                     : AccessPointParameterType.Rssi;
                 var candidates = new List<RasterBox[,]>();
                 // Bands without a grid are skipped.
@@ -1813,9 +1809,9 @@ namespace LorlaTo.ViewModels.Planning
             // Only these three band types are collected. Bands of any other type are dropped.
             var list = new Dictionary<BandType, List<WeightedTriangulation>>
             {
-                { BandType._2GHz, new List<WeightedTriangulation>() },
-                { BandType._5GHz, new List<WeightedTriangulation>() },
-                { BandType._6GHz, new List<WeightedTriangulation>() }
+                { BandType.Band24, new List<WeightedTriangulation>() },
+                { BandType.Band5, new List<WeightedTriangulation>() },
+                { BandType.Band6, new List<WeightedTriangulation>() }
             };
             foreach (RouterBand ap in accessPoints)
             {
@@ -1850,13 +1846,13 @@ namespace LorlaTo.ViewModels.Planning
         {
             var list = new Dictionary<PhyType, List<WeightedTriangulation>>
             {
-                { PhyType.N, new List<WeightedTriangulation>() },
-                { PhyType.Ac, new List<WeightedTriangulation>() },
-                { PhyType.Ax, new List<WeightedTriangulation>() },
-                { PhyType.Be, new List<WeightedTriangulation>() },
-                { PhyType.Non_11, new List<WeightedTriangulation>() },
-                { PhyType.A, new List<WeightedTriangulation>() },
-                { PhyType.Bg, new List<WeightedTriangulation>() }
+                { PhyType.N_Ht, new List<WeightedTriangulation>() },
+                { PhyType.Ac_Vht, new List<WeightedTriangulation>() },
+                { PhyType.Ax_He, new List<WeightedTriangulation>() },
+                { PhyType.Be_Eht, new List<WeightedTriangulation>() },
+                { PhyType.Unknown, new List<WeightedTriangulation>() },
+                { PhyType.A_Ofdm, new List<WeightedTriangulation>() },
+                { PhyType.G_Erp, new List<WeightedTriangulation>() }
             };
             // A band that supports several standards is added to every matching standard's list.
             foreach (RouterBand ap in accessPoints)
@@ -1893,9 +1889,9 @@ namespace LorlaTo.ViewModels.Planning
             // List, which the cast below relies on.
             var list = new Dictionary<BandType, IEnumerable<List<FastHeatmapRegion>>>
             {
-                { BandType._2GHz, new List<List<FastHeatmapRegion>>() },
-                { BandType._5GHz, new List<List<FastHeatmapRegion>>() },
-                { BandType._6GHz, new List<List<FastHeatmapRegion>>() }
+                { BandType.Band24, new List<List<FastHeatmapRegion>>() },
+                { BandType.Band5, new List<List<FastHeatmapRegion>>() },
+                { BandType.Band6, new List<List<FastHeatmapRegion>>() }
             };
             foreach (KeyValuePair<RouterBand, List<FastHeatmapRegion>> hs in heatmap)
             {
@@ -1920,13 +1916,13 @@ namespace LorlaTo.ViewModels.Planning
             var list =
                 new Dictionary<PhyType, IEnumerable<List<FastHeatmapRegion>>>
                 {
-                    { PhyType.N, new List<List<FastHeatmapRegion>>() },
-                    { PhyType.Ac, new List<List<FastHeatmapRegion>>() },
-                    { PhyType.Ax, new List<List<FastHeatmapRegion>>() },
-                    { PhyType.Be, new List<List<FastHeatmapRegion>>() },
-                    { PhyType.Non_11, new List<List<FastHeatmapRegion>>() },
-                    { PhyType.A, new List<List<FastHeatmapRegion>>() },
-                    { PhyType.Bg, new List<List<FastHeatmapRegion>>() }
+                    { PhyType.N_Ht, new List<List<FastHeatmapRegion>>() },
+                    { PhyType.Ac_Vht, new List<List<FastHeatmapRegion>>() },
+                    { PhyType.Ax_He, new List<List<FastHeatmapRegion>>() },
+                    { PhyType.Be_Eht, new List<List<FastHeatmapRegion>>() },
+                    { PhyType.Unknown, new List<List<FastHeatmapRegion>>() },
+                    { PhyType.A_Ofdm, new List<List<FastHeatmapRegion>>() },
+                    { PhyType.G_Erp, new List<List<FastHeatmapRegion>>() }
                 };
             // A band can land in several standard groups at once.
             foreach (KeyValuePair<RouterBand, List<FastHeatmapRegion>> hs in heatmap)
@@ -2263,8 +2259,7 @@ namespace LorlaTo.ViewModels.Planning
                     temp,
                     null,
                     Painter.GetImageTarget(source, fit),
-                    immediateMapRender: isMapVisible,
-                    immediateBackgroundRender: immediateMapRender);
+                    isMapVisible: isMapVisible);
             }
             finally
             {
@@ -2675,16 +2670,16 @@ namespace LorlaTo.ViewModels.Planning
             double result;
             switch (type)
             {
-                case DrawingElementTypeInt.Wall:
+                case (int)WallElementType.Wall:
                     result = AppSettings.Default.WallThickness;
                     break;
-                case DrawingElementTypeInt.Door:
+                case (int)WallElementType.Door:
                     result = AppSettings.Default.DoorThickness;
                     break;
-                case DrawingElementTypeInt.Window:
+                case (int)WallElementType.Window:
                     result = AppSettings.Default.WindowThickness;
                     break;
-                case DrawingElementTypeInt.Shelf:
+                case (int)WallElementType.Shelf:
                     result = AppSettings.Default.ShelfThickness;
                     break;
                 default:
@@ -2989,16 +2984,16 @@ namespace LorlaTo.ViewModels.Planning
             Color result;
             switch (type)
             {
-                case DrawingElementTypeInt.Wall:
+                case (int)WallElementType.Wall:
                     result = Painter.GetDrawingElementColor(AppSettings.Default.WallColor);
                     break;
-                case DrawingElementTypeInt.Door:
+                case (int)WallElementType.Door:
                     result = Painter.GetDrawingElementColor(AppSettings.Default.DoorColor);
                     break;
-                case DrawingElementTypeInt.Window:
+                case (int)WallElementType.Window:
                     result = Painter.GetDrawingElementColor(AppSettings.Default.WindowColor);
                     break;
-                case DrawingElementTypeInt.Shelf:
+                case (int)WallElementType.Shelf:
                     result = Painter.GetDrawingElementColor(AppSettings.Default.ShelfColor);
                     break;
                 default:
@@ -3053,7 +3048,7 @@ namespace LorlaTo.ViewModels.Planning
             newWidth = width;
             switch (type)
             {
-                case BandType._2GHz:
+                case BandType.Band24:
                     // On 2.4 GHz, channel 14 at 40 is reduced to 20.
                     if (channel == 14 && width == 40)
                     {
@@ -3062,7 +3057,7 @@ namespace LorlaTo.ViewModels.Planning
                     }
 
                     break;
-                case BandType._5GHz:
+                case BandType.Band5:
                     switch (channel)
                     {
                         // On 5 GHz, channels 132 to 144 at 160 are reduced to 80.
@@ -3080,7 +3075,7 @@ namespace LorlaTo.ViewModels.Planning
                     }
 
                     break;
-                case BandType._6GHz:
+                case BandType.Band6:
                     // On 6 GHz, channels 225 and 229 are limited to 40, and channel 233 to 20.
                     if (channel == 225 || channel == 229)
                     {

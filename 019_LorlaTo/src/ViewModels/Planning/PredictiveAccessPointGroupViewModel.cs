@@ -133,7 +133,7 @@ namespace LorlaTo.ViewModels.Planning
                 try { Clipboard.SetDataObject(NameViewModel.Name, false); }
                 catch (Exception exc)
                 {
-                    App.Debug.Log(ImportanceType.Minor, exc, "Clipboard error.");
+                    App.Debug.Log(ImportanceType.Verbose, exc, "Clipboard error.");
                 }
             }
         },

@@ -194,7 +194,7 @@ namespace LorlaTo.ViewModels.Planning
                         }
 
                         RaisePropertyChangedEvent(nameof(ChannelWidth));
-                        if (m_Data.Type == BandType.BAND_24)
+                        if (m_Data.Type == BandType.Band24)
                         {
                             RaisePropertyChangedEvent(nameof(IsEnabledChannelSide));
                         }
@@ -203,7 +203,7 @@ namespace LorlaTo.ViewModels.Planning
                     // At 40 MHz on 2.4 GHz the side must remain legal for the new channel. For
                     // example, channel 3 with the upper side flips to lower, and channel 9 with
                     // the lower side flips to upper.
-                    if (m_Data.Type == BandType.BAND_24 && m_Data.ChannelWidth == 40 &&
+                    if (m_Data.Type == BandType.Band24 && m_Data.ChannelWidth == 40 &&
                         (m_Data.Is24ChannelSideUpper ? value < MIN_CHANNEL_UPPER_SIDE : value > MAX_CHANNEL_LOWER_SIDE))
                     {
                         m_Data.Is24ChannelSideUpper = !m_Data.Is24ChannelSideUpper;
@@ -248,7 +248,7 @@ namespace LorlaTo.ViewModels.Planning
                 {
                     m_Data.ChannelWidth = value;
 
-                    if (m_Data.Type == BandType.BAND_24)
+                    if (m_Data.Type == BandType.Band24)
                     {
                         if (value == 40)
                         {
@@ -316,7 +316,7 @@ namespace LorlaTo.ViewModels.Planning
         {
             get
             {
-                if (m_Data != null && m_Data.Type == BandType.BAND_24 && m_Data.ChannelWidth == 40)
+                if (m_Data != null && m_Data.Type == BandType.Band24 && m_Data.ChannelWidth == 40)
                 {
                     return m_Data.Is24ChannelSideUpper ? Doc.MenuItem_RouterChannelSideUpper : Doc.MenuItem_RouterChannelSideLower;
                 }
@@ -328,7 +328,7 @@ namespace LorlaTo.ViewModels.Planning
         {
             // The side applies only to 40 MHz on 2.4 GHz. Every other combination shows
             // Doc.NoValue in ChannelSide.
-            get { return m_Data?.Type == BandType.BAND_24 && m_Data.ChannelWidth == 40; }
+            get { return m_Data?.Type == BandType.Band24 && m_Data.ChannelWidth == 40; }
         }
 
         public string Security
@@ -1213,7 +1213,7 @@ namespace LorlaTo.ViewModels.Planning
             m_ListChannelWidth.Add(new RouterChannelWidthViewModel(20, false));
             m_ListChannelWidth.Add(new RouterChannelWidthViewModel(40, false));
 
-            if (m_Data.Type == BandType.BAND_50 || m_Data.Type == BandType.BAND_60)
+            if (m_Data.Type == BandType.Band5 || m_Data.Type == BandType.Band6)
             {
                 m_ListChannelWidth.Add(new RouterChannelWidthViewModel(80, false));
                 m_ListChannelWidth.Add(new RouterChannelWidthViewModel(160, false));
@@ -1235,7 +1235,7 @@ namespace LorlaTo.ViewModels.Planning
             m_ListChannelWidth.FirstOrDefault(o => o.Value == m_Data.ChannelWidth).IsChecked = true;
 
             // Same side repair as in the Channel setter, applied to the loaded data.
-            if (m_Data.Type == BandType.BAND_24 && m_Data.ChannelWidth == 40)
+            if (m_Data.Type == BandType.Band24 && m_Data.ChannelWidth == 40)
             {
                 if ((m_Data.Is24ChannelSideUpper && m_Data.Channel < MIN_CHANNEL_UPPER_SIDE) ||
                     (!m_Data.Is24ChannelSideUpper && m_Data.Channel > MAX_CHANNEL_LOWER_SIDE))
@@ -1302,7 +1302,7 @@ namespace LorlaTo.ViewModels.Planning
         public void UpdatedCustomModel(RouterModelBand model)
         {
             SetListMode(model.PhyTypes);
-            if (model.Type == BandType.BAND_50 || model.Type == BandType.BAND_60)
+            if (model.Type == BandType.Band5 || model.Type == BandType.Band6)
             {
                 SetListChannel(model.Channels);
             }

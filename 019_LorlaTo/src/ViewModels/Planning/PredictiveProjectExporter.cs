@@ -128,7 +128,7 @@ namespace LorlaTo.ViewModels.Planning
         {
             switch (m_ExportProjectTypeCurrent)
             {
-                case ProjectExportingType.AdvancedReport:
+                case ProjectExportingType.Advanced:
                     {
                         switch (m_ExportProjectPageTypeCurrent)
                         {
@@ -159,11 +159,11 @@ namespace LorlaTo.ViewModels.Planning
                         break;
                     }
 
-                case ProjectExportingType.QuickReport:
+                case ProjectExportingType.Quick:
                     window?.Close();
                     break;
 
-                case ProjectExportingType.HeatmapOnlyReport:
+                case ProjectExportingType.OnlyHeatmap:
                     window?.Close();
                     break;
             }
@@ -175,7 +175,7 @@ namespace LorlaTo.ViewModels.Planning
         /// </summary>
         public string GoBackCommandName => m_ExportProjectTypeCurrent switch
         {
-            ProjectExportingType.AdvancedReport => m_ExportProjectPageTypeCurrent switch
+            ProjectExportingType.Advanced => m_ExportProjectPageTypeCurrent switch
             {
                 PredictiveExportProjectPageType.Main => Doc.Button_Cancel,
                 PredictiveExportProjectPageType.ZonesAndSnapshots => Doc.Button_Cancel,
@@ -184,8 +184,8 @@ namespace LorlaTo.ViewModels.Planning
                 PredictiveExportProjectPageType.Titles => Doc.Button_Back,
                 _ => string.Empty,
             },
-            ProjectExportingType.QuickReport => Doc.Button_Cancel,
-            ProjectExportingType.HeatmapOnlyReport => Doc.Button_Cancel,
+            ProjectExportingType.Quick => Doc.Button_Cancel,
+            ProjectExportingType.OnlyHeatmap => Doc.Button_Cancel,
             _ => string.Empty,
         };
 
@@ -203,7 +203,7 @@ namespace LorlaTo.ViewModels.Planning
                     {
                         switch (m_ExportProjectTypeCurrent)
                         {
-                            case ProjectExportingType.AdvancedReport:
+                            case ProjectExportingType.Advanced:
                                 {
                                     switch (m_ExportProjectPageTypeCurrent)
                                     {
@@ -264,7 +264,7 @@ namespace LorlaTo.ViewModels.Planning
                                     break;
                                 }
 
-                            case ProjectExportingType.QuickReport:
+                            case ProjectExportingType.Quick:
                                 {
                                     string filepath;
                                     // The default file name joins project, zone, snapshot and
@@ -291,7 +291,7 @@ namespace LorlaTo.ViewModels.Planning
                                     break;
                                 }
 
-                            case ProjectExportingType.HeatmapOnlyReport:
+                            case ProjectExportingType.OnlyHeatmap:
                                 {
                                     string filepath;
                                     string filename = "[" + m_Project.Prototype.Name + "][" + m_Project.Prototype.ZoneCurrent.Name + "][" + m_Project.Prototype.ZoneCurrent.SnapshotCurrent.Name + "][" + VisualizationTypeUtils.Format(AppSettings.Default.PredictiveVisualizationTypeCurrent) + "]";
@@ -322,7 +322,7 @@ namespace LorlaTo.ViewModels.Planning
                     }
                     catch (Exception e)
                     {
-                        App.Debug.Log(ImportanceType.Normal, e, "An error occurred while exporting a predictive-project.");
+                        App.Debug.Log(ImportanceType.Info, e, "An error occurred while exporting a predictive-project.");
                         App.Navigator.Alert(DgBox.GetCreateReportErrorViewModel());
                     }
                 }
@@ -335,7 +335,7 @@ namespace LorlaTo.ViewModels.Planning
                 // least one checked visualization, and a valid project name on the last page.
                 // Other report types can always go on.
                 bool isValid;
-                if (m_ExportProjectTypeCurrent == ProjectExportingType.AdvancedReport)
+                if (m_ExportProjectTypeCurrent == ProjectExportingType.Advanced)
                 {
                     switch (m_ExportProjectPageTypeCurrent)
                     {
@@ -398,7 +398,7 @@ namespace LorlaTo.ViewModels.Planning
         /// </summary>
         public string GoNextCommandName => m_ExportProjectTypeCurrent switch
         {
-            ProjectExportingType.AdvancedReport => m_ExportProjectPageTypeCurrent switch
+            ProjectExportingType.Advanced => m_ExportProjectPageTypeCurrent switch
             {
                 PredictiveExportProjectPageType.Main => Doc.Button_Next,
                 PredictiveExportProjectPageType.ZonesAndSnapshots => Doc.Button_Next,
@@ -407,8 +407,8 @@ namespace LorlaTo.ViewModels.Planning
                 PredictiveExportProjectPageType.Titles => Doc.Button_Export,
                 _ => string.Empty,
             },
-            ProjectExportingType.QuickReport => Doc.Button_Next,
-            ProjectExportingType.HeatmapOnlyReport => Doc.Button_Next,
+            ProjectExportingType.Quick => Doc.Button_Next,
+            ProjectExportingType.OnlyHeatmap => Doc.Button_Next,
             _ => string.Empty,
         };
 
@@ -429,7 +429,7 @@ namespace LorlaTo.ViewModels.Planning
             }
 
             m_Project = project;
-            m_ExportProjectTypeCurrent = ProjectExportingType.AdvancedReport;
+            m_ExportProjectTypeCurrent = ProjectExportingType.Advanced;
             m_AdvancedReport = new PredictiveAdvancedReport(project.Prototype);
             m_ExportProjectPageTypeCurrent = PredictiveExportProjectPageType.Main;
 

@@ -333,27 +333,27 @@ namespace LorlaTo.ViewModels.Planning
             switch (App.PlanningProjectManagement.RouterAntennaListSortType)
             {
                 case 1:
-                    m_SortType = SortingDirectionType.Asc;
+                    m_SortType = SortingDirectionType.Ascending;
                     m_IsRecents = true;
                     break;
 
                 case 2:
-                    m_SortType = SortingDirectionType.Desc;
+                    m_SortType = SortingDirectionType.Descending;
                     m_IsRecents = true;
                     break;
 
                 case 3:
-                    m_SortType = SortingDirectionType.Asc;
+                    m_SortType = SortingDirectionType.Ascending;
                     m_IsRecents = false;
                     break;
 
                 case 4:
-                    m_SortType = SortingDirectionType.Desc;
+                    m_SortType = SortingDirectionType.Descending;
                     m_IsRecents = false;
                     break;
 
                 default:
-                    m_SortType = SortingDirectionType.Asc;
+                    m_SortType = SortingDirectionType.Ascending;
                     m_IsRecents = true;
                     break;
             }
@@ -366,11 +366,11 @@ namespace LorlaTo.ViewModels.Planning
         {
             switch (m_SortType)
             {
-                case SortingDirectionType.Asc:
+                case SortingDirectionType.Ascending:
                     App.PlanningProjectManagement.RouterAntennaListSortType = m_IsRecents ? 1 : 3;
                     break;
 
-                case SortingDirectionType.Desc:
+                case SortingDirectionType.Descending:
                     App.PlanningProjectManagement.RouterAntennaListSortType = m_IsRecents ? 2 : 4;
                     break;
             }
@@ -401,7 +401,7 @@ namespace LorlaTo.ViewModels.Planning
                 if (m_IsRecents == true)
                     m_GroupedAntennaView.SortDescriptions.Add(new SortDescription("RecentNumber", ListSortDirection.Descending));
                 
-                m_GroupedAntennaView.SortDescriptions.Add(new SortDescription("FullName", m_SortType == SortingDirectionType.Asc ? ListSortDirection.Ascending : ListSortDirection.Descending));
+                m_GroupedAntennaView.SortDescriptions.Add(new SortDescription("FullName", m_SortType == SortingDirectionType.Ascending ? ListSortDirection.Ascending : ListSortDirection.Descending));
             }
         }
 

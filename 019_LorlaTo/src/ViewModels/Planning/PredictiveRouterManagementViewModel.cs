@@ -346,7 +346,7 @@ namespace LorlaTo.ViewModels.Planning
                         }
                         catch (Exception ex)
                         {
-                            App.Debug.Log(ImportanceType.Failure, $"Failed writing: {filepath}. Reason: {ex}");
+                            App.Debug.Log(ImportanceType.Error, $"Failed writing: {filepath}. Reason: {ex}");
                         }
                     }
                 });
@@ -391,7 +391,7 @@ namespace LorlaTo.ViewModels.Planning
                         }
                         catch (Exception ex)
                         {
-                            App.Debug.Log(ImportanceType.Failure, ex);
+                            App.Debug.Log(ImportanceType.Error, ex);
                         }
 
                         if (presets?.Count > 0)
@@ -923,7 +923,7 @@ namespace LorlaTo.ViewModels.Planning
             }
             catch (Exception ex)
             {
-                App.Debug.Log(ImportanceType.Failure, $"Failed writing: {NAME_JSON_ROUTER_MODEL_PRESETS}. Reason: {ex}");
+                App.Debug.Log(ImportanceType.Error, $"Failed writing: {NAME_JSON_ROUTER_MODEL_PRESETS}. Reason: {ex}");
             }
         }
 

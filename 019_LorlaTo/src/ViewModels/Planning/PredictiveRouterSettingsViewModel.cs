@@ -370,7 +370,7 @@ namespace LorlaTo.ViewModels.Planning
                     }
 
                     // Only the 2.4, 5 and 6 GHz bands can be added. Any other value does nothing.
-                    if (type == BandType.B2_4 || type == BandType.B5 || type == BandType.B6)
+                    if (type == BandType.Band24 || type == BandType.Band5 || type == BandType.Band6)
                     {
                         var added = false;
 

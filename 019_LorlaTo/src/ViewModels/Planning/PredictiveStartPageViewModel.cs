@@ -18,7 +18,7 @@ namespace LorlaTo.ViewModels.Planning
         private readonly PredictiveViewModel m_Parent;
 
         public PredictiveStartPageViewModel(PredictiveViewModel parent, Action creation)
-            : base(AppearanceType.Predictive, App.PlanningProjectManagement, creation)
+            : base(AppearanceType.Planning, App.PlanningProjectManagement, creation)
         {
             if (parent == null)
             {

@@ -377,14 +377,14 @@ public class PredictiveViewModel : MainPageViewModel
 
     public override void OpenProjectDetails()
     {
-        App.Navigator.Dialog<DetailsWindow>(new DetailsViewModel(AppearanceType.Predictive, App.PlanningProjectManagement.ProjectCurrent));
+        App.Navigator.Dialog<DetailsWindow>(new DetailsViewModel(AppearanceType.Planning, App.PlanningProjectManagement.ProjectCurrent));
     }
 
     #region Projects
 
     public override void CreateProject()
     {
-        if (!App.Features.ProjectCreation(true, AppearanceType.Predictive))
+        if (!App.Features.ProjectCreation(true, AppearanceType.Planning))
             return;
 
         var vm = new NewProjectViewModel(NewProjectDialogSubjectType.Project,
@@ -397,11 +397,11 @@ public class PredictiveViewModel : MainPageViewModel
 
             var data = new global::LorlaTo.Core.Data.Planning.Project(
                 App.PlanningProjectManagement,
-                new Card(AppearanceType.Predictive),
+                new Card(AppearanceType.Planning),
                 vm.Name)
             {
                 Description = vm.Description,
-                FilePath = Projects.GenerateFilePathForProject(AppearanceType.Predictive)
+                FilePath = Projects.GenerateFilePathForProject(AppearanceType.Planning)
             };
 
             Version wallMaterialInfoSkipped = new();
@@ -430,7 +430,7 @@ public class PredictiveViewModel : MainPageViewModel
         if (filepath == null)
             throw new ParameterException(nameof(filepath), filepath);
 
-        if (!App.Features.ProjectView(true, AppearanceType.Predictive))
+        if (!App.Features.ProjectView(true, AppearanceType.Planning))
             return;
 
         PredictiveStepType = PredictiveStepType.ProjectList;
@@ -453,7 +453,7 @@ public class PredictiveViewModel : MainPageViewModel
                 project.LastOpeningTime = DateTime.UtcNow;
 
                 if (string.IsNullOrEmpty(project.FilePath))
-                    project.FilePath = Projects.GenerateFilePathForProject(AppearanceType.Predictive);
+                    project.FilePath = Projects.GenerateFilePathForProject(AppearanceType.Planning);
 
                 // Saves right after import so the project file is written in the current format
                 // and at a generated path if it had none.
@@ -485,7 +485,7 @@ public class PredictiveViewModel : MainPageViewModel
         if (wr.IsOperationFailed)
         {
             if (wr.OperationFailureDetails is ProjectImportingException pe &&
-                pe.ErrorType == ProjectImportingErrorType.IncorrectVersion)
+                pe.ErrorType == ProjectImportingErrorType.ProjectVersionUnsupported)
             {
                 if (App.Navigator.Alert(DgBox.GetOpenProjectWrongVersionErrorViewModel()) == DgBoxButtonResult.Ok)
                     Parent.Updater.CheckForUpdatesCommand?.Execute(null);
@@ -499,7 +499,7 @@ public class PredictiveViewModel : MainPageViewModel
 
     public void OpenProject_AutoSave(string filepath)
     {
-        if (!App.Features.ProjectView(true, AppearanceType.Predictive))
+        if (!App.Features.ProjectView(true, AppearanceType.Planning))
             return;
 
         var cancellationTokenSource = new CancellationTokenSource();
@@ -510,7 +510,7 @@ public class PredictiveViewModel : MainPageViewModel
                 Version wallMaterialInfoSkipped = new();
 
                 var project = (global::LorlaTo.Core.Data.Planning.Project)App.PlanningProjectManagement.ImportProject(
-                    d, new Card(AppearanceType.Predictive), token);
+                    d, new Card(AppearanceType.Planning), token);
 
                 LoadingWallMaterials(project, ref wallMaterialInfoSkipped, out byte[] defaultWallMaterialsJSON);
                 LoadingRouterModels(project);
@@ -534,7 +534,7 @@ public class PredictiveViewModel : MainPageViewModel
         if (wr.IsOperationFailed)
         {
             if (wr.OperationFailureDetails is ProjectImportingException pe &&
-                pe.ErrorType == ProjectImportingErrorType.IncorrectVersion)
+                pe.ErrorType == ProjectImportingErrorType.ProjectVersionUnsupported)
             {
                 if (App.Navigator.Alert(DgBox.GetOpenProjectWrongVersionErrorViewModel()) == DgBoxButtonResult.Ok)
                     Parent.Updater.CheckForUpdatesCommand?.Execute(null);
@@ -812,14 +812,14 @@ public class PredictiveViewModel : MainPageViewModel
             var isCardContainsNamedZonePreviews = card is { HasNamedZonePreviews: true };
 
             var purpose = isCardContainsNamedZonePreviews
-                ? ProjectImportPurposeType.PreviewOnly
-                : ProjectImportPurposeType.Complete;
+                ? ProjectImportPurposeType.Details
+                : ProjectImportPurposeType.Full;
 
             byte[] wallMaterialJSON = null;
             var isAskForUpdateWallMaterial = false;
 
             var isExtracted =
-                AppSampleProjects.TryExtractSampleProject(AppearanceType.Predictive, filepath,
+                AppSampleProjects.TryExtractSampleProject(AppearanceType.Planning, filepath,
                     out var sampleProject, App.Debug);
             if (isExtracted)
                 filepath = sampleProject.FilePath;
@@ -861,7 +861,7 @@ public class PredictiveViewModel : MainPageViewModel
         else
         {
             if (wr.OperationFailureDetails is ProjectImportingException pe &&
-                pe.ErrorType == ProjectImportingErrorType.IncorrectVersion)
+                pe.ErrorType == ProjectImportingErrorType.ProjectVersionUnsupported)
             {
                 if (App.Navigator.Alert(DgBox.GetOpenProjectWrongVersionErrorViewModel()) == DgBoxButtonResult.Ok)
                     Parent.Updater.CheckForUpdatesCommand?.Execute(null);
@@ -882,7 +882,7 @@ public class PredictiveViewModel : MainPageViewModel
 
         model = null;
 
-        if (App.Features.ProjectView(true, AppearanceType.Predictive, element.IsSample))
+        if (App.Features.ProjectView(true, AppearanceType.Planning, element.IsSample))
         {
             var wallMaterialInfoSkipped = element.Prototype.SkipMaterialsVersion ?? new Version();
 
@@ -896,7 +896,7 @@ public class PredictiveViewModel : MainPageViewModel
                         bool isAskForUpdateWallMaterial;
 
                         var isExtracted =
-                            AppSampleProjects.TryExtractSampleProject(AppearanceType.Predictive, filepath,
+                            AppSampleProjects.TryExtractSampleProject(AppearanceType.Planning, filepath,
                                 out var sampleProject, App.Debug);
                         if (isExtracted)
                             filepath = sampleProject.FilePath;
@@ -944,7 +944,7 @@ public class PredictiveViewModel : MainPageViewModel
             else
             {
                 if (wr.OperationFailureDetails is ProjectImportingException pe &&
-                    pe.ErrorType == ProjectImportingErrorType.IncorrectVersion)
+                    pe.ErrorType == ProjectImportingErrorType.ProjectVersionUnsupported)
                 {
                     if (App.Navigator.Alert(DgBox.GetOpenProjectWrongVersionErrorViewModel()) == DgBoxButtonResult.Ok)
                         Parent.Updater.CheckForUpdatesCommand?.Execute(null);
@@ -1318,12 +1318,12 @@ public class PredictiveViewModel : MainPageViewModel
         byte[] downloadBytes;
         try
         {
-            App.Debug.Log(ImportanceType.Information, "Downloading: " + NAME_JSON_VERSIONS);
+            App.Debug.Log(ImportanceType.Info, "Downloading: " + NAME_JSON_VERSIONS);
 
             using var wc = new WebClient();
             downloadBytes = wc.DownloadData(Refs.PredictiveJsonVersions);
 
-            App.Debug.Log(ImportanceType.Information, "Success downloading: " + NAME_JSON_VERSIONS);
+            App.Debug.Log(ImportanceType.Info, "Success downloading: " + NAME_JSON_VERSIONS);
         }
         catch (Exception ex)
         {
@@ -1358,10 +1358,10 @@ public class PredictiveViewModel : MainPageViewModel
                         Directory.CreateDirectory(path);
                     }
 
-                    App.Debug.Log(ImportanceType.Information, "Writing: " + NAME_JSON_VERSIONS);
+                    App.Debug.Log(ImportanceType.Info, "Writing: " + NAME_JSON_VERSIONS);
                     File.WriteAllBytes(filepath, downloadBytes);
 
-                    App.Debug.Log(ImportanceType.Information, "Success writing: " + NAME_JSON_VERSIONS);
+                    App.Debug.Log(ImportanceType.Info, "Success writing: " + NAME_JSON_VERSIONS);
                 }
                 catch (Exception ex)
                 {
@@ -1404,12 +1404,12 @@ public class PredictiveViewModel : MainPageViewModel
             {
                 try
                 {
-                    App.Debug.Log(ImportanceType.Information, "Downloading: " + nameFile);
+                    App.Debug.Log(ImportanceType.Info, "Downloading: " + nameFile);
 
                     using var wc = new WebClient();
                     downloadBytes = wc.DownloadData(url);
 
-                    App.Debug.Log(ImportanceType.Information, "Success downloading: " + nameFile);
+                    App.Debug.Log(ImportanceType.Info, "Success downloading: " + nameFile);
                 }
                 catch (Exception ex)
                 {
@@ -1427,10 +1427,10 @@ public class PredictiveViewModel : MainPageViewModel
                     }
                     try
                     {
-                        App.Debug.Log(ImportanceType.Information, "Writing: " + nameFile);
+                        App.Debug.Log(ImportanceType.Info, "Writing: " + nameFile);
                         File.WriteAllBytes(filepath, downloadBytes);
 
-                        App.Debug.Log(ImportanceType.Information, "Success writing: " + nameFile);
+                        App.Debug.Log(ImportanceType.Info, "Success writing: " + nameFile);
                     }
                     catch (Exception ex)
                     {
@@ -1491,7 +1491,7 @@ public class PredictiveViewModel : MainPageViewModel
 
     private void ProjectViewModel_AddNewZone(object sender, BuildingEventArgs args)
     {
-        if (!App.Features.ZoneCreation(true, AppearanceType.Predictive,
+        if (!App.Features.ZoneCreation(true, AppearanceType.Planning,
                 m_ProjectManagement.ProjectCurrent.IsSample,
                 m_ProjectManagement.ProjectCurrent.Zones.Count + 1))
             return;
@@ -1499,7 +1499,7 @@ public class PredictiveViewModel : MainPageViewModel
         // A new building starts at level 1; a new level in an existing building gets the next
         // number, for example 3 floors give 4.
         var n = args.Building == null ? 1 : args.Building.Floors.Count + 1;
-        var vm = new ZoneBuildingCreationViewModel(new ZoneBuildingCreationOptions(AppearanceType.Predictive,
+        var vm = new ZoneBuildingCreationViewModel(new ZoneBuildingCreationOptions(AppearanceType.Planning,
             true,
             n,
             m_ProjectManagement.ProjectCurrent.Zones.Select(o => o.Name).ToList(),
