@@ -20,7 +20,7 @@ namespace LorlaTo.ViewModels
         /// </summary>
         /// <param name="original">Original file name.</param>
         /// <returns>Safe file name.</returns>
-        public static string GetSafeFileName(string original)
+        public static string GetSafeFileName(this string original)
         {
             if (original == null)
             {

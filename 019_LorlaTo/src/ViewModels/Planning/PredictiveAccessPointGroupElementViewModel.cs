@@ -67,7 +67,7 @@ namespace LorlaTo.ViewModels.Planning
             }
         }
 
-        public bool IsSecured { get { return m_Prototype.Security != SecurityType.None; } }
+        public bool IsSecured { get { return m_Prototype.Security != SecurityType.Open; } }
 
         public string Value
         {

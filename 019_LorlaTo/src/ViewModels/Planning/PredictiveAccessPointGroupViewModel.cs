@@ -342,7 +342,7 @@ namespace LorlaTo.ViewModels.Planning
             {
                 switch (m_Main.AccessPointGroupingTypeCurrent)
                 {
-                    case AccessPointGroupingType.Router:
+                    case AccessPointGroupingType.ByDevice:
                         {
                             // An illegal name is first replaced by its legal form; assigning
                             // vm.Name presumably raises Renamed again, so the corrected name runs

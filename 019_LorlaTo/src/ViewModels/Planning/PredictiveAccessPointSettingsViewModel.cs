@@ -136,7 +136,7 @@ namespace LorlaTo.ViewModels.Planning
 
                 if (m_Data != null)
                 {
-                    if (!string.IsNullOrWhiteSpace(m_DirtySsid) && Naming.IsLegal(m_DirtySsid, Naming.Rule.XsdString))
+                    if (!string.IsNullOrWhiteSpace(m_DirtySsid) && Naming.IsLegal(m_DirtySsid, Naming.Rule.Common))
                     {
                         m_Data.Ssid = m_DirtySsid;
                         m_Parent.EvaluateChanges();
@@ -446,7 +446,7 @@ namespace LorlaTo.ViewModels.Planning
 
             m_Data = new RouterBand(dataParent, model.Type, 0);
             m_Data.Model = model.Parent.Name;
-            m_Data.Bssid = m_Data.GetDefaultBssid(baseBssid: model.Parent.Parent.Bssid);
+            m_Data.Bssid = m_Data.GetDefaultBssid(bssidVendor: model.Parent.Parent.Bssid);
 
             m_Data.Vendor = model.Parent.Parent.Name;
             // Preset models take the SSID from the vendor name, other models from the model name.
@@ -457,7 +457,7 @@ namespace LorlaTo.ViewModels.Planning
             m_Data.DefaultSsid = m_Data.Ssid;
             m_DirtySsid = m_Data.Ssid;
 
-            m_Data.Antenna = (m_Data.DirectionType == AntennaType.OMNI) ? App.AntennaProvider.Omnidirectional : App.AntennaProvider.Directional;
+            m_Data.Antenna = (m_Data.DirectionType == 0) ? App.AntennaProvider.Omnidirectional : App.AntennaProvider.Directional;
 
             // The model's power includes the antenna gain, so transmit power is stored without it.
             // For example, 20 dBm with 3 dBi gain stores 17.
@@ -644,7 +644,7 @@ namespace LorlaTo.ViewModels.Planning
             m_Parent = parent;
 
             m_Data = new RouterBand(dataParent, model.Type, 0);
-            m_Data.Bssid = m_Data.GetDefaultBssid(baseBssid: model.Parent.Parent.Parent.Bssid);
+            m_Data.Bssid = m_Data.GetDefaultBssid(bssidVendor: model.Parent.Parent.Parent.Bssid);
             m_Data.IsChecked = model.IsChecked;
             m_Data.Model = model.Parent.Parent.Name;
             m_Data.Vendor = model.Parent.Parent.Parent.Name;
@@ -671,7 +671,7 @@ namespace LorlaTo.ViewModels.Planning
             var antenna = App.AntennaFormatter.Decode(model.Antenna);
             if (antenna == null)
             {
-                antenna = (model.AntennaType == AntennaType.OMNI) ? App.AntennaProvider.Omnidirectional : App.AntennaProvider.Directional;
+                antenna = (model.AntennaType == 0) ? App.AntennaProvider.Omnidirectional : App.AntennaProvider.Directional;
             }
             else
             {
@@ -828,7 +828,7 @@ namespace LorlaTo.ViewModels.Planning
 
             if (name == SSID)
             {
-                if (string.IsNullOrWhiteSpace(m_DirtySsid) || !Naming.IsLegal(m_DirtySsid, Naming.Rule.XsdString))
+                if (string.IsNullOrWhiteSpace(m_DirtySsid) || !Naming.IsLegal(m_DirtySsid, Naming.Rule.Common))
                 {
                     result = " ";
                 }
@@ -1110,11 +1110,11 @@ namespace LorlaTo.ViewModels.Planning
             }
 
             m_ListMode = new List<RouterModeViewModel>();
-            foreach (PhyType mod in Enum.GetValues(typeof(PhyType)))
+            foreach (PhyType phy in Enum.GetValues(typeof(PhyType)))
             {
-                if (mod != PhyType.Unknown && modes.HasFlag(mod))
+                if (phy != PhyType.Unknown && modes.HasFlag(phy))
                 {
-                    m_ListMode.Add(new RouterModeViewModel(mod, false));
+                    m_ListMode.Add(new RouterModeViewModel(phy, false));
                 }
             }
 
@@ -1308,7 +1308,7 @@ namespace LorlaTo.ViewModels.Planning
             }
             SetListSecurity(model.Parent.Security.ToArray());
 
-            m_Data.Bssid = m_Data.GetDefaultBssid(baseBssid: model.Parent.Parent.Bssid);
+            m_Data.Bssid = m_Data.GetDefaultBssid(bssidVendor: model.Parent.Parent.Bssid);
             m_Data.Vendor = model.Parent.Parent.Name;
             m_Data.Model = model.Parent.Name;
             m_Data.DefaultSsid = GetDefaultSSID(model.Parent.Name, m_Data.Type);

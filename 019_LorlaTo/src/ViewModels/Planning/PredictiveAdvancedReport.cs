@@ -1,3 +1,5 @@
+using ParameterException = BaseFramework.Exceptions.ParameterException;
+using PropertyAssignmentException = BaseFramework.Exceptions.PropertyAssignmentException;
 using BaseFramework.Exceptions;
 using BaseFramework.ViewModels;
 using LorlaTo.Base.Enums;
@@ -669,11 +671,11 @@ namespace LorlaTo.ViewModels.Planning
 			// Visualization groups
 			m_VisualizationGroups = new ObservableCollection<PredictiveAdvancedReportVisualizationGroup>();
 			// The visualization order in each list is the order of elements in its group.
-			var types = new List<VisualizationType>(6) { VisualizationType.RadioPropagation, VisualizationType.BestServerMap, VisualizationType.PingPongCells, VisualizationType.Overlaps, VisualizationType.SignalQuality, VisualizationType.SignalInterference };
+			var types = new List<VisualizationType>(6) { VisualizationType.Rssi, VisualizationType.AccessPointQuantityCoverage, VisualizationType.Sir };
 			var group = new PredictiveAdvancedReportVisualizationGroup(this, Doc.Text_PassiveScanVisualizations, types);
 			m_VisualizationGroups.Add(group);
 
-			types = new List<VisualizationType>(3) { VisualizationType.SignalToInterferenceRatio, VisualizationType.MinSignalToInterferenceRatio, VisualizationType.PerceivedSignal };
+			types = new List<VisualizationType>(3) { VisualizationType.Sir, VisualizationType.LowSir };
 			group = new PredictiveAdvancedReportVisualizationGroup(this, Doc.Text_TroubleshootingVisualizations, types);
 			m_VisualizationGroups.Add(group);
 

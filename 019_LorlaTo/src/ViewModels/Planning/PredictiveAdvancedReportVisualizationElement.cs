@@ -63,10 +63,10 @@ namespace LorlaTo.ViewModels.Planning
         }
 
         /// <summary>
-        /// Per-AP output is not offered for Roaming or EbRsrp; this flag only reports that and does
+        /// Per-AP output is offered for every visualization; this flag only reports that and does
         /// not clear IsPerAccessPointRequested.
         /// </summary>
-        public bool IsPerApEnabled => Type != VisualizationType.Roaming && Type != VisualizationType.EbRsrp;
+        public bool IsPerApEnabled => true;
 
         public bool IsPerFrequencyBandRequested
         {

@@ -101,12 +101,12 @@ namespace LorlaTo.ViewModels.Planning
 
             // The value is made legal before the duplicate check, so the comparison uses the name
             // that would be saved.
-            Value = m_Value.GetLegalFrom(Naming.Rule.Generic);
+            Value = Naming.GetLegalFrom(m_Value, Naming.Rule.Common);
 
             if (m_IllegalNames.Any(o => String.Equals(o, m_Value, StringComparison.InvariantCultureIgnoreCase)))
             {
                 nameOk        = false;
-                revisedName = Naming.Revise(m_Value, m_IllegalNames, true, null, false, Naming.Rule.Generic);
+                revisedName = Naming.Revise(m_Value, m_IllegalNames, true, null, false, Naming.Rule.Common);
 
                 // Replaceable names offer a third choice: BtnCenter keeps the existing name and
                 // accepts it anyway.

@@ -45,25 +45,25 @@ namespace LorlaTo.ViewModels.Planning
         /// <summary>
         /// Initializes a new instance of the <see cref="PredictivePowerEditor" /> class.
         /// </summary>
-        /// <param name="parameter">The title.</param>
-        /// <param name="unit">The unit.</param>
-        /// <param name="propertyName">Name of the property.</param>
+        /// <param name="title">The title.</param>
+        /// <param name="format">The unit.</param>
+        /// <param name="unit">Name of the property.</param>
         /// <param name="min">The minimum.</param>
         /// <param name="max">The maximum.</param>
-        /// <param name="lower">The lower.</param>
-        /// <param name="lowerReachable">if set to <c>true</c> [lower reachable].</param>
-        /// <param name="upper">The upper.</param>
-        /// <param name="upperReachable">if set to <c>true</c> [upper reachable].</param>
-        /// <param name="current">The current.</param>
+        /// <param name="confirmedMin">The lower.</param>
+        /// <param name="isConfirmedMinEnabled">if set to <c>true</c> [lower reachable].</param>
+        /// <param name="confirmedMax">The upper.</param>
+        /// <param name="isConfirmedMaxEnabled">if set to <c>true</c> [upper reachable].</param>
+        /// <param name="value">The current.</param>
         /// <param name="step">The step.</param>
         /// <param name="antenna">The antenna gain.</param>
         public PredictivePowerEditor(
-            string parameter, string unit, string propertyName, double min, double max, 
-            IReadOnlyObservableValue<double> lower, bool lowerReachable, 
-            IReadOnlyObservableValue<double> upper, bool upperReachable, 
-            IObservableValue<double> current, 
+            string title, string format, string unit, double min, double max, 
+            IReadOnlyObservableValue<double> confirmedMin, bool isConfirmedMinEnabled, 
+            IReadOnlyObservableValue<double> confirmedMax, bool isConfirmedMaxEnabled, 
+            IObservableValue<double> value, 
             double step = 1, double antenna = 5) 
-            : base(parameter, unit, propertyName, min, max, lower, lowerReachable, upper, upperReachable, current, step)
+            : base(title, format, unit, min, max, confirmedMin, isConfirmedMinEnabled, confirmedMax, isConfirmedMaxEnabled, value, step)
         {
             m_Antenna = antenna;
 

@@ -26,6 +26,8 @@ using Building = LorlaTo.Core.Data.Projects.Building;
 using Project = LorlaTo.Core.Data.Planning.Project;
 using Snapshot = LorlaTo.Core.Data.Planning.Snapshot;
 using Zone = LorlaTo.Core.Data.Planning.Zone;
+using DgFilter = LorlaTo.Models.DgFilter;
+using DgCheckBox = LorlaTo.Models.DgCheckBox;
 
 namespace LorlaTo.ViewModels.Planning
 {
@@ -197,7 +199,7 @@ namespace LorlaTo.ViewModels.Planning
             window =>
             {
                 // security check
-                if (App.Features.DataExport(true, AppearanceType.Dialog, m_Project.Prototype.IsSample, m_ExportProjectTypeCurrent))
+                if (App.Features.DataExport(true, AppearanceType.Planning, m_Project.Prototype.IsSample, m_ExportProjectTypeCurrent))
                 {
                     try
                     {
@@ -233,13 +235,13 @@ namespace LorlaTo.ViewModels.Planning
                                                 // has to be set before the wait starts.
                                                 m_Cts = new CancellationTokenSource();
                                                 m_WaitViewModel = new WaitViewModel(
-                                                    title: Doc.Caption_AdvancedExport,
+                                                    caption: Doc.Caption_AdvancedExport,
                                                     message: Doc.Text_AdvancedExport,
                                                     description: string.Empty,
-                                                    isCancelable: true,
-                                                    source: m_Cts,
-                                                    invokee: new Action<Project, string>(DoAdvancedExport),
-                                                    args: new object[] { m_Project.Prototype, dirpath });
+                                                    indeterminate: true,
+                                                    cts: m_Cts,
+                                                    operation: new Action<Project, string>(DoAdvancedExport),
+                                                    parameters: new object[] { m_Project.Prototype, dirpath });
                                                 // The wizard closes before the modal wait, so the
                                                 // wait and any later error alert stand alone.
                                                 window?.Close();
@@ -273,8 +275,8 @@ namespace LorlaTo.ViewModels.Planning
                                     string filename = "[" + m_Project.Prototype.Name + "][" + m_Project.Prototype.ZoneCurrent.Name + "][" + m_Project.Prototype.ZoneCurrent.SnapshotCurrent.Name + "][" + VisualizationTypeUtils.Format(AppSettings.Default.PredictiveVisualizationTypeCurrent) + "]";
                                     filename = Utils.GetSafeFileName(filename.ToLower());
                                     if (App.Navigator.SavingFileDialog(
-                                        filename: filename,
-                                        filter: new DgFilter(Doc.FileFilter_PDF, "*.pdf"),
+                                        name: filename,
+                                        dgFilter: new DgFilter(Doc.FileFilter_PDF, "*.pdf"),
                                         filepath: out filepath))
                                     {
                                         m_Cts = new CancellationTokenSource();
@@ -300,10 +302,10 @@ namespace LorlaTo.ViewModels.Planning
                                     // dialog and decides whether the PNG includes a legend.
                                     DgCheckBox cb = new DgCheckBox(Doc.CheckBox_IncludeLegend, true);
                                     if (App.Navigator.SavingFileDialog(
-                                        filename: filename,
-                                        filter: new DgFilter(Doc.FileFilter_PNG, "*.png"),
+                                        name: filename,
+                                        dgFilter: new DgFilter(Doc.FileFilter_PNG, "*.png"),
                                         filepath: out filepath,
-                                        checkBox: cb))
+                                        dgCheckBox: cb))
                                     {
                                         m_Cts = new CancellationTokenSource();
                                         window?.Close();
@@ -489,7 +491,7 @@ namespace LorlaTo.ViewModels.Planning
                         if (el.IsChecked && !legends.ContainsKey(el.Type))
                         {
                             var bs = BasePainter.DrawLegendImageForReport(el.Type, null);
-                            legends.Add(el.Type, new ImageData(bytes: ImageManagement.GetImageBytes(bs, ImageManagement.ImageFormat.Png, App.Debug), pixelsWide: bs.PixelWidth, pixelsHeight: bs.PixelHeight));
+                            legends.Add(el.Type, new ImageData(bytes: ImageManagement.GetImageBytes(bs, ImageManagement.ImageFormat.Png, App.Debug), width: bs.PixelWidth, height: bs.PixelHeight));
                         }
                     }
                 }
@@ -500,7 +502,7 @@ namespace LorlaTo.ViewModels.Planning
 
                     reportProject.Description = m_AdvancedReport.Description;
 
-                    reportProject.Logo = m_AdvancedReport.AppImageLoader.Image != null ? new ImageData(bytes: ImageManagement.GetImageBytes(m_AdvancedReport.AppImageLoader.Image, ImageManagement.ImageFormat.Png, App.Debug), pixelsWide: m_AdvancedReport.AppImageLoader.Image.PixelWidth, pixelsHeight: m_AdvancedReport.AppImageLoader.Image.PixelHeight) : null;
+                    reportProject.Logo = m_AdvancedReport.AppImageLoader.Image != null ? new ImageData(bytes: ImageManagement.GetImageBytes(m_AdvancedReport.AppImageLoader.Image, ImageManagement.ImageFormat.Png, App.Debug), width: m_AdvancedReport.AppImageLoader.Image.PixelWidth, height: m_AdvancedReport.AppImageLoader.Image.PixelHeight) : null;
 
                     reportProject.ExecutorName = m_AdvancedReport.SurveyorName;
 
@@ -605,8 +607,8 @@ namespace LorlaTo.ViewModels.Planning
                     // The application reference is hidden only on trial licenses, both available
                     // and expired.
                     LicenseType licenseType = App.KeyActivator.License.CurrentLicenseType;
-                    options.IsAppReferenceVisible = licenseType != LicenseType.TrialAvailable
-                                                    && licenseType != LicenseType.TrialExpired;
+                    options.IsAppReferenceVisible = licenseType != LicenseType.Free
+                                                    && licenseType != LicenseType.Unknown;
 
                     // create report
                     byte[] buffer;
@@ -726,7 +728,7 @@ namespace LorlaTo.ViewModels.Planning
                                 // The all-bands entry always comes first; per-band entries are
                                 // added only for bands that have access points in this snapshot.
                                 var list = new List<(string Name, BandType Band)>(4);
-                                list.Add((el.Name, BandType.All));
+                                list.Add((el.Name, BandType.Band24 | BandType.Band5 | BandType.Band6));
                                 if (el.IsPerFrequencyBandRequested)
                                 {
                                     foreach (BandType band in bands.Keys)
@@ -782,7 +784,7 @@ namespace LorlaTo.ViewModels.Planning
                                         // built for every checked visualization type before any
                                         // zone was set up.
                                         heatmap.MapLegend = legends[el.Type];
-                                        foreach (Models.Reports.Data.Property prop in ProjectExporter.GetPropertiesFor(type: el.Type, attenuationScale: null))
+                                        foreach (Models.Reports.Data.Property prop in ProjectExporter.GetPropertiesFor(type: el.Type, actualRange: null))
                                         {
                                             heatmap.Add(prop);
                                         }
@@ -907,8 +909,8 @@ namespace LorlaTo.ViewModels.Planning
             if (!BasePainter.GetIsActualDataScaleActive(type))
             {
                 BitmapSource legendBS = BasePainter.DrawLegendImageForReport(type, null);
-                heatmap.MapLegend = new ImageData(bytes: ImageManagement.GetImageBytes(legendBS, ImageManagement.ImageFormat.Png, App.Debug), pixelsWide: legendBS.PixelWidth, pixelsHeight: legendBS.PixelHeight);
-                foreach (Models.Reports.Data.Property prop in ProjectExporter.GetPropertiesFor(type: type, attenuationScale: null))
+                heatmap.MapLegend = new ImageData(bytes: ImageManagement.GetImageBytes(legendBS, ImageManagement.ImageFormat.Png, App.Debug), width: legendBS.PixelWidth, height: legendBS.PixelHeight);
+                foreach (Models.Reports.Data.Property prop in ProjectExporter.GetPropertiesFor(type: type, actualRange: null))
                 {
                     heatmap.Add(prop);
                 }
@@ -919,8 +921,8 @@ namespace LorlaTo.ViewModels.Planning
             options.IsNetworkTableVisible = true;
 
             LicenseType licenseType = App.KeyActivator.License.CurrentLicenseType;
-            options.IsAppReferenceVisible = licenseType != LicenseType.TrialAvailable
-                                            && licenseType != LicenseType.TrialExpired;
+            options.IsAppReferenceVisible = licenseType != LicenseType.Free
+                                            && licenseType != LicenseType.Unknown;
 
             byte[] buffer = App.ReportCreator.CreateQuickReport(heatmap, options, m_Cts.Token);
             // On cancellation the file is neither written nor opened, but the heatmap is still
@@ -947,8 +949,8 @@ namespace LorlaTo.ViewModels.Planning
             Snapshot s = project.ZoneCurrent.SnapshotCurrent;
             BitmapSource bitmap = isLegendIncluded
                 ? Painter.GetVisualizationWithLegendImage(
-                    s: s,
-                    project: m_Project,
+                    snapshot: s,
+                    projectViewModel: m_Project,
                     type: type,
                     accessPoints: null,
                     markerType: AppSettings.Default.AccessPointMarkerTypeCurrent,
@@ -957,8 +959,8 @@ namespace LorlaTo.ViewModels.Planning
                     isNameMarker: AppSettings.Default.IsAccessPointMarkerTitleVisible,
                     fit: null)
                 : Painter.GetVisualizationImage(
-                    s: s,
-                    project: m_Project,
+                    snapshot: s,
+                    projectViewModel: m_Project,
                     type: type,
                     accessPoints: null,
                     markerType: AppSettings.Default.AccessPointMarkerTypeCurrent,
@@ -966,8 +968,8 @@ namespace LorlaTo.ViewModels.Planning
                     showMarkersOtherFloors: AppSettings.Default.AccessPointMarkerTypeCurrent != AccessPointMarkerType.None,
                     isNameMarker: AppSettings.Default.IsAccessPointMarkerTitleVisible,
                     fit: null,
-                    parameters: null,
-                    backgroundCache: null);
+                    heatmap: null,
+                    background: null);
             // The bitmap is always drawn first; cancelling only stops the file from being written.
             if (m_Cts != null && !m_Cts.IsCancellationRequested)
             {
@@ -995,7 +997,7 @@ namespace LorlaTo.ViewModels.Planning
             }
 
             BitmapSource bitmap = Painter.GetVisualizationImage(snapshot, m_Project, type, accessPoints, markerType: markerType, showMarkers, showMarkersOtherFloors, isNameMarker, fit, heatmap, background);
-            return new ImageData(bytes: ImageManagement.GetImageBytes(bitmap, ImageManagement.ImageFormat.Png, App.Debug), pixelsWide: bitmap.PixelWidth, pixelsHeight: bitmap.PixelHeight);
+            return new ImageData(bytes: ImageManagement.GetImageBytes(bitmap, ImageManagement.ImageFormat.Png, App.Debug), width: bitmap.PixelWidth, height: bitmap.PixelHeight);
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
 using JetBrains.Annotations;
 using static BaseFramework.ViewModels.Cmd;
+using Condition = BaseFramework.ViewModels.Cmd.Condition;
 using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Models;
@@ -507,7 +508,7 @@ namespace LorlaTo.ViewModels.Planning
                                 Strings.Text_NameProperty,
                                 name,
                                 name,
-                                Naming.Rule.LettersDigitsOtherSymbolsUnderscore);
+                                Naming.Rule.Common);
 
                             editorViewModel.Message = Strings.Text_RouterModelPresetName;
                             editorViewModel.SetNamesForUniquenessCheck(customNames);
@@ -709,7 +710,7 @@ namespace LorlaTo.ViewModels.Planning
                 // to the tab that holds it. A new router starts with no model selected.
                 var current = m_ModelListViewModel.GetRouterModel(router.Model);
                 m_ModelListViewModel.ModelCurrent = current;
-                m_ModelListViewModel.ModelType = current.IsCustom ? PredictiveRouterModelType.Custom : PredictiveRouterModelType.Preset;
+                m_ModelListViewModel.ModelType = current.IsCustom ? PredictiveRouterModelType.Custom : PredictiveRouterModelType.FromList;
                 settingsModel = current.Data;
             }
 

@@ -153,7 +153,6 @@ namespace LorlaTo.ViewModels.Planning
                         result = m_Vendors?.Where(x => x.IsCustom);
                         break;
 
-                    case PredictiveRouterModelType.All:
                     default:
                         result = m_Vendors;
                         break;

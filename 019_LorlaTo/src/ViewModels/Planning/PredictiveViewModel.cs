@@ -92,9 +92,7 @@ public class PredictiveViewModel : MainPageViewModel
         {
             MapPanelType.Heatmap or
                 MapPanelType.Snapshot or
-                MapPanelType.SnapshotList or
-                MapPanelType.AlignLevels or
-                MapPanelType.DrawZone =>
+                MapPanelType.AlignLevels =>
                     m_ProjectViewModel.ZoneCurrent?.SnapshotCurrent?.ZoomSelectorViewModel.Navigator,
             MapPanelType.Layout =>
                 m_ProjectViewModel.ZoneCurrent?.SnapshotCurrent?.ZoomSelectorViewModel.Navigator,
@@ -111,9 +109,7 @@ public class PredictiveViewModel : MainPageViewModel
         {
             MapPanelType.Heatmap or
                 MapPanelType.Snapshot or
-                MapPanelType.SnapshotList or
-                MapPanelType.AlignLevels or
-                MapPanelType.DrawZone =>
+                MapPanelType.AlignLevels =>
                     m_ProjectViewModel.ZoneCurrent?.SnapshotCurrent?.ZoomSelectorViewModel.Navigator,
             MapPanelType.Layout =>
                 m_ProjectViewModel.ZoneCurrent?.SnapshotCurrent?.ZoomSelectorViewModel.Navigator,
@@ -130,9 +126,7 @@ public class PredictiveViewModel : MainPageViewModel
         {
             MapPanelType.Heatmap or
                 MapPanelType.Snapshot or
-                MapPanelType.SnapshotList or
-                MapPanelType.AlignLevels or
-                MapPanelType.DrawZone =>
+                MapPanelType.AlignLevels =>
                     m_ProjectViewModel.ZoneCurrent?.SnapshotCurrent?.ZoomSelectorViewModel.Navigator,
             MapPanelType.Layout =>
                 m_ProjectViewModel.ZoneCurrent?.SnapshotCurrent?.ZoomSelectorViewModel.Navigator,
@@ -335,18 +329,14 @@ public class PredictiveViewModel : MainPageViewModel
         if (m_PredictiveStepType == PredictiveStepType.Project &&
             m_ProjectViewModel.MapPanelType is MapPanelType.Heatmap or
                 MapPanelType.Snapshot or
-                MapPanelType.SnapshotList or
-                MapPanelType.AlignLevels or
-                MapPanelType.DrawZone)
+                MapPanelType.AlignLevels)
         {
             CloseProject();
         }
     }, () => m_PredictiveStepType == PredictiveStepType.Project &&
              m_ProjectViewModel.MapPanelType is MapPanelType.Heatmap or
                  MapPanelType.Snapshot or
-                 MapPanelType.SnapshotList or
-                 MapPanelType.AlignLevels or
-                 MapPanelType.DrawZone);
+                 MapPanelType.AlignLevels);
 
     public ICommand OpenProjectCommand => Cmd.Create(() =>
     {
@@ -430,7 +420,7 @@ public class PredictiveViewModel : MainPageViewModel
         if (filepath == null)
             throw new ParameterException(nameof(filepath), filepath);
 
-        if (!App.Features.ProjectView(true, AppearanceType.Planning))
+        if (!App.Features.ProjectView(true, AppearanceType.Planning, false))
             return;
 
         PredictiveStepType = PredictiveStepType.ProjectList;
@@ -499,7 +489,7 @@ public class PredictiveViewModel : MainPageViewModel
 
     public void OpenProject_AutoSave(string filepath)
     {
-        if (!App.Features.ProjectView(true, AppearanceType.Planning))
+        if (!App.Features.ProjectView(true, AppearanceType.Planning, false))
             return;
 
         var cancellationTokenSource = new CancellationTokenSource();
@@ -819,7 +809,7 @@ public class PredictiveViewModel : MainPageViewModel
             var isAskForUpdateWallMaterial = false;
 
             var isExtracted =
-                AppSampleProjects.TryExtractSampleProject(AppearanceType.Planning, filepath,
+                AppSampleProjects.TryExtractSampleProject(AppSampleProjects.SectionType.Predictive, filepath,
                     out var sampleProject, App.Debug);
             if (isExtracted)
                 filepath = sampleProject.FilePath;
@@ -896,7 +886,7 @@ public class PredictiveViewModel : MainPageViewModel
                         bool isAskForUpdateWallMaterial;
 
                         var isExtracted =
-                            AppSampleProjects.TryExtractSampleProject(AppearanceType.Planning, filepath,
+                            AppSampleProjects.TryExtractSampleProject(AppSampleProjects.SectionType.Predictive, filepath,
                                 out var sampleProject, App.Debug);
                         if (isExtracted)
                             filepath = sampleProject.FilePath;
@@ -1085,8 +1075,8 @@ public class PredictiveViewModel : MainPageViewModel
         }
 
         // Overlap materials are repaired whenever migrating, or when the loaded set holds any
-        // material of the Other type.
-        if (migrate || App.PlanningMaterialManagement.Materials.Any(m => m.Type.HasFlag(MaterialType.Other)))
+        // material of the Overlap type.
+        if (migrate || App.PlanningMaterialManagement.Materials.Any(m => m.Type.HasFlag(MaterialType.Overlap)))
             HealOverlapMaterials(project);
 
         return isAskForUpdate;
@@ -1097,11 +1087,11 @@ public class PredictiveViewModel : MainPageViewModel
         foreach (var zone in project.Zones)
         {
             // An id of -1 marks an overlap material that is not linked to the loaded set; it is
-            // matched as an Other material and set without raising change notifications.
+            // matched as an Overlap material and set without raising change notifications.
             if (zone.Overlap.Material.Id == -1)
             {
                 var material = App.PlanningMaterialManagement.CheckMaterial(zone.Overlap.Material,
-                    MaterialType.Other);
+                    MaterialType.Overlap);
                 zone.Overlap.SetMaterialQuietly(material);
             }
         }

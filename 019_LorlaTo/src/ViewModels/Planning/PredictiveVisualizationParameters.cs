@@ -270,7 +270,7 @@ namespace LorlaTo.ViewModels.Planning
         /// this parent project at call time.
         /// </summary>
         public PredictiveVisualizationParameters(ProjectViewModel parent)
-            : base(AppearanceType.BasedOnSignalStrengthSmoothed, type => GetActualRange(parent, type))
+            : base(AppearanceType.Planning, type => GetActualRange(parent, type))
         {
             // Validate arguments
             if (parent == null)
