@@ -1045,43 +1045,6 @@ namespace LorlaTo.ViewModels.Planning
         }
 
         /// <summary>
-        /// Makes target the only group of the given snapshot containing the bssids; null or an
-        /// unknown name makes them ungrouped.
-        /// </summary>
-        public void MoveToGroup(Snapshot snapshot, IEnumerable<Mac> bssids, string target)
-        {
-            foreach (var bssid in bssids)
-            {
-                foreach (var group in snapshot.AccessPointGroups)
-                {
-                    if (group.Name != target)
-                    {
-                        group.Bssids.Remove(bssid);
-                    }
-                    else if (!group.Bssids.Contains(bssid))
-                    {
-                        group.Bssids.Add(bssid);
-                    }
-                }
-            }
-        }
-
-        public void MoveToGroup(Snapshot snapshot, Mac bssid, string target) => MoveToGroup(snapshot, new[] { bssid }, target);
-
-        /// <summary>
-        /// Gets the BSSIDs of the checked access points of the given snapshot; false if none.
-        /// </summary>
-        public bool TryGetCheckedInSnapshot(Snapshot snapshot, out IEnumerable<Mac> bssids)
-        {
-            bssids = GetCheckedAccessPointGroupElements().Where(o => o.Snapshot == snapshot).Select(o => o.Prototype.Bssid).ToList();
-            return bssids.Any();
-        }
-
-        public bool IsAnyCheckedInSnapshot(Snapshot snapshot) => TryGetCheckedInSnapshot(snapshot, out _);
-
-        public void GroupRemove(PredictiveAccessPointGroupViewModel group) => Group_RemoveRequested(group, EventArgs.Empty);
-
-        /// <summary>
         /// Groups compare by name in natural order, ignoring case. Bands compare by the chosen key,
         /// then by SSID, then by BSSID. The direction flips the whole result, tie-breakers
         /// included.
