@@ -133,7 +133,7 @@ namespace LorlaTo.ViewModels.Planning
                 try { Clipboard.SetDataObject(NameViewModel.Name, false); }
                 catch (Exception exc)
                 {
-                    App.Debug.Log(ImportanceType.Minor, exc, "Clipboard error.");
+                    App.Debug.Log(ImportanceType.Verbose, exc, "Clipboard error.");
                 }
             }
         },
@@ -342,7 +342,7 @@ namespace LorlaTo.ViewModels.Planning
             {
                 switch (m_Main.AccessPointGroupingTypeCurrent)
                 {
-                    case AccessPointGroupingType.Router:
+                    case AccessPointGroupingType.ByDevice:
                         {
                             // An illegal name is first replaced by its legal form; assigning
                             // vm.Name presumably raises Renamed again, so the corrected name runs

@@ -136,7 +136,7 @@ namespace LorlaTo.ViewModels.Planning
 
                 if (m_Data != null)
                 {
-                    if (!string.IsNullOrWhiteSpace(m_DirtySsid) && Naming.IsLegal(m_DirtySsid, Naming.Rule.XsdString))
+                    if (!string.IsNullOrWhiteSpace(m_DirtySsid) && Naming.IsLegal(m_DirtySsid, Naming.Rule.Common))
                     {
                         m_Data.Ssid = m_DirtySsid;
                         m_Parent.EvaluateChanges();
@@ -194,7 +194,7 @@ namespace LorlaTo.ViewModels.Planning
                         }
 
                         RaisePropertyChangedEvent(nameof(ChannelWidth));
-                        if (m_Data.Type == BandType.BAND_24)
+                        if (m_Data.Type == BandType.Band24)
                         {
                             RaisePropertyChangedEvent(nameof(IsEnabledChannelSide));
                         }
@@ -203,7 +203,7 @@ namespace LorlaTo.ViewModels.Planning
                     // At 40 MHz on 2.4 GHz the side must remain legal for the new channel. For
                     // example, channel 3 with the upper side flips to lower, and channel 9 with
                     // the lower side flips to upper.
-                    if (m_Data.Type == BandType.BAND_24 && m_Data.ChannelWidth == 40 &&
+                    if (m_Data.Type == BandType.Band24 && m_Data.ChannelWidth == 40 &&
                         (m_Data.Is24ChannelSideUpper ? value < MIN_CHANNEL_UPPER_SIDE : value > MAX_CHANNEL_LOWER_SIDE))
                     {
                         m_Data.Is24ChannelSideUpper = !m_Data.Is24ChannelSideUpper;
@@ -248,7 +248,7 @@ namespace LorlaTo.ViewModels.Planning
                 {
                     m_Data.ChannelWidth = value;
 
-                    if (m_Data.Type == BandType.BAND_24)
+                    if (m_Data.Type == BandType.Band24)
                     {
                         if (value == 40)
                         {
@@ -316,7 +316,7 @@ namespace LorlaTo.ViewModels.Planning
         {
             get
             {
-                if (m_Data != null && m_Data.Type == BandType.BAND_24 && m_Data.ChannelWidth == 40)
+                if (m_Data != null && m_Data.Type == BandType.Band24 && m_Data.ChannelWidth == 40)
                 {
                     return m_Data.Is24ChannelSideUpper ? Doc.MenuItem_RouterChannelSideUpper : Doc.MenuItem_RouterChannelSideLower;
                 }
@@ -328,7 +328,7 @@ namespace LorlaTo.ViewModels.Planning
         {
             // The side applies only to 40 MHz on 2.4 GHz. Every other combination shows
             // Doc.NoValue in ChannelSide.
-            get { return m_Data?.Type == BandType.BAND_24 && m_Data.ChannelWidth == 40; }
+            get { return m_Data?.Type == BandType.Band24 && m_Data.ChannelWidth == 40; }
         }
 
         public string Security
@@ -446,7 +446,7 @@ namespace LorlaTo.ViewModels.Planning
 
             m_Data = new RouterBand(dataParent, model.Type, 0);
             m_Data.Model = model.Parent.Name;
-            m_Data.Bssid = m_Data.GetDefaultBssid(baseBssid: model.Parent.Parent.Bssid);
+            m_Data.Bssid = m_Data.GetDefaultBssid(bssidVendor: model.Parent.Parent.Bssid);
 
             m_Data.Vendor = model.Parent.Parent.Name;
             // Preset models take the SSID from the vendor name, other models from the model name.
@@ -457,7 +457,7 @@ namespace LorlaTo.ViewModels.Planning
             m_Data.DefaultSsid = m_Data.Ssid;
             m_DirtySsid = m_Data.Ssid;
 
-            m_Data.Antenna = (m_Data.DirectionType == AntennaType.OMNI) ? App.AntennaProvider.Omnidirectional : App.AntennaProvider.Directional;
+            m_Data.Antenna = (m_Data.DirectionType == 0) ? App.AntennaProvider.Omnidirectional : App.AntennaProvider.Directional;
 
             // The model's power includes the antenna gain, so transmit power is stored without it.
             // For example, 20 dBm with 3 dBi gain stores 17.
@@ -644,7 +644,7 @@ namespace LorlaTo.ViewModels.Planning
             m_Parent = parent;
 
             m_Data = new RouterBand(dataParent, model.Type, 0);
-            m_Data.Bssid = m_Data.GetDefaultBssid(baseBssid: model.Parent.Parent.Parent.Bssid);
+            m_Data.Bssid = m_Data.GetDefaultBssid(bssidVendor: model.Parent.Parent.Parent.Bssid);
             m_Data.IsChecked = model.IsChecked;
             m_Data.Model = model.Parent.Parent.Name;
             m_Data.Vendor = model.Parent.Parent.Parent.Name;
@@ -671,7 +671,7 @@ namespace LorlaTo.ViewModels.Planning
             var antenna = App.AntennaFormatter.Decode(model.Antenna);
             if (antenna == null)
             {
-                antenna = (model.AntennaType == AntennaType.OMNI) ? App.AntennaProvider.Omnidirectional : App.AntennaProvider.Directional;
+                antenna = (model.AntennaType == 0) ? App.AntennaProvider.Omnidirectional : App.AntennaProvider.Directional;
             }
             else
             {
@@ -828,7 +828,7 @@ namespace LorlaTo.ViewModels.Planning
 
             if (name == SSID)
             {
-                if (string.IsNullOrWhiteSpace(m_DirtySsid) || !Naming.IsLegal(m_DirtySsid, Naming.Rule.XsdString))
+                if (string.IsNullOrWhiteSpace(m_DirtySsid) || !Naming.IsLegal(m_DirtySsid, Naming.Rule.Common))
                 {
                     result = " ";
                 }
@@ -1110,11 +1110,11 @@ namespace LorlaTo.ViewModels.Planning
             }
 
             m_ListMode = new List<RouterModeViewModel>();
-            foreach (PhyType mod in Enum.GetValues(typeof(PhyType)))
+            foreach (PhyType phy in Enum.GetValues(typeof(PhyType)))
             {
-                if (mod != PhyType.Unknown && modes.HasFlag(mod))
+                if (phy != PhyType.Unknown && modes.HasFlag(phy))
                 {
-                    m_ListMode.Add(new RouterModeViewModel(mod, false));
+                    m_ListMode.Add(new RouterModeViewModel(phy, false));
                 }
             }
 
@@ -1213,7 +1213,7 @@ namespace LorlaTo.ViewModels.Planning
             m_ListChannelWidth.Add(new RouterChannelWidthViewModel(20, false));
             m_ListChannelWidth.Add(new RouterChannelWidthViewModel(40, false));
 
-            if (m_Data.Type == BandType.BAND_50 || m_Data.Type == BandType.BAND_60)
+            if (m_Data.Type == BandType.Band5 || m_Data.Type == BandType.Band6)
             {
                 m_ListChannelWidth.Add(new RouterChannelWidthViewModel(80, false));
                 m_ListChannelWidth.Add(new RouterChannelWidthViewModel(160, false));
@@ -1235,7 +1235,7 @@ namespace LorlaTo.ViewModels.Planning
             m_ListChannelWidth.FirstOrDefault(o => o.Value == m_Data.ChannelWidth).IsChecked = true;
 
             // Same side repair as in the Channel setter, applied to the loaded data.
-            if (m_Data.Type == BandType.BAND_24 && m_Data.ChannelWidth == 40)
+            if (m_Data.Type == BandType.Band24 && m_Data.ChannelWidth == 40)
             {
                 if ((m_Data.Is24ChannelSideUpper && m_Data.Channel < MIN_CHANNEL_UPPER_SIDE) ||
                     (!m_Data.Is24ChannelSideUpper && m_Data.Channel > MAX_CHANNEL_LOWER_SIDE))
@@ -1302,13 +1302,13 @@ namespace LorlaTo.ViewModels.Planning
         public void UpdatedCustomModel(RouterModelBand model)
         {
             SetListMode(model.PhyTypes);
-            if (model.Type == BandType.BAND_50 || model.Type == BandType.BAND_60)
+            if (model.Type == BandType.Band5 || model.Type == BandType.Band6)
             {
                 SetListChannel(model.Channels);
             }
             SetListSecurity(model.Parent.Security.ToArray());
 
-            m_Data.Bssid = m_Data.GetDefaultBssid(baseBssid: model.Parent.Parent.Bssid);
+            m_Data.Bssid = m_Data.GetDefaultBssid(bssidVendor: model.Parent.Parent.Bssid);
             m_Data.Vendor = model.Parent.Parent.Name;
             m_Data.Model = model.Parent.Name;
             m_Data.DefaultSsid = GetDefaultSSID(model.Parent.Name, m_Data.Type);

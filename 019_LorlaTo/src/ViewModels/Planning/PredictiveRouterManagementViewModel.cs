@@ -9,6 +9,7 @@ using BaseFramework.Modeling;
 using BaseFramework.ViewModels;
 using JetBrains.Annotations;
 using static BaseFramework.ViewModels.Cmd;
+using Condition = BaseFramework.ViewModels.Cmd.Condition;
 using static LorlaTo.Base.Helpers.Constraints;
 using LorlaTo.Core.Data.Planning;
 using LorlaTo.Models;
@@ -346,7 +347,7 @@ namespace LorlaTo.ViewModels.Planning
                         }
                         catch (Exception ex)
                         {
-                            App.Debug.Log(ImportanceType.Failure, $"Failed writing: {filepath}. Reason: {ex}");
+                            App.Debug.Log(ImportanceType.Error, $"Failed writing: {filepath}. Reason: {ex}");
                         }
                     }
                 });
@@ -391,7 +392,7 @@ namespace LorlaTo.ViewModels.Planning
                         }
                         catch (Exception ex)
                         {
-                            App.Debug.Log(ImportanceType.Failure, ex);
+                            App.Debug.Log(ImportanceType.Error, ex);
                         }
 
                         if (presets?.Count > 0)
@@ -507,7 +508,7 @@ namespace LorlaTo.ViewModels.Planning
                                 Strings.Text_NameProperty,
                                 name,
                                 name,
-                                Naming.Rule.LettersDigitsOtherSymbolsUnderscore);
+                                Naming.Rule.Common);
 
                             editorViewModel.Message = Strings.Text_RouterModelPresetName;
                             editorViewModel.SetNamesForUniquenessCheck(customNames);
@@ -709,7 +710,7 @@ namespace LorlaTo.ViewModels.Planning
                 // to the tab that holds it. A new router starts with no model selected.
                 var current = m_ModelListViewModel.GetRouterModel(router.Model);
                 m_ModelListViewModel.ModelCurrent = current;
-                m_ModelListViewModel.ModelType = current.IsCustom ? PredictiveRouterModelType.Custom : PredictiveRouterModelType.Preset;
+                m_ModelListViewModel.ModelType = current.IsCustom ? PredictiveRouterModelType.Custom : PredictiveRouterModelType.FromList;
                 settingsModel = current.Data;
             }
 
@@ -923,7 +924,7 @@ namespace LorlaTo.ViewModels.Planning
             }
             catch (Exception ex)
             {
-                App.Debug.Log(ImportanceType.Failure, $"Failed writing: {NAME_JSON_ROUTER_MODEL_PRESETS}. Reason: {ex}");
+                App.Debug.Log(ImportanceType.Error, $"Failed writing: {NAME_JSON_ROUTER_MODEL_PRESETS}. Reason: {ex}");
             }
         }
 
