@@ -3,7 +3,7 @@ namespace LorlaTo.Core
     using System;
     using System.IO;
     using System.Windows.Media.Imaging;
-    using BaseFramework.Core.Diagnostics;
+    using BaseFramework.Diagnostics;
     using PDFiumSharp;
     using PDFiumSharp.Enums;
 
