@@ -1,6 +1,6 @@
 using System.Reflection;
-using MigraDoc.DocumentObjectModel;
-using PdfSharp.Fonts;
+using MigraDocCore.DocumentObjectModel;
+using PdfSharpCore.Fonts;
 
 namespace LorlaTo.Reports
 {
@@ -25,6 +25,8 @@ namespace LorlaTo.Reports
         public const string BOLD = "bold";
         public const string EXTRABOLD = "extrabold";
         public const string BLACK = "black";
+
+        public string DefaultFontName => REGULAR;
 
         /// <summary>
         /// Creates theme font

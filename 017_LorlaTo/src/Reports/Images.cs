@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using LorlaTo.Reports.Data;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using LorlaTo.Models.Reports.Data;
 
 namespace LorlaTo.Reports
 {
@@ -42,6 +43,10 @@ namespace LorlaTo.Reports
         public static Image SurveyDataPointElement => GetFromResource("Pdf_Samples.png");
 
         public static Image PlanningZoneElement => GetFromResource("Pdf_Zone_P.png");
+
+        public static Image PlanningBuildingElement => GetFromResource("Pdf_Building_P.png");
+
+        public static Image PlanningOtherAreasElement => GetFromResource("Pdf_OtherAreas_P.png");
 
         public static Image SurveySnapshotElement => GetFromResource("Pdf_Snapshot_S.png");
 
@@ -106,7 +111,7 @@ namespace LorlaTo.Reports
             // new GUID, and repeated calls grow the set until Delete.
             var file = ExtractToFile(bytes);
             s_Images.Add(Guid.NewGuid().ToString("D"), file);
-            return new Image(file);
+            return new Image { Source = ImageSource.FromFile(file) };
         }
 
         private static Image GetFromResource(string resource)
@@ -119,7 +124,7 @@ namespace LorlaTo.Reports
                 s_Images.Add(resource, file);
             }
 
-            return new Image(file);
+            return new Image { Source = ImageSource.FromFile(file) };
         }
 
         private static byte[] GetEmbeddedResource(string resource)

@@ -1,4 +1,4 @@
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 namespace LorlaTo.Reports
 {
@@ -8,10 +8,15 @@ namespace LorlaTo.Reports
     /// </summary>
     public static class Palette
     {
-        public static Color Black { get; } = Color.FromRgb(0, 0, 0);
-        public static Color DarkGray { get; } = Color.FromRgb(60, 60, 60);
-        public static Color LightGray { get; } = Color.FromRgb(200, 200, 200);
-        public static Color Blue { get; } = Color.FromRgb(60, 120, 255);
-        public static Color Violet { get; } = Color.FromRgb(180, 90, 200);
+        public static Color Black { get; } = new Color(0, 0, 0);
+        public static Color DarkGray { get; } = new Color(60, 60, 60);
+        public static Color LightGray { get; } = new Color(200, 200, 200);
+        public static Color Blue { get; } = new Color(60, 120, 255);
+        public static Color Violet { get; } = new Color(180, 90, 200);
+        // The table colours are the greys above; section rows a light shade.
+        public static Color TableHeaderText { get; } = DarkGray;
+        public static Color TableDataIndexText { get; } = DarkGray;
+        public static Color TableRowDivider { get; } = LightGray;
+        public static Color TableSectionBackground { get; } = new Color(240, 240, 240);
     }
 }

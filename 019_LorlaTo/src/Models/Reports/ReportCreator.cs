@@ -7,15 +7,19 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using BaseFramework.Exceptions;
 using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 using MigraDocCore.DocumentObjectModel.Shapes;
 using MigraDocCore.DocumentObjectModel.Tables;
 using MigraDocCore.Rendering;
 using LorlaTo.Base.Enums;
 using LorlaTo.Models.Reports.Data;
 using LorlaTo.Models.Reports.Options;
+using LorlaTo.Reports;
 using LorlaTo.Resources.Strings;
 using PdfSharpCore.Fonts;
 using PdfSharpCore.Pdf;
+using PdfSharpCore.Utils;
+using SixLabors.ImageSharp.PixelFormats;
 using Building = LorlaTo.Models.Reports.Data.Building;
 using Heatmap = LorlaTo.Models.Reports.Data.Heatmap;
 using Image = MigraDocCore.DocumentObjectModel.Shapes.Image;
@@ -36,6 +40,8 @@ namespace LorlaTo.Models.Reports
 		{
 			GlobalFontSettings.FontResolver = new Fonts();
 			GlobalFontSettings.DefaultFontEncoding = PdfFontEncoding.Unicode;
+			// MigraDocCore reads the images' files through the ImageSharp source PdfSharpCore ships.
+			ImageSource.ImageSourceImpl = new ImageSharpImageSource<Rgba32>();
 		}
 
 		public byte[] CreateAdvancedReport(Project project, AdvancedReportOptions options, CancellationToken cancel)

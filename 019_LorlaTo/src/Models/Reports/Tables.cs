@@ -5,9 +5,10 @@ using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Shapes;
 using MigraDocCore.DocumentObjectModel.Tables;
 using LorlaTo.Models.Reports.Data;
+using LorlaTo.Reports;
 using LorlaTo.Resources.Strings;
 
-using static LorlaTo.Models.Reports.Helpers;
+using static LorlaTo.Reports.Helpers;
 
 namespace LorlaTo.Models.Reports;
 
