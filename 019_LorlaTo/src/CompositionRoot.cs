@@ -181,8 +181,8 @@ namespace LorlaTo
             // Reporter is exposed as itself and as IReportSender; feedback reports go to the fixed
             // submit address from Refs over the registered HTTP transport.
             m_IoC
-                .GetTypeSupplier<Reporter>(true)
-                .For<Reporter>()
+                .GetTypeSupplier<UseCases.Diagnostics.Reporter>(true)
+                .For<UseCases.Diagnostics.Reporter>()
                 .For<IReportSender>()
                 .TypeCtorParameterOne<IReportTransport>(true)
                 .ObjectCtorParameter(new Uri(Refs.FeedbackReportSubmit))

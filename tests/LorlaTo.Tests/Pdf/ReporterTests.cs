@@ -7,6 +7,8 @@ using Xunit;
 
 namespace LorlaTo.Tests.Pdf
 {
+    using Reporter = PDF.Reporter;
+
     public class ReporterTests : IDisposable
     {
         private readonly string m_Path = Path.GetTempFileName();

@@ -10,10 +10,11 @@ using LorlaTo.Infrastructure.Reporting;
 using LorlaTo.Resources.Strings;
 using LorlaTo.Servers;
 using Xunit;
-using Reporter = LorlaTo.UseCases.Diagnostics.Reporter;
 
 namespace LorlaTo.Tests.Stubs
 {
+    using Reporter = LorlaTo.UseCases.Diagnostics.Reporter;
+
     /// <summary>
     /// The report and update addresses Refs names, answered by the servers' stand-in on a free port
     /// of this machine.

@@ -5,10 +5,11 @@ using System.Threading.Tasks;
 using LorlaTo.Core.Diagnostics;
 using LorlaTo.UseCases.Diagnostics;
 using Xunit;
-using Reporter = LorlaTo.UseCases.Diagnostics.Reporter;
 
 namespace LorlaTo.Tests.UseCases
 {
+    using Reporter = LorlaTo.UseCases.Diagnostics.Reporter;
+
     public class ReporterTests
     {
         private static readonly Uri s_Uri = new Uri("http://localhost/feedback");
