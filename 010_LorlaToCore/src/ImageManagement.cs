@@ -10,6 +10,7 @@ using BaseFramework.Diagnostics;
 
 namespace LorlaTo.Core
 {
+    using Visual = System.Windows.Media.Visual; // the namespace LorlaTo.Visual (the Windows Forms screens) would hide it here
     /// <summary>
     /// Static helpers that create, scale, overlay, decode and encode frozen bitmaps. Every rendered
     /// result is 96 DPI, so one device-independent unit equals one pixel.

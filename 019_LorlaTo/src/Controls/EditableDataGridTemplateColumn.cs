@@ -11,7 +11,7 @@ namespace LorlaTo.Controls {
     /// selected, so typing replaces the value.
     /// </summary>
     protected override object PrepareCellForEdit(FrameworkElement editingElement, RoutedEventArgs editingEventArgs) {
-      var textBox = FindVisualChild<TextBox>(editingElement as ContentPresenter);
+      var textBox = FindVisualChild<System.Windows.Controls.TextBox>(editingElement as ContentPresenter);
       if (textBox != null) {
         textBox.Focus();
         textBox.SelectAll();

@@ -8,6 +8,7 @@ using System.Windows.Media;
 
 namespace LorlaTo.Controls
 {
+	using Visual = System.Windows.Media.Visual; // the namespace LorlaTo.Visual (the Windows Forms screens) would hide it here
 	/// <summary>
 	/// Overlays a horizontal and a vertical scroll bar on the map and pans the navigator when the
 	/// user moves them.

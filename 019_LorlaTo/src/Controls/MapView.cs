@@ -14,6 +14,7 @@ using Thickness = System.Windows.Thickness;
 using Vector = System.Windows.Vector;
 
 namespace LorlaTo.Controls {
+    using Visual = System.Windows.Media.Visual; // the namespace LorlaTo.Visual (the Windows Forms screens) would hide it here
     public class MapView : System.Windows.FrameworkElement {
         public const double RULE_THICKNESS = 30.0;
 

@@ -12,7 +12,7 @@ namespace LorlaTo.Controls;
 /// Text box that accepts only digits, plus the current culture's decimal separator and negative
 /// sign when CanBeFloating and CanBeNegative allow them, and can draw a unit name.
 /// </summary>
-public class NumberBox : TextBox
+public class NumberBox : System.Windows.Controls.TextBox
 {
     public static readonly DependencyProperty CanBeNegativeProperty =
         DependencyProperty.Register(
@@ -203,7 +203,7 @@ public class NumberBox : TextBox
     private void DataObject_Pasting( object sender, DataObjectPastingEventArgs args )
     {
         string text;
-        if (sender is TextBox textBox)
+        if (sender is System.Windows.Controls.TextBox textBox)
         {
             if (args.DataObject.GetDataPresent( DataFormats.UnicodeText ))
             {

@@ -72,7 +72,7 @@ namespace LorlaTo.Controls
             
             // When a TextBox inside the tree has focus, every key goes to the default handling, so
             // arrow and Home/End keys still move the text caret.
-            if (Keyboard.FocusedElement is TextBox) 
+            if (Keyboard.FocusedElement is System.Windows.Controls.TextBox) 
                 base.OnKeyDown(e);
             else
             {

@@ -19,6 +19,7 @@ using Point = LorlaTo.Core.Heatmaps.Shapes.Point;
 
 namespace LorlaTo.ViewModels
 {
+    using Visual = System.Windows.Media.Visual; // the namespace LorlaTo.Visual (the Windows Forms screens) would hide it here
     /// <summary>
     /// What the survey and planning painters share: the colours of each visualization, its legend,
     /// the access point markers, and the value ranges read from calculated weights.

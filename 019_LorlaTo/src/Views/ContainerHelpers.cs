@@ -8,6 +8,7 @@ using BaseFramework.Exceptions;
 
 namespace LorlaTo.Views
 {
+    using Visual = System.Windows.Media.Visual; // the namespace LorlaTo.Visual (the Windows Forms screens) would hide it here
     /// <summary>
     /// <para>Represents a container helpers.</para>
     /// </summary>

@@ -11,6 +11,7 @@ using LorlaTo.ViewModels;
 
 namespace LorlaTo.Views
 {
+    using Visual = System.Windows.Media.Visual; // the namespace LorlaTo.Visual (the Windows Forms screens) would hide it here
     /// <summary>
     /// Interaction logic for StartPageUserControl.xaml
     /// </summary>

@@ -43,7 +43,7 @@ namespace LorlaTo.Views.Planning
             {
                 if (numberBox.DataContext is WallsCollectionViewModel wallsCollectionViewModel)
                 {
-                    if (args.NewFocus is Button button)
+                    if (args.NewFocus is System.Windows.Controls.Button button)
                     {
                         var name = button.Name;
                         if (name == "ContinueLayoutButton" || name == "ContinueEditingLayoutButton")

@@ -485,7 +485,7 @@ namespace LorlaTo.Visual.Controls
             PerformLayout(); // relayout
         }
 
-        private void Item_PropertyChanged(Object sender, LorlaTo.Core.PropertyChangedEventArgs args)
+        private void Item_PropertyChanged(Object sender, System.ComponentModel.PropertyChangedEventArgs args)
         {
             var item = sender as Item;
             if (item != null)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Windows;
 using System.Windows.Forms;
 using System.ComponentModel;
 using LorlaTo.Core.Exceptions;
@@ -311,7 +310,7 @@ namespace LorlaTo.Visual.Controls
 
                 float key;
                 // Preset enum values hold the percentage, so a value of 200 maps to the key 2.0.
-                if (imv.ScalePreset == ImageScalePreset.CustomScale)
+                if (imv.ScalePreset == ImageScalePreset.Custom)
                     key = imv.CustomScale;
                 else
                     key = (int) imv.ScalePreset/100.0f;

@@ -101,7 +101,7 @@ namespace LorlaTo.Visual.Controls
         /// <param name="scale">
         /// <para>
         /// A scale factor that is equal to or larger than 1.
-        /// Used only when <paramref name="preset"/> is equal to <see cref="ImageScalePreset.CustomScale">CustomScale</see>.
+        /// Used only when <paramref name="preset"/> is equal to <see cref="ImageScalePreset.Custom">CustomScale</see>.
         /// </para>
         /// <para>
         /// Please note that image scale is not connected to the size of the image; increasing scale numbers
@@ -136,7 +136,7 @@ namespace LorlaTo.Visual.Controls
             float scale;
             // This is the same preset-to-scale mapping used by ImageSet.GetCompatibleImage, so the
             // displayed text matches the lookup key.
-            if (m_ScalePreset == ImageScalePreset.CustomScale)
+            if (m_ScalePreset == ImageScalePreset.Custom)
                 scale = m_CustomScale;
             else
                 scale = (int) m_ScalePreset/100.0f;
