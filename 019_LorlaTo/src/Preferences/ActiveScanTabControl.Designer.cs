@@ -201,7 +201,7 @@ namespace LorlaTo.Preferences
             this.m_HttpUploadScript_TextBox.Name = "m_HttpUploadScript_TextBox";
             this.m_HttpUploadScript_TextBox.Size = new System.Drawing.Size(514, 23);
             this.m_HttpUploadScript_TextBox.TabIndex = 7;
-            this.m_HttpUploadScript_TextBox.Text = "https://www.speedtest-host.example/speed/speed02.php";
+            this.m_HttpUploadScript_TextBox.Text = AppSettings.Default.HttpsUploadTestUri?.ToString();
             this.m_HttpUploadScript_TextBox.TextChanged += new System.EventHandler(this.HttpUploadScript_TextBox_TextChanged);
             // 
             // m_HttpUploadScript_Label
@@ -275,7 +275,7 @@ namespace LorlaTo.Preferences
             this.m_HttpDownloadScript_TextBox.Name = "m_HttpDownloadScript_TextBox";
             this.m_HttpDownloadScript_TextBox.Size = new System.Drawing.Size(514, 23);
             this.m_HttpDownloadScript_TextBox.TabIndex = 2;
-            this.m_HttpDownloadScript_TextBox.Text = "https://www.speedtest-host.example/speed/speed03.php";
+            this.m_HttpDownloadScript_TextBox.Text = AppSettings.Default.HttpsDownloadTestUri?.ToString();
             this.m_HttpDownloadScript_TextBox.TextChanged += new System.EventHandler(this.HttpDownloadScript_TextBox_TextChanged);
             // 
             // m_HttpDownloadScript_Label

@@ -29,20 +29,21 @@ namespace LorlaTo.Preferences
         public void
         Reload()
         {
-            m_HttpDownloadScript_TextBox.Text = Settings.Default.DownloadSpeedTestUrl;
-            // Settings hold sizes in bytes but the boxes show KB, so integer division truncates
-            // any remainder; 8388608 bytes shows as 8192.
-            m_HttpDownloadPackage_NumericUpDown.Value = Settings.Default.DownloadPackageSize / 1024;
-            m_HttpUploadScript_TextBox.Text = Settings.Default.UploadSpeedTestUrl;
-            m_HttpUploadPackage_NumericUpDown.Value = Settings.Default.UploadPackageSize / 1024;
+            m_HttpDownloadScript_TextBox.Text = AppSettings.Default.HttpsDownloadTestUri?.ToString();
+            // Settings hold sizes in KB, as the boxes show them.
+            m_HttpDownloadPackage_NumericUpDown.Value = AppSettings.Default.HttpsDownloadTestPackageSize;
+            m_HttpUploadScript_TextBox.Text = AppSettings.Default.HttpsUploadTestUri?.ToString();
+            m_HttpUploadPackage_NumericUpDown.Value = AppSettings.Default.HttpsUploadTestPackageSize;
         }
         private void
         HttpDownloadScript_TextBox_TextChanged(object sender, EventArgs e)
         {
             TextBox textBox = (TextBox)sender;
 
-            // This runs on every text change, so each keystroke writes and saves the setting.
-            Settings.Default.DownloadSpeedTestUrl = textBox.Text;
+            // This runs on every text change, so each keystroke that leaves a whole address (the
+            // setting holds a Uri) writes and saves the setting.
+            if (Uri.TryCreate(textBox.Text, UriKind.Absolute, out Uri uri))
+                AppSettings.Default.HttpsDownloadTestUri = uri;
             Settings.Default.Save();
         }
         private void
@@ -50,9 +51,8 @@ namespace LorlaTo.Preferences
         {
             NumericUpDown numericUpDown = (NumericUpDown)sender;
 
-            // Stores bytes, not KB. Even the 32768 KB maximum is 33554432 bytes, which fits in an
-            // int.
-            Settings.Default.DownloadPackageSize = (int)(1024 * numericUpDown.Value);
+            // Stores KB, as the box shows them.
+            AppSettings.Default.HttpsDownloadTestPackageSize = (int)numericUpDown.Value;
             Settings.Default.Save();
         }
         private void
@@ -60,7 +60,8 @@ namespace LorlaTo.Preferences
         {
             TextBox textBox = (TextBox)sender;
 
-            Settings.Default.UploadSpeedTestUrl = textBox.Text;
+            if (Uri.TryCreate(textBox.Text, UriKind.Absolute, out Uri uri))
+                AppSettings.Default.HttpsUploadTestUri = uri;
             Settings.Default.Save();
         }
         private void
@@ -68,19 +69,19 @@ namespace LorlaTo.Preferences
         {
             NumericUpDown numericUpDown = (NumericUpDown)sender;
 
-            Settings.Default.UploadPackageSize = (int)(1024 * numericUpDown.Value);
+            AppSettings.Default.HttpsUploadTestPackageSize = (int)numericUpDown.Value;
             Settings.Default.Save();
         }
         private void
         Reset_Button_Click(object sender, EventArgs e)
         {
-            Settings.Default.DownloadSpeedTestUrl = "https://www.speedtest-host.example/speed/speed03.php";
-            // 8388608 bytes is 8192 KB and 2097152 bytes is 2048 KB, the same values the designer
-            // gives the two boxes.
-            Settings.Default.DownloadPackageSize = 8388608;
+            // The settings' own defaults: the test addresses and 8192 KB and 2048 KB, the same
+            // sizes the designer gives the two boxes.
+            AppSettings.Default.ResetPropertyValue(nameof(AppSettings.HttpsDownloadTestUri));
+            AppSettings.Default.ResetPropertyValue(nameof(AppSettings.HttpsDownloadTestPackageSize));
 
-            Settings.Default.UploadSpeedTestUrl = "https://www.speedtest-host.example/speed/speed02.php";
-            Settings.Default.UploadPackageSize = 2097152;
+            AppSettings.Default.ResetPropertyValue(nameof(AppSettings.HttpsUploadTestUri));
+            AppSettings.Default.ResetPropertyValue(nameof(AppSettings.HttpsUploadTestPackageSize));
 
             Settings.Default.Save();
 

@@ -32,21 +32,22 @@ namespace LorlaTo.Preferences
 
         public void Reload()
         {
-            m_HttpDownloadScript_TextBox.Text = Settings.Default.DownloadSpeedTestUrl;
-            // Setting Value outside 32..32768 throws, so the stored byte size must stay between
-            // 32768 and 33554432. The division truncates, so a partial kilobyte is dropped.
-            m_HttpDownloadPackage_NumericUpDown.Value = Settings.Default.DownloadPackageSize / 1024;
-            m_HttpUploadScript_TextBox.Text = Settings.Default.UploadSpeedTestUrl;
-            m_HttpUploadPackage_NumericUpDown.Value = Settings.Default.UploadPackageSize / 1024;
+            m_HttpDownloadScript_TextBox.Text = AppSettings.Default.HttpsDownloadTestUri?.ToString();
+            // Setting Value outside 32..32768 throws, so the stored size in KB must stay in that
+            // range.
+            m_HttpDownloadPackage_NumericUpDown.Value = AppSettings.Default.HttpsDownloadTestPackageSize;
+            m_HttpUploadScript_TextBox.Text = AppSettings.Default.HttpsUploadTestUri?.ToString();
+            m_HttpUploadPackage_NumericUpDown.Value = AppSettings.Default.HttpsUploadTestPackageSize;
         }
 
         private void HttpDownloadScript_TextBox_TextChanged(object sender, EventArgs args)
         {
             TextBox T = sender as TextBox;
-            if (T != null)
+            // Saves on every keystroke that leaves a whole address (the setting holds a Uri), so
+            // partly typed ones are not stored.
+            if (T != null && Uri.TryCreate(T.Text, UriKind.Absolute, out Uri uri))
             {
-                Settings.Default.DownloadSpeedTestUrl = T.Text;
-                // Saves on every keystroke, so partly typed addresses are stored too.
+                AppSettings.Default.HttpsDownloadTestUri = uri;
                 Settings.Default.Save();
             }
         }
@@ -56,9 +57,8 @@ namespace LorlaTo.Preferences
             NumericUpDown K = sender as NumericUpDown;
             if (K != null)
             {
-                // Converts KB to bytes, e.g. 8192 KB becomes 8388608. The maximum of 32768 KB
-                // becomes 33554432, which fits in an int.
-                Settings.Default.DownloadPackageSize = (int)(1024 * K.Value);
+                // The setting is in KB, as the spinner shows it.
+                AppSettings.Default.HttpsDownloadTestPackageSize = (int)K.Value;
                 Settings.Default.Save();
             }
         }
@@ -66,9 +66,9 @@ namespace LorlaTo.Preferences
         private void HttpUploadScript_TextBox_TextChanged(object sender, EventArgs args)
         {
             TextBox T = sender as TextBox;
-            if (T != null)
+            if (T != null && Uri.TryCreate(T.Text, UriKind.Absolute, out Uri uri))
             {
-                Settings.Default.UploadSpeedTestUrl = T.Text;
+                AppSettings.Default.HttpsUploadTestUri = uri;
                 Settings.Default.Save();
             }
         }
@@ -78,19 +78,18 @@ namespace LorlaTo.Preferences
             NumericUpDown K = sender as NumericUpDown;
             if (K != null)
             {
-                Settings.Default.UploadPackageSize = (int)(1024 * K.Value);
+                AppSettings.Default.HttpsUploadTestPackageSize = (int)K.Value;
                 Settings.Default.Save();
             }
         }
 
         private void Reset_Button_Click(object sender, EventArgs args)
         {
-            Settings.Default.DownloadSpeedTestUrl     = Refs.SpeedTestDownloadScript;
-            // These are 8192 KB and 2048 KB in bytes, the same values the designer puts in the
-            // spinners.
-            Settings.Default.DownloadPackageSize      = 8388608;
-            Settings.Default.UploadSpeedTestUrl       = Refs.SpeedTestUploadScript;
-            Settings.Default.UploadPackageSize        = 2097152;
+            // The settings' own defaults: the test addresses and 8192 KB and 2048 KB.
+            AppSettings.Default.ResetPropertyValue(nameof(AppSettings.HttpsDownloadTestUri));
+            AppSettings.Default.ResetPropertyValue(nameof(AppSettings.HttpsDownloadTestPackageSize));
+            AppSettings.Default.ResetPropertyValue(nameof(AppSettings.HttpsUploadTestUri));
+            AppSettings.Default.ResetPropertyValue(nameof(AppSettings.HttpsUploadTestPackageSize));
             Settings.Default.Save();
             // Reload shows the defaults. Its Text and Value changes can fire the handlers, which
             // store the same values again.

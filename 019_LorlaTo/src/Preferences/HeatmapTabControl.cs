@@ -50,11 +50,11 @@ namespace LorlaTo.Preferences
         {
             // Access point detection uses a fixed -96..-10 dBm range, independent of the selected
             // heatmap type.
-            this.SetValueIntoTrackBar(this.m_AccessPointsDetection_TrackBar, -96, -10, Properties.Settings.Default.AccessPointMarkersRssiMin);
+            this.SetValueIntoTrackBar(this.m_AccessPointsDetection_TrackBar, -96, -10, (int)AppSettings.Default.AccessPointDetectionProximity);
             // The label is written from the stored setting after the trackbar is moved. It
             // therefore shows the exact value instead of the truncated round trip that the
             // ValueChanged handler writes.
-            this.m_AccessPointsDetectionValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.AccessPointMarkersRssiMin, Lang.GLOB_DBM);
+            this.m_AccessPointsDetectionValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.AccessPointDetectionProximity, Lang.GLOB_DBM);
 
             // SelectedIndexChanged fires only when the index actually changes. When index 0 is
             // already selected, the fields are filled here. Otherwise setting index 0 raises the
@@ -62,12 +62,12 @@ namespace LorlaTo.Preferences
             if (this.m_VisualizationType_ComboBox.SelectedIndex == 0)
             {
                 this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_RSSI;
-                this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, Properties.Settings.Default.VisualRssiMin);
-                this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualRssiMin, Lang.GLOB_DBM);
+                this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapRssiMin);
+                this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapRssiMin, Lang.GLOB_DBM);
 
                 this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_RSSI;
-                this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, -10, Properties.Settings.Default.VisualRssiMax);
-                this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualRssiMax, Lang.GLOB_DBM);
+                this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapRssiMax);
+                this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapRssiMax, Lang.GLOB_DBM);
             }
             else
             {
@@ -113,7 +113,7 @@ namespace LorlaTo.Preferences
         {
             TrackBar control = (TrackBar)sender;
             Int32 value = this.GetValueFromTrackBar(control, -96, -10);
-            Properties.Settings.Default.AccessPointMarkersRssiMin = value;
+            AppSettings.Default.AccessPointDetectionProximity = value;
 			Properties.Settings.Default.Save();
         }
 
@@ -131,14 +131,14 @@ namespace LorlaTo.Preferences
                 case 0: // Signal level
                 {
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_RSSI;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, Properties.Settings.Default.VisualRssiMin);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapRssiMin);
                     // Written after the trackbar so it overwrites the round-tripped text from
                     // FirstParam_TrackBar_ValueChanged with the stored value.
-                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualRssiMin, Lang.GLOB_DBM);
+                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapRssiMin, Lang.GLOB_DBM);
 
                     this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_RSSI;
-                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, -10, Properties.Settings.Default.VisualRssiMax);
-                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualRssiMax, Lang.GLOB_DBM);
+                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapRssiMax);
+                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapRssiMax, Lang.GLOB_DBM);
 
                     isSecondParamVisible = true;
                     break;
@@ -147,12 +147,12 @@ namespace LorlaTo.Preferences
                 {
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_SIR;
                     // SIR uses a symmetric -96..96 dB range, so each trackbar step is 1.92 dB.
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, 96, Properties.Settings.Default.VisualSirMin);
-                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualSirMin, Lang.GLOB_DB);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, 96, (int)AppSettings.Default.HeatmapSirMin);
+                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapSirMin, Lang.GLOB_DB);
 
                     this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_SIR;
-                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, 96, Properties.Settings.Default.VisualSirMax);
-                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualSirMax, Lang.GLOB_DB);
+                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, 96, (int)AppSettings.Default.HeatmapSirMax);
+                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapSirMax, Lang.GLOB_DB);
 
                     isSecondParamVisible = true;
                     break;
@@ -162,8 +162,8 @@ namespace LorlaTo.Preferences
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_ACCESS_POINT_QUANTITY_PARAM;
                     // Quantity, band and phy-mode coverage each use a single dBm threshold on the
                     // same -96..-10 range as signal level.
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, Properties.Settings.Default.AccessPointCoverageRssi);
-                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.AccessPointCoverageRssi, Lang.GLOB_DBM);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapAccessPointQuantityMin);
+                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapAccessPointQuantityMin, Lang.GLOB_DBM);
 
                     // Single-value types leave the second trackbar and its setting untouched and
                     // only hide them.
@@ -173,8 +173,8 @@ namespace LorlaTo.Preferences
                 case 3: // Frequency band coverage
                 {
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_BAND_COVERAGE_PARAM;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, Properties.Settings.Default.BandCoverageRssi);
-                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.BandCoverageRssi, Lang.GLOB_DBM);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapBandMin);
+                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapBandMin, Lang.GLOB_DBM);
 
                     isSecondParamVisible = false;
                     break;
@@ -182,8 +182,8 @@ namespace LorlaTo.Preferences
                 case 4: // Phy mode coverage
                 {
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_PHY_MODE_COVERAGE_PARAM;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, Properties.Settings.Default.PhyModeCoverageRssi);
-                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.PhyModeCoverageRssi, Lang.GLOB_DBM);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapPhyMin);
+                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapPhyMin, Lang.GLOB_DBM);
                     
                     isSecondParamVisible = false;
                     break;
@@ -191,14 +191,14 @@ namespace LorlaTo.Preferences
                 case 5: // Download speed
                 {
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_DOWNLOAD_SPEED;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, Properties.Settings.Default.VisualDownloadMin);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapDownloadMin * 1000000));
                     // Speeds are stored unscaled and shown in whole Mbps by integer division, so
                     // 10000000 shows as 10 and anything under 1000000 shows as 0.
-                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualDownloadMin / 1000000, Lang.GLOB_MBPS);
+                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapDownloadMin, Lang.GLOB_MBPS);
 
                     this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_DOWNLOAD_SPEED;
-                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, Properties.Settings.Default.VisualDownloadMax);
-                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualDownloadMax / 1000000, Lang.GLOB_MBPS);
+                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapDownloadMax * 1000000));
+                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapDownloadMax, Lang.GLOB_MBPS);
 
                     isSecondParamVisible = true;
                     break;
@@ -206,12 +206,12 @@ namespace LorlaTo.Preferences
                 case 6: // Upload speed
                 {
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_UPLOAD_SPEED;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, Properties.Settings.Default.VisualUploadMin);
-                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualUploadMin / 1000000, Lang.GLOB_MBPS);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapUploadMin * 1000000));
+                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapUploadMin, Lang.GLOB_MBPS);
 
                     this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_UPLOAD_SPEED;
-                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, Properties.Settings.Default.VisualUploadMax);
-                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualUploadMax / 1000000, Lang.GLOB_MBPS);
+                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapUploadMax * 1000000));
+                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapUploadMax, Lang.GLOB_MBPS);
 
                     isSecondParamVisible = true;
                     break;
@@ -219,12 +219,12 @@ namespace LorlaTo.Preferences
                 case 7: // Wireless transmit rate
                 {
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_WIRELESS_TRANSMIT_RATE;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, Properties.Settings.Default.VisualTransmitRateMin);
-                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualTransmitRateMin / 1000000, Lang.GLOB_MBPS);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapTransmitMin * 1000000));
+                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapTransmitMin, Lang.GLOB_MBPS);
 
                     this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_WIRELESS_TRANSMIT_RATE;
-                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, Properties.Settings.Default.VisualTransmitRateMax);
-                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualTransmitRateMax / 1000000, Lang.GLOB_MBPS);
+                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapTransmitMax * 1000000));
+                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapTransmitMax, Lang.GLOB_MBPS);
 
                     isSecondParamVisible = true;
                     break;
@@ -232,12 +232,12 @@ namespace LorlaTo.Preferences
                 default:
                 {
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_RSSI;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, Properties.Settings.Default.VisualRssiMin);
-                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualRssiMin, Lang.GLOB_DBM);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapRssiMin);
+                    this.m_FirstParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapRssiMin, Lang.GLOB_DBM);
 
                     this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_RSSI;
-                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, -10, Properties.Settings.Default.VisualRssiMax);
-                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, Properties.Settings.Default.VisualRssiMax, Lang.GLOB_DBM);
+                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapRssiMax);
+                    this.m_SecondParamValue_Label.Text = String.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapRssiMax, Lang.GLOB_DBM);
 
                     isSecondParamVisible = true;
                     break;
@@ -322,28 +322,28 @@ namespace LorlaTo.Preferences
                 // VisualRssiMin.
                 case 0: // Signal level
                 default:
-                    Properties.Settings.Default.VisualRssiMin = this.GetValueFromTrackBar(control, -96, -10);
+                    AppSettings.Default.HeatmapRssiMin = this.GetValueFromTrackBar(control, -96, -10);
                     break;
                 case 1: // SIR
-                    Properties.Settings.Default.VisualSirMin = this.GetValueFromTrackBar(control, -96, 96);
+                    AppSettings.Default.HeatmapSirMin = this.GetValueFromTrackBar(control, -96, 96);
                     break;
                 case 2: // Quantity of access points
-                    Properties.Settings.Default.AccessPointCoverageRssi = this.GetValueFromTrackBar(control, -96, -10);
+                    AppSettings.Default.HeatmapAccessPointQuantityMin = this.GetValueFromTrackBar(control, -96, -10);
                     break;
                 case 3: // Frequency band coverage
-                    Properties.Settings.Default.BandCoverageRssi = this.GetValueFromTrackBar(control, -96, -10);
+                    AppSettings.Default.HeatmapBandMin = this.GetValueFromTrackBar(control, -96, -10);
                     break;
                 case 4: // Phy mode coverage
-                    Properties.Settings.Default.PhyModeCoverageRssi = this.GetValueFromTrackBar(control, -96, -10);
+                    AppSettings.Default.HeatmapPhyMin = this.GetValueFromTrackBar(control, -96, -10);
                     break;
                 case 5: // Download speed
-                    Properties.Settings.Default.VisualDownloadMin = this.GetValueFromTrackBar(control, 0, 1000000000);
+                    AppSettings.Default.HeatmapDownloadMin = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
                     break;
                 case 6: // Upload speed
-                    Properties.Settings.Default.VisualUploadMin = this.GetValueFromTrackBar(control, 0, 1000000000);
+                    AppSettings.Default.HeatmapUploadMin = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
                     break;
                 case 7: // Wireless transmit rate
-                    Properties.Settings.Default.VisualTransmitRateMin = this.GetValueFromTrackBar(control, 0, 1000000000);
+                    AppSettings.Default.HeatmapTransmitMin = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
                     break;
             }
 
@@ -422,19 +422,19 @@ namespace LorlaTo.Preferences
 			{
 				case 0: // Signal level
 				default:
-					Properties.Settings.Default.VisualRssiMax = this.GetValueFromTrackBar(control, -96, -10);
+					AppSettings.Default.HeatmapRssiMax = this.GetValueFromTrackBar(control, -96, -10);
 					break;
 				case 1: // SIR
-					Properties.Settings.Default.VisualSirMax = this.GetValueFromTrackBar(control, -96, 96);
+					AppSettings.Default.HeatmapSirMax = this.GetValueFromTrackBar(control, -96, 96);
 					break;
 				case 5: // Download speed
-					Properties.Settings.Default.VisualDownloadMax = this.GetValueFromTrackBar(control, 0, 1000000000);
+					AppSettings.Default.HeatmapDownloadMax = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
 					break;
 				case 6: // Upload speed
-					Properties.Settings.Default.VisualUploadMax = this.GetValueFromTrackBar(control, 0, 1000000000);
+					AppSettings.Default.HeatmapUploadMax = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
 					break;
 				case 7: // Wireless transmit rate
-					Properties.Settings.Default.VisualTransmitRateMax = this.GetValueFromTrackBar(control, 0, 1000000000);
+					AppSettings.Default.HeatmapTransmitMax = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
 					break;
 			}
 
@@ -451,24 +451,24 @@ namespace LorlaTo.Preferences
 		private void Reset_Button_Click(object sender, EventArgs e)
         {
             // On the -96..-10 scale this puts the detection trackbar at step 65.
-            Properties.Settings.Default.AccessPointMarkersRssiMin = -40;
+            AppSettings.Default.AccessPointDetectionProximity = -40;
 
-            Properties.Settings.Default.VisualRssiMin = -96;
-            Properties.Settings.Default.VisualRssiMax = -10;
-            Properties.Settings.Default.VisualSirMin = -96;
-            Properties.Settings.Default.VisualSirMax = 96;
+            AppSettings.Default.HeatmapRssiMin = -96;
+            AppSettings.Default.HeatmapRssiMax = -10;
+            AppSettings.Default.HeatmapSirMin = -96;
+            AppSettings.Default.HeatmapSirMax = 96;
             // The three coverage types share one default threshold but are stored separately.
-            Properties.Settings.Default.AccessPointCoverageRssi = -70;
-            Properties.Settings.Default.BandCoverageRssi = -70;
-            Properties.Settings.Default.PhyModeCoverageRssi = -70;
-            Properties.Settings.Default.VisualDownloadMin = 0;
+            AppSettings.Default.HeatmapAccessPointQuantityMin = -70;
+            AppSettings.Default.HeatmapBandMin = -70;
+            AppSettings.Default.HeatmapPhyMin = -70;
+            AppSettings.Default.HeatmapDownloadMin = 0;
             // Speed defaults are stored unscaled: 10000000 shows as 10 Mbps and sits at trackbar
             // step 1.
-            Properties.Settings.Default.VisualDownloadMax = 10000000;
-            Properties.Settings.Default.VisualUploadMin = 0;
-            Properties.Settings.Default.VisualUploadMax = 10000000;
-			Properties.Settings.Default.VisualTransmitRateMin = 0;
-			Properties.Settings.Default.VisualTransmitRateMax = 10000000;
+            AppSettings.Default.HeatmapDownloadMax = 10;
+            AppSettings.Default.HeatmapUploadMin = 0;
+            AppSettings.Default.HeatmapUploadMax = 10;
+			AppSettings.Default.HeatmapTransmitMin = 0;
+			AppSettings.Default.HeatmapTransmitMax = 10;
 			Properties.Settings.Default.Save();
             // Saving comes first, so Reload reads the restored values. Reload also switches the
             // view back to Signal level.

@@ -1,5 +1,5 @@
 using LorlaTo.Core.Exceptions;
-using LorlaTo.Core.Survey;
+using LorlaTo.Base.Enums;
 using LorlaTo.Localization;
 using LorlaTo.Properties;
 using System;
@@ -20,28 +20,28 @@ namespace LorlaTo.Preferences
             // Heatmap_ContextMenuStrip_ItemClicked unboxes the item's Tag as a VisualizationType.
             this.InitializeComponent();
 
-            this.m_Rssi_MenuItem.Tag = VisualizationType.Signal;
-            this.m_Sir_MenuItem.Tag = VisualizationType.SignalToInterferenceRatio;
-            this.m_AccessPointQuantity_MenuItem.Tag = VisualizationType.AccessPointCoverage;
+            this.m_Rssi_MenuItem.Tag = VisualizationType.Rssi;
+            this.m_Sir_MenuItem.Tag = VisualizationType.Sir;
+            this.m_AccessPointQuantity_MenuItem.Tag = VisualizationType.AccessPointQuantityCoverage;
             this.m_BandCoverage_MenuItem.Tag = VisualizationType.BandCoverage;
-            this.m_PhyCoverage_MenuItem.Tag = VisualizationType.PhyModeCoverage;
-            this.m_HttpDownload_MenuItem.Tag = VisualizationType.HttpsDownload;
-            this.m_HttpUpload_MenuItem.Tag = VisualizationType.HttpsUpload;
-            this.m_TransmitRate_MenuItem.Tag = VisualizationType.WirelessTransmitRate;
+            this.m_PhyCoverage_MenuItem.Tag = VisualizationType.PhyCoverage;
+            this.m_HttpDownload_MenuItem.Tag = VisualizationType.Download;
+            this.m_HttpUpload_MenuItem.Tag = VisualizationType.Upload;
+            this.m_TransmitRate_MenuItem.Tag = VisualizationType.Transmit;
 
             this.m_Common_GroupBox.Text = Lang.PREF_HM_COMMON_SETTINGS;
             this.m_AccessPointsDetection_Label.Text = Lang.PREF_HM_ACCESS_POINT_DETECTION_PROXIMITY;
 
             this.m_Heatmap_GroupBox.Text = Lang.PREF_HM_VISUALIZATION_SETTINGS;
             this.m_Heatmap_Label.Text = Lang.PREF_HM_VISUALIZATION_TYPE;
-            this.m_Rssi_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.Signal);
-            this.m_Sir_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.SignalToInterferenceRatio);
-            this.m_AccessPointQuantity_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.AccessPointCoverage);
+            this.m_Rssi_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.Rssi);
+            this.m_Sir_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.Sir);
+            this.m_AccessPointQuantity_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.AccessPointQuantityCoverage);
             this.m_BandCoverage_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.BandCoverage);
-            this.m_PhyCoverage_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.PhyModeCoverage);
-            this.m_HttpDownload_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.HttpsDownload);
-            this.m_HttpUpload_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.HttpsUpload);
-            this.m_TransmitRate_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.WirelessTransmitRate);
+            this.m_PhyCoverage_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.PhyCoverage);
+            this.m_HttpDownload_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.Download);
+            this.m_HttpUpload_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.Upload);
+            this.m_TransmitRate_MenuItem.Text = this.GetHeatmapOptionName(VisualizationType.Transmit);
                         
             this.m_Reset_Button.Text = Lang.PREF_HM_BTN_RESET;
 
@@ -58,8 +58,8 @@ namespace LorlaTo.Preferences
             // dBm within -96..-10. The stored value must stay in that range, or the mapped
             // position falls outside the slider and the TrackBar.Value setter throws
             // ArgumentOutOfRangeException.
-            this.SetValueIntoTrackBar(this.m_AccessPointsDetection_TrackBar, -96, -10, Settings.Default.AccessPointMarkersRssiMin);
-            this.m_AccessPointsDetectionValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.AccessPointMarkersRssiMin, Lang.GLOB_DBM);
+            this.SetValueIntoTrackBar(this.m_AccessPointsDetection_TrackBar, -96, -10, (int)AppSettings.Default.AccessPointDetectionProximity);
+            this.m_AccessPointsDetectionValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.AccessPointDetectionProximity, Lang.GLOB_DBM);
             // PerformClick is used instead of calling the handler directly, so the Signal view is
             // set up through the same ItemClicked path a user click takes.
             this.m_Rssi_MenuItem.PerformClick();
@@ -79,28 +79,28 @@ namespace LorlaTo.Preferences
             // VisualizationType needs a case here as well as in the handlers below.
             switch (value)
             {
-                case VisualizationType.Signal:
+                case VisualizationType.Rssi:
                     result = Lang.PREF_HM_CMB_RSSI;
                     break;
-                case VisualizationType.SignalToInterferenceRatio:
+                case VisualizationType.Sir:
                     result = Lang.PREF_HM_CMB_SIR;
                     break;
-                case VisualizationType.AccessPointCoverage:
+                case VisualizationType.AccessPointQuantityCoverage:
                     result = Lang.PREF_HM_CMB_ACCESS_POINT_QUANTITY;
                     break;
                 case VisualizationType.BandCoverage:
                     result = Lang.PREF_HM_CMB_BAND_COVERAGE;
                     break;
-                case VisualizationType.PhyModeCoverage:
+                case VisualizationType.PhyCoverage:
                     result = Lang.PREF_HM_CMB_PHY_MODE_COVERAGE;
                     break;
-                case VisualizationType.HttpsDownload:
+                case VisualizationType.Download:
                     result = Lang.PREF_HM_CMB_DOWNLOAD_SPEED;
                     break;
-                case VisualizationType.HttpsUpload:
+                case VisualizationType.Upload:
                     result = Lang.PREF_HM_CMB_UPLOAD_SPEED;
                     break;
-                case VisualizationType.WirelessTransmitRate:
+                case VisualizationType.Transmit:
                     result = Lang.PREF_HM_CMB_WIRELESS_TRANSMIT_RATE;
                     break;
                 default:
@@ -150,7 +150,7 @@ namespace LorlaTo.Preferences
             if (control != null)
             {
                 // Save is called on each write so the value persists at once, with no OK step.
-                Settings.Default.AccessPointMarkersRssiMin = this.GetValueFromTrackBar(control, -96, -10);
+                AppSettings.Default.AccessPointDetectionProximity = this.GetValueFromTrackBar(control, -96, -10);
                 Settings.Default.Save();
             }
         }
@@ -178,74 +178,74 @@ namespace LorlaTo.Preferences
             {
                 // An unknown type falls back to the Signal layout instead of throwing.
                 default:
-                case VisualizationType.Signal:
+                case VisualizationType.Rssi:
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_RSSI;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, Settings.Default.VisualRssiMin);
-                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.VisualRssiMin, Lang.GLOB_DBM);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapRssiMin);
+                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapRssiMin, Lang.GLOB_DBM);
 
                     this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_RSSI;
-                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, -10, Settings.Default.VisualRssiMax);
-                    this.m_SecondParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.VisualRssiMax, Lang.GLOB_DBM);
+                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapRssiMax);
+                    this.m_SecondParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapRssiMax, Lang.GLOB_DBM);
                     showSecondParam = true;
                     break;
-                case VisualizationType.SignalToInterferenceRatio:
+                case VisualizationType.Sir:
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_SIR;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, 96, Settings.Default.VisualSirMin);
-                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.VisualSirMin, Lang.GLOB_DB);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, 96, (int)AppSettings.Default.HeatmapSirMin);
+                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapSirMin, Lang.GLOB_DB);
 
                     this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_SIR;
-                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, 96, Settings.Default.VisualSirMax);
-                    this.m_SecondParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.VisualSirMax, Lang.GLOB_DB);
+                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, -96, 96, (int)AppSettings.Default.HeatmapSirMax);
+                    this.m_SecondParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapSirMax, Lang.GLOB_DB);
                     showSecondParam = true;
                     break;
-                case VisualizationType.AccessPointCoverage:
+                case VisualizationType.AccessPointQuantityCoverage:
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_ACCESS_POINT_QUANTITY_PARAM;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, Settings.Default.AccessPointCoverageRssi);
-                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.AccessPointCoverageRssi, Lang.GLOB_DBM);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapAccessPointQuantityMin);
+                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapAccessPointQuantityMin, Lang.GLOB_DBM);
                     showSecondParam = false;
                     break;
                 case VisualizationType.BandCoverage:
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_BAND_COVERAGE_PARAM;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, Settings.Default.BandCoverageRssi);
-                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.BandCoverageRssi, Lang.GLOB_DBM);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapBandMin);
+                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapBandMin, Lang.GLOB_DBM);
                     showSecondParam = false;
                     break;
-                case VisualizationType.PhyModeCoverage:
+                case VisualizationType.PhyCoverage:
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_PHY_MODE_COVERAGE_PARAM;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, Settings.Default.PhyModeCoverageRssi);
-                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.PhyModeCoverageRssi, Lang.GLOB_DBM);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapPhyMin);
+                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, (int)AppSettings.Default.HeatmapPhyMin, Lang.GLOB_DBM);
                     showSecondParam = false;
                     break;
-                case VisualizationType.HttpsDownload:
+                case VisualizationType.Download:
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_DOWNLOAD_SPEED;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, Settings.Default.VisualDownloadMin);
-                    // Speeds are stored in units 1,000,000 times smaller than the Mbps label
-                    // shows, so 10,000,000 displays as 10.
-                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.VisualDownloadMin / 1000000, Lang.GLOB_MBPS);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapDownloadMin * 1000000));
+                    // Speeds are stored in Mbps, as the label shows them; the slider works in
+                    // bit/s, so 10 Mbps sits at 10,000,000.
+                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapDownloadMin, Lang.GLOB_MBPS);
 
                     this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_DOWNLOAD_SPEED;
-                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, Settings.Default.VisualDownloadMax);
-                    this.m_SecondParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.VisualDownloadMax / 1000000, Lang.GLOB_MBPS);
+                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapDownloadMax * 1000000));
+                    this.m_SecondParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapDownloadMax, Lang.GLOB_MBPS);
                     showSecondParam = true;
                     break;
-                case VisualizationType.HttpsUpload:                    
+                case VisualizationType.Upload:                    
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_UPLOAD_SPEED;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, Settings.Default.VisualUploadMin);
-                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.VisualUploadMin / 1000000, Lang.GLOB_MBPS);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapUploadMin * 1000000));
+                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapUploadMin, Lang.GLOB_MBPS);
 
                     this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_UPLOAD_SPEED;
-                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, Settings.Default.VisualUploadMax);
-                    this.m_SecondParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.VisualUploadMax / 1000000, Lang.GLOB_MBPS);
+                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapUploadMax * 1000000));
+                    this.m_SecondParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapUploadMax, Lang.GLOB_MBPS);
                     showSecondParam = true;
                     break;
-                case VisualizationType.WirelessTransmitRate:
+                case VisualizationType.Transmit:
                     this.m_FirstParam_Label.Text = Lang.PREF_HM_MIN_WIRELESS_TRANSMIT_RATE;
-                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, Settings.Default.VisualTransmitRateMin);
-                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.VisualTransmitRateMin / 1000000, Lang.GLOB_MBPS);
+                    this.SetValueIntoTrackBar(this.m_FirstParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapTransmitMin * 1000000));
+                    this.m_FirstParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapTransmitMin, Lang.GLOB_MBPS);
 
                     this.m_SecondParam_Label.Text = Lang.PREF_HM_MAX_WIRELESS_TRANSMIT_RATE;
-                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, Settings.Default.VisualTransmitRateMax);
-                    this.m_SecondParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, Settings.Default.VisualTransmitRateMax / 1000000, Lang.GLOB_MBPS);
+                    this.SetValueIntoTrackBar(this.m_SecondParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapTransmitMax * 1000000));
+                    this.m_SecondParamValue_Label.Text = string.Format(Lang.PREF_HM_VALUE_FORMAT, AppSettings.Default.HeatmapTransmitMax, Lang.GLOB_MBPS);
                     showSecondParam = true;
                     break;
             }
@@ -280,24 +280,24 @@ namespace LorlaTo.Preferences
                 // the label would disagree with what gets saved.
                 switch ((VisualizationType)this.m_Heatmap_Button.Tag)
                 {
-                    case VisualizationType.Signal:
+                    case VisualizationType.Rssi:
                         unitsName = Lang.GLOB_DBM;
                         value = this.GetValueFromTrackBar(control, -96, -10);
                         break;
-                    case VisualizationType.SignalToInterferenceRatio:
+                    case VisualizationType.Sir:
                         unitsName = Lang.GLOB_DB;
                         value = this.GetValueFromTrackBar(control, -96, 96);
                         break;
-                    case VisualizationType.AccessPointCoverage:
+                    case VisualizationType.AccessPointQuantityCoverage:
                     case VisualizationType.BandCoverage:
-                    case VisualizationType.PhyModeCoverage:
+                    case VisualizationType.PhyCoverage:
                     default:
                         unitsName = Lang.GLOB_DBM;
                         value = this.GetValueFromTrackBar(control, -96, -10);
                         break;
-                    case VisualizationType.HttpsDownload:                    
-                    case VisualizationType.HttpsUpload:
-                    case VisualizationType.WirelessTransmitRate:
+                    case VisualizationType.Download:                    
+                    case VisualizationType.Upload:
+                    case VisualizationType.Transmit:
                         unitsName = Lang.GLOB_MBPS;
                         // The display is truncated to whole Mbps. Position 37 gives 370,000,000,
                         // shown as 370.
@@ -320,29 +320,29 @@ namespace LorlaTo.Preferences
                 switch ((VisualizationType)this.m_Heatmap_Button.Tag)
                 {
                     default:
-                    case VisualizationType.Signal:
-                        Settings.Default.VisualRssiMin = this.GetValueFromTrackBar(control, -96, -10);
+                    case VisualizationType.Rssi:
+                        AppSettings.Default.HeatmapRssiMin = this.GetValueFromTrackBar(control, -96, -10);
                         break;
-                    case VisualizationType.SignalToInterferenceRatio:
-                        Settings.Default.VisualSirMin = this.GetValueFromTrackBar(control, -96, 96);
+                    case VisualizationType.Sir:
+                        AppSettings.Default.HeatmapSirMin = this.GetValueFromTrackBar(control, -96, 96);
                         break;
-                    case VisualizationType.AccessPointCoverage:
-                        Settings.Default.AccessPointCoverageRssi = this.GetValueFromTrackBar(control, -96, -10);
+                    case VisualizationType.AccessPointQuantityCoverage:
+                        AppSettings.Default.HeatmapAccessPointQuantityMin = this.GetValueFromTrackBar(control, -96, -10);
                         break;
                     case VisualizationType.BandCoverage:
-                        Settings.Default.BandCoverageRssi = this.GetValueFromTrackBar(control, -96, -10);
+                        AppSettings.Default.HeatmapBandMin = this.GetValueFromTrackBar(control, -96, -10);
                         break;
-                    case VisualizationType.PhyModeCoverage:
-                        Settings.Default.PhyModeCoverageRssi = this.GetValueFromTrackBar(control, -96, -10);
+                    case VisualizationType.PhyCoverage:
+                        AppSettings.Default.HeatmapPhyMin = this.GetValueFromTrackBar(control, -96, -10);
                         break;
-                    case VisualizationType.HttpsDownload:                    
-                        Settings.Default.VisualDownloadMin = this.GetValueFromTrackBar(control, 0, 1000000000);
+                    case VisualizationType.Download:                    
+                        AppSettings.Default.HeatmapDownloadMin = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
                         break;
-                    case VisualizationType.HttpsUpload:
-                        Settings.Default.VisualUploadMin = this.GetValueFromTrackBar(control, 0, 1000000000);
+                    case VisualizationType.Upload:
+                        AppSettings.Default.HeatmapUploadMin = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
                         break;
-                    case VisualizationType.WirelessTransmitRate:
-                        Settings.Default.VisualTransmitRateMin = this.GetValueFromTrackBar(control, 0, 1000000000);
+                    case VisualizationType.Transmit:
+                        AppSettings.Default.HeatmapTransmitMin = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
                         break;
                 }
                 Settings.Default.Save();
@@ -373,17 +373,17 @@ namespace LorlaTo.Preferences
                 switch ((VisualizationType)this.m_Heatmap_Button.Tag)
                 {
                     default:
-                    case VisualizationType.Signal:
+                    case VisualizationType.Rssi:
                         unitsName = Lang.GLOB_DBM;
                         value = this.GetValueFromTrackBar(control, -96, -10);
                         break;
-                    case VisualizationType.SignalToInterferenceRatio:
+                    case VisualizationType.Sir:
                         unitsName = Lang.GLOB_DB;
                         value = this.GetValueFromTrackBar(control, -96, 96);
                         break;
-                    case VisualizationType.HttpsDownload:                    
-                    case VisualizationType.HttpsUpload:
-                    case VisualizationType.WirelessTransmitRate:
+                    case VisualizationType.Download:                    
+                    case VisualizationType.Upload:
+                    case VisualizationType.Transmit:
                         unitsName = Lang.GLOB_MBPS;
                         value = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000;
                         break;
@@ -404,20 +404,20 @@ namespace LorlaTo.Preferences
                 switch ((VisualizationType)this.m_Heatmap_Button.Tag)
                 {
                     default:
-                    case VisualizationType.Signal:
-                        Settings.Default.VisualRssiMax = this.GetValueFromTrackBar(control, -96, -10);
+                    case VisualizationType.Rssi:
+                        AppSettings.Default.HeatmapRssiMax = this.GetValueFromTrackBar(control, -96, -10);
                         break;
-                    case VisualizationType.SignalToInterferenceRatio:
-                        Settings.Default.VisualSirMax = this.GetValueFromTrackBar(control, -96, 96);
+                    case VisualizationType.Sir:
+                        AppSettings.Default.HeatmapSirMax = this.GetValueFromTrackBar(control, -96, 96);
                         break;
-                    case VisualizationType.HttpsDownload:                    
-                        Settings.Default.VisualDownloadMax = this.GetValueFromTrackBar(control, 0, 1000000000);
+                    case VisualizationType.Download:                    
+                        AppSettings.Default.HeatmapDownloadMax = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
                         break;
-                    case VisualizationType.HttpsUpload:
-                        Settings.Default.VisualUploadMax = this.GetValueFromTrackBar(control, 0, 1000000000);
+                    case VisualizationType.Upload:
+                        AppSettings.Default.HeatmapUploadMax = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
                         break;
-                    case VisualizationType.WirelessTransmitRate:
-                        Settings.Default.VisualTransmitRateMax = this.GetValueFromTrackBar(control, 0, 1000000000);
+                    case VisualizationType.Transmit:
+                        AppSettings.Default.HeatmapTransmitMax = this.GetValueFromTrackBar(control, 0, 1000000000) / 1000000.0;
                         break;
                 }
 
@@ -430,20 +430,20 @@ namespace LorlaTo.Preferences
             // Every default lies inside its slider's range, and each minimum sits below its
             // maximum. On the speed range, 10,000,000 is slider position 1 and 0 is position 0, so
             // the one-position gap holds.
-            Settings.Default.AccessPointMarkersRssiMin = -40;
-            Settings.Default.VisualRssiMin = -96;
-            Settings.Default.VisualRssiMax = -10;
-            Settings.Default.VisualSirMin = -96;
-            Settings.Default.VisualSirMax = 96;
-            Settings.Default.AccessPointCoverageRssi = -70;
-            Settings.Default.BandCoverageRssi = -70;
-            Settings.Default.PhyModeCoverageRssi = -70;
-            Settings.Default.VisualDownloadMin = 0;
-            Settings.Default.VisualDownloadMax = 10 * 1000000;
-            Settings.Default.VisualUploadMin = 0;
-            Settings.Default.VisualUploadMax = 10 * 1000000;
-            Settings.Default.VisualTransmitRateMin = 0;
-            Settings.Default.VisualTransmitRateMax = 10 * 1000000;
+            AppSettings.Default.AccessPointDetectionProximity = -40;
+            AppSettings.Default.HeatmapRssiMin = -96;
+            AppSettings.Default.HeatmapRssiMax = -10;
+            AppSettings.Default.HeatmapSirMin = -96;
+            AppSettings.Default.HeatmapSirMax = 96;
+            AppSettings.Default.HeatmapAccessPointQuantityMin = -70;
+            AppSettings.Default.HeatmapBandMin = -70;
+            AppSettings.Default.HeatmapPhyMin = -70;
+            AppSettings.Default.HeatmapDownloadMin = 0;
+            AppSettings.Default.HeatmapDownloadMax = 10;
+            AppSettings.Default.HeatmapUploadMin = 0;
+            AppSettings.Default.HeatmapUploadMax = 10;
+            AppSettings.Default.HeatmapTransmitMin = 0;
+            AppSettings.Default.HeatmapTransmitMax = 10;
 
             // Reload runs after Save, so the sliders and labels show the restored values, with the
             // view switched back to Signal.

@@ -74,12 +74,12 @@ namespace LorlaTo.Preferences
             if (m_VisualizationType_ComboBox.SelectedIndex == 0)
             {
                 m_FirstParam_Label.Text              = Lang.PREF_TRSH_CRITICAL_RSSI;
-                SetValueIntoTrackBar(m_FirstParam_TrackBar, -96, -10, Settings.Default.VisualRssiCritical);
-                m_FirstParamValue_Label.Text         = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, Settings.Default.VisualRssiCritical, Lang.GLOB_DBM);
+                SetValueIntoTrackBar(m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapLowRssiCritical);
+                m_FirstParamValue_Label.Text         = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, (int)AppSettings.Default.HeatmapLowRssiCritical, Lang.GLOB_DBM);
 
                 m_SecondParam_Label.Text             = Lang.PREF_TRSH_ACCEPTABLE_RSSI;
-                SetValueIntoTrackBar(m_SecondParam_TrackBar, -96, -10, Settings.Default.VisualRssiAcceptable);
-                m_SecondParamValue_Label.Text        = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, Settings.Default.VisualRssiAcceptable, Lang.GLOB_DBM);
+                SetValueIntoTrackBar(m_SecondParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapLowRssiAcceptable);
+                m_SecondParamValue_Label.Text        = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, (int)AppSettings.Default.HeatmapLowRssiAcceptable, Lang.GLOB_DBM);
             }
             else
             {
@@ -130,24 +130,24 @@ namespace LorlaTo.Preferences
                     // Setting a slider can raise its ValueChanged handler, which rewrites the
                     // value label from the rounded position. The label is written afterwards so it
                     // shows the stored setting.
-                    SetValueIntoTrackBar(m_FirstParam_TrackBar,  -96, -10, Settings.Default.VisualRssiCritical);
-                    m_FirstParamValue_Label.Text     = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, Settings.Default.VisualRssiCritical, Lang.GLOB_DBM);
+                    SetValueIntoTrackBar(m_FirstParam_TrackBar,  -96, -10, (int)AppSettings.Default.HeatmapLowRssiCritical);
+                    m_FirstParamValue_Label.Text     = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, (int)AppSettings.Default.HeatmapLowRssiCritical, Lang.GLOB_DBM);
 
                     m_SecondParam_Label.Text         = Lang.PREF_TRSH_ACCEPTABLE_RSSI;
-                    SetValueIntoTrackBar(m_SecondParam_TrackBar, -96, -10, Settings.Default.VisualRssiAcceptable);
-                    m_SecondParamValue_Label.Text    = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, Settings.Default.VisualRssiAcceptable, Lang.GLOB_DBM);
+                    SetValueIntoTrackBar(m_SecondParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapLowRssiAcceptable);
+                    m_SecondParamValue_Label.Text    = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, (int)AppSettings.Default.HeatmapLowRssiAcceptable, Lang.GLOB_DBM);
                 } break;
 
                 // SIR
                 case 1:
                 {
                     m_FirstParam_Label.Text          = Lang.PREF_TRSH_CRITICAL_SIR;
-                    SetValueIntoTrackBar(m_FirstParam_TrackBar,  -96, 96, Settings.Default.VisualSirCritical);
-                    m_FirstParamValue_Label.Text     = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, Settings.Default.VisualSirCritical, Lang.GLOB_DB);
+                    SetValueIntoTrackBar(m_FirstParam_TrackBar,  -96, 96, (int)AppSettings.Default.HeatmapLowSirCritical);
+                    m_FirstParamValue_Label.Text     = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, (int)AppSettings.Default.HeatmapLowSirCritical, Lang.GLOB_DB);
 
                     m_SecondParam_Label.Text         = Lang.PREF_TRSH_ACCEPTABLE_SIR;
-                    SetValueIntoTrackBar(m_SecondParam_TrackBar, -96, 96, Settings.Default.VisualSirAcceptable);
-                    m_SecondParamValue_Label.Text    = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, Settings.Default.VisualSirAcceptable, Lang.GLOB_DB);
+                    SetValueIntoTrackBar(m_SecondParam_TrackBar, -96, 96, (int)AppSettings.Default.HeatmapLowSirAcceptable);
+                    m_SecondParamValue_Label.Text    = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, (int)AppSettings.Default.HeatmapLowSirAcceptable, Lang.GLOB_DB);
                 } break;
 
                 // Download
@@ -156,25 +156,25 @@ namespace LorlaTo.Preferences
                     m_FirstParam_Label.Text          = Lang.PREF_TRSH_CRITICAL_DOWNLOAD_SPEED;
                     // With a 0..100 slider each step is 10,000,000 bps, so the 1,000,000 bps
                     // default sits at position 0.
-                    SetValueIntoTrackBar(m_FirstParam_TrackBar, 0, 1000000000, Settings.Default.VisualDownloadCritical);
-                    // Integer division shows whole Mbps, so 1,500,000 bps displays as 1.
-                    m_FirstParamValue_Label.Text     = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, Settings.Default.VisualDownloadCritical / 1000000, Lang.GLOB_MBPS);
+                    SetValueIntoTrackBar(m_FirstParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapLowDownloadCritical * 1000000));
+                    // The setting is in Mbps, as the label shows it.
+                    m_FirstParamValue_Label.Text     = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, AppSettings.Default.HeatmapLowDownloadCritical, Lang.GLOB_MBPS);
 
                     m_SecondParam_Label.Text         = Lang.PREF_TRSH_ACCEPTABLE_DOWNLOAD_SPEED;
-                    SetValueIntoTrackBar(m_SecondParam_TrackBar, 0, 1000000000, Settings.Default.VisualDownloadAcceptable);
-                    m_SecondParamValue_Label.Text    = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, Settings.Default.VisualDownloadAcceptable / 1000000, Lang.GLOB_MBPS);
+                    SetValueIntoTrackBar(m_SecondParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapLowDownloadAcceptable * 1000000));
+                    m_SecondParamValue_Label.Text    = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, AppSettings.Default.HeatmapLowDownloadAcceptable, Lang.GLOB_MBPS);
                 } break;
 
                 // Upload
                 case 3:
                 {
                     m_FirstParam_Label.Text          = Lang.PREF_TRSH_CRITICAL_UPLOAD_SPEED;
-                    SetValueIntoTrackBar(m_FirstParam_TrackBar, 0, 1000000000, Settings.Default.VisualUploadCritical);
-                    m_FirstParamValue_Label.Text     = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, Settings.Default.VisualUploadCritical / 1000000, Lang.GLOB_MBPS);
+                    SetValueIntoTrackBar(m_FirstParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapLowUploadCritical * 1000000));
+                    m_FirstParamValue_Label.Text     = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, AppSettings.Default.HeatmapLowUploadCritical, Lang.GLOB_MBPS);
 
                     m_SecondParam_Label.Text         = Lang.PREF_TRSH_ACCEPTABLE_UPLOAD_SPEED;
-                    SetValueIntoTrackBar(m_SecondParam_TrackBar, 0, 1000000000, Settings.Default.VisualUploadAcceptable);
-                    m_SecondParamValue_Label.Text    = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, Settings.Default.VisualUploadAcceptable / 1000000, Lang.GLOB_MBPS);
+                    SetValueIntoTrackBar(m_SecondParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapLowUploadAcceptable * 1000000));
+                    m_SecondParamValue_Label.Text    = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, AppSettings.Default.HeatmapLowUploadAcceptable, Lang.GLOB_MBPS);
                 } break;
             }
         }
@@ -253,13 +253,13 @@ namespace LorlaTo.Preferences
             switch (m_VisualizationType_ComboBox.SelectedIndex)
             {
                 // RSSI
-                case 0: default: Settings.Default.VisualRssiCritical = GetValueFromTrackBar(trackBar, -96, -10); break;
+                case 0: default: AppSettings.Default.HeatmapLowRssiCritical = GetValueFromTrackBar(trackBar, -96, -10); break;
                 // SIR
-                case 1: Settings.Default.VisualSirCritical = GetValueFromTrackBar(trackBar, -96, 96); break;
+                case 1: AppSettings.Default.HeatmapLowSirCritical = GetValueFromTrackBar(trackBar, -96, 96); break;
                 // Download
-                case 2: Settings.Default.VisualDownloadCritical = GetValueFromTrackBar(trackBar, 0, 1000000000); break;
+                case 2: AppSettings.Default.HeatmapLowDownloadCritical = GetValueFromTrackBar(trackBar, 0, 1000000000) / 1000000.0; break;
                 // Upload
-                case 3: Settings.Default.VisualUploadCritical = GetValueFromTrackBar(trackBar, 0, 1000000000); break;
+                case 3: AppSettings.Default.HeatmapLowUploadCritical = GetValueFromTrackBar(trackBar, 0, 1000000000) / 1000000.0; break;
             }
 
             // Each release is written at once rather than when the tab is left.
@@ -335,13 +335,13 @@ namespace LorlaTo.Preferences
             switch (m_VisualizationType_ComboBox.SelectedIndex)
             {
                 // RSSI
-                case 0: default: Settings.Default.VisualRssiAcceptable = GetValueFromTrackBar(trackBar, -96, -10); break;
+                case 0: default: AppSettings.Default.HeatmapLowRssiAcceptable = GetValueFromTrackBar(trackBar, -96, -10); break;
                 // SIR
-                case 1: Settings.Default.VisualSirAcceptable = GetValueFromTrackBar(trackBar, -96, 96); break;
+                case 1: AppSettings.Default.HeatmapLowSirAcceptable = GetValueFromTrackBar(trackBar, -96, 96); break;
                 // Download
-                case 2: Settings.Default.VisualDownloadAcceptable = GetValueFromTrackBar(trackBar, 0, 1000000000); break;
+                case 2: AppSettings.Default.HeatmapLowDownloadAcceptable = GetValueFromTrackBar(trackBar, 0, 1000000000) / 1000000.0; break;
                 // Upload
-                case 3: Settings.Default.VisualUploadAcceptable = GetValueFromTrackBar(trackBar, 0, 1000000000); break;
+                case 3: AppSettings.Default.HeatmapLowUploadAcceptable = GetValueFromTrackBar(trackBar, 0, 1000000000) / 1000000.0; break;
             }
 
             Settings.Default.Save();
@@ -357,17 +357,17 @@ namespace LorlaTo.Preferences
         {
             // Restores all four views, not only the one shown. Each critical value stays below its
             // acceptable one: -70 < -40 dBm, 10 < 40 dB, 1 < 10 Mbps.
-            Settings.Default.VisualRssiCritical             = -70;
-            Settings.Default.VisualRssiAcceptable           = -40;
+            AppSettings.Default.HeatmapLowRssiCritical = -70;
+            AppSettings.Default.HeatmapLowRssiAcceptable = -40;
 
-            Settings.Default.VisualSirCritical              =  10;
-            Settings.Default.VisualSirAcceptable            =  40;
+            AppSettings.Default.HeatmapLowSirCritical = 10;
+            AppSettings.Default.HeatmapLowSirAcceptable = 40;
 
-            Settings.Default.VisualDownloadCritical         = 1000000;
-            Settings.Default.VisualDownloadAcceptable       = 10000000;
+            AppSettings.Default.HeatmapLowDownloadCritical = 1;
+            AppSettings.Default.HeatmapLowDownloadAcceptable = 10;
 
-            Settings.Default.VisualUploadCritical           = 1000000;
-            Settings.Default.VisualUploadAcceptable         = 10000000;
+            AppSettings.Default.HeatmapLowUploadCritical = 1;
+            AppSettings.Default.HeatmapLowUploadAcceptable = 10;
 
             // A single Save covers all eight values.
             Settings.Default.Save();

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using LorlaTo.Core.Exceptions;
-using LorlaTo.Core.Survey;
+using LorlaTo.Base.Enums;
 using LorlaTo.Localization;
 using LorlaTo.Properties;
 
@@ -19,18 +19,18 @@ namespace LorlaTo.Preferences
 
             // The Tags must be set before Reload, because the ItemClicked handler casts the
             // clicked item's Tag to VisualizationType.
-            m_LowSignal_MenuItem.Tag = VisualizationType.LowSignal;
-            m_OverlappingChannels_MenuItem.Tag = VisualizationType.OverlappingChannels;
-            m_LowDownloadRate_MenuItem.Tag = VisualizationType.LowHttpsDownload;
-            m_LowUploadRate_MenuItem.Tag = VisualizationType.LowHttpsUpload;
+            m_LowSignal_MenuItem.Tag = VisualizationType.LowRssi;
+            m_OverlappingChannels_MenuItem.Tag = VisualizationType.LowSir;
+            m_LowDownloadRate_MenuItem.Tag = VisualizationType.LowDownload;
+            m_LowUploadRate_MenuItem.Tag = VisualizationType.LowUpload;
 
             m_Troubleshootings_GroupBox.Text = Lang.PREF_TRSH_VISUALIZATION_SETTINGS;
             m_Troubleshootings_Label.Text = Lang.PREF_TRSH_VISUALIZATION_TYPE;
 
-            m_LowSignal_MenuItem.Text = GetTroubleshootingsOptionName(VisualizationType.LowSignal);
-            m_OverlappingChannels_MenuItem.Text = GetTroubleshootingsOptionName(VisualizationType.OverlappingChannels);
-            m_LowDownloadRate_MenuItem.Text = GetTroubleshootingsOptionName(VisualizationType.LowHttpsDownload);
-            m_LowUploadRate_MenuItem.Text = GetTroubleshootingsOptionName(VisualizationType.LowHttpsUpload);
+            m_LowSignal_MenuItem.Text = GetTroubleshootingsOptionName(VisualizationType.LowRssi);
+            m_OverlappingChannels_MenuItem.Text = GetTroubleshootingsOptionName(VisualizationType.LowSir);
+            m_LowDownloadRate_MenuItem.Text = GetTroubleshootingsOptionName(VisualizationType.LowDownload);
+            m_LowUploadRate_MenuItem.Text = GetTroubleshootingsOptionName(VisualizationType.LowUpload);
 
             m_Reset_Button.Text = Lang.PREF_TRSH_BTN_RESET;
 
@@ -49,13 +49,13 @@ namespace LorlaTo.Preferences
         {
             switch (value)
             {
-                case VisualizationType.LowSignal:
+                case VisualizationType.LowRssi:
                     return Lang.PREF_TRSH_CMB_LOW_RSSI;
-                case VisualizationType.OverlappingChannels:
+                case VisualizationType.LowSir:
                     return Lang.PREF_TRSH_CMB_OVERLAPPING_CHANNELS;
-                case VisualizationType.LowHttpsDownload:
+                case VisualizationType.LowDownload:
                     return Lang.PREF_TRSH_CMB_LOW_DOWNLOAD_SPEED;
-                case VisualizationType.LowHttpsUpload:
+                case VisualizationType.LowUpload:
                     return Lang.PREF_TRSH_CMB_LOW_UPLOAD_SPEED;
                 default:
                     // Only the four menu types have names; any other value throws.
@@ -99,53 +99,53 @@ namespace LorlaTo.Preferences
 
             switch (type)
             {
-                case VisualizationType.OverlappingChannels:
+                case VisualizationType.LowSir:
                 {
                     m_FirstParam_Label.Text = Lang.PREF_TRSH_CRITICAL_SIR;
-                    SetValueIntoTrackBar(m_FirstParam_TrackBar, -96, 96, Settings.Default.VisualSirCritical);
+                    SetValueIntoTrackBar(m_FirstParam_TrackBar, -96, 96, (int)AppSettings.Default.HeatmapLowSirCritical);
                     // Written after the slider is set, so the label shows the exact stored value
                     // rather than the truncated one the ValueChanged handler derived from the
                     // slider.
                     m_FirstParamValue_Label.Text = string.Format(Lang.PREF_TRSH_VALUE_FORMAT,
-                        Settings.Default.VisualSirCritical, Lang.GLOB_DB);
+                        (int)AppSettings.Default.HeatmapLowSirCritical, Lang.GLOB_DB);
 
                     m_SecondParam_Label.Text = Lang.PREF_TRSH_ACCEPTABLE_SIR;
-                    SetValueIntoTrackBar(m_SecondParam_TrackBar, -96, 96, Settings.Default.VisualSirAcceptable);
+                    SetValueIntoTrackBar(m_SecondParam_TrackBar, -96, 96, (int)AppSettings.Default.HeatmapLowSirAcceptable);
                     m_SecondParamValue_Label.Text = string.Format(Lang.PREF_TRSH_VALUE_FORMAT,
-                        Settings.Default.VisualSirAcceptable, Lang.GLOB_DB);
+                        (int)AppSettings.Default.HeatmapLowSirAcceptable, Lang.GLOB_DB);
                     break;
                 }
 
-                case VisualizationType.LowHttpsDownload:
+                case VisualizationType.LowDownload:
                 {
                     m_FirstParam_Label.Text = Lang.PREF_TRSH_CRITICAL_DOWNLOAD_SPEED;
                     SetValueIntoTrackBar(m_FirstParam_TrackBar, 0, 1000000000,
-                        Settings.Default.VisualDownloadCritical);
-                    // The stored speed is divided by 1,000,000 to show whole Mbps, so 1,500,000
-                    // displays as 1.
+                        (int)(AppSettings.Default.HeatmapLowDownloadCritical * 1000000));
+                    // The stored speed is in Mbps, as the label shows it; the slider works in
+                    // bit/s.
                     m_FirstParamValue_Label.Text = string.Format(Lang.PREF_TRSH_VALUE_FORMAT,
-                        Settings.Default.VisualDownloadCritical/1000000, Lang.GLOB_MBPS);
+                        AppSettings.Default.HeatmapLowDownloadCritical, Lang.GLOB_MBPS);
 
                     m_SecondParam_Label.Text = Lang.PREF_TRSH_ACCEPTABLE_DOWNLOAD_SPEED;
                     SetValueIntoTrackBar(m_SecondParam_TrackBar, 0, 1000000000,
-                        Settings.Default.VisualDownloadAcceptable);
+                        (int)(AppSettings.Default.HeatmapLowDownloadAcceptable * 1000000));
                     m_SecondParamValue_Label.Text = string.Format(Lang.PREF_TRSH_VALUE_FORMAT,
-                        Settings.Default.VisualDownloadAcceptable/1000000, Lang.GLOB_MBPS);
+                        AppSettings.Default.HeatmapLowDownloadAcceptable, Lang.GLOB_MBPS);
                     break;
                 }
 
-                case VisualizationType.LowHttpsUpload:
+                case VisualizationType.LowUpload:
                 {
                     m_FirstParam_Label.Text = Lang.PREF_TRSH_CRITICAL_UPLOAD_SPEED;
-                    SetValueIntoTrackBar(m_FirstParam_TrackBar, 0, 1000000000, Settings.Default.VisualUploadMin);
+                    SetValueIntoTrackBar(m_FirstParam_TrackBar, 0, 1000000000, (int)(AppSettings.Default.HeatmapLowUploadCritical * 1000000));
                     m_FirstParamValue_Label.Text = string.Format(Lang.PREF_TRSH_VALUE_FORMAT,
-                        Settings.Default.VisualUploadMin/1000000, Lang.GLOB_MBPS);
+                        AppSettings.Default.HeatmapLowUploadCritical, Lang.GLOB_MBPS);
 
                     m_SecondParam_Label.Text = Lang.PREF_TRSH_ACCEPTABLE_UPLOAD_SPEED;
                     SetValueIntoTrackBar(m_SecondParam_TrackBar, 0, 1000000000,
-                        Settings.Default.VisualUploadAcceptable);
+                        (int)(AppSettings.Default.HeatmapLowUploadAcceptable * 1000000));
                     m_SecondParamValue_Label.Text = string.Format(Lang.PREF_TRSH_VALUE_FORMAT,
-                        Settings.Default.VisualUploadAcceptable/1000000, Lang.GLOB_MBPS);
+                        AppSettings.Default.HeatmapLowUploadAcceptable, Lang.GLOB_MBPS);
                     break;
                 }
 
@@ -154,14 +154,14 @@ namespace LorlaTo.Preferences
                 default:
                 {
                     m_FirstParam_Label.Text = Lang.PREF_TRSH_CRITICAL_RSSI;
-                    SetValueIntoTrackBar(m_FirstParam_TrackBar, -96, -10, Settings.Default.VisualRssiCritical);
+                    SetValueIntoTrackBar(m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapLowRssiCritical);
                     m_FirstParamValue_Label.Text = string.Format(Lang.PREF_TRSH_VALUE_FORMAT,
-                        Settings.Default.VisualRssiCritical, Lang.GLOB_DBM);
+                        (int)AppSettings.Default.HeatmapLowRssiCritical, Lang.GLOB_DBM);
 
                     m_SecondParam_Label.Text = Lang.PREF_TRSH_ACCEPTABLE_RSSI;
-                    SetValueIntoTrackBar(m_SecondParam_TrackBar, -96, -10, Settings.Default.VisualRssiAcceptable);
+                    SetValueIntoTrackBar(m_SecondParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapLowRssiAcceptable);
                     m_SecondParamValue_Label.Text = string.Format(Lang.PREF_TRSH_VALUE_FORMAT,
-                        Settings.Default.VisualRssiAcceptable, Lang.GLOB_DBM);
+                        (int)AppSettings.Default.HeatmapLowRssiAcceptable, Lang.GLOB_DBM);
                     break;
                 }
             }
@@ -188,13 +188,13 @@ namespace LorlaTo.Preferences
 
                 switch ((VisualizationType) m_Troubleshootings_Button.Tag)
                 {
-                    case VisualizationType.OverlappingChannels:
+                    case VisualizationType.LowSir:
                         suffix = Lang.GLOB_DB;
                         value = GetValueFromTrackBar(track, -96, 96);
                         break;
 
-                    case VisualizationType.LowHttpsDownload:
-                    case VisualizationType.LowHttpsUpload:
+                    case VisualizationType.LowDownload:
+                    case VisualizationType.LowUpload:
                         suffix = Lang.GLOB_MBPS;
                         value = GetValueFromTrackBar(track, 0, 1000000000)/1000000;
                         break;
@@ -216,23 +216,23 @@ namespace LorlaTo.Preferences
             {
                 switch ((VisualizationType) m_Troubleshootings_Button.Tag)
                 {
-                    case VisualizationType.OverlappingChannels:
+                    case VisualizationType.LowSir:
                         // Saves the slider position converted back to units, so the stored value
                         // takes the quantization of the slider, not the value shown before the
                         // drag.
-                        Settings.Default.VisualSirCritical = GetValueFromTrackBar(track, -96, 96);
+                        AppSettings.Default.HeatmapLowSirCritical = GetValueFromTrackBar(track, -96, 96);
                         break;
 
-                    case VisualizationType.LowHttpsDownload:
-                        Settings.Default.VisualDownloadCritical = GetValueFromTrackBar(track, 0, 1000000000);
+                    case VisualizationType.LowDownload:
+                        AppSettings.Default.HeatmapLowDownloadCritical = GetValueFromTrackBar(track, 0, 1000000000) / 1000000.0;
                         break;
 
-                    case VisualizationType.LowHttpsUpload:
-                        Settings.Default.VisualUploadCritical = GetValueFromTrackBar(track, 0, 1000000000);
+                    case VisualizationType.LowUpload:
+                        AppSettings.Default.HeatmapLowUploadCritical = GetValueFromTrackBar(track, 0, 1000000000) / 1000000.0;
                         break;
 
                     default:
-                        Settings.Default.VisualRssiCritical = GetValueFromTrackBar(track, -96, -10);
+                        AppSettings.Default.HeatmapLowRssiCritical = GetValueFromTrackBar(track, -96, -10);
                         break;
                 }
 
@@ -262,13 +262,13 @@ namespace LorlaTo.Preferences
 
                 switch ((VisualizationType) m_Troubleshootings_Button.Tag)
                 {
-                    case VisualizationType.OverlappingChannels:
+                    case VisualizationType.LowSir:
                         suffix = Lang.GLOB_DB;
                         value = GetValueFromTrackBar(track, -96, 96);
                         break;
 
-                    case VisualizationType.LowHttpsDownload:
-                    case VisualizationType.LowHttpsUpload:
+                    case VisualizationType.LowDownload:
+                    case VisualizationType.LowUpload:
                         suffix = Lang.GLOB_MBPS;
                         value = GetValueFromTrackBar(track, 0, 1000000000)/1000000;
                         break;
@@ -290,20 +290,20 @@ namespace LorlaTo.Preferences
             {
                 switch ((VisualizationType) m_Troubleshootings_Button.Tag)
                 {
-                    case VisualizationType.OverlappingChannels:
-                        Settings.Default.VisualSirAcceptable = GetValueFromTrackBar(track, -96, 96);
+                    case VisualizationType.LowSir:
+                        AppSettings.Default.HeatmapLowSirAcceptable = GetValueFromTrackBar(track, -96, 96);
                         break;
 
-                    case VisualizationType.LowHttpsDownload:
-                        Settings.Default.VisualDownloadAcceptable = GetValueFromTrackBar(track, 0, 1000000000);
+                    case VisualizationType.LowDownload:
+                        AppSettings.Default.HeatmapLowDownloadAcceptable = GetValueFromTrackBar(track, 0, 1000000000) / 1000000.0;
                         break;
 
-                    case VisualizationType.LowHttpsUpload:
-                        Settings.Default.VisualUploadAcceptable = GetValueFromTrackBar(track, 0, 1000000000);
+                    case VisualizationType.LowUpload:
+                        AppSettings.Default.HeatmapLowUploadAcceptable = GetValueFromTrackBar(track, 0, 1000000000) / 1000000.0;
                         break;
 
                     default:
-                        Settings.Default.VisualRssiAcceptable = GetValueFromTrackBar(track, -96, -10);
+                        AppSettings.Default.HeatmapLowRssiAcceptable = GetValueFromTrackBar(track, -96, -10);
                         break;
                 }
 
@@ -315,14 +315,14 @@ namespace LorlaTo.Preferences
         {
             // Factory limits. Speeds are stored so that 1,000,000 displays as 1 Mbps and
             // 10,000,000 as 10 Mbps.
-            Settings.Default.VisualRssiCritical = -70;
-            Settings.Default.VisualRssiAcceptable = -40;
-            Settings.Default.VisualSirCritical = 10;
-            Settings.Default.VisualSirAcceptable = 40;
-            Settings.Default.VisualDownloadCritical = 1000000;
-            Settings.Default.VisualDownloadAcceptable = 10000000;
-            Settings.Default.VisualUploadCritical = 1000000;
-            Settings.Default.VisualUploadAcceptable = 10000000;
+            AppSettings.Default.HeatmapLowRssiCritical = -70;
+            AppSettings.Default.HeatmapLowRssiAcceptable = -40;
+            AppSettings.Default.HeatmapLowSirCritical = 10;
+            AppSettings.Default.HeatmapLowSirAcceptable = 40;
+            AppSettings.Default.HeatmapLowDownloadCritical = 1;
+            AppSettings.Default.HeatmapLowDownloadAcceptable = 10;
+            AppSettings.Default.HeatmapLowUploadCritical = 1;
+            AppSettings.Default.HeatmapLowUploadAcceptable = 10;
             Settings.Default.Save();
 
             // Redisplays the reset values. The view switches to LowSignal whichever view was

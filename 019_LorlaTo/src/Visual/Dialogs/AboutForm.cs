@@ -53,13 +53,13 @@ namespace LorlaTo.Visual.Dialogs {
                 case LicenseType.Pro:
                     licenseName = Lang.GLOB_PRO;
                     break;
-                case LicenseType.TechnicianPro:
+                case LicenseType.ProTechnician:
                     licenseName = Lang.GLOB_TECHNICIAN_PRO;
                     break;
                 case LicenseType.Enterprise:
                     licenseName = Lang.GLOB_ENTERPRISE;
                     break;
-                case LicenseType.TechnicianEnterprise:
+                case LicenseType.EnterpriseTechnician:
                     licenseName = Lang.GLOB_TECHNICIAN_ENTERPRISE;
                     break;
                 case LicenseType.Unlimited:
@@ -86,7 +86,7 @@ namespace LorlaTo.Visual.Dialogs {
             m_UpgradeCmd_ImageButton.Visible = license == LicenseType.Free
                 || license == LicenseType.Home
                 || license == LicenseType.Pro
-                || license == LicenseType.TechnicianPro;
+                || license == LicenseType.ProTechnician;
             m_UpgradeCmd_ImageButton.Text = Lang.ABT_BTN_UPGRADE;
             m_Copyrights_Label.Text = string.Format(Lang.ABT_COPYRIGHT_FORMAT, Lang.GLOB_PRODUCT_NAME, DateTime.Now.Year);
 		}

@@ -113,9 +113,9 @@ namespace LorlaTo.Visual.Dialogs
             m_BackgroundImageSet = new ImageSet();
             // The base image matches the 420x162 top panel at 96 DPI. The 840x324 variant is twice
             // that size, for 200% scaling.
-            ImageVariant variant = new ImageVariant(Resources.Pr_HeaderBackground_420x162, ImageScalePreset.ScaleBase);
+            ImageVariant variant = new ImageVariant(Properties.Resources.Pr_HeaderBackground_420x162, ImageScalePreset.ScaleBase);
             m_BackgroundImageSet.Variants.Add(variant);
-            variant = new ImageVariant(Resources.Pr_HeaderBackground_840x324, ImageScalePreset.ScalePercentage200);
+            variant = new ImageVariant(Properties.Resources.Pr_HeaderBackground_840x324, ImageScalePreset.ScalePercentage200);
             m_BackgroundImageSet.Variants.Add(variant);
 
             // TextBox foreground placeholder color

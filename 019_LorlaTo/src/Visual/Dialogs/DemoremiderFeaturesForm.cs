@@ -35,8 +35,8 @@ namespace LorlaTo.Visual.Dialogs
 
             //  Create image sets
             m_BackgroundImageSet = new ImageSet();
-            m_BackgroundImageSet.Variants.Add(new ImageVariant(Resources.Pr_HeaderBackground_420x162, ImageScalePreset.ScaleBase));
-            m_BackgroundImageSet.Variants.Add(new ImageVariant(Resources.Pr_HeaderBackground_840x324, ImageScalePreset.ScalePercentage200));
+            m_BackgroundImageSet.Variants.Add(new ImageVariant(Properties.Resources.Pr_HeaderBackground_420x162, ImageScalePreset.ScaleBase));
+            m_BackgroundImageSet.Variants.Add(new ImageVariant(Properties.Resources.Pr_HeaderBackground_840x324, ImageScalePreset.ScalePercentage200));
 
             //  Init component
             InitializeComponent();
@@ -48,10 +48,10 @@ namespace LorlaTo.Visual.Dialogs
             switch (license)
             {
                 case LicenseType.Home: { licenseName = Lang.GLOB_HOME; break; }
-                case LicenseType.Professional: { licenseName = Lang.GLOB_PRO; break; }
-                case LicenseType.TechnicianProfessional: { licenseName = Lang.GLOB_TECHNICIAN_PRO; break; }
+                case LicenseType.Pro: { licenseName = Lang.GLOB_PRO; break; }
+                case LicenseType.ProTechnician: { licenseName = Lang.GLOB_TECHNICIAN_PRO; break; }
                 case LicenseType.Enterprise: { licenseName = Lang.GLOB_ENTERPRISE; break; }
-                case LicenseType.TechnicianEnterprise: { licenseName = Lang.GLOB_TECHNICIAN_ENTERPRISE; break; }
+                case LicenseType.EnterpriseTechnician: { licenseName = Lang.GLOB_TECHNICIAN_ENTERPRISE; break; }
                 case LicenseType.Unlimited: { licenseName = Lang.GLOB_UNLIMITED; break; }
                 default: { licenseName = Lang.GLOB_FREE; break; }
             }
@@ -74,18 +74,17 @@ namespace LorlaTo.Visual.Dialogs
                         {
                             // These features produce an empty reason line for Home. Any feature
                             // not listed falls to the generic locked text.
-                            case AppFeatureType.None:
-                            case AppFeatureType.DiscoverZoneCount:
-                            case AppFeatureType.SurveySimplifiedVisualization:
-                            case AppFeatureType.SurveySnapshotSave:
-                            case AppFeatureType.SurveySnapshotLoad: { subTitle = string.Empty; break; }
-                            case AppFeatureType.SurveyZoneCount: { subTitle = Lang.DMR_HOME_ZONE_COUNT_LIMITED; break; }
-                            case AppFeatureType.SurveySnapshotCount: { subTitle = Lang.DMR_HOME_SNAPSHOT_COUNT_LIMITED; break; }
-                            case AppFeatureType.SurveyScanPointCount: { subTitle = Lang.DMR_HOME_SCAN_POINT_COUNT_LIMITED; break; }
-                            case AppFeatureType.SurveyActiveScan: { subTitle = Lang.DMR_HOME_ACTIVE_SCAN_LOCKED; break; }
-                            case AppFeatureType.SurveyVisualization: { subTitle = string.Format(Lang.DMR_HOME_VISUALIZATION_LOCKED, Lang.GLOB_PRODUCT_NAME, Lang.GLOB_HOME); break; }
-                            case AppFeatureType.SurveySnapshotImport: { subTitle = Lang.DMR_HOME_SURVEY_IMPORT_LOCKED; break; }
-                            case AppFeatureType.SurveySnapshotExport: { subTitle = Lang.DMR_HOME_SURVEY_EXPORT_LOCKED; break; }
+                            case AppFeatureType.Empty:
+                            case AppFeatureType.DiscoverExportPossibility:
+                            case AppFeatureType.SurveyProjectChangePossibility:
+                            case AppFeatureType.SurveyProjectOpeningPosibility: { subTitle = string.Empty; break; }
+                            case AppFeatureType.SurveyZoneCreationPossibility: { subTitle = Lang.DMR_HOME_ZONE_COUNT_LIMITED; break; }
+                            case AppFeatureType.SurveySnapshotCreationPossibility: { subTitle = Lang.DMR_HOME_SNAPSHOT_COUNT_LIMITED; break; }
+                            case AppFeatureType.SurveyScanPointCreationPossibility: { subTitle = Lang.DMR_HOME_SCAN_POINT_COUNT_LIMITED; break; }
+                            case AppFeatureType.SurveyActiveScanPossibility: { subTitle = Lang.DMR_HOME_ACTIVE_SCAN_LOCKED; break; }
+                            case AppFeatureType.SurveyVisualizationsSwitchingPossibility: { subTitle = string.Format(Lang.DMR_HOME_VISUALIZATION_LOCKED, Lang.GLOB_PRODUCT_NAME, Lang.GLOB_HOME); break; }
+                            case AppFeatureType.SurveyProjectImportPossibility: { subTitle = Lang.DMR_HOME_SURVEY_IMPORT_LOCKED; break; }
+                            case AppFeatureType.SurveyExportPossibility: { subTitle = Lang.DMR_HOME_SURVEY_EXPORT_LOCKED; break; }
                             default: { subTitle = string.Format(Lang.DMR_HOME_FAETURE_LOCKED, Lang.GLOB_PRODUCT_NAME, Lang.GLOB_HOME); break; }
                         }
                     }
@@ -99,8 +98,8 @@ namespace LorlaTo.Visual.Dialogs
                     m_Bottom_3_Label.Text = Lang.DMR_HOME_FEATURE_DESCRIPTION_3;
                     break;
                 }
-                case LicenseType.Professional:
-                case LicenseType.TechnicianProfessional:
+                case LicenseType.Pro:
+                case LicenseType.ProTechnician:
                 {
                     if (startup)
                     {
@@ -110,9 +109,9 @@ namespace LorlaTo.Visual.Dialogs
                     {
                         switch (feature)
                         {
-                            case AppFeatureType.SurveyZoneCount: { subTitle = Lang.DMR_PRO_ZONE_COUNT_LIMITED; break; }
-                            case AppFeatureType.SurveySnapshotCount: { subTitle = Lang.DMR_PRO_SNAPSHOT_COUNT_LIMITED; break; }
-                            case AppFeatureType.SurveyScanPointCount: { subTitle = Lang.DMR_PRO_SCAN_POINT_COUNT_LIMITED; break; }
+                            case AppFeatureType.SurveyZoneCreationPossibility: { subTitle = Lang.DMR_PRO_ZONE_COUNT_LIMITED; break; }
+                            case AppFeatureType.SurveySnapshotCreationPossibility: { subTitle = Lang.DMR_PRO_SNAPSHOT_COUNT_LIMITED; break; }
+                            case AppFeatureType.SurveyScanPointCreationPossibility: { subTitle = Lang.DMR_PRO_SCAN_POINT_COUNT_LIMITED; break; }
                             // For the Pro editions, only the three count limits give a reason
                             // line. Every other feature leaves it empty.
                             default: { subTitle = string.Empty; break; }
@@ -128,7 +127,7 @@ namespace LorlaTo.Visual.Dialogs
                     m_Bottom_3_Label.Text = Lang.DMR_PRO_FEATURE_DESCRIPTION_3;
                     break;
                 }
-                case LicenseType.Open:
+                case LicenseType.Free:
                 default:
                 {
                     // Only this branch has its own startup text. The Home and Pro branches leave
@@ -143,23 +142,17 @@ namespace LorlaTo.Visual.Dialogs
                         {
                             // None is the only feature that gives the free branch an empty reason
                             // line.
-                            case AppFeatureType.None: { subTitle = string.Empty; break; }
-                            case AppFeatureType.DiscoverZoneCount: { subTitle = string.Format(Lang.DMR_FREE_DISCOVER_EXPORT_LOCKED, Lang.GLOB_FREE); break; }
-                            case AppFeatureType.SurveyZoneCount:
-                            case AppFeatureType.SurveySimplifiedVisualization:
-                            case AppFeatureType.SurveyVisualization:
-                            case AppFeatureType.SurveySnapshotCount:
-                            case AppFeatureType.SurveyScanPointCount:
-                            case AppFeatureType.SurveySnapshotSave:
-                            case AppFeatureType.SurveySnapshotLoad:
-                            case AppFeatureType.SurveySnapshotImport:
-                            case AppFeatureType.SurveySnapshotExport:
-                            case AppFeatureType.SurveyReportWizard:
-                            case AppFeatureType.SurveyDataConvertion:
-                            case AppFeatureType.SurveySmartMode:
-                            case AppFeatureType.SurveySharing:
-                            case AppFeatureType.SurveyHighAccuracyMode:
-                            case AppFeatureType.SurveyActiveScan: { subTitle = string.Format(Lang.DMR_FREE_SURVEY_LOCKED, Lang.GLOB_FREE); break; }
+                            case AppFeatureType.Empty: { subTitle = string.Empty; break; }
+                            case AppFeatureType.DiscoverExportPossibility: { subTitle = string.Format(Lang.DMR_FREE_DISCOVER_EXPORT_LOCKED, Lang.GLOB_FREE); break; }
+                            case AppFeatureType.SurveyZoneCreationPossibility:
+                            case AppFeatureType.SurveyVisualizationsSwitchingPossibility:
+                            case AppFeatureType.SurveySnapshotCreationPossibility:
+                            case AppFeatureType.SurveyScanPointCreationPossibility:
+                            case AppFeatureType.SurveyProjectChangePossibility:
+                            case AppFeatureType.SurveyProjectOpeningPosibility:
+                            case AppFeatureType.SurveyProjectImportPossibility:
+                            case AppFeatureType.SurveyExportPossibility:
+                            case AppFeatureType.SurveyActiveScanPossibility: { subTitle = string.Format(Lang.DMR_FREE_SURVEY_LOCKED, Lang.GLOB_FREE); break; }
                             default: { subTitle = string.Format(Lang.DMR_FREE_FEATURE_LOCKED, Lang.GLOB_FREE); break; }
                         }
                     }

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using LorlaTo.Controls;
 using LorlaTo.Core.Exceptions;
 using LorlaTo.Core.Policies;
-using LorlaTo.Core.Survey;
+using LorlaTo.Survey;
 using LorlaTo.Localization;
 using LorlaTo.Properties;
 using LorlaTo.Visual.Controls;
@@ -66,10 +66,10 @@ namespace LorlaTo.Visual.Dialogs
 			m_BackgroundImageSet = new ImageSet();
 
 			// Initializes background images gallery
-			ImageVariant imageVariant = new ImageVariant(Resources.Pr_HeaderBackground_420x162, ImageScalePreset.ScaleBase, 1.0F);
+			ImageVariant imageVariant = new ImageVariant(Properties.Resources.Pr_HeaderBackground_420x162, ImageScalePreset.ScaleBase, 1.0F);
 			m_BackgroundImageSet.Variants.Add(imageVariant);
 
-			imageVariant = new ImageVariant(Resources.Pr_HeaderBackground_840x324, ImageScalePreset.ScalePercentage200, 1.0F);
+			imageVariant = new ImageVariant(Properties.Resources.Pr_HeaderBackground_840x324, ImageScalePreset.ScalePercentage200, 1.0F);
 			m_BackgroundImageSet.Variants.Add(imageVariant);
 
 			// Controls are created here, so every label and button text below must be set after
@@ -90,13 +90,13 @@ namespace LorlaTo.Visual.Dialogs
 			case LicenseType.Pro:
 				licenseName = Lang.GLOB_PRO;
 				break;
-			case LicenseType.TechnicianPro:
+			case LicenseType.ProTechnician:
 				licenseName = Lang.GLOB_TECHNICIAN_PRO;
 				break;
 			case LicenseType.Enterprise:
 				licenseName = Lang.GLOB_ENTERPRISE;
 				break;
-			case LicenseType.TechnicianEnterprise:
+			case LicenseType.EnterpriseTechnician:
 				licenseName = Lang.GLOB_TECHNICIAN_ENTERPRISE;
 				break;
 			case LicenseType.Unlimited:
@@ -114,7 +114,7 @@ namespace LorlaTo.Visual.Dialogs
 
 			// Only Free with the Survey feature gets a lock notice; every other pair formats the
 			// sub-header with an empty string.
-			if(license == LicenseType.Free && feature == AppFeatureType.Survey)
+			if(license == LicenseType.Free && feature == AppFeatureType.SurveyProjectCreationPossibility)
 			{
 				subcaption = string.Format(Lang.DMR_FREE_SURVEY_LOCKED, Lang.GLOB_FREE);
 			}

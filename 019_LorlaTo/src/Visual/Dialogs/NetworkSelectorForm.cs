@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using LorlaTo.Localization;
 using LorlaTo.Properties;
-using LorlaTo.Visual.Base;
 using LorlaTo.Visual.Controls;
 using CheckList = LorlaTo.Visual.Controls.CheckList;
 using LorlaTo.Controls;

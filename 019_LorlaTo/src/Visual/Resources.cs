@@ -1,0 +1,130 @@
+using System.Drawing;
+
+namespace LorlaTo.Properties
+{
+    /// <summary>
+    /// The images the Windows Forms screens load by name (buttons, headers, markers, message
+    /// icons). The pictures themselves are not in the sources: each is a blank, transparent image
+    /// of the size its name gives (name_WIDTHxHEIGHT), so the screens lay out as designed.
+    /// </summary>
+    internal static class Resources
+    {
+        internal static Bitmap App_Logo_128x128 => new Bitmap(128, 128);
+        internal static Bitmap App_Logo_256x256 => new Bitmap(256, 256);
+        internal static Bitmap Btn_Back_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Btn_Back_30x30 => new Bitmap(30, 30);
+        internal static Bitmap Btn_Back_36x36 => new Bitmap(36, 36);
+        internal static Bitmap Btn_Back_48x48 => new Bitmap(48, 48);
+        internal static Bitmap Btn_CloseForm_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Btn_CloseForm_48x48 => new Bitmap(48, 48);
+        internal static Bitmap Btn_Discover_32x32 => new Bitmap(32, 32);
+        internal static Bitmap Btn_Discover_64x64 => new Bitmap(64, 64);
+        internal static Bitmap Btn_MapPrefs_42x32 => new Bitmap(42, 32);
+        internal static Bitmap Btn_MapPrefs_84x64 => new Bitmap(84, 64);
+        internal static Bitmap Btn_Next_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Btn_Next_30x30 => new Bitmap(30, 30);
+        internal static Bitmap Btn_Next_36x36 => new Bitmap(36, 36);
+        internal static Bitmap Btn_Next_48x48 => new Bitmap(48, 48);
+        internal static Bitmap Btn_Options_42x32 => new Bitmap(42, 32);
+        internal static Bitmap Btn_Options_84x64 => new Bitmap(84, 64);
+        internal static Bitmap Btn_Pause_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Btn_Pause_30x30 => new Bitmap(30, 30);
+        internal static Bitmap Btn_Pause_36x36 => new Bitmap(36, 36);
+        internal static Bitmap Btn_Pause_48x48 => new Bitmap(48, 48);
+        internal static Bitmap Btn_Resume_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Btn_Resume_30x30 => new Bitmap(30, 30);
+        internal static Bitmap Btn_Resume_36x36 => new Bitmap(36, 36);
+        internal static Bitmap Btn_Resume_48x48 => new Bitmap(48, 48);
+        internal static Bitmap Btn_Rotate_Clockwise_16x18 => new Bitmap(16, 18);
+        internal static Bitmap Btn_Rotate_Clockwise_32x36 => new Bitmap(32, 36);
+        internal static Bitmap Btn_Rotate_Counterclockwise_16x18 => new Bitmap(16, 18);
+        internal static Bitmap Btn_Rotate_Counterclockwise_32x36 => new Bitmap(32, 36);
+        internal static Bitmap Btn_Survey_32x32 => new Bitmap(32, 32);
+        internal static Bitmap Btn_Survey_64x64 => new Bitmap(64, 64);
+        internal static Bitmap Btn_TopOptions_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Btn_TopOptions_30x30 => new Bitmap(30, 30);
+        internal static Bitmap Btn_TopOptions_36x36 => new Bitmap(36, 36);
+        internal static Bitmap Btn_TopOptions_48x48 => new Bitmap(48, 48);
+        internal static Bitmap Btn_Undo_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Btn_Undo_30x30 => new Bitmap(30, 30);
+        internal static Bitmap Btn_Undo_36x36 => new Bitmap(36, 36);
+        internal static Bitmap Btn_Undo_48x48 => new Bitmap(48, 48);
+        internal static Bitmap Dm_DiscoverExport_32x32 => new Bitmap(32, 32);
+        internal static Bitmap Dm_DiscoverExport_64x64 => new Bitmap(64, 64);
+        internal static Bitmap Dm_ProjectTransparent_48x48 => new Bitmap(48, 48);
+        internal static Bitmap Dm_ProjectTransparent_96x96 => new Bitmap(96, 96);
+        internal static Bitmap Dm_Project_48x48 => new Bitmap(48, 48);
+        internal static Bitmap Dm_Project_96x96 => new Bitmap(96, 96);
+        internal static Bitmap Dm_SmartManagement_32x32 => new Bitmap(32, 32);
+        internal static Bitmap Dm_SmartManagement_64x64 => new Bitmap(64, 64);
+        internal static Bitmap Dm_SurveyMode_32x32 => new Bitmap(32, 32);
+        internal static Bitmap Dm_SurveyMode_64x64 => new Bitmap(64, 64);
+        internal static Bitmap Dm_SurveyPoints_32x32 => new Bitmap(32, 32);
+        internal static Bitmap Dm_SurveyPoints_64x64 => new Bitmap(64, 64);
+        internal static Bitmap Dscv_Clouds_1430x200 => new Bitmap(1430, 200);
+        internal static Bitmap Dscv_Clouds_2860x400 => new Bitmap(2860, 400);
+        internal static Bitmap Dscv_NoInterfaces_128x128 => new Bitmap(128, 128);
+        internal static Bitmap Dscv_NoInterfaces_64x64 => new Bitmap(64, 64);
+        internal static Bitmap Dscv_NoInterfaces_80x80 => new Bitmap(80, 80);
+        internal static Bitmap Dscv_NoInterfaces_96x96 => new Bitmap(96, 96);
+        internal static Bitmap Dscv_NoNetworks_128x128 => new Bitmap(128, 128);
+        internal static Bitmap Dscv_NoNetworks_64x64 => new Bitmap(64, 64);
+        internal static Bitmap Ms_Information_128x128 => new Bitmap(128, 128);
+        internal static Bitmap Ms_Information_64x64 => new Bitmap(64, 64);
+        internal static Bitmap Ms_Information_80x80 => new Bitmap(80, 80);
+        internal static Bitmap Ms_Information_96x96 => new Bitmap(96, 96);
+        internal static Bitmap Ms_Question_128x128 => new Bitmap(128, 128);
+        internal static Bitmap Ms_Question_64x64 => new Bitmap(64, 64);
+        internal static Bitmap Ms_Question_80x80 => new Bitmap(80, 80);
+        internal static Bitmap Ms_Question_96x96 => new Bitmap(96, 96);
+        internal static Bitmap Pr_HeaderBackground_420x162 => new Bitmap(420, 162);
+        internal static Bitmap Pr_HeaderBackground_840x324 => new Bitmap(840, 324);
+        internal static Bitmap Pr_WhiteFieldLeft_10x52 => new Bitmap(10, 52);
+        internal static Bitmap Pr_WhiteFieldLeft_5x26 => new Bitmap(5, 26);
+        internal static Bitmap Pr_WhiteFieldRight_10x52 => new Bitmap(10, 52);
+        internal static Bitmap Pr_WhiteFieldRight_5x26 => new Bitmap(5, 26);
+        internal static Bitmap SrvAs_Network_Secured_16x16 => new Bitmap(16, 16);
+        internal static Bitmap SrvAs_Network_Secured_20x20 => new Bitmap(20, 20);
+        internal static Bitmap SrvAs_Network_Secured_24x24 => new Bitmap(24, 24);
+        internal static Bitmap SrvAs_Network_Secured_32x32 => new Bitmap(32, 32);
+        internal static Bitmap SrvAs_Off_38x24 => new Bitmap(38, 24);
+        internal static Bitmap SrvAs_Off_48x30 => new Bitmap(48, 30);
+        internal static Bitmap SrvAs_Off_57x36 => new Bitmap(57, 36);
+        internal static Bitmap SrvAs_Off_76x48 => new Bitmap(76, 48);
+        internal static Bitmap SrvAs_On_38x24 => new Bitmap(38, 24);
+        internal static Bitmap SrvAs_On_48x30 => new Bitmap(48, 30);
+        internal static Bitmap SrvAs_On_57x36 => new Bitmap(57, 36);
+        internal static Bitmap SrvAs_On_76x48 => new Bitmap(76, 48);
+        internal static Bitmap Srv_AccessPointTransparent_29x32 => new Bitmap(29, 32);
+        internal static Bitmap Srv_AccessPointTransparent_58x64 => new Bitmap(58, 64);
+        internal static Bitmap Srv_AccessPoint_29x32 => new Bitmap(29, 32);
+        internal static Bitmap Srv_Bad_16x16 => new Bitmap(16, 16);
+        internal static Bitmap Srv_Bad_20x20 => new Bitmap(20, 20);
+        internal static Bitmap Srv_Bad_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Srv_Bad_32x32 => new Bitmap(32, 32);
+        internal static Bitmap Srv_DetailedPointTransparent_32x41 => new Bitmap(32, 41);
+        internal static Bitmap Srv_DetailedPointTransparent_64x82 => new Bitmap(64, 82);
+        internal static Bitmap Srv_Good_16x16 => new Bitmap(16, 16);
+        internal static Bitmap Srv_Good_20x20 => new Bitmap(20, 20);
+        internal static Bitmap Srv_Good_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Srv_Good_32x32 => new Bitmap(32, 32);
+        internal static Bitmap Srv_Network_Green_12x12 => new Bitmap(12, 12);
+        internal static Bitmap Srv_Network_Green_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Srv_Network_Green_Secured_12x12 => new Bitmap(12, 12);
+        internal static Bitmap Srv_Network_Green_Secured_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Srv_Network_Red_12x12 => new Bitmap(12, 12);
+        internal static Bitmap Srv_Network_Red_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Srv_Network_Red_Secured_12x12 => new Bitmap(12, 12);
+        internal static Bitmap Srv_Network_Red_Secured_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Srv_Network_Yellow_12x12 => new Bitmap(12, 12);
+        internal static Bitmap Srv_Network_Yellow_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Srv_Network_Yellow_Secured_12x12 => new Bitmap(12, 12);
+        internal static Bitmap Srv_Network_Yellow_Secured_24x24 => new Bitmap(24, 24);
+        internal static Bitmap Srv_PointTransparent_12x18 => new Bitmap(12, 18);
+        internal static Bitmap Srv_PointTransparent_24x36 => new Bitmap(24, 36);
+        internal static Bitmap Srv_Point_12x18 => new Bitmap(12, 18);
+        internal static Bitmap Srv_Point_24x36 => new Bitmap(24, 36);
+        internal static Bitmap Srv_SampleMap_3468x2400 => new Bitmap(3468, 2400);
+        internal static Bitmap Srv_WorkBackground_670x516 => new Bitmap(670, 516);
+    }
+}
