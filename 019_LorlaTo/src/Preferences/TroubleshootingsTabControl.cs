@@ -357,17 +357,17 @@ namespace LorlaTo.Preferences
         {
             // Restores all four views, not only the one shown. Each critical value stays below its
             // acceptable one: -70 < -40 dBm, 10 < 40 dB, 1 < 10 Mbps.
-            AppSettings.Default.HeatmapLowRssiCritical = -70;
-            AppSettings.Default.HeatmapLowRssiAcceptable = -40;
+            AppSettings.Default.HeatmapLowRssiCritical        = -70;
+            AppSettings.Default.HeatmapLowRssiAcceptable      = -40;
 
-            AppSettings.Default.HeatmapLowSirCritical = 10;
-            AppSettings.Default.HeatmapLowSirAcceptable = 40;
+            AppSettings.Default.HeatmapLowSirCritical         =  10;
+            AppSettings.Default.HeatmapLowSirAcceptable       =  40;
 
-            AppSettings.Default.HeatmapLowDownloadCritical = 1;
-            AppSettings.Default.HeatmapLowDownloadAcceptable = 10;
+            AppSettings.Default.HeatmapLowDownloadCritical    =   1;
+            AppSettings.Default.HeatmapLowDownloadAcceptable  =  10;
 
-            AppSettings.Default.HeatmapLowUploadCritical = 1;
-            AppSettings.Default.HeatmapLowUploadAcceptable = 10;
+            AppSettings.Default.HeatmapLowUploadCritical      =   1;
+            AppSettings.Default.HeatmapLowUploadAcceptable    =  10;
 
             // A single Save covers all eight values.
             Settings.Default.Save();
