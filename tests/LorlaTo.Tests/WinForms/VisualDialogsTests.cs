@@ -1,4 +1,4 @@
-using System.ComponentModel;
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using LorlaTo.Visual.Controls;
@@ -105,6 +105,21 @@ namespace LorlaTo.Tests.WinForms
                 refuse = false;
                 load.PerformClick();
                 Assert.False(form.Visible);
+            }
+        }
+
+        [Fact]
+        public void AboutOffersTheUpgradeOnlyBelowTheEnterpriseLicences()
+        {
+            // AboutForm is internal to the program: made as its callers make it, by its constructor
+            var about = typeof(DialogForm).Assembly.GetType("LorlaTo.Visual.Dialogs.AboutForm");
+            foreach (var (license, upgrade) in new[] { (LorlaTo.Core.Policies.LicenseType.ProTechnician, true), (LorlaTo.Core.Policies.LicenseType.Enterprise, false) })
+            {
+                using (var form = (Form)Activator.CreateInstance(about, new Version(1, 2), license, -1))
+                {
+                    form.Show();
+                    Assert.Equal(upgrade, Find<ImageButton>(form, "m_UpgradeCmd_ImageButton").Visible);
+                }
             }
         }
 
