@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using LorlaTo.Core.Exceptions;
 using LorlaTo.Core.Policies;
-using LorlaTo.Survey;
+using LorlaTo.Core.Survey;
 using LorlaTo.Localization;
 using LorlaTo.Properties;
 
