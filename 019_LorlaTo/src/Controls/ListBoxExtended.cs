@@ -7,7 +7,7 @@ namespace LorlaTo.Controls
 	/// <summary>
 	/// Provides a ListBox with support for binding selected items.
 	/// </summary>
-	public class ListBoxExtended : ListBox
+	public class ListBoxExtended : System.Windows.Controls.ListBox
 	{
 		private bool m_IsSyncing;
 

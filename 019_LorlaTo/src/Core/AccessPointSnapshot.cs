@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using LorlaTo.Core.Exceptions;
+using LorlaTo.Base.Enums;
 using LorlaTo.Localization;
 using LorlaTo.WLAN;
 
@@ -242,12 +243,12 @@ namespace LorlaTo.Core
             string result;
             switch (type)
             {
-                case PhyType.Ofdm_Ieee80211a: result = "a"; break;
-                case PhyType.HrDsss_Ieee80211b: result = "b"; break;
-                case PhyType.Erp_Ieee80211g: result = "g"; break;
-                case PhyType.Ht_Ieee80211n: result = "n"; break;
-                case PhyType.Vht_Ieee80211ac: result = "ac"; break;
-                case PhyType.Ofdma_Ieee80211ax: result = "ax"; break;
+                case PhyType.A_Ofdm: result = "a"; break;
+                case PhyType.B_HrDsss: result = "b"; break;
+                case PhyType.G_Erp: result = "g"; break;
+                case PhyType.N_Ht: result = "n"; break;
+                case PhyType.Ac_Vht: result = "ac"; break;
+                case PhyType.Ax_He: result = "ax"; break;
                 case PhyType.Unknown:
                 default: result = "Unknown"; break;
             }
@@ -301,11 +302,11 @@ namespace LorlaTo.Core
             {
                 case SecurityType.Open: result = "Open"; break;
                 case SecurityType.Wep: result = "WEP"; break;
-                case SecurityType.Wpa_Personal: result = "WPA Personal"; break;
-                case SecurityType.Wpa2_Personal: result = "WPA2 Personal"; break;
-                case SecurityType.Wpa: result = "WPA Enterprise"; break;
-                case SecurityType.Wpa2: result = "WPA2 Enterprise"; break;
-                case SecurityType.Wpa3: result = "WPA3"; break;
+                case SecurityType.WpaPersonal: result = "WPA Personal"; break;
+                case SecurityType.Wpa2Personal: result = "WPA2 Personal"; break;
+                case SecurityType.WpaEnterprise: result = "WPA Enterprise"; break;
+                case SecurityType.Wpa2Enterprise: result = "WPA2 Enterprise"; break;
+                case SecurityType.Wpa3Personal: result = "WPA3"; break;
                 case SecurityType.Unknown:
                 default: result = "Unknown"; break;
             }
@@ -332,7 +333,7 @@ namespace LorlaTo.Core
             bool? lower;
 
             // For 802.11ac, the VHT width takes priority over the HT 40 MHz flag.
-            if ((phy == PhyType.Vht_Ieee80211ac) && (ieInfo.VhtChannelWidth != IeParser.VhtChannelWidthType.Unknown))
+            if ((phy == PhyType.Ac_Vht) && (ieInfo.VhtChannelWidth != IeParser.VhtChannelWidthType.Unknown))
             {
                 switch (ieInfo.VhtChannelWidth)
                 {

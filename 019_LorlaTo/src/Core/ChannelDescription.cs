@@ -1,5 +1,6 @@
+using LorlaTo.Base.Enums;
 using LorlaTo.Localization;
-using Dbg = LorlaTo.Core.Diagnostics;
+using Dbg = BaseFramework.Diagnostics;
 
 namespace LorlaTo.Core
 {
@@ -42,9 +43,9 @@ namespace LorlaTo.Core
                 // Any channel number above 14 is treated as 5 GHz, including 0-based unknowns only
                 // when the number exceeds 14.
                 if (14 < m_Number)
-                    return BandType.Band5GHz;
+                    return BandType.Band5;
                 else
-                    return BandType.Band24GHz;
+                    return BandType.Band24;
             }
         }
 
@@ -94,7 +95,7 @@ namespace LorlaTo.Core
             {
                 // Unrecognised frequencies log a warning and return 0, the "unknown channel"
                 // value.
-                global::App.Components.Debug.Log(Dbg::ImportanceType.Warning, $"Unknown frequency detected: {frequency}");
+                Program.Debugger.Log(Dbg::ImportanceType.Warning, $"Unknown frequency detected: {frequency}");
                 return 0;
             }
         }
@@ -117,7 +118,7 @@ namespace LorlaTo.Core
             else
             {
                 // Channel 0 and numbers 15 to 33 return 0 after a warning.
-                global::App.Components.Debug.Log(Dbg::ImportanceType.Warning, $"Unknown channel detected: {number}");
+                Program.Debugger.Log(Dbg::ImportanceType.Warning, $"Unknown channel detected: {number}");
                 return 0;
             }
         }

@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
+using BaseFramework.Diagnostics;
+using LorlaTo.Base.Entities;
 using LorlaTo.Core;
 using LorlaTo.Core.Data;
 using LorlaTo.Core.Exceptions;
@@ -34,7 +36,7 @@ namespace LorlaTo.Discover
                     }
                     catch (Exception thrown)
                     {
-                        App.Components.Debug.Log(ImportanceType.Error, thrown);
+                        Program.Debugger.Log(ImportanceType.Error, thrown);
                     }
                     finally
                     {
@@ -153,11 +155,11 @@ namespace LorlaTo.Discover
         /// The result of carried out scan.<br/>
         /// If <see langword="null"/> is specified marks all the discovered networks as paused.
         /// </param>
-        public void Update(ScanResult result = null)
+        public void Update(WlanScanResult result = null)
         {
             if (result != null)
             {
-                App.Components.Debug.Log(ImportanceType.Debug, "Dashboard updating with scan result.");
+                Program.Debugger.Log(ImportanceType.Debug, "Dashboard updating with scan result.");
 
                 m_UpdateTimePoint = Clock.FromUtcDateTime(result.Time);
 
@@ -166,9 +168,9 @@ namespace LorlaTo.Discover
 
                 foreach (var network in result.Networks)
                 {
-                    App.Components.Debug.Log(ImportanceType.Debug, string.Format("# {0} :: {1} :: {2} :: {3} :: {4}", network.Bssid, network.Ssid, network.Channel.Band, network.PhyTypeMax, network.Rssi));
+                    Program.Debugger.Log(ImportanceType.Debug, string.Format("# {0} :: {1} :: {2} :: {3} :: {4}", network.Bssid, network.Ssid, network.Channel.Band, network.PhyTypeMax, network.Rssi));
 
-                    snapshots.Add(network.Bssid, network);
+                    snapshots.Add((Mac)network.Bssid, network);
                 }
 
                 // updating rows
@@ -199,7 +201,7 @@ namespace LorlaTo.Discover
                     // next index in arrival order.
                     var row = new Row(new Network(snapshot, m_UpdateTimePoint), Network.ColorForIndex(m_Rows.Count));
 
-                    App.Components.Debug.Log(ImportanceType.Debug, string.Format("Creating row for: {0}", snapshot.Bssid));
+                    Program.Debugger.Log(ImportanceType.Debug, string.Format("Creating row for: {0}", snapshot.Bssid));
 
                     m_Rows.Add(row);
 
@@ -434,7 +436,7 @@ namespace LorlaTo.Discover
         /// <returns>Instance of the <see cref="Rate"/> class associated with specified <see cref="Row"/>.</returns>
         public static Rate GetRowRate(Row row, string token)
         {
-            var ssid = GetRangesInText((Localization.Utils.GetRevisedSsid(row.Network.Ssid)).ToLower(), token);
+            var ssid = GetRangesInText((AccessPointSnapshot.GetRevisedSsid(row.Network.Ssid)).ToLower(), token);
             var bssid = GetRangesInBssidFormatText(row.Network.Bssid.ToString().ToLower(), token);
 
             // MatchRate counts matches in both fields. PositionRate sums match start indices, so

@@ -31,7 +31,7 @@ public sealed class ExportNetworkDescriptor : IExportNetworkDescriptor
         }
 
         m_Network = network;
-        m_Name = WlanNetwork.GetRevisedSsid(network.Ssid) + " - " + network.Bssid;
+        m_Name = AccessPointSnapshot.GetRevisedSsid(network.Ssid) + " - " + network.Bssid;
         m_IsExportable = network.IsChecked;
     }
 

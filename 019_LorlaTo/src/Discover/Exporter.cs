@@ -4,7 +4,8 @@ using System.Linq;
 using System.Text;
 using System.Collections.Generic;
 
-using LorlaTo.Core.Data;
+using LorlaTo.Base.Enums;
+using LorlaTo.Core;
 using LorlaTo.Core.Exceptions;
 
 namespace LorlaTo.Discover
@@ -48,7 +49,7 @@ namespace LorlaTo.Discover
 
             foreach (var network in networks)
             {
-                string filename = string.Format("{0} - {1}", Localization.Utils.GetRevisedSsid(network.Ssid), network.Bssid);
+                string filename = string.Format("{0} - {1}", AccessPointSnapshot.GetRevisedSsid(network.Ssid), network.Bssid);
 
                 foreach (char letter in invalidChars)
                 {
@@ -87,20 +88,20 @@ namespace LorlaTo.Discover
             foreach (var network in networks)
             {
                 var vendor = network.Bssid.VendorName ?? String.Empty;
-                var alias = App.Components.AliasRepository[network.Bssid] ?? String.Empty;
-                var phymode = Core.Data.Utils.ConvertPhyTypeToString(network.Mode);
+                var alias = AliasRepository.Current[network.Bssid.ToString()] ?? String.Empty;
+                var phymode = AccessPointSnapshot.ConvertPhyTypeToString(network.Mode);
                 var lasttime = Clock.ToLocalDateTime(network.LastTime).ToString();
 
                 csv.Append("\"");
                 csv.Append(network.Bssid);
                 csv.Append("\", \"");
-                csv.Append(Localization.Utils.GetRevisedSsid(network.Ssid).Replace("\"", "\"\""));
+                csv.Append(AccessPointSnapshot.GetRevisedSsid(network.Ssid).Replace("\"", "\"\""));
                 csv.Append("\", \"");
                 csv.Append(vendor.Replace("\"", "\"\""));
                 csv.Append("\", \"");
                 csv.Append(alias.Replace("\"", "\"\""));
                 csv.Append("\", \"");
-                csv.Append(network.Band == BandType.ISM2400 ? "2.4" : "5");
+                csv.Append(network.Band == BandType.Band24 ? "2.4" : "5");
                 csv.Append("\", \"");
                 csv.Append(network.Channel);
                 // The format "+0;-0;#" writes a sign for a nonzero offset and nothing for zero.

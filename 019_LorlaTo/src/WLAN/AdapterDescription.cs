@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using LorlaTo.Core;
 using LorlaTo.Core.Exceptions;
-using LorlaTo.WLAN.Zeroconf;
+using LorlaTo.Infrastructure.Zeroconf;
 
 
 namespace LorlaTo.WLAN

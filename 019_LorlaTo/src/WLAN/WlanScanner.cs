@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 
+using BaseFramework.Diagnostics;
+using Zeroconf = LorlaTo.Infrastructure.Zeroconf;
+
 namespace LorlaTo.WLAN
 {
     /// <summary>
@@ -35,7 +38,7 @@ namespace LorlaTo.WLAN
                     }
                     catch (Exception exception)
                     {
-                        App.Components.Debug.Log(Core.Diagnostics.ImportanceType.Warning, exception);
+                        Program.Debugger.Log(ImportanceType.Warning, exception);
                     }
                     finally
                     {
@@ -66,7 +69,7 @@ namespace LorlaTo.WLAN
                     }
                     catch (Exception exception)
                     {
-                        App.Components.Debug.Log(Core.Diagnostics.ImportanceType.Warning, exception, "Retrieving adapters failed.");
+                        Program.Debugger.Log(ImportanceType.Warning, exception, "Retrieving adapters failed.");
                         adapters = null;
                     }
                     if ((adapters != null) && (0 < adapters.Count))
@@ -79,7 +82,7 @@ namespace LorlaTo.WLAN
         }
         public Boolean Ready
         {
-            get { return (AdapterDescription != null) && (AdapterDescription.State != Zeroconf.WlanInterfaceState.Unknown); }
+            get { return (AdapterDescription != null) && (AdapterDescription.State != Zeroconf.WlanInterfaceState.NotReady); }
         }
         public Boolean Enabled
         {
@@ -132,13 +135,13 @@ namespace LorlaTo.WLAN
                 {
                     try
                     {
-                        App.Components.Debug.Log(Core.Diagnostics.ImportanceType.Info, string.Format("Attempt {0} to scan using {1}.", tries, adapter.Description));
-                        snapshots = adapter.Scan(App.Current.Activator.IsFeatureResolved(Core.Activation.AppFeature.HiddenNetworksScanPossibility));
-                        App.Components.Debug.Log(Core.Diagnostics.ImportanceType.Info, "Scan completed.");
+                        Program.Debugger.Log(ImportanceType.Info, string.Format("Attempt {0} to scan using {1}.", tries, adapter.Description));
+                        snapshots = adapter.Scan(App.Features.HiddenSsidDetection(false));
+                        Program.Debugger.Log(ImportanceType.Info, "Scan completed.");
                     }
                     catch (Exception exception)
                     {
-                        App.Components.Debug.Log(Core.Diagnostics.ImportanceType.Warning, exception, "Scan failed.");
+                        Program.Debugger.Log(ImportanceType.Warning, exception, "Scan failed.");
                         System.Threading.Thread.Sleep(delay);
                     }
                 }

@@ -3,6 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
+using BaseFramework.Diagnostics;
+using LorlaTo.Base.Enums;
+using LorlaTo.Infrastructure.WiFi;
+using Zeroconf = LorlaTo.Infrastructure.Zeroconf;
+
 namespace LorlaTo.WLAN
 {
     /// <summary>
@@ -145,7 +150,7 @@ namespace LorlaTo.WLAN
             }
             catch (Exception exception)
             {
-                App.Components.Debug.Log(Core.Diagnostics.ImportanceType.Warning, exception);
+                Program.Debugger.Log(ImportanceType.Warning, exception);
                 target = null;
             }
             return target;
@@ -195,15 +200,15 @@ namespace LorlaTo.WLAN
                             SSID = string.Empty;
                         }
 
-                        Core.AccessPointType networkType = GetNetworkType(bss.BssEntry.BssType);
+                        AccessPointType networkType = GetNetworkType(bss.BssEntry.BssType);
                         int channel = Core.ChannelDescription.GetNumber((int)bss.BssEntry.CenterFrequency);
-                        List<Core.PhyType> phyTypes = new List<Core.PhyType>();
+                        List<PhyType> phyTypes = new List<PhyType>();
                         if (possibleAvailableNetwork.HasValue)
                         {
                             foreach (Zeroconf.Dot11PhyType phyType in possibleAvailableNetwork.Value.PhyTypes)
                             {
-                                Core.PhyType type = GetPhyType(phyType);
-                                if (type != Core.PhyType.Unknown)
+                                PhyType type = GetPhyType(phyType);
+                                if (type != PhyType.Unknown)
                                 {
                                     phyTypes.Add(type);
                                 }
@@ -214,14 +219,14 @@ namespace LorlaTo.WLAN
                         // for the indexer below.
                         if (phyTypes.Count == 0)
                         {
-                            Core.PhyType type = GetPhyType(bss.BssEntry.PhyType);
+                            PhyType type = GetPhyType(bss.BssEntry.PhyType);
                             phyTypes.Add(type);
                         }
-                        // After the ascending sort, the last element is the greatest Core.PhyType
+                        // After the ascending sort, the last element is the greatest PhyType
                         // value, and that one is reported as the primary PHY.
                         phyTypes.Sort();
-                        Core.PhyType phyType2 = phyTypes[phyTypes.Count - 1];
-                        Core.SecurityType securityType = possibleAvailableNetwork.HasValue ? GetSecurityType(possibleAvailableNetwork.Value.DefaultAuthAlgorithm) : Core.SecurityType.Unknown;
+                        PhyType phyType2 = phyTypes[phyTypes.Count - 1];
+                        SecurityType securityType = possibleAvailableNetwork.HasValue ? GetSecurityType(possibleAvailableNetwork.Value.DefaultAuthAlgorithm) : SecurityType.Unknown;
                         // RSSI is clamped to the range -96 to -10. For example, -100 becomes -96,
                         // -5 becomes -10, and -60 stays -60.
                         double signalStrength = Math.Max(-96d, Math.Min((double)bss.BssEntry.Rssi, -10d));
@@ -234,42 +239,42 @@ namespace LorlaTo.WLAN
             }
             throw new TimeoutException("Scan failed or operation timed out.");
         }
-        private Core.AccessPointType GetNetworkType(Zeroconf.Dot11BssType type)
+        private AccessPointType GetNetworkType(Zeroconf.Dot11BssType type)
         {
             switch (type)
             {
-                case Zeroconf.Dot11BssType.Infrastructure: return Core.AccessPointType.Infrastructure;
-                case Zeroconf.Dot11BssType.Independent: return Core.AccessPointType.AdHoc;
-                case Zeroconf.Dot11BssType.Any: return Core.AccessPointType.Any;
+                case Zeroconf.Dot11BssType.Infrastructure: return AccessPointType.Infrastructure;
+                case Zeroconf.Dot11BssType.Independent: return AccessPointType.AdHoc;
+                case Zeroconf.Dot11BssType.Any: return AccessPointType.Any;
                 // Any other BSS type is reported as Infrastructure.
-                default: return Core.AccessPointType.Infrastructure;
+                default: return AccessPointType.Infrastructure;
             }
         }
-        private Core.PhyType GetPhyType(Zeroconf.Dot11PhyType type)
+        private PhyType GetPhyType(Zeroconf.Dot11PhyType type)
         {
             switch (type)
             {
-                case Zeroconf.Dot11PhyType.Ofdm: return Core.PhyType.Ofdm_Ieee80211a;
-                case Zeroconf.Dot11PhyType.HrDsss: return Core.PhyType.HrDsss_Ieee80211b;
-                case Zeroconf.Dot11PhyType.Erp: return Core.PhyType.Erp_Ieee80211g;
-                case Zeroconf.Dot11PhyType.Ht: return Core.PhyType.Ht_Ieee80211n;
-                case Zeroconf.Dot11PhyType.Vht: return Core.PhyType.Vht_Ieee80211ac;
-                case Zeroconf.Dot11PhyType.Ofdma: return Core.PhyType.Ofdma_Ieee80211ax;
-                default: return Core.PhyType.Unknown;
+                case Zeroconf.Dot11PhyType.Ofdm: return PhyType.A_Ofdm;
+                case Zeroconf.Dot11PhyType.HrDsss: return PhyType.B_HrDsss;
+                case Zeroconf.Dot11PhyType.Erp: return PhyType.G_Erp;
+                case Zeroconf.Dot11PhyType.Ht: return PhyType.N_Ht;
+                case Zeroconf.Dot11PhyType.Vht: return PhyType.Ac_Vht;
+                case Zeroconf.Dot11PhyType.Ofdma: return PhyType.Ax_He;
+                default: return PhyType.Unknown;
             }
         }
-        private Core.SecurityType GetSecurityType(Zeroconf.Dot11AuthAlgorithm algorithm)
+        private SecurityType GetSecurityType(Zeroconf.Dot11AuthAlgorithm algorithm)
         {
             switch (algorithm)
             {
-                case Zeroconf.Dot11AuthAlgorithm.Open: return Core.SecurityType.Open;
-                case Zeroconf.Dot11AuthAlgorithm.SharedKey: return Core.SecurityType.Wep;
-                case Zeroconf.Dot11AuthAlgorithm.Wpa: return Core.SecurityType.Wpa;
-                case Zeroconf.Dot11AuthAlgorithm.WpaPsk: return Core.SecurityType.Wpa_Personal;
-                case Zeroconf.Dot11AuthAlgorithm.Rsna: return Core.SecurityType.Wpa2;
-                case Zeroconf.Dot11AuthAlgorithm.RsnaPsk: return Core.SecurityType.Wpa2_Personal;
-                case Zeroconf.Dot11AuthAlgorithm.Sae: return Core.SecurityType.Wpa3;
-                default: return Core.SecurityType.Unknown;
+                case Zeroconf.Dot11AuthAlgorithm.Open: return SecurityType.Open;
+                case Zeroconf.Dot11AuthAlgorithm.SharedKey: return SecurityType.Wep;
+                case Zeroconf.Dot11AuthAlgorithm.Wpa: return SecurityType.WpaEnterprise;
+                case Zeroconf.Dot11AuthAlgorithm.WpaPsk: return SecurityType.WpaPersonal;
+                case Zeroconf.Dot11AuthAlgorithm.Rsna: return SecurityType.Wpa2Enterprise;
+                case Zeroconf.Dot11AuthAlgorithm.RsnaPsk: return SecurityType.Wpa2Personal;
+                case Zeroconf.Dot11AuthAlgorithm.Wpa3Sae: return SecurityType.Wpa3Personal;
+                default: return SecurityType.Unknown;
             }
         }
         /// <summary>
@@ -291,7 +296,7 @@ namespace LorlaTo.WLAN
             }
             catch (Exception exception)
             {
-                App.Components.Debug.Log(Core.Diagnostics.ImportanceType.Warning, exception);
+                Program.Debugger.Log(ImportanceType.Warning, exception);
                 result = new string[0];
             }
             return result;

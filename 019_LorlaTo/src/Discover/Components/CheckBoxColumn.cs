@@ -14,7 +14,7 @@ namespace LorlaTo.Discover.Components
         public CheckBoxColumn()
         {
             HeaderCell = new CheckBoxHeaderCell();
-            CellTemplate = new CheckBoxCell();
+            CellTemplate = new DataGridViewCheckBoxCell();
         }
     }
 

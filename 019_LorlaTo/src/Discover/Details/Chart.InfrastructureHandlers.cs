@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using static System.Math;
 
-using static LorlaTo.Network.HistoryEntry.FlagTypes;
+using static LorlaTo.Discover.Network.HistoryEntry.FlagTypes;
 
 namespace LorlaTo.Discover.Details
 {

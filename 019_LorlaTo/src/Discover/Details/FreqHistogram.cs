@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using LorlaTo.Core;
-using LorlaTo.Model;
+using BaseFramework.Diagnostics;
 
 namespace LorlaTo.Discover.Details {
     /// <summary>
@@ -87,8 +87,8 @@ namespace LorlaTo.Discover.Details {
                         m_Graphs.Add(row, graph);
                     }
                     catch (Exception error) {
-                        App.Components.Debug.Log(
-                                ImportanceType.Normal, error,
+                        Program.Debugger.Log(
+                                ImportanceType.Info, error,
                                 String.Format("Unable to build graph for {0} with channel {1}.", row.Network.Ssid, row.Network.Channel)
                         );
                     }

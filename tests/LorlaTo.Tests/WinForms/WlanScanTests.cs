@@ -1,0 +1,36 @@
+using System.Linq;
+using LorlaTo.Base.Enums;
+using LorlaTo.Core;
+using LorlaTo.WLAN;
+using Xunit;
+
+namespace LorlaTo.Tests.WinForms
+{
+    /// <summary>
+    /// The Windows Forms version's Wi-Fi scan: its provider lists the adapters of the native WLAN
+    /// API (here its stand-in, stubs/native/wlanapi.c) and an adapter's scan gives the access points
+    /// with channel, width, PHY and security read from the native entries and information elements.
+    /// </summary>
+    public class WlanScanTests
+    {
+        [Fact]
+        public void AnAdaptersScanGivesTheAccessPointsItSees()
+        {
+            using (var provider = new WlanServiceProvider())
+            {
+                AdapterDescription adapter = provider.GetAdapterDescriptions().Single();
+
+                var result = new WlanScanResult(adapter.Scan(false));
+
+                AccessPointSnapshot home = result.Networks.Single(o => o.Ssid == "Home");
+                Assert.Equal("02:00:5E:10:00:01", home.Bssid);
+                Assert.Equal((6, 20, 0, BandType.Band24), (home.Channel.Number, home.Channel.PrimaryWidth, home.Channel.SecondaryWidth, home.Channel.Band));
+                Assert.Equal((PhyType.N_Ht, SecurityType.Wpa2Personal, -48.0), (home.PhyTypeMax, home.Security, home.Rssi));
+                AccessPointSnapshot office = result.Networks.Single(o => o.Ssid == "Office");
+                Assert.Equal((36, 80, BandType.Band5), (office.Channel.Number, office.Channel.PrimaryWidth, office.Channel.Band));
+                Assert.Equal((PhyType.Ac_Vht, SecurityType.Wpa3Personal, -67.0), (office.PhyTypeMax, office.Security, office.Rssi));
+                Assert.Null(adapter.ConnectionTarget);
+            }
+        }
+    }
+}
