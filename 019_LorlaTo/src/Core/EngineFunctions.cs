@@ -78,7 +78,7 @@ namespace LorlaTo.Core
                 // matching neighbour.
                 foreach (Triangle triangle in triangulation.Triangles)
                     foreach (Triangle neighbor in neighbors)
-                        if (triangle.IsVertex(neighbor) && !triangle.IsVertex(triangulation.ConvexEnvelopeVertices))
+                        if (triangle.IsVertex(new[] { neighbor.First, neighbor.Second, neighbor.Third }) && !triangle.IsVertex(triangulation.ConvexEnvelopeVertices))
                         {
                             description.Add(triangle);
 

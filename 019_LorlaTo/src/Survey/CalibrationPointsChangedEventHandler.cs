@@ -1,5 +1,3 @@
-using LorlaTo.Survey.Evaluation.Exter.Helpers;
-
 namespace LorlaTo.Survey
 {
     /// <summary> Event handlers for CalibrationPointsChangedEventArgs event. </summary>

@@ -1,5 +1,4 @@
 using System;
-using LorlaTo.Survey.Helpers;
 
 namespace LorlaTo.Survey
 {

@@ -2,7 +2,6 @@ using LorlaTo.Controls;
 using LorlaTo.Core.Data;
 using LorlaTo.Core.Exceptions;
 using LorlaTo.Localization;
-using LorlaTo.Logging;
 using System;
 using System.Windows.Forms;
 

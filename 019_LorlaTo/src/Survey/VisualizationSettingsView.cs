@@ -3,15 +3,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using System.Deployment.Application;
 using Microsoft.VisualBasic;
 using Microsoft.Win32;
 using System.Management;
 
-using Reporter;
 using LorlaTo.Properties;
 using LorlaTo.Localization;
-using LorlaTo.App;
 
 namespace LorlaTo.Survey
 {

@@ -1,3 +1,4 @@
+using LorlaTo.Base.Enums;
 using LorlaTo.Core.Exceptions;
 
 namespace LorlaTo.Core.Survey
@@ -22,11 +23,11 @@ namespace LorlaTo.Core.Survey
                 throw new ParameterException(nameof(type), type);
             }
 
-            return type == VisualizationType.Signal ||
-                   type == VisualizationType.SignalToInterferenceRatio ||
-                   type == VisualizationType.HttpsDownload ||
-                   type == VisualizationType.HttpsUpload ||
-                   type == VisualizationType.WirelessTransmitRate;
+            return type == VisualizationType.Rssi ||
+                   type == VisualizationType.Sir ||
+                   type == VisualizationType.Download ||
+                   type == VisualizationType.Upload ||
+                   type == VisualizationType.Transmit;
         }
 
         /// <summary>
@@ -39,9 +40,9 @@ namespace LorlaTo.Core.Survey
                 throw new ParameterException(nameof(type), type);
             }
 
-            return type == VisualizationType.AccessPointCoverage ||
+            return type == VisualizationType.AccessPointQuantityCoverage ||
                    type == VisualizationType.BandCoverage ||
-                   type == VisualizationType.PhyModeCoverage;
+                   type == VisualizationType.PhyCoverage;
         }
 
         /// <summary>
@@ -54,10 +55,10 @@ namespace LorlaTo.Core.Survey
                 throw new ParameterException(nameof(type), type);
             }
 
-            return type == VisualizationType.LowSignal ||
-                   type == VisualizationType.OverlappingChannels ||
-                   type == VisualizationType.LowHttpsDownload ||
-                   type == VisualizationType.LowHttpsUpload;
+            return type == VisualizationType.LowRssi ||
+                   type == VisualizationType.LowSir ||
+                   type == VisualizationType.LowDownload ||
+                   type == VisualizationType.LowUpload;
         }
 
         #endregion

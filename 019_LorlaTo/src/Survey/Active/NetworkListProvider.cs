@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using BaseFramework.Diagnostics;
 using LorlaTo.Core;
-using LorlaTo.Core.Data;
+using LorlaTo.Base.Enums;
+using LorlaTo.WLAN;
 
 namespace LorlaTo.Survey.Active
 {
@@ -83,7 +85,7 @@ namespace LorlaTo.Survey.Active
                     {
                         // Secured networks are only potential because joining them needs
                         // credentials; open ones are joinable directly.
-                        if (snapshot.Security != SecurityType.Off)
+                        if (snapshot.Security != SecurityType.Open)
                         {
                             // Hidden networks with an empty SSID are skipped since they cannot be
                             // targeted by name.

@@ -1,5 +1,5 @@
 namespace LorlaTo.Survey.Export.PDF;
-using LorlaTo.Core.Survey;
+using LorlaTo.Base.Enums;
 
 /// <summary>
 /// One visualization choice. Type is internal, so only this assembly can set it.
