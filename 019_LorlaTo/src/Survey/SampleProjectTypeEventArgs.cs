@@ -3,14 +3,18 @@ using System;
 namespace LorlaTo.Survey
 {
     /// <summary>
-    /// Carries the sample project type the user asked for.
+    /// Event data that carries a chosen sample project type.
     /// </summary>
     public class SampleProjectTypeEventArgs : EventArgs
     {
-        private readonly SampleProjectType m_Type;
+        /// <summary>
+        /// The sample project chosen.
+        /// </summary>
+        public SampleProjectType ProjectType { get; }
 
-        public SampleProjectType Type { get { return m_Type; } }
-
-        public SampleProjectTypeEventArgs(SampleProjectType type) { m_Type = type; }
+        public SampleProjectTypeEventArgs(SampleProjectType projectType)
+        {
+            ProjectType = projectType;
+        }
     }
 }
