@@ -8,6 +8,7 @@ namespace LorlaTo.Tests.WinForms
     /// The radio buttons the preference tabs and main modes are made of: one of a group is toggled,
     /// and a handler of IsToggledChanging (the licence, for a tab) can refuse the change.
     /// </summary>
+    [Collection("WinForms")]
     public class ControlsTests
     {
         [Fact]

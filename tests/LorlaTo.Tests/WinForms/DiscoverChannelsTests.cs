@@ -13,7 +13,7 @@ namespace LorlaTo.Tests.WinForms
     /// The 2.4 GHz channel view draws each checked dashboard network of its band as a curve over
     /// its channel; a click under a curve makes that network the dashboard's current one.
     /// </summary>
-    [Collection("Dashboard.Default")]
+    [Collection("WinForms")]
     public class DiscoverChannelsTests
     {
         private sealed class Histogram : FreqHistogram24

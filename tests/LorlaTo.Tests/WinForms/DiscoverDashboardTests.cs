@@ -12,7 +12,7 @@ namespace LorlaTo.Tests.WinForms
     /// The discover dashboard keeps a row per network the scans found: a scan adds rows for new
     /// networks and records an absence for those it missed; no result records a pause.
     /// </summary>
-    [Collection("Dashboard.Default")]
+    [Collection("WinForms")]
     public class DiscoverDashboardTests
     {
         internal static AccessPointSnapshot Snapshot(string bssid, string ssid, int channel, bool? isSecondaryLower, double rssi)

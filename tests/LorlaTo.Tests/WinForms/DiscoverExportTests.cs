@@ -11,6 +11,7 @@ namespace LorlaTo.Tests.WinForms
     /// The discover export: the selector offers every network and marks those chosen for export,
     /// and each network's history goes to CSV with its start, absences, pause and resume as rows.
     /// </summary>
+    [Collection("WinForms")]
     public class DiscoverExportTests
     {
         private sealed class Provider : IExportNetworkDescriptorsProvider

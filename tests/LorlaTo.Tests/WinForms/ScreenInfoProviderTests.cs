@@ -9,6 +9,7 @@ namespace LorlaTo.Tests.WinForms
     /// The report's system information lists each display with its bounds and DPI. Without
     /// Shcore.dll (off Windows) the DPI is read from an open form on that display.
     /// </summary>
+    [Collection("WinForms")]
     public class ScreenInfoProviderTests
     {
         [Fact]

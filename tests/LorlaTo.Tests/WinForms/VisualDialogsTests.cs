@@ -10,6 +10,7 @@ namespace LorlaTo.Tests.WinForms
     /// <summary>
     /// The Windows Forms dialogs (Visual/Dialogs), each shown and worked through its own controls.
     /// </summary>
+    [Collection("WinForms")]
     public class VisualDialogsTests
     {
         private static T Find<T>(Form form, string name) where T : Control
