@@ -2,9 +2,9 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
-using LorlaTo.Core.Exceptions;
+using BaseFramework.Exceptions;
 
-namespace LorlaTo.ViewModels
+namespace BaseFramework.ViewModels
 {
     /// <summary>
     /// Factory for ICommand instances that wrap plain delegates. A command that throws once from
@@ -22,6 +22,11 @@ namespace LorlaTo.ViewModels
         /// binding needs a non-null command.
         /// </summary>
         public static readonly ICommand Empty = Create(() => { });
+
+        /// <summary>
+        /// A command that does nothing and can never execute: its control shows disabled.
+        /// </summary>
+        public static readonly ICommand EmptyDisabled = Create(() => { }, () => false);
 
         public static ICommand Create(Operation operation, Condition condition = null)
         {
