@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using BaseFramework.Core.Exceptions;
-using LorlaTo.Infrastructure.Zeroconf;
+using LorlaTo.WLAN.Zeroconf;
 
 // ReSharper disable once CheckNamespace
 namespace LorlaTo.Infrastructure.WiFi

@@ -9,7 +9,7 @@ using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;
 using LorlaTo.Core.Scan;
-using LorlaTo.Infrastructure.Zeroconf;
+using LorlaTo.WLAN.Zeroconf;
 
 using BaseFramework.Diagnostics;
 using BaseFramework.Core.Exceptions;

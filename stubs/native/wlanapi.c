@@ -8,8 +8,8 @@
  * its ScanComplete notification comes on another thread, as Windows sends it. The BSS and available
  * network lists give the two networks; the profile list is empty; no profile can be read or set and
  * no connection made (ERROR_NOT_FOUND, ERROR_NOT_SUPPORTED).
- * The structures follow 040's NativeTypes.cs (WLAN_*), LP64 on x86-64 and Arm64 alike; lists are
- * malloc'd and freed by WlanFreeMemory.
+ * The structures follow 040's NativeTypes.cs (WLAN_*) and 019's Dot11Bss.cs (DOT11_SSID), LP64 on
+ * x86-64 and Arm64 alike; lists are malloc'd and freed by WlanFreeMemory.
  */
 #include <pthread.h>
 #include <stdint.h>

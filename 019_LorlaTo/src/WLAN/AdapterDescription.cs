@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using LorlaTo.Core;
 using LorlaTo.Core.Exceptions;
-using LorlaTo.Infrastructure.Zeroconf;
+using LorlaTo.WLAN.Zeroconf;
 
 
 namespace LorlaTo.WLAN

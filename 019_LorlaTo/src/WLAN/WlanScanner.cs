@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 
 using BaseFramework.Diagnostics;
-using Zeroconf = LorlaTo.Infrastructure.Zeroconf;
 
 namespace LorlaTo.WLAN
 {

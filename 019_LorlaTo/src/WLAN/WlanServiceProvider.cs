@@ -6,7 +6,6 @@ using System.Text;
 using BaseFramework.Diagnostics;
 using LorlaTo.Base.Enums;
 using LorlaTo.Infrastructure.WiFi;
-using Zeroconf = LorlaTo.Infrastructure.Zeroconf;
 
 namespace LorlaTo.WLAN
 {
@@ -273,7 +272,7 @@ namespace LorlaTo.WLAN
                 case Zeroconf.Dot11AuthAlgorithm.WpaPsk: return SecurityType.WpaPersonal;
                 case Zeroconf.Dot11AuthAlgorithm.Rsna: return SecurityType.Wpa2Enterprise;
                 case Zeroconf.Dot11AuthAlgorithm.RsnaPsk: return SecurityType.Wpa2Personal;
-                case Zeroconf.Dot11AuthAlgorithm.Wpa3Sae: return SecurityType.Wpa3Personal;
+                case Zeroconf.Dot11AuthAlgorithm.Sae: return SecurityType.Wpa3Personal;
                 default: return SecurityType.Unknown;
             }
         }

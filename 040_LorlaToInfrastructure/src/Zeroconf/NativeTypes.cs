@@ -2,168 +2,8 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 
-namespace LorlaTo.Infrastructure.Zeroconf
+namespace LorlaTo.WLAN.Zeroconf
 {
-    /// <summary>
-    /// Client versions of the native WLAN API (WlanOpenHandle).
-    /// </summary>
-    internal enum WlanApiVersion : uint
-    {
-        XpSp2 = 1,
-        LongHorn = 2,
-    }
-
-    /// <summary>
-    /// WLAN_NOTIFICATION_SOURCE_* bits.
-    /// </summary>
-    [Flags]
-    internal enum WlanNotificationSource : int
-    {
-        None = 0,
-        Acm = 0x00000008,
-        Msm = 0x00000010,
-        Security = 0x00000020,
-        Ihv = 0x00000040,
-        All = 0x0000FFFF,
-    }
-
-    /// <summary>
-    /// wlan_notification_acm_*: positional from zero, in the native order.
-    /// </summary>
-    internal enum WlanNotificationCodeAcm : uint
-    {
-        AutoconfEnabled = 1,
-        AutoconfDisabled,
-        BackgroundScanEnabled,
-        BackgroundScanDisabled,
-        BssTypeChange,
-        PowerSettingChange,
-        ScanComplete,
-        ScanFail,
-        ConnectionStart,
-        ConnectionComplete,
-        ConnectionAttemptFail,
-        FilterListChange,
-        InterfaceArrival,
-        InterfaceRemoval,
-        ProfileChange,
-        ProfileNameChange,
-        ProfilesExhausted,
-        NetworkNotAvailable,
-        NetworkAvailable,
-        Disconnecting,
-        Disconnected,
-        AdhocNetworkStateChange,
-    }
-
-    /// <summary>
-    /// wlan_notification_msm_*.
-    /// </summary>
-    internal enum WlanNotificationCodeMsm : uint
-    {
-        Associating = 1,
-        Associated,
-        Authenticating,
-        Connected,
-        RoamingStart,
-        RoamingEnd,
-        RadioStateChange,
-        SignalQualityChange,
-        Disassociating,
-        Disconnected,
-        PeerJoin,
-        PeerLeave,
-        AdapterRemoval,
-        AdapterOperationModeChange,
-    }
-
-    internal enum WlanInterfaceState : int
-    {
-        NotReady = 0,
-        Connected,
-        AdHocNetworkFormed,
-        Disconnecting,
-        Disconnected,
-        Associating,
-        Discovering,
-        Authenticating,
-    }
-
-    internal enum WlanInterfaceOpCode : int
-    {
-        AutoconfEnabled = 1,
-        BackgroundScanEnabled,
-        MediaStreamingMode,
-        RadioState,
-        BssType,
-        InterfaceState,
-        CurrentConnection,
-    }
-
-    [Flags]
-    internal enum WlanGetAvailableNetworksFlags : uint
-    {
-        IncludeAdhocNetworks = 0x1,
-        IncludeManualHiddenNetworks = 0x2,
-    }
-
-    internal enum WlanConnectionMode : int
-    {
-        Profile = 0,
-        TemporaryProfile,
-        DiscoverySecure,
-        DiscoveryUnsecure,
-        Auto,
-    }
-
-    internal enum Dot11BssType : int
-    {
-        Infrastructure = 1,
-        Independent = 2,
-        Any = 3,
-    }
-
-    internal enum Dot11PhyType : uint
-    {
-        Unknown = 0,
-        Fhss = 1,
-        Dsss = 2,
-        IrBaseband = 3,
-        Ofdm = 4,
-        HrDsss = 5,
-        Erp = 6,
-        Ht = 7,
-        Vht = 8,
-        Dmg = 9,
-        Ofdma = 10,
-    }
-
-    internal enum Dot11AuthAlgorithm : uint
-    {
-        Open = 1,
-        SharedKey = 2,
-        Wpa = 3,
-        WpaPsk = 4,
-        WpaNone = 5,
-        Rsna = 6,
-        RsnaPsk = 7,
-        Wpa3 = 8,
-        Wpa3Sae = 9,
-        Owe = 10,
-        Wpa3Ent = 11,
-    }
-
-    internal enum Dot11CipherAlgorithm : uint
-    {
-        None = 0x00,
-        Wep40 = 0x01,
-        Tkip = 0x02,
-        Ccmp = 0x04,
-        Wep104 = 0x05,
-        UseGroup = 0x100,
-        Wep = 0x101,
-    }
-
     /// <summary>
     /// WLAN_INTERFACE_INFO.
     /// </summary>
@@ -367,19 +207,6 @@ namespace LorlaTo.Infrastructure.Zeroconf
     }
 
     /// <summary>
-    /// WLAN_NOTIFICATION_DATA.
-    /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
-    internal struct WlanNotificationData
-    {
-        public WlanNotificationSource Source;
-        public uint Code;
-        public Guid InterfaceGuid;
-        public uint DataSize;
-        public IntPtr Data;
-    }
-
-    /// <summary>
     /// WLAN_CONNECTION_PARAMETERS.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
@@ -392,5 +219,21 @@ namespace LorlaTo.Infrastructure.Zeroconf
         public IntPtr DesiredBssidList;
         public Dot11BssType BssType;
         public uint Flags;
+    }
+}
+
+namespace LorlaTo.WLAN.Auxiliary
+{
+    /// <summary>
+    /// WLAN_NOTIFICATION_DATA, which Zeroconf's WlanNotificationCallback reads.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    internal struct WlanNotification
+    {
+        public Zeroconf.WlanNotificationSource Source;
+        public uint Code;
+        public Guid InterfaceGuid;
+        public uint DataSize;
+        public IntPtr Data;
     }
 }

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
-namespace LorlaTo.Infrastructure.Zeroconf
-{
-    /// <summary>
-    /// Represents the method that is called when a WLAN notification arrives. Data is a
-    /// <see cref="WlanConnectionNotification"/> for the ACM connection codes, null otherwise.
-    /// </summary>
-    internal delegate void WlanNotificationHandler(Guid guid, WlanNotificationSource source, uint code, object data);
+using LorlaTo.WLAN.Auxiliary;
 
+namespace LorlaTo.WLAN.Zeroconf
+{
     /// <summary>
     /// Calls of the native WLAN API (wlanapi.dll). Every failure is thrown as a
     /// <see cref="Win32Exception"/> carrying the native error code.
@@ -18,8 +14,6 @@ namespace LorlaTo.Infrastructure.Zeroconf
     internal static class Wlan
     {
         private const string DLL = "wlanapi.dll";
-
-        private delegate void WlanNotificationCallback(ref WlanNotificationData data, IntPtr context);
 
         /// <summary>
         /// The callbacks handed to native code, by client handle, so they stay reachable until the
@@ -124,9 +118,13 @@ namespace LorlaTo.Infrastructure.Zeroconf
             }
         }
 
+        /// <summary>
+        /// The handler's data is a <see cref="WlanConnectionNotification"/> for the ACM connection
+        /// codes, null otherwise.
+        /// </summary>
         public static void RegisterNotification(IntPtr handle, WlanNotificationSource source, WlanNotificationHandler handler)
         {
-            WlanNotificationCallback callback = (ref WlanNotificationData data, IntPtr context) =>
+            WlanNotificationCallback callback = (ref WlanNotification data, IntPtr context) =>
             {
                 object arg = null;
                 if (data.Source == WlanNotificationSource.Acm && data.Data != IntPtr.Zero)

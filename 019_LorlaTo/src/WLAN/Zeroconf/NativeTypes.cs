@@ -290,7 +290,7 @@ namespace LorlaTo.WLAN.Zeroconf
 
     #region DOT11_AUTH_ALGORITHM
     /// <summary>
-    /// Sae is 9 and the value 8 has no member here.
+    /// Sae is 9, also named Wpa3Sae.
     /// </summary>
     internal enum Dot11AuthAlgorithm : uint
     {
@@ -302,7 +302,11 @@ namespace LorlaTo.WLAN.Zeroconf
 
         Rsna = 6,
         RsnaPsk = 7,
+        Wpa3 = 8,
         Sae = 9,
+        Wpa3Sae = Sae,
+        Owe = 10,
+        Wpa3Ent = 11,
 
         IhvStart = 0x80000000,
         IhvEnd = 0xffffffff,
