@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using iTextSharp.text.pdf.draw;
+using LorlaTo.Survey.Export.PDF.Advanced.Layout;
 
 namespace PDF.Advanced.Layout
 {

@@ -2,6 +2,8 @@
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using PDF.Advanced;
+using PDF.Advanced.Layout;
 
 namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 {

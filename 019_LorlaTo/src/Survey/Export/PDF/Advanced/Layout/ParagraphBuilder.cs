@@ -2,6 +2,7 @@
 
 using System;
 using iTextSharp.text;
+using PDF.Advanced.Layout;
 
 namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 {
@@ -76,7 +77,8 @@ namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 			if (text == null) throw new Core.Exceptions.ParameterException(nameof(text), text);
 			if (font == null) throw new Core.Exceptions.ParameterException(nameof(font), font);
 
-			return new Paragraph(text, font)
+			// Built from one chunk even for empty text, since callers set actions on Chunks[0].
+			return new Paragraph(new Chunk(text, font))
 			{
 				Alignment = Element.ALIGN_LEFT,
 			};

@@ -4,13 +4,14 @@ using System;
 using System.Collections.Generic;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using PDF.Advanced.Layout;
 
 namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 {
 	/// <summary>
 	/// Static class that represents a table builder.
 	/// </summary>
-	public static class TableBuilder
+	internal static class TableBuilder
 	{
 		/// <summary>
 		/// Gets a dual-column table.

@@ -6,12 +6,15 @@ using System.Collections.Generic;
 
 namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 {
+	// Inside the namespace, so 041's Snapshot comes before LorlaTo.Survey's.
+	using global::PDF.Advanced;
+
 	/// <summary>
 	/// Table of contents data set.
 	/// </summary>
 	public class TocBook : IEnumerable
 	{
-		private readonly Dictionary<string, TocRecord> m_Dictionary;
+		private readonly Dictionary<object, TocRecord> m_Dictionary;
 		private readonly List<TocRecord> m_List;
 
 		/// <summary>
@@ -46,10 +49,10 @@ namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 			// example, 2 zones and 5 snapshots give 8.
 			var capacity = 1 + data.ZoneCount + data.SnapshotCount; // TOC record for common info plus zones plus snapshots
 			m_List = new List<TocRecord>(capacity);
-			m_Dictionary = new Dictionary<string, TocRecord>(capacity);
+			m_Dictionary = new Dictionary<object, TocRecord>(capacity);
 
-			// Records are both listed in report order and keyed by caption. A repeated caption,
-			// for example two zones with the same mark and name, makes Add throw.
+			// Records are both listed in report order and keyed: the general one by its caption,
+			// the others by their zone or snapshot, as zone and snapshot captions may repeat.
 			var key = Properties.Doc.ADR_GEN_HEADER_NORMAL;
 			var toc = new TocRecord(key, TocRecord.Indentation.Main);
 			m_List.Add(toc);
@@ -60,17 +63,16 @@ namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 				key = string.Format(Properties.Doc.ADR_ZN_HEADER_NORMAL, zone.Mark, zone.Name);
 				toc = new TocRecord(key, TocRecord.Indentation.Main);
 				m_List.Add(toc);
-				m_Dictionary.Add(key, toc);
+				m_Dictionary.Add(zone, toc);
 
 				foreach (var snapshot in zone.Snapshots)
 				{
-					// The snapshot key is built from its parent zone's mark rather than from the
-					// zone being iterated. The lookup in GetForSnapshot has to build the key the
-					// same way.
+					// The snapshot caption is built from its parent zone's mark rather than from
+					// the zone being iterated.
 					key = string.Format(Properties.Doc.ADR_SN_HEADER_NORMAL, snapshot.ParentZone.Mark, snapshot.Mark, snapshot.Name);
 					toc = new TocRecord(key, TocRecord.Indentation.Sub);
 					m_List.Add(toc);
-					m_Dictionary.Add(key, toc);
+					m_Dictionary.Add(snapshot, toc);
 				}
 			}
 		}
@@ -104,13 +106,7 @@ namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 		{
 			TocRecord toc;
 
-			// Lookups rebuild the same formatted caption that the constructor used as the key. If
-			// a zone's mark or name changes after construction, the lookup fails and throws.
-			var key = zone != null
-				? string.Format(Properties.Doc.ADR_ZN_HEADER_NORMAL, zone.Mark, zone.Name)
-				: string.Empty;
-
-			if (zone == null || !m_Dictionary.TryGetValue(key, out toc))
+			if (zone == null || !m_Dictionary.TryGetValue(zone, out toc))
 			{
 				throw new Core.Exceptions.ParameterException(nameof(zone), zone);
 			}
@@ -127,11 +123,7 @@ namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 		{
 			TocRecord toc;
 
-			var key = snapshot != null
-				? string.Format(Properties.Doc.ADR_SN_HEADER_NORMAL, snapshot.ParentZone.Mark, snapshot.Mark, snapshot.Name)
-				: string.Empty;
-
-			if (snapshot == null || !m_Dictionary.TryGetValue(key, out toc))
+			if (snapshot == null || !m_Dictionary.TryGetValue(snapshot, out toc))
 			{
 				throw new Core.Exceptions.ParameterException(nameof(snapshot), snapshot);
 			}
