@@ -1,3 +1,6 @@
+// Stand-in for the Windows API Code Pack's common file dialogs (Microsoft.WindowsAPICodePack.Shell), which
+// Navigator opens; NuGet serves no such package. It shows the framework's own open, save and folder
+// dialogs; a dialog's extra check box keeps the value it was given.
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
