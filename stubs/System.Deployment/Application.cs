@@ -1,3 +1,5 @@
+// Stand-in for System.Deployment (ClickOnce), which Mono ships empty: only the members the installer
+// uses, for its tests under Mono; the installer itself builds against the framework's.
 using System;
 using System.ComponentModel;
 
