@@ -13,9 +13,11 @@ namespace LorlaTo.Properties {
     /// config file. AppSettings reads and writes it by key and takes a setting's default from the
     /// definition below, so each setting here is named like the AppSettings property over it.
     /// The defaults follow the Windows Forms screens' reset values (signal -96..-10 dBm, limits
-    /// -70/-40 dBm and 10/40 dB, speeds 1/10 Mbps, HTTP test addresses and package sizes), the
+    /// -70/-40 dBm and 10/40 dB, speeds 1/10 Mbps, HTTP test package sizes), the
     /// parameter ranges of AccessPointParameters, the materials of WallMaterials.json and the
-    /// ranges the preference view models keep values in.
+    /// ranges the preference view models keep values in. The HTTP test addresses are the speed
+    /// test's stand-in on this machine (README, "Stand-ins"): HttpSpeedTestProvider appends
+    /// "buffer?size=N" to the download address and posts to the upload address.
     /// </summary>
     internal sealed class Settings : ApplicationSettingsBase {
 
@@ -913,13 +915,13 @@ namespace LorlaTo.Properties {
         [UserScopedSetting, DefaultSettingValue("False")]
         public bool IsHttpsTestsEnabled { get => (bool)this[nameof(IsHttpsTestsEnabled)]; set => this[nameof(IsHttpsTestsEnabled)] = value; }
 
-        [UserScopedSetting, DefaultSettingValue("https://www.speedtest-host.example/speed/speed03.php")]
+        [UserScopedSetting, DefaultSettingValue("http://127.0.0.1:8931/speed/")]
         public Uri HttpsDownloadTestUri { get => (Uri)this[nameof(HttpsDownloadTestUri)]; set => this[nameof(HttpsDownloadTestUri)] = value; }
 
         [UserScopedSetting, DefaultSettingValue("8192")]
         public int HttpsDownloadTestPackageSize { get => (int)this[nameof(HttpsDownloadTestPackageSize)]; set => this[nameof(HttpsDownloadTestPackageSize)] = value; }
 
-        [UserScopedSetting, DefaultSettingValue("https://www.speedtest-host.example/speed/speed02.php")]
+        [UserScopedSetting, DefaultSettingValue("http://127.0.0.1:8931/speed/upload")]
         public Uri HttpsUploadTestUri { get => (Uri)this[nameof(HttpsUploadTestUri)]; set => this[nameof(HttpsUploadTestUri)] = value; }
 
         [UserScopedSetting, DefaultSettingValue("2048")]

@@ -1,11 +1,17 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
+using BaseFramework.Composition;
 using LorlaTo.Core.Diagnostics;
 using LorlaTo.Core.Installation;
+using LorlaTo.Core.Scan;
+using LorlaTo.Infrastructure.JsonServices;
 using LorlaTo.Infrastructure.Reporting;
 using LorlaTo.Resources.Strings;
 using LorlaTo.Servers;
@@ -16,8 +22,8 @@ namespace LorlaTo.Tests.Stubs
     using Reporter = LorlaTo.UseCases.Diagnostics.Reporter;
 
     /// <summary>
-    /// The report and update addresses Refs names, answered by the servers' stand-in on a free port
-    /// of this machine.
+    /// The report, update, HTTP speed test and planning parameters addresses Refs and the settings
+    /// name, answered by the servers' stand-in on a free port of this machine.
     /// </summary>
     public sealed class ServersTests : IDisposable
     {
@@ -31,7 +37,7 @@ namespace LorlaTo.Tests.Stubs
             free.Start();
             m_Port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            m_Server = new ReplacementServer($"http://127.0.0.1:{m_Port}/", Path.Combine(m_Directory, "reports"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "manifest.xml"));
+            m_Server = new ReplacementServer($"http://127.0.0.1:{m_Port}/", Path.Combine(m_Directory, "reports"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "manifest.xml"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "planning"));
         }
 
         public void Dispose()
@@ -72,6 +78,51 @@ namespace LorlaTo.Tests.Stubs
 
             using (var management = new UpdateManagement(Local(Refs.UpdateManifest), program.Name, program.Version, 0, m_Directory, "-"))
                 Assert.False(management.CheckForUpdates().IsPackageAvailable);
+        }
+
+        [Fact]
+        public void HttpSpeedTestMeasuresADownloadAndAnUpload()
+        {
+            // as CompositionRoot joins them, to the settings' default addresses (the program's
+            // Settings is internal: its defaults are read from their attributes)
+            var ioc = new Composer();
+            ioc.RegisterTypeSupplierFor<HttpSpeedTestProvider, IHttpSpeedTestProvider>(true);
+            ioc.RegisterTypeSupplierFor<HttpSpeedTestManagement, HttpSpeedTestManagement>(true);
+            var management = ioc.GetOne<HttpSpeedTestManagement>();
+            var settings = typeof(HttpSpeedTestProvider).Assembly.GetType("LorlaTo.Properties.Settings");
+            string Address(string name) => Local(settings.GetProperty(name).GetCustomAttribute<DefaultSettingValueAttribute>().Value).ToString();
+
+            // no bytes, no speed: a measure above zero is one of bytes that went through
+            Assert.True(management.DoRunDownloadSpeedTest(Address("HttpsDownloadTestUri"), 1 << 20, CancellationToken.None) > 0);
+            Assert.True(management.DoRunUploadSpeedTest(Address("HttpsUploadTestUri"), 1 << 20, CancellationToken.None) > 0);
+        }
+
+        [Fact]
+        public void PlanningParametersUpdateCheckFindsNothingNewer()
+        {
+            // PredictiveViewModel's check (a WPF view model, which does not run here) with the
+            // provider and formatter CompositionRoot gives it, on the program's version: the
+            // catalogue from Refs' address, the same as the program's own, so nothing is downloaded;
+            // each file it lists is served at the version listed, no newer than the program's own
+            var version = typeof(ParametersProvider).Assembly.GetName().Version;
+            var parameters = new ParametersProvider(version);
+            using (var client = new WebClient())
+            {
+                var catalogue = client.DownloadData(Local(Refs.PredictiveJsonVersions));
+                Assert.True(parameters.DeserializeParameters(catalogue));
+                Assert.Equal(parameters.GetDefaultParameters(), catalogue);
+
+                foreach (var (address, name, own) in new[]
+                {
+                    (Refs.PredictiveWallMaterials, "WallMaterials.json", new JsonMaterialFormatter(version).ReadDefaultMaterialsBytes()),
+                    (Refs.PredictiveRouterModels, "RouterModels.json", parameters.GetDefaultRouterModels())
+                })
+                {
+                    Assert.True(parameters.TryGetVersionFileFromParameters(catalogue, name, out var listed));
+                    Assert.Equal(listed, parameters.GetVersionFile(client.DownloadData(Local(address))));
+                    Assert.False(listed > parameters.GetVersionFile(own));
+                }
+            }
         }
     }
 }
