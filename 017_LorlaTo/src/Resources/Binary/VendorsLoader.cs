@@ -38,7 +38,7 @@ namespace LorlaTo.Resources.Binary
 			// current vendor data in place.
 			try
 			{
-				resourceInfo = Application.GetResourceStream(new Uri("pack://application:,,,/LorlaTo.Base;component/Resources/Binary/Vendors.db", UriKind.Absolute));
+				resourceInfo = Application.GetResourceStream(new Uri("pack://application:,,,/LorlaTo;component/Resources/Binary/Vendors.db", UriKind.Absolute));
 				result = (Dictionary<string, string>)binaryFormatter.Deserialize(resourceInfo.Stream);
 			}
 			catch (Exception x)

@@ -28,7 +28,7 @@ namespace LorlaTo.Resources.Cursors {
 
         private static Cursor GetEmbeddedCursor(string resource) {
             // The second argument scales the cursor with system DPI.
-            return new Cursor(Application.GetResourceStream(new Uri("pack://application:,,,/LorlaTo.Base;component/Resources/Cursors/" + resource + ".cur", UriKind.Absolute)).Stream, true);
+            return new Cursor(Application.GetResourceStream(new Uri("pack://application:,,,/LorlaTo;component/Resources/Cursors/" + resource + ".cur", UriKind.Absolute)).Stream, true);
         }
         #endregion
     }

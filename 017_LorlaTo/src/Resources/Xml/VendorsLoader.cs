@@ -28,7 +28,7 @@ namespace LorlaTo.Resources.Xml {
         /// </summary>
         public void Reload() {
             try {
-                StreamResourceInfo resourceStream = Application.GetResourceStream(new Uri("pack://application:,,,/LorlaTo.Base;component/Resources/Xml/Vendors.xml", UriKind.Absolute));
+                StreamResourceInfo resourceStream = Application.GetResourceStream(new Uri("pack://application:,,,/LorlaTo;component/Resources/Xml/Vendors.xml", UriKind.Absolute));
                 Vendors.Default.Import(resourceStream.Stream, m_Debug);
             } catch (Exception e) {
                 m_Debug?.Log(ImportanceType.Warning, e, "Unable to load embedded vendors definitions.");
