@@ -255,8 +255,7 @@ namespace LorlaTo.UseCases.Activation
             else if (license.Status == ActivationStatus.NotActivated)
             {
                 m_Interaction.HandleDemoExpiredError();
-                m_Debug.Log(ImportanceType.Info, "ActivationLifecycle: Activate using default key.");
-                await m_Engine.ActivateUsingKey(m_Engine.DefaultKey, result);
+                await ActivateUsingDefaultKey(result);
             }
 
             if (m_Engine.License.CurrentLicenseType == LicenseType.Unknown && key != default(Key))
@@ -266,10 +265,30 @@ namespace LorlaTo.UseCases.Activation
                 // If the file's key finds no license either, the default key is used.
                 if (m_Engine.License.Status == ActivationStatus.NotActivated)
                 {
-                    m_Debug.Log(ImportanceType.Info, "ActivationLifecycle: Activate using default key.");
-                    await m_Engine.ActivateUsingKey(m_Engine.DefaultKey, m_Engine.LastCheckResult);
+                    await ActivateUsingDefaultKey(m_Engine.LastCheckResult);
                 }
             }
+        }
+
+        /// <summary>
+        /// The client's default key may be no key at all (its string is not in key format): then
+        /// nothing is activated by it and the license stays as the check left it.
+        /// </summary>
+        private async Task ActivateUsingDefaultKey(ActivationCheckResult expectedState)
+        {
+            Key key;
+            try
+            {
+                key = m_Engine.DefaultKey;
+            }
+            catch (ParameterException)
+            {
+                m_Debug.Log(ImportanceType.Info, "ActivationLifecycle: The default key is no key.");
+                return;
+            }
+
+            m_Debug.Log(ImportanceType.Info, "ActivationLifecycle: Activate using default key.");
+            await m_Engine.ActivateUsingKey(key, expectedState);
         }
 
         /// <summary>

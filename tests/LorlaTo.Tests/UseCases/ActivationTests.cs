@@ -53,6 +53,21 @@ namespace LorlaTo.Tests.UseCases
         }
 
         [Fact]
+        public async Task StartCompletesOverTheLicenceClientWhoseDefaultKeyIsNoKey()
+        {
+            // as CompositionRoot registers the client, over the licence client's stand-in (stubs/native/Act.c)
+            using var client = new KeyActivatorClient("YOUR-ACTIVATION-SERVICE-KEY", Path.Combine(m_Directory, "LorlaTo.act"), "{00000000-0000-0000-0000-000000000000}", string.Empty);
+            var engine = new ActivationEngine(new KeyActivator(client, m_Debug), m_Debug);
+            var lifecycle = new ActivationLifecycle(engine, m_Interaction, Path.Combine(m_Directory, "old", "LorlaTo.act"), Path.Combine(m_Directory, "LorlaTo.act"), m_Debug, () => m_Now);
+
+            await lifecycle.Initialize();
+
+            Assert.Equal(new[] { "DemoExpired" }, m_Interaction.Calls);
+            Assert.Equal(ActivationStatus.NotActivated, lifecycle.License.Status);
+            Assert.Equal(LicenseType.Unknown, lifecycle.License.CurrentLicenseType);
+        }
+
+        [Fact]
         public async Task CheckAsksTheServerWhenForcedOrDue()
         {
             var lifecycle = CreateLifecycle();
