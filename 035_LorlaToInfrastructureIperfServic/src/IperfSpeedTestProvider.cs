@@ -28,6 +28,16 @@ namespace LorlaTo.Infrastructure.IperfServices
             return $"--window {chunks * 128}K --parallel {parallel.GetValueOrDefault(1)}";
         }
 
+        /// <summary>
+        /// iperf3's --bandwidth holds for each stream, so each UDP stream gets its share of the
+        /// whole test's limit (in Kbit/s; 0 leaves it unlimited), given after IperfManagement's
+        /// --bandwidth, which it replaces.
+        /// </summary>
+        internal static string GetUdpParameters(int? window, int? parallel, double limit)
+        {
+            return GetParameters(window, parallel) + $" --bandwidth {(long)Math.Round(limit * 1000 / parallel.GetValueOrDefault(1))}K";
+        }
+
         public double RunTcpDownloadSpeedTest(string host, ushort port, TimeSpan duration, int? window, int? parallel, CancellationToken cancel)
         {
             cancel.ThrowIfCancellationRequested();
@@ -49,7 +59,7 @@ namespace LorlaTo.Infrastructure.IperfServices
         {
             cancel.ThrowIfCancellationRequested();
 
-            var (speed, jitter) = m_Iperf.RunUdpDownloadSpeedTest(host, port, duration, (uint)limit, GetParameters(window, parallel));
+            var (speed, jitter) = m_Iperf.RunUdpDownloadSpeedTest(host, port, duration, (uint)limit, GetUdpParameters(window, parallel, limit));
             return (speed / 1e6, jitter);
         }
 
@@ -57,7 +67,7 @@ namespace LorlaTo.Infrastructure.IperfServices
         {
             cancel.ThrowIfCancellationRequested();
 
-            var (speed, jitter) = m_Iperf.RunUdpUploadSpeedTest(host, port, duration, (uint)limit, GetParameters(window, parallel));
+            var (speed, jitter) = m_Iperf.RunUdpUploadSpeedTest(host, port, duration, (uint)limit, GetUdpParameters(window, parallel, limit));
             return (speed / 1e6, jitter);
         }
     }

@@ -44,5 +44,19 @@ namespace LorlaTo.Tests.Stubs
                 Assert.True(speed > 0);
             }
         }
+
+        [Fact]
+        public void UdpTestKeepsItsLimitOverAllItsStreams()
+        {
+            using (var server = new IperfManagement(null, m_Temporary))
+            {
+                Assert.Equal(string.Empty, server.StartIperfServer());
+
+                // 20 Mb/s for the whole test, over 3 streams
+                var (speed, _) = new IperfSpeedTestProvider(m_Temporary).RunUdpUploadSpeedTest("127.0.0.1", 5201, TimeSpan.FromSeconds(2), null, 3, 20, CancellationToken.None);
+
+                Assert.InRange(speed, 17, 23);
+            }
+        }
     }
 }
