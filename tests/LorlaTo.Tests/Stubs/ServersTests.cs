@@ -33,11 +33,8 @@ namespace LorlaTo.Tests.Stubs
 
         public ServersTests()
         {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            m_Port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            m_Server = new ReplacementServer($"http://127.0.0.1:{m_Port}/", Path.Combine(m_Directory, "reports"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "manifest.xml"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "planning"));
+            m_Port = FreePort();
+            m_Server = new ReplacementServer($"http://127.0.0.1:{m_Port}/", Path.Combine(m_Directory, "reports"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "update"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "planning"));
         }
 
         public void Dispose()
@@ -46,14 +43,23 @@ namespace LorlaTo.Tests.Stubs
             Directory.Delete(m_Directory, true);
         }
 
+        private static int FreePort()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
+        }
+
         /// <summary>
         /// The address as Refs has it, on the stand-in's port.
         /// </summary>
-        private Uri Local(string address)
+        private Uri Local(string address, int? port = null)
         {
             var uri = new Uri(address);
             Assert.True(uri.IsLoopback);
-            return new UriBuilder(uri) { Port = m_Port }.Uri;
+            return new UriBuilder(uri) { Port = port ?? m_Port }.Uri;
         }
 
         [Fact]
@@ -78,6 +84,41 @@ namespace LorlaTo.Tests.Stubs
 
             using (var management = new UpdateManagement(Local(Refs.UpdateManifest), program.Name, program.Version, 0, m_Directory, "-"))
                 Assert.False(management.CheckForUpdates().IsPackageAvailable);
+        }
+
+        [Fact]
+        public void UpdateDownloadsTheNewerPackageAndRefusesItUnsigned()
+        {
+            // a stand-in whose update folder offers a newer version of the program, with a package
+            // that is not signed
+            var program = typeof(UpdateManagement).Assembly.GetName();
+            var port = FreePort();
+            var update = Path.Combine(m_Directory, "update");
+            var package = new byte[200000];
+            Directory.CreateDirectory(update);
+            File.WriteAllBytes(Path.Combine(update, "LorlaTo.package"), package);
+            Formatter.SaveManifest(Path.Combine(update, "manifest.xml"), new Manifest(new[]
+            {
+                new Package(program.Name, 0, program.Version, new Version(program.Version.Major + 1, 0, 0, 0), new Uri($"http://127.0.0.1:{port}/update/LorlaTo.package"), new Uri($"http://127.0.0.1:{port}/update/changelog.html"), "00", string.Empty)
+            }));
+            var updates = Path.Combine(m_Directory, "Updates");
+            long downloaded = 0, total = 0;
+
+            using (new ReplacementServer($"http://127.0.0.1:{port}/", Path.Combine(m_Directory, "reports"), update, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "planning")))
+            using (var management = new UpdateManagement(Local(Refs.UpdateManifest, port), program.Name, program.Version, 0, updates, "-"))
+            {
+                management.ProgressChanged += (sender, args) => total = args.BytesTotal;
+                management.Completed += (sender, args) => downloaded = new FileInfo(Directory.GetFiles(updates).Single()).Length;
+                var status = management.CheckForUpdates();
+                Assert.True(status.IsPackageAvailable);
+
+                management.Download(status, CancellationToken.None);
+
+                Assert.Equal(package.Length, downloaded);
+                Assert.Equal(package.Length, total);
+                Assert.False(status.IsPackageDownloaded);
+                Assert.Empty(Directory.GetFiles(updates));
+            }
         }
 
         [Fact]
