@@ -1,8 +1,15 @@
+using System;
 using System.IO;
+using System.Resources;
 using System.Text;
 using BaseFramework.Exceptions;
+using BaseFramework.Formats.Csv;
 using LorlaTo.Base.Entities;
+using LorlaTo.Base.Enums;
 using LorlaTo.Base.Services;
+using LorlaTo.Core.Data.Inspector;
+using LorlaTo.Core.Scan;
+using LorlaTo.Resources.Xml;
 using Xunit;
 
 namespace LorlaTo.Tests.Base
@@ -38,6 +45,27 @@ namespace LorlaTo.Tests.Base
             Import("<Database");
             Assert.Equal("Acme", new Mac("00:1A:2B:00:00:00").VendorName);
             Assert.Throws<ParameterException>(() => Vendors.Default.Import(null));
+        }
+
+        [Fact]
+        public void ScannedAccessPointGetsItsVendorFromTheShippedList()
+        {
+            // VendorsLoader.Reload takes /Resources/Xml/Vendors.xml of LorlaTo.exe through WPF's
+            // Application.GetResourceStream, which Mono lacks: the same part is read here from the
+            // assembly's resources and imported as Reload imports it.
+            using (var stream = new ResourceManager("LorlaTo.g", typeof(VendorsLoader).Assembly).GetStream("resources/xml/vendors.xml"))
+                Vendors.Default.Import(stream);
+
+            var result = new ScanResult();
+            var ap = new AccessPointScanResult(new Mac("00:1A:11:12:34:56"));
+            result.Registry.Set(ap.Bssid, ap);
+            var registry = new Registry();
+            registry.WriteResumed(default(AdapterDescription), TimeSpan.FromSeconds(10));
+            registry.WriteScanResult(result);
+
+            var csv = Exporter.GetExportableDataForRegistry(registry, new[] { ap.Bssid },
+                new[] { new DataTypeDescription<AccessPointDataType>(AccessPointDataType.Vendor, "Vendor") }, false);
+            Assert.Equal("Google, Inc.", CsvFormatter.Parse(csv)[0, 0]);
         }
 
         private static void Import(string xml)
