@@ -115,7 +115,7 @@ namespace LorlaTo.Resources.Projects {
 
             //Extract resource
             try {
-                StreamResourceInfo resourceStream = Application.GetResourceStream(new Uri("pack://application:,,,/LorlaTo.Base;component/Resources/Projects/" + resource, UriKind.Absolute));
+                StreamResourceInfo resourceStream = Application.GetResourceStream(new Uri("pack://application:,,,/LorlaTo;component/Resources/Projects/" + resource, UriKind.Absolute));
                 using (BinaryReader reader = new BinaryReader(resourceStream.Stream)) {
                     // The length is cast to int, so this assumes a resource smaller than 2 GB.
                     byte[] bytes = reader.ReadBytes((int)resourceStream.Stream.Length);
