@@ -2,13 +2,14 @@
  * Stand-in for Predictive.Interop.DLL, the planning engine's native propagation library that 001's
  * classic, raster and rays engines call (001_LorlaToInfrastructureEngine/src/Methods.cs). A plain
  * stand-in: contexts and floors are made and freed and every setting is taken, but nothing is
- * computed: a map holds no signal in any cell (all 0), no best router position is found and no
- * radiant zone has a polygon.
- * ParseAntenn reads the one plain text format it knows, a Planet .msi file (NAME, MAKE, GAIN and
- * the HORIZONTAL and VERTICAL tables of "angle loss" lines), into the antenna JSON the program
- * imports ([{"Name":make,"Model":[{"Name","Horizontal","Vertical","Gain"}]}]); the losses become
- * the negative relative gains the program's patterns hold. Any other format, or a file it cannot
- * read, gives FALSE ("not parsed").
+ * computed: every router is at the lowest level the program shows in every cell of a map, no best
+ * router position is found and no radiant zone has a polygon.
+ * ParseAntenn reads a Planet .msi file (NAME, MAKE, GAIN and the HORIZONTAL and VERTICAL tables of
+ * "angle loss" lines) into the antenna JSON the program imports
+ * ([{"Name":make,"Model":[{"Name","Horizontal","Vertical","Gain"}]}]); the losses become the
+ * negative relative gains the program's patterns hold. It takes a .json file in that form, the one
+ * the program exports an antenna in, as it is. Any other format, or a file it cannot read, gives
+ * FALSE ("not parsed").
  */
 #include <locale.h>
 #include <stdarg.h>
@@ -70,13 +71,27 @@ BOOL SetRadiantResolution(void *context, int count) { return 1; }
 void StartInvestigate(void *context, void *investigate, void *floor, float xAp, float yAp, float zAp, float zInvestigate, float frequency, float attenuation) { }
 void ClearMap(void *context) { }
 
-/* the cells of the area at the context's step, none with signal */
+/*
+ * A map cell holds the loss from the router to it, in dB: the engines read the router's level there
+ * as its power and antenna gain less the loss, at least the lowest level the program shows, -96 dBm
+ * (017's AccessPointParameters, the least RSSI), which the raster engine also gives a cell that
+ * holds 0. This loss leaves any router at that lowest level: the program's routers send at most
+ * 40 dBm, and no antenna gains 100 dBi.
+ */
+#define LOWEST_LEVEL (-96.0f)
+#define LOWEST_LEVEL_LOSS (40.0f + 100.0f - LOWEST_LEVEL)
+
+/* the cells of the area at the context's step, every one at the lowest level */
 float *GetMapArea(void *context, float x, float y, float x2, float y2, int *width, int *height)
 {
     float step = ((Context *)context)->step;
     *width = x < x2 ? (int)((x2 - x) / step + 0.5f) : 0;
     *height = y < y2 ? (int)((y2 - y) / step + 0.5f) : 0;
-    return calloc((size_t)*width * *height + 1, sizeof(float));
+    size_t count = (size_t)*width * *height;
+    float *map = malloc((count + 1) * sizeof(float));
+    for (size_t i = 0; i < count; i++)
+        map[i] = LOWEST_LEVEL_LOSS;
+    return map;
 }
 
 void FreeMap(void *context, void *map)
@@ -189,16 +204,171 @@ static BOOL ParseMsi(char *text, Json *json)
     return horizontal && vertical && json->length < json->size;
 }
 
+/*
+ * The antenna JSON the import decodes, read through: readers return the end of what they read, or
+ * NULL where the text is not in that form. Names are matched as the import's decoder matches them,
+ * whatever their case.
+ */
+typedef const char *(*Reader)(const char *p);
+typedef Reader (*Members)(const char *key, size_t length);
+
+static const char *Skip(const char *p)
+{
+    return p == NULL ? NULL : p + strspn(p, " \t\r\n");
+}
+
+static const char *ReadString(const char *p)
+{
+    if (*p != '"')
+        return NULL;
+    for (p++; *p != '"'; p++)
+        if (*p == '\0' || (*p == '\\' && *++p == '\0'))
+            return NULL;
+    return p + 1;
+}
+
+static const char *ReadNumber(const char *p)
+{
+    char *end;
+    strtod(p, &end);
+    return end > p ? end : NULL;
+}
+
+static const char *ReadLiteral(const char *p, const char *word)
+{
+    return strncmp(p, word, strlen(word)) == 0 ? p + strlen(word) : NULL;
+}
+
+static const char *ReadArray(const char *p, Reader item)
+{
+    if (*p != '[')
+        return NULL;
+    if (*(p = Skip(p + 1)) == ']')
+        return p + 1;
+    for (;;)
+    {
+        if ((p = Skip(item(p))) == NULL)
+            return NULL;
+        if (*p == ']')
+            return p + 1;
+        if (*p != ',')
+            return NULL;
+        p = Skip(p + 1);
+    }
+}
+
+static const char *ReadObject(const char *p, Members members)
+{
+    if (*p != '{')
+        return NULL;
+    if (*(p = Skip(p + 1)) == '}')
+        return p + 1;
+    for (;;)
+    {
+        const char *end = ReadString(p);
+        if (end == NULL || *Skip(end) != ':')
+            return NULL;
+        Reader value = members(p + 1, (size_t)(end - p - 2));
+        if ((end = Skip(value(Skip(Skip(end) + 1)))) == NULL)
+            return NULL;
+        if (*end == '}')
+            return end + 1;
+        if (*end != ',')
+            return NULL;
+        p = Skip(end + 1);
+    }
+}
+
+static const char *ReadValue(const char *p);
+
+static Reader AnyMember(const char *key, size_t length)
+{
+    return ReadValue;
+}
+
+static const char *ReadValue(const char *p)
+{
+    switch (*p)
+    {
+        case '"': return ReadString(p);
+        case '[': return ReadArray(p, ReadValue);
+        case '{': return ReadObject(p, AnyMember);
+        case 't': return ReadLiteral(p, "true");
+        case 'f': return ReadLiteral(p, "false");
+        case 'n': return ReadLiteral(p, "null");
+        default: return ReadNumber(p);
+    }
+}
+
+static const char *ReadText(const char *p)
+{
+    return *p == 'n' ? ReadLiteral(p, "null") : ReadString(p);
+}
+
+static const char *ReadNumbers(const char *p)
+{
+    return *p == 'n' ? ReadLiteral(p, "null") : ReadArray(p, ReadNumber);
+}
+
+static BOOL IsKey(const char *key, size_t length, const char *name)
+{
+    return length == strlen(name) && strncasecmp(key, name, length) == 0;
+}
+
+/* a model: {"Name","Vendor","Horizontal","Vertical","Gain"} */
+static Reader ModelMember(const char *key, size_t length)
+{
+    if (IsKey(key, length, "Name") || IsKey(key, length, "Vendor"))
+        return ReadText;
+    if (IsKey(key, length, "Horizontal") || IsKey(key, length, "Vertical"))
+        return ReadNumbers;
+    return IsKey(key, length, "Gain") ? ReadNumber : ReadValue;
+}
+
+static const char *ReadModel(const char *p)
+{
+    return ReadObject(p, ModelMember);
+}
+
+static const char *ReadModels(const char *p)
+{
+    return *p == 'n' ? ReadLiteral(p, "null") : ReadArray(p, ReadModel);
+}
+
+/* a vendor: {"Name","Model":[models]} */
+static Reader VendorMember(const char *key, size_t length)
+{
+    if (IsKey(key, length, "Name"))
+        return ReadText;
+    return IsKey(key, length, "Model") ? ReadModels : ReadValue;
+}
+
+static const char *ReadVendor(const char *p)
+{
+    return ReadObject(p, VendorMember);
+}
+
+/* a list of vendors, as the program exports an antenna, is given as it is */
+static BOOL ParseJson(const char *text, Json *json)
+{
+    const char *end = Skip(ReadArray(Skip(text), ReadVendor));
+    if (end == NULL || *end != '\0')
+        return 0;
+    Put(json, "%s", text);
+    return json->length < json->size;
+}
+
 BOOL ParseAntenn(const char *buffer, const char *ext, char *json, int *sizeJson)
 {
-    if (buffer == NULL || ext == NULL || strcasecmp(ext, ".msi") != 0)
+    BOOL msi = ext != NULL && strcasecmp(ext, ".msi") == 0;
+    if (buffer == NULL || ext == NULL || (!msi && strcasecmp(ext, ".json") != 0))
         return 0;
 
     /* numbers are read and written with a point, whatever the process's locale */
     locale_t c = newlocale(LC_NUMERIC_MASK, "C", (locale_t)0), previous = uselocale(c);
     char *text = strdup(buffer);
     Json result = { json, *sizeJson, 0 };
-    BOOL parsed = ParseMsi(text, &result);
+    BOOL parsed = msi ? ParseMsi(text, &result) : ParseJson(text, &result);
     free(text);
     uselocale(previous);
     freelocale(c);

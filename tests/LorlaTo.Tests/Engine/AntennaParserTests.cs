@@ -1,4 +1,9 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Text;
+using BaseFramework.Composition;
+using LorlaTo.Core.Data.Planning;
 using LorlaTo.Infrastructure.Engine;
 using LorlaTo.Infrastructure.JsonServices;
 using Xunit;
@@ -23,6 +28,33 @@ namespace LorlaTo.Tests.Engine
             // the file's losses are the pattern's gains below the main lobe
             Assert.Equal(-20, antenna.Horizontal[2]);
             Assert.Null(new AntennaParser().Parse(Msi, ".ant"));
+        }
+
+        [Fact]
+        public void ExportedAntennaIsImportedBack()
+        {
+            var ioc = new Composer();
+            ioc.RegisterTypeSupplierFor<AntennaParser, IAntennaParser>(true);
+            ioc.RegisterTypeSupplierFor<JsonAntennaFormatter, IAntennaFormatter>(true);
+            var formatter = ioc.GetOne<IAntennaFormatter>();
+            var panel = new Antenna { Name = "Panel", VendorName = "Acme", Horizontal = new[] { 0, -3.5, -20 }, Vertical = new[] { 0, -6.0, -20 }, Gain = 8 };
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".json");
+            try
+            {
+                // As the antenna's export command writes it and the import command reads it.
+                File.WriteAllBytes(file, Encoding.UTF8.GetBytes(formatter.EncodeMany(new[] { panel })));
+                var content = ioc.GetOne<IAntennaParser>().Parse(File.ReadAllText(file), Path.GetExtension(file));
+
+                var antenna = Assert.Single(formatter.DecodeMany(content));
+                Assert.Equal(("Acme Panel", 8.0), (antenna.FullName, antenna.Gain));
+                Assert.True(Antenna.HasSameDiagram(panel, antenna));
+                // A .json file in another form is not an antenna.
+                Assert.Null(ioc.GetOne<IAntennaParser>().Parse("{\"Name\": \"Panel\"}", ".json"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }
