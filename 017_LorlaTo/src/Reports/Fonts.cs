@@ -44,7 +44,10 @@ namespace LorlaTo.Reports
         /// <summary>
         /// Family names are matched case-insensitively and become the face name passed to GetFont;
         /// any other family falls through to the platform resolver, so GetFont only ever sees the
-        /// six theme names.
+        /// six theme names. PdfSharpCore names a loaded face's family by the name inside its font
+        /// file ("Nunito Sans SemiBold") and asks for that family again for the line metrics, which
+        /// the theme's faces share: where the platform resolver knows no such family, the regular
+        /// face answers.
         /// </summary>
         public FontResolverInfo ResolveTypeface(string familyname, bool bold, bool italic)
         {
@@ -63,7 +66,7 @@ namespace LorlaTo.Reports
                 case BLACK:
                     return new FontResolverInfo(BLACK);
                 default:
-                    return PlatformFontResolver.ResolveTypeface(familyname, bold, italic);
+                    return PlatformFontResolver.ResolveTypeface(familyname, bold, italic) ?? new FontResolverInfo(REGULAR);
             }
         }
 
