@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using iTextSharp.text.pdf;
 using PDF;
+using PdfDocument = UglyToad.PdfPig.PdfDocument;
 using Xunit;
 
 namespace LorlaTo.Tests.Pdf
@@ -51,6 +52,12 @@ namespace LorlaTo.Tests.Pdf
             return new PdfReader(File.ReadAllBytes(m_Path)).NumberOfPages;
         }
 
+        private string Text(int page)
+        {
+            using (var document = PdfDocument.Open(m_Path))
+                return document.GetPage(page).Text;
+        }
+
         [Fact]
         public void WritesAQuickReportOfTwoPages()
         {
@@ -67,6 +74,12 @@ namespace LorlaTo.Tests.Pdf
             // one call per page in each of the two passes, then one when done
             Assert.Equal(4, m_Pages);
             Assert.Equal(1, m_Done);
+            // the texts' placeholders carry the names, the duration and the page numbers
+            Assert.Contains("Scan Zone Office", Text(1));
+            Assert.Contains("Snapshot Morning", Text(1));
+            Assert.Contains("Duration 1 hours 15 minutes", Text(1));
+            Assert.Contains("Page 1 2", Text(1));
+            Assert.Contains("Page 2 2", Text(2));
         }
 
         [Fact]
@@ -91,6 +104,10 @@ namespace LorlaTo.Tests.Pdf
             // visualization's
             reporter.Prepare(data);
             Assert.Equal(8, Export(reporter));
+            // the contents and the zone's page name the zone and snapshots by mark and name
+            Assert.Contains("1 Floor 1", Text(2));
+            Assert.Contains("1 2 Pass", Text(2));
+            Assert.Contains("1 Floor 1", Text(4));
 
             reporter.IsAdvancedReportIncludeTitlePage = false;
             reporter.IsAdvancedReportIncludeTocPage = false;
