@@ -1,9 +1,10 @@
 using System;
 using System.Drawing;
 using System.IO;
+using Docnet.Core;
+using Docnet.Core.Models;
 using iTextSharp.text.pdf;
 using PDF;
-using PdfDocument = UglyToad.PdfPig.PdfDocument;
 using Xunit;
 
 namespace LorlaTo.Tests.Pdf
@@ -54,8 +55,10 @@ namespace LorlaTo.Tests.Pdf
 
         private string Text(int page)
         {
-            using (var document = PdfDocument.Open(m_Path))
-                return document.GetPage(page).Text;
+            // PDFium (Docnet, which PdfHelper's stand-in renders with) reads the text back
+            using (var reader = DocLib.Instance.GetDocReader(m_Path, new PageDimensions(1.0)))
+            using (var pdfPage = reader.GetPageReader(page - 1))
+                return pdfPage.GetText();
         }
 
         [Fact]
