@@ -11,5 +11,15 @@ namespace LorlaTo.Views.Survey
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// <para>Closes the window with a true result, so the caller keeps the networks selected.</para>
+        /// </summary>
+        /// <param name="sender">Event sender.</param>
+        /// <param name="args">Event arguments.</param>
+        private void OkButton_Click(object sender, RoutedEventArgs args)
+        {
+            DialogResult = true;
+        }
     }
 }
