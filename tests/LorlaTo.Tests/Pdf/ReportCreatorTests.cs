@@ -61,11 +61,11 @@ namespace LorlaTo.Tests.Pdf
         }
 
         [Fact]
-        public void WritesASurveyAdvancedReportOfTwoZones()
+        public void WritesASurveyAdvancedReportOfThreeZonesOneNamedInCyrillic()
         {
             var project = new Project { Name = "Head office", AppName = "LorlaTo" };
             var zones = new Building(project) { IsPseudo = true };
-            foreach (var (name, ssids) in new[] { ("Ground floor", new[] { "corp", "guest" }), ("Loft", new[] { "lab" }) })
+            foreach (var (name, ssids) in new[] { ("Ground floor", new[] { "corp", "guest" }), ("Loft", new[] { "lab" }), ("Склад", new[] { "Сеть" }) })
             {
                 var zone = new Zone(zones) { Name = name, MapWidth = 40, MapHeight = 25, MapUnits = "m" };
                 var snapshot = new Snapshot(zone) { Name = "Morning pass", WorkElementCount = 3 };
@@ -80,7 +80,7 @@ namespace LorlaTo.Tests.Pdf
             var pdf = s_Creator.CreateAdvancedReport(project, new AdvancedReportOptions(ReportType.Survey), CancellationToken.None);
 
             var text = Text(pdf);
-            foreach (var name in new[] { "HEAD OFFICE", "Ground floor", "Loft", "corp", "guest", "lab" })
+            foreach (var name in new[] { "HEAD OFFICE", "Ground floor", "Loft", "corp", "guest", "lab", "Склад", "Сеть" })
             {
                 Assert.Contains(name, text);
             }

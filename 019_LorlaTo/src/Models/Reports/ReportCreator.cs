@@ -357,7 +357,7 @@ namespace LorlaTo.Models.Reports
 		{
 			using (var stream = new MemoryStream())
 			{
-				var renderer = new PdfDocumentRenderer
+				var renderer = new PdfDocumentRenderer(true)
 				{
 					Document = document
 				};
