@@ -156,7 +156,7 @@ namespace LorlaTo.Core.Data.Planning
 
 				foreach (var router in m_Routers)
 				{
-					if (router.Model != RouterModel.Custom && router.IsChecked)
+					if (router.Model > 0 && router.IsChecked)
 					{
 						isAnyChecked = true;
 						break;
