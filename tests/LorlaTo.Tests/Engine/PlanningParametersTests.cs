@@ -63,6 +63,24 @@ namespace LorlaTo.Tests.Engine
         }
 
         [Fact]
+        public void BuiltInRouterModelsOfferASampleModelFromTheList()
+        {
+            var parameters = RouterModels();
+
+            // the router management window lists the vendors that are not custom
+            var vendor = Assert.Single(parameters.Vendors, o => !o.Models.Any(m => m.IsCustom));
+            Assert.True(parameters.TryGetRouterModel(2, out var model));
+            Assert.Same(vendor, model.Parent);
+            Assert.Equal(("Sample", "Sample Dual-Band Router", 20.0), (vendor.Name, model.Name, model.Power));
+            Assert.Equal(new[] { BandType.Band24, BandType.Band5 }, model.Bands.Keys.OrderBy(o => o).ToArray());
+            Assert.Equal(PhyType.B_HrDsss | PhyType.G_Erp | PhyType.N_Ht | PhyType.Ax_He, model.Bands[BandType.Band24].PhyTypes);
+            Assert.Equal(Enumerable.Range(1, 13), model.Bands[BandType.Band24].Channels);
+            Assert.Equal(PhyType.A_Ofdm | PhyType.N_Ht | PhyType.Ac_Vht | PhyType.Ax_He, model.Bands[BandType.Band5].PhyTypes);
+            Assert.Contains(149, model.Bands[BandType.Band5].Channels);
+            Assert.Contains(SecurityType.Wpa3Personal, model.Security);
+        }
+
+        [Fact]
         public void RouterPresetIsSavedAndReadBackWithItsBandsAndAntenna()
         {
             var parameters = RouterModels();
