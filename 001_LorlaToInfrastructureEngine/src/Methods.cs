@@ -129,11 +129,13 @@ namespace LorlaTo.Infrastructure.Engine
         public static extern void SetInvestigateThreadsExtern(IntPtr context, int count);
 
         /// <summary>
-        /// This public overload binds the same export as the private one below, but without the
-        /// floor context. Both signatures call one native function.
+        /// This public overload forwards to the private import below with a null floor context,
+        /// so the native function always receives its full argument list.
         /// </summary>
-        [DllImport(DLL, EntryPoint = "GetWallArea", CallingConvention = CallingConvention.Cdecl)]
-        public static extern void GetWallAreaExtern(IntPtr context, float x, float y, int iX, int iY, ref float bottom);
+        public static void GetWallAreaExtern(IntPtr context, float x, float y, int iX, int iY, ref float bottom)
+        {
+            GetWallAreaExtern(context, IntPtr.Zero, x, y, iX, iY, ref bottom);
+        }
 
         [DllImport(DLL, EntryPoint = "SetPowerAp", CallingConvention = CallingConvention.Cdecl)]
         private static extern void SetPowerApExtern(IntPtr context, float power);
