@@ -245,14 +245,18 @@ namespace LorlaTo.Infrastructure.Engine
 
                 // The slab is the full map rectangle at the floor's offset.
                 Single[] buf = PointsToArray(points.Select(o => o + offset).ToArray());
-                Methods.AddWallPolygon(c, level, new SingleBuf(buf), buf.Length, (Single)zone.Overlap.Material.Absorption, (Single)zone.Overlap.Material.Reflection);
+                var slab = new SingleBuf(buf);
+                Methods.AddWallPolygon(c, level, slab, buf.Length, (Single)zone.Overlap.Material.Absorption, (Single)zone.Overlap.Material.Reflection);
+                GC.KeepAlive(slab);
 
                 foreach (var cutting in zone.Overlap.Cuttings)
                 {
                     buf = PointsToArray(cutting.Points.Select(o => o + offset).ToArray());
                     // Cuttings are added as polygons with zero absorption and reflection, so
                     // signal passes through the openings without loss.
-                    Methods.AddWallPolygon(c, level, new SingleBuf(buf), buf.Length, 0, 0);
+                    var opening = new SingleBuf(buf);
+                    Methods.AddWallPolygon(c, level, opening, buf.Length, 0, 0);
+                    GC.KeepAlive(opening);
                 }
             }
             else
@@ -273,7 +277,9 @@ namespace LorlaTo.Infrastructure.Engine
                 horizontal += 360;
             }
             var buf = Array.ConvertAll(band.Antenna.Horizontal, o => (Single)o);
-            Methods.SetDirectionalChart(c, true, horizontal, new SingleBuf(buf), buf.Length);
+            var horizontalChart = new SingleBuf(buf);
+            Methods.SetDirectionalChart(c, true, horizontal, horizontalChart, buf.Length);
+            GC.KeepAlive(horizontalChart);
 
             // The vertical angle has no -90 turn; negative results are wrapped by adding 360.
             var vertical = (Int32)(180 * band.VerticalAngle / Math.PI);
@@ -282,7 +288,9 @@ namespace LorlaTo.Infrastructure.Engine
                 vertical += 360;
             }
             buf = Array.ConvertAll(band.Antenna.Vertical, o => (Single)o);
-            Methods.SetDirectionalChart(c, false, vertical, new SingleBuf(buf), buf.Length);
+            var verticalChart = new SingleBuf(buf);
+            Methods.SetDirectionalChart(c, false, vertical, verticalChart, buf.Length);
+            GC.KeepAlive(verticalChart);
         }
 
         protected Dictionary<RouterBand, Point> GetBandsForCalculating(Snapshot snapshot, Double step, Viewport common)

@@ -123,6 +123,7 @@ namespace LorlaTo.Infrastructure.Engine
                                                        IntPtr antennaContext, RouterBand band, double[] weights, Point center, double step, Viewport viewport, double scale, int rayCount)
         {
             var result = default(List<FastHeatmapRegion>);
+            var radiantBuf = default(SingleBuf);
             try
             {
                 // The antenna height is capped at the height of the floor that holds the router.
@@ -134,7 +135,8 @@ namespace LorlaTo.Infrastructure.Engine
                 // Each threshold becomes a level relative to the band's output: for power 20, gain
                 // 3 and weight 70 the level is -47.
                 var radiant = Array.ConvertAll(weights, o => (float)(band.TransmitPower + band.Antenna.Gain - o));
-                Methods.SetRadiantZones(context, new SingleBuf(radiant), radiant.Length);
+                radiantBuf = new SingleBuf(radiant);
+                Methods.SetRadiantZones(context, radiantBuf, radiant.Length);
 
                 // Investigation runs on one native thread.
                 Methods.SetInvestigateThreads(context, 1);
@@ -146,6 +148,7 @@ namespace LorlaTo.Infrastructure.Engine
                 // The map is cleared after every band, even when it fails, so the next band on the
                 // shared context starts from an empty map.
                 Methods.ClearMap(context);
+                GC.KeepAlive(radiantBuf);
             }
             return result;
         }
@@ -186,7 +189,7 @@ namespace LorlaTo.Infrastructure.Engine
                     // are fetched by increasing index until the native side returns null or a zero
                     // size.
                     ptr = Methods.GetRadiantZonePolygon(context, (float)(band.TransmitPower + band.Antenna.Gain - weight), escape, index++, ref size);
-                    if (ptr != IntPtr.Zero)
+                    if (ptr != IntPtr.Zero && 0 < size)
                     {
                         var buffer = new float[2 * size];
                         Marshal.Copy(ptr, buffer, 0, 2 * size);
