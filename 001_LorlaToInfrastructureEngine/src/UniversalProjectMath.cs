@@ -123,9 +123,9 @@ namespace LorlaTo.Infrastructure.Engine
 			finally
 			{
 				// The context is freed even when an exception or cancellation ends the run early.
+				tokReg.Dispose();
 				if(context != IntPtr.Zero)
 					Methods.FreeContext(context);
-				tokReg.Dispose();
 			}
 
 			return res;
@@ -316,8 +316,15 @@ namespace LorlaTo.Infrastructure.Engine
 			var diagramsReal = Array.ConvertAll(diagrams, x => (float)x);
 			var ptr = Marshal.AllocHGlobal(4 * diagramsReal.Length);
 
-			Marshal.Copy(diagramsReal, 0, ptr, diagramsReal.Length);
-			Methods.SetDirectionalChart(context, bHorzVert, angle, ptr, diagramsReal.Length);
+			try
+			{
+				Marshal.Copy(diagramsReal, 0, ptr, diagramsReal.Length);
+				Methods.SetDirectionalChart(context, bHorzVert, angle, ptr, diagramsReal.Length);
+			}
+			finally
+			{
+				Marshal.FreeHGlobal(ptr);
+			}
 		}
 
 		void Optimize(IntPtr context, float[] pts, float maxBlockOptimize)
