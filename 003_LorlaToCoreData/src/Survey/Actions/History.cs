@@ -36,10 +36,12 @@ namespace LorlaTo.Core.Data.Survey.Actions
           return;
         this.m_MaxLength = value;
         this.RaisePropertyChangedEvent(nameof (MaxLength));
-        // Shrinking trims the oldest undo entries until both lists together fit. Redo entries are
-        // never trimmed here, and CanUndo is not recomputed.
-        while (this.m_MaxLength < this.m_UndoList.Count + this.m_RedoList.Count)
+        // Shrinking trims the oldest undo entries until both lists together fit or the undo list is
+        // empty. Redo entries are never trimmed here.
+        while (this.m_MaxLength < this.m_UndoList.Count + this.m_RedoList.Count && this.m_UndoList.Count > 0)
           this.m_UndoList.RemoveFirst();
+        if (this.m_UndoList.Count == 0)
+          this.CanUndo = false;
       }
     }
 
