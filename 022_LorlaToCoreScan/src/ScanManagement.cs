@@ -151,8 +151,8 @@ namespace LorlaTo.Core.Scan
             m_Cts = new CancellationTokenSource(options.OperationTimeOut);
 
             // Options and token travel as the task state instead of being captured. m_Cts may
-            // already be replaced by a later call when this runs. If the token is cancelled before
-            // the task starts, the task never runs and the await throws.
+            // already be replaced by a later call when this runs. The token is not given to
+            // StartNew, so a scan cancelled before it starts still runs and returns null.
             return await Task.Factory.StartNew(function: state => {
                 if (state is ValueTuple<ScanOptions, CancellationToken> tuple &&
                     tuple.Item1 is ScanOptions options &&
@@ -218,7 +218,7 @@ namespace LorlaTo.Core.Scan
                 {
                     throw new ParameterException(nameof(state), state);
                 }
-            }, state: (options, m_Cts.Token), cancellationToken: m_Cts.Token);
+            }, state: (options, m_Cts.Token), cancellationToken: CancellationToken.None);
         }
 
         public void Cancel()
@@ -589,29 +589,34 @@ namespace LorlaTo.Core.Scan
                 // read, no network is switched.
                 if (TryGetAdapterConnectionStateDescription(adapter, options, progress, cancel, out var state))
                 {
-                    for (var i = 0; i < options.Active.Target.Ssids.Count; i++)
+                    try
                     {
-                        progress.ActiveScanSsidCurrent = options.Active.Target.Ssids[i];
-
-                        // An SSID that cannot be joined is skipped, and its progress step is not
-                        // reported.
-                        if (TryConnectToNetwork(adapter, options.Active.Target.Ssids[i], options, progress, cancel, out var tested))
+                        for (var i = 0; i < options.Active.Target.Ssids.Count; i++)
                         {
-                            // Gives the new connection time to settle before the speed tests.
-                            Thread.Sleep(options.Active.Delay);
+                            progress.ActiveScanSsidCurrent = options.Active.Target.Ssids[i];
 
-                            Measure(rs, tested, options, progress, cancel);
-                            cancel.ThrowIfCancellationRequested();
+                            // An SSID that cannot be joined is skipped, and its progress step is not
+                            // reported.
+                            if (TryConnectToNetwork(adapter, options.Active.Target.Ssids[i], options, progress, cancel, out var tested))
+                            {
+                                // Gives the new connection time to settle before the speed tests.
+                                Thread.Sleep(options.Active.Delay);
 
-                            RaiseScanProgressChangedEvent(total: 1 + options.Active.Target.Ssids.Count, done: i + 1, details: new ScanProgressChangedDetails(progress.AsFrozen(), options.Context));
+                                Measure(rs, tested, options, progress, cancel);
+                                cancel.ThrowIfCancellationRequested();
+
+                                RaiseScanProgressChangedEvent(total: 1 + options.Active.Target.Ssids.Count, done: i + 1, details: new ScanProgressChangedDetails(progress.AsFrozen(), options.Context));
+                            }
+
+                            progress.ActiveScanSsidCurrent = null;
                         }
-
-                        progress.ActiveScanSsidCurrent = null;
                     }
-
-                    // Runs only when the loop completes. An exception or cancellation thrown
-                    // inside the loop bypasses it.
-                    RestoreConnectionState(adapter, state, options, progress, cancel);
+                    finally
+                    {
+                        // Runs also when an exception or cancellation escapes the loop, so the
+                        // adapter does not stay on the last joined network.
+                        RestoreConnectionState(adapter, state, options, progress, CancellationToken.None);
+                    }
                 }
             }
             catch (OperationCanceledException)

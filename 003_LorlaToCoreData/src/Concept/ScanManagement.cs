@@ -145,10 +145,9 @@ namespace LorlaTo.Core.Data.Concept
             m_Cts?.Cancel();
             m_Cts = new CancellationTokenSource();
 
-            // The token is passed both inside the state and to StartNew. If it is already
-            // cancelled, StartNew's task is cancelled before it runs, and awaiting it throws
-            // instead of returning null.
-            return await Task<ScanResult>.Factory.StartNew(act, (options, m_Cts.Token, m_SyncRoot), m_Cts.Token);
+            // The token is passed only inside the state, so a scan cancelled before it starts
+            // still runs and returns null.
+            return await Task<ScanResult>.Factory.StartNew(act, (options, m_Cts.Token, m_SyncRoot), CancellationToken.None);
         }
         /// <summary>
         /// Only signals the token. The running scan stops at its next ThrowIfCancellationRequested
@@ -454,7 +453,7 @@ namespace LorlaTo.Core.Data.Concept
         }
         /// <summary>
         /// Connects to each selected SSID in turn and measures it. Afterwards it tries to return
-        /// the adapter to the state it had at the start. Cancellation skips that restore step.
+        /// the adapter to the state it had at the start. It does so also after cancellation.
         /// </summary>
         private void RunActiveScanForSelectedNetworks(ScanResult result, AdapterServiceManagement adapter, ScanOptions options, CancellationToken token)
         {
@@ -474,80 +473,86 @@ namespace LorlaTo.Core.Data.Concept
                 AdapterConnectionStateDescription initState = GetAdapterConnectionStateDescription(adapter);
 
                 bool isAttemptCountExceeded = false;
-                for ( int i = 0; i < options.ActiveScanNetworks.Count; i++ )
+                try
                 {
-                    network = options.ActiveScanNetworks[i];
-
-                    // Let's do the measurements
-                    m_Debug?.Log(ImportanceType.Info, $"ScanManagement: The measurements for the network \"{network}\" is preparing...");
-
-                    // Сheck the current set of results for a access point
-                    if ( result.AccessPointResults.Values.Any(o => o.Ssid == network) )
+                    for ( int i = 0; i < options.ActiveScanNetworks.Count; i++ )
                     {
-                        m_Debug?.Log(ImportanceType.Info, $"ScanManagement: The measurements for the network \"{network}\" begins...");
-                        
-                        bool isError;
-                        do
+                        network = options.ActiveScanNetworks[i];
+
+                        // Let's do the measurements
+                        m_Debug?.Log(ImportanceType.Info, $"ScanManagement: The measurements for the network \"{network}\" is preparing...");
+
+                        // Сheck the current set of results for a access point
+                        if ( result.AccessPointResults.Values.Any(o => o.Ssid == network) )
                         {
-                            isError = false;
-
-                            // Try to (re)connect to the network
-                            if ( TryConnectToNetwork(adapter, network, out AdapterConnectionStateDescription state) )
+                            m_Debug?.Log(ImportanceType.Info, $"ScanManagement: The measurements for the network \"{network}\" begins...");
+                        
+                            bool isError;
+                            do
                             {
-                                // Wait after the successful (re)connection to network, and then do measurements
-                                Thread.Sleep(options.ActiveScanDelay);
-                                Measure(result, options, token, state);
+                                isError = false;
 
-                                // Check for cancellation request
-                                token.ThrowIfCancellationRequested();
-
-                                // Notify listeners
-                                RaiseOperationProgressChangedEvent(1 + options.ActiveScanNetworks.Count, 1 + i, new ScanProgressDetails(true));
-                            }
-                            else // Something went wrong
-                            {
-                                UserDecisionType decision = RaiseOperationFailedEvent(
-                                    decision: UserDecisionType.Retry,
-                                    tag: new ScanFailedDetails(isAdapterExists: true, isActiveScanBegins: true, network: network)
-                                    );
-
-                                switch ( decision )
+                                // Try to (re)connect to the network
+                                if ( TryConnectToNetwork(adapter, network, out AdapterConnectionStateDescription state) )
                                 {
-                                    // Ignore moves on to the next network. That network's progress
-                                    // event is not raised, so the done count can skip a step.
-                                    case UserDecisionType.Ignore: // Break, process next network
-                                        {
-                                            break;
-                                        }
-                                    case UserDecisionType.Abort: // Break (from for statement), use the latest data, and do not retry
-                                        {
-                                            isAttemptCountExceeded = true;
-                                            break;
-                                        }
-                                    case UserDecisionType.Retry:
-                                    default:
-                                        {
-                                            isError = true;
-                                            break;
-                                        }
-                                }
-                            }
-                        } while ( isError );
-                    }
-                    else
-                    {
-                        m_Debug?.Log(ImportanceType.Info, $"ScanManagement: The object for the network \"{network}\" wasn't found. The measurements will be skipped.");
-                    }
+                                    // Wait after the successful (re)connection to network, and then do measurements
+                                    Thread.Sleep(options.ActiveScanDelay);
+                                    Measure(result, options, token, state);
 
-                    // If the measurements are aborted
-                    if ( isAttemptCountExceeded )
-                    {
-                        break;
+                                    // Check for cancellation request
+                                    token.ThrowIfCancellationRequested();
+
+                                    // Notify listeners
+                                    RaiseOperationProgressChangedEvent(1 + options.ActiveScanNetworks.Count, 1 + i, new ScanProgressDetails(true));
+                                }
+                                else // Something went wrong
+                                {
+                                    UserDecisionType decision = RaiseOperationFailedEvent(
+                                        decision: UserDecisionType.Retry,
+                                        tag: new ScanFailedDetails(isAdapterExists: true, isActiveScanBegins: true, network: network)
+                                        );
+
+                                    switch ( decision )
+                                    {
+                                        // Ignore moves on to the next network. That network's progress
+                                        // event is not raised, so the done count can skip a step.
+                                        case UserDecisionType.Ignore: // Break, process next network
+                                            {
+                                                break;
+                                            }
+                                        case UserDecisionType.Abort: // Break (from for statement), use the latest data, and do not retry
+                                            {
+                                                isAttemptCountExceeded = true;
+                                                break;
+                                            }
+                                        case UserDecisionType.Retry:
+                                        default:
+                                            {
+                                                isError = true;
+                                                break;
+                                            }
+                                    }
+                                }
+                            } while ( isError );
+                        }
+                        else
+                        {
+                            m_Debug?.Log(ImportanceType.Info, $"ScanManagement: The object for the network \"{network}\" wasn't found. The measurements will be skipped.");
+                        }
+
+                        // If the measurements are aborted
+                        if ( isAttemptCountExceeded )
+                        {
+                            break;
+                        }
                     }
                 }
-
-                // Check the adapter connection state
-                RestoreConnectionState(adapter, initState);
+                finally
+                {
+                    // Check the adapter connection state (also when an exception or cancellation
+                    // escapes the loop)
+                    RestoreConnectionState(adapter, initState);
+                }
 
                 // Check for cancellation request
                 token.ThrowIfCancellationRequested();

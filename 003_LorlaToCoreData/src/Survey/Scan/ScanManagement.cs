@@ -138,7 +138,7 @@ namespace LorlaTo.Core.Data.Survey.Scan
             m_Cts = cts;
 
             // Await
-            return await Task.Factory.StartNew(task, (options, cts.Token, m_SyncRoot), cts.Token);
+            return await Task.Factory.StartNew(task, (options, cts.Token, m_SyncRoot), CancellationToken.None);
         }
 
         public void CancelAsync()
@@ -466,74 +466,79 @@ namespace LorlaTo.Core.Data.Survey.Scan
                 // afterwards.
                 var state = GetAdapterConnectionStateDescription(adapter);
 
-                for (int i = 0; i < options.ActiveScanOptionsCurrent.Ssids.Count; i++)
+                try
                 {
-                    network = options.ActiveScanOptionsCurrent.Ssids[i];
-
-                    m_Debug?.Log(ImportanceType.Low, $"{nameof(ScanManagement)}: The " + $"measurements for the network \"{network}\" is preparing...");
-
-                    // Only SSIDs present in the scan are joined; Measure needs a matching BSSID to
-                    // store results against.
-                    if (result.AccessPointResults.Values.Any(o => o.Ssid == network))
+                    for (int i = 0; i < options.ActiveScanOptionsCurrent.Ssids.Count; i++)
                     {
-                        m_Debug?.Log(ImportanceType.Low, $"{nameof(ScanManagement)}: The " + $"measurements for the network \"{network}\" begins...");
+                        network = options.ActiveScanOptionsCurrent.Ssids[i];
 
-                        var repeat = false;
-                        do
+                        m_Debug?.Log(ImportanceType.Low, $"{nameof(ScanManagement)}: The " + $"measurements for the network \"{network}\" is preparing...");
+
+                        // Only SSIDs present in the scan are joined; Measure needs a matching BSSID to
+                        // store results against.
+                        if (result.AccessPointResults.Values.Any(o => o.Ssid == network))
                         {
-                            repeat = false;
+                            m_Debug?.Log(ImportanceType.Low, $"{nameof(ScanManagement)}: The " + $"measurements for the network \"{network}\" begins...");
 
-                            if (TryConnectToNetwork(adapter, network, out var state2))
+                            var repeat = false;
+                            do
                             {
-                                // Gives the new link time to settle before the speed tests run.
-                                Thread.Sleep(options.ActiveScanDelay);
+                                repeat = false;
 
-                                Measure(result, options, token, state2);
-
-                                token.ThrowIfCancellationRequested();
-
-                                RaiseOperationProgressChangedEvent(1 + options.ActiveScanOptionsCurrent.Ssids.Count, 1 + i, new ScanProgressDetails(true));
-                            }
-                            else
-                            {
-                                var decision = RaiseOperationFailedEvent(UserDecisionType.Retry, new ScanFailedDetails(true, true, network, null, null));
-                                switch (decision)
+                                if (TryConnectToNetwork(adapter, network, out var state2))
                                 {
-                                    case UserDecisionType.Retry:
-                                        repeat = true;
-                                        break;
+                                    // Gives the new link time to settle before the speed tests run.
+                                    Thread.Sleep(options.ActiveScanDelay);
 
-                                    case UserDecisionType.Ignore:
-                                        // With repeat false this continue ends the retry loop and
-                                        // moves on to the next SSID.
-                                        continue;
+                                    Measure(result, options, token, state2);
 
-                                    case UserDecisionType.Abort:
-                                        failed = true;
-                                        break;
+                                    token.ThrowIfCancellationRequested();
 
-                                    default:
-                                        repeat = true;
-
-                                        break;
+                                    RaiseOperationProgressChangedEvent(1 + options.ActiveScanOptionsCurrent.Ssids.Count, 1 + i, new ScanProgressDetails(true));
                                 }
-                            }
-                        } while (repeat);
+                                else
+                                {
+                                    var decision = RaiseOperationFailedEvent(UserDecisionType.Retry, new ScanFailedDetails(true, true, network, null, null));
+                                    switch (decision)
+                                    {
+                                        case UserDecisionType.Retry:
+                                            repeat = true;
+                                            break;
 
-                        if (failed)
+                                        case UserDecisionType.Ignore:
+                                            // With repeat false this continue ends the retry loop and
+                                            // moves on to the next SSID.
+                                            continue;
+
+                                        case UserDecisionType.Abort:
+                                            failed = true;
+                                            break;
+
+                                        default:
+                                            repeat = true;
+
+                                            break;
+                                    }
+                                }
+                            } while (repeat);
+
+                            if (failed)
+                            {
+                                break;
+                            }
+                        }
+                        else
                         {
-                            break;
+                            m_Debug?.Log(ImportanceType.Low, $"{nameof(ScanManagement)}: The object for the " + $"network \"{network}\" wasn't found. The measurements will be skipped.");
                         }
                     }
-                    else
-                    {
-                        m_Debug?.Log(ImportanceType.Low, $"{nameof(ScanManagement)}: The object for the " + $"network \"{network}\" wasn't found. The measurements will be skipped.");
-                    }
                 }
-
-                // Not reached if an exception other than cancellation escapes the loop or if
-                // cancellation is thrown, so the adapter can stay on the last joined network.
-                RestoreConnectionState(adapter, state);
+                finally
+                {
+                    // Runs also when an exception or cancellation escapes the loop, so the adapter
+                    // does not stay on the last joined network.
+                    RestoreConnectionState(adapter, state);
+                }
 
                 token.ThrowIfCancellationRequested();
 
