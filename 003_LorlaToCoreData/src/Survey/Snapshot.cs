@@ -218,6 +218,7 @@ namespace LorlaTo.Core.Data.Survey {
                 // disappeared after a recalculation.
                 return
                     m_AccessPointBssidCurrent.HasValue &&
+                    m_AccessPointDescriptions != null &&
                     m_AccessPointDescriptions.TryGetValue(m_AccessPointBssidCurrent.Value, out result) ?
                     result : null;
             }
@@ -821,14 +822,18 @@ namespace LorlaTo.Core.Data.Survey {
             NotifyingDictionary<Mac, Point> customPositions = sender as NotifyingDictionary<Mac, Point>;
             if (customPositions != null) {
                 // On a reset there are no per-element changes to replay, so only the change mark
-                // is set. The element indexes here are BSSID keys and must exist among the current
-                // descriptions.
-                if (args.Type != NotifyingCollectionChangeType.Reset) {
+                // is set. The element indexes here are BSSID keys; keys without a current
+                // description are skipped.
+                if (args.Type != NotifyingCollectionChangeType.Reset && m_AccessPointDescriptions != null) {
                     foreach (var element in args.OldElements) {
-                        UpdatePositionFor(m_AccessPointDescriptions[element.Index], customPositions);
+                        if (m_AccessPointDescriptions.TryGetValue(element.Index, out AccessPointDescription description)) {
+                            UpdatePositionFor(description, customPositions);
+                        }
                     }
                     foreach (var element in args.NewElements) {
-                        UpdatePositionFor(m_AccessPointDescriptions[element.Index], customPositions);
+                        if (m_AccessPointDescriptions.TryGetValue(element.Index, out AccessPointDescription description)) {
+                            UpdatePositionFor(description, customPositions);
+                        }
                     }
                 }
 

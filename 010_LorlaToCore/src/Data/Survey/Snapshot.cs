@@ -1566,19 +1566,25 @@ namespace LorlaTo.Core.Data.Survey
             var container = sender as NotifyingDictionary<Mac, Point>;
             if (container != null)
             {
-                if (args.Type != NotifyingCollectionChangeType.Reset)
+                if (args.Type != NotifyingCollectionChangeType.Reset && m_AccessPointDescriptions != null)
                 {
-                    // Descriptions are looked up by the changed keys, so a BSSID that is not in
-                    // the descriptions throws.
+                    // Descriptions are looked up by the changed keys; a BSSID that is not in the
+                    // descriptions is skipped.
                     foreach (var element in args.OldElements)
                     {
                         // Removing an entry restores the auto position.
-                        UpdatePositionFor(m_AccessPointDescriptions[element.Index], container);
+                        if (m_AccessPointDescriptions.TryGetValue(element.Index, out var description))
+                        {
+                            UpdatePositionFor(description, container);
+                        }
                     }
 
                     foreach (var element in args.NewElements)
                     {
-                        UpdatePositionFor(m_AccessPointDescriptions[element.Index], container);
+                        if (m_AccessPointDescriptions.TryGetValue(element.Index, out var description))
+                        {
+                            UpdatePositionFor(description, container);
+                        }
                     }
                 }
 
