@@ -897,7 +897,7 @@ namespace LorlaTo.ViewModels
 					}
 
 					CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
-					Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default,
+					var waitResult = Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default,
 							string.Format(Doc.Wait_Text_SavingProjectFormat, project.Prototype.Name),
 							string.Empty, true, cancellationTokenSource,
 							(Action<Project, string, CancellationToken>)SaveProject,
@@ -909,8 +909,14 @@ namespace LorlaTo.ViewModels
 					{
 						res = false;
 					}
+					else if (waitResult.IsOperationFailed)
+					{
+						Root.Default.Router.OpenDgBox(DgBox.GetSaveProjectErrorViewModel());
+						res = false;
+					}
 					else if (!prompt)
 					{
+						project.Prototype.FilePath = filepath;
 						project.Prototype.HasChanges = false;
 						// The backup is removed only after a successful save to the project's own
 						// path, so an interrupted session can still be restored from it until

@@ -1102,7 +1102,7 @@ namespace LorlaTo.ViewModels.Survey
                     if (result && filepath != null && System.IO.Path.GetExtension(filepath) == extension)
                     {
                         var cancellationTokenSource = new CancellationTokenSource();
-                        App.Navigator.Wait(
+                        var waitResult = App.Navigator.Wait(
                             Doc.Caption_WaitDefault,
                             string.Format(Doc.Text_SavingProjectFormat, project.Name),
                             string.Empty,
@@ -1112,14 +1112,20 @@ namespace LorlaTo.ViewModels.Survey
                             project,
                             filepath,
                             cancellationTokenSource.Token);
-                        // Cancellation is read from the token source, because the result of the
-                        // wait is not checked here.
+                        // Cancellation is read from the token source; a failed write reports
+                        // failure and keeps the unsaved state and the backup.
                         if (cancellationTokenSource.IsCancellationRequested)
                         {
                             result = false;
                         }
+                        else if (waitResult.IsOperationFailed)
+                        {
+                            App.Navigator.Alert(DgBox.GetSaveProjectErrorViewModel());
+                            result = false;
+                        }
                         else if (!prompt)
                         {
+                            project.FilePath = filepath;
                             project.HasChanges = false;
                             App.SurveyProjectManagement.DeleteBackup();
                         }
