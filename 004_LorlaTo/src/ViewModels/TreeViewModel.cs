@@ -177,9 +177,13 @@ public class TreeViewModel : ViewModel, IDisposable
 
                         UpdateRootElement();
 
-                        // The new group is found by name. First throws if no group has that name,
-                        // which can happen when the tree is not in Custom grouping.
-                        m_RootElement.Groups.First(o => o.NameViewModel.Name == group.Name).NameViewModel.IsRenameEnabled = true;
+                        // The new group is found by name. No group has that name when the tree is
+                        // not in Custom grouping, and then nothing is put into rename mode.
+                        var groupViewModel = m_RootElement.Groups.FirstOrDefault(o => o.NameViewModel.Name == group.Name);
+                        if (groupViewModel != null)
+                        {
+                            groupViewModel.NameViewModel.IsRenameEnabled = true;
+                        }
                     }
                 },
                 condition: () =>
