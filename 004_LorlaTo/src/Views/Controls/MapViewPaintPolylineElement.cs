@@ -33,6 +33,8 @@ namespace LorlaTo.Views.Controls
         {
             get
             {
+                if (m_Points.Count == 0)
+                    return Rect.Empty;
                 Rect bounds = new Rect();
                 bounds.X = m_Points.Min(o => o.X);
                 bounds.Y = m_Points.Min(o => o.Y);
@@ -43,6 +45,8 @@ namespace LorlaTo.Views.Controls
             }
             set
             {
+                if (m_Points.Count == 0)
+                    return;
                 Rect bounds = new Rect();
                 bounds.X = m_Points.Min(o => o.X);
                 bounds.Y = m_Points.Min(o => o.Y);
@@ -60,8 +64,8 @@ namespace LorlaTo.Views.Controls
                         // x 10..30, mapped to x 0..40, move the point at 20 to 0 + 10 * (40 / 20)
                         // = 20. Each assignment also fires CollectionChanged and so an
                         // invalidation.
-                        m_Points[i] = new Point(value.X + (m_Points[i].X - bounds.X) * (value.Width / bounds.Width),
-                            value.Y + (m_Points[i].Y - bounds.Y) * (value.Height / bounds.Height));
+                        m_Points[i] = new Point(value.X + (m_Points[i].X - bounds.X) * (bounds.Width == 0 ? 0.0 : value.Width / bounds.Width),
+                            value.Y + (m_Points[i].Y - bounds.Y) * (bounds.Height == 0 ? 0.0 : value.Height / bounds.Height));
                     }
 
                     RaiseInvalidatedEvent();
