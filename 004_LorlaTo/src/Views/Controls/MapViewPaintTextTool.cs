@@ -815,7 +815,8 @@ namespace LorlaTo.Views.Controls
 					default:
 						char ch;
 						
-						if (CharHelper.GetCharFromKey(key, out ch))
+						if ((modifiers & (ModifierKeys.Control | ModifierKeys.Alt)) != ModifierKeys.Control &&
+						    CharHelper.GetCharFromKey(key, out ch))
 						{
 							doInvalidate = true;
 							m_Strings[m_CaretLinePos] = m_Strings[m_CaretLinePos].Insert(m_CaretSymbolPos, ch.ToString());

@@ -653,7 +653,8 @@ namespace LorlaTo.Controls.Survey
 
 				default:
 					// Keys that map to no single character are ignored and leave result false.
-					if (CharHelper.GetCharFromKey(key, out Char ch))
+					if ((modifiers & (ModifierKeys.Control | ModifierKeys.Alt)) != ModifierKeys.Control &&
+					    CharHelper.GetCharFromKey(key, out Char ch))
 					{
 						result = true;
 						strings[m_CaretLinePos] = strings[m_CaretLinePos].Insert(m_CaretSymbolPos, ch.ToString());
