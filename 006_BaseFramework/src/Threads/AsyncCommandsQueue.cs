@@ -168,6 +168,13 @@ namespace BaseFramework.Threads
 			}
 			catch (ThreadInterruptedException)
 			{
+				if (!Monitor.IsEntered(m_SyncRoot))
+					Monitor.Enter(m_SyncRoot);
+
+				m_Commands.Clear();
+				m_IsBusy = false;
+
+				Monitor.PulseAll(m_SyncRoot);
 			}
 			finally
 			{
