@@ -497,6 +497,7 @@ namespace LorlaTo.ViewModels
             m_Records.Insert(0, new RecordViewModel(record, m_Bssid));
             AdjustChartPolylineElementPoints();
             AdjustChartTrapezeElementPoints();
+            AdjustChartTrapezeElementVisibility();
             // A new record may change any scan-derived value, so every dependent binding is
             // refreshed.
             RaisePropertyChangedEvent("Ssid");

@@ -887,6 +887,7 @@ public class DiscoverAccessPoint : ViewModel, IComparable, IComparable<DiscoverA
         // Insert related chart points if possible.
         AdjustChartPolylineElementPoints();
         AdjustChartTrapezeElementPoints();
+        AdjustChartTrapezeElementVisibility();
 
         RaisePropertyChangedEvent(nameof(Ssid));
         RaisePropertyChangedEvent(nameof(Rssi));
