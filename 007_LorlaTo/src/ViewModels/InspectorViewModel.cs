@@ -665,7 +665,7 @@ namespace LorlaTo.ViewModels
             {
                 return Cmd.Create<string>((item) =>
                 {
-                    foreach (AccessPointViewModel ap in m_AccessPointsView)
+                    foreach (AccessPointViewModel ap in m_AccessPoints)
                     {
                         ap.IsChecked = ap.IsSuited;
                     }

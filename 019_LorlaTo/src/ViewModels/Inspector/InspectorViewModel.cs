@@ -594,7 +594,7 @@ namespace LorlaTo.ViewModels.Inspector
 
         public ICommand SelectFilterredCommand => Cmd.Create<string>(item =>
         {
-            foreach (AccessPointViewModel accessPoint in m_AccessPointsView)
+            foreach (AccessPointViewModel accessPoint in m_AccessPoints)
             {
                 accessPoint.IsChecked = accessPoint.IsSuited;
             }
