@@ -122,7 +122,9 @@ namespace LorlaTo.Views
         private void UserControl_Loaded(object sender, RoutedEventArgs args)
         {
             // Disable vertical scroll in parent control
-            (PresentationSource.FromVisual(Chart_RssiChart) as HwndSource)?.AddHook(Hook_MouseWheel);
+            HwndSource source = PresentationSource.FromVisual(Chart_RssiChart) as HwndSource;
+            source?.RemoveHook(Hook_MouseWheel);
+            source?.AddHook(Hook_MouseWheel);
         }
 
         /// <summary>
@@ -142,6 +144,7 @@ namespace LorlaTo.Views
                 Chart_ScrollBar.Value = Math.Max(Chart_ScrollBar.Minimum, Math.Min(Chart_ScrollBar.Value + (Chart_ScrollBar.SmallChange * (delta / (double)NativeDefinitions.WHEEL_DELTA)), Chart_ScrollBar.Maximum));
 
                 lresult = new IntPtr(1);
+                handled = true;
             }
 
             return lresult;

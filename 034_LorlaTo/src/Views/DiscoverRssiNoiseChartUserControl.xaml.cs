@@ -153,6 +153,7 @@ namespace LorlaTo.Views
 
 			if (hwndSource != null)
 			{
+				hwndSource?.RemoveHook(new HwndSourceHook(Hook_MouseWheel));
 				hwndSource?.AddHook(new HwndSourceHook(Hook_MouseWheel));
 			}
 		}
