@@ -125,7 +125,7 @@ namespace LorlaTo.Core.Data
 			var root = document.CreateElement(ROOT_TAG);
 			// Escaped colons keep ':' literal rather than the culture's time separator, matching
 			// the pattern TryParse expects.
-			root.SetAttribute(CREATION_TIME_ATTRIBUTE, m_CreationTime.ToString(@"dd.MM.yyyy HH\:mm\:ss"));
+			root.SetAttribute(CREATION_TIME_ATTRIBUTE, m_CreationTime.ToString(@"dd.MM.yyyy HH\:mm\:ss", CultureInfo.InvariantCulture));
 
 			foreach (var kvp in m_Entries)
 			{

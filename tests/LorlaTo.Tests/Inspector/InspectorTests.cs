@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using BaseFramework.Core.Exceptions;
@@ -7,6 +9,7 @@ using BaseFramework.Formats.Csv;
 using BaseFramework.Modeling.Scenarios;
 using LorlaTo.Base.Enums;
 using LorlaTo.Base.Helpers;
+using LorlaTo.Core.Data.DataParserFormat;
 using LorlaTo.Core.Data.Inspector;
 using LorlaTo.Core.Scan;
 using LorlaTo.Core.Scan.Debugs;
@@ -89,6 +92,26 @@ namespace LorlaTo.Tests.Inspector
 
             Assert.Empty(registry.Records);
             Assert.Throws<StateException>(() => registry.WriteScanResult(new ScanResult()));
+        }
+
+        [Fact]
+        public void DebugExportKeepsItsCreationTimeInAThaiCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            try
+            {
+                var time = new DateTime(2024, 2, 1, 10, 0, 0, DateTimeKind.Utc);
+                var stream = new MemoryStream();
+                Formatter.Export(stream, new Database { Version = 1, CreationTime = time }, false);
+
+                Assert.True(Formatter.TryImport(new MemoryStream(stream.ToArray()), out var database, false));
+                Assert.Equal(time, database.CreationTime);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         private static Scheduler CreateScheduler(IWlanServiceProvider provider)

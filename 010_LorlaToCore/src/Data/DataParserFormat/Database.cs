@@ -153,9 +153,9 @@ namespace LorlaTo.Core.Data.DataParserFormat
                     foreach (XmlNode item in element.ChildNodes)
                     {
                         Entry entry;
-                        // The cast throws on child nodes that are not elements, such as comments
-                        // or text.
-                        if (Entry.TryDecode((XmlElement)item, out entry) && null != entry)
+                        // Child nodes that are not elements, such as comments or text, are
+                        // skipped.
+                        if (item is XmlElement child && Entry.TryDecode(child, out entry) && null != entry)
                         {
                             database.Entries.Add(entry);
                         }
@@ -178,7 +178,7 @@ namespace LorlaTo.Core.Data.DataParserFormat
                     case CREATION_TIME when item.Value is DateTime time:
                         // Seconds precision only, so subsecond parts of the creation time are lost
                         // on a round trip.
-                        element.SetAttribute(item.Key, time.ToString(@"dd.MM.yyyy HH\:mm\:ss"));
+                        element.SetAttribute(item.Key, time.ToString(@"dd.MM.yyyy HH\:mm\:ss", CultureInfo.InvariantCulture));
                         break;
                     case ADAPTER_NAME when item.Value is string str:
                         element.SetAttribute(item.Key, str);

@@ -166,8 +166,9 @@ namespace LorlaTo.Core.Data.DataParserFormat
 					foreach (XmlNode node in element.ChildNodes)
 					{
 						Entry entry;
-						// Entries that fail to decode are dropped and the rest are kept.
-						if (Entry.TryDecode((XmlElement)node, out entry) && (entry != null))
+						// Entries that fail to decode are dropped and the rest are kept; nodes that are
+						// not elements, such as comments or text, are skipped.
+						if ((node is XmlElement child) && Entry.TryDecode(child, out entry) && (entry != null))
 						{
 							database.Entries.Add(entry);
 						}
