@@ -145,7 +145,7 @@ namespace LorlaTo.Core.Data.Inspector
 		{
 			List<Record> records;
 
-			lock (m_Records) {
+			lock (m_SyncRoot) {
 				records = new List<Record>(m_Records);
 			}
 
@@ -155,7 +155,7 @@ namespace LorlaTo.Core.Data.Inspector
 		private void AddRecord(Record record)
 		{
 			// add the record to the sequence of records.
-			lock (m_Records) {
+			lock (m_SyncRoot) {
 				m_Records.Add(record);
 			}
 
@@ -243,7 +243,7 @@ namespace LorlaTo.Core.Data.Inspector
 
 			// remove chosen records.
 			if (recordsToRemove.Count != 0) {
-				lock (m_Records) {
+				lock (m_SyncRoot) {
 					m_Records.RemoveRange(0, recordsToRemove.Count);
 				}
 
