@@ -134,12 +134,15 @@ namespace LorlaTo.Core.Data.Inspector
         }
 
         /// <summary>
-        /// Stops the command thread before the timer; event subscriptions are left in place.
+        /// Stops the command thread before the timer, after detaching from the scan and WLAN
+        /// events.
         /// </summary>
         public void Dispose()
         {
             if (!this.m_IsDisposed)
             {
+                this.m_ScanManagement.ScanInterrupted -= this.ScanManagement_ScanInterrupted;
+                this.m_WlanServiceManagement.PropertyChanged -= this.WlanServicesManagement_PropertyChanged;
                 this.m_Cmds.Dispose();
                 this.m_Timer.Dispose();
 

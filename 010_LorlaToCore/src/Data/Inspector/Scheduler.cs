@@ -179,6 +179,8 @@ namespace LorlaTo.Core.Data.Inspector
         {
             if (!m_IsDisposed)
             {
+                m_ScanManagement.ScanInterrupted -= ScanManagement_ScanInterrupted;
+                m_WlanServiceManagement.PropertyChanged -= WlanServicesManagement_PropertyChanged;
                 m_Cmds.Dispose();
                 m_Timer.Dispose();
                 m_IsDisposed = true;
@@ -198,7 +200,7 @@ namespace LorlaTo.Core.Data.Inspector
             }
             else
             {
-                m_Timer.Stop();
+                m_Timer.Start();
             }
             lock (m_Registry.SyncRoot)
             {
