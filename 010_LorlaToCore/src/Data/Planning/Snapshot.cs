@@ -748,6 +748,7 @@ namespace LorlaTo.Core.Data.Planning
 
 			m_HeatmapDataPoints = null;
 			m_Triangulation = null;
+			m_RectangularSurface = null;
 
 			Weights = null;
 		}
@@ -798,11 +799,11 @@ namespace LorlaTo.Core.Data.Planning
 			{
 				foreach (var collection in m_HeatmapDataPoints)
 				{
-					// The loop stops at the first collection that lacks the BSSID, so later
-					// collections are not cleaned.
+					// Collections that lack the BSSID are skipped, so later collections are
+					// still cleaned.
 					if (!collection.Value.ContainsKey(bssid))
 					{
-						break;
+						continue;
 					}
 
 					collection.Value.Remove(bssid);
