@@ -240,9 +240,9 @@ namespace LorlaTo.Core.Data.Projects
             // Zone preview images copy.
             foreach (var zonePreviewImage in prototype.m_ZonePreviewImages)
             {
-                // Each preview is redrawn into a new bitmap at the source pixel size, so the copy
+                // Each non-null preview is redrawn into a new bitmap at the source pixel size, so the copy
                 // holds images of its own rather than references to the prototype's bitmaps.
-                RenderTargetBitmap previewImage = ImageManagement.Render(zonePreviewImage.PixelWidth, zonePreviewImage.PixelHeight, Enumerable.Repeat<(BitmapSource, Rect?)>((zonePreviewImage, null), 1), null);
+                RenderTargetBitmap previewImage = zonePreviewImage is null ? null : ImageManagement.Render(zonePreviewImage.PixelWidth, zonePreviewImage.PixelHeight, Enumerable.Repeat<(BitmapSource, Rect?)>((zonePreviewImage, null), 1), null);
 
                 this.m_ZonePreviewImages.Add(previewImage);
             }
