@@ -58,6 +58,8 @@ namespace LorlaTo.Core.Data.Projects
                 }
                 if (m_WorkingDirectoryPath != value)
                 {
+                    // Pending changes are written to the directory they belong to before it changes.
+                    Save();
                     m_WorkingDirectoryPath = value;
                     RaisePropertyChangedEvent(nameof(WorkingDirectoryPath));
                     Rescan();
@@ -191,6 +193,7 @@ namespace LorlaTo.Core.Data.Projects
             catch (Exception exc)
             {
                 m_Debug?.Log(ImportanceType.Error, exc, "An error occurred while importing the project card.");
+                card = null;
             }
             return card != null;
         }
