@@ -821,10 +821,14 @@ namespace LorlaTo.Core.Data.Survey {
         private void CustomPositions_Changed (Object sender, NotifyingCollectionChangedEventArgs<Mac, Point> args) {
             NotifyingDictionary<Mac, Point> customPositions = sender as NotifyingDictionary<Mac, Point>;
             if (customPositions != null) {
-                // On a reset there are no per-element changes to replay, so only the change mark
-                // is set. The element indexes here are BSSID keys; keys without a current
-                // description are skipped.
-                if (args.Type != NotifyingCollectionChangeType.Reset && m_AccessPointDescriptions != null) {
+                // The element indexes here are BSSID keys; keys without a current description are
+                // skipped. A reset restores the auto position of every description.
+                if (args.Type == NotifyingCollectionChangeType.Reset && m_AccessPointDescriptions != null) {
+                    foreach (var description in m_AccessPointDescriptions.Values) {
+                        UpdatePositionFor(description, customPositions);
+                    }
+                }
+                else if (m_AccessPointDescriptions != null) {
                     foreach (var element in args.OldElements) {
                         if (m_AccessPointDescriptions.TryGetValue(element.Index, out AccessPointDescription description)) {
                             UpdatePositionFor(description, customPositions);

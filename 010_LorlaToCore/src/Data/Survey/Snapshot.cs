@@ -334,7 +334,7 @@ namespace LorlaTo.Core.Data.Survey
             get
             {
                 AccessPointDescription result;
-                return (m_AccessPointBssidCurrent == null || !m_AccessPointDescriptions.TryGetValue(m_AccessPointBssidCurrent.Value, out result)) ? null : result;
+                return (m_AccessPointBssidCurrent == null || m_AccessPointDescriptions == null || !m_AccessPointDescriptions.TryGetValue(m_AccessPointBssidCurrent.Value, out result)) ? null : result;
             }
 
             set
@@ -707,6 +707,7 @@ namespace LorlaTo.Core.Data.Survey
             // derived fields updated and others stale.
             token.ThrowIfCancellationRequested();
             SyncRouteCountFromDataPoints();
+            m_IsDataPointCountDeferred = false;
             RaisePropertyChangedEvent("DataPointCount");
             UpdateTimeProperties();
 
@@ -1587,8 +1588,16 @@ namespace LorlaTo.Core.Data.Survey
                         }
                     }
                 }
+                else if (m_AccessPointDescriptions != null)
+                {
+                    // Clearing restores the auto position of every description.
+                    foreach (var description in m_AccessPointDescriptions.Values)
+                    {
+                        UpdatePositionFor(description, container);
+                    }
+                }
 
-                // Clear also marks the snapshot as changed, but it does not reset the positions.
+                // Clear also marks the snapshot as changed.
                 MarkAsChanged(DateTime.UtcNow);
             }
         }
