@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Net;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using BaseFramework.Modeling;
 using BaseFramework.Exceptions;
@@ -27,6 +28,7 @@ namespace LorlaTo.Core.Installation
         private readonly IDebug m_Debug;
         private readonly WebClient m_WebClient;
         private readonly object m_SyncRoot;
+        private Exception m_Error;
 
         #endregion
 
@@ -61,8 +63,22 @@ namespace LorlaTo.Core.Installation
             // and that pulse cannot be lost even if it fires before Wait starts.
             lock (m_SyncRoot)
             {
-                m_WebClient.DownloadFileAsync(uri, filepath, new OperationContext(filepath, token));
+                m_Error = null;
+                var previousContext = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(null);
+                try
+                {
+                    m_WebClient.DownloadFileAsync(uri, filepath, new OperationContext(filepath, token));
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(previousContext);
+                }
                 Monitor.Wait(m_SyncRoot);
+                if (m_Error != null)
+                {
+                    ExceptionDispatchInfo.Capture(m_Error).Throw();
+                }
             }
         }
 
@@ -81,8 +97,11 @@ namespace LorlaTo.Core.Installation
             var context = args.UserState as OperationContext;
             if (context != null)
             {
-                var eventArgs = new ProgressChangedEventArgs(args.ProgressPercentage, args.TotalBytesToReceive, args.BytesReceived);
-                OnProgressChanged(eventArgs);
+                if (args.TotalBytesToReceive > 0L && args.BytesReceived <= args.TotalBytesToReceive)
+                {
+                    var eventArgs = new ProgressChangedEventArgs(args.ProgressPercentage, args.TotalBytesToReceive, args.BytesReceived);
+                    OnProgressChanged(eventArgs);
+                }
 
                 // Cancellation is checked only when a progress report arrives. It therefore takes
                 // effect at the next report.
@@ -99,10 +118,14 @@ namespace LorlaTo.Core.Installation
             // Only events carrying this class's OperationContext are handled.
             if (context != null)
             {
-                // A cancelled download deletes the partly written file and does not raise
-                // Completed.
-                if (args.Cancelled)
+                // A cancelled or failed download deletes the partly written file and does not raise
+                // Completed; a failed one's error is rethrown to the waiting caller.
+                if (args.Cancelled || args.Error != null)
                 {
+                    if (args.Error != null)
+                    {
+                        m_Debug?.Log(ImportanceType.Error, args.Error, "An error occurred while downloading file.");
+                    }
                     try
                     {
                         if (File.Exists(context.FilePath))
@@ -123,6 +146,7 @@ namespace LorlaTo.Core.Installation
                 // Pulse must be called while holding the lock. It wakes RunDownloadOperation.
                 lock (m_SyncRoot)
                 {
+                    m_Error = args.Cancelled ? null : args.Error;
                     Monitor.Pulse(m_SyncRoot);
                 }
             }

@@ -122,6 +122,26 @@ namespace LorlaTo.Tests.Stubs
         }
 
         [Fact]
+        public void UpdateDownloadOfAMissingPackageFailsAndKeepsNoFile()
+        {
+            var program = typeof(UpdateManagement).Assembly.GetName();
+            var updates = Path.Combine(m_Directory, "Updates");
+            var completed = false;
+            var status = new UpdateStatus(new Package(program.Name, 0, program.Version, new Version(program.Version.Major + 1, 0, 0, 0), Local("http://127.0.0.1/update/missing.package"), Local("http://127.0.0.1/update/changelog.html"), "00", string.Empty));
+
+            using (var management = new UpdateManagement(Local(Refs.UpdateManifest), program.Name, program.Version, 0, updates, "-"))
+            {
+                management.Completed += (sender, args) => completed = true;
+
+                Assert.Throws<WebException>(() => management.Download(status, CancellationToken.None));
+
+                Assert.False(completed);
+                Assert.False(status.IsPackageDownloaded);
+                Assert.Empty(Directory.GetFiles(updates));
+            }
+        }
+
+        [Fact]
         public void HttpSpeedTestMeasuresADownloadAndAnUpload()
         {
             // as CompositionRoot joins them, to the settings' default addresses (the program's
