@@ -50,9 +50,9 @@ namespace LorlaTo.Core.Installation
             if (element.Name == PACKAGES)
             {
                 var packages = new List<Package>();
-                foreach (XmlElement childNode in element.ChildNodes)
+                foreach (XmlNode childNode in element.ChildNodes)
                 {
-                    if (Package.TryParse(childNode, out var package))
+                    if (childNode is XmlElement childElement && Package.TryParse(childElement, out var package))
                     {
                         packages.Add(package);
                     }
