@@ -85,8 +85,11 @@ namespace LorlaTo.Core
 
       }
 
-      // When all compared runs are equal, the shorter string sorts first. This also separates
+      // When all compared runs are equal, the string with no text left sorts first; if both have
+      // run out, the shorter string sorts first. This also separates
       // "a01" from "a1", whose numeric runs compare equal.
+      if (retval == 0)
+        retval = (origin.Length - i) - (target.Length - j);
       if (retval == 0)
         retval = origin.Length - target.Length;
 

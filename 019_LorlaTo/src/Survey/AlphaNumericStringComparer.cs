@@ -51,8 +51,9 @@ namespace LorlaTo.Survey
                                  : string.Compare(originPart, targetPart, m_IgnoreCase);
                 }
 
-                // When every run compares equal, the shorter string comes first. For example, "a1"
-                // sorts before "a01".
+                // When every run compares equal, the string with no text left comes first; if both
+                // have run out, the shorter one does. For example, "a1" sorts before "a01".
+                if (result == 0) { result = (origin.Length - originIndex) - (target.Length - targetIndex); }
                 if (result == 0) { result = origin.Length - target.Length; }
             }
             else { result = Convert.ToInt32(origin != null) - Convert.ToInt32(target != null); }

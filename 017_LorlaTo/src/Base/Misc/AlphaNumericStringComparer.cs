@@ -104,9 +104,13 @@ namespace LorlaTo.Base.Misc
                     }
                 }
 
-                // When all compared runs match, the shorter string sorts first. Runs with equal
-                // value but different text, such as "01" and "1", also fall through to this length
-                // check.
+                // When all compared runs match, the string with no text left sorts first; if both
+                // have run out, the shorter string sorts first. Runs with equal value but different
+                // text, such as "01" and "1", also fall through to this length check.
+                if (result == 0)
+                {
+                    result = (origin.Length - originIndex) - (target.Length - targetIndex);
+                }
                 if (result == 0)
                 {
                     result = origin.Length - target.Length;
