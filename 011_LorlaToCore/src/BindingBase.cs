@@ -5,10 +5,10 @@ using System.Runtime.CompilerServices;
 namespace LorlaTo.Core 
 {
     /// <summary>
-    /// Does not declare INotifyPropertyChanged, so binding frameworks that look for that interface
-    /// will not see PropertyChanged unless a derived class declares it.
+    /// Declares INotifyPropertyChanged, so binding frameworks that look for that interface
+    /// see PropertyChanged on derived classes.
     /// </summary>
-    public abstract class BindingBase
+    public abstract class BindingBase : INotifyPropertyChanged
 	{
 		#region Public Events
 
