@@ -51,7 +51,7 @@ namespace LorlaTo.Core.Data
 
         public static string Format(this BandType type, string units)
         {
-            return type.Format() + " " + units;
+            return BandTypeHelpers.Format(type) + " " + units;
         }
 
         #endregion

@@ -42,7 +42,7 @@ namespace LorlaTo.Core.Data
         {
             // The number is followed by a space and then the unit, for example Band5 becomes "5
             // GHz". An empty string for units still keeps the trailing space.
-            return type.Format() + " " + (units ?? "GHz");
+            return BandTypeUtils.Format(type) + " " + (units ?? "GHz");
         }
     }
 }
