@@ -832,10 +832,8 @@ namespace LorlaTo.Core.Data.Projects
             // false.
             if (element.Name == "Project")
             {
-                // Every child is cast to XmlElement. A comment or text node directly under Project
-                // would throw an InvalidCastException from the loop itself, outside the per-item
-                // try block.
-                foreach (XmlElement item in element.ChildNodes)
+                // Only element children are parsed. Comment and text children are skipped.
+                foreach (XmlElement item in element.ChildNodes.OfType<XmlElement>())
                 {
                     // Each child element is parsed in its own try block, so a malformed value such
                     // as an unparsable bool or time only loses that field. If the lost field is

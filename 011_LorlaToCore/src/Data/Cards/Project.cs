@@ -476,9 +476,9 @@ namespace LorlaTo.Core.Data.Cards
                     foreach (XmlNode node in element.ChildNodes)
                     {
                         Zone zone;
-                        // Every child is cast to XmlElement. A comment or text child would throw
-                        // InvalidCastException here, outside the try block.
-                        if (Zone.TryParse((XmlElement)node, project, out zone))
+                        // Only element children are parsed. Comment and text children are
+                        // skipped.
+                        if (node is XmlElement && Zone.TryParse((XmlElement)node, project, out zone))
                         {
                             project.Zones.Add(zone);
                         }

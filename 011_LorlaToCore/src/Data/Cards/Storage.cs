@@ -81,7 +81,7 @@ namespace LorlaTo.Core.Data.Cards
                         {
                             // A project that fails to parse is skipped; the remaining ones are
                             // still loaded.
-                            if (Project.TryParse((XmlElement)node, storage, out var project))
+                            if (node is XmlElement child && Project.TryParse(child, storage, out var project))
                                 storage.Projects.Add(project);
                         }
                     }
