@@ -238,7 +238,7 @@ namespace LorlaTo.Core.Data.Cards
                 {
                     foreach (var node in element.ChildNodes)
                     {
-                        if (Snapshot.TryParse((XmlElement)node, zone, out var snapshot))
+                        if (node is XmlElement child && Snapshot.TryParse(child, zone, out var snapshot))
                             zone.Snapshots.Add(snapshot);
                     }
                 }
