@@ -204,7 +204,7 @@ namespace LorlaTo.Core.Data.DataParserFormat
 							DateTime creation = (DateTime)record.Value;
 							// The escaped colons stay literal, whatever time separator the current
 							// culture uses.
-							element.SetAttribute(record.Key, creation.ToString(@"dd.MM.yyyy HH\:mm\:ss"));
+							element.SetAttribute(record.Key, creation.ToString(@"dd.MM.yyyy HH\:mm\:ss", CultureInfo.InvariantCulture));
 							continue;
 						}
 						break;
