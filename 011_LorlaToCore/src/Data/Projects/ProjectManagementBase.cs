@@ -119,10 +119,13 @@ namespace LorlaTo.Core.Data.Projects
                     RaisePropertyChangedEvent(nameof(AutosavingTimeInterval));
 
                     /// m_AutosavingTimer.Interval can't be zero, so a zero interval disables the timer instead
-                    m_AutosavingTimer.Interval = Math.Max(1, m_AutosavingTimeInterval.TotalMilliseconds);
-                    // One millisecond is the sentinel for a zero interval, so a request for
-                    // exactly 1 ms also leaves the timer disabled.
-                    m_AutosavingTimer.Enabled = m_AutosavingTimer.Interval != 1;
+                    if (m_AutosavingTimer != null)
+                    {
+                        m_AutosavingTimer.Interval = Math.Max(1, m_AutosavingTimeInterval.TotalMilliseconds);
+                        // One millisecond is the sentinel for a zero interval, so a request for
+                        // exactly 1 ms also leaves the timer disabled.
+                        m_AutosavingTimer.Enabled = m_AutosavingTimer.Interval != 1;
+                    }
                 }
             }
         }
