@@ -205,10 +205,9 @@ namespace LorlaTo.Core.Data.Scan.Raw
           // read.
           if (bytes[t++] == id)
           {
-            // BinaryWriter.Write(int) writes 4 little-endian bytes, so the id and FRAG_MAX_LEN
-            // each take 4 bytes in the header, not 1.
-            writer.Write(id);
-            writer.Write(FRAG_MAX_LEN);
+            // The id and FRAG_MAX_LEN each take 1 byte in the header.
+            writer.Write((byte)id);
+            writer.Write((byte)FRAG_MAX_LEN);
             int len, extent, nextId;
             do
             {
@@ -437,10 +436,10 @@ namespace LorlaTo.Core.Data.Scan.Raw
         {
           m_IsPresent = true;
 
-          if (m_IsDisabledSubchannelBitmapPresent)
+          if (m_IsEhtOperationInfoPresent && m_IsDisabledSubchannelBitmapPresent)
           {
-            // The bitmap is read at offset 8, after the three operation info bytes; this offset is
-            // only right when operation info is also present.
+            // The bitmap is read at offset 8, after the three operation info bytes; it is only
+            // read when operation info is also present.
             m_DisabledSubchannelBitmap = element.GetBytes(DISABLED_SUBCHANNEL_BITMAP_START_INDEX, 2);
           }
           if (m_IsEhtOperationInfoPresent)
