@@ -209,11 +209,11 @@ namespace LorlaTo.Core.Data.Scan.Raw
                 int type = element[offset];
                 int size = element[offset + 1];
 
-                if ((size != 0) && (offset + size <= element.Length))
+                if ((size != 0) && (offset + 2 + size <= element.Length))
                 {
                     if (type != PER_STA_SUB_ELEMENT_ID)
                     {
-                        offset += size;
+                        offset += 2 + size;
                     }
                     else
                     {
@@ -244,7 +244,7 @@ namespace LorlaTo.Core.Data.Scan.Raw
                         }
                         else
                         {
-                            next = size;
+                            next = 2 + size;
 
                             if (!ParsePerStaSubElement(element.GetBytes(), offset, size))
                             {
