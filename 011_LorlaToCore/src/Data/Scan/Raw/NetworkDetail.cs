@@ -697,14 +697,13 @@ namespace LorlaTo.Core.Data.Scan.Raw
                 m_MloLinkId = multiLink.LinkId;
 
                 // Try to get links from RNR element first
-                if (rnr.IsPresent)
+                if (rnr.IsPresent || multiLink.AffiliatedLinks.Count != 0)
                 {
                     // From RNR
-                    if (rnr.AffiliatedMloLinks.Count != 0)
+                    if (rnr.IsPresent && rnr.AffiliatedMloLinks.Count != 0)
                     {
                         // RNR links win over the Multi-Link element's own list. With no RNR
-                        // element the list stays empty, even if the Multi-Link element lists
-                        // links.
+                        // element the Multi-Link element's links are used.
                         m_AffiliatedMloLinks = new List<MloLink>(rnr.AffiliatedMloLinks);
                     }
                     // From MLO elements
