@@ -42,7 +42,8 @@ namespace LorlaTo.Core.Data.Scan.Raw
         public RoamingConsortium(InformationElement element)
             : this()
         {
-            if ((element != null) && (element.Id == InformationElement.ID_ROAMING_CONSORTIUM))
+            if ((element != null) && (element.Id == InformationElement.ID_ROAMING_CONSORTIUM) && (2 <= element.Length) &&
+                ((element[1] & 0x0f) + ((element[1] >> 4) & 0x0f) <= element.Length - 2))
             {
                 m_AnqpOICount = element[0];
 
@@ -90,7 +91,7 @@ namespace LorlaTo.Core.Data.Scan.Raw
                     }
                 }
             }
-            else
+            else if ((element == null) || (element.Id != InformationElement.ID_ROAMING_CONSORTIUM))
             {
                 throw new ParameterException("element", element);
             }
