@@ -97,10 +97,11 @@ namespace LorlaTo.Core.Data
 				var entries = new SortedDictionary<string, string>();
 				if (element.HasChildNodes)
 				{
-					foreach (XmlElement child in element.ChildNodes)
+					foreach (XmlNode node in element.ChildNodes)
 					{
 						if (
-							child.Name == ENTRY_TAG
+							node is XmlElement child
+							&& child.Name == ENTRY_TAG
 							&& child.HasAttribute(ID_ATTRIBUTE)
 							&& child.HasAttribute(VENDOR_NAME_ATTRIBUTE))
 						{
