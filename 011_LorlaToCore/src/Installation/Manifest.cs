@@ -67,10 +67,13 @@ namespace LorlaTo.Core.Installation
       {
         var packages = new List<Package>();
 
-        // Every child is cast to XmlElement. Any other node type here, such as a comment or text
-        // node, throws InvalidCastException instead of being skipped.
-        foreach (XmlElement child in element.ChildNodes)
+        // Only element children are considered. Any other node type here, such as a comment or
+        // text node, is skipped.
+        foreach (XmlNode node in element.ChildNodes)
         {
+          if (!(node is XmlElement child))
+            continue;
+
           // Children that are not valid packages are dropped without any notice, so one bad entry
           // does not reject the whole manifest.
           if (Package.TryParse(child, out var package))
