@@ -163,9 +163,9 @@ namespace LorlaTo.Core.Installation
         var hashCode = default(String);
         var setupParams = default(String);
 
-        // Non-element children, such as comments or text, fail the XmlElement cast and throw here,
-        // outside the try block.
-        foreach (XmlElement child in element.ChildNodes)
+        // Non-element children, such as comments or text, have names that match no case below
+        // and are ignored.
+        foreach (XmlNode child in element.ChildNodes)
         {
           // A child whose text fails to parse throws before its counter is incremented. Its slot
           // then stays at 0 and the package is rejected, unless a valid duplicate of the same
