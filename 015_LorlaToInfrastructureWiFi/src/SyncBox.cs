@@ -136,8 +136,8 @@ namespace LorlaTo.Infrastructure.WiFi
 
                 m_Lockers.Remove(key);
                 
-                // Wakes a queued caller, which rechecks its key in the loop above.
-                Monitor.Pulse(mainSyncObj);
+                // Wakes all queued callers, which recheck their keys in the loop above.
+                Monitor.PulseAll(mainSyncObj);
                 Monitor.Exit(mainSyncObj);
             }
 

@@ -142,8 +142,8 @@ namespace LorlaTo.WLAN
         // can register.
         Monitor.Exit(syncLocker);
         m_Lockers.Remove(key);
-        // Only one waiter is woken, and it re-checks its own key in the loop.
-        Monitor.Pulse(lockRoot);
+        // Every waiter is woken, and each re-checks its own key in the loop.
+        Monitor.PulseAll(lockRoot);
         Monitor.Exit(lockRoot);
       }
 
