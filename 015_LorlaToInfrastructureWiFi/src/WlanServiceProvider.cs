@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Security;
 
 using LorlaTo.Base.Entities;
 using LorlaTo.Base.Enums;
@@ -1136,9 +1137,9 @@ namespace LorlaTo.Infrastructure.WiFi
                     // The profile name is set to the SSID as well. A later ConnectBySsid wait,
                     // keyed by SSID, then matches the profile name reported in the connection
                     // notification.
-                    profileXml = profileXml.Replace("_PROFILE_NAME_", ssid);
-                    profileXml = profileXml.Replace("_SSID_", ssid);
-                    profileXml = profileXml.Replace("_PASSWORD_", password);
+                    profileXml = profileXml.Replace("_PROFILE_NAME_", SecurityElement.Escape(ssid));
+                    profileXml = profileXml.Replace("_SSID_", SecurityElement.Escape(ssid));
+                    profileXml = profileXml.Replace("_PASSWORD_", SecurityElement.Escape(password));
 
                     try
                     {
