@@ -236,7 +236,7 @@ namespace LorlaTo.ViewModels
                         ? m_RuleTool.LineLogicalValue / m_RuleTool.LinePhysicalValue
                         : (m_CalibratingMeasureType == CalibratingMeasureType.Square
                             ? Math.Sqrt(m_RuleTool.SquareLogicalValue) / Math.Sqrt(m_RuleTool.SquarePhysicalValue)
-                            : LengthTypeHelpers.ConvertLength(100.0, LengthType.Meter, m_LengthTypeCurrent));
+                            : 1.0 / LengthTypeHelpers.ConvertLength(1.0 / 100.0, LengthType.Meter, m_LengthTypeCurrent));
                     UpdateMeasure();
                 }
             }
