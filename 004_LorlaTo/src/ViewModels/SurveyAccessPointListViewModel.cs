@@ -229,11 +229,13 @@ namespace LorlaTo.ViewModels
 					var oAccessPointGroup = new AccessPointGroup(this.m_Snapshot
 						, LorlaTo.Core.Data.Helpers.GetRevisedName(DocHelper.GetDefaultUserAccessPointGroupName(), this.m_Snapshot.AccessPointGroups.Select(o => o.Name), false, null, false, 32));
 					this.m_Snapshot.AccessPointGroups.Add(oAccessPointGroup);
-					// Requires Custom grouping. Only then is the new, empty group added to the
-					// tree, so the First lookup below can find it.
+					// Only in Custom grouping is the new, empty group added to the tree, so only
+					// then does the lookup below find it to rename.
 					this.UpdateRootElement();
 					//we want to make the tile editable only after update the root element
-					this.m_RootElement.Items.First(o => o.NameViewModel.Name == oAccessPointGroup.Name).NameViewModel.IsRenameEnabled = true;
+					var oElement = this.m_RootElement.Items.FirstOrDefault(o => o.NameViewModel.Name == oAccessPointGroup.Name);
+					if (oElement != null)
+						oElement.NameViewModel.IsRenameEnabled = true;
 				});
 			}
 		}

@@ -381,12 +381,16 @@ namespace LorlaTo.ViewModels.Planning
                     UpdateRootElement();
 
                     // The new group is found by name after the rebuild. If a group with the same
-                    // name already exists, First may match that one instead.
+                    // name already exists, FirstOrDefault may match that one instead. Outside
+                    // custom grouping the new group has no tree item, so nothing is renamed.
                     var element = m_RootElement.Items
                         .Where(o => o.NameViewModel.Name == group.Name)
-                        .First();
+                        .FirstOrDefault();
 
-                    element.NameViewModel.IsRenameEnabled = true;
+                    if (element != null)
+                    {
+                        element.NameViewModel.IsRenameEnabled = true;
+                    }
                 });
             }
         }

@@ -308,9 +308,13 @@ namespace LorlaTo.ViewModels.Survey
 
                     UpdateRootElement();
                     // The new group is found by name, which assumes the default name is unique
-                    // among the groups. First throws if it is not found. Rename mode is switched
-                    // on so the user can type a name right away.
-                    m_RootElement.Groups.First(o => o.NameViewModel.Name == group.Name).NameViewModel.IsRenameEnabled = true;
+                    // among the groups. Rename mode is switched on so the user can type a name
+                    // right away; outside Custom grouping the group has no tree item to rename.
+                    var groupViewModel = m_RootElement.Groups.FirstOrDefault(o => o.NameViewModel.Name == group.Name);
+                    if (groupViewModel != null)
+                    {
+                        groupViewModel.NameViewModel.IsRenameEnabled = true;
+                    }
                 }, delegate { return !m_IsDisposed; });
             }
         }
