@@ -1090,6 +1090,13 @@ namespace LorlaTo.ViewModels
 			m_Data.Model = model.Parent.Name;
 			// Only the default SSID changes; the current SSID is kept.
 			m_Data.DefaultSsid = GetDefaultSSID(model.Parent.Name, m_Data.Type);
+
+			RaisePropertyChangedEvent(nameof(ListMode));
+			RaisePropertyChangedEvent(nameof(Mode));
+			RaisePropertyChangedEvent(nameof(ListChannel));
+			RaisePropertyChangedEvent(nameof(Channel));
+			RaisePropertyChangedEvent(nameof(ListSecurity));
+			RaisePropertyChangedEvent(nameof(Security));
 		}
 	}
 }

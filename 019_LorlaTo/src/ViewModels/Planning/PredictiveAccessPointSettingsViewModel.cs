@@ -1312,6 +1312,13 @@ namespace LorlaTo.ViewModels.Planning
             m_Data.Vendor = model.Parent.Parent.Name;
             m_Data.Model = model.Parent.Name;
             m_Data.DefaultSsid = GetDefaultSSID(model.Parent.Name, m_Data.Type);
+
+            RaisePropertyChangedEvent(nameof(ListMode));
+            RaisePropertyChangedEvent(nameof(Mode));
+            RaisePropertyChangedEvent(nameof(ListChannel));
+            RaisePropertyChangedEvent(nameof(Channel));
+            RaisePropertyChangedEvent(nameof(ListSecurity));
+            RaisePropertyChangedEvent(nameof(Security));
         }
     }
 }
