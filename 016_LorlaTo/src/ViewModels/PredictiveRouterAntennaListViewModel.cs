@@ -593,9 +593,8 @@ namespace LorlaTo.ViewModels
 
         private void Antennas_Changed(object sender, NotifyingCollectionChangedEventArgs<int, Antenna> args)
         {
-            // Add changes are skipped here, so an antenna added this way gets no view model;
-            // replace and remove changes are handled.
-            if (sender is NotifyingList<Antenna> && args.Type != NotifyingCollectionChangeType.Add)
+            // Add, replace and remove changes are handled.
+            if (sender is NotifyingList<Antenna>)
             {
                 foreach (Antenna item in args.OldElements)
                 {
