@@ -308,7 +308,7 @@ namespace LorlaTo.ViewModels
 								// The collection handler is detached while imported presets are
 								// added, because adding through the data list would otherwise not
 								// match the per-item wiring done below; it is reattached after one
-								// explicit save.
+								// explicit save, or at once when nothing remains to add.
 								vendor.Models.CollectionChanged -= Models_CollectionChanged;
 
 								var names = vendor.Models.Select(o => o.Data.Name);
@@ -349,6 +349,10 @@ namespace LorlaTo.ViewModels
 											model.Select += Model_Select;
 										}
 									}
+								}
+								else
+								{
+									vendor.Models.CollectionChanged += Models_CollectionChanged;
 								}
 							}
 							else
