@@ -275,8 +275,7 @@ namespace LorlaTo.ViewModels
                                     // vendor.Data.Models, so this handler does not also save the
                                     // file and hook each new item. It is reattached once the batch
                                     // is saved, and the hooks are then set by the loop below. When
-                                    // every imported preset is dropped it stays detached, so later
-                                    // adds and removes on this vendor are no longer saved.
+                                    // every imported preset is dropped it is reattached at once.
                                     vendor.Models.CollectionChanged -= Models_CollectionChanged;
                                     // Lazy query, so it sees the vendor's names as they are when
                                     // GetRevisedName reads them, before the new presets are added.
@@ -326,6 +325,10 @@ namespace LorlaTo.ViewModels
                                                 model.Select += Model_Select;
                                             }
                                         }
+                                    }
+                                    else
+                                    {
+                                        vendor.Models.CollectionChanged += Models_CollectionChanged;
                                     }
                                 }
                             }
