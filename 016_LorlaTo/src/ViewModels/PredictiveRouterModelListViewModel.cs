@@ -276,6 +276,7 @@ namespace LorlaTo.ViewModels
                             m_Vendors.Any((o => o.Data == m_ModelCurrent.Data.Parent)))
                         {
                             VendorCurrent = m_Vendors.FirstOrDefault(o => o.Data == m_ModelCurrent.Data.Parent);
+                            m_ModelCurrent = value;
                         }
                     }
 
@@ -538,7 +539,7 @@ namespace LorlaTo.ViewModels
             // The fields are assigned directly, so construction raises no change events and saves
             // nothing.
             m_VendorCurrent = MyFilteredVendors.FirstOrDefault();
-            m_ModelCurrent = MyFilteredModels.FirstOrDefault();
+            m_ModelCurrent = MyFilteredModels?.FirstOrDefault();
         }
 
         /// <summary>
