@@ -354,8 +354,8 @@ namespace LorlaTo.ViewModels
                     if (m_IsDisposed) throw new ObjectDisposedException("Object was disposed.");
 
                     // Band types other than these three radio bands are ignored by this command.
-                    if ((type == BandType.Radio_2400_MHz) || (type == BandType.Radio_5000_MHz) || 
-                        (type == BandType.Radio_6000_MHz))
+                    if ((m_Model is not null) && ((type == BandType.Radio_2400_MHz) || (type == BandType.Radio_5000_MHz) || 
+                        (type == BandType.Radio_6000_MHz)))
                     {
                       bool isAddingBandDone = false;
                       // Changing the band count of a non-custom model requires the user to confirm
@@ -592,9 +592,9 @@ namespace LorlaTo.ViewModels
           }
 
           // View-models are moved in place rather than re-added, so the observable collection
-          // keeps its items and bindings; this relies on both lists having the same length.
+          // keeps its items and bindings.
           var accessPointVMs = m_AccessPoints.OrderBy(o => o.Data.Id).OrderBy(o => o.Data.Type).ToList();
-          for (int i = 0; i < bands.Count; i++)
+          for (int i = 0; i < accessPointVMs.Count; i++)
           {
             m_AccessPoints.Move(m_AccessPoints.IndexOf(accessPointVMs[i]), i);
           }
