@@ -555,13 +555,18 @@ public class PredictiveViewModel : MainPageViewModel
                     project.Prototype.Zones.Remove(m_CalibratingViewModel.Data);
                 }
                 CancellationTokenSource cts = new CancellationTokenSource();
-                LorlaTo.Root.Default.Router.OpenWaitWindow(Strings.Doc.Wait_Caption_Default, string.Format(Strings.Doc.Wait_Text_SavingProjectFormat, project.Prototype.Name), string.Empty, buttonCancelIsVisible: true, cts, delegate
+                WaitResult waitResult = LorlaTo.Root.Default.Router.OpenWaitWindow(Strings.Doc.Wait_Caption_Default, string.Format(Strings.Doc.Wait_Text_SavingProjectFormat, project.Prototype.Name), string.Empty, buttonCancelIsVisible: true, cts, delegate
                 {
                     m_ProjectManagement.ExportProject(project.Prototype, text2, cts.Token);
                 });
                 // Cancelling the wait window counts as a failed save.
                 if (cts.IsCancellationRequested)
                 {
+                    result = false;
+                }
+                else if (waitResult.IsOperationFailed)
+                {
+                    LorlaTo.Root.Default.Router.OpenDgBox(DgBox.GetSaveProjectErrorViewModel());
                     result = false;
                 }
                 else if (!prompt)
@@ -1073,7 +1078,17 @@ public class PredictiveViewModel : MainPageViewModel
             LorlaTo.Root.Default.Debug.Log(ImportanceType.Warning, $"Failed downloading: {nameFile}. Reason: {ex}");
             return;
         }
-        if (parametersVersion == PredictiveConfiguration.ParametersProvider.GetVersionFile(array))
+        Version downloadedVersion;
+        try
+        {
+            downloadedVersion = PredictiveConfiguration.ParametersProvider.GetVersionFile(array);
+        }
+        catch (Exception ex3)
+        {
+            LorlaTo.Root.Default.Debug.Log(ImportanceType.Warning, ex3);
+            return;
+        }
+        if (parametersVersion == downloadedVersion)
         {
             if (!Directory.Exists(specialDirectoryPath))
             {
