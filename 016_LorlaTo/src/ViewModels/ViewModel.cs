@@ -71,8 +71,8 @@ public enum MapPanelType
 
 public enum ZoneStepType
 {
-    Wizard,
-    Calibrating,
+    Wizard = 0x03,
+    Calibrating = 0x04,
     Layout = 0x00,
     Snapshot = 0x01,
     Heatmap = 0x02
