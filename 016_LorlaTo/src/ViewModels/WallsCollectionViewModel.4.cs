@@ -171,7 +171,7 @@ namespace LorlaTo.ViewModels
 							checkInsertionPoint = Point.Default;
 							break;
 					}
-					if (separationPoints.LastOrDefault().Key != checkInsertionPoint)
+					if (!separationPoints.ContainsKey(checkInsertionPoint))
 					{
 						separationPoints.Add(checkInsertionPoint, (mainJoints, removedJoints));
 					}
