@@ -207,7 +207,7 @@ namespace LorlaTo.ViewModels
                 {
                     oldJoint.Add(separation, 2);
                 }
-                action = new ZoneActionDescription(ZoneActionType.UpdateWallsJoint, (newEndJoints, oldJoint));
+                action = new ZoneActionDescription(ZoneActionType.UpdateWallsJoint, (oldJoint, newEndJoints));
                 actions.Add(action);
             }
             return actions;
