@@ -233,6 +233,7 @@ namespace LorlaTo.Views.Controls {
                 if (childElement != null) {
                     MapViewAccessPointElement newElement = new MapViewAccessPointElement(childElement, childElement.Id);
                     m_AccessPointElements.Add(newElement);
+                    newElement.Invalidated += Element_Invalidated;
                 }
             }
 
