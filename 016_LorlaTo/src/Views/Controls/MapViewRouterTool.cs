@@ -643,7 +643,7 @@ namespace LorlaTo.Views.Controls
                               .Select(el => MathShape.GetRoundPoint(((MapViewRouterElement)el).PointCenterCur, 3))
                               .ToList();
       Point move;
-      if (routers.Contains(point))
+      if (m_StepGrid != 0 && routers.Contains(point))
       {
         move = point;
         var xMax = point.X;
