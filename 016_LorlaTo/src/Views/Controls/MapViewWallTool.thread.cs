@@ -714,11 +714,11 @@ namespace LorlaTo.Views.Controls
             var offset1 = p1 - p11;
             var offset2 = p2 - p12;
             // The first projection is used when its foot lies on the target side, or when the
-            // shifted checked side covers that foot, i.e. the two segments overlap along their
-            // length. Otherwise the second end is tried. With no overlap there is no offset, so
-            // faces that are parallel but disjoint never attract.
-            var result = MathShape.IsContainsLinePoint(p21, p22, p1) || MathShape.IsContainsLinePoint(p11 + offset1, p12 + offset1, p1) ? offset1 :
-                MathShape.IsContainsLinePoint(p21, p22, p2) || MathShape.IsContainsLinePoint(p11 + offset2, p12 + offset2, p2) ? offset2 :
+            // shifted checked side covers an end of the target side, i.e. the two segments overlap
+            // along their length. Otherwise the second end is tried. With no overlap there is no
+            // offset, so faces that are parallel but disjoint never attract.
+            var result = MathShape.IsContainsLinePoint(p21, p22, p1) || MathShape.IsContainsLinePoint(p11 + offset1, p12 + offset1, p21) ? offset1 :
+                MathShape.IsContainsLinePoint(p21, p22, p2) || MathShape.IsContainsLinePoint(p11 + offset2, p12 + offset2, p22) ? offset2 :
                 (Vector?)null;
             offset = result.GetValueOrDefault();
             return result.HasValue;
