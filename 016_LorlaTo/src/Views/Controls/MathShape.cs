@@ -338,6 +338,7 @@ namespace LorlaTo.Controls
                 lineEnd = new Point(lineEnd.Y, lineEnd.X);
                 resValue = IsIntersectionLineAndArc(
                     circlePos, circleRad, lineStart, lineEnd, out intersection1, out intersection2);
+                lineStart = new Point(lineStart.Y, lineStart.X);
                 if (resValue)
                 {
                     intersection1 = new Point(intersection1.Y, intersection1.X);
@@ -441,7 +442,7 @@ namespace LorlaTo.Controls
             bool chekIn2 = IsContainsLinePoint(p1, p2, intersection2);
 
             if (chekIn1 & chekIn2)
-                intersection = LengthLine(intersection1, p1) < LengthLine(intersection2, p2) ? intersection1 : intersection2;
+                intersection = LengthLine(intersection1, p1) < LengthLine(intersection2, p1) ? intersection1 : intersection2;
             else if (chekIn1)
                 intersection = intersection1;
             else if (chekIn2)
@@ -458,7 +459,7 @@ namespace LorlaTo.Controls
             bool chekIn2 = IsContainsLinePoint(p1, p2, intersection2);
 
             if (chekIn1 & chekIn2)
-                intersection = LengthLine(intersection1, p1) < LengthLine(intersection2, p2) ? intersection1 : intersection2;
+                intersection = LengthLine(intersection1, p1) < LengthLine(intersection2, p1) ? intersection1 : intersection2;
             else if (chekIn1)
                 intersection = intersection1;
             else if (chekIn2)
@@ -552,7 +553,7 @@ namespace LorlaTo.Controls
 
         /// <summary> Лежат ли три точки на одной прямой. </summary>
         public static bool ArePointsCollinear(Point point1, Point point2, Point point3) => Math.Round(point1.X, 3) == Math.Round(point2.X, 3)
-             || Math.Round(point2.X, 3) == Math.Round(point3.X, 3)
+             && Math.Round(point2.X, 3) == Math.Round(point3.X, 3)
              ? true
              : Math.Abs((point2.Y - point1.Y) / (point2.X - point1.X) - (point3.Y - point2.Y) / (point3.X - point2.X)) < 0.001;
 
