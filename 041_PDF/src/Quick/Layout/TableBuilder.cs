@@ -2,6 +2,7 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PDF.Quick.Layout
 {
@@ -93,12 +94,8 @@ namespace PDF.Quick.Layout
                 throw new ArgumentException(Errors.EMPTY_COLLECTION_ERROR, nameof(columns));
             }
 
-            // Widths are copied before the null checks below, so a null column throws here.
-            float[] widths = new float[columns.Length];
-            for (int index = 0; index < widths.Length; ++index)
-            {
-                widths[index] = columns[index].Width;
-            }
+            // A null column adds no cells below, so it takes no width slot either.
+            float[] widths = columns.Where(c => c != null).Select(c => c.Width).ToArray();
 
             PdfPTable table = new PdfPTable(widths);
             table.HorizontalAlignment = Element.ALIGN_JUSTIFIED;

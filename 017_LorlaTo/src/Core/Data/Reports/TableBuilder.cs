@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using ITextSharp.text;
 using ITextSharp.text.pdf;
@@ -96,11 +97,9 @@ namespace LorlaTo.Core.Data.Reports
             if (writer == null)
                 throw new ParameterException(nameof(writer), writer, null);
 
-            // A null column still reserves its width slot, so widths keep their positions even
-            // though that column adds no cells.
-            var widths = new float[columns.Length];
-            for (var i = 0; i < widths.Length; i++)
-                widths[i] = columns[i].Width;
+            // A null column takes no width slot, as it adds no cells, so each row fills the
+            // table's columns exactly.
+            var widths = columns.Where(c => c != null).Select(c => c.Width).ToArray();
 
             var table = new PdfPTable(widths);
             table.HorizontalAlignment = Element.ALIGN_JUSTIFIED;
@@ -110,7 +109,7 @@ namespace LorlaTo.Core.Data.Reports
             // ctr tracks the column position, including null columns, so it can index
             // centeredColumns and pick the first-column indent.
             var ctr = 0;
-            var centeredColumns = new bool[widths.Length];
+            var centeredColumns = new bool[columns.Length];
 
             foreach (var c in columns)
             {

@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using PDF.Advanced.Layout;
@@ -74,13 +75,11 @@ namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 		public static PdfPTable GetDataTable<T>(IEnumerable<T> source, Column<T>[] columns, PdfWriter writer)
 		{
 			if (source == null) throw new Core.Exceptions.ParameterException(nameof(source), source);
-			// The widths come from every slot, but null definitions are skipped when cells are
-			// added. A null column therefore leaves rows short by one cell.
 			if (columns == null || columns.Length == 0) throw new Core.Exceptions.ParameterException(nameof(columns), columns);
 			if (writer == null) throw new Core.Exceptions.ParameterException(nameof(writer), writer);
 
-			var widths = new float[columns.Length];
-			for (int k = 0; k < widths.Length; k++) widths[k] = columns[k].Width;
+			// Null definitions add no cells, so they take no width slot either.
+			var widths = columns.Where(c => c != null).Select(c => c.Width).ToArray();
 
 			var table = new PdfPTable(widths);
 			table.HorizontalAlignment = Element.ALIGN_JUSTIFIED;

@@ -1,6 +1,7 @@
 namespace LorlaTo.Survey.Export.PDF.Quick.Layout {
   using System;
   using System.Collections.Generic;
+  using System.Linq;
   using Core.Exceptions;
   using iTextSharp.text;
   using iTextSharp.text.pdf;
@@ -60,15 +61,11 @@ namespace LorlaTo.Survey.Export.PDF.Quick.Layout {
         throw new ParameterException(nameof(columns), columns);
       }
 
-      float[] widths = new float[columns.Length];
-      for (int i = 0; i < widths.Length; ++i) {
-        widths[i] = columns[i].Width;
-      }
+      float[] widths = columns.Where(c => c != null).Select(c => c.Width).ToArray();
       // HeaderRows = 1 makes the caption row repeat when the table continues onto another page.
       PdfPTable table = new PdfPTable(widths) { HorizontalAlignment = Element.ALIGN_JUSTIFIED, HeaderRows = 1, WidthPercentage = 100f, SpacingBefore = 36 };
       for (int i = 0; i < columns.Length; ++i) {
-        // A null column is skipped in both the header and the data rows, which leaves the table
-        // short of cells.
+        // A null column is skipped in both the header and the data rows, as in the widths.
         if (columns[i] != null) {
           PdfPCell cell = new PdfPCell { Border = Rectangle.TOP_BORDER | Rectangle.BOTTOM_BORDER, BorderColor = Colors.Lime, BackgroundColor = Colors.LightGray };
           // Only the outer cells carry side borders, so each row shows as a single box.
