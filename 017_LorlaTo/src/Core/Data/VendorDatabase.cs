@@ -148,8 +148,8 @@ namespace LorlaTo.Core.Data
 				var entries = new SortedDictionary<string, string>();
 
 				if ( element.HasChildNodes )
-					foreach ( XmlElement child in element.ChildNodes )
-						if ( child.Name == ENTRY_TAG && child.HasAttribute( ID_ATTRIBUTE ) && child.HasAttribute( VENDOR_NAME_ATTRIBUTE ) )
+					foreach ( XmlNode node in element.ChildNodes )
+						if ( node is XmlElement child && child.Name == ENTRY_TAG && child.HasAttribute( ID_ATTRIBUTE ) && child.HasAttribute( VENDOR_NAME_ATTRIBUTE ) )
 						{
 							var id = child.GetAttribute( ID_ATTRIBUTE );
 							var name = child.GetAttribute( VENDOR_NAME_ATTRIBUTE );
