@@ -139,7 +139,7 @@ namespace PDFiumSharp
     /// <summary>
     /// A 32-bit BGRA bitmap held in memory, filled white when created so the page shows on white.
     /// </summary>
-    public sealed class PDFiumBitmap
+    public sealed class PDFiumBitmap : IDisposable
     {
         public PDFiumBitmap(int width, int height, bool hasAlpha)
         {
@@ -186,6 +186,13 @@ namespace PDFiumSharp
             writer.Write(0);
             writer.Write(Scan0);
             writer.Flush();
+        }
+
+        /// <summary>
+        /// The pixels are managed memory here: nothing is left to free.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 }

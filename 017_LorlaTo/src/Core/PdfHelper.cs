@@ -43,7 +43,7 @@ namespace LorlaTo.Core
                         renderingF = renderingF / Math.Max(page.Width / renderingMaxSideLength, page.Height / renderingMaxSideLength);
                     }
 
-                    var renderingBitmap = new PDFiumBitmap((int)(renderingF * page.Width), (int)(renderingF * page.Height), true);
+                    using var renderingBitmap = new PDFiumBitmap((int)(renderingF * page.Width), (int)(renderingF * page.Height), true);
                     page.Render(renderingBitmap, PageOrientations.Normal, RenderingFlags.None);
                     using (var stream = new MemoryStream())
                     {
