@@ -1131,9 +1131,8 @@ namespace LorlaTo.Reports
         /// <returns>Duration string</returns>
         static string FormatDuration(TimeSpan time)
         {
-            // Only the Hours component is used, so days are not shown. For example, 1 day 2 h
-            // shows as "2 h".
-            string h = (time.Hours != 0) ? string.Format("{0} {1}", time.Hours, Doc.App_HoursTiny) : string.Empty;
+            // Whole days are counted into the hours. For example, 1 day 2 h shows as "26 h".
+            string h = ((int)time.TotalHours != 0) ? string.Format("{0} {1}", (int)time.TotalHours, Doc.App_HoursTiny) : string.Empty;
             // A zero minutes component is shown as "1 min", so spans under a minute never show as
             // 0. It also applies on whole hours: 2:00:30 gives "2 h 1 min".
             string m = (time.Minutes != 0) ? string.Format("{0} {1}", time.Minutes, Doc.App_MinutesShort) : "1 " + Doc.App_MinutesShort;

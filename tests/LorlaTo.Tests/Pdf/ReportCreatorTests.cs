@@ -87,6 +87,27 @@ namespace LorlaTo.Tests.Pdf
         }
 
         [Fact]
+        public void WritesASnapshotDurationOfMoreThanADayInWholeHours()
+        {
+            var project = new Project { Name = "Warehouse", AppName = "LorlaTo" };
+            var zones = new Building(project) { IsPseudo = true };
+            var zone = new Zone(zones) { Name = "Hall", MapWidth = 40, MapHeight = 25, MapUnits = "m" };
+            var begin = new DateTime(2024, 3, 1, 8, 0, 0, DateTimeKind.Utc);
+            var snapshot = new Snapshot(zone) { Name = "Long pass", BeginTime = begin, EndTime = begin + new TimeSpan(1, 2, 5, 0) };
+            var heatmap = new Heatmap(snapshot) { Name = "Signal level" };
+            AddNetworks(heatmap, "corp");
+            snapshot.Add(heatmap);
+            zone.Add(snapshot);
+            zones.Add(zone);
+            project.OtherZonesGrouped = zones;
+
+            var pdf = s_Creator.CreateAdvancedReport(project, new AdvancedReportOptions(ReportType.Survey), CancellationToken.None);
+
+            // 1 day 2 h 5 min
+            Assert.Contains($"26 {LorlaTo.Resources.Strings.Doc.HoursTiny} 5 {LorlaTo.Resources.Strings.Doc.MinutesShort}", Text(pdf));
+        }
+
+        [Fact]
         public void WritesAQuickReport()
         {
             var heatmap = new SingleHeatmap { ProjectName = "Head office", ZoneName = "Ground floor", SnapshotName = "Morning pass", Name = "Signal level" };

@@ -1567,13 +1567,13 @@ namespace LorlaTo.Models.Reports
 		}
 
 		/// <summary>
-		/// Only the hours and minutes parts are used: days and seconds are dropped, and a zero
-		/// minute count is shown as 1 minute. Example: 2 h 0 min gives "2 h 1 min", and 45 s gives
-		/// "1 min".
+		/// Only hours and minutes are shown: whole days count into the hours, seconds are dropped,
+		/// and a zero minute count is shown as 1 minute. Example: 2 h 0 min gives "2 h 1 min", 1 day
+		/// 2 h gives "26 h 1 min", and 45 s gives "1 min".
 		/// </summary>
 		private string FormatDuration(TimeSpan time)
 		{
-			var hours = time.Hours != 0 ? $"{time.Hours} {Doc.HoursTiny}" : string.Empty;
+			var hours = (int)time.TotalHours != 0 ? $"{(int)time.TotalHours} {Doc.HoursTiny}" : string.Empty;
 			var minutes = time.Minutes != 0 ? $"{time.Minutes} {Doc.MinutesShort}" : $"1 {Doc.MinutesShort}";
 			var delimiter = hours != string.Empty && minutes != string.Empty ? " " : string.Empty;
 			return $"{hours}{delimiter}{minutes}";

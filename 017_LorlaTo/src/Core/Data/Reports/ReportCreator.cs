@@ -1276,13 +1276,13 @@ namespace LorlaTo.Core.Data.Reports
         private static string FormatTime(DateTime date) { return string.Format("{0} {1:T}", Doc.App_At, date.ToLocalTime()); }
 
         /// <summary>
-        /// Days are dropped and seconds are ignored. A zero minute count is shown as "1", so the
-        /// duration is never blank. For example, 2 hours and 0 minutes shows as "2 h 1 min", and 90
-        /// seconds shows as "1 min".
+        /// Days count into the hours and seconds are ignored. A zero minute count is shown as "1",
+        /// so the duration is never blank. For example, 2 hours and 0 minutes shows as "2 h 1 min",
+        /// and 90 seconds shows as "1 min".
         /// </summary>
         private static string FormatDuration(TimeSpan time)
         {
-            string hours = time.Hours != 0 ? string.Format("{0} {1}", time.Hours, Doc.App_HoursTiny) : string.Empty;
+            string hours = (int)time.TotalHours != 0 ? string.Format("{0} {1}", (int)time.TotalHours, Doc.App_HoursTiny) : string.Empty;
 
             string minutes = time.Minutes != 0 ? string.Format("{0} {1}", time.Minutes, Doc.App_MinutesShort) : "1 " + Doc.App_MinutesShort;
 
