@@ -193,7 +193,7 @@ public class AppFilterExplorer : ViewModel
         m_RuleCurrent.PropertyChanged += RuleCurrent_PropertyChanged;
 
         // A missing settings collection is created empty; otherwise each stored line is parsed and
-        // lines that do not match the format are skipped.
+        // lines that do not match the format are dropped from the settings.
         var settings = AppSettings.Default.Filters;
         if (settings is null)
         {
@@ -201,10 +201,11 @@ public class AppFilterExplorer : ViewModel
         }
         else
         {
-            foreach (var line in settings)
+            for (var i = 0; i < settings.Count; i++)
             {
-                var rule = ConvertFrom(line, definer);
+                var rule = ConvertFrom(settings[i] ?? string.Empty, definer);
                 if (rule is not null) m_Rules.Add(rule);
+                else settings.RemoveAt(i--);
             }
         }
     }

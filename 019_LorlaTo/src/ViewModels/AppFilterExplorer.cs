@@ -45,13 +45,15 @@ namespace LorlaTo.ViewModels
         AppSettings.Default.Filters = new StringCollection();
       else
       {
-        foreach (var content in filters)
+        for (var i = 0; i < filters.Count; i++)
         {
-          // Strings that do not match the format are skipped, and their rules do not appear in the
-          // list.
-          var rule = ConvertFrom(content, definer);
+          // Strings that do not match the format are dropped from Filters, so the rules stay index
+          // for index with it.
+          var rule = ConvertFrom(filters[i] ?? string.Empty, definer);
           if (rule != null)
             this.m_Rules.Add(rule);
+          else
+            filters.RemoveAt(i--);
         }
       }
     }
