@@ -228,11 +228,10 @@ namespace LorlaTo.ViewModels
 
                         // Maps Current into the fraction 0..1 of the Begin..End range, clamped at
                         // both ends. Example: Begin -90, End -30, Current -45 gives 45 / 60 =
-                        // 0.75. This reads m_GradientColorPicker, which is assigned only for
-                        // Throughput and SignalToInterferenceRatio, so Current should only be set
-                        // in those modes.
-                        CurrentValueColor = m_GradientColorPicker.GetColorForPercentage(Math.Max(0.0,
-                            Math.Min((m_Current.Value - m_Begin) / (m_End - m_Begin), 1.0)));
+                        // 0.75. m_GradientColorPicker is assigned only for Throughput and
+                        // SignalToInterferenceRatio; in other modes the colour stays black.
+                        CurrentValueColor = m_GradientColorPicker != null ? m_GradientColorPicker.GetColorForPercentage(Math.Max(0.0,
+                            Math.Min((m_Current.Value - m_Begin) / (m_End - m_Begin), 1.0))) : Colors.Black;
                         IsCurrentValueVisible = true;
                     }
                     else

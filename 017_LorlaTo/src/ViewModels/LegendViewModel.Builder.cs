@@ -151,9 +151,8 @@ namespace LorlaTo.ViewModels
                 {
                     m_Current = value;
                     RaisePropertyChangedEvent("Current");
-                    // Assumes a gradient picker exists, which UpdateGradientColorPicker only
-                    // creates for range visualizations; a non-null value on a segment-based type
-                    // would dereference null.
+                    // UpdateGradientColorPicker only creates a gradient picker for range
+                    // visualizations; on a segment-based type the color stays black.
                     if (m_Current.HasValue)
                     {
                         CurrentValue = Core.Data.AccessPointParameters.GetFormattedParameterValue(VisualizationTypeHelpers.GetParameterType(GetVisualizationTypeCurrent(AppSettings.Default, m_Appearance)), m_Current.Value, true);
@@ -161,7 +160,7 @@ namespace LorlaTo.ViewModels
                         // Maps the value to a 0..1 fraction of the Begin..End range and clamps it.
                         // Example: Begin -90, End -30, Current -50 gives 40/60 = 0.667; Current
                         // -20 gives 1.17, clamped to 1.0.
-                        CurrentValueColor = m_GradientColorPicker.GetColorForPercentage(Math.Max(0.0, Math.Min((m_Current.Value - m_Begin) / (m_End - m_Begin), 1.0)));
+                        CurrentValueColor = m_GradientColorPicker != null ? m_GradientColorPicker.GetColorForPercentage(Math.Max(0.0, Math.Min((m_Current.Value - m_Begin) / (m_End - m_Begin), 1.0))) : Colors.Black;
                     }
                     else
                     {
