@@ -1059,12 +1059,16 @@ namespace LorlaTo.ViewModels
                 var work = new ProjectManagementBase.UpdateProjectDelegate(m_ProjectManagement.UpdateProject);
                 var update = new UpdatingPart(element.Prototype.Name, new UpdatingInfo(element.Name, element.Prototype.Description, now, Guid.NewGuid()));
                 var wait = Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, String.Format(Doc.Wait_Text_SavingProjectFormat, element.Name), String.Empty, true, cts, work, element.Prototype.FilePath, element.Prototype.FilePath, update, null, null, cts.Token);
-                // The renamed card is rebuilt from the element's new name and the current time,
-                // then passed to UpdateExplorerElement to replace the old one.
-                var card = element.Prototype.Duplicate(null);
-                card.Name = element.Name;
-                card.ChangingTime = now;
-                UpdateExplorerElement(card);
+                // After a successful, uncancelled update the renamed card is rebuilt from the
+                // element's new name and the current time, then passed to UpdateExplorerElement
+                // to replace the old one.
+                if (!wait.IsOperationFailed && !wait.IsOperationCancelled)
+                {
+                    var card = element.Prototype.Duplicate(null);
+                    card.Name = element.Name;
+                    card.ChangingTime = now;
+                    UpdateExplorerElement(card);
+                }
             }
         }
 
