@@ -26,9 +26,9 @@ namespace LorlaTo.ViewModels
 
         public string Duration
         {
-            // Custom TimeSpan format with escaped colons. The hh field excludes whole days, so a
-            // duration of one day or more loses its day part.
-            get { return m_Card.Duration.ToString("hh\\:mm\\:ss"); }
+            // Custom TimeSpan format with escaped colons; the hours are total hours, so whole
+            // days count into them.
+            get { return ((long)m_Card.Duration.TotalHours).ToString("00") + m_Card.Duration.ToString("\\:mm\\:ss"); }
         }
 
         public string DataPointCount

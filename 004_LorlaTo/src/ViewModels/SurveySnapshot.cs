@@ -187,8 +187,8 @@ namespace LorlaTo.ViewModels
         {
             get
             {
-                // Days are not part of this format, so a 25-hour duration shows as 01:00:00.
-                return m_Prototype.Duration.ToString(@"hh\:mm\:ss");
+                // Whole days count into the hours, so a 25-hour duration shows as 25:00:00.
+                return ((long)m_Prototype.Duration.TotalHours).ToString("00") + m_Prototype.Duration.ToString(@"\:mm\:ss");
             }
         }
 

@@ -508,10 +508,11 @@ namespace LorlaTo.ViewModels
             get
             {
                 if (m_IsDisposed) return string.Empty;
-                // The hh specifier shows only the hours part, without whole days. A recording of 1
-                // day 2 h 5 min 3 s shows as "02:05:03". Custom TimeSpan formats also print no
-                // sign, so an end before the begin shows the size of the gap.
-                return (m_EndTime - m_BeginTime).ToString(@"hh\:mm\:ss");
+                // The hours are total hours, so whole days count in. A recording of 1 day 2 h
+                // 5 min 3 s shows as "26:05:03". No sign is printed, so an end before the begin
+                // shows the size of the gap.
+                var duration = (m_EndTime - m_BeginTime).Duration();
+                return ((long)duration.TotalHours).ToString("00") + duration.ToString(@"\:mm\:ss");
             }
         }
 

@@ -368,7 +368,7 @@ namespace LorlaTo.ViewModels
         {
             get
             {
-                return (!m_IsDisposed ? BeginTime.ToLocalTime().ToString("g") : String.Empty);
+                return ((!m_IsDisposed && m_SnapshotDetailsViewModels.Count > 0) ? BeginTime.ToLocalTime().ToString("g") : String.Empty);
             }
         }
 
@@ -395,7 +395,7 @@ namespace LorlaTo.ViewModels
         {
             get
             {
-                return (!m_IsDisposed ? EndTime.ToLocalTime().ToString("g") : String.Empty);
+                return ((!m_IsDisposed && m_SnapshotDetailsViewModels.Count > 0) ? EndTime.ToLocalTime().ToString("g") : String.Empty);
             }
         }
         
@@ -409,9 +409,11 @@ namespace LorlaTo.ViewModels
         {
             get
             {
-                // The custom format prints only the hours component of the TimeSpan, 0 to 23. A
-                // span of 1 day 2:30:00 prints as "02:30:00".
-                return (!m_IsDisposed ? (EndTime - BeginTime).ToString(@"hh\:mm\:ss") : String.Empty);
+                // The hours are the total hours of the TimeSpan, so whole days are included. A
+                // span of 1 day 2:30:00 prints as "26:30:00".
+                if (m_IsDisposed || m_SnapshotDetailsViewModels.Count == 0) { return String.Empty; }
+                TimeSpan duration = EndTime - BeginTime;
+                return ((Int64)duration.TotalHours).ToString("00") + duration.ToString(@"\:mm\:ss");
             }
         }
         

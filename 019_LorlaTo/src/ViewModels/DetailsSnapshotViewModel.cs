@@ -383,10 +383,15 @@ namespace LorlaTo.ViewModels
         /// </summary>
         public string DurationInfo
         {
-            // The "hh" format drops whole days: a 26‑hour span prints as "02:00:00". Begin
-            // 10:00:00 and end 11:30:15 give "01:30:15". Planning snapshots use default times for
-            // both ends and print "00:00:00".
-            get { return !m_IsDisposed ? (EndTime - BeginTime).ToString(@"hh\:mm\:ss") : String.Empty; }
+            // The hours are total hours, so whole days count in: a 26‑hour span prints as
+            // "26:00:00". Begin 10:00:00 and end 11:30:15 give "01:30:15". Planning snapshots use
+            // default times for both ends and print "00:00:00".
+            get
+            {
+                if (m_IsDisposed) return String.Empty;
+                var duration = EndTime - BeginTime;
+                return ((long)duration.TotalHours).ToString("00") + duration.ToString(@"\:mm\:ss");
+            }
         }
 
         /// <summary>
