@@ -323,7 +323,7 @@ namespace LorlaTo.Views.Controls
             }
             else
             {
-                size = new Size(image.Width / scale.PixelsPerInchX, image.Height / scale.PixelsPerInchY);
+                size = new Size(image.Width, image.Height);
             }
 
             // Max gives "fill" behaviour: the image covers the whole tile and the overflow is
