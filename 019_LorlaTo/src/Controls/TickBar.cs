@@ -82,7 +82,7 @@ namespace LorlaTo.Controls
 				Brush brush = (i + 1 <= fullSections * this.Percentage) ? redBrush : this.Foreground;
 				// Ticks start at x = 0 and the left padding is not added here, although it was
 				// subtracted when counting the ticks.
-				Rect rectRed = new Rect(3 * i, 0, 2, this.ActualHeight - Padding.Top - Padding.Bottom);
+				Rect rectRed = new Rect(3 * i, 0, 2, Math.Max(0, this.ActualHeight - Padding.Top - Padding.Bottom));
 				context.DrawRectangle(brush, null, rectRed);
 			}
 		}

@@ -99,7 +99,7 @@ namespace LorlaTo.Views.Controls
 
                 // Ticks start at x = 0 and y = 0 whatever the left and top padding. Padding only
                 // shortens the tick height and reduces the tick count.
-                var stroke = new Rect((3 * i), 0, 2, this.ActualHeight - this.Padding.Top - this.Padding.Bottom);
+                var stroke = new Rect((3 * i), 0, 2, System.Math.Max(0, this.ActualHeight - this.Padding.Top - this.Padding.Bottom));
 
                 context.DrawRectangle(brush, null, stroke);
             }
