@@ -107,6 +107,7 @@ namespace BaseFramework.Core.Formats.Csv
                     // after the closing character are dropped; otherwise the raw buffered text,
                     // blanks included, is the value.
                     if (value == null) value = valueBuilder.Pop();
+                    else valueBuilder.Clear();
                     // A row holding a single empty value is skipped, so blank lines, including a
                     // trailing line break, add no row. With "a,b\r\n\r\n" only one row of two
                     // values results.
@@ -138,6 +139,7 @@ namespace BaseFramework.Core.Formats.Csv
                     else
                     {
                         if (value == null) value = valueBuilder.Pop();
+                        else valueBuilder.Clear();
                         values.Add(value);
                         // Fires while adding value number col when the first row had only cols
                         // values, so an extra value is reported before the row ends.
