@@ -178,9 +178,8 @@ namespace BaseFramework.Modeling
             {
                 args = new NotifyingCollectionChangedEventArgs<int, TElement>(NotifyingCollectionChangeType.Add,
                     GetNewElements(arr, m_Elements.Count));
-                // This enumerates the original sequence a second time, so a sequence that yields
-                // different items on each pass can leave the list out of step with the event.
-                m_Elements.AddRange(elements);
+                // The same array is added, so the event matches the list.
+                m_Elements.AddRange(arr);
                 OnChanged(args);
             }
         }
@@ -212,8 +211,8 @@ namespace BaseFramework.Modeling
             {
                 args = new NotifyingCollectionChangedEventArgs<int, TElement>(NotifyingCollectionChangeType.Add,
                     GetNewElements(arr, index));
-                // The original sequence is enumerated again here, as in AddRange.
-                m_Elements.InsertRange(index, elements);
+                // The same array is inserted, as in AddRange.
+                m_Elements.InsertRange(index, arr);
                 OnChanged(args);
             }
         }
@@ -251,7 +250,7 @@ namespace BaseFramework.Modeling
                 args = new NotifyingCollectionChangedEventArgs<int, TElement>(NotifyingCollectionChangeType.Replace,
                     GetOldElements(index, count), GetNewElements(arr, index));
                 m_Elements.RemoveRange(index, count);
-                m_Elements.InsertRange(index, elements);
+                m_Elements.InsertRange(index, arr);
                 OnChanged(args);
             }
             else if (count != 0)
@@ -265,7 +264,7 @@ namespace BaseFramework.Modeling
             {
                 args = new NotifyingCollectionChangedEventArgs<int, TElement>(NotifyingCollectionChangeType.Add,
                     GetNewElements(arr, index));
-                m_Elements.InsertRange(index, elements);
+                m_Elements.InsertRange(index, arr);
                 OnChanged(args);
             }
         }
@@ -386,22 +385,29 @@ namespace BaseFramework.Modeling
             NotifyingCollectionChangedEventArgs<int, TElement> args;
             List<NotifyingElement<int, TElement>> list = new List<NotifyingElement<int, TElement>>();
             int i;
-            // Each element is looked up by its first occurrence in the list before any removal.
-            // Duplicate inputs therefore report the same index twice, and the reported indices
-            // refer to the list before the call.
-            foreach (TElement el in elements)
+            TElement[] arr = elements.ToArray();
+            bool[] taken = new bool[m_Elements.Count];
+            // Each element is looked up in the list before any removal, so the reported indices
+            // refer to the list before the call. A duplicate input reports the next matching
+            // index not yet reported.
+            foreach (TElement el in arr)
             {
                 i = m_Elements.IndexOf(el);
+                while ((i != -1) && taken[i])
+                    i = m_Elements.IndexOf(el, i + 1);
                 if (i != -1)
+                {
+                    taken[i] = true;
                     list.Add(new NotifyingElement<int, TElement>(i, el));
+                }
             }
             if (list.Count != 0)
             {
                 args = new NotifyingCollectionChangedEventArgs<int, TElement>(NotifyingCollectionChangeType.Remove,
                     list.ToArray());
-                // Removal goes one item at a time, each taking the first current match, and
-                // enumerates the input a second time.
-                foreach (TElement el in elements)
+                // Removal goes one item at a time, each taking the first current match, over the
+                // array read above.
+                foreach (TElement el in arr)
                     m_Elements.Remove(el);
                 OnChanged(args);
             }

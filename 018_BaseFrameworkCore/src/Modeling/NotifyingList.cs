@@ -206,9 +206,8 @@ namespace BaseFramework.Core.Modeling {
             if (0 < insertedElements.Length) {
                 e = new NotifyingCollectionChangedEventArgs<int, TElement>(
                     NotifyingCollectionChangeType.Add, GetNewElements(insertedElements, m_Elements.Count));
-                // This enumerates elements a second time. A sequence that yields different items
-                // on each pass would make the event differ from the list.
-                m_Elements.AddRange(elements);
+                // The same array is added, so the event matches the list.
+                m_Elements.AddRange(insertedElements);
                 OnChanged(e);
             }
         }
@@ -252,8 +251,8 @@ namespace BaseFramework.Core.Modeling {
                 // The reported indices run on from the insertion point. For example, inserting two
                 // items at 1 reports 1 and 2.
                 e = new NotifyingCollectionChangedEventArgs<int, TElement>(NotifyingCollectionChangeType.Add, GetNewElements(insertedElements, index));
-                // This enumerates elements again, like in AddRange.
-                m_Elements.InsertRange(index, elements);
+                // The same array is inserted, like in AddRange.
+                m_Elements.InsertRange(index, insertedElements);
                 OnChanged(e);
             }
         }
@@ -310,9 +309,9 @@ namespace BaseFramework.Core.Modeling {
                     NotifyingCollectionChangeType.Replace,
                     GetOldElements(index, count),
                     GetNewElements(insertedElements, index));
-                // Elements is enumerated again here, after ToArray has already read it once.
+                // The array read once by ToArray is inserted here.
                 m_Elements.RemoveRange(index, count);
-                m_Elements.InsertRange(index, elements);
+                m_Elements.InsertRange(index, insertedElements);
                 OnChanged(e);
             } else if (0 < count) {
                 e = new NotifyingCollectionChangedEventArgs<int, TElement>(
@@ -324,7 +323,7 @@ namespace BaseFramework.Core.Modeling {
                 e = new NotifyingCollectionChangedEventArgs<int, TElement>(
                     NotifyingCollectionChangeType.Add,
                     GetNewElements(insertedElements, index));
-                m_Elements.InsertRange(index, elements);
+                m_Elements.InsertRange(index, insertedElements);
                 OnChanged(e);
             }
         }
@@ -498,21 +497,27 @@ namespace BaseFramework.Core.Modeling {
             NotifyingCollectionChangedEventArgs<int, TElement> e;
             List<NotifyingElement<int, TElement>> removedElements = new List<NotifyingElement<int, TElement>>();
             int index;
+            TElement[] items = elements.ToArray();
+            bool[] taken = new bool[m_Elements.Count];
             // Each index is read from the list as it is before anything is removed, so the
-            // reported indices are positions before removal. A value given twice reports the same
-            // first index twice.
-            foreach (TElement item in elements) {
+            // reported indices are positions before removal. A value given twice reports the
+            // next matching index not yet reported.
+            foreach (TElement item in items) {
                 index = m_Elements.IndexOf(item);
+                while (index != -1 && taken[index]) {
+                    index = m_Elements.IndexOf(item, index + 1);
+                }
                 if (index != -1) {
+                    taken[index] = true;
                     removedElements.Add(new NotifyingElement<int, TElement>(index, item));
                 }
             }
             if (0 < removedElements.Count) {
                 e = new NotifyingCollectionChangedEventArgs<int, TElement>(
                     NotifyingCollectionChangeType.Remove, removedElements.ToArray());
-                // Elements is enumerated a second time here; each Remove takes out the first match
-                // still in the list.
-                foreach (TElement item in elements) {
+                // The array read once above is walked again here; each Remove takes out the first
+                // match still in the list.
+                foreach (TElement item in items) {
                     m_Elements.Remove(item);
                 }
                 OnChanged(e);

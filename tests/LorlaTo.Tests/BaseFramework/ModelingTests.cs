@@ -62,6 +62,22 @@ namespace LorlaTo.Tests.BaseFramework
         }
 
         [Fact]
+        public void NotifyingListTakesRangesReadFromItself()
+        {
+            var list = new NotifyingList<string>();
+            list.AddRange(new[] { "a", "b", "a2", "b2" });
+            var events = new List<NotifyingCollectionChangedEventArgs<int, string>>();
+            list.Changed += (s, a) => events.Add(a);
+
+            list.RemoveRange(list.Where(e => e != "b"));
+            list.RemoveRange(new[] { "b", "b" });
+
+            Assert.Equal(0, list.Count);
+            Assert.Equal(new[] { 0, 2, 3 }, events[0].OldElements.Select(e => e.Index));
+            Assert.Equal(new[] { 0 }, events[1].OldElements.Select(e => e.Index));
+        }
+
+        [Fact]
         public void NotifyingDictionaryReportsEachChange()
         {
             var dictionary = new NotifyingDictionary<string, string>();
