@@ -281,7 +281,10 @@ namespace BaseFramework.Core {
       }
       catch(ThreadInterruptedException) {
         // Reached through Dispose's Interrupt. The lock is held again at this point, so the
-        // finally block can release it.
+        // finally block can release it. Callers of Wait are released, as nothing more will run.
+        m_Cmds.Clear();
+        m_IsBusy = false;
+        Monitor.PulseAll(m_SyncRoot);
         return;
       }
       finally {

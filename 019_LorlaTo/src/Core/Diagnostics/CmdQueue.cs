@@ -171,6 +171,13 @@ namespace LorlaTo.Core.Diagnostics
             }
             catch (ThreadInterruptedException)
             {
+                // The lock is taken back if the interrupt came while waiting for it; callers of
+                // Wait are released, as nothing more will run.
+                if (!Monitor.IsEntered(this.m_SyncRoot))
+                    Monitor.Enter(this.m_SyncRoot);
+                m_Cmds.Clear();
+                m_IsBusy = false;
+                Monitor.PulseAll(this.m_SyncRoot);
                 return;
             }
             finally

@@ -155,7 +155,13 @@ namespace LorlaTo.Core.Diagnostics
 			catch (ThreadInterruptedException)
 			{
 				// Interrupt from Dispose ends the thread; it can land only while the worker is
-				// waiting or blocked on the lock.
+				// waiting or blocked on the lock. Callers of Wait are released, as nothing more will
+				// run.
+				if (!Monitor.IsEntered(m_SyncRoot))
+					Monitor.Enter(m_SyncRoot);
+				m_Cmds.Clear();
+				m_IsBusy = false;
+				Monitor.PulseAll(m_SyncRoot);
 				return;
 			}
 			finally
