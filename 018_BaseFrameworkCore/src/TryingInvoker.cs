@@ -154,8 +154,8 @@ namespace BaseFramework.Core {
             $" An error occurred while performing the operation.");
 
           // Stores the inner exception, since DynamicInvoke wraps failures of the target. For an
-          // exception thrown by the cast or the arguments this can be null.
-          exceptions.Add(ex.InnerException);
+          // exception thrown by the cast or the arguments the exception itself is stored.
+          exceptions.Add(ex.InnerException ?? ex);
 
           continue;
         }
