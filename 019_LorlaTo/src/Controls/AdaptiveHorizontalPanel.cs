@@ -83,7 +83,7 @@ namespace LorlaTo.Controls
         }
 
         /// <summary>
-        /// A child is fixed if proportional scaling would make it no wider than an equal share, or
+        /// A child is fixed if its natural width is no wider than an equal share, or if scaling makes it
         /// narrower than its MinWidth. In the MinWidth case it is re-measured at that width.
         /// </summary>
         private List<UIElement> GetFixedChildren(List<UIElement> children, Size availableSize, double totalWidth)
@@ -99,7 +99,7 @@ namespace LorlaTo.Controls
                 if (!fixedChildren.Contains(child))
                 {
                     var childWidthOnSameFactor = child.DesiredSize.Width * factor;
-                    if (childWidthOnSameFactor <= everybodyWithSameWidth)
+                    if (child.DesiredSize.Width <= everybodyWithSameWidth)
                     {
                         fixedChildren.Add(child);
                     }
