@@ -208,10 +208,9 @@ namespace LorlaTo.Controls
                               centerY + radius - maxFormattedText.Height));
 
             // There is one ring per 10 units of range, and the cast truncates. Example: 20 and -40
-            // give 6 rings. A range under 10 gives 0 rings, which makes stepGrid infinite and the
-            // grid empty.
+            // give 6 rings. A range under 10 gives 0 rings, which leaves the grid empty.
             countPolarGrid = (int)(MaxPolarValue - MinPolarValue) / 10;
-            stepGrid = radius / countPolarGrid;
+            stepGrid = radius * 10 / (MaxPolarValue - MinPolarValue);
 
             RenderPolarGrid(context, countPolarGrid, radius);
             RenderAntennaGraph(context, stepGrid);
@@ -326,7 +325,7 @@ namespace LorlaTo.Controls
         /// </summary>
         private void RenderAntennaGraph(DrawingContext context, double step)
         {
-            if (Data != null)
+            if (Data != null && Data.Length > 0)
             {
                 Point[] points = new Point[Data.Length];
                 Pen antennaGraphPen = new Pen(AntennaGraphBorderBrush, 2);
@@ -353,7 +352,7 @@ namespace LorlaTo.Controls
                 using (StreamGeometryContext geometryContext = geometry.Open())
                 {
 
-                    // An empty Data array throws here, because points[0] does not exist.
+                    // Data is never empty here, so points[0] always exists.
                     geometryContext.BeginFigure(points[0], true, true);
 
                     foreach (Point point in points)
