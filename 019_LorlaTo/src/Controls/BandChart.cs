@@ -18,16 +18,16 @@ namespace LorlaTo.Controls
 		public static readonly DependencyProperty BottomLabelsDescriptionProperty;
 
 		/// <summary>
-		/// Both properties are registered with Band24Chart as owner type, so they are declared once
-		/// for that class; AffectsRender makes any change trigger a full redraw.
+		/// Both properties are registered with BandChart as owner type, so they are declared once
+		/// for all band charts; AffectsRender makes any change trigger a full redraw.
 		/// </summary>
 		static BandChart()
 		{
 			FrameworkPropertyMetadata metadata = new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.AffectsRender);
-			TopLabelsDescriptionProperty = DependencyProperty.Register("TopLabelsDescription", typeof(string), typeof(Band24Chart), metadata);
+			TopLabelsDescriptionProperty = DependencyProperty.Register("TopLabelsDescription", typeof(string), typeof(BandChart), metadata);
 
 			metadata = new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.AffectsRender);
-			BottomLabelsDescriptionProperty = DependencyProperty.Register("BottomLabelsDescription", typeof(string), typeof(Band24Chart), metadata);
+			BottomLabelsDescriptionProperty = DependencyProperty.Register("BottomLabelsDescription", typeof(string), typeof(BandChart), metadata);
 		}
 
 		protected abstract double[] Channels { get; }
