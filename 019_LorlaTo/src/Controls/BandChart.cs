@@ -88,8 +88,8 @@ namespace LorlaTo.Controls
 
 			Size textSize = new Size(Math.Min(HORIZONTAL_LINE_HEADER_MAX_WIDTH, Math.Max(headerTest.Width, horizonalLinesTest.Width)),
 									 Math.Max(headerTest.Height, horizonalLinesTest.Height));
-			Rect viewport = new Rect(Padding.Left, Padding.Top + 2 * textSize.Height + 5 * dpi.DpiScaleY, ActualWidth - Padding.Left - 5 * dpi.DpiScaleX - textSize.Width - Padding.Right,
-									 ActualHeight - Padding.Top - 3 * textSize.Height - 10 * dpi.DpiScaleY - Padding.Bottom);
+			Rect viewport = new Rect(Padding.Left, Padding.Top + 2 * textSize.Height + 5 * dpi.DpiScaleY, Math.Max(0, ActualWidth - Padding.Left - 5 * dpi.DpiScaleX - textSize.Width - Padding.Right),
+									 Math.Max(0, ActualHeight - Padding.Top - 3 * textSize.Height - 10 * dpi.DpiScaleY - Padding.Bottom));
 
 			return viewport;
 		}

@@ -194,7 +194,7 @@ namespace LorlaTo.Controls
 		{
 			// Default plot area is the control area minus Padding; subclasses reserve room for
 			// labels.
-			return new Rect(Padding.Left, Padding.Top, ActualWidth - Padding.Left - Padding.Right, ActualHeight - Padding.Top - Padding.Bottom);
+			return new Rect(Padding.Left, Padding.Top, Math.Max(0, ActualWidth - Padding.Left - Padding.Right), Math.Max(0, ActualHeight - Padding.Top - Padding.Bottom));
 		}
 
 		/// <summary>

@@ -73,8 +73,8 @@ public class RssiChart : ChartBase
         return new Rect(
             Padding.Left,
             Padding.Top + 2 * formattedHeaderSize.Height + 5 * dpi.DpiScaleY,
-            ActualWidth - Padding.Left - 5 * dpi.DpiScaleX - formattedHeaderSize.Width - Padding.Right,
-            ActualHeight - Padding.Top - 2 * formattedHeaderSize.Height - 5 * dpi.DpiScaleY - Padding.Bottom );
+            Math.Max( 0, ActualWidth - Padding.Left - 5 * dpi.DpiScaleX - formattedHeaderSize.Width - Padding.Right ),
+            Math.Max( 0, ActualHeight - Padding.Top - 2 * formattedHeaderSize.Height - 5 * dpi.DpiScaleY - Padding.Bottom ) );
     }
 
     protected override void OnRenderGrid( DrawingContext context, Rect source, Rect destination, Transform transform, DpiScale dpi )
