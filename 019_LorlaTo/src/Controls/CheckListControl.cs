@@ -710,6 +710,7 @@ namespace LorlaTo.Controls
 			ItemCancelEventArgs args = new ItemCancelEventArgs((Item)sender, e.Cancel);
 
 			OnItemChecking(args);
+			e.Cancel = args.Cancel;
 			}
 
 		void Item_IsCheckedChanged(object sender, EventArgs e)
@@ -751,6 +752,8 @@ namespace LorlaTo.Controls
 			item.IsCheckedChanged -= Item_IsCheckedChanged;
 			item.UseCheckBoxChanged -= Item_AppearancePropertyChanged;
 			item.UseIconChanged -= Item_AppearancePropertyChanged;
+
+			MouseOverItemIndex = EMPTY_INDEX;
 
 			PerformLayout();
 		}
