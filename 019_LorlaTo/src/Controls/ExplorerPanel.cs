@@ -135,10 +135,11 @@ namespace LorlaTo.Controls {
           // on a full line.
           width = line.Width / (this.InternalChildren.Count - lineBegin);
           int lineRange = (int)Math.Floor(final.Width / width);
-          if (0 < lineRange) {
-            // A single line shorter than the width is packed to the left with no gaps. Otherwise
+          if (0 < lineCount) {
+            // A single line shorter than the width, or a line of items wider than the panel, is
+            // packed to the left with no gaps. Otherwise
             // the last line uses the smallest gap so that its columns line up with the full lines.
-            if (lineTop == 0 && lineCount < lineRange)
+            if (lineRange <= 0 || (lineTop == 0 && lineCount < lineRange))
               max = 0;
             else {
               rem = Math.Max(0, (final.Width - lineRange * width) / (2 * lineRange));
@@ -176,8 +177,8 @@ namespace LorlaTo.Controls {
           int lineCount = this.InternalChildren.Count - lineBegin;
           width = line.Height / (this.InternalChildren.Count - lineBegin);
           int lineRange = (int)Math.Floor(final.Height / width);
-          if (0 < lineRange) {
-            if (lineTop == 0 && lineCount < lineRange)
+          if (0 < lineCount) {
+            if (lineRange <= 0 || (lineTop == 0 && lineCount < lineRange))
               max = 0;
             else {
               rem = Math.Max(0, (final.Height - lineRange * width) / (2 * lineRange));

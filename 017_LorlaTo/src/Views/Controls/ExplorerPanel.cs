@@ -168,10 +168,10 @@ namespace LorlaTo.Views.Controls
                     // such items would fit in a full line.
                     step = accumulator.Width/(InternalChildren.Count - anchor);
                     lineLength = (int) System.Math.Floor(final.Width/step);
-                    if (0 < lineLength)
+                    if (0 < count)
                     {
                         // ReSharper disable once CompareOfFloatsByEqualityOperator
-                        if (pos == 0 && count < lineLength)
+                        if (lineLength <= 0 || (pos == 0 && count < lineLength))
                         {
                             rem = 0;
                         }
@@ -217,10 +217,10 @@ namespace LorlaTo.Views.Controls
                     count = InternalChildren.Count - anchor;
                     step = accumulator.Height/(InternalChildren.Count - anchor);
                     lineLength = (int) System.Math.Floor(final.Height/step);
-                    if (0 < lineLength)
+                    if (0 < count)
                     {
                         // ReSharper disable once CompareOfFloatsByEqualityOperator
-                        if (pos == 0 && count < lineLength)
+                        if (lineLength <= 0 || (pos == 0 && count < lineLength))
                         {
                             rem = 0;
                         }
