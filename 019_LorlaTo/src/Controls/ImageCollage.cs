@@ -424,7 +424,7 @@ namespace LorlaTo.Controls
 			if (image is BitmapSource _Image)
 				_ClientSize = new Size(_Image.DpiX * _Image.Width / scale.PixelsPerInchX, _Image.DpiY * _Image.Height / scale.PixelsPerInchY);
 			else
-				_ClientSize = new Size(image.Width / scale.PixelsPerInchX, image.Height / scale.PixelsPerInchY);
+				_ClientSize = new Size(image.Width, image.Height);
 
 			// Max picks the larger scale factor so the image covers the whole clip, and the
 			// overflow is clipped.
