@@ -399,9 +399,9 @@ namespace LorlaTo.Controls {
             double num2 = Math.Pow(10.0, Math.Ceiling(Math.Log(val1_1 / num1, 10.0)));
             double num3 = 4.0;
             double num4 = 4.0;
-            Rect rectangle1 = new Rect(30.0, 0.0, this.ActualWidth - 30.0, 30.0);
+            Rect rectangle1 = new Rect(30.0, 0.0, Math.Max(0.0, this.ActualWidth - 30.0), 30.0);
             renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, rectangle1);
-            Rect rectangle2 = new Rect(0.0, 30.0, 30.0, this.ActualHeight - 30.0);
+            Rect rectangle2 = new Rect(0.0, 30.0, 30.0, Math.Max(0.0, this.ActualHeight - 30.0));
             renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, rectangle2);
             Pen pen = new Pen(this.RuleBorderBrush, 1.0);
             pen.StartLineCap = PenLineCap.Flat;
