@@ -1439,7 +1439,7 @@ namespace LorlaTo.Controls
 							if (!isFinedHorizontal && Math.Abs(pointAll.X - cuttingPoint.X) <= AUXILIARY_LINE_MAGNET)
 							{
 								accordance = true;
-								bounds = CalculateBounds(element.Points);
+								bounds = CalculateBounds(points);
 								// A snap is accepted only if the whole shifted area would stay
 								// inside the work rectangle.
 								bounds.Offset(new Vector(cuttingPoint.X - pointAll.X, additionalOffset.Y));
@@ -1459,7 +1459,7 @@ namespace LorlaTo.Controls
 							if (!isFinedVertical && Math.Abs(pointAll.Y - cuttingPoint.Y) <= AUXILIARY_LINE_MAGNET)
 							{
 								accordance = true;
-								bounds = CalculateBounds(element.Points);
+								bounds = CalculateBounds(points);
 								bounds.Offset(new Vector(additionalOffset.X, cuttingPoint.Y - pointAll.Y));
 								if (!cs.Contains(bounds))
 								{
