@@ -273,8 +273,6 @@ namespace LorlaTo.Controls.Planning
                             break;
                         }
                         marker.IsSelected = ( !unselect && ( router.BandCurrent == null || router.BandCurrent.Id == marker.Id ) );
-
-                        break;
                     }
                 }
             }
