@@ -650,7 +650,7 @@ namespace LorlaTo.Controls.Planning
             // the same spot; the candidate in the loop is rounded the same way.
             var collection = (from element in m_PlanningElement.MarkersElement.Markers where element is MapViewRouterElement select MathShape.GetRoundPoint(((MapViewRouterElement)element).Position, 3)).ToList();
 
-            if (collection.Contains(point))
+            if (collection.Contains(point) && m_StepGrid > 0)
             {
                 p = point;
                 var x_r = point.X;
