@@ -255,20 +255,20 @@ namespace LorlaTo.Controls.Planning
         private bool GetOffsetMagnetTwoSide(out Vector offset, Point p11, Point p12, Point p21, Point p22)
         {
             // Each endpoint of the first segment is projected onto the line of the second segment.
-            // An offset exists only when a projection falls on the second segment itself, or on
-            // the first segment after it is shifted. The first endpoint's offset is tried before
-            // the second's.
+            // An offset exists only when a projection falls on the second segment itself, or an
+            // endpoint of the second segment falls on the first segment after it is shifted. The
+            // first endpoint's offset is tried before the second's.
             Point projection1 = MathShape.ProjectionPointOnLine(p11, p21, p22);
             Point projection2 = MathShape.ProjectionPointOnLine(p12, p21, p22);
             Vector vector1 = projection1 - p11;
             Vector vector2 = projection2 - p12;
 
             Vector? newOffset;
-            if (MathShape.IsContainsLinePoint(p21, p22, projection1) || MathShape.IsContainsLinePoint(p11 + vector1, p12 + vector1, projection1))
+            if (MathShape.IsContainsLinePoint(p21, p22, projection1) || MathShape.IsContainsLinePoint(p11 + vector1, p12 + vector1, p21))
             {
                 newOffset = vector1;
             }
-            else if (MathShape.IsContainsLinePoint(p21, p22, projection2) || MathShape.IsContainsLinePoint(p11 + vector2, p12 + vector2, projection2))
+            else if (MathShape.IsContainsLinePoint(p21, p22, projection2) || MathShape.IsContainsLinePoint(p11 + vector2, p12 + vector2, p22))
             {
                 newOffset = vector2;
             }
