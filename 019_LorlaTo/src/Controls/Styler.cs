@@ -184,12 +184,15 @@ namespace LorlaTo.Controls
             }
             else
             {
-                // When the alternative was never applied, OriginalStyle is null, so this sets the
-                // Style to null.
-                o.SetCurrentValue(FrameworkElement.StyleProperty, GetOriginalStyle(o));
+                // When the alternative was never applied, OriginalStyle has no local value, so the
+                // Style is left as it is.
+                if (o.ReadLocalValue(s_OriginalStyleProperty) != DependencyProperty.UnsetValue)
+                {
+                    o.SetCurrentValue(FrameworkElement.StyleProperty, GetOriginalStyle(o));
+                }
                 // The saved style is cleared so that a later switch saves whatever style is
                 // current at that time.
-                SetOriginalStyle(o, null);
+                o.ClearValue(s_OriginalStyleProperty);
             }
         }
 
