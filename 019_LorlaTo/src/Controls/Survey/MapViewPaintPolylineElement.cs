@@ -72,8 +72,8 @@ namespace LorlaTo.Controls.Survey
                 if (bounds != value) {
                     for (int index = 0; index < this.m_Points.Count; index++) {
                         this.m_Points[index] = new Point(
-                            value.X + (this.m_Points[index].X - bounds.X) * (value.Width / bounds.Width),
-                            value.Y + (this.m_Points[index].Y - bounds.Y) * (value.Height / bounds.Height));
+                            value.X + (bounds.Width == 0.0 ? 0.0 : (this.m_Points[index].X - bounds.X) * (value.Width / bounds.Width)),
+                            value.Y + (bounds.Height == 0.0 ? 0.0 : (this.m_Points[index].Y - bounds.Y) * (value.Height / bounds.Height)));
                     }
                     
                     RaiseInvalidatedEvent();
