@@ -112,17 +112,11 @@ namespace LorlaTo.Controls.Survey
         }
 
         /// <summary>
-        /// Finishes the current polyline. A line with fewer than two points has only had its first
-        /// add recorded, so one undo removes it from the collection rather than leaving a lone
-        /// point.
+        /// Finishes the current polyline. A line with fewer than two points was never added to the
+        /// collection or the history, so it is simply discarded rather than leaving a lone point.
         /// </summary>
         private void CreateElement()
         {
-            var element = m_CurrentElement as MapViewPaintPolylineElement;
-            if (element != null && element.Points.Count < 2)
-            {
-                m_History.Undo();
-            }
             ResetCurrentElement();
             RaiseInvalidatedEvent();
         }
@@ -192,6 +186,7 @@ namespace LorlaTo.Controls.Survey
                 {
                     var element = new MapViewPaintPolylineElement();
                     element.LineThickness = m_LineThickness;
+                    element.LineDashStyle = m_LineDashStyle;
                     element.LineBrush = m_LineBrush;
                     // The press point becomes the first vertex; later drags start from the last
                     // vertex, which this does not check.
