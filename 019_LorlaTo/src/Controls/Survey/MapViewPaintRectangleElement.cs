@@ -33,8 +33,9 @@ namespace LorlaTo.Controls.Survey
             set
             {
                 // Assigning Bounds removes half the stroke again, so the value read back matches
-                // what was set.
-                value.Inflate(-0.5 * m_LineThickness, -0.5 * m_LineThickness);
+                // what was set; a side shorter than the stroke collapses to its centre instead.
+                value.Inflate(-Math.Min(0.5 * m_LineThickness, 0.5 * value.Width),
+                    -Math.Min(0.5 * m_LineThickness, 0.5 * value.Height));
                 if (m_Rect != value)
                 {
                     m_Rect = value;
