@@ -683,6 +683,8 @@ namespace LorlaTo.Controls.Survey
         /// <param name="args">Details about event.</param>
         private void OnElementsChanged(object sender, MapViewElementEventArgs args)
         {
+            if (m_SelectedElement != null && m_Elements.IndexOf(m_SelectedElement) < 0) m_SelectedElement = null;
+            if (m_HoveredElement != null && m_Elements.IndexOf(m_HoveredElement) < 0) m_HoveredElement = null;
             RaiseInvalidatedEvent();
         }
 
