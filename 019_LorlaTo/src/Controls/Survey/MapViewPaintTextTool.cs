@@ -475,7 +475,7 @@ namespace LorlaTo.Controls.Survey
 				}
 				else
 				{
-					ctor.End = ctor.End + offset / navigator.Scale;
+					ctor.End = ctor.End + new Vector(ctor.Type == RectTransformType.Height ? 0.0 : offset.X, ctor.Type == RectTransformType.Width ? 0.0 : offset.Y) / navigator.Scale;
 				}
 
 				p1 = ctor.Begin;
