@@ -39,9 +39,9 @@ namespace LorlaTo.Controls.Survey
 
         public void Do()
         {
-            // The cut point is read from the tool's caret at the time of the call, not stored in
-            // this object. A redo after the caret has moved would split at a different position.
-            m_Strings[m_LineIndex] = m_OriginalLineText.Substring(0, m_Tool.CaretSymbolPos);
+            // The cut point is derived from the stored original line and split part, so it does
+            // not depend on where the caret is at the time of the call.
+            m_Strings[m_LineIndex] = m_OriginalLineText.Substring(0, m_OriginalLineText.Length - m_SplitPart.Length);
             m_Strings.Insert(m_LineIndex + 1, m_SplitPart);
 
             m_Element.Text = string.Join("\n", m_Strings);
