@@ -24,7 +24,7 @@ namespace LorlaTo.Controls
 
         public static void SetSource(DependencyObject obj, string value)
         {
-            obj.SetValue(SourceProperty, value);
+            obj.SetValue(SourceProperty, value == null ? null : new Uri(value, UriKind.RelativeOrAbsolute));
         }
 
         private static void SourcePropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
