@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Net;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using LorlaTo.Core.Diagnostics;
 using LorlaTo.Core.Exceptions;
@@ -20,6 +21,7 @@ namespace LorlaTo.Core.Deployment
         /// handler, which pulses it.
         /// </summary>
         private readonly object m_SyncRoot;
+        private Exception m_Error;
 
         /// <summary>
         /// Occurs when the asynchronous download file operation reports progress.
@@ -84,12 +86,17 @@ namespace LorlaTo.Core.Deployment
             // it.
             lock (m_SyncRoot)
             {
+                m_Error = null;
                 m_WebClient.DownloadFileAsync(uri, filepath, new OperationContext(filepath, token));
                 // Blocks with no timeout until WebClient_DownloadFileCompleted pulses. WebClient
                 // raises its events through the synchronization context captured when the download
                 // starts. This must therefore not be called on a thread that context posts to,
                 // such as a Windows Forms UI thread, or the completion event can never run.
                 Monitor.Wait(m_SyncRoot);
+                if (m_Error != null)
+                {
+                    ExceptionDispatchInfo.Capture(m_Error).Throw();
+                }
             }
         }
 
@@ -135,12 +142,15 @@ namespace LorlaTo.Core.Deployment
             {
                 // This is the nested ProgressChangedEventArgs, not the System.ComponentModel type.
                 // Its constructor throws unless 0 <= percentage <= 100, total > 0 and 0 <=
-                // received <= total.
-                ProgressChangedEventArgs e = new ProgressChangedEventArgs(
-                    args.ProgressPercentage,
-                    args.TotalBytesToReceive,
-                    args.BytesReceived);
-                OnProgressChanged(e);
+                // received <= total, so progress is reported only when the total size is known.
+                if (args.TotalBytesToReceive > 0)
+                {
+                    ProgressChangedEventArgs e = new ProgressChangedEventArgs(
+                        args.ProgressPercentage,
+                        args.TotalBytesToReceive,
+                        args.BytesReceived);
+                    OnProgressChanged(e);
+                }
                 // The token is only polled here, after subscribers have run. Cancellation takes
                 // effect at the next progress report, and a request made inside a ProgressChanged
                 // handler is acted on in the same callback.
@@ -162,8 +172,8 @@ namespace LorlaTo.Core.Deployment
             OperationContext context = args.UserState as OperationContext;
             if (context != null)
             {
-                // Only a cancelled download deletes the file; any other outcome, including one
-                // with args.Error set, raises Completed.
+                // Only a cancelled download deletes the file; a download with args.Error set
+                // raises neither event and its error is rethrown to the waiting caller.
                 if (args.Cancelled)
                 {
                     // A failed delete is logged, not rethrown, so Cancelled is still raised and
@@ -181,7 +191,7 @@ namespace LorlaTo.Core.Deployment
                     }
                     OnCancelled(EventArgs.Empty);
                 }
-                else
+                else if (args.Error == null)
                 {
                     OnCompleted(EventArgs.Empty);
                 }
@@ -189,6 +199,7 @@ namespace LorlaTo.Core.Deployment
                 // Completed handlers have run. Monitor.Pulse requires holding the lock.
                 lock (m_SyncRoot)
                 {
+                    m_Error = args.Cancelled ? null : args.Error;
                     Monitor.Pulse(m_SyncRoot);
                 }
             }
