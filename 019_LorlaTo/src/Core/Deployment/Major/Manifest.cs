@@ -62,11 +62,11 @@ namespace LorlaTo.Core.Deployment.Major
             if (element.Name == PACKAGES)
             {
                 packages = new List<Package>();
-                foreach (XmlElement node in element.ChildNodes)
+                foreach (XmlNode child in element.ChildNodes)
                 {
                     // Children that Package.TryParse rejects are skipped without error; accepted
                     // ones keep document order.
-                    if (Package.TryParse(node, out Package package))
+                    if (child is XmlElement node && Package.TryParse(node, out Package package))
                     {
                         packages.Add(package);
                     }
