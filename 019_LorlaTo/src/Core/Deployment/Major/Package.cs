@@ -157,7 +157,12 @@ namespace LorlaTo.Core.Deployment.Major
 				installationParameters = null;
 				foreach (var xmlNode in element.ChildNodes)
 				{
-					var xmlElement = (XmlElement)xmlNode;
+					var xmlElement = xmlNode as XmlElement;
+					if (xmlElement == null)
+					{
+						continue;
+					}
+
 					try
 					{
 						switch (xmlElement.Name)
