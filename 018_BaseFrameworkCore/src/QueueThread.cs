@@ -273,7 +273,11 @@ namespace BaseFramework.Core {
             try {
               cmd.Run();
             }
-            catch(Exception) {
+            catch(Exception ex) {
+              // Dispose's interrupt landing inside the command ends the worker too.
+              if(ex.InnerException is ThreadInterruptedException) {
+                throw ex.InnerException;
+              }
             }
             Monitor.Enter(m_SyncRoot);
           }

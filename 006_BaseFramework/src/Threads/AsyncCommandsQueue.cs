@@ -157,6 +157,10 @@ namespace BaseFramework.Threads
 						}
 						catch (Exception ex)
 						{
+							// Dispose's interrupt landing inside the command ends the worker too.
+							if (ex.InnerException is ThreadInterruptedException)
+								throw ex.InnerException;
+
 							// A failing command is reported and the loop goes on with the next
 							// one.
 							OnUnhandledExceptionCaught(new UnhandledExceptionEventArgs(ex));

@@ -161,6 +161,11 @@ namespace LorlaTo.Core.Diagnostics
                             // not stop the worker.
                             cmd.Do();
                         }
+                        catch (ThreadInterruptedException)
+                        {
+                            Monitor.Enter(this.m_SyncRoot);
+                            throw;
+                        }
                         catch
                         {
                         }

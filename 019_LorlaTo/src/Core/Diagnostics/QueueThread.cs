@@ -143,8 +143,11 @@ namespace LorlaTo.Core.Diagnostics
 						// stops the worker thread.
 						cmd.Run();
 					}
-					catch (Exception)
+					catch (Exception ex)
 					{
+						// Dispose's interrupt landing inside the command ends the worker too.
+						if (ex.InnerException is ThreadInterruptedException)
+							throw ex.InnerException;
 					}
 					finally
 					{
@@ -154,9 +157,8 @@ namespace LorlaTo.Core.Diagnostics
 			}
 			catch (ThreadInterruptedException)
 			{
-				// Interrupt from Dispose ends the thread; it can land only while the worker is
-				// waiting or blocked on the lock. Callers of Wait are released, as nothing more will
-				// run.
+				// Interrupt from Dispose ends the thread, whether it lands in a command, in the wait
+				// or on the lock. Callers of Wait are released, as nothing more will run.
 				if (!Monitor.IsEntered(m_SyncRoot))
 					Monitor.Enter(m_SyncRoot);
 				m_Cmds.Clear();
