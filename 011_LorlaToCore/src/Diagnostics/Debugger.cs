@@ -443,13 +443,26 @@ namespace LorlaTo.Core.Diagnostics
         /// <include file="Documentation/Comments.xml" path="Comments/MethodDoesNot/*" />
         public void CloseRepository(bool reset = false)
         {
+            QueueThread cmds = null;
             lock (m_SyncRoot)
             {
                 if (m_IsRepositoryInitialized)
                 {
-                    // Waiting lets all queued records finish writing before the stream they use is
-                    // disposed.
-                    m_Cmds.Wait();
+                    // Stops new records from being queued; the wait below runs outside the lock so
+                    // Logged handlers on the queue thread can still take it.
+                    m_IsRepositoryInitialized = false;
+                    cmds = m_Cmds;
+                }
+            }
+
+            // Waiting lets all queued records finish writing before the stream they use is
+            // disposed.
+            cmds?.Wait();
+
+            lock (m_SyncRoot)
+            {
+                if (cmds != null && m_Cmds == cmds && !m_IsRepositoryInitialized)
+                {
                     m_Cmds.Dispose();
                     m_Cmds = null;
                     // Closing

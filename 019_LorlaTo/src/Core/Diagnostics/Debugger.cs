@@ -373,13 +373,26 @@ namespace LorlaTo.Core.Diagnostics
 
         public void CloseRepository(bool reset = false)
         {
+            QueueThread cmds = null;
             lock (m_SyncRoot)
             {
                 if (m_IsRepositoryInitialized)
                 {
-                    // Waits for queued records to be written before the stream they write to is
-                    // disposed.
-                    m_Cmds.Wait();
+                    // Stops new records from being queued; the wait below runs outside the lock so
+                    // Logged handlers on the queue thread can still take it.
+                    m_IsRepositoryInitialized = false;
+                    cmds = m_Cmds;
+                }
+            }
+
+            // Waits for queued records to be written before the stream they write to is
+            // disposed.
+            cmds?.Wait();
+
+            lock (m_SyncRoot)
+            {
+                if (cmds != null && m_Cmds == cmds && !m_IsRepositoryInitialized)
+                {
                     m_Cmds.Dispose();
                     m_Cmds = null;
                     m_CurrentLogFileStream.Dispose();
