@@ -284,8 +284,12 @@ namespace BaseFramework.Core {
         }
       }
       catch(ThreadInterruptedException) {
-        // Reached through Dispose's Interrupt. The lock is held again at this point, so the
-        // finally block can release it. Callers of Wait are released, as nothing more will run.
+        // Reached through Dispose's Interrupt. The lock is taken again if the interrupt came on
+        // Monitor.Enter or inside a command, so the finally block can release it. Callers of Wait
+        // are released, as nothing more will run.
+        if(!Monitor.IsEntered(m_SyncRoot)) {
+          Monitor.Enter(m_SyncRoot);
+        }
         m_Cmds.Clear();
         m_IsBusy = false;
         Monitor.PulseAll(m_SyncRoot);

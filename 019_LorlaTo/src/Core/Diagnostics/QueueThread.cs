@@ -168,7 +168,8 @@ namespace LorlaTo.Core.Diagnostics
 			}
 			finally
 			{
-				Monitor.Exit(m_SyncRoot);
+				if (Monitor.IsEntered(m_SyncRoot))
+					Monitor.Exit(m_SyncRoot);
 			}
 		}
 		#endregion Invocation
