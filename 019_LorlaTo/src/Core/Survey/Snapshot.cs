@@ -230,8 +230,9 @@ namespace LorlaTo.Core.Survey
 
                 // The contents are copied into the owned list, so the caller's list can change
                 // later without affecting the snapshot.
+                var bssids = new List<Mac>(value);
                 m_SelectedBssids.Clear();
-                m_SelectedBssids.AddRange(value as IEnumerable<Mac>);
+                m_SelectedBssids.AddRange(bssids);
                 m_HasChanges = true;
             }
         }
@@ -592,12 +593,11 @@ namespace LorlaTo.Core.Survey
                     part.m_ConvexEnvelopeScanPoints = vertices;
                     part.m_Triangulation = triangulation;
                 }
-            }
 
-            // Written outside the lock, so a reader may briefly see the old flag while parts
-            // already hold new triangulations. One failing part makes the whole snapshot not
-            // calculable.
-            m_IsCalculable = validate;
+                // Written inside the lock together with the triangulations. One failing part makes
+                // the whole snapshot not calculable.
+                m_IsCalculable = validate;
+            }
         }
 
         public Dictionary<Mac, AccessPointSnapshot> GetNetworksKeyedByBssid()
@@ -664,6 +664,11 @@ namespace LorlaTo.Core.Survey
                     var vertex = new Vertex(location, null);
                     foreach (var part in m_Parts)
                     {
+                        if (part.m_Triangulation == null)
+                        {
+                            continue;
+                        }
+
                         foreach (var triangle in part.m_Triangulation.Triangles)
                         {
                             if (!triangle.Contains(vertex))
