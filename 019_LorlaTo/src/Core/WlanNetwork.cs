@@ -385,7 +385,7 @@ namespace LorlaTo.Core
 
             // VHT width data is used only for 802.11ac networks that report a known width;
             // otherwise the HT 40 MHz flag decides between 20+20 and plain 20.
-            if (phy == PhyType.Vht_Ieee80211ac &&
+            if (phy == PhyType.Vht_Ieee80211ac && ieInfo != null &&
                 ieInfo.VhtChannelWidth != IeParser.VhtChannelWidthType.Unknown)
             {
                 switch (ieInfo.VhtChannelWidth)
