@@ -243,7 +243,7 @@ namespace LorlaTo.Deployment.Models
                     param += @"?";
                     for (int i = 0; i < args.Length; i++)
                     {
-                        param += String.Format("Arg{0}={1}",(i+1),args[i]);
+                        param += String.Format("{0}Arg{1}={2}",(i == 0 ? String.Empty : @"&"),(i+1),args[i]);
                     }
                 }
             }
@@ -524,15 +524,16 @@ namespace LorlaTo.Deployment.Models
 
                         var folderPrograms = Environment.GetFolderPath(Environment.SpecialFolder.Programs);
                         // For example, Product "App" gives "App.appref-ms" under
-                        // Programs\<Publisher>\<SuiteName>. A null Publisher or SuiteName makes
-                        // Path.Combine throw, which ends in VerificationFail.
+                        // Programs\<Publisher>\<SuiteName>, or Programs\<Publisher> without a
+                        // SuiteName. A null Publisher makes Path.Combine throw, which ends in
+                        // VerificationFail.
                         var apprefMsPath = Path.ChangeExtension(deploymentManifest.Product, "appref-ms");
 
                         AvailableVersion = args.Version;
                         // StoreBounded means the application is already in the ClickOnce store,
                         // which Prepare treats as already installed.
                         IsDeployed = args.ActivationContext.Form == ActivationContext.ContextForm.StoreBounded;
-                        ApprefMsPath = Path.Combine(folderPrograms, deploymentManifest.Publisher, deploymentManifest.SuiteName, apprefMsPath);
+                        ApprefMsPath = Path.Combine(folderPrograms, deploymentManifest.Publisher, deploymentManifest.SuiteName ?? String.Empty, apprefMsPath);
                         CodeBase = args.ApplicationIdentity.CodeBase;
 
                         result = CreateResult(AppDeploymentComponentErrorCode.None, null);
