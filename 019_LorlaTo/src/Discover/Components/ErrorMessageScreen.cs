@@ -50,6 +50,10 @@ namespace LorlaTo.Discover.Components
         /// </summary>
         private PrivateFontCollection FontCollection = new PrivateFontCollection();
         /// <summary>
+        /// Unmanaged copy of the font bytes; it must stay allocated while FontCollection is in use.
+        /// </summary>
+        private IntPtr FontMemory = IntPtr.Zero;
+        /// <summary>
         /// Arial is only the starting value; the constructor replaces it with the embedded font.
         /// </summary>
         private FontFamily MessageFontFamily = new FontFamily("Arial");
@@ -92,7 +96,7 @@ namespace LorlaTo.Discover.Components
             IntPtr ptrFamilyTypefaces = Marshal.AllocCoTaskMem(Convert.ToInt32(resource.Length));
             Marshal.Copy(resource, 0, ptrFamilyTypefaces, Convert.ToInt32(resource.Length));
             FontCollection.AddMemoryFont(ptrFamilyTypefaces, Convert.ToInt32(resource.Length));
-            Marshal.FreeCoTaskMem(ptrFamilyTypefaces);
+            FontMemory = ptrFamilyTypefaces;
             return FontCollection.Families[FontCollection.Families.Count() - 1];
         }
 
@@ -239,6 +243,12 @@ namespace LorlaTo.Discover.Components
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                FontCollection.Dispose();
+                Marshal.FreeCoTaskMem(FontMemory);
+                FontMemory = IntPtr.Zero;
             }
             base.Dispose(disposing);
         }
