@@ -156,7 +156,7 @@ namespace LorlaTo.Discover.Components
             var path = GetSmoothPath(rect, ((Params)value).Points);
 
             // Graphic primitives
-            using(var overlay = new LinearGradientBrush(rect, Color.Empty, Color.Empty, LinearGradientMode.Vertical))
+            using(var overlay = new LinearGradientBrush(rect, Color.Empty, Color.Empty, 270f))
             using(var fill = new SolidBrush(Color.Empty))
             using(var border = new Pen(Color.Empty))
             {
