@@ -162,7 +162,7 @@ namespace LorlaTo.Discover.Components
                 format.SetMeasurableCharacterRanges(((Params)value).Markers);
 
                 // Highlight marked character ranges
-                foreach(var region in gs.MeasureCharacterRanges(((Params)value).Text, cellStyle.Font, rect, format))
+                foreach(var region in gs.MeasureCharacterRanges(((Params)value).Text, font, rect, format))
                 {
                     var markedRect = region.GetBounds(gs);
                     // Only the horizontal extent is taken from the measurement; each box spans the
