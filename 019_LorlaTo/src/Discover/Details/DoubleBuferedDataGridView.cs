@@ -14,8 +14,8 @@ namespace LorlaTo.Discover.Details
     public class DoubleBuferedDataGridView : DataGridView
     {
         private int ColumnIndex = -1;
-        private int ColumnDividerWidth;
-        private int ResizeLineWidth;
+        private int ColumnDividerWidth = COLUMN_DIVIDER_WIDTH;
+        private int ResizeLineWidth = RESIZE_LINE_WIDTH;
         private bool IsColumnResizing;
         private bool CanResize;
         private int LinePosition;
@@ -23,7 +23,7 @@ namespace LorlaTo.Discover.Details
 
         /// <summary>
         /// These sizes are pixels at 96 DPI, and ScaleControl multiplies them. Until it runs, the
-        /// divider width is 0, so no divider is detected.
+        /// unscaled sizes are used.
         /// </summary>
         private const int COLUMN_DIVIDER_WIDTH = 7;
         private const int RESIZE_LINE_WIDTH = 5;
