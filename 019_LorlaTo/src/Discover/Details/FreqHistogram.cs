@@ -393,6 +393,14 @@ namespace LorlaTo.Discover.Details {
         private void Dashboard_CurrentChanged (Object sender, EventArgs args) {
             Invalidate();
         }
+
+        protected override void Dispose (bool disposing) {
+            if (disposing) {
+                Dashboard.Default.CurrentChanged -= Dashboard_CurrentChanged;
+                Dashboard.Default.RowIsCheckedChanged -= Dashboard_RowIsCheckedChanged;
+            }
+            base.Dispose(disposing);
+        }
     }
 
     /// <summary>

@@ -240,6 +240,8 @@ namespace LorlaTo.Visual.Forms
       {
         components.Dispose();
       }
+      if (disposing)
+        Dashboard.Default.CurrentChanged -= Dashboard_CurrentChanged;
 
       base.Dispose(disposing);
     }
