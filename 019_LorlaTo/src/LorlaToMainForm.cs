@@ -1169,7 +1169,7 @@ namespace LorlaTo
             {
                 // LParam carries screen coordinates: x in the low 16 bits, y in the high 16 bits.
                 // For example, 0x00C80064 gives x = 100, y = 200.
-                Point position = new Point(m.LParam.ToInt32() & 0xffff, m.LParam.ToInt32() >> 16);
+                Point position = new Point(unchecked((short) m.LParam.ToInt64()), unchecked((short) (m.LParam.ToInt64() >> 16)));
 
                 IntPtr targetHandle = WindowFromPoint(position);
                 if (targetHandle != IntPtr.Zero && targetHandle != m.HWnd && Control.FromHandle(targetHandle) != null)

@@ -293,8 +293,8 @@ namespace LorlaTo.Visual.Forms
             const uint WM_MOUSEWHEEL = 0x20A;
             if (m.Msg == WM_MOUSEWHEEL)
             {
-                int x = m.LParam.ToInt32() & 0xffff;
-                int y = m.LParam.ToInt32() >> 16;
+                int x = unchecked((short) m.LParam.ToInt64());
+                int y = unchecked((short) (m.LParam.ToInt64() >> 16));
                 var control = NativeMethods.WindowFromPoint(new Point(x, y));
                 // The message is forwarded only to a window that belongs to a WinForms control of
                 // this application and is not already the target. When the focused window is the
