@@ -107,7 +107,7 @@ namespace LorlaTo.Preferences
         {
           // Minimum widths are recorded only on the first pass and serve as the base for every
           // later scaling.
-          if (m_Once)
+          if (m_Once || i >= m_ColumnMinWidthList.Count)
           {
             m_ColumnMinWidthList.Add(Columns[i].MinimumWidth);
           }
@@ -231,15 +231,16 @@ namespace LorlaTo.Preferences
         var column = Columns[hitTest.ColumnIndex];
         // Near a header's left edge the divider belongs to the column before it; the first column
         // has no draggable left edge and the last none on its right.
-        if (column.DisplayIndex != 0 && args.X - hitTest.ColumnX < m_DividerWidth)
+        var previous = Columns.GetPreviousColumn(column, DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+        if (previous != null && args.X - hitTest.ColumnX < m_DividerWidth)
         {
-          capturedIndex = column.DisplayIndex - 1;
+          capturedIndex = previous.Index;
           capturedPosition = hitTest.ColumnX;
           isDividerHovered = true;
         }
         else if (column.DisplayIndex != Columns.Count - 1 && (hitTest.ColumnX + column.Width) - args.X < m_DividerWidth)
         {
-          capturedIndex = column.DisplayIndex;
+          capturedIndex = column.Index;
           capturedPosition = hitTest.ColumnX + column.Width;
           isDividerHovered = true;
         }
