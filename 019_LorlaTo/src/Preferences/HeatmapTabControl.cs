@@ -126,6 +126,10 @@ namespace LorlaTo.Preferences
             var index = (sender as ComboBox).SelectedIndex;
             bool isSecondParamVisible = false;
 
+            // Hidden while the new type's values are loaded, so the first trackbar is not clamped
+            // against the previous type's second trackbar.
+            this.m_SecondParam_TrackBar.Visible = false;
+
             switch (index)
             {
                 case 0: // Signal level
