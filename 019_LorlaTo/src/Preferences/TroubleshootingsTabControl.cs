@@ -73,6 +73,7 @@ namespace LorlaTo.Preferences
         {
             if (m_VisualizationType_ComboBox.SelectedIndex == 0)
             {
+                m_SecondParam_TrackBar.Value         = m_SecondParam_TrackBar.Maximum;
                 m_FirstParam_Label.Text              = Lang.PREF_TRSH_CRITICAL_RSSI;
                 SetValueIntoTrackBar(m_FirstParam_TrackBar, -96, -10, (int)AppSettings.Default.HeatmapLowRssiCritical);
                 m_FirstParamValue_Label.Text         = string.Format(Lang.PREF_TRSH_VALUE_FORMAT, (int)AppSettings.Default.HeatmapLowRssiCritical, Lang.GLOB_DBM);
@@ -119,6 +120,10 @@ namespace LorlaTo.Preferences
         // on select visualization type
         private void VisualizationType_ComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
         {
+            // The acceptable slider is parked at its maximum first, so its position from the
+            // previous view cannot hold the critical slider down while the new values are set.
+            m_SecondParam_TrackBar.Value             = m_SecondParam_TrackBar.Maximum;
+
             // Index -1 and any other unknown index fall through to the RSSI case.
             switch (((ComboBox)sender).SelectedIndex)
             {
