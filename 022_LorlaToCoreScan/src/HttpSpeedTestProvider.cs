@@ -91,15 +91,18 @@ namespace LorlaTo.Core.Scan
             httpWebRequestPost.Method = "POST";
             httpWebRequestPost.ContentType = "application/x-www-form-urlencoded";
             httpWebRequestPost.ContentLength = postdata.Length;
+            httpWebRequestPost.AllowWriteStreamBuffering = false;
             httpWebRequestPost.CachePolicy = new RequestCachePolicy(RequestCacheLevel.NoCacheNoStore);
             httpWebRequestPost.Timeout = (int) TimeSpan.FromMinutes(1.0).TotalMilliseconds;
 
             using (Stream streamPost = httpWebRequestPost.GetRequestStream())
             {
-                // The rate is timed only over writing the request stream; the later wait for the
-                // response is not counted.
-                double response = Upload(streamPost, postdata);
+                // The rate is timed over writing the request stream and waiting for the response,
+                // so data still held in local buffers is counted.
+                Stopwatch stopwatch = Stopwatch.StartNew();
+                Upload(streamPost, postdata);
                 HttpWebResponse httpWebResponsePost = (HttpWebResponse) httpWebRequestPost.GetResponse();
+                double response = 8 * postdata.Length / stopwatch.Elapsed.TotalSeconds;
                 // The response URI is compared with the host string, not a Uri, so this check
                 // depends on how Equals treats the two types.
                 if (!object.Equals((object) httpWebResponsePost.ResponseUri, (object) host))

@@ -158,6 +158,31 @@ namespace LorlaTo.Tests.Stubs
             Assert.True(management.DoRunUploadSpeedTest(Address("HttpsUploadTestUri"), 1 << 20, CancellationToken.None) > 0);
         }
 
+        // An upload is timed until the server has the body and answers: 1 MiB to a server that
+        // answers a second after the request is under 1 MiB per half second (16.8 Mb/s).
+        [Fact]
+        public void HttpUploadSpeedCountsTheTimeUntilTheServerAnswers()
+        {
+            var port = FreePort();
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+                listener.Start();
+                var server = Task.Run(() =>
+                {
+                    var context = listener.GetContext();
+                    Thread.Sleep(1000);
+                    context.Request.InputStream.CopyTo(Stream.Null);
+                    context.Response.Close();
+                });
+
+                var speed = new HttpSpeedTestProvider().RunUploadSpeedTest($"http://127.0.0.1:{port}/speed/upload", 1 << 20, CancellationToken.None);
+
+                server.Wait();
+                Assert.InRange(speed, 0, 8.0 * (1 << 20) / 0.5 / 1000000.0);
+            }
+        }
+
         [Fact]
         public void PlanningParametersUpdateCheckFindsNothingNewer()
         {

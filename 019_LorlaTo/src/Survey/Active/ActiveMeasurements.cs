@@ -396,16 +396,21 @@ namespace LorlaTo.Survey.Active
             request.Method = "POST";
             request.ContentType = "application/x-www-form-urlencoded";
             request.ContentLength = content.Length;
+            request.AllowWriteStreamBuffering = false;
             request.CachePolicy = new RequestCachePolicy(RequestCacheLevel.NoCacheNoStore);
             double speed;
+            Stopwatch stopwatch = new Stopwatch();
             using (Stream stream = request.GetRequestStream())
             {
-                // Only writing the body is timed, and the response is awaited afterwards outside
-                // the timing.
-                speed = Upload(stream, content);
+                // Timing covers writing the body and waiting for the response, so data still
+                // held in local buffers is included.
+                stopwatch.Start();
+                Upload(stream, content);
             }
             // Response
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+            stopwatch.Stop();
+            speed = content.Length / stopwatch.Elapsed.TotalSeconds;
             // A redirected response means the data did not reach the test endpoint, so the attempt
             // fails and is retried by the caller.
             if (!Equals(response.ResponseUri, target))
