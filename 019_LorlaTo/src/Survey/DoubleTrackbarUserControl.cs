@@ -155,14 +155,14 @@ namespace LorlaTo.Survey
         if (m_MinBegin != value)
         {
           m_MinBegin = value;
+          m_MinValue_TrackBar.Minimum = value;
           // MinEnd is widened first, so the MinValue range check below sees the new bounds. The
           // MinBegin assignment nested inside MinEnd does nothing, because m_MinBegin already
           // holds value.
           MinEnd = Math.Max(m_MinEnd, value);
           // Pulls the minimum slider's value up into its new range. For example, with 0..100 at
           // 10, setting MinBegin to 20 gives MinValue 20.
-          MinValue = Math.Max(m_MinValue, value);
-          m_MinValue_TrackBar.Minimum = value;
+          MinValue = Math.Max(Math.Min(m_MinValue, m_MinEnd), value);
           // Ticks at both ends and the midpoint. A range of 0..100 gives 50, and a span of 1 gives
           // 0.
           m_MinValue_TrackBar.TickFrequency = (m_MinEnd - value) / 2;
@@ -184,11 +184,11 @@ namespace LorlaTo.Survey
         if (m_MinEnd != value)
         {
           m_MinEnd = value;
+          m_MinValue_TrackBar.Maximum = value;
           // This mirrors MinBegin. MinBegin is narrowed before MinValue, so its range check
           // passes.
           MinBegin = Math.Min(m_MinBegin, value);
-          MinValue = Math.Min(m_MinValue, value);
-          m_MinValue_TrackBar.Maximum = value;
+          MinValue = Math.Min(Math.Max(m_MinValue, m_MinBegin), value);
           m_MinValue_TrackBar.TickFrequency = (value - m_MinBegin) / 2;
         }
       }
@@ -288,11 +288,11 @@ namespace LorlaTo.Survey
         if (m_MaxBegin != value)
         {
           m_MaxBegin = value;
+          m_MaxValue_TrackBar.Minimum = value;
           // MaxEnd is widened before MaxValue is clamped, so MaxValue's range check sees the new
           // bounds.
           MaxEnd = Math.Max(m_MaxEnd, value);
-          MaxValue = Math.Max(m_MaxValue, value);
-          m_MaxValue_TrackBar.Minimum = value;
+          MaxValue = Math.Max(Math.Min(m_MaxValue, m_MaxEnd), value);
           // The same half-span rule as the minimum slider: 0..100 gives 50.
           m_MaxValue_TrackBar.TickFrequency = (m_MaxEnd - value) / 2;
         }
@@ -313,10 +313,10 @@ namespace LorlaTo.Survey
         if (m_MaxEnd != value)
         {
           m_MaxEnd = value;
+          m_MaxValue_TrackBar.Maximum = value;
           // This mirrors MaxBegin. MaxBegin is narrowed before MaxValue.
           MaxBegin = Math.Min(m_MaxBegin, value);
-          MaxValue = Math.Min(m_MaxValue, value);
-          m_MaxValue_TrackBar.Maximum = value;
+          MaxValue = Math.Min(Math.Max(m_MaxValue, m_MaxBegin), value);
           m_MaxValue_TrackBar.TickFrequency = (value - m_MaxBegin) / 2;
         }
       }

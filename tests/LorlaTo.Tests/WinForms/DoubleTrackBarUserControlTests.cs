@@ -22,5 +22,24 @@ namespace LorlaTo.Tests.WinForms
                 Assert.Equal(40, range.MaxValue);
             }
         }
+
+        [Fact]
+        public void MovesTheMinimumWithARangeSetPastItsOtherEnd()
+        {
+            using (var range = new DoubleTrackBarUserControl())
+            {
+                range.MaxEnd = 1000;
+                range.MaxValue = 900;
+                range.MinValue = 50;
+
+                range.MinBegin = 200;
+                Assert.Equal(200, range.MinEnd);
+                Assert.Equal(200, range.MinValue);
+
+                range.MinEnd = 150;
+                Assert.Equal(150, range.MinBegin);
+                Assert.Equal(150, range.MinValue);
+            }
+        }
     }
 }
