@@ -578,13 +578,13 @@ namespace PDF.Advanced.Layout
         }
 
         /// <summary>
-        /// Only hours and minutes are shown. Days and seconds are dropped, and a zero minute count
-        /// shows as 1 minute. For example, 2h 0m 40s gives "2 hours 1 minute"-style text, 45
-        /// seconds gives 1 minute, and 26 hours shows only the 2-hour remainder.
+        /// Only hours and minutes are shown. Days count into the hours, seconds are dropped, and a
+        /// zero minute count shows as 1 minute. For example, 2h 0m 40s gives "2 hours 1
+        /// minute"-style text, 45 seconds gives 1 minute, and 26 hours shows as 26 hours.
         /// </summary>
         private string Format(TimeSpan time)
         {
-            var h = time.Hours == 0 ? string.Empty : string.Format(Lang.ADR_TIME_FORMAT, time.Hours, Lang.GLOB_HOURS);
+            var h = (int)time.TotalHours == 0 ? string.Empty : string.Format(Lang.ADR_TIME_FORMAT, (int)time.TotalHours, Lang.GLOB_HOURS);
             var m = time.Minutes == 0 ? string.Format(Lang.ADR_TIME_FORMAT, 1, Lang.GLOB_MINUTES) : string.Format(Lang.ADR_TIME_FORMAT, time.Minutes, Lang.GLOB_MINUTES);
             // m is never empty, so the space is added whenever hours are shown.
             var d = h.Equals(string.Empty) || m.Equals(string.Empty) ? string.Empty : " ";

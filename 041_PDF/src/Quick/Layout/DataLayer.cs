@@ -252,9 +252,9 @@ namespace PDF.Quick.Layout
         /// <returns>Строковое представление временного интервала.</returns>
         private string Format(TimeSpan time)
         {
-            // Days and seconds are dropped; for example, 1 day 2 h 30 s renders as just the 2-hour
-            // part. A span under one minute gives an empty string.
-            string hours = time.Hours != 0 ? string.Format(Lang.QR_TIME_FORMAT, time.Hours, Lang.GLOB_HOURS) : string.Empty;
+            // Days count into the hours and seconds are dropped; for example, 1 day 2 h 30 s
+            // renders as 26 hours. A span under one minute gives an empty string.
+            string hours = (int)time.TotalHours != 0 ? string.Format(Lang.QR_TIME_FORMAT, (int)time.TotalHours, Lang.GLOB_HOURS) : string.Empty;
             string minutes = time.Minutes != 0 ? string.Format(Lang.QR_TIME_FORMAT, time.Minutes, Lang.GLOB_MINUTES) : string.Empty;
             string space = hours != string.Empty && minutes != string.Empty ? " " : string.Empty;
             return hours + space + minutes;

@@ -714,12 +714,12 @@ namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 
         /// <summary>
         /// Builds a duration text of hours and minutes only; seconds are dropped. The hour part is
-        /// left out when Hours is 0, and a zero minute part is shown as 1 minute. For example, 2 h
+        /// left out when the whole total hours are 0, and a zero minute part is shown as 1 minute. For example, 2 h
         /// 0 min gives "2 hours 1 minute" style text, and 0 h 45 min gives only the minutes part.
         /// </summary>
         private static string Format(TimeSpan time)
         {
-            string hourLbl = (time.Hours != 0) ? String.Format(Doc.ADR_TIME_FORMAT, time.Hours, Doc.GLOB_HOURS) : String.Empty;
+            string hourLbl = ((int)time.TotalHours != 0) ? String.Format(Doc.ADR_TIME_FORMAT, (int)time.TotalHours, Doc.GLOB_HOURS) : String.Empty;
             string minuteLbl = (time.Minutes != 0) ? String.Format(Doc.ADR_TIME_FORMAT, time.Minutes, Doc.GLOB_MINUTES) : String.Format(Doc.ADR_TIME_FORMAT, 1, Doc.GLOB_MINUTES);
             // The space goes in only when both parts are present, so a minutes-only text has no
             // leading space.

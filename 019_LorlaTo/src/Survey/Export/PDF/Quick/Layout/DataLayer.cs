@@ -177,13 +177,12 @@ namespace LorlaTo.Survey.Export.PDF.Quick.Layout {
     }
 
     /// <summary>
-    /// Shows hours and minutes only; seconds are dropped, and Days is never read, so spans of 24
-    /// hours or more lose whole days.
+    /// Shows hours and minutes only; seconds are dropped, and whole days count into the hours.
     /// </summary>
     static string Format(TimeSpan time) {
       // Zero parts are left out; for example 1 h 0 min gives only the hours text, and a span under
       // a minute gives an empty string.
-      string h = (time.Hours != 0) ? string.Format(Doc.QR_TIME_FORMAT, time.Hours, Doc.GLOB_HOURS) : string.Empty;
+      string h = ((int)time.TotalHours != 0) ? string.Format(Doc.QR_TIME_FORMAT, (int)time.TotalHours, Doc.GLOB_HOURS) : string.Empty;
       string m = (time.Minutes != 0) ? string.Format(Doc.QR_TIME_FORMAT, time.Minutes, Doc.GLOB_MINUTES) : string.Empty;
       // Puts a space between the parts only when both are present.
       string s = ((h != string.Empty) && (m != string.Empty)) ? " " : string.Empty;
