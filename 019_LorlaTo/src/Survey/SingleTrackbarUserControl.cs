@@ -119,14 +119,14 @@ namespace LorlaTo.Survey
 				if (m_Begin != value)
 				{
 					m_Begin = value;
+					m_Value_TrackBar.Minimum = value;
 					// End is widened first, so the range check in Value below already sees the new
 					// bounds. The Begin assignment nested inside End does nothing, because m_Begin
 					// already holds value.
 					End = Math.Max(m_End, value);
 					// Pulls the current value up into the new range. For example, with 0..100 at
 					// 10, setting Begin to 20 moves Value to 20.
-					Value = Math.Max(m_Value, value);
-					m_Value_TrackBar.Minimum = value;
+					Value = Math.Max(Math.Min(m_Value, m_End), value);
 					// Ticks fall at both ends and the midpoint. A range of 0..100 gives 50. The
 					// integer division gives 0 for a span of 1.
 					m_Value_TrackBar.TickFrequency = (m_End - value) / 2;
@@ -148,11 +148,11 @@ namespace LorlaTo.Survey
 				if (m_End != value)
 				{
 					m_End = value;
+					m_Value_TrackBar.Maximum = value;
 					// This mirrors Begin. Begin is narrowed before Value, so Value's range check
 					// passes.
 					Begin = Math.Min(m_Begin, value);
-					Value = Math.Min(m_Value, value);
-					m_Value_TrackBar.Maximum = value;
+					Value = Math.Min(Math.Max(m_Value, m_Begin), value);
 					m_Value_TrackBar.TickFrequency = (value - m_Begin) / 2;
 				}
 			}
