@@ -596,10 +596,10 @@ namespace LorlaTo.Survey
                     o.m_ConvexEnvelopeScanPoints = l;
                     o.m_Triangulation = d;
                 }
+                // False when any part lacks a mesh, so a single sparse part disables location lookups
+                // for the whole snapshot.
+                m_IsCalculable = ok;
             }
-            // False when any part lacks a mesh, so a single sparse part disables location lookups
-            // for the whole snapshot.
-            m_IsCalculable = ok;
         }
 
         /// <summary>
@@ -663,6 +663,8 @@ namespace LorlaTo.Survey
                 List<WlanScanResult> scanList;
                 lock (m_SyncRoot)
                 {
+                    if (!m_IsCalculable)
+                        return null;
                     scanList = new List<WlanScanResult>(m_Parts.Count);
                     var point = new Vertex(location, null);
                     foreach (var o in m_Parts)
