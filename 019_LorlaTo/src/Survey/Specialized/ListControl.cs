@@ -146,6 +146,7 @@ namespace LorlaTo.Survey.Specialized
 			m_IconSpace = 22;
 			m_MouseOverItemColor = DefaultMouseOverItemColor;
 			m_MouseOverItemIndex = -1;
+			m_DpiScale = new PointF(1f, 1f);
 
 			SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 			// Without standard double click, two quick clicks count as two clicks and toggle the
@@ -167,9 +168,9 @@ namespace LorlaTo.Survey.Specialized
 		protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
 		{
 			base.ScaleControl(factor, specified);
-			// Remembers the scale factor so designer sizes can be turned into device pixels; until
-			// scaling runs it stays zero and every scaled size is zero.
-			m_DpiScale = factor.ToPointF();
+			// Accumulates the scale factor so designer sizes can be turned into device pixels; until
+			// scaling runs it stays one and sizes are used unscaled.
+			m_DpiScale = new PointF(m_DpiScale.X * factor.Width, m_DpiScale.Y * factor.Height);
 		}
 
 		protected override void OnLayout(LayoutEventArgs args)
@@ -369,13 +370,24 @@ namespace LorlaTo.Survey.Specialized
 
 			// Clicks act on the highlighted row, so clicks on margins, empty space or disabled
 			// rows change nothing.
-			if (m_MouseOverItemIndex != -1)
+			int index = HitTestItem(args.X, args.Y);
+			if (index != -1)
 			{
-				Item item = Items[m_MouseOverItemIndex];
+				Item item = Items[index];
 				// Setting IsChecked may be vetoed by ItemCheckedChanging, in which case the row
 				// stays as it was.
 				item.IsChecked = !item.IsChecked;
 			}
+		}
+
+		private int HitTestItem(int x, int y)
+		{
+			Point location = new Point(x - AutoScrollPosition.X, y - AutoScrollPosition.Y);
+			int rowHeight = m_Ds_ItemHeight + m_Ds_ItemMargin;
+			int index = location.Y / rowHeight;
+			if (location.Y < 0 || location.Y % rowHeight == 0 || Items.Count <= index || !Items[index].IsEnabled)
+				return -1;
+			return index;
 		}
 
 		protected virtual void OnItemAdded(ItemEventArgs<Item> args)
