@@ -66,8 +66,11 @@ namespace LorlaTo.Survey
             if (!(WlanScanner.Current == null || m_IsBusy))
             {
                 // A new token source is made for each scan, and CancelScan acts on the latest one.
+                IsBusy = true;
                 m_ScanCts = new CancellationTokenSource();
-                scanResult = await Task.Factory.StartNew(ScanFunction, m_ScanCts.Token);
+                Task<ScanResult> scanTask = Task.Factory.StartNew(ScanFunction, m_ScanCts.Token);
+                try { scanResult = await scanTask; }
+                finally { if (scanTask.IsCanceled) { IsBusy = false; } }
             }
 
             return scanResult;
@@ -88,8 +91,9 @@ namespace LorlaTo.Survey
                     repeat = false;
                     int errCount;
                     List<AccessPointSnapshot> snapshot;
-                    // Each repeat of the outer loop starts a fresh round with empty counters and
-                    // an empty snapshot list.
+                    // Each repeat of the outer loop starts a fresh round with empty counters, no
+                    // result and an empty snapshot list.
+                    result = null;
                     m_SuccessScanCount = 0;
                     errCount = 0;
                     snapshot = new List<AccessPointSnapshot>();
@@ -151,10 +155,14 @@ namespace LorlaTo.Survey
                         }
                         catch (RedirectException exc)
                         {
-                            // The redirect URI is opened with the system's default handler, and
-                            // the user is then asked like for any other failure. A retry repeats
-                            // the whole scan, while declining returns null.
-                            System.Diagnostics.Process.Start(exc.ResponseUri.AbsoluteUri);
+                            // An http or https redirect URI is opened with the system's default
+                            // handler, and the user is then asked like for any other failure. A
+                            // retry repeats the whole scan, while declining returns null.
+                            if (exc.ResponseUri != null && exc.ResponseUri.IsAbsoluteUri &&
+                                (exc.ResponseUri.Scheme == Uri.UriSchemeHttp || exc.ResponseUri.Scheme == Uri.UriSchemeHttps))
+                            {
+                                System.Diagnostics.Process.Start(exc.ResponseUri.AbsoluteUri);
+                            }
                             if (RaiseOperationFailedEvent()) { repeat = true; }
                             else { result = null; }
                         }
