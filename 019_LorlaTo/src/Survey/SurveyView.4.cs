@@ -456,10 +456,11 @@ namespace LorlaTo.Survey
 						treeviewUpdateRequired = true;
 					}
 
-					// The move does not set snapshot.HasChanges, unlike the other custom-group
+					// The move sets snapshot.HasChanges, like the other custom-group
 					// edits.
 					if (treeviewUpdateRequired)
 					{
+						snapshot.HasChanges = true;
 						UpdateTreeView(snapshot, null);
 					}
 				}
