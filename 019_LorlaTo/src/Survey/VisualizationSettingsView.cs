@@ -67,7 +67,7 @@ namespace LorlaTo.Survey
         /// <summary>
         /// Gets or sets possible first value range begin.
         /// </summary>
-        public Int32 MinBegin { get { return _MinBegin; } set { if (_MinBegin != value) { _MinBegin = value; MinEnd = Math.Max(MinEnd, value); MinValue = Math.Max(MinValue, value); MinTrackBar.Minimum = value; MinTrackBar.TickFrequency = (MinEnd - value) / 2; } } }
+        public Int32 MinBegin { get { return _MinBegin; } set { if (_MinBegin != value) { _MinBegin = value; MinTrackBar.Minimum = value; MinEnd = Math.Max(MinEnd, value); MinValue = Math.Max(Math.Min(MinValue, MinEnd), value); MinTrackBar.TickFrequency = (MinEnd - value) / 2; } } }
         /// <summary>
         /// MinBegin's setter stores the new begin before touching MinEnd and MinValue. The nested
         /// MinEnd setter then leaves it alone, and the MinValue check already allows it. Example:
@@ -79,7 +79,7 @@ namespace LorlaTo.Survey
         /// <summary>
         /// Gets or sets possible first value range end.
         /// </summary>
-        public Int32 MinEnd { get { return _MinEnd; } set { if (_MinEnd != value) { _MinEnd = value; MinBegin = Math.Min(MinBegin, value); MinValue = Math.Min(MinValue, value); MinTrackBar.Maximum = value; MinTrackBar.TickFrequency = (value - MinBegin) / 2; } } }
+        public Int32 MinEnd { get { return _MinEnd; } set { if (_MinEnd != value) { _MinEnd = value; MinTrackBar.Maximum = value; MinBegin = Math.Min(MinBegin, value); MinValue = Math.Min(Math.Max(MinValue, MinBegin), value); MinTrackBar.TickFrequency = (value - MinBegin) / 2; } } }
         /// <summary>
         /// MinEnd's setter mirrors it: a lower end pulls MinBegin and MinValue down to it. Example:
         /// with MinBegin 20, setting MinEnd to 10 makes MinBegin and MinValue 10.
@@ -120,7 +120,7 @@ namespace LorlaTo.Survey
         /// <summary>
         /// Gets or sets possible second value range begin.
         /// </summary>
-        public Int32 MaxBegin { get { return _MaxBegin; } set { if (_MaxBegin != value) { _MaxBegin = value; MaxEnd = Math.Max(MaxEnd, value); MaxValue = Math.Max(MaxValue, value); MaxTrackBar.Minimum = value; MaxTrackBar.TickFrequency = (MaxEnd - value) / 2; } } }
+        public Int32 MaxBegin { get { return _MaxBegin; } set { if (_MaxBegin != value) { _MaxBegin = value; MaxTrackBar.Minimum = value; MaxEnd = Math.Max(MaxEnd, value); MaxValue = Math.Max(Math.Min(MaxValue, MaxEnd), value); MaxTrackBar.TickFrequency = (MaxEnd - value) / 2; } } }
         /// <summary>
         /// The maximum range setters follow the same order and clamping as the minimum ones.
         /// </summary>
@@ -129,7 +129,7 @@ namespace LorlaTo.Survey
         /// <summary>
         /// Gets or sets possible second value range end.
         /// </summary>
-        public Int32 MaxEnd { get { return _MaxEnd; } set { if (_MaxEnd != value) { _MaxEnd = value; MaxBegin = Math.Min(MaxBegin, value); MaxValue = Math.Min(MaxValue, value); MaxTrackBar.Maximum = value; MaxTrackBar.TickFrequency = (value - MaxBegin) / 2; } } }
+        public Int32 MaxEnd { get { return _MaxEnd; } set { if (_MaxEnd != value) { _MaxEnd = value; MaxTrackBar.Maximum = value; MaxBegin = Math.Min(MaxBegin, value); MaxValue = Math.Min(Math.Max(MaxValue, MaxBegin), value); MaxTrackBar.TickFrequency = (value - MaxBegin) / 2; } } }
         private Int32 _MaxEnd = 100;
 
         /// <summary>
