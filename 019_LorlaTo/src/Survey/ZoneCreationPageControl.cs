@@ -601,6 +601,8 @@ namespace LorlaTo.Survey
 		{
 			m_ProjectName = Lang.SRV_DEFAULT_PROJECT_NAME;
 			m_ZoneName = Lang.SRV_DEFAULT_ZONE_NAME;
+			ProjectNameTextBox.Text = m_ProjectName;
+			ZoneNameTextBox.Text = m_ZoneName;
 			// The source type is set first because its combo handler resets the units from
 			// settings. The CurrentMapUnits assignment below then overrides that.
 			CurrentMapSourceType = MapSourceType.LocalFile;
@@ -627,13 +629,13 @@ namespace LorlaTo.Survey
 		/// <param name="scale">Scale in pixels per user unit.</param>
 		public Image GetBlankImage(out double scale)
 		{
-			// Width and height are converted to meters and truncated to whole meters. The scale
+			// Width and height are converted to meters. The scale
 			// returned is therefore in pixels per meter.
 			Image image;
 
 			//recalculate map height, width and creation scale
-			int width = (int) Convert.ToDouble(MapWidth).Convert(CurrentMapUnits, MapUnitType.Meters);
-			int height = (int) Convert.ToDouble(MapHeight).Convert(CurrentMapUnits, MapUnitType.Meters);
+			double width = Convert.ToDouble(MapWidth).Convert(CurrentMapUnits, MapUnitType.Meters);
+			double height = Convert.ToDouble(MapHeight).Convert(CurrentMapUnits, MapUnitType.Meters);
 
 			double ratio;
 
@@ -651,7 +653,7 @@ namespace LorlaTo.Survey
 
 			scale = DEFAULT_SCALE * ratio;
 
-			image = new Bitmap((Int32) (scale*width), (Int32) (scale*height));
+			image = new Bitmap(Math.Max(1, (Int32) (scale*width)), Math.Max(1, (Int32) (scale*height)));
 
 			using (Graphics g = Graphics.FromImage(image))
 			{
