@@ -341,6 +341,7 @@ namespace LorlaTo
 
             if (isChanged)
             {
+                snapshot.HasChanges = true;
                 UpdateTreeView(snapshot);
             }
         }
