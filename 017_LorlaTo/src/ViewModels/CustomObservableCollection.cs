@@ -99,10 +99,11 @@ namespace LorlaTo.ViewModels
         throw new ParameterException(nameof(element), element);
       }
 
-      // The element goes into m_List only, so it is not visible or indexable until Refresh, even
-      // though an Add notification is raised. The notification carries no index.
+      // The element goes into both lists and is reported at its index, so it is visible and
+      // indexable as the notification says; the filter and the sort apply at the next Refresh.
       m_List.Add(element);
-      RaiseCollectionChangedEvent(NotifyCollectionChangedAction.Add, element, -1);
+      m_Elements.Add(element);
+      RaiseCollectionChangedEvent(NotifyCollectionChangedAction.Add, element, m_Elements.Count - 1);
     }
 
     public void Remove(TElement element)
@@ -112,12 +113,11 @@ namespace LorlaTo.ViewModels
         throw new ParameterException(nameof(element), element);
       }
 
-      // The element is removed only if it is visible. An element that was added but not yet
-      // refreshed stays in m_List.
+      // An element the filter hides is dropped from m_List only, with no notification.
       var index = m_Elements.IndexOf(element);
+      m_List.Remove(element);
       if (index != -1)
       {
-        m_List.Remove(element);
         m_Elements.Remove(element);
         RaiseCollectionChangedEvent(NotifyCollectionChangedAction.Remove, element, index);
       }

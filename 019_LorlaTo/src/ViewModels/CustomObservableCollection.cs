@@ -173,11 +173,13 @@ namespace LorlaTo.ViewModels
 			if (element == null)
 				throw new ParameterException(nameof(element), element);
 			
-			// The new element goes only into the full list, so it stays out of enumeration, Count
-			// and the indexer until Refresh is called. The Add event therefore carries no index.
+			// The new element goes into both lists and is reported at its index, so enumeration,
+			// Count and the indexer match what listeners are told; the filter and the sort apply
+			// at the next Refresh.
 			m_List.Add(element);
+			m_Elements.Add(element);
 			
-			RaiseCollectionChangedEvent(NotifyCollectionChangedAction.Add, element);
+			RaiseCollectionChangedEvent(NotifyCollectionChangedAction.Add, element, m_Elements.Count - 1);
 		}
 		
 		/// <summary>
@@ -194,11 +196,11 @@ namespace LorlaTo.ViewModels
 			// The index is looked up in the visible list before anything is removed, because the
 			// Remove event has to report that position.
 			int index = m_Elements.IndexOf(element);
+			m_List.Remove(element);
 			// An element that was added but filtered out, or not yet refreshed, has index -1, so
-			// it stays in the full list and no event is raised.
+			// it is dropped from the full list only and no event is raised.
 			if (index != -1)
 			{
-				m_List.Remove(element);
 				// Only the first matching entry is removed from each list, so an element added
 				// twice leaves one copy behind.
 				m_Elements.Remove(element);
@@ -290,8 +292,7 @@ namespace LorlaTo.ViewModels
 			}
 			else
 			{
-				// The default index of -1 marks the event as carrying no position, which is the
-				// case for Add.
+				// The default index of -1 marks the event as carrying no position.
 				if (index == -1)
 				{
 					args = new NotifyCollectionChangedEventArgs(action, element);
