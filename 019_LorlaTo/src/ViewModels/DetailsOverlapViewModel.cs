@@ -236,7 +236,8 @@ namespace LorlaTo.ViewModels
 					case nameof(Overlap.Material):
 						if (m_MaterialList.IsUpdatedMaterial)
 							m_MaterialList.SetMaterialCurrent(m_Prototype.Material);
-						RaisePropertyChangedEvent(nameof(Name));
+						RaisePropertyChangedEvent(nameof(Material));
+						RaisePropertyChangedEvent(nameof(MaterialName));
 						break;
 				}
 			}
