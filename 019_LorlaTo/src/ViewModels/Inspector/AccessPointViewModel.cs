@@ -697,6 +697,7 @@ namespace LorlaTo.ViewModels.Inspector
 
 			AdjustChartPolylineElementPoints();
 			AdjustChartTrapezeElementPoints();
+			AdjustChartTrapezeElementVisibility();
 
 			RaisePropertyChangedEvent("Ssid");
 			RaisePropertyChangedEvent("Rssi");
