@@ -185,9 +185,9 @@ namespace LorlaTo.ViewModels
                     CurrentValue = AccessPointParameters.GetFormattedParameterValue(
                         GetVisualizationTypeCurrent(AppSettings.Default, m_Appearance).GetParameterType(), m_Current.Value);
                     IsCurrentValueVisible = true;
-                    // The picker is null for types without a range gradient, so the setter needs a
-                    // value only while one is in use.
-                    CurrentValueColor = m_GradientColorPicker.GetColorForPercentage(percentage);
+                    // The picker is null for types without a range gradient; the reading is then
+                    // shown in black.
+                    CurrentValueColor = m_GradientColorPicker != null ? m_GradientColorPicker.GetColorForPercentage(percentage) : Colors.Black;
                 }
                 else
                 {
