@@ -34,7 +34,7 @@ namespace LorlaTo.ViewModels {
 					RaisePropertyChangedEvent(nameof(TextValue));
 
 					// update value
-					var newValue = double.TryParse(m_TextValue, NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out var outValue) ? outValue : double.NaN;
+					var newValue = double.TryParse(m_TextValue, NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowExponent, CultureInfo.CurrentCulture, out var outValue) ? outValue : double.NaN;
 					// NaN never equals NaN, so Value is raised again on every text edit while the
 					// text stays unparsable.
 					if (m_Value != newValue) {
