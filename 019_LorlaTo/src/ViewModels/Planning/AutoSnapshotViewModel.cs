@@ -114,8 +114,8 @@ namespace LorlaTo.ViewModels.Planning
                     if (m_Router == null)
                     {
                         // A placeholder router with default position and a height of 1 is created
-                        // for the dialog to edit when none has been chosen yet; it stays in place
-                        // even if the dialog is cancelled.
+                        // for the dialog to edit when none has been chosen yet; it is discarded
+                        // if the dialog is cancelled.
                         m_Router = new Router(m_Snapshot, 1)
                         {
                             Position = Core.Heatmaps.Shapes.Point.Default,
@@ -135,6 +135,10 @@ namespace LorlaTo.ViewModels.Planning
                     if (App.Navigator.Dialog<PredictiveRouterManagementWindow>(vm))
                     {
                         Router = vm.SettingsViewModel.Prototype;
+                    }
+                    else if (isNew)
+                    {
+                        m_Router = null;
                     }
                 }, CanDo);
 
