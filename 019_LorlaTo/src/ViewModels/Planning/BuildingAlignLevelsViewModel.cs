@@ -238,7 +238,7 @@ namespace LorlaTo.ViewModels.Planning
                 }
                 else
                 {
-                    alignOffset = new Vector(1, 1);
+                    alignOffset = new Vector(0, 0);
                     m_IsInitiallyUnaligned = true;
                 }
 
