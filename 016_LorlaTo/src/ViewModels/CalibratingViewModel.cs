@@ -205,6 +205,7 @@ namespace LorlaTo.ViewModels
 
                 if (m_LengthTypeCurrent != value)
                 {
+                    var oldLengthType = m_LengthTypeCurrent;
                     m_LengthTypeCurrent = value;
                     RaisePropertyChangedEvent("LengthTypeCurrent");
                     RaisePropertyChangedEvent("LengthTypeCurrentName");
@@ -222,12 +223,12 @@ namespace LorlaTo.ViewModels
 
                     // Both ruler values are clamped again for the new unit, using the same limits
                     // as the Measure setter.
-                    m_RuleTool.LinePhysicalValue = Math.Min(max, Math.Max(min, m_RuleTool.LinePhysicalValue));
+                    m_RuleTool.LinePhysicalValue = Math.Min(max, Math.Max(min, LengthTypeHelpers.ConvertLength(m_RuleTool.LinePhysicalValue, oldLengthType, m_LengthTypeCurrent)));
                     m_RuleTool.LineUnitName = DocHelper.GetLengthTypeTinyName(m_LengthTypeCurrent);
 
                     max = Math.Pow(LengthTypeHelpers.ConvertLength(Math.Sqrt(m_RuleTool.SquareLogicalValue) / physicalOfLogicalFin, LengthType.Meter, m_LengthTypeCurrent), 2);
                     min = Math.Pow(LengthTypeHelpers.ConvertLength(Math.Max(0.1, Math.Sqrt(m_RuleTool.SquareLogicalValue) / physicalOfLogicalInit), LengthType.Meter, m_LengthTypeCurrent), 2);
-                    m_RuleTool.SquarePhysicalValue = Math.Min(max, Math.Max(min, m_RuleTool.SquarePhysicalValue));
+                    m_RuleTool.SquarePhysicalValue = Math.Min(max, Math.Max(min, Math.Pow(LengthTypeHelpers.ConvertLength(Math.Sqrt(m_RuleTool.SquarePhysicalValue), oldLengthType, m_LengthTypeCurrent), 2)));
                     m_RuleTool.SquareUnitName = DocHelper.GetLengthTypeTinyName(m_LengthTypeCurrent) + "²";
 
                     // With no measure type selected, scale falls back to 100 pixels per metre,

@@ -344,6 +344,7 @@ namespace LorlaTo.ViewModels.Planning
 
             if (m_LengthTypeCurrent != value)
             {
+               var oldLengthType = m_LengthTypeCurrent;
                m_LengthTypeCurrent = value;
 
                RaisePropertyChangedEvent(nameof(LengthTypeCurrent));
@@ -361,7 +362,7 @@ namespace LorlaTo.ViewModels.Planning
                   LengthTypeHelpers.ConvertLength(m_RuleTool.LineLogicalValue / maxValue, LengthType.Meters, m_LengthTypeCurrent),
                   Math.Max(
                      LengthTypeHelpers.ConvertLength(Math.Max(0.01, m_RuleTool.LineLogicalValue / minValue), LengthType.Meters, m_LengthTypeCurrent),
-                     m_RuleTool.LinePhysicalValue));
+                     LengthTypeHelpers.ConvertLength(m_RuleTool.LinePhysicalValue, oldLengthType, m_LengthTypeCurrent)));
                m_RuleTool.LineUnitName = LorlaTo.Resources.Strings.DocHelper.GetLengthTypeTinyName(m_LengthTypeCurrent);
 
                // As in the Measure setter, the square limits are derived from the side and then
@@ -371,7 +372,7 @@ namespace LorlaTo.ViewModels.Planning
                   Math.Max(
                      Math.Pow(
                         LengthTypeHelpers.ConvertLength(Math.Max(0.1, Math.Sqrt(m_RuleTool.SquareLogicalValue) / minValue), LengthType.Meters, m_LengthTypeCurrent), 2),
-                     m_RuleTool.SquarePhysicalValue));
+                     Math.Pow(LengthTypeHelpers.ConvertLength(Math.Sqrt(m_RuleTool.SquarePhysicalValue), oldLengthType, m_LengthTypeCurrent), 2)));
                m_RuleTool.SquareUnitName = LorlaTo.Resources.Strings.DocHelper.GetLengthTypeTinyName(m_LengthTypeCurrent) + "²";
 
                double scale = 1;
