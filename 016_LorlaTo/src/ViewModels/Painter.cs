@@ -646,7 +646,7 @@ namespace LorlaTo.ViewModels
 						// RSSI is transmit power plus antenna gain minus the stored loss. Example:
 						// 20 + 3 - 80 = -57. Bands at or below the RSSI minimum are left out, so
 						// they neither show up nor count as interference.
-						var value = band.TransmitPower + band.Antenna.Gain - item.Value;
+						var value = band.TransmitPower + (band.Antenna?.Gain ?? 0) - item.Value;
 						if (value > AccessPointParameters.GetMinValue(AccessPointParameterType.RSSI))
 						{
 							dataItems.Add(band, value);

@@ -1964,7 +1964,7 @@ namespace LorlaTo.ViewModels.Planning
                         // RSSI range. For example, 20 + 3 - 70 = -47.
                         var rssi = AccessPointParameters.Normalize(
                             AccessPointParameterType.Rssi,
-                            band.TransmitPower + band.Antenna.Gain - bssid.Value);
+                            band.TransmitPower + (band.Antenna?.Gain ?? 0) - bssid.Value);
                         // Values at or below the RSSI minimum are dropped, so they take no part in
                         // interference.
                         if (rssi > AccessPointParameterType.Rssi.GetMinValue())
