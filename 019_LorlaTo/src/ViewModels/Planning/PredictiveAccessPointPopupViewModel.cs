@@ -171,7 +171,7 @@ namespace LorlaTo.ViewModels.Planning
         /// </summary>
         private void SelectCurrentBandInSnapshot()
         {
-            m_SnapshotViewModel.SelectRouterAndBand( m_ElementCurrent.Data.Parent, m_ElementCurrent.Data );
+            m_SnapshotViewModel?.SelectRouterAndBand( m_ElementCurrent.Data.Parent, m_ElementCurrent.Data );
         }
 
         /// <summary>
