@@ -480,7 +480,7 @@ namespace LorlaTo.ViewModels
 				Doc.Predictive_Label_RouterTransmitPower, Doc.App_DBm, MIN_TRANSMIT_POWER, MAX_TRANSMIT_POWER,
 				new AppParameterReadOnlyObservableValue<Double>(MIN_TRANSMIT_POWER), true,
 				new AppParameterReadOnlyObservableValue<Double>(MAX_TRANSMIT_POWER), true,
-				new AppParameterObservableValue<Double>(m_Data.TransmitPower, MIN_TRANSMIT_POWER), 1.0, m_Data.Antenna.Gain);
+				new AppParameterObservableValue<Double>(m_Data.TransmitPower, MIN_TRANSMIT_POWER), 1.0, m_Data.Antenna?.Gain ?? default(Double));
 			m_VerticalEditor = new AppParameterValueEditor(
 				Doc.Predictive_TextBlock_RouterAntennaVerticalAngle, "", MIN_VERTICAL_ANTENNA_ANGLE, MAX_VERTICAL_ANTENNA_ANGLE,
 				new AppParameterReadOnlyObservableValue<Double>(MIN_VERTICAL_ANTENNA_ANGLE), true,

@@ -570,7 +570,7 @@ namespace LorlaTo.ViewModels.Planning
                     true, 
                 value: new AppParameterObservableValue<double>(m_Data.TransmitPower, MIN_TRANSMIT_POWER), 
                 step: 1,
-                antenna: m_Data.Antenna.Gain
+                antenna: m_Data.Antenna?.Gain ?? default(double)
             );
 
             m_VerticalEditor = new AppParameterValueEditor(
