@@ -47,7 +47,7 @@ namespace LorlaTo.ViewModels.Planning
         /// <summary>
         /// Zone comment (e.g. the number of APs).
         /// </summary>
-        public string Comment => !m_Comment.Equals("0") ? string.Format(LorlaTo.Resources.Strings.Doc.Report_APCountInSnapshot, m_Comment) : string.Empty;
+        public string Comment => m_Comment != null && !m_Comment.Equals("0") ? string.Format(LorlaTo.Resources.Strings.Doc.Report_APCountInSnapshot, m_Comment) : string.Empty;
         
         /// <summary>
         /// Radio button indicator. Used for single choice selection.
@@ -233,8 +233,8 @@ namespace LorlaTo.ViewModels.Planning
             // This walks the children's own subtrees, not this element's place in its parent. The
             // parent's constructor later sets this element's flag.
             UpdateSingleItemFlags(m_Elements);
-            // The comment is read later by the Comment property through Equals, so a null value
-            // there throws when that property is read.
+            // The comment is read later by the Comment property through Equals; a null value
+            // there gives an empty comment when that property is read.
             m_Comment = comment;
         }
 
