@@ -399,9 +399,9 @@ namespace LorlaTo.ViewModels.Planning
                         {
                             // The import disconnects Models_CollectionChanged from the custom
                             // vendor so that adding the imported presets does not subscribe or
-                            // save them once per item; the handler is attached again, and the new
-                            // models are wired by hand, only when at least one preset survives the
-                            // filter.
+                            // save them once per item; the handler is attached again in every
+                            // case, and the new models are wired by hand only when at least one
+                            // preset survives the filter.
                             var customVendor = m_ModelListViewModel.CustomVendor;
                             customVendor.Models.CollectionChanged -= Models_CollectionChanged;
 
@@ -455,6 +455,10 @@ namespace LorlaTo.ViewModels.Planning
                                         model.Select += Model_Select;
                                     }
                                 }
+                            }
+                            else
+                            {
+                                customVendor.Models.CollectionChanged += Models_CollectionChanged;
                             }
                         }
                         else
