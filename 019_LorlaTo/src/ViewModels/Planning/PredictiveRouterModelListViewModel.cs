@@ -209,13 +209,13 @@ namespace LorlaTo.ViewModels.Planning
                     // A null model leaves the vendor as it is. A non-null model moves the
                     // selection to its parent's vendor only when that vendor is in m_Vendors. The
                     // nested VendorCurrent setter then re-selects the first filtered model of that
-                    // vendor; since that may differ from the value just assigned, the raised
-                    // ModelCurrent reflects whatever m_ModelCurrent holds last.
+                    // vendor, so the value just assigned is restored afterwards.
                     if (value != null)
                     {
                         if ((m_VendorCurrent?.Data != m_ModelCurrent?.Data.Parent) && m_Vendors.Any(o => o.Data == m_ModelCurrent.Data.Parent))
                         {
                             VendorCurrent = m_Vendors.FirstOrDefault(o => o.Data == m_ModelCurrent.Data.Parent);
+                            m_ModelCurrent = value;
                         }
                     }
 
@@ -314,9 +314,8 @@ namespace LorlaTo.ViewModels.Planning
             get
             {
                 // When no custom model exists, this falls back to the first model of the first
-                // vendor. That throws a NullReferenceException if that vendor has no models,
-                // because .Data is read on a null result.
-                return !m_Vendors.Any(o => o.Models.Any(m => m.Data.IsCustom)) ? m_Vendors.FirstOrDefault()?.Models.FirstOrDefault().Data : m_Vendors.FirstOrDefault(o => o.Models.Any(m => m.Data.IsCustom))?.Models.FirstOrDefault(m => m.Data.IsCustom).Data;
+                // vendor. That gives null if that vendor has no models.
+                return !m_Vendors.Any(o => o.Models.Any(m => m.Data.IsCustom)) ? m_Vendors.FirstOrDefault()?.Models.FirstOrDefault()?.Data : m_Vendors.FirstOrDefault(o => o.Models.Any(m => m.Data.IsCustom))?.Models.FirstOrDefault(m => m.Data.IsCustom).Data;
             }
         }
 
