@@ -376,7 +376,7 @@ namespace LorlaTo.ViewModels.Planning
 
                         // Adding a band to a preset model requires switching to the custom model
                         // first. If the user declines, no band is added.
-                        if (m_Model.IsCustom)
+                        if (m_Model == null || m_Model.IsCustom)
                         {
                             added = true;
                         }
@@ -672,7 +672,7 @@ namespace LorlaTo.ViewModels.Planning
 
             var accpoints = m_AccessPoints.OrderBy(o => o.Data.Id).OrderBy(o => o.Data.Type).ToList();
 
-            for (var i = 0; i < list.Count; i++)
+            for (var i = 0; i < accpoints.Count; i++)
             {
                 // Moving items in place keeps the existing view models and selection instead of
                 // rebuilding them.
