@@ -752,7 +752,7 @@ public class PredictiveViewModel : MainPageViewModel
             {
                 var cancellationTokenSource = new CancellationTokenSource();
 
-                App.Navigator.Wait(Doc.Caption_WaitDefault,
+                var wr = App.Navigator.Wait(Doc.Caption_WaitDefault,
                     string.Format(Doc.Text_SavingProjectFormat, project.Name), string.Empty,
                     true, cancellationTokenSource,
                     new Action<global::LorlaTo.Core.Data.Planning.Project, string, CancellationToken>(Projects.Save),
@@ -760,7 +760,12 @@ public class PredictiveViewModel : MainPageViewModel
 
                 // Cancelling in the wait dialog counts as not saved, and the changed state and
                 // backup are kept.
-                if (cancellationTokenSource.IsCancellationRequested)
+                if (wr.IsOperationFailed)
+                {
+                    App.Navigator.Alert(DgBox.GetSaveProjectErrorViewModel());
+                    result = false;
+                }
+                else if (cancellationTokenSource.IsCancellationRequested)
                 {
                     result = false;
                 }
@@ -1379,11 +1384,19 @@ public class PredictiveViewModel : MainPageViewModel
             bool needDownload;
             if (File.Exists(filepath))
             {
-                updatedBytes = File.ReadAllBytes(filepath);
-                updatedVersionFile = App.ParametersProvider.GetVersionFile(updatedBytes);
-                // A newer manifest version than the local copy forces a download; equal or older
-                // keeps the file.
-                needDownload = lastVersionFile > updatedVersionFile;
+                try
+                {
+                    updatedBytes = File.ReadAllBytes(filepath);
+                    updatedVersionFile = App.ParametersProvider.GetVersionFile(updatedBytes);
+                    // A newer manifest version than the local copy forces a download; equal or older
+                    // keeps the file.
+                    needDownload = lastVersionFile > updatedVersionFile;
+                }
+                catch (Exception ex)
+                {
+                    App.Debug.Log(ImportanceType.Error, ex);
+                    needDownload = true;
+                }
             }
             else
             {
@@ -1409,7 +1422,17 @@ public class PredictiveViewModel : MainPageViewModel
 
                 // The download is kept only when its version matches the one the manifest
                 // announces, so a stale or mismatched file never overwrites the local copy.
-                if (lastVersionFile == App.ParametersProvider.GetVersionFile(downloadBytes))
+                Version downloadedVersionFile;
+                try
+                {
+                    downloadedVersionFile = App.ParametersProvider.GetVersionFile(downloadBytes);
+                }
+                catch (Exception ex)
+                {
+                    App.Debug.Log(ImportanceType.Error, ex);
+                    return;
+                }
+                if (lastVersionFile == downloadedVersionFile)
                 {
                     if (!Directory.Exists(path))
                     {
