@@ -324,7 +324,7 @@ namespace LorlaTo.ViewModels.Planning
                 m_HeatmapCts = null;
                 m_IsHeatmapProcessing = false;
             }
-            while (m_IsHeatmapDirty);
+            while (m_IsHeatmapDirty && !m_IsDisposed && ZoneCurrent != null);
         }
 
         /// <summary>
