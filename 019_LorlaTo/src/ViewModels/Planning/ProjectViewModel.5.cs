@@ -473,7 +473,8 @@ namespace LorlaTo.ViewModels.Planning
                             // Whichever of the pair is not the current zone has its heatmap and
                             // markers hidden, so only the overlaid floor's plan shows while
                             // aligning.
-                            if (m_BuildingAlignLevelsViewModel.ReferenceZone != ZoneCurrent)
+                            if (m_BuildingAlignLevelsViewModel.ReferenceZone is not null &&
+                                m_BuildingAlignLevelsViewModel.ReferenceZone != ZoneCurrent)
                             {
                                 m_BuildingAlignLevelsViewModel.ReferenceZone.MapViewPlanningElement.IsHeatmapVisible =
                                     false;
@@ -485,7 +486,7 @@ namespace LorlaTo.ViewModels.Planning
                                     IsVisible =
                                         IsFloorCutoutsVisibleInMapView(type);
                             }
-                            else
+                            else if (m_BuildingAlignLevelsViewModel.AlignedZone is not null)
                             {
                                 m_BuildingAlignLevelsViewModel.AlignedZone.MapViewPlanningElement.IsHeatmapVisible =
                                     false;
