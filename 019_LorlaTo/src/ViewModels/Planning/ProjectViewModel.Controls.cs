@@ -538,7 +538,10 @@ namespace LorlaTo.ViewModels.Planning
 							}
 
 							// Runs whether or not the dialog was confirmed.
-							ZoneCurrent.MapViewRouterTool.IsRouterCreation = true;
+							if (ZoneCurrent != null)
+							{
+								ZoneCurrent.MapViewRouterTool.IsRouterCreation = true;
+							}
 						}),
 					new Cmd.Condition(
 						delegate()
