@@ -164,6 +164,7 @@ namespace LorlaTo.ViewModels.Planning
                                 m_Data.Parent.Parent.MarkAsChanged(DateTime.UtcNow);
                                 RaisePropertyChangedEvent("ChannelWidth");
                                 RaisePropertyChangedEvent("ChannelInfo");
+                                RaisePropertyChangedEvent("ChannelSide");
                                 break;
                             }
                         case "Is24ChannelSideUpper":
