@@ -193,15 +193,9 @@ namespace LorlaTo.Core.Data.Inspector
         /// </summary>
         private void ChangeTimerEnabled(bool enabled, AdapterServiceManagement management, TimeSpan interval)
         {
+            // The one-second timer runs from the constructor on, so housekeeping goes on while
+            // scanning is paused; only the flag changes here.
             m_IsScanTimerEnabled = enabled;
-            if (enabled)
-            {
-                m_Timer.Start();
-            }
-            else
-            {
-                m_Timer.Start();
-            }
             lock (m_Registry.SyncRoot)
             {
                 if (m_Registry.IsOpen)

@@ -163,7 +163,6 @@ namespace LorlaTo.Core.Diagnostics
                         }
                         catch (ThreadInterruptedException)
                         {
-                            Monitor.Enter(this.m_SyncRoot);
                             throw;
                         }
                         catch
