@@ -55,9 +55,9 @@ namespace LorlaTo.ViewModels.Planning
 
         public int MaxRecentNumber
         {
-            // The highest recent index among the models, or -1 when none is recent. Max throws on
-            // an empty list, so a vendor with no models must not reach this.
-            get { return m_Models?.Max(o => o.RecentNumber) ?? -1; }
+            // The highest recent index among the models, or -1 when none is recent. A vendor with
+            // no models also yields -1.
+            get { return m_Models?.Select(o => o.RecentNumber).DefaultIfEmpty(-1).Max() ?? -1; }
         }
 
         public RouterVendorViewModel(Vendor vendor)
