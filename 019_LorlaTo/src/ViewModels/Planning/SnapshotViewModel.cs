@@ -116,9 +116,10 @@ namespace LorlaTo.ViewModels.Planning
         {
             get
             {
-                // Matching is by router Id against the highlighted router. The result is null when
+                // Matching is by router reference against the highlighted router. The result is null when
                 // nothing is highlighted or the router is not on this snapshot.
-                return m_Routers.FirstOrDefault(r => r.Data.Id == m_RouterListViewModel.HighlightedRouter?.Id);
+                Router highlighted = m_RouterListViewModel.HighlightedRouter;
+                return highlighted == null ? null : m_Routers.FirstOrDefault(r => r.Data == highlighted);
             }
         }
 
