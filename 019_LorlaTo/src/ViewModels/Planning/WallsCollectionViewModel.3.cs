@@ -201,11 +201,10 @@ namespace LorlaTo.ViewModels.Planning
                 // remove NaN, so the result then differs from the input and the method reports
                 // false.
                 newBend = Math.Sign(bend) * 2 * Math.Asin(distance / width);
-                // The result is clamped to ±π and rounded to whole radians before conversion, so
-                // only 0, ±1, ±2 or ±3 radians can come out (for example 1 rad becomes about 57.3
-                // degrees).
-                newBend = Math.Round(Math.Min(Math.Max(newBend, -Math.PI), Math.PI));
-                newBend = RadiansToDegrees(newBend);
+                // The result is clamped to ±π, converted to degrees and then truncated to whole
+                // degrees, so it never exceeds the largest bend the width allows.
+                newBend = Math.Min(Math.Max(newBend, -Math.PI), Math.PI);
+                newBend = Math.Truncate(RadiansToDegrees(newBend));
             }
 
             // Exact floating-point comparison: any adjustment, however small, makes the bend
@@ -443,7 +442,7 @@ namespace LorlaTo.ViewModels.Planning
                             // already added in the list, so callers must discard the list on
                             // false.
                             if ((wallJoint.End - newPosition).Length < 0.05
-                                || (wallJoint.Bend != 0 && !b.Contains(Shaper.GetBoundsBentWallElement(new Point(newPosition.X, newPosition.Y), new Point(wallJoint.End.X, wallJoint.End.Y), RadiansToDegrees(wallJoint.Bend)))))
+                                || (wallJoint.Bend != 0 && !b.Contains(Shaper.GetBoundsBentWallElement(new Point(newPosition.X, newPosition.Y), new Point(wallJoint.End.X, wallJoint.End.Y), DegreesToRadians(wallJoint.Bend)))))
                             {
                                 return false;
                             }
@@ -456,7 +455,7 @@ namespace LorlaTo.ViewModels.Planning
                             newPosition = new ShapePoint(valueX, wallJoint.End.Y);
 
                             if ((wallJoint.Begin - newPosition).Length < 0.05
-                                || (wallJoint.Bend != 0 && !b.Contains(Shaper.GetBoundsBentWallElement(new Point(wallJoint.Begin.X, wallJoint.Begin.Y), new Point(newPosition.X, newPosition.Y), RadiansToDegrees(wallJoint.Bend)))))
+                                || (wallJoint.Bend != 0 && !b.Contains(Shaper.GetBoundsBentWallElement(new Point(wallJoint.Begin.X, wallJoint.Begin.Y), new Point(newPosition.X, newPosition.Y), DegreesToRadians(wallJoint.Bend)))))
                             {
                                 return false;
                             }
@@ -503,7 +502,7 @@ namespace LorlaTo.ViewModels.Planning
                             newPosition = new ShapePoint(wallJoint.Begin.X, valueY);
 
                             if ((wallJoint.End - newPosition).Length < 0.05
-                                || (wallJoint.Bend != 0 && !b.Contains(Shaper.GetBoundsBentWallElement(new Point(newPosition.X, newPosition.Y), new Point(wallJoint.End.X, wallJoint.End.Y), RadiansToDegrees(wallJoint.Bend)))))
+                                || (wallJoint.Bend != 0 && !b.Contains(Shaper.GetBoundsBentWallElement(new Point(newPosition.X, newPosition.Y), new Point(wallJoint.End.X, wallJoint.End.Y), DegreesToRadians(wallJoint.Bend)))))
                             {
                                 return false;
                             }
@@ -516,7 +515,7 @@ namespace LorlaTo.ViewModels.Planning
                             newPosition = new ShapePoint(wallJoint.End.X, valueY);
 
                             if ((wallJoint.Begin - newPosition).Length < 0.05
-                                || (wallJoint.Bend != 0 && !b.Contains(Shaper.GetBoundsBentWallElement(new Point(wallJoint.Begin.X, wallJoint.Begin.Y), new Point(newPosition.X, newPosition.Y), RadiansToDegrees(wallJoint.Bend)))))
+                                || (wallJoint.Bend != 0 && !b.Contains(Shaper.GetBoundsBentWallElement(new Point(wallJoint.Begin.X, wallJoint.Begin.Y), new Point(newPosition.X, newPosition.Y), DegreesToRadians(wallJoint.Bend)))))
                             {
                                 return false;
                             }
