@@ -172,8 +172,8 @@ namespace LorlaTo.ViewModels
       }
       if (m_Aliases.Count > 0)
       {
-        // The field is set directly, so no AliasCurrent change is raised here.
-        m_AliasCurrent = m_Aliases[0];
+        // Set through the property, so an AliasCurrent change is raised here.
+        AliasCurrent = m_Aliases[0];
       }
     }
 
