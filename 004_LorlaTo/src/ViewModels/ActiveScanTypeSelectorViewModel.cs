@@ -201,9 +201,9 @@ namespace LorlaTo.ViewModels
                 m_ActiveScanSsids.AddRange(
                     m_ActiveScanNetworkSelector.Networks.Where(o => o.IsSelected).Select(o => o.Header)
                     );
-                // Removing the last network turns active scanning off; that setter raises the text
+                // Removing the last network of ForList turns active scanning off; that setter raises the text
                 // change itself, so only the non-empty branch raises it here.
-                if (m_ActiveScanSsids.Count == 0)
+                if (m_ActiveScanSsids.Count == 0 && m_ActiveScanTypeCurrent == ActiveScanTargetType.ForList)
                 {
                     ActiveScanTypeCurrent = ActiveScanTargetType.Disabled;
                 }

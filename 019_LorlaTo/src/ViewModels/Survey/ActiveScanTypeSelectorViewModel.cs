@@ -196,7 +196,7 @@ namespace LorlaTo.ViewModels.Survey
                 m_ActiveScanSsids.AddRange(m_ActiveScanNetworkSelector.Networks.Where(o => o.IsSelected).Select(o => o.Header));
                 // Removing the last selected network turns active scanning off instead of leaving
                 // Selected with nothing.
-                if(m_ActiveScanSsids.Count == 0)
+                if(m_ActiveScanSsids.Count == 0 && m_ActiveScanTypeCurrent == ActiveScanTargetType.ForSelected)
                     ActiveScanTypeCurrent = ActiveScanTargetType.Disabled;
                 else
                     RaisePropertyChangedEvent(nameof(ActiveScanTypeCurrentText));
