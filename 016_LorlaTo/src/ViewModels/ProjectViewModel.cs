@@ -2508,7 +2508,7 @@ namespace LorlaTo.ViewModels
                             viewModel = new ZoneViewModel(this, args.NewElements[0].Element as Zone);
                             viewModel.PropertyChanged += this.ZoneViewModel_PropertyChanged;
 
-                            m_Zones.Add(viewModel);
+                            m_Zones.Insert(Math.Min(args.NewElements[0].Index, m_Zones.Count), viewModel);
                             if (args.NewElements[0].Element == Prototype.ZoneCurrent)
                             {
                                 ZoneCurrent = viewModel;

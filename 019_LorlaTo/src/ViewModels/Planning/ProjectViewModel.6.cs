@@ -78,7 +78,7 @@ namespace LorlaTo.ViewModels.Planning
 
 								ZoneViewModel newInstance = new ZoneViewModel(this, args.NewElements[0].Element as Zone);
 								newInstance.PropertyChanged += ZoneViewModel_PropertyChanged;
-								m_Zones.Add(newInstance);
+								m_Zones.Insert(Math.Min(args.NewElements[0].Index, m_Zones.Count), newInstance);
 
 								if (args.NewElements[0].Element == Prototype.ZoneCurrent)
 								{

@@ -675,9 +675,9 @@ namespace LorlaTo.ViewModels.Survey
             case NotifyingCollectionChangeType.Add:
             {
               var instance = new ZoneViewModel(this, args.NewElements[0].Element as Zone, m_ScanOptionsFactory, m_DisplaySettings);
-              // New zones are appended to the end of m_Zones whatever the model index, so the UI
-              // order can differ from the model order after an insert.
-              m_Zones.Add(instance);
+              // New zones are put at their model index in m_Zones, so the UI order keeps matching
+              // the model order after an insert.
+              m_Zones.Insert(Math.Min(args.NewElements[0].Index, m_Zones.Count), instance);
               if (args.NewElements[0].Element == Prototype.ZoneCurrent)
               {
                 this.ZoneCurrent = instance;
