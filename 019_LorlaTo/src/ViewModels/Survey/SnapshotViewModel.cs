@@ -180,7 +180,7 @@ namespace LorlaTo.ViewModels.Survey
                     m_IsSurveyingEnabled = value;
                     RaisePropertyChangedEvent("IsSurveyingEnabled");
                     m_SurveyTool.IsSurveyingEnabled = m_IsSurveyingEnabled;
-                    Parent.Parent.UpdateHintParameters();
+                    Parent.Parent?.UpdateHintParameters();
                     m_DisplayedDataRegion = null;
                 }
             }
