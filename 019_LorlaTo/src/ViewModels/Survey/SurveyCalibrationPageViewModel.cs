@@ -288,6 +288,8 @@ namespace LorlaTo.ViewModels.Survey
 
                 if (m_LengthTypeCurrent != value)
                 {
+                    var previousLengthType = m_LengthTypeCurrent;
+
                     m_LengthTypeCurrent = value;
 
                     this.RaisePropertyChangedEvent("LengthTypeCurrent");
@@ -320,7 +322,10 @@ namespace LorlaTo.ViewModels.Survey
                         = Math.Max(
                             min,
                             Math.Min(
-                                m_RuleTool.LinePhysicalValue,
+                                LengthTypeHelpers.ConvertLength(
+                                    m_RuleTool.LinePhysicalValue,
+                                    previousLengthType,
+                                    m_LengthTypeCurrent),
                                 max));
 
                     m_RuleTool.LineUnitName
@@ -350,7 +355,12 @@ namespace LorlaTo.ViewModels.Survey
                         = Math.Max(
                             min,
                             Math.Min(
-                                m_RuleTool.SquarePhysicalValue,
+                                Math.Pow(
+                                    LengthTypeHelpers.ConvertLength(
+                                        Math.Sqrt(m_RuleTool.SquarePhysicalValue),
+                                        previousLengthType,
+                                        m_LengthTypeCurrent),
+                                    2),
                                 max));
 
                     m_RuleTool.SquareUnitName
