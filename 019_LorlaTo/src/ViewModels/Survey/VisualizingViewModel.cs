@@ -719,7 +719,8 @@ public class VisualizingViewModel : ViewModel, IDisposable
         BeginUpdateProgress(dispatcher, requestToken, 0.0);
         List<AccessPointDescription> descriptionsForVisualization = Painter.GetAccessPointDescriptionsForVisualization(m_Parent.Prototype, type);
         var (region, route) = RebuildForSurveying(descriptionsForVisualization, type, options);
-        MapViewMarkersElement<AccessPointDescription> markers = Painter.GetMapViewMarkersElement(m_Parent.Prototype, descriptionsForVisualization, options);
+        List<AccessPointDescription> descriptionsForMarkers = Painter.GetAccessPointDescriptionsForMarkers(m_Parent.Prototype, type);
+        MapViewMarkersElement<AccessPointDescription> markers = Painter.GetMapViewMarkersElement(m_Parent.Prototype, descriptionsForMarkers, options);
         BeginApplyVisualization(dispatcher, token, requestToken, finishProgress: false, delegate
         {
             ApplySurveyGraphics(region, route, markers);
