@@ -91,9 +91,9 @@ namespace LorlaTo.Views
                     Chart_RssiChart.SelectInPoint(point);
                 }
 
-                // Capture is released under the same scrollbar condition that MouseDown required
-                // before capturing.
-                if (Chart_ScrollBar.IsEnabled == true)
+                // Capture is released whenever a drag was armed, even if the scrollbar has been
+                // disabled since MouseDown.
+                if (m_IsDraggingEnabled == true)
                 {
                     m_IsDraggingEnabled = false;
                     m_IsDragged         = false;

@@ -107,9 +107,9 @@ namespace LorlaTo.Views
 					Chart_RssiChart.SelectInPoint(mousePosition);
 				}
 
-				// Capture and drag state are only set when the scroll bar is enabled, so they are
-				// only reset in that case too.
-				if (Chart_ScrollBar.IsEnabled == true)
+				// Capture and drag state are reset whenever a drag was armed, even if the scroll bar
+				// has been disabled since the press.
+				if (m_IsDraggingEnabled == true)
 				{
 					m_IsDraggingEnabled = false;
 					m_IsDragged = false;

@@ -90,9 +90,9 @@ namespace LorlaTo.Views.Inspector
 					Chart_RssiChart.SelectInPoint(pointInDestination);
 				}
 
-				// The state is reset and capture released only when a drag could have started,
-				// which mirrors the condition in MouseDown.
-				if (Chart_ScrollBar.IsEnabled == true)
+				// The state is reset and capture released only when a drag was armed,
+				// even if the scrollbar has been disabled since MouseDown.
+				if (m_IsDraggingEnabled == true)
 				{
 					m_IsDraggingEnabled = false;
 					m_IsDragged = false;
