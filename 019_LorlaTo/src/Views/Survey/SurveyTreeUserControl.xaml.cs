@@ -47,7 +47,7 @@ namespace LorlaTo.Views.Survey
                 {
                     // Leaves toggle their own check state, while groups go through their toggle
                     // command so the group logic applies.
-                    switch (item.DataContext)
+                    switch (item?.DataContext)
                     {
                         case TreeLeafViewModel leaf:
                             leaf.SetIsChecked(!leaf.IsChecked);
