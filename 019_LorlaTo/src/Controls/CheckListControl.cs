@@ -29,7 +29,7 @@ namespace LorlaTo.Controls
 				}
 			}
 		}
-		private PointF DpiScale;
+		private PointF DpiScale = new PointF(1F, 1F);
 		private int ScItemMargin, ScItemHeight;
 		private int ScCheckBoxPlaceLength, ScIconPlaceLength, ScItemTextMargin;
 		private Size ScCheckBoxSize;
@@ -341,6 +341,8 @@ namespace LorlaTo.Controls
 		{
 			base.OnScroll(e);
 
+			// The item under the cursor has changed.
+			MouseOverItemIndex = EMPTY_INDEX;
 			// The paint copies a scroll-dependent part of the bitmap, so the whole client area is
 			// redrawn after a scroll.
 			Invalidate();

@@ -39,6 +39,22 @@ namespace LorlaTo.Tests.WinForms
         }
 
         [Fact]
+        public void NetworkSelectorListsEachNetworkOnAFullHeightRow()
+        {
+            using (var form = new NetworkSelectorForm())
+            {
+                form.Show();
+                var list = Find<CheckList>(form, "m_Items_CheckList");
+
+                form.Items.Add(new CheckList.Item("Office"));
+                form.Items.Add(new CheckList.Item("Lab"));
+
+                // a one-pixel margin at the top and after each row of ItemHeight pixels
+                Assert.Equal(1 + 2 * (1 + list.ItemHeight), list.AutoScrollMinSize.Height);
+            }
+        }
+
+        [Fact]
         public void SnapshotSelectorMergesTwoOrMoreTickedSnapshots()
         {
             using (var form = new SnapshotSelectorForm())

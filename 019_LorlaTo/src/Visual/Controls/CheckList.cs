@@ -26,8 +26,8 @@ namespace LorlaTo.Visual.Controls
         private Int32 m_CheckBoxPlaceLength;
         private Int32 m_IconPlaceLength;
         /// <summary>
-        /// Stays (0,0) until ScaleControl runs. Until then every scaled size computed in OnLayout
-        /// is zero.
+        /// Stays (1,1) until ScaleControl runs. Until then every scaled size computed in OnLayout
+        /// equals its unscaled size.
         /// </summary>
         private PointF m_DpiScale;
         /// <summary>
@@ -188,7 +188,7 @@ namespace LorlaTo.Visual.Controls
             m_ItemHeight = 24;
             m_CheckBoxPlaceLength = 22;
             m_IconPlaceLength = 22;
-            m_DpiScale = PointF.Empty;
+            m_DpiScale = new PointF(1f, 1f);
             m_ScItemMargin = 0;
             m_ScItemHeight = 0;            
             m_ScCheckBoxPlaceLength = 0;
@@ -405,6 +405,7 @@ namespace LorlaTo.Visual.Controls
         {
             base.OnScroll(args);
 
+            ResetMouseOverItemIndex(); // the item under the cursor has changed
             // Painting depends on AutoScrollPosition, so each scroll needs a full repaint.
             Invalidate(); // repaint
         }
@@ -482,6 +483,7 @@ namespace LorlaTo.Visual.Controls
             item.PropertyChanged -= Item_PropertyChanged;
             item.Checking -= Item_IsCheckedChanging;
 
+            ResetMouseOverItemIndex(); // indexes may have shifted
             PerformLayout(); // relayout
         }
 
