@@ -570,12 +570,15 @@ namespace LorlaTo.Visual.Controls
         #region Methods
 
         /// <summary>
-        /// The argument is ignored. Being made the default button only moves focus here, and no
-        /// default-button look is drawn.
+        /// Focus moves here only when the argument is true. Being made the default button only
+        /// moves focus here, and no default-button look is drawn.
         /// </summary>
         public void NotifyDefault(bool value)
         {
-            Focus();
+            if (value)
+            {
+                Focus();
+            }
         }
 
         /// <summary>
