@@ -237,7 +237,7 @@ namespace LorlaTo.WLAN.Zeroconf
     #region WLAN_INTERFACE_OPCODE
     /// <summary>
     /// Values from 1 run on implicitly up to ManagementFrameProtectionCapable at 16; Statistics
-    /// then jumps to 0x85 and Rssi follows at 0x86.
+    /// then jumps to 0x10000101 and Rssi follows at 0x10000102.
     /// </summary>
     internal enum WlanInterfaceOpCode : int
     {
@@ -257,7 +257,7 @@ namespace LorlaTo.WLAN.Zeroconf
         CertifiedSafeMode,
         HostedNetworkCapable,
         ManagementFrameProtectionCapable,
-        Statistics = 0x00000085,
+        Statistics = 0x10000101,
         Rssi,
     }
     #endregion
