@@ -70,10 +70,9 @@ namespace BaseFramework.Controls
             AllowIndirectDropProperty = DependencyProperty.Register("AllowIndirectDrop", typeof(bool), typeof(ReorderableListBox),
                 allowIndirectDropMetadata);
 
-            // The default ItemsSource is a single ReorderableItemCollection instance held by the
-            // shared metadata, so every list that never sets ItemsSource starts with that same
-            // object.
-            PropertyMetadata itemsSourceMetadata = new FrameworkPropertyMetadata(new ReorderableItemCollection(null),
+            // The default ItemsSource is null, so lists that never set ItemsSource do not share
+            // one collection object.
+            PropertyMetadata itemsSourceMetadata = new FrameworkPropertyMetadata(null,
                 FrameworkPropertyMetadataOptions.AffectsMeasure | FrameworkPropertyMetadataOptions.AffectsArrange | FrameworkPropertyMetadataOptions.AffectsRender,
                 null, CoerceItemsSourcePropertyValue);
             ItemsControl.ItemsSourceProperty.OverrideMetadata(typeof(ReorderableListBox), itemsSourceMetadata);
@@ -513,8 +512,9 @@ namespace BaseFramework.Controls
                 int index = ItemContainerGenerator.IndexFromContainer(o);
 
                 // An item can be dragged only when its index lies in [BeginFrozenElementCount,
-                // Count - 1 - EndFrozenElementCount - 1]. With 10 items, Begin = 2 and End = 1
-                // that is indexes 2 to 7, so index 8 also stays fixed beyond the end count. The
+                // Count - 1 - EndFrozenElementCount - 1]: the last item is the collection's
+                // EndingItem, which always stays fixed. With 10 items (9 from the source and the
+                // EndingItem), Begin = 2 and End = 1 that is indexes 2 to 7. The
                 // index is read once, when the container is prepared, so later inserts or removals
                 // do not recompute it for existing containers.
                 element.IsReorderable = (BeginFrozenElementCount <= index && index <= (ItemContainerGenerator.Items.Count - 1) - EndFrozenElementCount - 1);
@@ -577,7 +577,8 @@ namespace BaseFramework.Controls
                 // The list moves from the old group to the new one. Both calls do nothing for a
                 // null name.
                 SharingEngine.RemoveFromGroup(args.OldValue as string, element);
-                SharingEngine.AddToGroup(args.NewValue as string, element);
+                if (element.IsLoaded)
+                    SharingEngine.AddToGroup(args.NewValue as string, element);
             }
         }
         #endregion
@@ -830,10 +831,9 @@ namespace BaseFramework.Controls
                             // inserted before the owner's hover object.
                             if (ReferenceEquals(source, target))
                             {
-                                // DoEnd runs on the caller, so m_ReorderHoveringObject here is the
-                                // caller's own field. In this branch the caller is the owner, so
-                                // it is the value found in the search above.
-                                source.Move(m_ReorderingObject, m_ReorderHoveringObject);
+                                // The owner's hover object is used, since the owner may be a
+                                // different list bound to the same collection.
+                                source.Move(m_ReorderingObject, owner.m_ReorderHoveringObject);
                             }
                             else
                             {
