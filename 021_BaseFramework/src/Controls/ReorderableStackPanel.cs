@@ -163,8 +163,8 @@ namespace BaseFramework.Controls
                 }
 
                 // A pointer past every candidate falls back to the first trailing frozen element,
-                // or index 0 if that is negative. An empty panel would make this index fail.
-                if (hovered == null)
+                // or index 0 if that is negative. An empty panel has no fallback.
+                if (hovered == null && contents.Count > 0)
                 {
                     hovered = contents[Math.Max(0, contents.Count - 1 - EndFrozenElementCount)];
                 }
