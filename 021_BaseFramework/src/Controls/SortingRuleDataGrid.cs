@@ -51,7 +51,7 @@ namespace BaseFramework.Controls
             {
                 // Exactly the column whose path names the current Sort shows the direction; all
                 // others are cleared. Assignments happen only on a change.
-                if (Object.Equals(ToEnum(column.SortMemberPath), SortingRule.Sort))
+                if (Enum.TryParse(column.SortMemberPath, out TEnum sort) && Object.Equals(sort, SortingRule.Sort))
                 {
                     if (!column.SortDirection.HasValue || column.SortDirection.Value != ToListSortDirection(SortingRule.Direction))
                     {
