@@ -70,7 +70,7 @@ namespace LorlaTo.Core.Scan
             stopwatch.Stop();
             // Example: 1,000,000 bytes read in 0.5 s gives 8 * 1,000,000 / 0.5 = 16,000,000 bits
             // per second.
-            return 8 * responseSize / stopwatch.Elapsed.TotalSeconds;
+            return 8.0 * responseSize / stopwatch.Elapsed.TotalSeconds;
         }
 
         public double RunUploadSpeedTest(string host, int bytes, CancellationToken cancel)
@@ -102,7 +102,7 @@ namespace LorlaTo.Core.Scan
                 Stopwatch stopwatch = Stopwatch.StartNew();
                 Upload(streamPost, postdata);
                 HttpWebResponse httpWebResponsePost = (HttpWebResponse) httpWebRequestPost.GetResponse();
-                double response = 8 * postdata.Length / stopwatch.Elapsed.TotalSeconds;
+                double response = 8.0 * postdata.Length / stopwatch.Elapsed.TotalSeconds;
                 // The response URI is compared with the host string, not a Uri, so this check
                 // depends on how Equals treats the two types.
                 if (!object.Equals((object) httpWebResponsePost.ResponseUri, (object) host))
@@ -141,7 +141,7 @@ namespace LorlaTo.Core.Scan
 
             stopwatch.Stop();
             // Example: 2,000,005 bytes written in 1 s gives about 16,000,040 bits per second.
-            return 8 * content.Length / stopwatch.Elapsed.TotalSeconds;
+            return 8.0 * content.Length / stopwatch.Elapsed.TotalSeconds;
         }
 
 
