@@ -190,7 +190,7 @@ namespace LorlaTo.Core.Heatmaps
             double leftSquare = double.MaxValue;
 
             Segment? right = null;
-            double rightSquare = double.MinValue;
+            double rightSquare = double.MaxValue;
 
             for (int i = 0; i < borders.Count; i++)
             {
@@ -199,8 +199,7 @@ namespace LorlaTo.Core.Heatmaps
                     current.IsOnLeft(segment.Begin, 1e-10) == true)
                 {
                     // The product of two segment vectors is used only as a ranking key to choose
-                    // the tightest adjacent border on each side. Left keeps the smallest value and
-                    // right keeps the largest.
+                    // the tightest adjacent border on each side; both sides keep the smallest value.
                     var square = (current.End - current.Begin) * (segment.End - segment.Begin);
 
                     if (square < leftSquare)
@@ -215,7 +214,7 @@ namespace LorlaTo.Core.Heatmaps
                 {
                     var square = (current.End - current.Begin) * (segment.End - segment.Begin);
 
-                    if (rightSquare < square)
+                    if (square < rightSquare)
                     {
                         right = segment;
                         rightSquare = square;

@@ -206,7 +206,7 @@ namespace LorlaTo.Core.Heatmaps.Models
             Segment? leftTopSeg = null;
             double leftTopMin = double.MaxValue;
             Segment? rightTopSeg = null;
-            double rightTopMin = double.MinValue;
+            double rightTopMin = double.MaxValue;
             foreach (Segment border in borders)
             {
                 const double epsilon = 1E-10;
@@ -225,7 +225,7 @@ namespace LorlaTo.Core.Heatmaps.Models
                 if (border.Begin == current.End && current.IsOnLeft(border.End, epsilon))
                 {
                     double product = (current.End - current.Begin) * (border.End - border.Begin);
-                    if (rightTopMin < product)
+                    if (product < rightTopMin)
                     {
                         rightTopSeg = border;
                         rightTopMin = product;

@@ -77,6 +77,16 @@ namespace LorlaTo.Tests.Heatmaps
         }
 
         [Fact]
+        public void TriangulationOfGridPointsTilesTheHullWithoutOverlap()
+        {
+            // Points on a grid: 9 triangles cover the hull (area 9) once.
+            var points = new[] { new Point(1, 1), new Point(1, 2), new Point(0, 2), new Point(2, 4), new Point(1, 0), new Point(2, 1), new Point(4, 2), new Point(3, 4) };
+            var triangles = new DelaunayTriangulation(points).Triangles.ToList();
+            Assert.Equal(9, triangles.Count);
+            Assert.Equal(9, triangles.Sum(o => System.Math.Abs((o.Second - o.First) % (o.Third - o.First))) / 2, 6);
+        }
+
+        [Fact]
         public void RasterRangeTakesTheStrongestOrSecondBandAndHidesBelowTheLimit()
         {
             // -90..-30 in 3 steps: thresholds -70, -50, -30, colours 0..3.
