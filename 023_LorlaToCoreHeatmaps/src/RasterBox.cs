@@ -145,6 +145,10 @@ namespace LorlaTo.Core.Heatmaps
 
                     return AccessPointParameters.GetMinValue(AccessPointParameterType.Sir) < m_Sir;
 
+                case AccessPointParameterType.Snr:
+
+                    return AccessPointParameters.GetMinValue(AccessPointParameterType.Snr) < this[AccessPointParameterType.Snr];
+
                 default:
 
                     throw new ParameterException(nameof(type), type);
@@ -160,8 +164,7 @@ namespace LorlaTo.Core.Heatmaps
         /// <exception cref="ParameterException"><paramref name="type"/> is invalid.</exception>
         public bool TryGetParameterValue(AccessPointParameterType type, out double value)
         {
-            // The value is read before the check, so an unknown type throws here, and for SNR the
-            // HasParameterValue call that follows throws too.
+            // The value is read before the check, so an unknown type throws here.
             value = this[type];
 
             return HasParameterValue(type);
