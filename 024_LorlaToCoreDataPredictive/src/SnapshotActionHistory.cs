@@ -176,17 +176,20 @@ namespace LorlaTo.Core.Data.Predictive
 					CanRedo = true;
 				}
 				
-				// Actions in an entry are reverted in the order they were recorded, not in
-				// reverse.
-				foreach (SnapshotActionDescription action in actions)
+				// Actions in an entry are reverted in reverse of the order they were
+				// recorded.
+				for (int i = actions.Count - 1; i >= 0; i--)
 				{
+					SnapshotActionDescription action = actions[i];
 					switch (action.Type)
 					{
 						case SnapshotActionType.AddingRouter:
-							// Removes the last router in the list rather than the recorded one.
-							// This assumes the router added by this entry is still the last in the
-							// list.
-							m_Parent.Routers.RemoveAt(m_Parent.Routers.Count - 1);
+							// Removes the router recorded by this action.
+							Router addedRouter = action.Tag as Router;
+							if (addedRouter != null)
+							{
+								m_Parent.Routers.Remove(addedRouter);
+							}
 							break;
 						case SnapshotActionType.RemovingRouter:
 							Router router = action.Tag as Router;
