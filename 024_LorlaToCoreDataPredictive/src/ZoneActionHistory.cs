@@ -234,8 +234,10 @@ namespace LorlaTo.Core.Data.Predictive
             }
 
             // Undo replays a group sorted by action type, so wall additions are undone before
-            // removals, property changes and joint actions; Redo replays in the recorded order.
-            foreach (var item in action.OrderBy(o => o.Type))
+            // removals, property changes and joint actions (joints are rebuilt against the restored
+            // walls); within one type, later steps are undone before earlier ones. Redo replays in
+            // the recorded order.
+            foreach (var item in Enumerable.Reverse(action).OrderBy(o => o.Type))
             {
                 switch (item.Type)
                 {
