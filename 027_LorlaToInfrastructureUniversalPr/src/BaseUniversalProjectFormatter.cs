@@ -203,7 +203,8 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         {
             // StepCount is nonzero only when a matching row was read, giving true for an existing
             // table.
-            return Convert.ToBoolean(((SQLiteDataReader)SQLiteCommand.Execute("select name from sqlite_master where type='table' and name='" + EscapeSqlLiteral(table) + "'", SQLiteExecuteType.Reader, CommandBehavior.Default, connection)).StepCount);
+            using (var reader = (SQLiteDataReader)SQLiteCommand.Execute("select name from sqlite_master where type='table' and name='" + EscapeSqlLiteral(table) + "'", SQLiteExecuteType.Reader, CommandBehavior.Default, connection))
+                return Convert.ToBoolean(reader.StepCount);
         }
 
         protected static Boolean IsColumnExists(SQLiteConnection connection, String table, String column)
@@ -227,7 +228,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         /// </summary>
         protected static List<Row> ReadRows(SQLiteConnection connection, String command, CommandBehavior behavior = CommandBehavior.Default)
         {
-            var reader = (SQLiteDataReader)SQLiteCommand.Execute(command, SQLiteExecuteType.Reader, behavior, connection);
+            using var reader = (SQLiteDataReader)SQLiteCommand.Execute(command, SQLiteExecuteType.Reader, behavior, connection);
             var result = new List<Row>();
 
             if (reader.HasRows)

@@ -54,10 +54,12 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         public static bool IsDatabaseTableExists(SQLiteConnection connection, string table)
         {
             // The table name is bound as a parameter rather than placed in the SQL text.
-            var reader = (SQLiteDataReader) SQLiteCommand.Execute("select name from sqlite_master where type='table' and name=?", SQLiteExecuteType.Reader, CommandBehavior.Default, connection, table);
-            // StepCount is nonzero only when the query returned a row, so a zero count maps to
-            // false.
-            return Convert.ToBoolean(reader.StepCount);
+            using (var reader = (SQLiteDataReader) SQLiteCommand.Execute("select name from sqlite_master where type='table' and name=?", SQLiteExecuteType.Reader, CommandBehavior.Default, connection, table))
+            {
+                // StepCount is nonzero only when the query returned a row, so a zero count maps to
+                // false.
+                return Convert.ToBoolean(reader.StepCount);
+            }
         }
 
         /// <summary>
@@ -71,7 +73,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         /// </returns>
         public static List<IReadOnlyDictionary<string, object>> ReadRows(SQLiteConnection connection, string command, CommandBehavior behavior = CommandBehavior.Default)
         {
-            var reader = (SQLiteDataReader) SQLiteCommand.Execute(command, SQLiteExecuteType.Reader, behavior, connection);
+            using var reader = (SQLiteDataReader) SQLiteCommand.Execute(command, SQLiteExecuteType.Reader, behavior, connection);
             var rows = new List<IReadOnlyDictionary<string, object>>();
             // With no rows the result is an empty list, never null.
             if (reader.HasRows)
