@@ -191,6 +191,7 @@ namespace BaseFramework.Formats.Csv
                     }
                     else
                     {
+                        bool wasEscapedValue = value != null;
                         if (value == null)
                         {
                             // An unescaped value keeps its surrounding whitespace; an escaped one
@@ -203,9 +204,10 @@ namespace BaseFramework.Formats.Csv
                             sb.Clear();
                         }
 
-                        // A line holding a single empty value is skipped as blank, so empty lines
-                        // and a trailing delimiter add no row; "a\r\n\r\nb" gives two rows.
-                        if (!string.Equals(value, string.Empty) || 1 < currentValueCount)
+                        // A line holding a single unescaped empty value is skipped as blank, so
+                        // empty lines and a trailing delimiter add no row; "a\r\n\r\nb" gives two
+                        // rows.
+                        if (!string.Equals(value, string.Empty) || 1 < currentValueCount || wasEscapedValue)
                         {
                             values.Add(value);
 

@@ -106,12 +106,13 @@ namespace BaseFramework.Core.Formats.Csv
                     // A value already set by a closing escape character is kept as is, so blanks
                     // after the closing character are dropped; otherwise the raw buffered text,
                     // blanks included, is the value.
+                    bool isEscapedValue = value != null;
                     if (value == null) value = valueBuilder.Pop();
                     else valueBuilder.Clear();
-                    // A row holding a single empty value is skipped, so blank lines, including a
-                    // trailing line break, add no row. With "a,b\r\n\r\n" only one row of two
-                    // values results.
-                    if (!string.Equals(value, string.Empty) || 1 < col)
+                    // A row holding a single unescaped empty value is skipped, so blank lines,
+                    // including a trailing line break, add no row. With "a,b\r\n\r\n" only one row
+                    // of two values results.
+                    if (!string.Equals(value, string.Empty) || 1 < col || isEscapedValue)
                     {
                         values.Add(value);
                         // The first row fixes the column count; later rows with fewer values fail
