@@ -111,7 +111,7 @@ namespace LorlaTo.Infrastructure.IperfServices
         {
             string result;
 
-            if (m_IperfServerProcess == null)
+            if (m_IperfServerProcess == null || m_IperfServerProcess.HasExited)
             {
                 try
                 {
@@ -140,6 +140,7 @@ namespace LorlaTo.Infrastructure.IperfServices
                             // The process is kept only while it is still running. A non-empty
                             // result means the server did not start.
                             m_IperfServerProcess = process;
+                            process.BeginOutputReadLine();
                             result = string.Empty;
                         }
                     }
