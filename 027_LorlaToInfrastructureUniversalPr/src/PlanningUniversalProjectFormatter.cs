@@ -728,8 +728,8 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 				throw new RuntimeException("Cannot export a project with deferred scan data. Use UpdateProjectDetailsMetadata instead.");
 			}
 
-			assets[Path.Combine("Parameters", "WallMaterials.json")] = ((Project)project).WallMaterialsJSON;
-			assets[Path.Combine("Parameters", "RouterModels.json")] = ((Project)project).RouterModelsJSON;
+			if (((Project)project).WallMaterialsJSON != null) assets[Path.Combine("Parameters", "WallMaterials.json")] = ((Project)project).WallMaterialsJSON;
+			if (((Project)project).RouterModelsJSON != null) assets[Path.Combine("Parameters", "RouterModels.json")] = ((Project)project).RouterModelsJSON;
 			Dictionary<String, Object> row;
 			long projectId, antennaId;
 			string tableProjects = m_Names.Table_Projects;

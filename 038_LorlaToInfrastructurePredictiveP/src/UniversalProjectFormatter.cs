@@ -661,8 +661,8 @@ namespace LorlaTo.Infrastructure.PredictiveProjectFormat
                 }
 
                 Directory.CreateDirectory(parameters);
-                File.WriteAllBytes(jsonWallMaterials, project.WallMaterialsJSON);
-                File.WriteAllBytes(jsonRouterModels, project.RouterModelsJSON);
+                if (project.WallMaterialsJSON != null) File.WriteAllBytes(jsonWallMaterials, project.WallMaterialsJSON);
+                if (project.RouterModelsJSON != null) File.WriteAllBytes(jsonRouterModels, project.RouterModelsJSON);
 
                 // zip file
                 if (File.Exists(filepath)) File.Delete(filepath);
@@ -991,7 +991,7 @@ namespace LorlaTo.Infrastructure.PredictiveProjectFormat
                 { Col_Routers_Alias, router.Alias },
                 { Col_Routers_Description, router.Description },
                 { Col_Routers_Channel, routerBand.Channel.ToString() },
-                { Col_Routers_PhyType, routerBand.Mode.ToString() },
+                { Col_Routers_PhyType, routerBand.Mode?.ToString() },
                 { Col_Routers_X, router.PointCenter.X.ToString(CultureInfo.InvariantCulture) },
                 { Col_Routers_Y, router.PointCenter.Y.ToString(CultureInfo.InvariantCulture) },
                 { Col_Routers_IsChecked, Convert.ToInt32(routerBand.IsChecked).ToString() },
