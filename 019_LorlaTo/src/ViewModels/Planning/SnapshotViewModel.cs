@@ -118,8 +118,7 @@ namespace LorlaTo.ViewModels.Planning
             {
                 // Matching is by router reference against the highlighted router. The result is null when
                 // nothing is highlighted or the router is not on this snapshot.
-                Router highlighted = m_RouterListViewModel.HighlightedRouter;
-                return highlighted == null ? null : m_Routers.FirstOrDefault(r => r.Data == highlighted);
+                return m_Routers.FirstOrDefault(r => r.Data == m_RouterListViewModel.HighlightedRouter);
             }
         }
 
