@@ -390,86 +390,86 @@ namespace LorlaTo.Controls {
         }
 
         private void RenderMapRules(MapViewRenderer renderer, MapViewNavigator navigator) {
-            double val1_1 = 5.0;
-            double num1 = navigator.Scale * this.MapScale;
+            double minTickSpacing = 5.0;
+            double pixelsPerUnit = navigator.Scale * this.MapScale;
             // Tick spacing in map units is the smallest power of ten whose on-screen length is at
-            // least 5 pixels. For example, with a navigator scale of 2 and a MapScale of 0.5, num1
+            // least 5 pixels. For example, with a navigator scale of 2 and a MapScale of 0.5, pixelsPerUnit
             // is 1 pixel per unit. log10(5 / 1) is about 0.7, which rounds up to 1, giving a
             // spacing of 10 units, or 10 pixels.
-            double num2 = Math.Pow(10.0, Math.Ceiling(Math.Log(val1_1 / num1, 10.0)));
-            double num3 = 4.0;
-            double num4 = 4.0;
-            Rect rectangle1 = new Rect(30.0, 0.0, Math.Max(0.0, this.ActualWidth - 30.0), 30.0);
-            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, rectangle1);
-            Rect rectangle2 = new Rect(0.0, 30.0, 30.0, Math.Max(0.0, this.ActualHeight - 30.0));
-            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, rectangle2);
+            double tickStep = Math.Pow(10.0, Math.Ceiling(Math.Log(minTickSpacing / pixelsPerUnit, 10.0)));
+            double labelPadding = 4.0;
+            double minorTickLength = 4.0;
+            Rect topRule = new Rect(30.0, 0.0, Math.Max(0.0, this.ActualWidth - 30.0), 30.0);
+            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, topRule);
+            Rect leftRule = new Rect(0.0, 30.0, 30.0, Math.Max(0.0, this.ActualHeight - 30.0));
+            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, leftRule);
             Pen pen = new Pen(this.RuleBorderBrush, 1.0);
             pen.StartLineCap = PenLineCap.Flat;
             pen.EndLineCap = PenLineCap.Flat;
             // These are the first and last tick indices whose x lies between the end of the ruler
             // corner (30) and the control's right edge. Index 0 is at the map origin navigator.X,
             // so indices can be negative.
-            int num5 = (int) Math.Ceiling((30.0 - navigator.X) / (num2 * num1));
-            int num6 = (int) Math.Floor((this.ActualWidth - navigator.X) / (num2 * num1));
-            for (int index = num5; index <= num6; ++index) {
-                double num7 = navigator.X + (double) index * num2 * num1;
-                double num8;
+            int firstXTick = (int) Math.Ceiling((30.0 - navigator.X) / (tickStep * pixelsPerUnit));
+            int lastXTick = (int) Math.Floor((this.ActualWidth - navigator.X) / (tickStep * pixelsPerUnit));
+            for (int index = firstXTick; index <= lastXTick; ++index) {
+                double tickPosition = navigator.X + index * tickStep * pixelsPerUnit;
+                double tickLength;
                 // Every tenth tick is a labelled major tick. It is drawn long enough to reach just
                 // under the label: the ruler thickness minus the text height and two paddings. All
-                // other ticks are num4 pixels long.
+                // other ticks are minorTickLength pixels long.
                 if (index % 10 == 0) {
-                    FormattedText formattedText = renderer.GetFormattedText(string.Format("{0:#0.###}", (object) ((double) index * num2)), renderer.TypefaceDefault, 10.0, this.RuleTextBrush);
-                    num8 = 30.0 - Math.Ceiling(formattedText.Height) - 2.0 * num3;
-                    Point origin = new Point(num7 - 0.5 * formattedText.Width, num3);
+                    FormattedText formattedText = renderer.GetFormattedText(string.Format("{0:#0.###}", (object) (index * tickStep)), renderer.TypefaceDefault, 10.0, this.RuleTextBrush);
+                    tickLength = 30.0 - Math.Ceiling(formattedText.Height) - 2.0 * labelPadding;
+                    Point origin = new Point(tickPosition - 0.5 * formattedText.Width, labelPadding);
                     renderer.Context.DrawText(formattedText, origin);
                 } else
-                    num8 = num4;
+                    tickLength = minorTickLength;
                 GuidelineSet guidelineSet = new GuidelineSet();
                 // The guideline at a half pixel snaps the 1-pixel line to a device pixel so it
                 // stays sharp instead of being blurred across two columns.
-                guidelineSet.GuidelinesX.Add(num7 + 0.5);
+                guidelineSet.GuidelinesX.Add(tickPosition + 0.5);
                 renderer.Context.PushGuidelineSet(guidelineSet);
-                Point point1 = new Point(num7, 30.0);
-                Point point2 = new Point(num7, 30.0 - num8);
-                renderer.Context.DrawLine(pen, point1, point2);
+                Point tickStart = new Point(tickPosition, 30.0);
+                Point tickEnd = new Point(tickPosition, 30.0 - tickLength);
+                renderer.Context.DrawLine(pen, tickStart, tickEnd);
                 renderer.Context.Pop();
             }
-            int num9 = (int) Math.Ceiling((30.0 - navigator.Y) / (num2 * num1));
-            int num10 = (int) Math.Floor((this.ActualHeight - navigator.Y) / (num2 * num1));
-            for (int index = num9; index <= num10; ++index) {
-                double num7 = navigator.Y + (double) index * num2 * num1;
-                double num8;
+            int firstYTick = (int) Math.Ceiling((30.0 - navigator.Y) / (tickStep * pixelsPerUnit));
+            int lastYTick = (int) Math.Floor((this.ActualHeight - navigator.Y) / (tickStep * pixelsPerUnit));
+            for (int index = firstYTick; index <= lastYTick; ++index) {
+                double tickPosition = navigator.Y + index * tickStep * pixelsPerUnit;
+                double tickLength;
                 if (index % 10 == 0) {
-                    FormattedText formattedText = renderer.GetFormattedText(string.Format("{0:#0.###}", (object) ((double) index * num2)), renderer.TypefaceDefault, 10.0, this.RuleTextBrush);
+                    FormattedText formattedText = renderer.GetFormattedText(string.Format("{0:#0.###}", (object) (index * tickStep)), renderer.TypefaceDefault, 10.0, this.RuleTextBrush);
                     // The vertical ruler's text runs horizontally, so here the major tick length
                     // is based on the label width rather than its height.
-                    num8 = 30.0 - Math.Ceiling(formattedText.Width) - 2.0 * num3;
-                    Point origin = new Point(num3, num7 - 0.5 * formattedText.Height);
+                    tickLength = 30.0 - Math.Ceiling(formattedText.Width) - 2.0 * labelPadding;
+                    Point origin = new Point(labelPadding, tickPosition - 0.5 * formattedText.Height);
                     renderer.Context.DrawText(formattedText, origin);
                 } else
-                    num8 = num4;
+                    tickLength = minorTickLength;
                 GuidelineSet guidelineSet = new GuidelineSet();
-                guidelineSet.GuidelinesY.Add(num7 + 0.5);
+                guidelineSet.GuidelinesY.Add(tickPosition + 0.5);
                 renderer.Context.PushGuidelineSet(guidelineSet);
-                Point point1 = new Point(30.0, num7);
-                Point point2 = new Point(30.0 - num8, num7);
-                renderer.Context.DrawLine(pen, point1, point2);
+                Point tickStart = new Point(30.0, tickPosition);
+                Point tickEnd = new Point(30.0 - tickLength, tickPosition);
+                renderer.Context.DrawLine(pen, tickStart, tickEnd);
                 renderer.Context.Pop();
             }
             // The corner square is painted after both rulers so labels and ticks that spill into
             // the 30x30 corner are covered.
-            Rect rectangle3 = new Rect(0.0, 0.0, 30.0, 30.0);
-            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, rectangle3);
-            GuidelineSet guidelineSet1 = new GuidelineSet();
-            guidelineSet1.GuidelinesX.Add(30.5);
-            guidelineSet1.GuidelinesY.Add(30.5);
-            renderer.Context.PushGuidelineSet(guidelineSet1);
-            Point point3 = new Point(0.0, 30.0);
-            Point point4 = new Point(this.ActualWidth, 30.0);
-            renderer.Context.DrawLine(pen, point3, point4);
-            Point point5 = new Point(30.0, 0.0);
-            Point point6 = new Point(30.0, this.ActualHeight);
-            renderer.Context.DrawLine(pen, point5, point6);
+            Rect corner = new Rect(0.0, 0.0, 30.0, 30.0);
+            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, corner);
+            GuidelineSet cornerGuidelineSet = new GuidelineSet();
+            cornerGuidelineSet.GuidelinesX.Add(30.5);
+            cornerGuidelineSet.GuidelinesY.Add(30.5);
+            renderer.Context.PushGuidelineSet(cornerGuidelineSet);
+            Point topRuleEdgeStart = new Point(0.0, 30.0);
+            Point topRuleEdgeEnd = new Point(this.ActualWidth, 30.0);
+            renderer.Context.DrawLine(pen, topRuleEdgeStart, topRuleEdgeEnd);
+            Point leftRuleEdgeStart = new Point(30.0, 0.0);
+            Point leftRuleEdgeEnd = new Point(30.0, this.ActualHeight);
+            renderer.Context.DrawLine(pen, leftRuleEdgeStart, leftRuleEdgeEnd);
             renderer.Context.Pop();
         }
 
