@@ -241,7 +241,7 @@ namespace LorlaTo.Controls {
         /// </summary>
         public MapView() {
             this.m_DefaultNavigator = new MapViewNavigator();
-            this.m_DefaultNavigator.TargetRectangle = new Rect(30.0, 30.0, 0.0, 0.0);
+            this.m_DefaultNavigator.TargetRectangle = new Rect(RULE_THICKNESS, RULE_THICKNESS, 0.0, 0.0);
             this.m_Navigator = this.m_DefaultNavigator;
             this.m_ZoomAnimator = new MapViewZoomAnimator();
             this.m_ZoomAnimator.Synchronize(this.m_Navigator);
@@ -399,9 +399,9 @@ namespace LorlaTo.Controls {
             double tickStep = Math.Pow(10.0, Math.Ceiling(Math.Log(minTickSpacing / pixelsPerUnit, 10.0)));
             double labelPadding = 4.0;
             double minorTickLength = 4.0;
-            Rect topRule = new Rect(30.0, 0.0, Math.Max(0.0, this.ActualWidth - 30.0), 30.0);
+            Rect topRule = new Rect(RULE_THICKNESS, 0.0, Math.Max(0.0, this.ActualWidth - RULE_THICKNESS), RULE_THICKNESS);
             renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, topRule);
-            Rect leftRule = new Rect(0.0, 30.0, 30.0, Math.Max(0.0, this.ActualHeight - 30.0));
+            Rect leftRule = new Rect(0.0, RULE_THICKNESS, RULE_THICKNESS, Math.Max(0.0, this.ActualHeight - RULE_THICKNESS));
             renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, leftRule);
             Pen pen = new Pen(this.RuleBorderBrush, 1.0);
             pen.StartLineCap = PenLineCap.Flat;
@@ -409,7 +409,7 @@ namespace LorlaTo.Controls {
             // These are the first and last tick indices whose x lies between the end of the ruler
             // corner (30) and the control's right edge. Index 0 is at the map origin navigator.X,
             // so indices can be negative.
-            int firstXTick = (int) Math.Ceiling((30.0 - navigator.X) / (tickStep * pixelsPerUnit));
+            int firstXTick = (int) Math.Ceiling((RULE_THICKNESS - navigator.X) / (tickStep * pixelsPerUnit));
             int lastXTick = (int) Math.Floor((this.ActualWidth - navigator.X) / (tickStep * pixelsPerUnit));
             for (int index = firstXTick; index <= lastXTick; ++index) {
                 double tickPosition = navigator.X + index * tickStep * pixelsPerUnit;
@@ -419,7 +419,7 @@ namespace LorlaTo.Controls {
                 // other ticks are minorTickLength pixels long.
                 if (index % 10 == 0) {
                     FormattedText formattedText = renderer.GetFormattedText(string.Format("{0:#0.###}", (object) (index * tickStep)), renderer.TypefaceDefault, 10.0, this.RuleTextBrush);
-                    tickLength = 30.0 - Math.Ceiling(formattedText.Height) - 2.0 * labelPadding;
+                    tickLength = RULE_THICKNESS - Math.Ceiling(formattedText.Height) - 2.0 * labelPadding;
                     Point origin = new Point(tickPosition - 0.5 * formattedText.Width, labelPadding);
                     renderer.Context.DrawText(formattedText, origin);
                 } else
@@ -429,12 +429,12 @@ namespace LorlaTo.Controls {
                 // stays sharp instead of being blurred across two columns.
                 guidelineSet.GuidelinesX.Add(tickPosition + 0.5);
                 renderer.Context.PushGuidelineSet(guidelineSet);
-                Point tickStart = new Point(tickPosition, 30.0);
-                Point tickEnd = new Point(tickPosition, 30.0 - tickLength);
+                Point tickStart = new Point(tickPosition, RULE_THICKNESS);
+                Point tickEnd = new Point(tickPosition, RULE_THICKNESS - tickLength);
                 renderer.Context.DrawLine(pen, tickStart, tickEnd);
                 renderer.Context.Pop();
             }
-            int firstYTick = (int) Math.Ceiling((30.0 - navigator.Y) / (tickStep * pixelsPerUnit));
+            int firstYTick = (int) Math.Ceiling((RULE_THICKNESS - navigator.Y) / (tickStep * pixelsPerUnit));
             int lastYTick = (int) Math.Floor((this.ActualHeight - navigator.Y) / (tickStep * pixelsPerUnit));
             for (int index = firstYTick; index <= lastYTick; ++index) {
                 double tickPosition = navigator.Y + index * tickStep * pixelsPerUnit;
@@ -443,7 +443,7 @@ namespace LorlaTo.Controls {
                     FormattedText formattedText = renderer.GetFormattedText(string.Format("{0:#0.###}", (object) (index * tickStep)), renderer.TypefaceDefault, 10.0, this.RuleTextBrush);
                     // The vertical ruler's text runs horizontally, so here the major tick length
                     // is based on the label width rather than its height.
-                    tickLength = 30.0 - Math.Ceiling(formattedText.Width) - 2.0 * labelPadding;
+                    tickLength = RULE_THICKNESS - Math.Ceiling(formattedText.Width) - 2.0 * labelPadding;
                     Point origin = new Point(labelPadding, tickPosition - 0.5 * formattedText.Height);
                     renderer.Context.DrawText(formattedText, origin);
                 } else
@@ -451,24 +451,24 @@ namespace LorlaTo.Controls {
                 GuidelineSet guidelineSet = new GuidelineSet();
                 guidelineSet.GuidelinesY.Add(tickPosition + 0.5);
                 renderer.Context.PushGuidelineSet(guidelineSet);
-                Point tickStart = new Point(30.0, tickPosition);
-                Point tickEnd = new Point(30.0 - tickLength, tickPosition);
+                Point tickStart = new Point(RULE_THICKNESS, tickPosition);
+                Point tickEnd = new Point(RULE_THICKNESS - tickLength, tickPosition);
                 renderer.Context.DrawLine(pen, tickStart, tickEnd);
                 renderer.Context.Pop();
             }
             // The corner square is painted after both rulers so labels and ticks that spill into
             // the 30x30 corner are covered.
-            Rect corner = new Rect(0.0, 0.0, 30.0, 30.0);
+            Rect corner = new Rect(0.0, 0.0, RULE_THICKNESS, RULE_THICKNESS);
             renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, corner);
             GuidelineSet cornerGuidelineSet = new GuidelineSet();
             cornerGuidelineSet.GuidelinesX.Add(30.5);
             cornerGuidelineSet.GuidelinesY.Add(30.5);
             renderer.Context.PushGuidelineSet(cornerGuidelineSet);
-            Point topRuleEdgeStart = new Point(0.0, 30.0);
-            Point topRuleEdgeEnd = new Point(this.ActualWidth, 30.0);
+            Point topRuleEdgeStart = new Point(0.0, RULE_THICKNESS);
+            Point topRuleEdgeEnd = new Point(this.ActualWidth, RULE_THICKNESS);
             renderer.Context.DrawLine(pen, topRuleEdgeStart, topRuleEdgeEnd);
-            Point leftRuleEdgeStart = new Point(30.0, 0.0);
-            Point leftRuleEdgeEnd = new Point(30.0, this.ActualHeight);
+            Point leftRuleEdgeStart = new Point(RULE_THICKNESS, 0.0);
+            Point leftRuleEdgeEnd = new Point(RULE_THICKNESS, this.ActualHeight);
             renderer.Context.DrawLine(pen, leftRuleEdgeStart, leftRuleEdgeEnd);
             renderer.Context.Pop();
         }
@@ -482,7 +482,7 @@ namespace LorlaTo.Controls {
         protected override Size MeasureOverride(Size availableSize) {
             // The scroll bars get the space left after the rulers; the sizes are clamped to zero
             // so a control smaller than the rulers never measures with a negative size.
-            this.m_ScrollBars.Measure(new Size(Math.Max(0.0, availableSize.Width - 30.0), Math.Max(0.0, availableSize.Height - 30.0)));
+            this.m_ScrollBars.Measure(new Size(Math.Max(0.0, availableSize.Width - RULE_THICKNESS), Math.Max(0.0, availableSize.Height - RULE_THICKNESS)));
             return base.MeasureOverride(availableSize);
         }
 
@@ -491,7 +491,7 @@ namespace LorlaTo.Controls {
             // navigator's new target rectangle.
             this.UpdateViewport(finalSize);
             this.UpdateScrollBars();
-            this.m_ScrollBars.Arrange(new Rect(30.0, 30.0, Math.Max(0.0, finalSize.Width - 30.0), Math.Max(0.0, finalSize.Height - 30.0)));
+            this.m_ScrollBars.Arrange(new Rect(RULE_THICKNESS, RULE_THICKNESS, Math.Max(0.0, finalSize.Width - RULE_THICKNESS), Math.Max(0.0, finalSize.Height - RULE_THICKNESS)));
             return finalSize;
         }
 
@@ -819,7 +819,7 @@ namespace LorlaTo.Controls {
             Thickness reservedSpace = this.m_ScrollBars.ReservedSpace;
             // The viewport is the area inside the rulers minus the space the scroll bars reserve
             // on the right and bottom, clamped to zero.
-            return new Rect(30.0, 30.0, Math.Max(0.0, size.Width - 30.0 - reservedSpace.Right), Math.Max(0.0, size.Height - 30.0 - reservedSpace.Bottom));
+            return new Rect(RULE_THICKNESS, RULE_THICKNESS, Math.Max(0.0, size.Width - RULE_THICKNESS - reservedSpace.Right), Math.Max(0.0, size.Height - RULE_THICKNESS - reservedSpace.Bottom));
         }
 
         private void UpdateViewport(Size size) {

@@ -39,9 +39,9 @@ public class MapViewRuleCursorTicks : Adorner
       {
          // Ticks are drawn only outside the 30-unit ruler strips on the top and left, so they do
          // not mark positions over the rulers.
-         Rect bounds = new(30.0, 30.0,
-                           Math.Max(0.0, view.RenderSize.Width - 30.0),
-                           Math.Max(0.0, view.RenderSize.Height - 30.0));
+         Rect bounds = new(MapView.RULE_THICKNESS, MapView.RULE_THICKNESS,
+                           Math.Max(0.0, view.RenderSize.Width - MapView.RULE_THICKNESS),
+                           Math.Max(0.0, view.RenderSize.Height - MapView.RULE_THICKNESS));
          if (m_CurrentPosition is Point position && bounds.Contains(position))
          {
             const double HALF_LINE_WIDTH = 0.5;
@@ -54,22 +54,22 @@ public class MapViewRuleCursorTicks : Adorner
             // Guidelines offset by half the 1-unit pen width snap the lines to whole pixels,
             // avoiding blurred two-pixel lines.
             guidelines.GuidelinesX.Add(0.0 + HALF_LINE_WIDTH);
-            guidelines.GuidelinesX.Add(30.0 + HALF_LINE_WIDTH);
+            guidelines.GuidelinesX.Add(MapView.RULE_THICKNESS + HALF_LINE_WIDTH);
             guidelines.GuidelinesX.Add(position.X + HALF_LINE_WIDTH);
 
             guidelines.GuidelinesY.Add(0.0 + HALF_LINE_WIDTH);
-            guidelines.GuidelinesY.Add(30.0 + HALF_LINE_WIDTH);
+            guidelines.GuidelinesY.Add(MapView.RULE_THICKNESS + HALF_LINE_WIDTH);
             guidelines.GuidelinesY.Add(position.Y + HALF_LINE_WIDTH);
 
             context.PushGuidelineSet(guidelines);
 
             context.DrawLine(pen,
                              new Point(position.X, 0.0),
-                             new Point(position.X, 30.0));
+                             new Point(position.X, MapView.RULE_THICKNESS));
 
             context.DrawLine(pen,
                              new Point(0.0, position.Y),
-                             new Point(30.0, position.Y));
+                             new Point(MapView.RULE_THICKNESS, position.Y));
 
             context.Pop(); // guidelines
          }
