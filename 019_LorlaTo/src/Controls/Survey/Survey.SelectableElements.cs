@@ -148,7 +148,7 @@ namespace LorlaTo.Controls.Survey
             this.m_LightningGeometry = CreateLightningGeometry();
             // The spinner is a 135° arc, from π/2 to 5π/4, on the inner circle, and makes one full
             // turn every two seconds.
-            this.m_SpinnerGeometry = this.CreateSpinnerAnimatedGeometry(new Point(0.0, (double)(45)), (double)(25), (Math.PI / (double)(2)), (5.0 * Math.PI / (double)(4)), SweepDirection.Counterclockwise, TimeSpan.FromSeconds(2));
+            this.m_SpinnerGeometry = this.CreateSpinnerAnimatedGeometry(new Point(CENTER_X, CENTER_Y), INNER_CIRCLE_RADIUS, (Math.PI / 2), (5.0 * Math.PI / 4), SweepDirection.Counterclockwise, TimeSpan.FromSeconds(2));
             this.m_RedMarkerPens = new Pen[3];
             // The three arcs share a two-second cycle but switch colour at 0.5, 1 and 1.5 s, so
             // they light up one after another from the smallest outward.
@@ -158,17 +158,17 @@ namespace LorlaTo.Controls.Survey
             this.m_RedMarkerArcs = new Geometry[3];
             // Three concentric arcs, radius 2.5, 8.5 and 14.5, each spanning π/4 to 3π/4, centred
             // ten units above the circle centre.
-            this.m_RedMarkerArcs[0] = this.GetArcGeometry(new Point((double)(0), (double)(35)), (double)(5) / (double)(2), Math.PI / (double)(4), (double)(3) * Math.PI / (double)(4));
-            this.m_RedMarkerArcs[1] = this.GetArcGeometry(new Point((double)(0), (double)(35)), (double)(17) / (double)(2), Math.PI / (double)(4), ((double)3 * Math.PI) / (double)(4));
-            this.m_RedMarkerArcs[2] = this.GetArcGeometry(new Point((double)(0), (double)(35)), (double)(29) / (double)(2), Math.PI / (double)(4), (double)(3) * ((double)Math.PI / (double)(4)));
+            this.m_RedMarkerArcs[0] = this.GetArcGeometry(new Point(0, 35), 5.0 / 2.0, Math.PI / 4, 3 * Math.PI / 4);
+            this.m_RedMarkerArcs[1] = this.GetArcGeometry(new Point(0, 35), 17.0 / 2.0, Math.PI / 4, (3 * Math.PI) / 4);
+            this.m_RedMarkerArcs[2] = this.GetArcGeometry(new Point(0, 35), 29.0 / 2.0, Math.PI / 4, 3 * (Math.PI / 4));
             this.m_BlueMarkerBrushes = new Brush[2];
             // The highlight sits on the inner circle at 7π/8 and follows the spinner's path; its
             // reach is 50·sin(3π/16), about 27.8.
-            this.m_BlueMarkerBrushes[0] = this.CreateBlueMarkerAnimatedBrush(new Point(CENTER_X, CENTER_Y), INNER_CIRCLE_RADIUS, ((double)(1) - ((double)(1) / (double)(8))) * Math.PI, SweepDirection.Counterclockwise, s_BlueMarkerLightColor, s_BlueMarkerLightTransparentColor, (double)(50) * Math.Sin((3 * Math.PI) / (double)(16)), TimeSpan.FromSeconds(2));
-            this.m_BlueMarkerBrushes[1] = this.CreateBlueMarkerAnimatedBrush(new Point(0, 45), 12, ((double)(1) - ((double)(1) / (double)(8))) * Math.PI, SweepDirection.Counterclockwise, s_BlueMarkerLightColor, s_BlueMarkerLightTransparentColor, 30, TimeSpan.FromSeconds(2));
+            this.m_BlueMarkerBrushes[0] = this.CreateBlueMarkerAnimatedBrush(new Point(CENTER_X, CENTER_Y), INNER_CIRCLE_RADIUS, (1 - (1.0 / 8)) * Math.PI, SweepDirection.Counterclockwise, s_BlueMarkerLightColor, s_BlueMarkerLightTransparentColor, 50 * Math.Sin((3 * Math.PI) / 16), TimeSpan.FromSeconds(2));
+            this.m_BlueMarkerBrushes[1] = this.CreateBlueMarkerAnimatedBrush(new Point(CENTER_X, CENTER_Y), 12, (1 - (1.0 / 8)) * Math.PI, SweepDirection.Counterclockwise, s_BlueMarkerLightColor, s_BlueMarkerLightTransparentColor, 30, TimeSpan.FromSeconds(2));
             // The pen shares the highlight brush, so the blue spinner arc is lit where the moving
             // highlight passes.
-            this.m_BlueMarkerPen = new Pen(this.m_BlueMarkerBrushes[(int)(0)], 2);
+            this.m_BlueMarkerPen = new Pen(this.m_BlueMarkerBrushes[0], 2);
             RaiseInvalidatedEvent();
         }
 
