@@ -586,8 +586,7 @@ namespace LorlaTo.Controls.Planning
             } else {
                 RouterMarker marker;
                 List<MapViewAccessPointElement> bands;
-                Icon icon1;
-                double num1;
+                Icon markerIcon;
 
                 // This branch has one represented key, so the first index stands for the group.
                 marker = markers[group[0]];
@@ -595,20 +594,19 @@ namespace LorlaTo.Controls.Planning
                 foreach ( MapViewAccessPointElement o in marker.Bands ) {
                     bands.Add( o );
                 }
-                icon1 = marker.Representative.IsSelected ?
+                markerIcon = marker.Representative.IsSelected ?
                         marker.Representative.MarkerSet.Selected :
                         marker.Representative.MarkerSet.Normal;
-                bitmap = icon1.GetImageSourceFor( renderer.DpiScale );
+                bitmap = markerIcon.GetImageSourceFor( renderer.DpiScale );
                 icon = MapViewAccessPointClusterer.CreateIconRect(
-                    origin, icon1.Size.Width, icon1.Size.Height
+                    origin, markerIcon.Size.Width, markerIcon.Size.Height
                 );
                 iconLabel = Rect.Empty;
                 renderer.Context.DrawImage( bitmap, icon );
 
-                num1 = 0.0;
                 // Labels are queued only for single markers with a measured label height. Routers
                 // inside a cluster badge get no text.
-                if ( num1 < marker.Footprint.LabelHeight ) {
+                if ( 0.0 < marker.Footprint.LabelHeight ) {
                     foreach ( MapViewAccessPointElement o in bands ) {
                         labels.Add( new AccessPointRenderingElement(o, icon, marker.BelongsToFloor) );
                     }
@@ -701,21 +699,21 @@ namespace LorlaTo.Controls.Planning
                     }
                 }
 
-                double num2, num3;
+                double labelWidth, labelHeight;
 
-                num2 = 0.0;
-                num3 = 0.0;
+                labelWidth = 0.0;
+                labelHeight = 0.0;
                 if ( routerTextName != null ) {
-                    num2 = routerTextName.Width;
-                    num3 = routerTextName.Height;
+                    labelWidth = routerTextName.Width;
+                    labelHeight = routerTextName.Height;
                 }
-                foreach ( var text1 in formattedTextSSIDs ) {
-                    if ( num2 < text1.Width ) {
-                        num2 = text1.Width;
+                foreach ( var formattedSsid in formattedTextSSIDs ) {
+                    if ( labelWidth < formattedSsid.Width ) {
+                        labelWidth = formattedSsid.Width;
                     }
-                    num3 += text1.Height;
+                    labelHeight += formattedSsid.Height;
                 }
-                sizeLabel = new Size( num2, num3 );
+                sizeLabel = new Size( labelWidth, labelHeight );
             }
             return sizeLabel;
         }
@@ -731,7 +729,7 @@ namespace LorlaTo.Controls.Planning
             FormattedText routerTextName;
             Point point;
             Rect rect;
-            double num1, num2, num3;
+            double blockWidth, blockHeight, lineY;
             List<Router> handledRouters;
             List<FormattedText> formattedTextSSIDs;
             MapViewAccessPointLabelPlacement placement;
@@ -774,43 +772,42 @@ namespace LorlaTo.Controls.Planning
                     }
 
                     if ( routerTextName != null || 0 < formattedTextSSIDs.Count ) {
-                        num1 = 0.0;
-                        num2 = 0.0;
+                        blockWidth = 0.0;
+                        blockHeight = 0.0;
                         if ( routerTextName != null ) {
-                            num1 = routerTextName.Width;
-                            num2 = routerTextName.Height;
+                            blockWidth = routerTextName.Width;
+                            blockHeight = routerTextName.Height;
                         }
                         foreach ( var formattedText in formattedTextSSIDs ) {
-                            if ( num1 < formattedText.Width ) {
-                                num1 = formattedText.Width;
+                            if ( blockWidth < formattedText.Width ) {
+                                blockWidth = formattedText.Width;
                             }
-                            num2 += formattedText.Height;
+                            blockHeight += formattedText.Height;
                         }
-                        // num1 and num2 are the block's width and total height. Each line is
-                        // centred within the block. With a block width of 120 and a line width of
-                        // 80, the line starts 20 px right of rect.X.
-                        rect = placement.PlaceBelowIcon( point, element.Bounds.Height, num1, num2 );
-                        num3 = rect.Y;
+                        // Each line is centred within the block. With a block width of 120 and a
+                        // line width of 80, the line starts 20 px right of rect.X.
+                        rect = placement.PlaceBelowIcon( point, element.Bounds.Height, blockWidth, blockHeight );
+                        lineY = rect.Y;
 
                         if ( routerTextName != null ) {
                             DrawTextAtLocation( renderer,
                                 routerTextName,
                                 nameBrush,
                                 s_NameBorderPen,
-                                new Point( rect.X + 0.5 * ( num1 - routerTextName.Width ), rect.Y ),
+                                new Point( rect.X + 0.5 * ( blockWidth - routerTextName.Width ), rect.Y ),
                                 element.BelongsToFloor,
                                 true );
-                            num3 = rect.Y + routerTextName.Height;
+                            lineY = rect.Y + routerTextName.Height;
                         }
-                        foreach ( var formattedText2 in formattedTextSSIDs ) {
+                        foreach ( var formattedSsid in formattedTextSSIDs ) {
                             DrawTextAtLocation( renderer,
-                                formattedText2,
+                                formattedSsid,
                                 ssidBrush,
                                 s_TextBorderPen,
-                                new Point( rect.X + 0.5 * ( num1 - formattedText2.Width ), num3 ),
+                                new Point( rect.X + 0.5 * ( blockWidth - formattedSsid.Width ), lineY ),
                                 element.BelongsToFloor,
                                 false );
-                            num3 += formattedText2.Height;
+                            lineY += formattedSsid.Height;
                         }
                     }
                 }
@@ -946,22 +943,22 @@ namespace LorlaTo.Controls.Planning
         private static void SortByFloorAndBand(List<RouterMarker> markers)
         {
             if ( 0 < markers.Count ) {
-                int num1;
-                int num2;
+                int runStart;
+                int runFloor;
 
-                num1 = 0;
+                runStart = 0;
                 // Each router's grandparent must be a ZoneBase. Otherwise the cast throws.
-                num2 = ( ( ZoneBase )markers[0].Router.Router.Parent.Parent ).Floor;
+                runFloor = ( ( ZoneBase )markers[0].Router.Router.Parent.Parent ).Floor;
                 // The loop runs one step past the end and uses int.MinValue as a sentinel floor
                 // there. This guarantees that the last run is flushed and sorted.
                 for ( int i = 1; i <= markers.Count; i++ ) {
                     int floor = i < markers.Count ?
                                 ( ( ZoneBase )markers[i].Router.Router.Parent.Parent ).Floor :
                                 int.MinValue;
-                    if ( floor != num2 ) {
-                        SortByBand( markers, num1, i - num1 );
-                        num1 = i;
-                        num2 = floor;
+                    if ( floor != runFloor ) {
+                        SortByBand( markers, runStart, i - runStart );
+                        runStart = i;
+                        runFloor = floor;
                     }
                 }
             }
