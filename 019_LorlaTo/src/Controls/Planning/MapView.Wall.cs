@@ -25,14 +25,14 @@ namespace LorlaTo.Controls.Planning
 
             // Guidelines sit half a pen width past the rounded device points so a line of odd
             // pixel width snaps to whole pixels instead of blurring across two.
-            double num = s_HoveredUnselectedWallPen.Thickness / 2.0;
+            double halfPenWidth = s_HoveredUnselectedWallPen.Thickness / 2.0;
             var startPoint = MathShape.GetRoundPoint(navigator.GetTargetCoords(wall.StartPoint), renderer.DpiScale);
             var endPoint = MathShape.GetRoundPoint(navigator.GetTargetCoords(wall.EndPoint), renderer.DpiScale);
             var guidelineSet = new GuidelineSet();
-            guidelineSet.GuidelinesX.Add(startPoint.X + num);
-            guidelineSet.GuidelinesX.Add(endPoint.X + num);
-            guidelineSet.GuidelinesY.Add(startPoint.Y + num);
-            guidelineSet.GuidelinesY.Add(endPoint.Y + num);
+            guidelineSet.GuidelinesX.Add(startPoint.X + halfPenWidth);
+            guidelineSet.GuidelinesX.Add(endPoint.X + halfPenWidth);
+            guidelineSet.GuidelinesY.Add(startPoint.Y + halfPenWidth);
+            guidelineSet.GuidelinesY.Add(endPoint.Y + halfPenWidth);
             // Every push needs a matching Pop; the Pop below must stay after both draw branches or
             // later drawing inherits these guidelines.
             renderer.Context.PushGuidelineSet(guidelineSet);
@@ -100,25 +100,25 @@ namespace LorlaTo.Controls.Planning
                     continue;
                 }
 
-                bool flag = true;
+                bool isAllAtPoint = true;
                 foreach (KeyValuePair<MapViewWallElement, JointType> item in wallJoint)
                 {
                     // An unknown joint type yields the default point, which fails the comparison
                     // unless the given point is the origin.
-                    Point point2 = item.Value switch
+                    Point jointPoint = item.Value switch
                     {
                         JointType.Start => item.Key.StartPoint, 
                         JointType.End => item.Key.EndPoint, 
                         _ => default(Point), 
                     };
-                    if (!Shaper.IsEqualPointsRounding(point2, point, 3))
+                    if (!Shaper.IsEqualPointsRounding(jointPoint, point, 3))
                     {
-                        flag = false;
+                        isAllAtPoint = false;
                         break;
                     }
                 }
 
-                if (flag)
+                if (isAllAtPoint)
                 {
                     result = true;
                     break;
@@ -135,28 +135,28 @@ namespace LorlaTo.Controls.Planning
         /// </summary>
         private bool ShouldUseJointRhombBrush(MapViewWallElement selectedWallElement, Point point, bool isDrag)
         {
-            bool num = HasJointAtPhysicalPoint(point);
-            if (!num && isDrag && !IsPointOnFullyCoveredWall(point))
+            bool useRhombBrush = HasJointAtPhysicalPoint(point);
+            if (!useRhombBrush && isDrag && !IsPointOnFullyCoveredWall(point))
             {
-                num = true;
+                useRhombBrush = true;
             }
 
             // The start check wins when start and end round to the same point.
-            if (!num)
+            if (!useRhombBrush)
             {
                 if (Shaper.IsEqualPointsRounding(selectedWallElement.StartPoint, point, 3))
                 {
-                    num = IsWallHasJoint(selectedWallElement, JointType.Start, m_Joints.StartPreviewWallJoint, m_StartSeparationWallElement, m_EndSeparationWallElement);
+                    useRhombBrush = IsWallHasJoint(selectedWallElement, JointType.Start, m_Joints.StartPreviewWallJoint, m_StartSeparationWallElement, m_EndSeparationWallElement);
                 }
                 else if (Shaper.IsEqualPointsRounding(selectedWallElement.EndPoint, point, 3))
                 {
                     // The separation arguments are swapped for the end so each end checks its own
                     // separation wall first.
-                    num = IsWallHasJoint(selectedWallElement, JointType.End, m_Joints.EndPreviewWallJoint, m_EndSeparationWallElement, m_StartSeparationWallElement);
+                    useRhombBrush = IsWallHasJoint(selectedWallElement, JointType.End, m_Joints.EndPreviewWallJoint, m_EndSeparationWallElement, m_StartSeparationWallElement);
                 }
             }
 
-            return num;
+            return useRhombBrush;
         }
 
         /// <summary>
