@@ -321,81 +321,81 @@ namespace LorlaTo.Controls.Planning
                 throw new BaseFramework.Exceptions.ParameterException("navigator", navigator, null);
             // Both moving states draw the marker at half opacity. The flag values are compared as
             // whole values here, not tested bit by bit.
-            double num = (state == VisualStateFlags.HoveredMoving || state == VisualStateFlags.SelectedMoving) ? 0.5 : 1.0;
+            double opacity = (state == VisualStateFlags.HoveredMoving || state == VisualStateFlags.SelectedMoving) ? 0.5 : 1.0;
             double markerSize = 16.0;
-            Point point2 = MathShape.GetRoundPoint(navigator.GetTargetCoords(Position), renderer.DpiScale);
+            Point center = MathShape.GetRoundPoint(navigator.GetTargetCoords(Position), renderer.DpiScale);
             // Rounds a point that was already rounded, so the alert icon uses the same pixel
             // position as the marker.
-            Point pointR = MathShape.GetRoundPoint(point2, renderer.DpiScale);
+            Point pointR = MathShape.GetRoundPoint(center, renderer.DpiScale);
             // The hit area is a circle of the marker's radius (16) round the drawn centre.
             // Contains tests against it, so hit testing follows the most recent Render call.
-            m_Geometry = new EllipseGeometry(point2, markerSize, markerSize);
-            System.Windows.Rect rect = new System.Windows.Rect(point2.X - markerSize, point2.Y - markerSize, markerSize * 2.0, markerSize * 2.0);
+            m_Geometry = new EllipseGeometry(center, markerSize, markerSize);
+            System.Windows.Rect rect = new System.Windows.Rect(center.X - markerSize, center.Y - markerSize, markerSize * 2.0, markerSize * 2.0);
             // RouterMarker must be set before rendering. Its setter ignores null, but the field
             // starts out null.
-            BitmapSource imageSourceFor = m_RouterMarker.GetImageSourceFor(renderer.DpiScale);
+            BitmapSource markerImage = m_RouterMarker.GetImageSourceFor(renderer.DpiScale);
             // Opacity is pushed only when it is below 1, and the Pop below must stay paired with
             // this condition.
-            if (num < 1.0)
+            if (opacity < 1.0)
             {
-                renderer.Context.PushOpacity(num);
+                renderer.Context.PushOpacity(opacity);
             }
-            renderer.Context.DrawImage(imageSourceFor, rect);
-            if (num < 1.0)
+            renderer.Context.DrawImage(markerImage, rect);
+            if (opacity < 1.0)
             {
                 renderer.Context.Pop();
             }
             // The selection frame is drawn only when the router is selected and also has a name.
             if (m_IsSelected && !string.IsNullOrEmpty(m_Name))
             {
-                double num2 = (renderer.DpiScale.DpiScaleX + renderer.DpiScale.DpiScaleY) / 2.0;
+                double dpiScale = (renderer.DpiScale.DpiScaleX + renderer.DpiScale.DpiScaleY) / 2.0;
                 // Below 1.5x DPI the frame is one device pixel wide; otherwise it is two device
                 // pixels. Example: at 2.0x scale the thickness is 2/2 = 1 unit.
-                double thickness = (num2 < 1.5) ? (1.0 / num2) : (2.0 / num2);
+                double thickness = (dpiScale < 1.5) ? (1.0 / dpiScale) : (2.0 / dpiScale);
                 // Moves the corners just outside the 16-unit marker, clear of the stroke width.
                 double r = markerSize - 1.0 + thickness * 2.0;
                 Pen pen = new Pen(s_SelectedBrush, thickness);
                 pen.StartLineCap = PenLineCap.Square;
                 pen.EndLineCap = PenLineCap.Square;
                 pen.Freeze();
-                DrawCornerSelectRouter(renderer, point2, pen, r, new Vector(-1.0, -1.0));
-                DrawCornerSelectRouter(renderer, point2, pen, r, new Vector(1.0, -1.0));
-                DrawCornerSelectRouter(renderer, point2, pen, r, new Vector(-1.0, 1.0));
-                DrawCornerSelectRouter(renderer, point2, pen, r, new Vector(1.0, 1.0));
-                DrawCircleSelectRouter(renderer, pen, point2);
+                DrawCornerSelectRouter(renderer, center, pen, r, new Vector(-1.0, -1.0));
+                DrawCornerSelectRouter(renderer, center, pen, r, new Vector(1.0, -1.0));
+                DrawCornerSelectRouter(renderer, center, pen, r, new Vector(-1.0, 1.0));
+                DrawCornerSelectRouter(renderer, center, pen, r, new Vector(1.0, 1.0));
+                DrawCircleSelectRouter(renderer, pen, center);
             }
             if (m_IsAboveFloorHeight && m_RouterAlertInMapIcon != null)
             {
-                BitmapSource imageSourceFor2 = m_RouterAlertInMapIcon.GetImageSourceFor(renderer.DpiScale);
+                BitmapSource alertImage = m_RouterAlertInMapIcon.GetImageSourceFor(renderer.DpiScale);
                 // Puts the anchor at the marker's top-right corner; the offset below pulls the 8x8
                 // alert icon inward so it sits inside the marker's bounds.
-                Point point3 = new Point(pointR.X + markerSize, pointR.Y - markerSize);
+                Point alertAnchor = new Point(pointR.X + markerSize, pointR.Y - markerSize);
                 Vector vector = new Vector(-8.4, 0.4);
-                Point point4 = point3 + vector;
+                Point alertOrigin = alertAnchor + vector;
                 System.Windows.Size size = new System.Windows.Size(8.0, 8.0);
-                System.Windows.Rect rect2 = new System.Windows.Rect(point4, size);
-                renderer.Context.DrawImage(imageSourceFor2, rect2);
+                System.Windows.Rect alertRect = new System.Windows.Rect(alertOrigin, size);
+                renderer.Context.DrawImage(alertImage, alertRect);
             }
         }
         private void DrawCornerSelectRouter(MapViewRenderer renderer, Point center, Pen pen, double r, Vector vector)
         {
             // Each corner is an L shape: from half the radius along X to the corner, then to half
             // the radius along Y. The vector picks the quadrant by its signs.
-            Point point = MathShape.GetRoundPoint(center + new Vector(r / 2.0 * vector.X, r * vector.Y), renderer.DpiScale);
-            Point point2 = MathShape.GetRoundPoint(center + new Vector(r * vector.X, r * vector.Y), renderer.DpiScale);
-            Point point3 = MathShape.GetRoundPoint(center + new Vector(r * vector.X, r / 2.0 * vector.Y), renderer.DpiScale);
+            Point xArmEnd = MathShape.GetRoundPoint(center + new Vector(r / 2.0 * vector.X, r * vector.Y), renderer.DpiScale);
+            Point corner = MathShape.GetRoundPoint(center + new Vector(r * vector.X, r * vector.Y), renderer.DpiScale);
+            Point yArmEnd = MathShape.GetRoundPoint(center + new Vector(r * vector.X, r / 2.0 * vector.Y), renderer.DpiScale);
             GuidelineSet guidelineSet = new GuidelineSet();
             // Guidelines sit half a pen width off the rounded points so the thin lines snap to
             // device pixels instead of blurring.
-            guidelineSet.GuidelinesX.Add(point.X + pen.Thickness / 2.0);
-            guidelineSet.GuidelinesY.Add(point.Y + pen.Thickness / 2.0);
-            guidelineSet.GuidelinesX.Add(point2.X + pen.Thickness / 2.0);
-            guidelineSet.GuidelinesY.Add(point2.Y + pen.Thickness / 2.0);
-            guidelineSet.GuidelinesX.Add(point3.X + pen.Thickness / 2.0);
-            guidelineSet.GuidelinesY.Add(point3.Y + pen.Thickness / 2.0);
+            guidelineSet.GuidelinesX.Add(xArmEnd.X + pen.Thickness / 2.0);
+            guidelineSet.GuidelinesY.Add(xArmEnd.Y + pen.Thickness / 2.0);
+            guidelineSet.GuidelinesX.Add(corner.X + pen.Thickness / 2.0);
+            guidelineSet.GuidelinesY.Add(corner.Y + pen.Thickness / 2.0);
+            guidelineSet.GuidelinesX.Add(yArmEnd.X + pen.Thickness / 2.0);
+            guidelineSet.GuidelinesY.Add(yArmEnd.Y + pen.Thickness / 2.0);
             renderer.Context.PushGuidelineSet(guidelineSet);
-            renderer.Context.DrawLine(pen, point, point2);
-            renderer.Context.DrawLine(pen, point2, point3);
+            renderer.Context.DrawLine(pen, xArmEnd, corner);
+            renderer.Context.DrawLine(pen, corner, yArmEnd);
             renderer.Context.Pop();
         }
 
@@ -403,18 +403,18 @@ namespace LorlaTo.Controls.Planning
         {
             // Draws four short ticks from 2 to 4 pen widths out from the centre in each direction,
             // plus a ring of radius 2 pen widths, which gives a crosshair.
-            Point center2 = center - new Vector(-(pen.Thickness * 2.0), 0.0);
-            Point point = center - new Vector(-(pen.Thickness * 2.0 * 2.0), 0.0);
-            renderer.Context.DrawLine(pen, center2, point);
-            center2 = center + new Vector(-(pen.Thickness * 2.0), 0.0);
-            point = center + new Vector(-(pen.Thickness * 2.0 * 2.0), 0.0);
-            renderer.Context.DrawLine(pen, center2, point);
-            center2 = center - new Vector(0.0, -(pen.Thickness * 2.0));
-            point = center - new Vector(0.0, -(pen.Thickness * 2.0 * 2.0));
-            renderer.Context.DrawLine(pen, center2, point);
-            center2 = center + new Vector(0.0, -(pen.Thickness * 2.0));
-            point = center + new Vector(0.0, -(pen.Thickness * 2.0 * 2.0));
-            renderer.Context.DrawLine(pen, center2, point);
+            Point tickStart = center - new Vector(-(pen.Thickness * 2.0), 0.0);
+            Point tickEnd = center - new Vector(-(pen.Thickness * 2.0 * 2.0), 0.0);
+            renderer.Context.DrawLine(pen, tickStart, tickEnd);
+            tickStart = center + new Vector(-(pen.Thickness * 2.0), 0.0);
+            tickEnd = center + new Vector(-(pen.Thickness * 2.0 * 2.0), 0.0);
+            renderer.Context.DrawLine(pen, tickStart, tickEnd);
+            tickStart = center - new Vector(0.0, -(pen.Thickness * 2.0));
+            tickEnd = center - new Vector(0.0, -(pen.Thickness * 2.0 * 2.0));
+            renderer.Context.DrawLine(pen, tickStart, tickEnd);
+            tickStart = center + new Vector(0.0, -(pen.Thickness * 2.0));
+            tickEnd = center + new Vector(0.0, -(pen.Thickness * 2.0 * 2.0));
+            renderer.Context.DrawLine(pen, tickStart, tickEnd);
             renderer.Context.DrawEllipse(null, pen, center, pen.Thickness * 2.0, pen.Thickness * 2.0);
             renderer.Context.DrawEllipse(null, pen, center, pen.Thickness * 2.0, pen.Thickness * 2.0);
         }
