@@ -169,7 +169,7 @@ namespace LorlaTo.Controls.Planning
         /// <returns>Return.</returns>
         private bool GetOffsetMagnetSides(out Vector offset, (Point, Point, bool?)[] sides1, (Point, Point, bool)[] sides2)
         {
-            bool flag;
+            bool isSnapped;
             Dictionary<int, Vector> offsets = new Dictionary<int, Vector>();
             // Only same-index sides are compared, over the shorter of the two arrays.
             for (int i = 0; (i < sides1.Length) && (i < sides2.Length); i++)
@@ -214,33 +214,33 @@ namespace LorlaTo.Controls.Planning
                         if ((sides2.Length < maxOffset) || !sides2[maxOffset].Item3)
                         {
                             sides1[maxOffset].Item3 = true;
-                            flag = true;
+                            isSnapped = true;
                         }
                         else
                         {
                             offset = default;
-                            flag = false;
+                            isSnapped = false;
                         }
                     }
                     else
                     {
                         offset = default;
-                        flag = false;
+                        isSnapped = false;
                     }
                 }
                 else
                 {
                     offset = default;
-                    flag = false;
+                    isSnapped = false;
                 }
             }
             else
             {
                 offset = default;
-                flag = false;
+                isSnapped = false;
             }
 
-            return flag;
+            return isSnapped;
         }
 
         /// <summary>
@@ -260,17 +260,17 @@ namespace LorlaTo.Controls.Planning
             // first endpoint's offset is tried before the second's.
             Point projection1 = MathShape.ProjectionPointOnLine(p11, p21, p22);
             Point projection2 = MathShape.ProjectionPointOnLine(p12, p21, p22);
-            Vector vector1 = projection1 - p11;
-            Vector vector2 = projection2 - p12;
+            Vector shift1 = projection1 - p11;
+            Vector shift2 = projection2 - p12;
 
             Vector? newOffset;
-            if (MathShape.IsContainsLinePoint(p21, p22, projection1) || MathShape.IsContainsLinePoint(p11 + vector1, p12 + vector1, p21))
+            if (MathShape.IsContainsLinePoint(p21, p22, projection1) || MathShape.IsContainsLinePoint(p11 + shift1, p12 + shift1, p21))
             {
-                newOffset = vector1;
+                newOffset = shift1;
             }
-            else if (MathShape.IsContainsLinePoint(p21, p22, projection2) || MathShape.IsContainsLinePoint(p11 + vector2, p12 + vector2, p22))
+            else if (MathShape.IsContainsLinePoint(p21, p22, projection2) || MathShape.IsContainsLinePoint(p11 + shift2, p12 + shift2, p22))
             {
-                newOffset = vector2;
+                newOffset = shift2;
             }
             else
             {
@@ -375,7 +375,7 @@ namespace LorlaTo.Controls.Planning
         /// <param name="isCheckStartPoint">isCheckStartPoint.</param>
         private void DragContinueLocationPointWallElement(MapViewNavigator navigator, Point checkPoint, MapViewWallElement wall, bool isCheckStartPoint)
         {
-            Point point2;
+            Point fixedEnd;
             Dictionary<MapViewWallElement, JointType> checkPointBegin, checkPointEnd;
             PreviewWallJoint previewWallJoint;
             // Here checkPointEnd holds the joints at the dragged end and checkPointBegin those at
@@ -383,13 +383,13 @@ namespace LorlaTo.Controls.Planning
             // end being checked.
             if (isCheckStartPoint)
             {
-                point2 = wall.EndPoint;
+                fixedEnd = wall.EndPoint;
                 checkPointEnd = m_Joints.GetValueJoints(wall, JointType.Start);
                 checkPointBegin = m_Joints.GetValueJoints(wall, JointType.End);
             }
             else
             {
-                point2 = wall.StartPoint;
+                fixedEnd = wall.StartPoint;
                 checkPointEnd = m_Joints.GetValueJoints(wall, JointType.End);
                 checkPointBegin = m_Joints.GetValueJoints(wall, JointType.Start);
             }
@@ -404,12 +404,12 @@ namespace LorlaTo.Controls.Planning
             // Nothing changes unless the new length meets m_WallMinLength and the bent wall's
             // bounds stay inside the rectangle. An invalid drag step is dropped entirely and the
             // wall keeps its previous points.
-            if (Shaper.CheckLengthWall(checkPoint, point2, checkPointEnd, m_GroupSelectedElement.Aggregation.Elements.ToList(), m_WallMinLength))
+            if (Shaper.CheckLengthWall(checkPoint, fixedEnd, checkPointEnd, m_GroupSelectedElement.Aggregation.Elements.ToList(), m_WallMinLength))
             {
                 if (Shaper.CheckCsIncludeBentWall(
                     checkPoint,
                     wall.Bend,
-                    Shaper.GetBoundsBentWallElement(isCheckStartPoint ? checkPoint : point2, isCheckStartPoint ? point2 : checkPoint, wall.Bend),
+                    Shaper.GetBoundsBentWallElement(isCheckStartPoint ? checkPoint : fixedEnd, isCheckStartPoint ? fixedEnd : checkPoint, wall.Bend),
                     checkPointEnd,
                     m_GroupSelectedElement.Aggregation.Elements.ToList(),
                     rect))
@@ -420,7 +420,7 @@ namespace LorlaTo.Controls.Planning
                     // for example, 7 px at Scale 2 gives 3.5 map units.
                     bool checkStraightWall = (m_IsDrawStraightWallWithoutShift
                         ? !m_PressedModifierKeys.Contains(ModifierKeys.Shift)
-                        : m_PressedModifierKeys.Contains(ModifierKeys.Shift)) && CheckStraightWall(ref checkPoint, point2, wall, checkPointEnd, checkPointBegin, 7d / navigator.Scale);
+                        : m_PressedModifierKeys.Contains(ModifierKeys.Shift)) && CheckStraightWall(ref checkPoint, fixedEnd, wall, checkPointEnd, checkPointBegin, 7d / navigator.Scale);
 
                     bool isChangingOld = false;
 
@@ -430,7 +430,7 @@ namespace LorlaTo.Controls.Planning
                     {
                         if (wall.Type is WallElementType.Wall or WallElementType.Door or WallElementType.Window)
                         {
-                            previewWallJoint = GetPreviewWallJointForDraggingOnePoint(target, point2, wall, checkPointEnd, checkPointBegin, isCheckStartPoint ? m_Joints.EndPreviewWallJoint : m_Joints.StartPreviewWallJoint);
+                            previewWallJoint = GetPreviewWallJointForDraggingOnePoint(target, fixedEnd, wall, checkPointEnd, checkPointBegin, isCheckStartPoint ? m_Joints.EndPreviewWallJoint : m_Joints.StartPreviewWallJoint);
                             if (previewWallJoint != null)
                             {
                                 if (isCheckStartPoint)
@@ -467,16 +467,16 @@ namespace LorlaTo.Controls.Planning
                             ? m_PressedModifierKeys.Contains(ModifierKeys.Shift)
                             : !m_PressedModifierKeys.Contains(ModifierKeys.Shift))
                             {
-                                checkStraightWall = CheckStraightWall(ref checkPoint, point2, wall, checkPointEnd, checkPointBegin, 7d / navigator.Scale);
+                                checkStraightWall = CheckStraightWall(ref checkPoint, fixedEnd, wall, checkPointEnd, checkPointBegin, 7d / navigator.Scale);
                             }
 
                             if (wall.Type is WallElementType.Wall or WallElementType.Door or WallElementType.Window)
                             {
                                 // Insertion is tested for both ends. The second call may move
-                                // point2, the fixed end, but only through the local copy. Each
+                                // fixedEnd, but only through the local copy. Each
                                 // call is told whether an earlier snap already changed the point.
-                                isChangingOld = CheckInsertionWallPoint(ref checkPoint, point2, wall, isCheckStartPoint, checkPointEnd, checkPointBegin, isChangingOld || checkStraightWall, false, 3d / navigator.Scale) || isChangingOld;
-                                isChangingOld = CheckInsertionWallPoint(ref point2, checkPoint, wall, !isCheckStartPoint, checkPointBegin, checkPointEnd, isChangingOld || checkStraightWall, true, 3d / navigator.Scale) || isChangingOld;
+                                isChangingOld = CheckInsertionWallPoint(ref checkPoint, fixedEnd, wall, isCheckStartPoint, checkPointEnd, checkPointBegin, isChangingOld || checkStraightWall, false, 3d / navigator.Scale) || isChangingOld;
+                                isChangingOld = CheckInsertionWallPoint(ref fixedEnd, checkPoint, wall, !isCheckStartPoint, checkPointBegin, checkPointEnd, isChangingOld || checkStraightWall, true, 3d / navigator.Scale) || isChangingOld;
                             }
 
                             if (!isChangingOld)
@@ -485,8 +485,8 @@ namespace LorlaTo.Controls.Planning
                                 // walls use point magnets instead.
                                 if (wall.Bend == 0)
                                 {
-                                    var snapStart = isCheckStartPoint ? checkPoint : point2;
-                                    var snapEnd = isCheckStartPoint ? point2 : checkPoint;
+                                    var snapStart = isCheckStartPoint ? checkPoint : fixedEnd;
+                                    var snapEnd = isCheckStartPoint ? fixedEnd : checkPoint;
 
                                     if (SnapAxisToEndpoints(ref snapStart, ref snapEnd, wall, checkPointEnd, checkPointBegin, 3d / navigator.Scale, isChangingOld))
                                     {
@@ -496,11 +496,11 @@ namespace LorlaTo.Controls.Planning
                                 }
                                 else
                                 {
-                                    isChangingOld = CheckMagnetWallPoint(ref checkPoint, point2, navigator, wall, checkPointEnd, rect);
+                                    isChangingOld = CheckMagnetWallPoint(ref checkPoint, fixedEnd, navigator, wall, checkPointEnd, rect);
                                 }
                             }
 
-                            isChangingOld = CheckAuciliaryLinesForPoint(ref checkPoint, point2, wall, checkPointEnd, checkStraightWall, isChangingOld, 5d / navigator.Scale);
+                            isChangingOld = CheckAuciliaryLinesForPoint(ref checkPoint, fixedEnd, wall, checkPointEnd, checkStraightWall, isChangingOld, 5d / navigator.Scale);
                         }
 
                         if (wall.Type is WallElementType.Wall or WallElementType.Door or WallElementType.Window)
@@ -509,13 +509,13 @@ namespace LorlaTo.Controls.Planning
                             // walls. Straight walls were already handled by SnapAxisToEndpoints.
                             if (wall.Bend != 0d)
                             {
-                                isChangingOld = CheckOverlappingWallPoint(ref checkPoint, point2, wall, checkPointEnd, checkPointBegin, previewWallJoint, isChangingOld || checkStraightWall) || isChangingOld;
+                                isChangingOld = CheckOverlappingWallPoint(ref checkPoint, fixedEnd, wall, checkPointEnd, checkPointBegin, previewWallJoint, isChangingOld || checkStraightWall) || isChangingOld;
                             }
                         }
                     }
                     else
                     {
-                        CheckAuciliaryLinesForPoint(ref checkPoint, point2, wall, checkPointEnd, checkStraightWall, true, 5d / navigator.Scale);
+                        CheckAuciliaryLinesForPoint(ref checkPoint, fixedEnd, wall, checkPointEnd, checkStraightWall, true, 5d / navigator.Scale);
                     }
 
                     if (isCheckStartPoint)
@@ -675,7 +675,7 @@ namespace LorlaTo.Controls.Planning
 
         private bool GetInsertionPoint(Point checkPoint, Point otherPoint, MapViewWallElement insertion, Point insertionBegin, Point insertionEnd, Dictionary<MapViewWallElement, JointType> checkWallJoints, out Point projection)
         {
-            bool flag = false;
+            bool hasInsertionPoint = false;
             projection = default;
 
             if (checkWallJoints == null || !checkWallJoints.TryGetValue(insertion, out var pointType))
@@ -694,7 +694,7 @@ namespace LorlaTo.Controls.Planning
                 if ((MathShape.LengthLine(otherPoint, insertionEnd) >= m_WallMinLength || Shaper.IsEqualPointsRounding(otherPoint, insertionEnd, 2) || pointType == JointType.End) &&
                                         (MathShape.LengthLine(projection, insertionBegin) >= m_WallMinLength || Shaper.IsEqualPointsRounding(projection, insertionBegin, 2) || pointType == JointType.Start))
                 {
-                    flag = true;
+                    hasInsertionPoint = true;
                 }
             }
             else if (isContainsLinePointSide2)
@@ -705,11 +705,11 @@ namespace LorlaTo.Controls.Planning
                 if ((MathShape.LengthLine(otherPoint, insertionBegin) >= m_WallMinLength || Shaper.IsEqualPointsRounding(otherPoint, insertionBegin, 2) || pointType == JointType.Start)
                                         && (MathShape.LengthLine(projection, insertionEnd) >= m_WallMinLength || Shaper.IsEqualPointsRounding(projection, insertionEnd, 2) || pointType == JointType.End))
                 {
-                    flag = true;
+                    hasInsertionPoint = true;
                 }
             }
 
-            return flag;
+            return hasInsertionPoint;
         }
 
         /// <summary>
