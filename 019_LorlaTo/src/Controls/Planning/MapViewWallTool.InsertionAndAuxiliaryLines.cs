@@ -375,11 +375,11 @@ namespace LorlaTo.Controls.Planning
 		private Point GetPointMagnetWall(Point p, MapViewWallElement wall)
 		{
 			Shaper.GetWallCorners(wall, out var startCorner1, out var startCorner2, out var endCorner1, out var endCorner2);
-			var point2 = MathShape.ProjectionPointOnLine(p, startCorner2, endCorner2);
-			var point1 = MathShape.ProjectionPointOnLine(p, startCorner1, endCorner1);
-			// Of the two face projections, the one on the near side of p is returned. If point2
-			// lies between p and point1, point2 is the nearer face.
-			return !MathShape.IsContainsLinePoint(p, point2, point1) ? point2 : point1;
+			var projection2 = MathShape.ProjectionPointOnLine(p, startCorner2, endCorner2);
+			var projection1 = MathShape.ProjectionPointOnLine(p, startCorner1, endCorner1);
+			// Of the two face projections, the one on the near side of p is returned. If projection2
+			// lies between p and projection1, projection2 is the nearer face.
+			return !MathShape.IsContainsLinePoint(p, projection2, projection1) ? projection2 : projection1;
 		}
 
 		private bool CheckStraightWall(ref Point checkPoint, Point otherPoint, MapViewWallElement wall, Dictionary<MapViewWallElement, JointType> checkWallJoints,
