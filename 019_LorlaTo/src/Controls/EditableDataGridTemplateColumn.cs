@@ -28,12 +28,12 @@ namespace LorlaTo.Controls {
       TChild child = null;
       int childrenCount = VisualTreeHelper.GetChildrenCount(element);
       for (int i = 0; i < childrenCount; i++) {
-        var obj = VisualTreeHelper.GetChild(element, i);
-        if (obj is TChild) {
-          child = (TChild)obj;
+        var visualChild = VisualTreeHelper.GetChild(element, i);
+        if (visualChild is TChild) {
+          child = (TChild)visualChild;
           break;
         }
-        child = FindVisualChild<TChild>(obj);
+        child = FindVisualChild<TChild>(visualChild);
         if (child != null)
           break;
       }
