@@ -96,7 +96,7 @@ namespace LorlaTo.Controls
 			if (value is double)
 			{
 				double doubleValue = (double)value;
-				return (double)0 <= doubleValue && doubleValue <= (double)1;
+				return 0.0 <= doubleValue && doubleValue <= 1.0;
 			}
 			
 			return false;
