@@ -20,9 +20,8 @@ namespace LorlaTo.Controls
             // Width is capped at the constraining width so the separator never asks for more than
             // the menu offers.
             return new Size(
-// ReSharper disable once RedundantCast
                 Math.Min(Width + Padding.Horizontal, constrainingSize.Width),
-                (int)(THICKNESS) + Padding.Vertical);
+                THICKNESS + Padding.Vertical);
         }
 
         protected override void OnPaint(PaintEventArgs args)
@@ -39,7 +38,7 @@ namespace LorlaTo.Controls
                 args.Graphics.DrawLine(
                     p,
                     Padding.Left, Padding.Top,
-                    Width - (int) 1 - Padding.Right, Padding.Top);
+                    Width - 1 - Padding.Right, Padding.Top);
             }
         }
     }
