@@ -733,18 +733,18 @@ namespace LorlaTo.Controls
 						return false;
 					}
 
-					for (int list = 0; list < current.Count; list++)
+					for (int areaIndex = 0; areaIndex < current.Count; areaIndex++)
 					{
-						if (current[list].Count != next[list].Count)
+						if (current[areaIndex].Count != next[areaIndex].Count)
 						{
 							return false;
 						}
 
-						for (int point = 0; point < current[list].Count; point++)
+						for (int pointIndex = 0; pointIndex < current[areaIndex].Count; pointIndex++)
 						{
 							// Comparison is by distance, not equality, so rounding noise does not
 							// cause a redundant layer update.
-							if ((current[list][point] - next[list][point]).Length > PREVIEW_POINT_TOLERANCE)
+							if ((current[areaIndex][pointIndex] - next[areaIndex][pointIndex]).Length > PREVIEW_POINT_TOLERANCE)
 							{
 								return false;
 							}
