@@ -80,8 +80,8 @@ public sealed class MapViewAggregationElement : MapViewElement {
 
   private void Elements_Changed(object sender, NotifyingCollectionChangedEventArgs<int, MapViewElement> args) {
     if (sender is NotifyingList<MapViewElement>) {
-      // For change type 2 no handlers are moved, but invalidation is still raised.
-      if (args.Type != (NotifyingCollectionChangeType)2) {
+      // A move changes no handlers, but invalidation is still raised.
+      if (args.Type != NotifyingCollectionChangeType.Move) {
         foreach (NotifyingElement<int, MapViewElement> item in args.OldElements) {
           MapViewElement mapViewElement = (MapViewElement)item;
 
@@ -90,11 +90,11 @@ public sealed class MapViewAggregationElement : MapViewElement {
           }
         }
 
-        foreach (NotifyingElement<int, MapViewElement> item2 in args.NewElements) {
-          MapViewElement mapViewElement2 = (MapViewElement)item2;
+        foreach (NotifyingElement<int, MapViewElement> newItem in args.NewElements) {
+          MapViewElement newElement = (MapViewElement)newItem;
 
-          if (mapViewElement2 != null) {
-            mapViewElement2.Invalidated += Element_Invalidated;
+          if (newElement != null) {
+            newElement.Invalidated += Element_Invalidated;
           }
         }
       }
