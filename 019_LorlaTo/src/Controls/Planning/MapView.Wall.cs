@@ -54,12 +54,12 @@ namespace LorlaTo.Controls.Planning
                 // A rhomb appears only if the start point lies on the selected wall, the start
                 // joint does not already include the selected wall, and at least one joined wall
                 // is neither a separation end nor an overlapping wall.
-                if (MathShape.IsContainsLinePoint(selectedWall.StartPoint, selectedWall.EndPoint, wall.StartPoint) && m_Joints.TryGetValueJoints(wall, JointType.Start, out Dictionary<MapViewWallElement, JointType> item) && !item.ContainsKey(selectedWall) && Enumerable.Any(item, (KeyValuePair<MapViewWallElement, JointType> o) => o.Key != m_StartSeparationWallElement && o.Key != m_EndSeparationWallElement && !m_OverlappingWallElements.Contains(o.Key)))
+                if (MathShape.IsContainsLinePoint(selectedWall.StartPoint, selectedWall.EndPoint, wall.StartPoint) && m_Joints.TryGetValueJoints(wall, JointType.Start, out Dictionary<MapViewWallElement, JointType> startJoints) && !startJoints.ContainsKey(selectedWall) && Enumerable.Any(startJoints, (KeyValuePair<MapViewWallElement, JointType> o) => o.Key != m_StartSeparationWallElement && o.Key != m_EndSeparationWallElement && !m_OverlappingWallElements.Contains(o.Key)))
                 {
                     ShapeRenderer.DrawWallRhomb(renderer, s_WallJointRhombBrush, jointPen, startPoint, radius);
                 }
 
-                if (MathShape.IsContainsLinePoint(selectedWall.StartPoint, selectedWall.EndPoint, wall.EndPoint) && m_Joints.TryGetValueJoints(wall, JointType.End, out Dictionary<MapViewWallElement, JointType> item2) && !item2.ContainsKey(selectedWall) && Enumerable.Any(item2, (KeyValuePair<MapViewWallElement, JointType> o) => o.Key != m_StartSeparationWallElement && o.Key != m_EndSeparationWallElement && !m_OverlappingWallElements.Contains(o.Key)))
+                if (MathShape.IsContainsLinePoint(selectedWall.StartPoint, selectedWall.EndPoint, wall.EndPoint) && m_Joints.TryGetValueJoints(wall, JointType.End, out Dictionary<MapViewWallElement, JointType> endJoints) && !endJoints.ContainsKey(selectedWall) && Enumerable.Any(endJoints, (KeyValuePair<MapViewWallElement, JointType> o) => o.Key != m_StartSeparationWallElement && o.Key != m_EndSeparationWallElement && !m_OverlappingWallElements.Contains(o.Key)))
                 {
                     ShapeRenderer.DrawWallRhomb(renderer, s_WallJointRhombBrush, jointPen, endPoint, radius);
                 }
@@ -199,19 +199,19 @@ namespace LorlaTo.Controls.Planning
             }
             else
             {
-                Dictionary<MapViewWallElement, JointType> item;
+                Dictionary<MapViewWallElement, JointType> storedJoints;
                 // Copied into a new dictionary so adding preview joints never alters the stored
                 // joint set.
-                Dictionary<MapViewWallElement, JointType> dictionary = (m_Joints.TryGetValueJoints(wall, type, out item) ? Enumerable.ToDictionary(item, (KeyValuePair<MapViewWallElement, JointType> o) => o.Key, (KeyValuePair<MapViewWallElement, JointType> o) => o.Value) : new Dictionary<MapViewWallElement, JointType>());
+                Dictionary<MapViewWallElement, JointType> partners = (m_Joints.TryGetValueJoints(wall, type, out storedJoints) ? Enumerable.ToDictionary(storedJoints, (KeyValuePair<MapViewWallElement, JointType> o) => o.Key, (KeyValuePair<MapViewWallElement, JointType> o) => o.Value) : new Dictionary<MapViewWallElement, JointType>());
                 if (previewJoint != null)
                 {
-                    if (m_Joints.TryGetValueJoints(previewJoint.Joint, previewJoint.Type, out Dictionary<MapViewWallElement, JointType> item2))
+                    if (m_Joints.TryGetValueJoints(previewJoint.Joint, previewJoint.Type, out Dictionary<MapViewWallElement, JointType> previewJoints))
                     {
-                        foreach (KeyValuePair<MapViewWallElement, JointType> item3 in item2)
+                        foreach (KeyValuePair<MapViewWallElement, JointType> previewPartner in previewJoints)
                         {
-                            if (!dictionary.ContainsKey(item3.Key))
+                            if (!partners.ContainsKey(previewPartner.Key))
                             {
-                                dictionary.Add(item3.Key, item3.Value);
+                                partners.Add(previewPartner.Key, previewPartner.Value);
                             }
                         }
                     }
@@ -219,13 +219,13 @@ namespace LorlaTo.Controls.Planning
                     {
                         // A preview joint with no stored joints of its own is added directly as a
                         // partner.
-                        dictionary.Add(previewJoint.Joint, previewJoint.Type);
+                        partners.Add(previewJoint.Joint, previewJoint.Type);
                     }
                 }
 
                 // A partner counts if it is neither the other separation wall nor overlapping, or
                 // if it is not fully overlapping this wall.
-                result = Enumerable.Any(dictionary, (KeyValuePair<MapViewWallElement, JointType> o) => o.Key != wall && (o.Key != otherSeparation && !m_OverlappingWallElements.Contains(o.Key) || !IsFullOverlappingWalls(wall, o.Key)));
+                result = Enumerable.Any(partners, (KeyValuePair<MapViewWallElement, JointType> o) => o.Key != wall && (o.Key != otherSeparation && !m_OverlappingWallElements.Contains(o.Key) || !IsFullOverlappingWalls(wall, o.Key)));
             }
 
             return result;
