@@ -507,7 +507,7 @@ namespace LorlaTo.Controls.Planning
         {
             List<MapViewAccessPointFootprint> footprints;
             List<MapViewRouterElement> routers;
-            Rect icon, iconLabel, text;
+            Rect icon, iconLabel, textArea;
             bool hasAlerts;
             bool pointSelected;
             bool crossesLabel;
@@ -525,12 +525,12 @@ namespace LorlaTo.Controls.Planning
             alert = null;
             // The navigator's target rectangle serves as the text area. A cluster is moved inside
             // it only if some member's icon or label rectangle intersects it.
-            text = navigator.TargetRectangle;
+            textArea = navigator.TargetRectangle;
 
             foreach ( int i in group ) {
                 RouterMarker marker;
                 Point p;
-                Rect icon1;
+                Rect memberIcon;
                 Rect labelIcon;
 
                 marker = markers[i];
@@ -538,14 +538,14 @@ namespace LorlaTo.Controls.Planning
                 routers.Add( marker.Router );
 
                 p = Round( navigator.GetTargetCoords( marker.Router.Position ) );
-                icon1 = MapViewAccessPointClusterer.CreateIconRect( p, marker.Footprint.IconWidth, marker.Footprint.IconHeight );
-                labelIcon = icon1;
+                memberIcon = MapViewAccessPointClusterer.CreateIconRect( p, marker.Footprint.IconWidth, marker.Footprint.IconHeight );
+                labelIcon = memberIcon;
                 if ( 0.0 < marker.Footprint.LabelWidth && 0.0 < marker.Footprint.LabelHeight ) {
                     labelIcon = MapViewAccessPointClusterer.CreateMemberRect(
                         labelIcon,
                         MapViewAccessPointClusterer.CreateLabelRect( p, marker.Footprint.IconHeight, marker.Footprint.LabelWidth, marker.Footprint.LabelHeight ) );
                 }
-                crossesLabel = ( crossesLabel || text.IntersectsWith( labelIcon ) );
+                crossesLabel = ( crossesLabel || textArea.IntersectsWith( labelIcon ) );
                 pointSelected = ( pointSelected || marker.Router.IsSelected );
                 // One member mounted above floor height is enough to show the alert on the whole
                 // group. The icon is taken from the first member that has one.
@@ -567,7 +567,7 @@ namespace LorlaTo.Controls.Planning
             // once and can still draw as a single icon.
             representedCount = MapViewAccessPointClusterer.CountRepresented( keys, group );
             if ( 2 <= representedCount && crossesLabel ) {
-                origin = MapViewAccessPointClusterer.FitClusterTarget( origin, text );
+                origin = MapViewAccessPointClusterer.FitClusterTarget( origin, textArea );
             }
 
             // Everything drawn up to the matching Pop below is at full opacity for groups that
