@@ -109,24 +109,24 @@ namespace LorlaTo.Controls.Planning
                 LorlaTo.Core.Heatmaps.Shapes.Point alignOffset = zone.TotalAlignOffset;
                 // The reference offset is taken from the custom offset if one was given, else from
                 // the current zone, else zero.
-                LorlaTo.Core.Heatmaps.Shapes.Point alignOffset2 = (m_CustomPositionOffset ?? m_Router.Parent.Parent.Parent.ZoneCurrent?.TotalAlignOffset) ?? default(LorlaTo.Core.Heatmaps.Shapes.Point);
+                LorlaTo.Core.Heatmaps.Shapes.Point referenceAlignOffset = (m_CustomPositionOffset ?? m_Router.Parent.Parent.Parent.ZoneCurrent?.TotalAlignOffset) ?? default(LorlaTo.Core.Heatmaps.Shapes.Point);
                 mapScale = (m_CustomMapScale ?? zone.MapScale);
                 // Converts the router's stored position to map coordinates: add the pending drag
                 // offset, shift from the router's own zone alignment into the reference alignment,
                 // then scale. Example: position X 10, offset 2, own align 5, reference align 3,
                 // scale 4 gives (10+2+5-3)*4 = 56.
-                return new System.Windows.Point((m_Router.Position.X + m_Router.TemporaryPositionOffset.X + alignOffset.X - alignOffset2.X) * mapScale, (m_Router.Position.Y + m_Router.TemporaryPositionOffset.Y + alignOffset.Y - alignOffset2.Y) * mapScale);
+                return new System.Windows.Point((m_Router.Position.X + m_Router.TemporaryPositionOffset.X + alignOffset.X - referenceAlignOffset.X) * mapScale, (m_Router.Position.Y + m_Router.TemporaryPositionOffset.Y + alignOffset.Y - referenceAlignOffset.Y) * mapScale);
             }
             set
             {
                 LorlaTo.Core.Data.Planning.Zone zone = m_Router.Parent.Parent;
                 LorlaTo.Core.Heatmaps.Shapes.Point alignOffset = zone.TotalAlignOffset;
-                LorlaTo.Core.Heatmaps.Shapes.Point alignOffset2 = (m_CustomPositionOffset ?? m_Router.Parent.Parent.Parent.ZoneCurrent?.TotalAlignOffset) ?? default(LorlaTo.Core.Heatmaps.Shapes.Point);
+                LorlaTo.Core.Heatmaps.Shapes.Point referenceAlignOffset = (m_CustomPositionOffset ?? m_Router.Parent.Parent.Parent.ZoneCurrent?.TotalAlignOffset) ?? default(LorlaTo.Core.Heatmaps.Shapes.Point);
                 double mapScale = m_CustomMapScale ?? zone.MapScale;
                 // Inverse of the getter: divide by the scale, then swap the alignment shift back.
                 // With the numbers above, 56/4 + 3 - 5 = 12, so the temporary offset becomes 12 -
                 // 10 = 2. A zero map scale gives infinities here.
-                LorlaTo.Core.Heatmaps.Shapes.Point point = new LorlaTo.Core.Heatmaps.Shapes.Point(value.X / mapScale + alignOffset2.X - alignOffset.X, value.Y / mapScale + alignOffset2.Y - alignOffset.Y);
+                LorlaTo.Core.Heatmaps.Shapes.Point point = new LorlaTo.Core.Heatmaps.Shapes.Point(value.X / mapScale + referenceAlignOffset.X - alignOffset.X, value.Y / mapScale + referenceAlignOffset.Y - alignOffset.Y);
                 if (m_Router.Position + m_Router.TemporaryPositionOffset != point)
                 {
                     // Only the temporary offset changes while dragging; the committed position
