@@ -168,13 +168,12 @@ namespace LorlaTo.Controls.Planning
             bool result = false;
             if (m_GroupSelectedElement.Count == 1)
             {
-                MapViewWallElement mapViewWallElement = Enumerable.FirstOrDefault(m_GroupSelectedElement.Aggregation.Elements) as MapViewWallElement;
-                if (mapViewWallElement != null)
+                MapViewWallElement selectedWall = Enumerable.FirstOrDefault(m_GroupSelectedElement.Aggregation.Elements) as MapViewWallElement;
+                if (selectedWall != null)
                 {
-                    MapViewWallElement mapViewWallElement2 = mapViewWallElement;
                     foreach (MapViewElement element in m_PlanningElement.Walls.Elements)
                     {
-                        if (element is MapViewWallElement mapViewWallElement3 && mapViewWallElement3 != mapViewWallElement2 && IsWallFullyCoveredBy(mapViewWallElement3, mapViewWallElement2) && MathShape.IsContainsLinePoint(mapViewWallElement3.StartPoint, mapViewWallElement3.EndPoint, point))
+                        if (element is MapViewWallElement otherWall && otherWall != selectedWall && IsWallFullyCoveredBy(otherWall, selectedWall) && MathShape.IsContainsLinePoint(otherWall.StartPoint, otherWall.EndPoint, point))
                         {
                             result = true;
                             break;
