@@ -326,22 +326,22 @@ namespace LorlaTo.Controls {
             rectangle.Y = Math.Round(rectangle.Y);
             rectangle.Width = Math.Round(rectangle.Width);
             rectangle.Height = Math.Round(rectangle.Height);
-            GuidelineSet guidelineSet1 = new GuidelineSet();
-            guidelineSet1.GuidelinesX.Add(rectangle.X + 0.5);
-            guidelineSet1.GuidelinesY.Add(rectangle.Y + 0.5);
-            renderer.Context.PushGuidelineSet(guidelineSet1);
+            GuidelineSet backingGuidelineSet = new GuidelineSet();
+            backingGuidelineSet.GuidelinesX.Add(rectangle.X + 0.5);
+            backingGuidelineSet.GuidelinesY.Add(rectangle.Y + 0.5);
+            renderer.Context.PushGuidelineSet(backingGuidelineSet);
             // A white backing is drawn even when the image is hidden, so the map area stays
             // visible against the frame.
-            renderer.Context.DrawRectangle((Brush) Brushes.White, (Pen) null, rectangle);
+            renderer.Context.DrawRectangle(Brushes.White, (Pen) null, rectangle);
             renderer.Context.Pop();
             if (!this.IsMapImageVisible) {
                 return;
             }
-            GuidelineSet guidelineSet2 = new GuidelineSet();
-            guidelineSet2.GuidelinesX.Add(rectangle.X);
-            guidelineSet2.GuidelinesY.Add(rectangle.Y);
-            renderer.Context.PushGuidelineSet(guidelineSet2);
-            renderer.Context.DrawImage((ImageSource) this.Bundle.MapSource.Image, rectangle);
+            GuidelineSet imageGuidelineSet = new GuidelineSet();
+            imageGuidelineSet.GuidelinesX.Add(rectangle.X);
+            imageGuidelineSet.GuidelinesY.Add(rectangle.Y);
+            renderer.Context.PushGuidelineSet(imageGuidelineSet);
+            renderer.Context.DrawImage(this.Bundle.MapSource.Image, rectangle);
             renderer.Context.Pop();
         }
 
