@@ -263,7 +263,7 @@ namespace LorlaTo.Controls {
             this.m_IsDoubleClicked = false;
             // The scroll bars are added as both a visual and a logical child so they render and
             // inherit properties such as DataContext and styles.
-            this.AddVisualChild((Visual) this.m_ScrollBars);
+            this.AddVisualChild(this.m_ScrollBars);
             this.AddLogicalChild((object) this.m_ScrollBars);
             MapViewRuleCursorTicks.Create(this);
             this.m_DefaultNavigator.Navigated += new EventHandler(this.Navigator_Navigated);
@@ -292,7 +292,7 @@ namespace LorlaTo.Controls {
             // The heatmap callback is passed only while a zoom animation runs, so cached heatmap
             // scenes are used just during zooming. When the animator is idle the renderer gets
             // null and the scene cache is cleared in ZoomAnimator_Changed.
-            MapViewRenderer renderer = new MapViewRenderer(context, typeface, VisualTreeHelper.GetDpi((Visual) this), new Rect?(), this.m_ZoomAnimator.IsAnimating ? this.m_RenderHeatmap : (Action<MapViewRenderer, MapViewNavigator, MapViewVisualizationElement>) null);
+            MapViewRenderer renderer = new MapViewRenderer(context, typeface, VisualTreeHelper.GetDpi(this), new Rect?(), this.m_ZoomAnimator.IsAnimating ? this.m_RenderHeatmap : (Action<MapViewRenderer, MapViewNavigator, MapViewVisualizationElement>) null);
             MapViewNavigator current = this.m_ZoomAnimator.Current;
             Rect rectangle = new Rect(0.0, 0.0, this.ActualWidth, this.ActualHeight);
             RectangleGeometry clipGeometry = new RectangleGeometry(rectangle);
@@ -476,7 +476,7 @@ namespace LorlaTo.Controls {
         protected override Visual GetVisualChild(int index) {
             if (index != 0 || this.m_ScrollBars == null)
                 throw new ArgumentOutOfRangeException(nameof(index));
-            return (Visual) this.m_ScrollBars;
+            return this.m_ScrollBars;
         }
 
         protected override Size MeasureOverride(Size availableSize) {
@@ -499,7 +499,7 @@ namespace LorlaTo.Controls {
             base.OnPreviewMouseDown(args);
             // Clicks on child elements such as the scroll bars arrive with another OriginalSource.
             // They count as the pointer leaving the map.
-            this.UpdatePointerPosition(args.OriginalSource == this ? new Point?(args.GetPosition((IInputElement) this)) : new Point?());
+            this.UpdatePointerPosition(args.OriginalSource == this ? new Point?(args.GetPosition(this)) : new Point?());
             // Any button except the middle one stops an ongoing zoom so the tool interacts with a
             // settled view. The middle button resets the zoom itself.
             if (args.ChangedButton != MouseButton.Middle && this.m_ZoomAnimator.IsAnimating)
@@ -513,7 +513,7 @@ namespace LorlaTo.Controls {
             base.OnMouseDown(args);
             if (args.OriginalSource != this)
                 return;
-            Point position = args.GetPosition((IInputElement) this);
+            Point position = args.GetPosition(this);
             this.UpdatePointerPosition(new Point?(position));
             if (args.ChangedButton == MouseButton.Left || args.ChangedButton == MouseButton.Right)
                 this.UpdateToolInteraction();
@@ -560,7 +560,7 @@ namespace LorlaTo.Controls {
             }
             else
             {
-                Point position = args.GetPosition((IInputElement) this);
+                Point position = args.GetPosition(this);
                 this.UpdatePointerPosition(new Point?(position));
                 if (!this.m_IsDragCaptured)
                     return;
@@ -589,7 +589,7 @@ namespace LorlaTo.Controls {
             base.OnMouseUp(args);
             if (args.OriginalSource != this)
                 return;
-            Point position = args.GetPosition((IInputElement) this);
+            Point position = args.GetPosition(this);
             this.UpdatePointerPosition(new Point?(position));
             switch (args.ChangedButton)
             {
@@ -633,11 +633,11 @@ namespace LorlaTo.Controls {
             base.OnMouseWheel(args);
             if (args.OriginalSource != this)
                 return;
-            Point position = args.GetPosition((IInputElement) this);
+            Point position = args.GetPosition(this);
             this.UpdatePointerPosition(new Point?(position));
             // Only the sign of the wheel delta is used, so each wheel event zooms exactly one step
             // regardless of its magnitude.
-            if (Math.Sign((double) args.Delta / 120.0) < 0)
+            if (Math.Sign(args.Delta / 120.0) < 0)
                 this.m_Navigator.ZoomOut(position, 1);
             else
                 this.m_Navigator.ZoomIn(position, 1);
@@ -873,7 +873,7 @@ namespace LorlaTo.Controls {
             DrawingGroup drawingGroup = new DrawingGroup();
             Typeface typeface = new Typeface(this.FontFamily, this.FontStyle, this.FontWeight, this.FontStretch);
             using (DrawingContext context = drawingGroup.Open()) {
-                MapViewRenderer renderer = new MapViewRenderer(context, typeface, VisualTreeHelper.GetDpi((Visual) this));
+                MapViewRenderer renderer = new MapViewRenderer(context, typeface, VisualTreeHelper.GetDpi(this));
                 this.RenderMapViewTool(renderer, this.m_ZoomAnimator.Current);
             }
         }
@@ -910,13 +910,13 @@ namespace LorlaTo.Controls {
             if (!(obj is MapView mapView))
                 return;
             if (args.OldValue is ContextMenu oldValue) {
-                oldValue.PlacementTarget = (UIElement) null;
+                oldValue.PlacementTarget = null;
                 // The old menu's placement properties are restored to their defaults and its
                 // IsOpen binding is removed, so it no longer opens relative to this view.
-                oldValue.Placement = (PlacementMode) ContextMenu.PlacementProperty.GetMetadata((DependencyObject) oldValue).DefaultValue;
-                oldValue.HorizontalOffset = (double) ContextMenu.HorizontalOffsetProperty.GetMetadata((DependencyObject) oldValue).DefaultValue;
-                oldValue.VerticalOffset = (double) ContextMenu.VerticalOffsetProperty.GetMetadata((DependencyObject) oldValue).DefaultValue;
-                BindingOperations.ClearBinding((DependencyObject) oldValue, ContextMenu.IsOpenProperty);
+                oldValue.Placement = (PlacementMode) ContextMenu.PlacementProperty.GetMetadata(oldValue).DefaultValue;
+                oldValue.HorizontalOffset = (double) ContextMenu.HorizontalOffsetProperty.GetMetadata(oldValue).DefaultValue;
+                oldValue.VerticalOffset = (double) ContextMenu.VerticalOffsetProperty.GetMetadata(oldValue).DefaultValue;
+                BindingOperations.ClearBinding(oldValue, ContextMenu.IsOpenProperty);
             }
             if (!(args.NewValue is ContextMenu newValue))
                 return;
@@ -925,13 +925,13 @@ namespace LorlaTo.Controls {
             binding.Path = new PropertyPath(nameof(IsMenuOpen), new object[0]);
             binding.Mode = BindingMode.TwoWay;
             newValue.DataContext = mapView.DataContext;
-            newValue.PlacementTarget = (UIElement) mapView;
+            newValue.PlacementTarget = mapView;
             // The menu is placed at MenuPosition relative to this view, and IsOpen is bound
             // two-way to IsMenuOpen so opening or closing from either side stays in sync.
             newValue.Placement = PlacementMode.RelativePoint;
             newValue.HorizontalOffset = mapView.MenuPosition.X;
             newValue.VerticalOffset = mapView.MenuPosition.Y;
-            BindingOperations.SetBinding((DependencyObject) newValue, ContextMenu.IsOpenProperty, (BindingBase) binding);
+            BindingOperations.SetBinding(newValue, ContextMenu.IsOpenProperty, binding);
         }
 
         private static void MenuPositionPropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args) {
