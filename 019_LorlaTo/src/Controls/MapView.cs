@@ -537,7 +537,7 @@ namespace LorlaTo.Controls {
                         }
                         // The mouse is captured so moves and the release keep arriving even when
                         // the pointer leaves the control mid-drag.
-                        Mouse.Capture((IInputElement) this, CaptureMode.Element);
+                        Mouse.Capture(this, CaptureMode.Element);
                     }
                     break;
                 case MouseButton.Right:
@@ -606,7 +606,7 @@ namespace LorlaTo.Controls {
                     this.m_IsDragCaptured = false;
                     if (dragCaptureRequest != null)
                         dragCaptureRequest.CursorChanged -= new EventHandler(this.DragCaptureRequest_CursorChanged);
-                    Mouse.Capture((IInputElement) this, CaptureMode.None);
+                    Mouse.Capture(this, CaptureMode.None);
                     dragCaptureRequest?.DragEnd(this.CreateInteractionContext(position));
                     // A release without movement past the dead zone is reported to the tool as a
                     // click.
@@ -693,7 +693,7 @@ namespace LorlaTo.Controls {
                 return;
             // After a handled key the pointer position is refreshed from the live mouse position,
             // so the tool re-evaluates what lies under the pointer. This is skipped during a drag.
-            this.UpdatePointerPosition(this.m_IsPointerOverMap ? new Point?(Mouse.GetPosition((IInputElement) this)) : new Point?());
+            this.UpdatePointerPosition(this.m_IsPointerOverMap ? new Point?(Mouse.GetPosition(this)) : new Point?());
         }
 
         protected override void OnKeyUp(KeyEventArgs args) {
@@ -702,7 +702,7 @@ namespace LorlaTo.Controls {
             args.Handled = nullable.HasValue && nullable.Value;
             if (!args.Handled || this.m_IsDragCaptured)
                 return;
-            this.UpdatePointerPosition(this.m_IsPointerOverMap ? new Point?(Mouse.GetPosition((IInputElement) this)) : new Point?());
+            this.UpdatePointerPosition(this.m_IsPointerOverMap ? new Point?(Mouse.GetPosition(this)) : new Point?());
         }
 
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs args) {
