@@ -265,7 +265,7 @@ namespace LorlaTo.Views.Planning
 
         private List<FrameworkElement> BuildingBoxItemsList(ReorderableListBox box)
         {
-            List<FrameworkElement> list = new List<FrameworkElement>();
+            List<FrameworkElement> containers = new List<FrameworkElement>();
 
             if(box != null && box.DataContext is BuildingExplorerElementViewModel model)
             {
@@ -278,7 +278,7 @@ namespace LorlaTo.Views.Planning
                 {
                     ListBoxItem container = (ListBoxItem)box.ItemContainerGenerator.ContainerFromIndex(index);
                     if (container != null && !ContainerHelpers.IsEndingItem(container)) {
-                        list.Add(container);
+                        containers.Add(container);
                         // Ungrouped buildings have no floor overlaps, so only grouped ones add an
                         // overlap grid after each zone row.
                         if (!model.IsUngrouped)
@@ -287,7 +287,7 @@ namespace LorlaTo.Views.Planning
                             subContainer = ContainerHelpers.FindDescendant<Grid, FloorOverlapExplorerElementViewModel>(subContainer);
                             if (subContainer != null)
                             {
-                                list.Add(subContainer);
+                                containers.Add(subContainer);
                             }
 
                         }
@@ -295,7 +295,7 @@ namespace LorlaTo.Views.Planning
                     
                 }
             }
-            return list;
+            return containers;
         }
 
         #endregion
