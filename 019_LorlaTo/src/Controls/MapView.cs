@@ -1030,15 +1030,15 @@ namespace LorlaTo.Controls {
             }
             else {
                 bool? isPointerUpdateRequiredDuringZoom;
-                int num;
+                int isUpdateRequired;
                 if (!this.m_ZoomAnimator.IsAnimating)
-                    num = 1;
+                    isUpdateRequired = 1;
                 else {
                     isPointerUpdateRequiredDuringZoom = this.Tool?.IsPointerUpdateRequiredDuringZoom;
                     bool valueOrDefault = isPointerUpdateRequiredDuringZoom.GetValueOrDefault();
-                    num = isPointerUpdateRequiredDuringZoom.HasValue & valueOrDefault ? 1 : 0;
+                    isUpdateRequired = isPointerUpdateRequiredDuringZoom.HasValue & valueOrDefault ? 1 : 0;
                 }
-                if (num != 0)
+                if (isUpdateRequired != 0)
                     this.RequestToolInteractionUpdate();
             }
             this.UpdateScrollBars();
