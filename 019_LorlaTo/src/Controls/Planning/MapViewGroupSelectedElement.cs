@@ -549,21 +549,20 @@ namespace LorlaTo.Controls.Planning
 
             // Both copies are taken before Offset is set. The first keeps the old bounds, and the
             // second gets the shifted offset for clipping.
-            var groupSelectedConstructor1 = new GroupSelectedConstructor(groupSelectedConstructor);
-            var groupSelectedConstructor2 = new GroupSelectedConstructor(groupSelectedConstructor);
+            var oldBounds = new GroupSelectedConstructor(groupSelectedConstructor);
+            var shiftedBounds = new GroupSelectedConstructor(groupSelectedConstructor);
             groupSelectedConstructor.Offset = offset;
-            groupSelectedConstructor2.Offset = shiftedOffset;
-            var groupSelectedConstructor3 = groupSelectedConstructor;
+            shiftedBounds.Offset = shiftedOffset;
 
             bool result = true;
             // The first mapping moves stored Begin/End points from the old bounds to the raw
             // offset bounds. Those points are written back, so they follow the pointer even when
             // the visible result is clipped.
-            GetParametersMove(out double startX11, out double startX21, out double startKX11, out double startKX21, out double startY11, out double startY21, out double startKY11, out double startKY21, groupSelectedConstructor3, groupSelectedConstructor1);
-            var clipBounds2 = GetClipBounds(groupSelectedConstructor2, cs, isShift);
+            GetParametersMove(out double startX11, out double startX21, out double startKX11, out double startKX21, out double startY11, out double startY21, out double startKY11, out double startKY21, groupSelectedConstructor, oldBounds);
+            var clipBounds2 = GetClipBounds(shiftedBounds, cs, isShift);
             // The second mapping goes from the raw bounds to the clipped and optionally
             // proportional bounds, and its result becomes the current points.
-            GetParametersMove(out double startX12, out double startX22, out double startKX12, out double startKX22, out double startY12, out double startY22, out double startKY12, out double startKY22, clipBounds2, groupSelectedConstructor3);
+            GetParametersMove(out double startX12, out double startX22, out double startKX12, out double startKX22, out double startY12, out double startY22, out double startKY12, out double startKY22, clipBounds2, groupSelectedConstructor);
             foreach (var element in m_Aggregation.Elements)
             {
                 if (element is MapViewWallElement wall && wallConstructors.TryGetValue(wall.Id, out var constructor))
