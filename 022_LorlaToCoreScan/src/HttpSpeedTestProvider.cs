@@ -20,15 +20,15 @@ namespace LorlaTo.Core.Scan
 
         public double RunDownloadSpeedTest(string host, int bytes, CancellationToken cancel)
         {
-            if (null == (object) host)
-                throw new ParameterException(nameof (host), (object) host);
+            if (null == host)
+                throw new ParameterException(nameof (host), host);
             if (bytes < 0)
                 throw new ParameterException(nameof (bytes), (object) bytes);
             cancel.ThrowIfCancellationRequested();
             // The random param makes each URL unique, so no cache along the path can answer with
             // an earlier body; the host is expected to end with a slash, since "buffer" is
             // appended directly.
-            Uri requestUri = new Uri(host + string.Format("buffer?size={0}&param={1}", (object) bytes, (object) Hashing.GetRandomString(5)));
+            Uri requestUri = new Uri(host + string.Format("buffer?size={0}&param={1}", (object) bytes, Hashing.GetRandomString(5)));
             HttpWebRequest httpWebRequest = WebRequest.CreateHttp(requestUri);
             httpWebRequest.Method = "GET";
             // NoCacheNoStore keeps the local cache from serving or storing the body, so every run
@@ -38,8 +38,8 @@ namespace LorlaTo.Core.Scan
             HttpWebResponse httpWebResponse = (HttpWebResponse) httpWebRequest.GetResponse();
             // A redirected response would time a different server, so any final URI other than the
             // requested one aborts the test.
-            if (!object.Equals((object) httpWebResponse.ResponseUri, (object) requestUri))
-                throw new RuntimeException(string.Format("Redirect was detected. Uri: {0}", (object) httpWebResponse.ResponseUri));
+            if (!object.Equals(httpWebResponse.ResponseUri, requestUri))
+                throw new RuntimeException(string.Format("Redirect was detected. Uri: {0}", httpWebResponse.ResponseUri));
 
             using (Stream responseStream = httpWebResponse.GetResponseStream())
             {
@@ -75,8 +75,8 @@ namespace LorlaTo.Core.Scan
 
         public double RunUploadSpeedTest(string host, int bytes, CancellationToken cancel)
         {
-            if (null == (object) host)
-                throw new ParameterException(nameof (host), (object) host);
+            if (null == host)
+                throw new ParameterException(nameof (host), host);
             if (bytes < 0)
                 throw new ParameterException(nameof (bytes), (object) bytes);
             cancel.ThrowIfCancellationRequested();
@@ -102,20 +102,20 @@ namespace LorlaTo.Core.Scan
                 Stopwatch stopwatch = Stopwatch.StartNew();
                 Upload(streamPost, postdata);
                 HttpWebResponse httpWebResponsePost = (HttpWebResponse) httpWebRequestPost.GetResponse();
-                double response = 8.0 * postdata.Length / stopwatch.Elapsed.TotalSeconds;
+                double bitsPerSecond = 8.0 * postdata.Length / stopwatch.Elapsed.TotalSeconds;
                 // The response URI is compared with the host string, not a Uri, so this check
                 // depends on how Equals treats the two types.
-                if (!object.Equals((object) httpWebResponsePost.ResponseUri, (object) host))
-                    throw new RuntimeException(string.Format("Redirect was detected. Uri: {0}", (object) httpWebResponsePost.ResponseUri));
+                if (!object.Equals(httpWebResponsePost.ResponseUri, host))
+                    throw new RuntimeException(string.Format("Redirect was detected. Uri: {0}", httpWebResponsePost.ResponseUri));
 
-                using (Stream response1 = httpWebResponsePost.GetResponseStream())
+                using (Stream responseStream = httpWebResponsePost.GetResponseStream())
                 {
-                    using (StreamReader streamReaderPost = new StreamReader(response1))
+                    using (StreamReader streamReaderPost = new StreamReader(responseStream))
                     {
                         // The response body is read and discarded only to finish the exchange.
                         streamReaderPost.ReadToEnd();
 
-                        return response / 1000000.0;
+                        return bitsPerSecond / 1000000.0;
                     }
                 }
             }
@@ -147,7 +147,7 @@ namespace LorlaTo.Core.Scan
 
         private string GetDebuggerDisplay()
         {
-            return (string) DebuggerDisplayHelper.GetDebugName((object) this);
+            return (string) DebuggerDisplayHelper.GetDebugName(this);
         }
     }
 }
