@@ -34,8 +34,8 @@ namespace LorlaTo.Core.Scan
 
         public IperfServiceManagement(IIperfServiceProvider provider)
         {
-            if (null == (object) provider)
-                throw new ParameterException(nameof (provider), (object) provider);
+            if (null == provider)
+                throw new ParameterException(nameof (provider), provider);
 
             // Setting m_IperfVersion to empty is what makes the first IperfVersion read query the
             // provider.
@@ -69,7 +69,7 @@ namespace LorlaTo.Core.Scan
 
         private string GetDebuggerDisplay()
         {
-            return (string) DebuggerDisplayHelper.GetDebugName((object) this);
+            return (string) DebuggerDisplayHelper.GetDebugName(this);
         }
     }
 }
