@@ -48,7 +48,7 @@ namespace LorlaTo.Core.Scan
             {
                 // The value is validated before the frozen check, so a bad value on a frozen
                 // object reports the value error.
-                if (null == (object) value)
+                if (null == value)
                     throw new PropertyAssignmentException(value, nameof (Host));
 
                 if (this.IsFrozen)
@@ -69,7 +69,7 @@ namespace LorlaTo.Core.Scan
             set
             {
                 // Port 0 is rejected; ushort already rules out negatives and values above 65535.
-                if (0 == (int) value)
+                if (0 == value)
                     throw new PropertyAssignmentException(value, nameof (Port));
 
                 if (this.IsFrozen)
@@ -200,7 +200,7 @@ namespace LorlaTo.Core.Scan
 
         private string GetDebuggerDisplay()
         {
-            return (string) DebuggerDisplayHelper.GetDebugName((object) this).AndNamed(nameof (IsEnabled), (object) this.IsEnabled, false, true).AndNamed(nameof (Host), (object) this.Host, false, true).AndNamed(nameof (Port), (object) this.Port, false, true).AndNamed(nameof (Duration), (object) this.Duration, false, true).AndNamed(nameof (IsWindowSizeEnabled), (object) this.IsWindowSizeEnabled, false, true).AndNamed(nameof (WindowSize), (object) this.WindowSize, false, true).AndNamed(nameof (IsParallelStreamCountEnabled), (object) this.IsParallelStreamCountEnabled, false, true).AndNamed(nameof (ParallelStreamCount), (object) this.ParallelStreamCount, false, true);
+            return (string) DebuggerDisplayHelper.GetDebugName(this).AndNamed(nameof (IsEnabled), (object) this.IsEnabled, false, true).AndNamed(nameof (Host), this.Host, false, true).AndNamed(nameof (Port), (object) this.Port, false, true).AndNamed(nameof (Duration), (object) this.Duration, false, true).AndNamed(nameof (IsWindowSizeEnabled), (object) this.IsWindowSizeEnabled, false, true).AndNamed(nameof (WindowSize), (object) this.WindowSize, false, true).AndNamed(nameof (IsParallelStreamCountEnabled), (object) this.IsParallelStreamCountEnabled, false, true).AndNamed(nameof (ParallelStreamCount), (object) this.ParallelStreamCount, false, true);
         }
     }
 }
