@@ -47,8 +47,8 @@ namespace LorlaTo.Core.Scan
         public ScanDetails(ScanProgress progress, object context)
         {
             // Progress is required; context may be null and is stored as given.
-            if ((object) progress == null)
-                throw new ParameterException(nameof (progress), (object) progress);
+            if (progress == null)
+                throw new ParameterException(nameof (progress), progress);
 
             this.m_Progress = progress;
             this.m_Context = context;
@@ -57,7 +57,7 @@ namespace LorlaTo.Core.Scan
 
         private string GetDebuggerDisplay()
         {
-            return (string) DebuggerDisplayHelper.GetDebugName((object) this);
+            return (string) DebuggerDisplayHelper.GetDebugName(this);
         }
     }
 }
