@@ -81,10 +81,10 @@ namespace LorlaTo.Core.Scan
             if (!Enum.IsDefined(typeof (ScanErrorType), (object) error))
                 throw new ParameterException(nameof (error), (object) error);
             // Message must be non-null, though an empty string is accepted.
-            if (null == (object) message)
-                throw new ParameterException(nameof (message), (object) message);
-            if ((object) progress == null)
-                throw new ParameterException(nameof (progress), (object) progress);
+            if (null == message)
+                throw new ParameterException(nameof (message), message);
+            if (progress == null)
+                throw new ParameterException(nameof (progress), progress);
 
             this.m_Error = error;
             this.m_Message = message;
@@ -96,7 +96,7 @@ namespace LorlaTo.Core.Scan
 
         private string GetDebuggerDisplay()
         {
-            return (string) DebuggerDisplayHelper.GetDebugName((object) this).AndNamed(nameof (Error), (object) this.Error, false, true).AndNamed(nameof (Message), (object) this.Message, false, true);
+            return (string) DebuggerDisplayHelper.GetDebugName(this).AndNamed(nameof (Error), (object) this.Error, false, true).AndNamed(nameof (Message), this.Message, false, true);
         }
     }
 }
