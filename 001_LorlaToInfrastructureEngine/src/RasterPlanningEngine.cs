@@ -139,7 +139,7 @@ namespace LorlaTo.Infrastructure.Engine
                         // itself is reduced.
                         if (s_MinStep * 2.0f <= step * m_Multiplier && 2 <= m_Multiplier)
                         {
-                            m_Multiplier = (int)Math.Round((double)m_Multiplier / 2.0, 2);
+                            m_Multiplier = (int)Math.Round(m_Multiplier / 2.0, 2);
                         }
                         else
                         {
@@ -456,9 +456,9 @@ namespace LorlaTo.Infrastructure.Engine
             // create existed bands heatmap
             var heatmap = new RasterHeatmap(step, m_Multiplier, m_RoughCalcFlag);
 
-            float[] array = PointsToArray(bands.Select(o => o.Value).Distinct().ToArray());
+            float[] pointsBuffer = PointsToArray(bands.Select(o => o.Value).Distinct().ToArray());
 
-            Methods.OptimizeMapPredict(c, (float)(step * m_Multiplier), (IntPtr)new SingleBuf(array), array.Length);
+            Methods.OptimizeMapPredict(c, (float)(step * m_Multiplier), (IntPtr)new SingleBuf(pointsBuffer), pointsBuffer.Length);
             IncrementProgress();
 
             // Thread count is twice the processor count less the process's current threads modulo
@@ -608,9 +608,9 @@ namespace LorlaTo.Infrastructure.Engine
 
                     // The native buffer is width * height floats at base-step resolution and is
                     // copied before being sampled.
-                    var array = new float[width * height];
+                    var losses = new float[width * height];
 
-                    Marshal.Copy(ptr, array, 0, array.Length);
+                    Marshal.Copy(ptr, losses, 0, losses.Length);
 
                     if (!heatmap.TryGetValue(band, out RasterBox[,] grid))
                     {
@@ -638,10 +638,10 @@ namespace LorlaTo.Infrastructure.Engine
                             // minimum receive level; otherwise the loss is subtracted from the
                             // band power.
                             grid[i, j][AccessPointParameterType.Rssi] =
-                                array[pos] == 0 ? AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi) :
+                                losses[pos] == 0 ? AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi) :
                                                   AccessPointParameters.Normalize(
                                                                                 AccessPointParameterType.Rssi,
-                                                                                baseBandPower - array[pos]);
+                                                                                baseBandPower - losses[pos]);
                             pos += m_Multiplier;
                         }
 
