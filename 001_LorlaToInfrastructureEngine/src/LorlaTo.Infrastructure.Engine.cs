@@ -113,8 +113,8 @@ namespace LorlaTo.Infrastructure.Engine
                 return;
             }
 
-            var min = new Vector();
-            var dif = new Vector();
+            var floorOffset = new Vector();
+            var zoneOffset = new Vector();
 
             foreach (ZoneBase floor in zone.Building.Floors)
             {
@@ -123,15 +123,15 @@ namespace LorlaTo.Infrastructure.Engine
                 // it is not marked aligned.
                 if (floor.IsAligned || floor.Floor == 1)
                 {
-                    min += floor.AlignOffset.Radius;
+                    floorOffset += floor.AlignOffset.Radius;
                     // The common viewport grows to the union of every floor's rectangle at its
                     // accumulated offset. Since it starts at the origin, Begin is never positive.
-                    common.Begin = new Point(Math.Min(min.X, common.Begin.X), Math.Min(min.Y, common.Begin.Y));
-                    common.End = new Point(Math.Max(min.X + floor.MapWidth, common.End.X), Math.Max(min.Y + floor.MapHeight, common.End.Y));
+                    common.Begin = new Point(Math.Min(floorOffset.X, common.Begin.X), Math.Min(floorOffset.Y, common.Begin.Y));
+                    common.End = new Point(Math.Max(floorOffset.X + floor.MapWidth, common.End.X), Math.Max(floorOffset.Y + floor.MapHeight, common.End.Y));
 
                     if (floor == zone)
                     {
-                        dif = min;
+                        zoneOffset = floorOffset;
                     }
                 }
                 else
@@ -144,7 +144,7 @@ namespace LorlaTo.Infrastructure.Engine
 
             // The zone's own rectangle is expressed relative to the common origin, for example
             // floor offset (30, 10) with common begin (-20, 0) gives begin (50, 10).
-            viewport.Begin = new Point(dif.X - common.Begin.X, dif.Y - common.Begin.Y);
+            viewport.Begin = new Point(zoneOffset.X - common.Begin.X, zoneOffset.Y - common.Begin.Y);
             viewport.End = new Point(viewport.Begin.X + zone.MapWidth, viewport.Begin.Y + zone.MapHeight);
         }
 
@@ -160,7 +160,7 @@ namespace LorlaTo.Infrastructure.Engine
 
         protected Dictionary<Zone, IntPtr> SetZones(IntPtr c, Zone zone, Double step, Viewport common, CancellationToken token)
         {
-            var dic = new Dictionary<Zone, IntPtr>();
+            var zoneContexts = new Dictionary<Zone, IntPtr>();
             var ptr = IntPtr.Zero;
 
             if (zone.Building != null)
@@ -181,7 +181,7 @@ namespace LorlaTo.Infrastructure.Engine
                             SetOverlap(c, floor, margin);
                         }
                         ptr = SetZone(c, floor, step, margin, token);
-                        dic.Add(floor, ptr);
+                        zoneContexts.Add(floor, ptr);
                     }
                     else
                     {
@@ -192,10 +192,10 @@ namespace LorlaTo.Infrastructure.Engine
             else
             {
                 ptr = SetZone(c, zone, step, new Vector(), token);
-                dic.Add(zone, ptr);
+                zoneContexts.Add(zone, ptr);
             }
 
-            return dic;
+            return zoneContexts;
         }
 
         private IntPtr SetZone(IntPtr c, Zone zone, Double step, Vector offset, CancellationToken token)
@@ -296,8 +296,8 @@ namespace LorlaTo.Infrastructure.Engine
         protected Dictionary<RouterBand, Point> GetBandsForCalculating(Snapshot snapshot, Double step, Viewport common)
         {
             var offset = new Vector(step / 2, step / 2);
-            var dic = new Dictionary<RouterBand, Point>();
-            var ol = new Vector();
+            var bands = new Dictionary<RouterBand, Point>();
+            var floorOffset = new Vector();
 
             if (snapshot.Parent.Building != null)
             {
@@ -305,8 +305,8 @@ namespace LorlaTo.Infrastructure.Engine
                 {
                     if (zone.IsAligned || zone.Floor == 1)
                     {
-                        ol += zone.AlignOffset.Radius;
-                        var begin = ol - common.Begin.Radius;
+                        floorOffset += zone.AlignOffset.Radius;
+                        var begin = floorOffset - common.Begin.Radius;
                         if (zone.SnapshotCurrent != null)
                         {
                             foreach (var router in zone.SnapshotCurrent.Routers)
@@ -321,7 +321,7 @@ namespace LorlaTo.Infrastructure.Engine
                                             // The router position is moved into common viewport
                                             // coordinates with the same half-step shift as the
                                             // walls. Adding a band that is already present throws.
-                                            dic.Add(band, router.Position + router.TemporaryPositionOffset + offset + begin);
+                                            bands.Add(band, router.Position + router.TemporaryPositionOffset + offset + begin);
                                         }
                                     }
                                 }
@@ -344,14 +344,14 @@ namespace LorlaTo.Infrastructure.Engine
                         {
                             if (band.IsChecked && IsRouterBandNeedCalculating(snapshot, band))
                             {
-                                dic.Add(band, router.Position + router.TemporaryPositionOffset + offset);
+                                bands.Add(band, router.Position + router.TemporaryPositionOffset + offset);
                             }
                         }
                     }
                 }
             }
 
-            return dic;
+            return bands;
         }
 
         protected Int32 GetFrequency(BandType band)
