@@ -164,9 +164,9 @@ namespace LorlaTo.Infrastructure.Engine
                 var second = GetGeometryForRouterBand(context, band, weight, step, viewport, scale, true);
                 // Each region is the area reached at this threshold minus the "escape" outline, so
                 // holes inside the coverage stay open when drawn.
-                var ammo = Geometry.Combine(first, second, GeometryCombineMode.Exclude, Transform.Identity); ;
-                ammo.Freeze();
-                var item = new FastHeatmapRegion(ammo, weight);
+                var geometry = Geometry.Combine(first, second, GeometryCombineMode.Exclude, Transform.Identity); ;
+                geometry.Freeze();
+                var item = new FastHeatmapRegion(geometry, weight);
                 result.Add(item);
             }
             return result;
