@@ -316,10 +316,10 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 					var id = row.GetLongOrDefault (m_Names.Col_PathPoints_Id, 0L);
 					var x = row.GetDoubleOrDefault(m_Names.Col_PathPoints_X, 0.0);
 					var y = row.GetDoubleOrDefault(m_Names.Col_PathPoints_Y, 0.0);
-					var num = (int)row.GetLongOrDefault(m_Names.Col_PathPoints_PathNum, 0L);
-					if (!segments.TryGetValue (num, out segment)) {
+					var pathNum = (int)row.GetLongOrDefault(m_Names.Col_PathPoints_PathNum, 0L);
+					if (!segments.TryGetValue (pathNum, out segment)) {
 						segment = new List<Point> ();
-						segments.Add (num, segment);
+						segments.Add (pathNum, segment);
 					}
 					segment.Add (new Point (x, y));
 				}
@@ -696,14 +696,14 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 
 				foreach(var row in ReadRows(connection, query)) {
 					row.GetLongOrDefault(m_Names.Col_CutoutsPoints_Id, 0L);
-					var num = (int)row.GetLongOrDefault(m_Names.Col_CutoutsPoints_CutoutNum, 0L);
+					var cutoutNum = (int)row.GetLongOrDefault(m_Names.Col_CutoutsPoints_CutoutNum, 0L);
 
 					// try add new if numSegment doesn't exist
 					List<Point> points;
-					if (!segments.TryGetValue (num, out points))
+					if (!segments.TryGetValue (cutoutNum, out points))
 					{
 						points = new List<Point> ();
-						segments.Add(num, points);
+						segments.Add(cutoutNum, points);
 					}
 
 					var point = new Point (row.GetDoubleOrDefault (m_Names.Col_CutoutsPoints_X, 0.0),
@@ -872,7 +872,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 			return zoneId;
 		}
 
-		private void WritePathPoint(SQLiteConnection connection, Point point, long z, int num)
+		private void WritePathPoint(SQLiteConnection connection, Point point, long z, int pathNum)
 		{
 			Dictionary<String, Object> row;
 			String tablePathPoints = m_Names.Table_PathPoints;
@@ -880,7 +880,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 			{
 				{ m_Names.Col_PathPoints_X, point.X.ToString(CultureInfo.InvariantCulture.NumberFormat) },
 				{ m_Names.Col_PathPoints_Y, point.Y.ToString(CultureInfo.InvariantCulture.NumberFormat) },
-				{ m_Names.Col_PathPoints_PathNum, num.ToString() },
+				{ m_Names.Col_PathPoints_PathNum, pathNum.ToString() },
 				{ m_Names.Col_PathPoints_ZoneId, z.ToString() },
 			};
 			WriteRow(connection, tablePathPoints, row);
@@ -1109,7 +1109,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 			return GetLastId(connection);
 		}
 
-		private void WriteCutout(SQLiteConnection connection, Cutting polygon, Int64 z, Int32 num, CancellationToken? token)
+		private void WriteCutout(SQLiteConnection connection, Cutting polygon, Int64 z, Int32 cutoutNum, CancellationToken? token)
 		{
 			Dictionary<String, Object> row;
 			String tableCutouts = m_Names.Table_CutoutsPoints;
@@ -1117,7 +1117,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 			{
 				row = new Dictionary<string, object>
 				{
-					{m_Names.Col_CutoutsPoints_CutoutNum, num.ToString()},
+					{m_Names.Col_CutoutsPoints_CutoutNum, cutoutNum.ToString()},
 					{m_Names.Col_CutoutsPoints_X, point.X.ToString(CultureInfo.InvariantCulture.NumberFormat)},
 					{m_Names.Col_CutoutsPoints_Y, point.Y.ToString(CultureInfo.InvariantCulture.NumberFormat)},
 					{m_Names.Col_CutoutsPoints_ZoneId, z.ToString()}

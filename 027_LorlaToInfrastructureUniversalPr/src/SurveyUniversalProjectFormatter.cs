@@ -250,15 +250,15 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                     double y = row.GetDoubleOrDefault(m_Names.Col_PathPoints_Y, 0);
                     // Path numbers only group the points. They are not kept, and the order within
                     // a group follows the row order.
-                    var num = (int)row.GetLongOrDefault(m_Names.Col_PathPoints_PathNum, 0);
-                    if (pts.TryGetValue(num, out var list))
+                    var pathNum = (int)row.GetLongOrDefault(m_Names.Col_PathPoints_PathNum, 0);
+                    if (pts.TryGetValue(pathNum, out var list))
                     {
                         list.Add(new Core.Heatmaps.Shapes.Point(x, y));
                     }
                     else
                     {
                         list = new List<Core.Heatmaps.Shapes.Point>();
-                        pts.Add(num, list);
+                        pts.Add(pathNum, list);
                         list.Add(new Core.Heatmaps.Shapes.Point(x, y));
                     }
                 }
@@ -879,14 +879,14 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
             }
         }
 
-        private void WritePathPoint(SQLiteConnection connection, Core.Heatmaps.Shapes.Point point, long z, int num)
+        private void WritePathPoint(SQLiteConnection connection, Core.Heatmaps.Shapes.Point point, long z, int pathNum)
         {
             var table = m_Names.Table_PathPoints;
             var item = new Dictionary<string, object>
             {
                 {m_Names.Col_PathPoints_X, point.X.ToString(System.Globalization.CultureInfo.InvariantCulture)},
                 {m_Names.Col_PathPoints_Y, point.Y.ToString(System.Globalization.CultureInfo.InvariantCulture)},
-                {m_Names.Col_PathPoints_PathNum, num.ToString()},
+                {m_Names.Col_PathPoints_PathNum, pathNum.ToString()},
                 {m_Names.Col_PathPoints_ZoneId, z.ToString()}
             };
             WriteRow(connection, table, item);
