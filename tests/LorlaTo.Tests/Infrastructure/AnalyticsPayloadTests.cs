@@ -11,7 +11,7 @@ namespace LorlaTo.Tests.Infrastructure
     public class AnalyticsPayloadTests
     {
         // The payload classes are internal to the provider, which sends them through the native
-        // metering library (issue 7); they are reached here by name.
+        // metering library; they are reached here by name.
         private static object New(string type, params object[] args)
         {
             try
