@@ -39,7 +39,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         protected readonly String m_TemporaryPath;
         protected readonly Version m_AppVersion;
 
-        protected readonly BaseNames u;
+        protected readonly BaseNames m_BaseNames;
 
         public abstract AppearanceType AppearanceTypeCurrent { get; }
         public abstract String FileExtension { get; }
@@ -59,7 +59,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 
             this.m_TemporaryPath = temporary;
             this.m_AppVersion = version;
-            u = names;
+            m_BaseNames = names;
         }
 
 
@@ -539,18 +539,18 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         /// </summary>
         private Object RenameProjectInternal(SQLiteConnection connection, String oldName, String newName, DateTime time, Guid guid)
         {
-            if (IsTableExists(connection, u.Table_Projects))
-                foreach (var row in ReadRows(connection, "select * from " + u.Table_Projects + " where " + u.Col_Projects_Name + "='" + EscapeSqlLiteral(oldName) + "'"))
+            if (IsTableExists(connection, m_BaseNames.Table_Projects))
+                foreach (var row in ReadRows(connection, "select * from " + m_BaseNames.Table_Projects + " where " + m_BaseNames.Col_Projects_Name + "='" + EscapeSqlLiteral(oldName) + "'"))
                 {
-                    var id = row.GetLongOrDefault(u.Col_Projects_Id);
-                    var version = row.GetLongOrDefault(u.Col_Projects_Version);
+                    var id = row.GetLongOrDefault(m_BaseNames.Col_Projects_Id);
+                    var version = row.GetLongOrDefault(m_BaseNames.Col_Projects_Version);
 
                     // Version 1 and 2 schemas have no project GUID column, so only the name and
                     // change time are updated there.
                     if (IsProjectVersionSupported(version))
                         if (version <= 2)
                         {
-                            var command = new SQLiteCommand("update " + u.Table_Projects + " set " + u.Col_Projects_Name + "=@newname, " + u.Col_Projects_ChangingTime + "='" + time.ToString(TIME_FORMAT) + "' " + String.Format("where {0}='{1}'", u.Col_Projects_Id, id));
+                            var command = new SQLiteCommand("update " + m_BaseNames.Table_Projects + " set " + m_BaseNames.Col_Projects_Name + "=@newname, " + m_BaseNames.Col_Projects_ChangingTime + "='" + time.ToString(TIME_FORMAT) + "' " + String.Format("where {0}='{1}'", m_BaseNames.Col_Projects_Id, id));
                             command.Parameters.AddWithValue("@newname", newName);
                             command.Connection = connection;
                             command.ExecuteNonQuery();
@@ -558,7 +558,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
                         else
                         {
                             // In version 3 and higher, the project GUID is updated too.
-                            var command = new SQLiteCommand("update " + u.Table_Projects + " set " + u.Col_Projects_Name + "=@newname, " + u.Col_Projects_ChangingTime + "='" + time.ToString(TIME_FORMAT) + "', " + u.Col_Projects_ProjectGuid + "='" + guid.ToString("D").ToUpper() + "' " + String.Format("where {0}='{1}'", u.Col_Projects_Id, id));
+                            var command = new SQLiteCommand("update " + m_BaseNames.Table_Projects + " set " + m_BaseNames.Col_Projects_Name + "=@newname, " + m_BaseNames.Col_Projects_ChangingTime + "='" + time.ToString(TIME_FORMAT) + "', " + m_BaseNames.Col_Projects_ProjectGuid + "='" + guid.ToString("D").ToUpper() + "' " + String.Format("where {0}='{1}'", m_BaseNames.Col_Projects_Id, id));
                             command.Parameters.AddWithValue("@newname", newName);
                             command.Connection = connection;
                             command.ExecuteNonQuery();

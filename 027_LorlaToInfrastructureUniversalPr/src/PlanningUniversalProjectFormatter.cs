@@ -47,7 +47,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 			if (antProvider == null)
 				throw new ParameterException("antProvider", (object) antProvider);
 
-			m_Names = u as PlanningNames;
+			m_Names = m_BaseNames as PlanningNames;
 			m_AntennaFormatter = antFormatter;
 			m_AntennaProvider = antProvider;
 		}

@@ -28,7 +28,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         {
             // The names object passed to the base class is kept here with its concrete type, for
             // the table and column names.
-            m_Names = u as SurveyNames;
+            m_Names = m_BaseNames as SurveyNames;
         }
 
         #region Reading

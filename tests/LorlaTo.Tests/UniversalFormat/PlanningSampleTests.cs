@@ -31,7 +31,7 @@ namespace LorlaTo.Tests.UniversalFormat
             public (double Width, double Height, List<Row> Routers, byte[] Models) Read(string filepath) =>
                 ((double, double, List<Row>, byte[]))Zip(filepath, null, m_TemporaryPath, root => SqLiteConnect(Path.Combine(root, "database.db3"), connection =>
                 {
-                    var names = (PlanningNames)u;
+                    var names = (PlanningNames)m_BaseNames;
                     var scale = ReadRows(connection, "select * from " + names.Table_Zones).Single().GetDoubleOrDefault(names.Col_Zones_Scale) * 100.0;
                     ImageManagement.TryGetPixelSize(Path.Combine(root, "Maps", "Office.png"), out var width, out var height);
                     return (width / scale, height / scale, ReadRows(connection, "select * from " + names.Table_Routers),
