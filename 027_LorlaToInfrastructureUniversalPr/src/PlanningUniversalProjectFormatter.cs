@@ -43,9 +43,9 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 			string temporary, Version version) : base (temporary, version, new PlanningNames())
 		{
 			if (antFormatter == null)
-				throw new ParameterException ("antFormatter", (object) antFormatter);
+				throw new ParameterException ("antFormatter", antFormatter);
 			if (antProvider == null)
-				throw new ParameterException("antProvider", (object) antProvider);
+				throw new ParameterException("antProvider", antProvider);
 
 			m_Names = m_BaseNames as PlanningNames;
 			m_AntennaFormatter = antFormatter;
