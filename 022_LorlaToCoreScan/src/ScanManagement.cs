@@ -464,17 +464,17 @@ namespace LorlaTo.Core.Scan
         private ScanResult Merge(IEnumerable<ScanResult> collection)
         {
             var registry = new Dictionary<Mac, List<AccessPointScanResult>>();
-            foreach (var rs in collection)
+            foreach (var probe in collection)
             {
-                foreach (var item in rs.Registry)
+                foreach (var item in probe.Registry)
                 {
-                    if (!registry.TryGetValue(item.Key, out var stack))
+                    if (!registry.TryGetValue(item.Key, out var readings))
                     {
-                        stack = new List<AccessPointScanResult>();
-                        registry.Add(item.Key, stack);
+                        readings = new List<AccessPointScanResult>();
+                        registry.Add(item.Key, readings);
                     }
 
-                    stack.Add(item.Value);
+                    readings.Add(item.Value);
                 }
             }
 
@@ -484,43 +484,43 @@ namespace LorlaTo.Core.Scan
                 // The last list entry belongs to the latest probe that contained this MAC, because
                 // probes are added in order.
                 var head = item.Value[item.Value.Count - 1];
-                var valu = new AccessPointScanResult(item.Key);
+                var merged = new AccessPointScanResult(item.Key);
                 {
-                    valu.Ssid = head.Ssid;
-                    valu.Type = head.Type;
+                    merged.Ssid = head.Ssid;
+                    merged.Type = head.Type;
 
-                    valu.Channel = head.Channel;
-                    valu.PhyTypes = head.PhyTypes;
-                    valu.SecurityTypes = head.SecurityTypes;
+                    merged.Channel = head.Channel;
+                    merged.PhyTypes = head.PhyTypes;
+                    merged.SecurityTypes = head.SecurityTypes;
 
-                    valu.IeData = head.IeData;
+                    merged.IeData = head.IeData;
 
                     // Averaged over the probes that saw this MAC. For example, Rssi readings of
                     // -60 and -70 give -65.
-                    valu.Rssi = item.Value.Average((o) => o.Rssi);
-                    valu.Noise = item.Value.Average((o) => o.Noise);
+                    merged.Rssi = item.Value.Average((o) => o.Rssi);
+                    merged.Noise = item.Value.Average((o) => o.Noise);
 
-                    valu.Transmit = item.Value.Average((o) => o.Transmit);
+                    merged.Transmit = item.Value.Average((o) => o.Transmit);
 
-                    valu.HttpDownload = item.Value.Average((o) => o.HttpDownload);
-                    valu.HttpUpload = item.Value.Average((o) => o.HttpUpload);
+                    merged.HttpDownload = item.Value.Average((o) => o.HttpDownload);
+                    merged.HttpUpload = item.Value.Average((o) => o.HttpUpload);
 
-                    valu.IperfTcpDownload = item.Value.Average((o) => o.IperfTcpDownload);
-                    valu.IperfTcpUpload = item.Value.Average((o) => o.IperfTcpUpload);
+                    merged.IperfTcpDownload = item.Value.Average((o) => o.IperfTcpDownload);
+                    merged.IperfTcpUpload = item.Value.Average((o) => o.IperfTcpUpload);
 
-                    valu.IperfUdpDownloadLimit = item.Value.Average((o) => o.IperfUdpDownloadLimit);
-                    valu.IperfUdpDownload = item.Value.Average((o) => o.IperfUdpDownload);
+                    merged.IperfUdpDownloadLimit = item.Value.Average((o) => o.IperfUdpDownloadLimit);
+                    merged.IperfUdpDownload = item.Value.Average((o) => o.IperfUdpDownload);
 
-                    valu.IperfUdpUploadLimit = item.Value.Average((o) => o.IperfUdpUploadLimit);
-                    valu.IperfUdpUpload = item.Value.Average((o) => o.IperfUdpUpload);
+                    merged.IperfUdpUploadLimit = item.Value.Average((o) => o.IperfUdpUploadLimit);
+                    merged.IperfUdpUpload = item.Value.Average((o) => o.IperfUdpUpload);
 
-                    valu.IperfUdpJitter = item.Value.Average((o) => o.IperfUdpJitter);
+                    merged.IperfUdpJitter = item.Value.Average((o) => o.IperfUdpJitter);
 
                     // Tag is cleared, not carried over from any probe.
-                    valu.Tag = default;
+                    merged.Tag = default;
                 }
 
-                result.Registry.Set(item.Key, valu);
+                result.Registry.Set(item.Key, merged);
             }
 
             return result;
