@@ -118,10 +118,10 @@ namespace LorlaTo.Core.Heatmaps.Render {
                 for (int i = 0; i < surfaceList.Count; ++i) {
                     // Each access point is rendered on its own against the one coverage value, so
                     // layers can overlap and keep the surface order.
-                    var leyer = GetHeatmapLayerGeometry(mg, surfaceList[i], parameters.Value);
+                    var layer = GetHeatmapLayerGeometry(mg, surfaceList[i], parameters.Value);
 
-                    if (!leyer.IsEmpty())
-                        res.PushLayerFrom(leyer, picker.GetColorForIndex(0), null);
+                    if (!layer.IsEmpty())
+                        res.PushLayerFrom(layer, picker.GetColorForIndex(0), null);
 
                     progress?.Report(surfaceList.Count, i + 1);
                     progress?.Token.ThrowIfCancellationRequested();
@@ -171,9 +171,9 @@ namespace LorlaTo.Core.Heatmaps.Render {
                 progress?.Token.ThrowIfCancellationRequested();
 
                 for (int i = 0; i < keyList.Count; ++i) {
-                    var mbl = GetLayerGeometry(mg, dictionary[keyList[i]], DeepnessType.Primary, parameters.Value);
-                    if (!mbl.IsEmpty())
-                        res.PushLayerFrom(mbl, picker.GetColorForIndex(colorIndexer(keyList[i]), 180), keyList[i]);
+                    var layer = GetLayerGeometry(mg, dictionary[keyList[i]], DeepnessType.Primary, parameters.Value);
+                    if (!layer.IsEmpty())
+                        res.PushLayerFrom(layer, picker.GetColorForIndex(colorIndexer(keyList[i]), 180), keyList[i]);
                     // Progress reports i rather than i + 1 here, so the final report after the
                     // loop is what reaches the total.
                     progress?.Report(keyList.Count, i);
@@ -286,9 +286,9 @@ namespace LorlaTo.Core.Heatmaps.Render {
             else {
                 res = Geometry.Empty;
                 foreach (var o in m_IsolineBuilder.GetSpotHoleTree(surface, weight).Spots) {
-                    var tmg = GetSpotGeometry(o, weight);
-                    if (!tmg.IsEmpty())
-                        res = Geometry.Combine(res, tmg, GeometryCombineMode.Union, Transform.Identity);
+                    var spotGeometry = GetSpotGeometry(o, weight);
+                    if (!spotGeometry.IsEmpty())
+                        res = Geometry.Combine(res, spotGeometry, GeometryCombineMode.Union, Transform.Identity);
                 }
                 // Clipping to the rectangle keeps isolines from reaching outside the map bounds.
                 res = Geometry.Combine(res, mg, GeometryCombineMode.Intersect, Transform.Identity);
@@ -301,14 +301,14 @@ namespace LorlaTo.Core.Heatmaps.Render {
                 var mb = Helpers.GetPathGeometry(current.Isoline.Points, current.Isoline.IsClosed);
                 if (current.HasHoles) {
                     foreach (var o in current.Holes) {
-                        var mhl = Helpers.GetPathGeometry(o.Isoline.Points, o.Isoline.IsClosed);
-                        if (!mhl.IsEmpty())
-                            mb = Geometry.Combine(mb, mhl, GeometryCombineMode.Exclude, Transform.Identity);
+                        var holeGeometry = Helpers.GetPathGeometry(o.Isoline.Points, o.Isoline.IsClosed);
+                        if (!holeGeometry.IsEmpty())
+                            mb = Geometry.Combine(mb, holeGeometry, GeometryCombineMode.Exclude, Transform.Identity);
                         if (o.HasSpots) {
                             foreach (var t in o.Spots) {
-                                var mbs = GetSpotGeometry(t, wght);
-                                if (!mbs.IsEmpty())
-                                    mb = Geometry.Combine(mb, mbs, GeometryCombineMode.Union, Transform.Identity);
+                                var nestedGeometry = GetSpotGeometry(t, wght);
+                                if (!nestedGeometry.IsEmpty())
+                                    mb = Geometry.Combine(mb, nestedGeometry, GeometryCombineMode.Union, Transform.Identity);
                             }
                         }
 
