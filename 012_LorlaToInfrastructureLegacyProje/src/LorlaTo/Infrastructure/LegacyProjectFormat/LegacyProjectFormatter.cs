@@ -165,14 +165,14 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                                 // Legacy data points
                                 snapshot.BeginDataPointTransaction();
                                 var vertexNumber = 0;
-                                foreach(var l in legacySnapshot.Registry)
+                                foreach(var legacyPoints in legacySnapshot.Registry)
                                 {
-                                    foreach(var legacynPoint in l)
+                                    foreach(var legacyPoint in legacyPoints)
                                     {
                                         report = new ScanResult();
 
                                         // Available networks
-                                        foreach (var legacyNetwork in legacynPoint.Result.Networks)
+                                        foreach (var legacyNetwork in legacyPoint.Result.Networks)
                                         {
                                             network = new AccessPointScanResult(new Mac(legacyNetwork.Bssid));
                                             network.Ssid = legacyNetwork.Ssid;
@@ -205,12 +205,12 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                                         }
 
                                         // Active scan profiles
-                                        foreach (var legacyNetwork in legacynPoint.Result.Networks)
+                                        foreach (var legacyNetwork in legacyPoint.Result.Networks)
                                         {
                                             if (legacySnapshot.ActiveScanProfiles.Contains(legacyNetwork.Ssid))
                                             {
-                                                var key2 = new Mac(legacyNetwork.Bssid);
-                                                if(false == report.Registry.TryGetValue(key2, out network))
+                                                var networkBssid = new Mac(legacyNetwork.Bssid);
+                                                if(false == report.Registry.TryGetValue(networkBssid, out network))
                                                 {
                                                     continue;
                                                 }
@@ -231,7 +231,7 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                                         report.Freeze();
 
                                         // Data point
-                                        point = new DataPoint(snapshot, vertexNumber, new Point(legacynPoint.X, legacynPoint.Y), legacynPoint.Result.Time.ToUniversalTime(), report);
+                                        point = new DataPoint(snapshot, vertexNumber, new Point(legacyPoint.X, legacyPoint.Y), legacyPoint.Result.Time.ToUniversalTime(), report);
                                         snapshot.DataPoints.Add(point);
                                         ct.ThrowIfCancellationRequested();
                                     }
