@@ -350,16 +350,16 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
         /// </returns>
         public static MapSource GetMapSourceOrDefault(string png, string orig)
         {
-            var imgsrc1 = GetMapImageSourceOrDefault(png);
+            var cachedSource = GetMapImageSourceOrDefault(png);
             // When both paths are the same, the file is read once and the first result is reused
             // for the original.
-            var imgsrc2 = (orig != png) ? GetMapImageSourceOrDefault(orig) : imgsrc1;
+            var originalSource = (orig != png) ? GetMapImageSourceOrDefault(orig) : cachedSource;
 
             // The cached image is tried first. The original is loaded only if the cached one is
             // missing, unreadable or fails the size checks.
-            if (!TryGetBitmapSource(imgsrc1, out var image))
+            if (!TryGetBitmapSource(cachedSource, out var image))
             {
-                if (!TryGetBitmapSource(imgsrc2, out image))
+                if (!TryGetBitmapSource(originalSource, out image))
                 {
                     // Default is returned only when neither file yields an image that passes the
                     // checks.
@@ -369,7 +369,7 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 
             // Both sources are kept even when only one decoded, so either may still be
             // MapImageSource.Default here.
-            return new MapSource(image, imgsrc1, imgsrc2);
+            return new MapSource(image, cachedSource, originalSource);
         }
 
         private static MapImageSource GetMapImageSourceOrDefault(string filepath)
