@@ -65,9 +65,9 @@ namespace LorlaTo.Infrastructure.UniversalProjectFormat
 			// projects
 			if (IsTableExists(connection, m_Names.Table_Projects))
 			{
-				string query1 = "select * from " + m_Names.Table_Projects;
+				string query = "select * from " + m_Names.Table_Projects;
 
-				foreach (var row in ReadRows(connection, query1))
+				foreach (var row in ReadRows(connection, query))
 				{
 					var id = row.GetLongOrDefault(m_Names.Col_Projects_Id, 0L);
 					var version = row.GetLongOrDefault(m_Names.Col_Projects_Version, 0L);
