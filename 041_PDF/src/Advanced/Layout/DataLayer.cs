@@ -481,9 +481,9 @@ namespace PDF.Advanced.Layout
 			
 			var pair = new Pair(p, leftTable);
 			
-			var malkeupTable = TableBuilder.GetDualColumnTable(1, 1, Colors.Transparent, pair);
+			var layoutTable = TableBuilder.GetDualColumnTable(1, 1, Colors.Transparent, pair);
 			
-            Document.Add(malkeupTable);
+            Document.Add(layoutTable);
 
             Document.Add(image);
 
