@@ -207,15 +207,15 @@ namespace LorlaTo.Infrastructure.Engine
                                 Point point = new Point(
                                     iX * step * scale,
                                     iY * step * scale);
-                                if (!heatmap.TryGetValue(point, out var same_point))
+                                if (!heatmap.TryGetValue(point, out var pointLevels))
                                 {
-                                    same_point = new Dictionary<Mac, double>();
-                                    heatmap.Add(point, same_point);
+                                    pointLevels = new Dictionary<Mac, double>();
+                                    heatmap.Add(point, pointLevels);
                                 }
 
                                 // Dictionary.Add throws if the same BSSID reaches the same point
                                 // twice.
-                                same_point.Add(band.Bssid, power);
+                                pointLevels.Add(band.Bssid, power);
                             }
                         }
                     }
