@@ -63,9 +63,9 @@ namespace LorlaTo.Infrastructure.Engine
                 // while this thread is blocked inside a native call.
                 cancellation = token.Register(Cancel, c);
 
-                Methods.SetReflectionLevel(c, 1);
-                Methods.SetLfFunc(c, 2); // Simple
-                Methods.SetPointOptimize(c, 3, 4);
+                Methods.SetReflectionLevel(c, REFLECTION_LEVEL_DEFAULT);
+                Methods.SetLfFunc(c, LF_FUNC_DEFAULT); // Simple
+                Methods.SetPointOptimize(c, POINT_OPTIMIZE_COUNT_DEFAULT, POINT_OPTIMIZE_GAP_DEFAULT);
 
                 // Zone contexts must exist before CalcRouters, which looks up both the snapshot
                 // floor and each router's floor in cs.
@@ -251,8 +251,8 @@ namespace LorlaTo.Infrastructure.Engine
                     (float)CeilingToStep(common.End.X - common.Begin.X + step, step),
                     (float)CeilingToStep(common.End.Y - common.Begin.Y + step, step), (float)step);
 
-                Methods.SetReflectionLevel(c, 1);
-                Methods.SetLfFunc(c, 2); // Simple
+                Methods.SetReflectionLevel(c, REFLECTION_LEVEL_DEFAULT);
+                Methods.SetLfFunc(c, LF_FUNC_DEFAULT); // Simple
                 // The ceiling is the band's EIRP (power plus gain) minus weight. Example: 20 + 3 -
                 // 5 gives 18.
                 Methods.SetMaxLevelOfSignal(c, (float)(band.TransmitPower + band.Antenna.Gain - weight));
@@ -267,7 +267,7 @@ namespace LorlaTo.Infrastructure.Engine
                     int count = 0;
                     // count is the number of floats returned, not the number of points.
                     // ArrayToPoints pairs them up.
-                    buf = Methods.CalcBestRouters(c, cs[snapshot.Parent], frequency, 20f, ref count);
+                    buf = Methods.CalcBestRouters(c, cs[snapshot.Parent], frequency, ATTENUATION_DEFAULT, ref count);
                     if (buf != IntPtr.Zero)
                     {
                         float[] buffer = new float[count];

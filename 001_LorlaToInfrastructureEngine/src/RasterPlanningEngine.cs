@@ -202,8 +202,8 @@ namespace LorlaTo.Infrastructure.Engine
                     // handle; it is disposed in finally before returning.
                     ctreg = token.Register(Cancel, Context);
 
-                    Methods.SetReflectionLevel(Context, 1);
-                    Methods.SetLfFunc(Context, 2);
+                    Methods.SetReflectionLevel(Context, REFLECTION_LEVEL_DEFAULT);
+                    Methods.SetLfFunc(Context, LF_FUNC_DEFAULT);
                     IncrementProgress();
 
                     zones = SetZones(Context, snapshot.Parent, mStep, viewportFloorDisplay, token);
@@ -546,7 +546,7 @@ namespace LorlaTo.Infrastructure.Engine
                         (float)CeilingToStep(viewport.End.Y + mStep * 2, mStep));
 
                     Methods.StartInvestigate(c, zc, apc, (float)center.X, (float)center.Y,
-                        (float)firstLayerHeight, 1.0f, (float)(frequency), 20.0f);
+                        (float)firstLayerHeight, 1.0f, (float)(frequency), ATTENUATION_DEFAULT);
 
                     SetMapForBssid(c, heatmap, band, step, viewport, truePower);
                 }

@@ -140,7 +140,7 @@ namespace LorlaTo.Infrastructure.Engine
 
                 // Investigation runs on one native thread.
                 Methods.SetInvestigateThreads(context, 1);
-                Methods.StartInvestigate(context, zoneContext, antennaContext, (float)center.X, (float)center.Y, (float)height, 1, (float)fq, 20);
+                Methods.StartInvestigate(context, zoneContext, antennaContext, (float)center.X, (float)center.Y, (float)height, 1, (float)fq, ATTENUATION_DEFAULT);
                 result = GetRegionsForRouterBand(context, band, weights, step, viewport, scale);
             }
             finally
