@@ -85,7 +85,7 @@ namespace LorlaTo.Core.Data.Survey.Scan
 
                 // The options, token and lock travel as one tuple state object; any other state
                 // skips the work and yields null.
-                if (state is (ScanOptions ops, CancellationToken token, object obj))
+                if (state is (ScanOptions ops, CancellationToken token, object syncRoot))
                 {
                     try
                     {
@@ -93,7 +93,7 @@ namespace LorlaTo.Core.Data.Survey.Scan
 
                         // The lock is taken inside the try, so if Enter itself threw, the finally
                         // would call Exit on a lock not held.
-                        Monitor.Enter(obj);
+                        Monitor.Enter(syncRoot);
 
                         IsBusy = true;
 
@@ -123,7 +123,7 @@ namespace LorlaTo.Core.Data.Survey.Scan
                         // true again only after this one reports false.
                         IsBusy = false;
 
-                        Monitor.Exit(obj);
+                        Monitor.Exit(syncRoot);
                     }
                 }
 
