@@ -153,7 +153,7 @@ namespace BaseFramework.Formats.Csv
             // The parser tests, at each position, the line delimiter first, then the value
             // delimiter, then the escape, then takes one literal character; a delimiter that is a
             // prefix of another must keep this order.
-            string[,] returnVal;
+            string[,] table;
             List<string> values = new List<string>();
             int readPosition = 0;
 
@@ -333,18 +333,18 @@ namespace BaseFramework.Formats.Csv
                 throw new CsvFormatException(CsvFormatErrorType.NoCsvDataDetected, lineNumber, readPosition - lineStartPosition, "No data found in CSV-format.");
             }
 
-            returnVal = new string[rowCount, columnCount];
+            table = new string[rowCount, columnCount];
             for (int row = 0; row < rowCount; row++)
             {
                 for (int column = 0; column < columnCount; column++)
                 {
                     // Values are stored row by row, so row r, column c is at index r * columnCount
                     // + c; with 3 columns, row 1 column 2 is at 5.
-                    returnVal[row, column] = values[row * columnCount + column];
+                    table[row, column] = values[row * columnCount + column];
                 }
             }
 
-            return returnVal;
+            return table;
         }
 
         /// <summary>
@@ -369,11 +369,11 @@ namespace BaseFramework.Formats.Csv
         private static string Pop(this StringBuilder o)
         {
             // Reading and clearing together ensures text from one value never leaks into the next.
-            string returnVal = o.ToString();
+            string text = o.ToString();
 
             o.Clear();
 
-            return returnVal;
+            return text;
         }
 
         /// <summary>
