@@ -95,11 +95,8 @@ namespace LorlaTo.Models.Reports
 				// Planning reports are grouped by building only when at least one real, non-pseudo
 				// building has zones; otherwise, and always for Survey, the zones are laid out
 				// flat without building pages.
-				var proj = project.Buildings.Any(b => !b.IsPseudo && 0 < b.ZoneCount);
-				var flatten = options.Type == ReportType.Survey || !proj;
-				// A copy of the grouping flag is used inside the zone loop to decide whether
-				// progress events carry a building part.
-				var proj2 = proj;
+				var hasBuildingsWithZones = project.Buildings.Any(b => !b.IsPseudo && 0 < b.ZoneCount);
+				var flatten = options.Type == ReportType.Survey || !hasBuildingsWithZones;
 				List<Building> list;
 				if (flatten)
 				{
@@ -145,7 +142,7 @@ namespace LorlaTo.Models.Reports
 					{
 						ReportProgressChangedEventArgs.Part buildingPart;
 						bool isFirst;
-						if (flatten || !proj2)
+						if (flatten || !hasBuildingsWithZones)
 						{
 							buildingPart = null;
 							isFirst = true;
@@ -462,11 +459,11 @@ namespace LorlaTo.Models.Reports
 					GetElementCaptionBegin(project), GetElementCaptionEnd(project), GetElementBookmarkName(project), 0));
 			}
 
-			var proj = project.Buildings.Any(b => !b.IsPseudo && 0 < b.ZoneCount);
+			var hasBuildingsWithZones = project.Buildings.Any(b => !b.IsPseudo && 0 < b.ZoneCount);
 			// This uses the same grouping test as CreateAdvancedReport; if the two differ,
 			// contents lines point at pages that do not exist. In flat mode
 			// project.OtherZonesGrouped is read without a null check.
-			if (options.Type == ReportType.Survey || !proj)
+			if (options.Type == ReportType.Survey || !hasBuildingsWithZones)
 			{
 				foreach (var zone in project.OtherZonesGrouped.Zones)
 				{
@@ -541,7 +538,7 @@ namespace LorlaTo.Models.Reports
 		{
 			// Grouping test repeated so the statistics and table choose between buildings and
 			// unbound zones the same way as the page flow.
-			var proj = project.Buildings.Any(b => !b.IsPseudo && 0 < b.ZoneCount);
+			var hasBuildingsWithZones = project.Buildings.Any(b => !b.IsPseudo && 0 < b.ZoneCount);
 			var section = document.AddSection();
 			Helpers.SetPageSetup(section, document, PageFormat.A4, "2cm", "2cm", "1cm", "2cm", leftAndRightInset: false,
 				approxInset: false, approxOffsetLeft: "1cm", approxOffsetTop: "1cm");
@@ -628,7 +625,7 @@ namespace LorlaTo.Models.Reports
 					break;
 
 				case ReportType.Planning:
-					if (!proj)
+					if (!hasBuildingsWithZones)
 					{
 						var planningPseudoRow1 = (Images.PlanningZoneElement, Doc.Report_ZoneCount, project.OtherZonesCount.ToString());
 						var planningPseudoRow2 = (Images.PlanningSnapshotElement, Doc.Report_SnapshotCount,
@@ -730,7 +727,7 @@ namespace LorlaTo.Models.Reports
 					break;
 
 				case ReportType.Planning:
-					if (proj)
+					if (hasBuildingsWithZones)
 					{
 						var planningColumns = new List<(double Width, string Header, Action<Paragraph, Building> Put)>
 						{
