@@ -95,7 +95,7 @@ namespace LorlaTo.Survey
             {
                 // Scale is relative to 96 DPI. For example, 144 DPI gives 1.5 and a marker of 30
                 // pixels.
-                scale = (float)Math.Min(graphics.DpiX, graphics.DpiY) / 96.0F;
+                scale = Math.Min(graphics.DpiX, graphics.DpiY) / 96.0F;
             }
 
             int size = (int)(20 * scale);
