@@ -224,13 +224,13 @@ namespace LorlaTo.WLAN
                         // After the ascending sort, the last element is the greatest PhyType
                         // value, and that one is reported as the primary PHY.
                         phyTypes.Sort();
-                        PhyType phyType2 = phyTypes[phyTypes.Count - 1];
+                        PhyType primaryPhyType = phyTypes[phyTypes.Count - 1];
                         SecurityType securityType = possibleAvailableNetwork.HasValue ? GetSecurityType(possibleAvailableNetwork.Value.DefaultAuthAlgorithm) : SecurityType.Unknown;
                         // RSSI is clamped to the range -96 to -10. For example, -100 becomes -96,
                         // -5 becomes -10, and -60 stays -60.
                         double signalStrength = Math.Max(-96d, Math.Min((double)bss.BssEntry.Rssi, -10d));
-                        Core.ChannelDescription channelBandwidth = Core.AccessPointSnapshot.GetChannelDescriptionFrom(phyType2, channel, bss.IeData);
-                        Core.AccessPointSnapshot snapshot = new Core.AccessPointSnapshot(BSSID, SSID, networkType, channelBandwidth, phyType2, phyTypes, securityType, signalStrength, bss.IeData);
+                        Core.ChannelDescription channelBandwidth = Core.AccessPointSnapshot.GetChannelDescriptionFrom(primaryPhyType, channel, bss.IeData);
+                        Core.AccessPointSnapshot snapshot = new Core.AccessPointSnapshot(BSSID, SSID, networkType, channelBandwidth, primaryPhyType, phyTypes, securityType, signalStrength, bss.IeData);
                         result.Add(snapshot);
                     }
                 }
