@@ -195,7 +195,7 @@ namespace LorlaTo.Survey.Specialized
 				{
 					string text = item.Description ?? string.Empty;
 					SizeF textSize = graphics.MeasureString(text, Font);
-					int width = m_Ds_TextIndent + (int)Math.Ceiling((double)textSize.Width);
+					int width = m_Ds_TextIndent + (int)Math.Ceiling(textSize.Width);
 					if (item.UseCheckBox) width += m_Ds_CheckBoxSpace;
 					if (item.UseIcon) width += m_Ds_IconSpace;
 					maxWidth = Math.Max(width, maxWidth);
