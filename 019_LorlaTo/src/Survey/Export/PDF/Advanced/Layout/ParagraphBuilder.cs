@@ -97,19 +97,19 @@ namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 
 			// The name and value go in as separate chunks in one paragraph so that each keeps its
 			// own font while wrapping as one line of text.
-			var text = new Paragraph()
+			var paragraph = new Paragraph()
 			{
 				Alignment = Element.ALIGN_LEFT,
 			};
 
 			// The colon and space are added here, so callers pass the bare property name.
-			var chunk0 = new Chunk(name + ": ", Fonts.PropertyNameFont);
-			text.Add(chunk0);
+			var nameChunk = new Chunk(name + ": ", Fonts.PropertyNameFont);
+			paragraph.Add(nameChunk);
 
-			var chunk1 = new Chunk(value, Fonts.PropertyValueFont);
-			text.Add(chunk1);
+			var valueChunk = new Chunk(value, Fonts.PropertyValueFont);
+			paragraph.Add(valueChunk);
 
-			return text;
+			return paragraph;
 		}
 
 		/// <summary>
