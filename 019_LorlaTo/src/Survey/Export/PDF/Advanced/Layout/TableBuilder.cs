@@ -95,10 +95,10 @@ namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 				var cell = new PdfPCell();
 				cell.Border = 0;
 
-				var text = ParagraphBuilder.GetText(definition.Caption, Fonts.TableCaptionFont);
-				text.SpacingAfter = 4;
+				var captionParagraph = ParagraphBuilder.GetText(definition.Caption, Fonts.TableCaptionFont);
+				captionParagraph.SpacingAfter = 4;
 
-				cell.AddElement(text);
+				cell.AddElement(captionParagraph);
 				table.AddCell(cell);
 			}
 
@@ -127,19 +127,19 @@ namespace LorlaTo.Survey.Export.PDF.Advanced.Layout
 					// the second is white.
 					cell.BackgroundColor = (index % 2 == 0) ? Colors.LightLime : Colors.White;
 
-					var text = ParagraphBuilder.GetText(value, (link != 0) ? Fonts.TableLinkFont : Fonts.TableTextFont);
-					text.Leading = 12;
-					text.IndentationLeft = 2;
-					text.SpacingAfter = 4;
+					var paragraph = ParagraphBuilder.GetText(value, (link != 0) ? Fonts.TableLinkFont : Fonts.TableTextFont);
+					paragraph.Leading = 12;
+					paragraph.IndentationLeft = 2;
+					paragraph.SpacingAfter = 4;
 
 					if (link != 0)
 					{
 						// The action is set on the first chunk, which is the only chunk that
 						// GetText creates. The target is a page number in this same document.
-						text.Chunks[0].SetAction(PdfAction.GotoLocalPage(link, new PdfDestination(PdfDestination.XYZ), writer));
+						paragraph.Chunks[0].SetAction(PdfAction.GotoLocalPage(link, new PdfDestination(PdfDestination.XYZ), writer));
 					}
 
-					cell.AddElement(text);
+					cell.AddElement(paragraph);
 					table.AddCell(cell);
 				}
 
