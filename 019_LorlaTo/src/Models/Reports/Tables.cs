@@ -970,12 +970,12 @@ public static class Tables
 			routerParagraph.AddText(routerTitle);
 
 			var groupMark = 0;
-			foreach (var obj in rows)
+			foreach (var accessPoint in rows)
 			{
 				// GroupMark is written to the access point, numbered from 1 within its router
 				// group. It is set before the cell writers run so they can read it.
 				groupMark++;
-				obj.GroupMark = groupMark;
+				accessPoint.GroupMark = groupMark;
 
 				var row = table.AddRow();
 				ApplyAccessPointTableDataRowLayout(row);
@@ -986,7 +986,7 @@ public static class Tables
 				for (var i = 0; i < cols.Count; i++)
 				{
 					var paragraph = row.Cells[i].AddParagraph();
-					cols[i].Item3(paragraph, obj);
+					cols[i].Item3(paragraph, accessPoint);
 				}
 
 				// Only the first row of a group gets a top divider, which separates it from the
