@@ -245,16 +245,16 @@ namespace LorlaTo.Core
             WlanScanResult right = end.Weight as WlanScanResult;
 
             // The union of BSSIDs, left ones first, each listed once.
-            List<string> list = new List<string>(left.Networks.Count + right.Networks.Count);
+            List<string> bssids = new List<string>(left.Networks.Count + right.Networks.Count);
             foreach (AccessPointSnapshot network in left.Networks)
-                if (!list.Contains(network.Bssid))
-                    list.Add(network.Bssid);
+                if (!bssids.Contains(network.Bssid))
+                    bssids.Add(network.Bssid);
             foreach (AccessPointSnapshot network in right.Networks)
-                if (!list.Contains(network.Bssid))
-                    list.Add(network.Bssid);
+                if (!bssids.Contains(network.Bssid))
+                    bssids.Add(network.Bssid);
 
-            List<AccessPointSnapshot> networks = new List<AccessPointSnapshot>(list.Count);
-            foreach (string key in list)
+            List<AccessPointSnapshot> networks = new List<AccessPointSnapshot>(bssids.Count);
+            foreach (string key in bssids)
             {
                 AccessPointSnapshot leftNetwork = left.Networks.Where(network => string.Equals(network.Bssid, key)).SingleOrDefault();
                 AccessPointSnapshot rightNetwork = right.Networks.Where(network => string.Equals(network.Bssid, key)).SingleOrDefault();
