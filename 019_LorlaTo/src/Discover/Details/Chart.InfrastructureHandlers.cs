@@ -38,10 +38,10 @@ namespace LorlaTo.Discover.Details
             {
                 return Size.Empty;
             }
-            Size temp = gs.MeasureString(label, Font).ToSize();
+            Size size = gs.MeasureString(label, Font).ToSize();
             // One extra pixel, so DrawString with NoWrap does not clip the last glyph.
-            temp.Width++;
-            return temp;
+            size.Width++;
+            return size;
         }
 
         /// <summary>
@@ -499,15 +499,15 @@ namespace LorlaTo.Discover.Details
         {
             if (o.Filled)
             {
-                Point[] temp = new Point[o.Points.Count + 2];
-                o.Points.CopyTo(temp, 0);
+                Point[] fillPoints = new Point[o.Points.Count + 2];
+                o.Points.CopyTo(fillPoints, 0);
                 // Closes the fill down to the bottom under the last and first points, so the area
                 // under the curve is filled.
-                temp[temp.Length - 2] = new Point(temp[temp.Length - 3].X, m_GridRectangle.Bottom);
-                temp[temp.Length - 1] = new Point(temp[0].X, m_GridRectangle.Bottom);
+                fillPoints[fillPoints.Length - 2] = new Point(fillPoints[fillPoints.Length - 3].X, m_GridRectangle.Bottom);
+                fillPoints[fillPoints.Length - 1] = new Point(fillPoints[0].X, m_GridRectangle.Bottom);
                 using (Brush brush = new SolidBrush(Color.FromArgb(35, o.Tone)))
                 {
-                    gs.FillPolygon(brush, temp);
+                    gs.FillPolygon(brush, fillPoints);
                 }
             }
             using (Pen pen = new Pen(o.Tone, 2) { LineJoin = LineJoin.MiterClipped })
