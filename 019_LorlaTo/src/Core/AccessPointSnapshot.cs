@@ -276,8 +276,7 @@ namespace LorlaTo.Core
                 {
                     if (0 < builder.Length)
                         builder.Append("/");
-                    string str = ConvertPhyTypeToString(type);
-                    builder.Append(str);
+                    builder.Append(ConvertPhyTypeToString(type));
                 }
             }
             if (builder.Length == 0)
