@@ -269,23 +269,23 @@ namespace LorlaTo.Discover.Details {
                 // later drawing.
                 GraphicsState state = gs.Save();
                 gs.SmoothingMode = SmoothingMode.HighQuality;
-                Point[] array_points;
+                Point[] screenPoints;
 
                 foreach (var item in m_Graphs) {
                     if (item.Value.IsVisible && (item.Value.IsPresent || this.m_IsShowingInactiveNetworks)) {
-                        array_points = item.Value.Points.Select(x => Transform(x)).ToArray();
+                        screenPoints = item.Value.Points.Select(x => Transform(x)).ToArray();
 
                         // The current row gets a thicker outline and a translucent fill. Absent
                         // networks are dashed in both styles.
                         if (item.Key == Dashboard.Default.Current) {
                             using (Pen penDraw = new Pen(item.Value.Color,  2.5f) { LineJoin = LineJoin.Round , DashStyle = item.Value.IsPresent ? DashStyle.Solid : DashStyle.Dash })
                             {
-                                gs.DrawBeziers(penDraw, array_points);
+                                gs.DrawBeziers(penDraw, screenPoints);
                             }
 
                             using (Brush fill = new SolidBrush(Color.FromArgb(80, item.Value.Color)))
                             using (GraphicsPath path = new GraphicsPath()) {
-                                path.AddBeziers(array_points);
+                                path.AddBeziers(screenPoints);
                                 // CloseFigure joins the last base point to the first, bounding the
                                 // fill along the baseline.
                                 path.CloseFigure();
@@ -296,7 +296,7 @@ namespace LorlaTo.Discover.Details {
                         {
                             using (Pen penDraw = new Pen(item.Value.Color, 2.0f) { LineJoin = LineJoin.Round, DashStyle = item.Value.IsPresent ? DashStyle.Solid : DashStyle.Dash })
                             {
-                                gs.DrawBeziers(penDraw, array_points);
+                                gs.DrawBeziers(penDraw, screenPoints);
                             }
                         }
                     }
@@ -358,23 +358,23 @@ namespace LorlaTo.Discover.Details {
 
             // The lowest ratio wins. Equal ratios are nudged up by 0.0001 because keys must be
             // unique, so the row added earlier keeps priority.
-            SortedList<Double,Row> list = new SortedList<Double,Row>();
+            SortedList<Double,Row> rowsBySlope = new SortedList<Double,Row>();
             foreach (var item in m_Graphs) {
                 if (item.Value.IsVisible && (item.Value.IsPresent || this.m_IsShowingInactiveNetworks)) {
-                    Point[] array_points = item.Value.Points.Select(x => Transform(x)).ToArray();
-                    Double slope = GetGraphRate(array_points, args.Location);
+                    Point[] screenPoints = item.Value.Points.Select(x => Transform(x)).ToArray();
+                    Double slope = GetGraphRate(screenPoints, args.Location);
                     if (!Double.IsNaN(slope)) {
-                        while (list.ContainsKey(slope)) {
+                        while (rowsBySlope.ContainsKey(slope)) {
                             slope += 0.0001;
                         }
-                        list.Add(slope, item.Key);
+                        rowsBySlope.Add(slope, item.Key);
                     }
                 }
             }
 
             // A click that hits no curve leaves the current selection unchanged.
-            if (list.Count != 0) {
-                Dashboard.Default.Current = list.First().Value;
+            if (rowsBySlope.Count != 0) {
+                Dashboard.Default.Current = rowsBySlope.First().Value;
                 Invalidate();
             }
         }
