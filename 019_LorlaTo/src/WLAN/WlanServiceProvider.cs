@@ -309,7 +309,7 @@ namespace LorlaTo.WLAN
         public Boolean ConnectBySsid(AdapterDescription description, String ssid)
         {
             Action<IntPtr, Guid> scanFunc = Zeroconf.Wlan.Scan;
-            Boolean? temp = (Boolean?)m_SyncBox.WaitForOperation(string.Format("{0} :: scan", description.Guid), TimeSpan.FromSeconds(10), scanFunc, m_Handle, description.Guid);
+            Boolean? scanned = (Boolean?)m_SyncBox.WaitForOperation(string.Format("{0} :: scan", description.Guid), TimeSpan.FromSeconds(10), scanFunc, m_Handle, description.Guid);
             Action<IntPtr, Guid, String> connectFunc = Zeroconf.Wlan.ConnectBySsid;
             Boolean? connected = (Boolean?)m_SyncBox.WaitForOperation(string.Format("{0} :: {1} :: connection", description.Guid, ssid), TimeSpan.FromSeconds(20), connectFunc, m_Handle, description.Guid, ssid);
             return connected == true;
@@ -320,7 +320,7 @@ namespace LorlaTo.WLAN
         public Boolean ConnectByProfile(AdapterDescription description, String profile)
         {
             Action<IntPtr, Guid> scanFunc = Zeroconf.Wlan.Scan;
-            Boolean? temp = (Boolean?)m_SyncBox.WaitForOperation(string.Format("{0} :: scan", description.Guid), TimeSpan.FromSeconds(10), scanFunc, m_Handle, description.Guid);
+            Boolean? scanned = (Boolean?)m_SyncBox.WaitForOperation(string.Format("{0} :: scan", description.Guid), TimeSpan.FromSeconds(10), scanFunc, m_Handle, description.Guid);
             Action<IntPtr, Guid, String> connectFunc = Zeroconf.Wlan.ConnectByProfile;
             Boolean? connected = (Boolean?)m_SyncBox.WaitForOperation(string.Format("{0} :: {1} :: connection", description.Guid, profile), TimeSpan.FromSeconds(20), connectFunc, m_Handle, description.Guid, profile);
             return connected == true;
