@@ -814,27 +814,27 @@ namespace LorlaTo.Core.Survey
         public Dictionary<Mac, Vertex> GetAccessPointsLocationsFor(IEnumerable<Mac> bssids)
         {
             var locations = new Dictionary<Mac, Vertex>();
-            foreach (var keyValuePair in GetMaxRssiVerticesFor(bssids))
+            foreach (var pair in GetMaxRssiVerticesFor(bssids))
             {
-                var snapshot = (keyValuePair.Value[0].Weight as ScanResult).Networks.Where<AccessPointSnapshot>((AccessPointSnapshot network) => network.Bssid == keyValuePair.Key).SingleOrDefault<AccessPointSnapshot>();
+                var snapshot = (pair.Value[0].Weight as ScanResult).Networks.Where<AccessPointSnapshot>((AccessPointSnapshot network) => network.Bssid == pair.Key).SingleOrDefault<AccessPointSnapshot>();
                 Vertex vertex;
-                PointF pointF;
-                if (m_AccessPointLocations.TryGetValue(keyValuePair.Key, out pointF))
+                PointF location;
+                if (m_AccessPointLocations.TryGetValue(pair.Key, out location))
                 {
-                    vertex = new Vertex(pointF.X, pointF.Y, -10d);
+                    vertex = new Vertex(location.X, location.Y, -10d);
                 }
-                else if (keyValuePair.Value.Count == 1)
+                else if (pair.Value.Count == 1)
                 {
-                    vertex = new Vertex(keyValuePair.Value[0].Location, snapshot.Rssi);
+                    vertex = new Vertex(pair.Value[0].Location, snapshot.Rssi);
                 }
                 else
                 {
-                    var x = keyValuePair.Value.Average<Vertex>((Vertex o) => o.X);
-                    var y = keyValuePair.Value.Average<Vertex>((Vertex o) => o.Y);
+                    var x = pair.Value.Average<Vertex>((Vertex o) => o.X);
+                    var y = pair.Value.Average<Vertex>((Vertex o) => o.Y);
                     vertex = new Vertex(x, y, snapshot.Rssi);
                 }
 
-                locations.Add(keyValuePair.Key, vertex);
+                locations.Add(pair.Key, vertex);
             }
 
             return locations;
