@@ -31,19 +31,19 @@ namespace LorlaTo.Core.Survey.Legacy
 
             LorlaTo.Core.Survey.Project project;
 
-            var obj = Deserialize(stream, out bool legacy);
+            var ooProject = Deserialize(stream, out bool legacy);
 
-            if (obj != null)
+            if (ooProject != null)
             {
                 project = new LorlaTo.Core.Survey.Project();
-                project.Name = obj.Name;
-                project.Description = obj.Description;
-                project.Location = obj.Location;
-                project.OwnerName = obj.OwnerName;
-                project.OwnerCompanyName = obj.OwnerCompanyName;
-                project.OwnerCompanyLogo = obj.OwnerCompanyLogo;
-                project.CustomerName = obj.CustomerName;
-                foreach (var ooZone in obj.Zones)
+                project.Name = ooProject.Name;
+                project.Description = ooProject.Description;
+                project.Location = ooProject.Location;
+                project.OwnerName = ooProject.OwnerName;
+                project.OwnerCompanyName = ooProject.OwnerCompanyName;
+                project.OwnerCompanyLogo = ooProject.OwnerCompanyLogo;
+                project.CustomerName = ooProject.CustomerName;
+                foreach (var ooZone in ooProject.Zones)
                 {
                     var zone = new LorlaTo.Core.Survey.Zone();
                     zone.Name = ooZone.Name;
@@ -54,9 +54,9 @@ namespace LorlaTo.Core.Survey.Legacy
 
                         foreach (var v in ooSnapshot.Registry)
                         {
-                            var snapshot1 = new LorlaTo.Core.Survey.Snapshot(ooSnapshot.MapImage);
-                            snapshot1.PixelsPerMeter = ooSnapshot.PixelsPerMeter;
-                            snapshot1.GuessAreaDiameter = ooSnapshot.GuessAreaDiameter;
+                            var snapshot = new LorlaTo.Core.Survey.Snapshot(ooSnapshot.MapImage);
+                            snapshot.PixelsPerMeter = ooSnapshot.PixelsPerMeter;
+                            snapshot.GuessAreaDiameter = ooSnapshot.GuessAreaDiameter;
                             var points = new List<LorlaTo.Survey.II.Vertex>();
 
                             foreach (var ooPoint in v)
@@ -65,7 +65,7 @@ namespace LorlaTo.Core.Survey.Legacy
                                 foreach (var ooNetwork in ooPoint.Result.Networks)
                                 {
                                     AccessPointType networkType;
-                                    if (obj.Version == 1)
+                                    if (ooProject.Version == 1)
                                     {
                                         networkType = ooNetwork.NetworkType;
                                     }
@@ -79,7 +79,7 @@ namespace LorlaTo.Core.Survey.Legacy
                                     var phyList = new List<PhyType>();
                                     foreach (var ooPhyType in ooNetwork.PhyTypes)
                                     {
-                                        if (obj.Version == 1)
+                                        if (ooProject.Version == 1)
                                         {
                                             phyList.Add(ooPhyType);
                                         }
@@ -106,7 +106,7 @@ namespace LorlaTo.Core.Survey.Legacy
                                     }
 
                                     SecurityType securityType;
-                                    if (obj.Version == 1)
+                                    if (ooProject.Version == 1)
                                     {
                                         securityType = ooNetwork.SecurityType;
                                     }
@@ -176,8 +176,8 @@ namespace LorlaTo.Core.Survey.Legacy
                                 points.Add(pi);
                             }
 
-                            snapshot1.AddRangePoints(points);
-                            snapshots.Add(snapshot1);
+                            snapshot.AddRangePoints(points);
+                            snapshots.Add(snapshot);
                         }
 
                         LorlaTo.Core.Survey.Snapshot outSnapshot;
@@ -259,25 +259,25 @@ namespace LorlaTo.Core.Survey.Legacy
             var formatter = new BinaryFormatter();
             formatter.Binder = typeBinder;
 
-            object obj;
+            object graph;
 
             try
             {
-                obj = formatter.Deserialize(stream);
+                graph = formatter.Deserialize(stream);
             }
             catch (SerializationException e)
             {
                 m_Debug?.Log(ImportanceType.MinorWarning, e, "Unable to deserialize object from a stream.");
-                obj = null;
+                graph = null;
             }
 
             Project project;
-            if (obj is Project)
+            if (graph is Project)
             {
-                project = obj as Project;
+                project = graph as Project;
                 legacy = false;
             }
-            else if (obj is Snapshot)
+            else if (graph is Snapshot)
             {
                 // a single legacy snapshot: create a project object to wrap the snapshot
                 project = new Project();
@@ -293,7 +293,7 @@ namespace LorlaTo.Core.Survey.Legacy
                 defaultZone.Description = string.Empty;
                 defaultZone.Snapshots = new List<Snapshot>();
 
-                var snapshot = obj as Snapshot;
+                var snapshot = graph as Snapshot;
                 project.Name = snapshot.Name;
                 snapshot.Name = Lang.SRV_DEFAULT_SNAPSHOT_NAME;
                 snapshot.Description = string.Empty;
@@ -380,26 +380,26 @@ namespace LorlaTo.Core.Survey.Legacy
                                     result = new Result();
                                     result.Time = srcResult.Time;
                                     result.Networks = new List<Network>();
-                                    foreach (var network1 in srcResult.Networks)
+                                    foreach (var srcNetwork in srcResult.Networks)
                                     {
                                         var network = new Network();
                                         network.Time = DateTime.MinValue;
-                                        network.Bssid = network1.Bssid.ToString();
-                                        network.Ssid = network1.Ssid;
-                                        network.Rssi = network1.Rssi;
-                                        network.Channel = (uint) network1.Channel.Number;
+                                        network.Bssid = srcNetwork.Bssid.ToString();
+                                        network.Ssid = srcNetwork.Ssid;
+                                        network.Rssi = srcNetwork.Rssi;
+                                        network.Channel = (uint) srcNetwork.Channel.Number;
                                         network.PhyTypes = new List<PhyType>();
-                                        foreach (var rawPhy in network1.PhyTypes)
+                                        foreach (var rawPhy in srcNetwork.PhyTypes)
                                         {
                                             network.PhyTypes.Add(rawPhy);
                                         }
 
-                                        network.SecurityType = network1.Security;
-                                        network.NetworkType = network1.Type;
-                                        network.HttpDownloadBitsPerSec = network1.HttpDownloadBitsPerSec;
-                                        network.HttpUploadBitsPerSec = network1.HttpUploadBitsPerSec;
-                                        network.TransmitRateBitsPerSec = network1.TransmitRateBitsPerSec;
-                                        network.IeData = network1.IeData;
+                                        network.SecurityType = srcNetwork.Security;
+                                        network.NetworkType = srcNetwork.Type;
+                                        network.HttpDownloadBitsPerSec = srcNetwork.HttpDownloadBitsPerSec;
+                                        network.HttpUploadBitsPerSec = srcNetwork.HttpUploadBitsPerSec;
+                                        network.TransmitRateBitsPerSec = srcNetwork.TransmitRateBitsPerSec;
+                                        network.IeData = srcNetwork.IeData;
                                         result.Networks.Add(network);
                                     }
                                 }
