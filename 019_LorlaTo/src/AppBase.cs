@@ -565,14 +565,14 @@ namespace LorlaTo
 			RegistryKey registryKey = null;
 			// Only the per-user uninstall hive is searched. The first subkey whose DisplayName
 			// matches exactly is returned opened for writing. It returns null if none matches.
-			RegistryKey registryKey2 = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall");
-			if (registryKey2 != null) {
-				string[] subKeyNames = registryKey2.GetSubKeyNames();
+			RegistryKey uninstallKey = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall");
+			if (uninstallKey != null) {
+				string[] subKeyNames = uninstallKey.GetSubKeyNames();
 				foreach (string name in subKeyNames) {
-					RegistryKey registryKey3 = registryKey2.OpenSubKey(name, RegistryKeyPermissionCheck.ReadWriteSubTree,
+					RegistryKey subKey = uninstallKey.OpenSubKey(name, RegistryKeyPermissionCheck.ReadWriteSubTree,
 						RegistryRights.QueryValues | RegistryRights.SetValue | RegistryRights.EnumerateSubKeys | RegistryRights.Notify | RegistryRights.ReadPermissions);
-					if (registryKey3 != null && object.Equals(registryKey3.GetValue("DisplayName"), product)) {
-						registryKey = registryKey3;
+					if (subKey != null && object.Equals(subKey.GetValue("DisplayName"), product)) {
+						registryKey = subKey;
 						break;
 					}
 				}
