@@ -228,7 +228,7 @@ namespace LorlaTo.WLAN
                         SecurityType securityType = possibleAvailableNetwork.HasValue ? GetSecurityType(possibleAvailableNetwork.Value.DefaultAuthAlgorithm) : SecurityType.Unknown;
                         // RSSI is clamped to the range -96 to -10. For example, -100 becomes -96,
                         // -5 becomes -10, and -60 stays -60.
-                        double signalStrength = Math.Max(-96d, Math.Min(bss.BssEntry.Rssi, -10d));
+                        double signalStrength = Math.Max(Core.AccessPointSnapshot.DBM_MIN, Math.Min(bss.BssEntry.Rssi, Core.AccessPointSnapshot.DBM_MAX));
                         Core.ChannelDescription channelBandwidth = Core.AccessPointSnapshot.GetChannelDescriptionFrom(primaryPhyType, channel, bss.IeData);
                         Core.AccessPointSnapshot snapshot = new Core.AccessPointSnapshot(BSSID, SSID, networkType, channelBandwidth, primaryPhyType, phyTypes, securityType, signalStrength, bss.IeData);
                         result.Add(snapshot);
