@@ -107,14 +107,14 @@ namespace LorlaTo
 
 					// The slider runs from -96 to -10 dBm. Its value is saved as the minimum RSSI
 					// at which access point markers are drawn.
-					var trackBar_1 = new Survey.SingleTrackBarUserControl();
-					trackBar_1.LabelText = Lang.SRV_MI_ACCESS_POINT_DETECTION_PROXIMITY;
-					trackBar_1.Units = Lang.GLOB_DBM;
-					trackBar_1.Begin = -96;
-					trackBar_1.End = -10;
-					trackBar_1.Value = Settings.Default.AccessPointMarkersRssiMin;
-					trackBar_1.ValueFixed += AccessPointDetectionProximity_ValueFixed;
-					strip.Items.Add(new ToolStripControlHost(trackBar_1));
+					var proximityTrackBar = new Survey.SingleTrackBarUserControl();
+					proximityTrackBar.LabelText = Lang.SRV_MI_ACCESS_POINT_DETECTION_PROXIMITY;
+					proximityTrackBar.Units = Lang.GLOB_DBM;
+					proximityTrackBar.Begin = -96;
+					proximityTrackBar.End = -10;
+					proximityTrackBar.Value = Settings.Default.AccessPointMarkersRssiMin;
+					proximityTrackBar.ValueFixed += AccessPointDetectionProximity_ValueFixed;
+					strip.Items.Add(new ToolStripControlHost(proximityTrackBar));
 
 					separator = new MenuSeparator();
 					separator.BackColor = Color.White;
@@ -125,97 +125,97 @@ namespace LorlaTo
 					// Only the sliders for the current heatmap type are added. A type not listed
 					// here gets no slider after the second separator. The value handlers choose
 					// their target setting by the same type.
-					Survey.DoubleTrackBarUserControl trackBar_2;
+					Survey.DoubleTrackBarUserControl rangeTrackBar;
 					switch (HeatmapManagement.Default.VisualizationTypeCurrent)
 					{
 						case VisualizationType.Signal:
-							trackBar_2 = new Survey.DoubleTrackBarUserControl();
-							trackBar_2.MinLabelText = Lang.SRV_MI_MIN_RSSI;
-							trackBar_2.MinUnits = Lang.GLOB_DBM;
-							trackBar_2.MinBegin = -96;
-							trackBar_2.MinEnd = -10;
-							trackBar_2.MinValue = Settings.Default.VisualRssiMin;
-							trackBar_2.MaxLabelText = Lang.SRV_MI_MAX_RSSI;
-							trackBar_2.MaxUnits = Lang.GLOB_DBM;
-							trackBar_2.MaxBegin = -96;
-							trackBar_2.MaxEnd = -10;
-							trackBar_2.MaxValue = Settings.Default.VisualRssiMax;
-							trackBar_2.MinValueFixed += Visualization_II_MinValueFixed;
-							trackBar_2.MaxValueFixed += Visualization_II_MaxValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_2));
+							rangeTrackBar = new Survey.DoubleTrackBarUserControl();
+							rangeTrackBar.MinLabelText = Lang.SRV_MI_MIN_RSSI;
+							rangeTrackBar.MinUnits = Lang.GLOB_DBM;
+							rangeTrackBar.MinBegin = -96;
+							rangeTrackBar.MinEnd = -10;
+							rangeTrackBar.MinValue = Settings.Default.VisualRssiMin;
+							rangeTrackBar.MaxLabelText = Lang.SRV_MI_MAX_RSSI;
+							rangeTrackBar.MaxUnits = Lang.GLOB_DBM;
+							rangeTrackBar.MaxBegin = -96;
+							rangeTrackBar.MaxEnd = -10;
+							rangeTrackBar.MaxValue = Settings.Default.VisualRssiMax;
+							rangeTrackBar.MinValueFixed += Visualization_II_MinValueFixed;
+							rangeTrackBar.MaxValueFixed += Visualization_II_MaxValueFixed;
+							strip.Items.Add(new ToolStripControlHost(rangeTrackBar));
 							break;
 
 						// SIR sliders span -96 to 96 dB, unlike the RSSI sliders, which stop at
 						// -10 dBm.
 						case VisualizationType.SignalToInterferenceRatio:
-							trackBar_2 = new Survey.DoubleTrackBarUserControl();
-							trackBar_2.MinLabelText = Lang.SRV_MI_MIN_SIR;
-							trackBar_2.MinUnits = Lang.GLOB_DB;
-							trackBar_2.MinBegin = -96;
-							trackBar_2.MinEnd = 96;
-							trackBar_2.MinValue = Settings.Default.VisualSirMin;
-							trackBar_2.MaxLabelText = Lang.SRV_MI_MAX_SIR;
-							trackBar_2.MaxUnits = Lang.GLOB_DB;
-							trackBar_2.MaxBegin = -96;
-							trackBar_2.MaxEnd = 96;
-							trackBar_2.MaxValue = Settings.Default.VisualSirMax;
-							trackBar_2.MinValueFixed += Visualization_II_MinValueFixed;
-							trackBar_2.MaxValueFixed += Visualization_II_MaxValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_2));
+							rangeTrackBar = new Survey.DoubleTrackBarUserControl();
+							rangeTrackBar.MinLabelText = Lang.SRV_MI_MIN_SIR;
+							rangeTrackBar.MinUnits = Lang.GLOB_DB;
+							rangeTrackBar.MinBegin = -96;
+							rangeTrackBar.MinEnd = 96;
+							rangeTrackBar.MinValue = Settings.Default.VisualSirMin;
+							rangeTrackBar.MaxLabelText = Lang.SRV_MI_MAX_SIR;
+							rangeTrackBar.MaxUnits = Lang.GLOB_DB;
+							rangeTrackBar.MaxBegin = -96;
+							rangeTrackBar.MaxEnd = 96;
+							rangeTrackBar.MaxValue = Settings.Default.VisualSirMax;
+							rangeTrackBar.MinValueFixed += Visualization_II_MinValueFixed;
+							rangeTrackBar.MaxValueFixed += Visualization_II_MaxValueFixed;
+							strip.Items.Add(new ToolStripControlHost(rangeTrackBar));
 							break;
 
 						case VisualizationType.HttpsDownload:
-							trackBar_2 = new Survey.DoubleTrackBarUserControl();
-							trackBar_2.MinLabelText = Lang.SRV_MI_MIN_DOWNLOAD_SPEED;
-							trackBar_2.MinUnits = Lang.GLOB_MBPS;
-							trackBar_2.MinBegin = 0;
-							trackBar_2.MinEnd = 1000;
+							rangeTrackBar = new Survey.DoubleTrackBarUserControl();
+							rangeTrackBar.MinLabelText = Lang.SRV_MI_MIN_DOWNLOAD_SPEED;
+							rangeTrackBar.MinUnits = Lang.GLOB_MBPS;
+							rangeTrackBar.MinBegin = 0;
+							rangeTrackBar.MinEnd = 1000;
 							// Speeds are shown on the slider in Mbps and stored a million times
 							// larger. A stored 54000000 shows as 54, and the handlers multiply the
 							// slider value back by 1000000.
-							trackBar_2.MinValue = Settings.Default.VisualDownloadMin / 1000000;
-							trackBar_2.MaxLabelText = Lang.SRV_MI_MAX_DOWNLOAD_SPEED;
-							trackBar_2.MaxUnits = Lang.GLOB_MBPS;
-							trackBar_2.MaxBegin = 0;
-							trackBar_2.MaxEnd = 1000;
-							trackBar_2.MaxValue = Settings.Default.VisualDownloadMax / 1000000;
-							trackBar_2.MinValueFixed += Visualization_II_MinValueFixed;
-							trackBar_2.MaxValueFixed += Visualization_II_MaxValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_2));
+							rangeTrackBar.MinValue = Settings.Default.VisualDownloadMin / 1000000;
+							rangeTrackBar.MaxLabelText = Lang.SRV_MI_MAX_DOWNLOAD_SPEED;
+							rangeTrackBar.MaxUnits = Lang.GLOB_MBPS;
+							rangeTrackBar.MaxBegin = 0;
+							rangeTrackBar.MaxEnd = 1000;
+							rangeTrackBar.MaxValue = Settings.Default.VisualDownloadMax / 1000000;
+							rangeTrackBar.MinValueFixed += Visualization_II_MinValueFixed;
+							rangeTrackBar.MaxValueFixed += Visualization_II_MaxValueFixed;
+							strip.Items.Add(new ToolStripControlHost(rangeTrackBar));
 							break;
 
 						case VisualizationType.HttpsUpload:
-							trackBar_2 = new Survey.DoubleTrackBarUserControl();
-							trackBar_2.MinLabelText = Lang.SRV_MI_MIN_UPLOAD_SPEED;
-							trackBar_2.MinUnits = Lang.GLOB_MBPS;
-							trackBar_2.MinBegin = 0;
-							trackBar_2.MinEnd = 1000;
-							trackBar_2.MinValue = Settings.Default.VisualUploadMin / 1000000;
-							trackBar_2.MaxLabelText = Lang.SRV_MI_MAX_UPLOAD_SPEED;
-							trackBar_2.MaxUnits = Lang.GLOB_MBPS;
-							trackBar_2.MaxBegin = 0;
-							trackBar_2.MaxEnd = 1000;
-							trackBar_2.MaxValue = Settings.Default.VisualUploadMax / 1000000;
-							trackBar_2.MinValueFixed += Visualization_II_MinValueFixed;
-							trackBar_2.MaxValueFixed += Visualization_II_MaxValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_2));
+							rangeTrackBar = new Survey.DoubleTrackBarUserControl();
+							rangeTrackBar.MinLabelText = Lang.SRV_MI_MIN_UPLOAD_SPEED;
+							rangeTrackBar.MinUnits = Lang.GLOB_MBPS;
+							rangeTrackBar.MinBegin = 0;
+							rangeTrackBar.MinEnd = 1000;
+							rangeTrackBar.MinValue = Settings.Default.VisualUploadMin / 1000000;
+							rangeTrackBar.MaxLabelText = Lang.SRV_MI_MAX_UPLOAD_SPEED;
+							rangeTrackBar.MaxUnits = Lang.GLOB_MBPS;
+							rangeTrackBar.MaxBegin = 0;
+							rangeTrackBar.MaxEnd = 1000;
+							rangeTrackBar.MaxValue = Settings.Default.VisualUploadMax / 1000000;
+							rangeTrackBar.MinValueFixed += Visualization_II_MinValueFixed;
+							rangeTrackBar.MaxValueFixed += Visualization_II_MaxValueFixed;
+							strip.Items.Add(new ToolStripControlHost(rangeTrackBar));
 							break;
 
 						case VisualizationType.WirelessTransmitRate:
-							trackBar_2 = new Survey.DoubleTrackBarUserControl();
-							trackBar_2.MinLabelText = Lang.SRV_MI_MIN_WIRELESS_TRANSMIT_RATE;
-							trackBar_2.MinUnits = Lang.GLOB_MBPS;
-							trackBar_2.MinBegin = 0;
-							trackBar_2.MinEnd = 1000;
-							trackBar_2.MinValue = Settings.Default.VisualTransmitRateMin / 1000000;
-							trackBar_2.MaxLabelText = Lang.SRV_MI_MAX_WIRELESS_TRANSMIT_RATE;
-							trackBar_2.MaxUnits = Lang.GLOB_MBPS;
-							trackBar_2.MaxBegin = 0;
-							trackBar_2.MaxEnd = 1000;
-							trackBar_2.MaxValue = Settings.Default.VisualTransmitRateMax / 1000000;
-							trackBar_2.MinValueFixed += Visualization_II_MinValueFixed;
-							trackBar_2.MaxValueFixed += Visualization_II_MaxValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_2));
+							rangeTrackBar = new Survey.DoubleTrackBarUserControl();
+							rangeTrackBar.MinLabelText = Lang.SRV_MI_MIN_WIRELESS_TRANSMIT_RATE;
+							rangeTrackBar.MinUnits = Lang.GLOB_MBPS;
+							rangeTrackBar.MinBegin = 0;
+							rangeTrackBar.MinEnd = 1000;
+							rangeTrackBar.MinValue = Settings.Default.VisualTransmitRateMin / 1000000;
+							rangeTrackBar.MaxLabelText = Lang.SRV_MI_MAX_WIRELESS_TRANSMIT_RATE;
+							rangeTrackBar.MaxUnits = Lang.GLOB_MBPS;
+							rangeTrackBar.MaxBegin = 0;
+							rangeTrackBar.MaxEnd = 1000;
+							rangeTrackBar.MaxValue = Settings.Default.VisualTransmitRateMax / 1000000;
+							rangeTrackBar.MinValueFixed += Visualization_II_MinValueFixed;
+							rangeTrackBar.MaxValueFixed += Visualization_II_MaxValueFixed;
+							strip.Items.Add(new ToolStripControlHost(rangeTrackBar));
 							break;
 
 						// Coverage types use a single dBm threshold, so they get a single slider
@@ -256,71 +256,71 @@ namespace LorlaTo
 						// For the low-level types, the lower slider holds the critical level and
 						// the upper one the acceptable level. They are not a display range.
 						case VisualizationType.LowSignal:
-							trackBar_2 = new Survey.DoubleTrackBarUserControl();
-							trackBar_2.MinLabelText = Lang.SRV_MI_CRITICAL_RSSI;
-							trackBar_2.MinUnits = Lang.GLOB_DBM;
-							trackBar_2.MinBegin = -96;
-							trackBar_2.MinEnd = -10;
-							trackBar_2.MinValue = Settings.Default.VisualRssiCritical;
-							trackBar_2.MaxLabelText = Lang.SRV_MI_ACCEPTABLE_RSSI;
-							trackBar_2.MaxUnits = Lang.GLOB_DBM;
-							trackBar_2.MaxBegin = -96;
-							trackBar_2.MaxEnd = -10;
-							trackBar_2.MaxValue = Settings.Default.VisualRssiAcceptable;
-							trackBar_2.MinValueFixed += Visualization_II_MinValueFixed;
-							trackBar_2.MaxValueFixed += Visualization_II_MaxValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_2));
+							rangeTrackBar = new Survey.DoubleTrackBarUserControl();
+							rangeTrackBar.MinLabelText = Lang.SRV_MI_CRITICAL_RSSI;
+							rangeTrackBar.MinUnits = Lang.GLOB_DBM;
+							rangeTrackBar.MinBegin = -96;
+							rangeTrackBar.MinEnd = -10;
+							rangeTrackBar.MinValue = Settings.Default.VisualRssiCritical;
+							rangeTrackBar.MaxLabelText = Lang.SRV_MI_ACCEPTABLE_RSSI;
+							rangeTrackBar.MaxUnits = Lang.GLOB_DBM;
+							rangeTrackBar.MaxBegin = -96;
+							rangeTrackBar.MaxEnd = -10;
+							rangeTrackBar.MaxValue = Settings.Default.VisualRssiAcceptable;
+							rangeTrackBar.MinValueFixed += Visualization_II_MinValueFixed;
+							rangeTrackBar.MaxValueFixed += Visualization_II_MaxValueFixed;
+							strip.Items.Add(new ToolStripControlHost(rangeTrackBar));
 							break;
 
 						case VisualizationType.OverlappingChannels:
-							trackBar_2 = new Survey.DoubleTrackBarUserControl();
-							trackBar_2.MinLabelText = Lang.SRV_MI_CRITICAL_SIR;
-							trackBar_2.MinUnits = Lang.GLOB_DB;
-							trackBar_2.MinBegin = -96;
-							trackBar_2.MinEnd = 96;
-							trackBar_2.MinValue = Settings.Default.VisualSirCritical;
-							trackBar_2.MaxLabelText = Lang.SRV_MI_ACCEPTABLE_SIR;
-							trackBar_2.MaxUnits = Lang.GLOB_DB;
-							trackBar_2.MaxBegin = -96;
-							trackBar_2.MaxEnd = 96;
-							trackBar_2.MaxValue = Settings.Default.VisualSirAcceptable;
-							trackBar_2.MinValueFixed += Visualization_II_MinValueFixed;
-							trackBar_2.MaxValueFixed += Visualization_II_MaxValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_2));
+							rangeTrackBar = new Survey.DoubleTrackBarUserControl();
+							rangeTrackBar.MinLabelText = Lang.SRV_MI_CRITICAL_SIR;
+							rangeTrackBar.MinUnits = Lang.GLOB_DB;
+							rangeTrackBar.MinBegin = -96;
+							rangeTrackBar.MinEnd = 96;
+							rangeTrackBar.MinValue = Settings.Default.VisualSirCritical;
+							rangeTrackBar.MaxLabelText = Lang.SRV_MI_ACCEPTABLE_SIR;
+							rangeTrackBar.MaxUnits = Lang.GLOB_DB;
+							rangeTrackBar.MaxBegin = -96;
+							rangeTrackBar.MaxEnd = 96;
+							rangeTrackBar.MaxValue = Settings.Default.VisualSirAcceptable;
+							rangeTrackBar.MinValueFixed += Visualization_II_MinValueFixed;
+							rangeTrackBar.MaxValueFixed += Visualization_II_MaxValueFixed;
+							strip.Items.Add(new ToolStripControlHost(rangeTrackBar));
 							break;
 
 						case VisualizationType.LowHttpsDownload:
-							trackBar_2 = new Survey.DoubleTrackBarUserControl();
-							trackBar_2.MinLabelText = Lang.SRV_MI_CRITICAL_DOWNLOAD_SPEED;
-							trackBar_2.MinUnits = Lang.GLOB_MBPS;
-							trackBar_2.MinBegin = 0;
-							trackBar_2.MinEnd = 1000;
-							trackBar_2.MinValue = Settings.Default.VisualDownloadCritical / 1000000;
-							trackBar_2.MaxLabelText = Lang.SRV_MI_ACCEPTABLE_DOWNLOAD_SPEED;
-							trackBar_2.MaxUnits = Lang.GLOB_MBPS;
-							trackBar_2.MaxBegin = 0;
-							trackBar_2.MaxEnd = 1000;
-							trackBar_2.MaxValue = Settings.Default.VisualDownloadAcceptable / 1000000;
-							trackBar_2.MinValueFixed += Visualization_II_MinValueFixed;
-							trackBar_2.MaxValueFixed += Visualization_II_MaxValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_2));
+							rangeTrackBar = new Survey.DoubleTrackBarUserControl();
+							rangeTrackBar.MinLabelText = Lang.SRV_MI_CRITICAL_DOWNLOAD_SPEED;
+							rangeTrackBar.MinUnits = Lang.GLOB_MBPS;
+							rangeTrackBar.MinBegin = 0;
+							rangeTrackBar.MinEnd = 1000;
+							rangeTrackBar.MinValue = Settings.Default.VisualDownloadCritical / 1000000;
+							rangeTrackBar.MaxLabelText = Lang.SRV_MI_ACCEPTABLE_DOWNLOAD_SPEED;
+							rangeTrackBar.MaxUnits = Lang.GLOB_MBPS;
+							rangeTrackBar.MaxBegin = 0;
+							rangeTrackBar.MaxEnd = 1000;
+							rangeTrackBar.MaxValue = Settings.Default.VisualDownloadAcceptable / 1000000;
+							rangeTrackBar.MinValueFixed += Visualization_II_MinValueFixed;
+							rangeTrackBar.MaxValueFixed += Visualization_II_MaxValueFixed;
+							strip.Items.Add(new ToolStripControlHost(rangeTrackBar));
 							break;
 
 						case VisualizationType.LowHttpsUpload:
-							trackBar_2 = new Survey.DoubleTrackBarUserControl();
-							trackBar_2.MinLabelText = Lang.SRV_MI_CRITICAL_UPLOAD_SPEED;
-							trackBar_2.MinUnits = Lang.GLOB_MBPS;
-							trackBar_2.MinBegin = 0;
-							trackBar_2.MinEnd = 1000;
-							trackBar_2.MinValue = Settings.Default.VisualUploadCritical / 1000000;
-							trackBar_2.MaxLabelText = Lang.SRV_MI_ACCEPTABLE_UPLOAD_SPEED;
-							trackBar_2.MaxUnits = Lang.GLOB_MBPS;
-							trackBar_2.MaxBegin = 0;
-							trackBar_2.MaxEnd = 1000;
-							trackBar_2.MaxValue = Settings.Default.VisualUploadAcceptable / 1000000;
-							trackBar_2.MinValueFixed += Visualization_II_MinValueFixed;
-							trackBar_2.MaxValueFixed += Visualization_II_MaxValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_2));
+							rangeTrackBar = new Survey.DoubleTrackBarUserControl();
+							rangeTrackBar.MinLabelText = Lang.SRV_MI_CRITICAL_UPLOAD_SPEED;
+							rangeTrackBar.MinUnits = Lang.GLOB_MBPS;
+							rangeTrackBar.MinBegin = 0;
+							rangeTrackBar.MinEnd = 1000;
+							rangeTrackBar.MinValue = Settings.Default.VisualUploadCritical / 1000000;
+							rangeTrackBar.MaxLabelText = Lang.SRV_MI_ACCEPTABLE_UPLOAD_SPEED;
+							rangeTrackBar.MaxUnits = Lang.GLOB_MBPS;
+							rangeTrackBar.MaxBegin = 0;
+							rangeTrackBar.MaxEnd = 1000;
+							rangeTrackBar.MaxValue = Settings.Default.VisualUploadAcceptable / 1000000;
+							rangeTrackBar.MinValueFixed += Visualization_II_MinValueFixed;
+							rangeTrackBar.MaxValueFixed += Visualization_II_MaxValueFixed;
+							strip.Items.Add(new ToolStripControlHost(rangeTrackBar));
 							break;
 					}
 				}
