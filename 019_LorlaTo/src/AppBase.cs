@@ -100,8 +100,8 @@ namespace LorlaTo
 				// The timer starts only after the main form exists, because the tick handlers show
 				// dialogs owned by MainForm.
 				this.m_ReactivationTimer.Start();
-			} catch (Exception v_4) {
-				Program.Debugger.Log(ImportanceType.Error, v_4);
+			} catch (Exception exception) {
+				Program.Debugger.Log(ImportanceType.Error, exception);
 			}
 			return;
 		}
