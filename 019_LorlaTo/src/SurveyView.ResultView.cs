@@ -221,36 +221,36 @@ namespace LorlaTo
 						// Coverage types use a single dBm threshold, so they get a single slider
 						// wired to Visualization_I_ValueFixed.
 						case VisualizationType.AccessPointCoverage:
-							var trackBar_3 = new Survey.SingleTrackBarUserControl();
-							trackBar_3.LabelText = Lang.SRV_MI_ACCESS_POINT_QUANTITY_PARAM;
-							trackBar_3.Units = Lang.GLOB_DBM;
-							trackBar_3.Begin = -96;
-							trackBar_3.End = -10;
-							trackBar_3.Value = Settings.Default.AccessPointCoverageRssi;
-							trackBar_3.ValueFixed += Visualization_I_ValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_3));
+							var accessPointCoverageTrackBar = new Survey.SingleTrackBarUserControl();
+							accessPointCoverageTrackBar.LabelText = Lang.SRV_MI_ACCESS_POINT_QUANTITY_PARAM;
+							accessPointCoverageTrackBar.Units = Lang.GLOB_DBM;
+							accessPointCoverageTrackBar.Begin = -96;
+							accessPointCoverageTrackBar.End = -10;
+							accessPointCoverageTrackBar.Value = Settings.Default.AccessPointCoverageRssi;
+							accessPointCoverageTrackBar.ValueFixed += Visualization_I_ValueFixed;
+							strip.Items.Add(new ToolStripControlHost(accessPointCoverageTrackBar));
 							break;
 
 						case VisualizationType.PhyModeCoverage:
-							var trackBar_4 = new Survey.SingleTrackBarUserControl();
-							trackBar_4.LabelText = Lang.SRV_MI_PHY_MODE_COVERAGE_PARAM;
-							trackBar_4.Units = Lang.GLOB_DBM;
-							trackBar_4.Begin = -96;
-							trackBar_4.End = -10;
-							trackBar_4.Value = Settings.Default.PhyModeCoverageRssi;
-							trackBar_4.ValueFixed += Visualization_I_ValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_4));
+							var phyModeCoverageTrackBar = new Survey.SingleTrackBarUserControl();
+							phyModeCoverageTrackBar.LabelText = Lang.SRV_MI_PHY_MODE_COVERAGE_PARAM;
+							phyModeCoverageTrackBar.Units = Lang.GLOB_DBM;
+							phyModeCoverageTrackBar.Begin = -96;
+							phyModeCoverageTrackBar.End = -10;
+							phyModeCoverageTrackBar.Value = Settings.Default.PhyModeCoverageRssi;
+							phyModeCoverageTrackBar.ValueFixed += Visualization_I_ValueFixed;
+							strip.Items.Add(new ToolStripControlHost(phyModeCoverageTrackBar));
 							break;
 
 						case VisualizationType.BandCoverage:
-							var trackBar_5 = new Survey.SingleTrackBarUserControl();
-							trackBar_5.LabelText = Lang.SRV_MI_BAND_COVERAGE_PARAM;
-							trackBar_5.Units = Lang.GLOB_DBM;
-							trackBar_5.Begin = -96;
-							trackBar_5.End = -10;
-							trackBar_5.Value = Settings.Default.BandCoverageRssi;
-							trackBar_5.ValueFixed += Visualization_I_ValueFixed;
-							strip.Items.Add(new ToolStripControlHost(trackBar_5));
+							var bandCoverageTrackBar = new Survey.SingleTrackBarUserControl();
+							bandCoverageTrackBar.LabelText = Lang.SRV_MI_BAND_COVERAGE_PARAM;
+							bandCoverageTrackBar.Units = Lang.GLOB_DBM;
+							bandCoverageTrackBar.Begin = -96;
+							bandCoverageTrackBar.End = -10;
+							bandCoverageTrackBar.Value = Settings.Default.BandCoverageRssi;
+							bandCoverageTrackBar.ValueFixed += Visualization_I_ValueFixed;
+							strip.Items.Add(new ToolStripControlHost(bandCoverageTrackBar));
 							break;
 
 						// For the low-level types, the lower slider holds the critical level and
