@@ -86,8 +86,8 @@ namespace LorlaTo.Deployment.Models
             // holding KeysLocker.
             lock (KeysLocker)
             {
-                var cod = GenerateHashCodeFor(report.Error);
-                return ReportKeys.Contains(cod);
+                var reportKey = GenerateHashCodeFor(report.Error);
+                return ReportKeys.Contains(reportKey);
             }
         }
 
@@ -248,8 +248,8 @@ namespace LorlaTo.Deployment.Models
         {
             if (report.Type != ErrorReportType.Crash) { return; }
 
-            var cod = GenerateHashCodeFor(report.Error);
-            ReportKeys.Add(cod);
+            var reportKey = GenerateHashCodeFor(report.Error);
+            ReportKeys.Add(reportKey);
         }
 
         /// <summary>
@@ -268,8 +268,7 @@ namespace LorlaTo.Deployment.Models
             var builder = new StringBuilder();
             foreach (var b in hash)
             {
-                var asc = b.ToString("x2");
-                builder.Append(asc);
+                builder.Append(b.ToString("x2"));
             }
 
             return builder.ToString();
