@@ -213,9 +213,9 @@ namespace LorlaTo.Survey
     {
       foreach (TreeNode node in m_NetworksTreeView.Nodes)
       {
-        foreach (TreeNode node2 in node.Nodes)
+        foreach (TreeNode childNode in node.Nodes)
         {
-          object tag = node2.Tag;
+          object tag = childNode.Tag;
           var item = tag as AccessPointSnapshot;
           if (item != null)
           {
@@ -364,41 +364,41 @@ namespace LorlaTo.Survey
           subnodeExists = node;
         }
 
-        foreach (AccessPointSnapshot network2 in ungroupedNetworks)
+        foreach (AccessPointSnapshot ungroupedNetwork in ungroupedNetworks)
         {
           // Only ungrouped networks take a fresh RSSI from rs here; grouped nodes are refreshed
           // separately through UpdateNetworksTreeView.
           if (rs != null)
           {
-            network = rs.Networks.Where(network3 => network3.Bssid == network2.Bssid).SingleOrDefault();
+            network = rs.Networks.Where(scanned => scanned.Bssid == ungroupedNetwork.Bssid).SingleOrDefault();
             if (network != null)
             {
-              network2.Rssi = network.Rssi;
+              ungroupedNetwork.Rssi = network.Rssi;
             }
           }
 
-          snapshot.AliasList.TryGetValue(network2.Bssid, out key);
+          snapshot.AliasList.TryGetValue(ungroupedNetwork.Bssid, out key);
           if (key != null)
           {
-            text = string.Format("{0} / {1}", key, network2.Bssid);
+            text = string.Format("{0} / {1}", key, ungroupedNetwork.Bssid);
           }
           else
           {
-            text = string.Format("{0} / {1}", LorlaTo.Localization.Utils.GetRevisedSsid(network2.Ssid), network2.Bssid);
+            text = string.Format("{0} / {1}", LorlaTo.Localization.Utils.GetRevisedSsid(ungroupedNetwork.Ssid), ungroupedNetwork.Bssid);
           }
 
           subnode = node.Nodes.Add(text);
-          subnode.Tag = network2;
+          subnode.Tag = ungroupedNetwork;
           subnode.NodeFont = new Font("Segoe UI Semibold", 8f);
-          subnode.ToolTipText = GetTooltipTextFor(network2);
+          subnode.ToolTipText = GetTooltipTextFor(ungroupedNetwork);
 
-          newChecked = App.Components.ProjectManagement.CurrentSnapshot.SelectedBssids.Contains(network2.Bssid);
+          newChecked = App.Components.ProjectManagement.CurrentSnapshot.SelectedBssids.Contains(ungroupedNetwork.Bssid);
           if (subnode.Checked != newChecked)
           {
             subnode.Checked = newChecked;
           }
 
-          if (network2.Bssid.ToString() == selectedNodeText)
+          if (ungroupedNetwork.Bssid.ToString() == selectedNodeText)
           {
             subnodeExists = subnode;
           }
