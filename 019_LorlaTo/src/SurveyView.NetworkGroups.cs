@@ -415,15 +415,15 @@ namespace LorlaTo
             var subitemsAdd = new List<MenuItem>();
             foreach (int channel in channelsList)
             {
-                var subitem1 = new MenuItem()
+                var selectSubitem = new MenuItem()
                     {Text = channel.ToString(), Padding = new Padding(10, 2, 0, 2)};
-                subitem1.Click += SelectNetworksByChannel_ToolStripItem_Click;
-                subitemsSel.Add(subitem1);
+                selectSubitem.Click += SelectNetworksByChannel_ToolStripItem_Click;
+                subitemsSel.Add(selectSubitem);
 
-                var subitem2 = new MenuItem()
+                var addSubitem = new MenuItem()
                     {Text = channel.ToString(), Padding = new Padding(10, 2, 0, 2)};
-                subitem2.Click += AddNetworksByChannel_ToolStripItem_Click;
-                subitemsAdd.Add(subitem2);
+                addSubitem.Click += AddNetworksByChannel_ToolStripItem_Click;
+                subitemsAdd.Add(addSubitem);
             }
 
             itemGrouping = new MenuItem()

@@ -356,10 +356,10 @@ namespace LorlaTo
                 }
                 var msi = new MenuSeparator { Padding = new Padding(8, 1, 1, 1), BackColor = Color.White, ForeColor = Color.FromArgb(230, 230, 230) };
                 ZoneListMenuStrip.Items.Add(msi);
-                var mi1 = new MenuItem { Text = Lang.SRV_MI_ADD_ZONE, Padding = new Padding(10, 2, 10, 2) };
-                ZoneListMenuStrip.Items.Add(mi1);
-                var mi2 = new MenuItem { Text = Lang.SRV_MI_IMPORT_PROJECT, Padding = new Padding(10, 2, 10, 2) };
-                ZoneListMenuStrip.Items.Add(mi2);
+                var addZoneItem = new MenuItem { Text = Lang.SRV_MI_ADD_ZONE, Padding = new Padding(10, 2, 10, 2) };
+                ZoneListMenuStrip.Items.Add(addZoneItem);
+                var importProjectItem = new MenuItem { Text = Lang.SRV_MI_IMPORT_PROJECT, Padding = new Padding(10, 2, 10, 2) };
+                ZoneListMenuStrip.Items.Add(importProjectItem);
                 ZoneListButton.Text = m_ProjectManagement.CurrentZone?.Name;
             }
             else
