@@ -316,48 +316,48 @@ namespace LorlaTo.ViewModels.Planning
                     throw new ObjectDisposedException("Object was disposed.");
                 }
 
-                string MyValue;
+                string groupingTypeName;
 
                 switch (m_AccessPointGroupingTypeCurrent)
                 {
                     case AccessPointGroupingType.Custom:
-                        MyValue = Strings.Doc.MenuItem_Custom;
+                        groupingTypeName = Strings.Doc.MenuItem_Custom;
 
                         break;
                     case AccessPointGroupingType.BySsid:
-                        MyValue = Strings.Doc.MenuItem_SsidNetworkName;
+                        groupingTypeName = Strings.Doc.MenuItem_SsidNetworkName;
 
                         break;
                     case AccessPointGroupingType.ByVendor:
-                        MyValue = Strings.Doc.MenuItem_Vendor;
+                        groupingTypeName = Strings.Doc.MenuItem_Vendor;
 
                         break;
                     case AccessPointGroupingType.ByChannel:
-                        MyValue = Strings.Doc.MenuItem_Channel;
+                        groupingTypeName = Strings.Doc.MenuItem_Channel;
 
                         break;
                     case AccessPointGroupingType.ByBand:
-                        MyValue = Strings.Doc.MenuItem_Band;
+                        groupingTypeName = Strings.Doc.MenuItem_Band;
 
                         break;
                     case AccessPointGroupingType.ByPhyTypes:
-                        MyValue = Strings.Doc.MenuItem_PhyTypes;
+                        groupingTypeName = Strings.Doc.MenuItem_PhyTypes;
 
                         break;
                     case AccessPointGroupingType.BySecurityTypes:
-                        MyValue = Strings.Doc.MenuItem_SecurityTypes;
+                        groupingTypeName = Strings.Doc.MenuItem_SecurityTypes;
 
                         break;
                     case AccessPointGroupingType.ByDevice:
-                        MyValue = Strings.Doc.MenuItem_Device;
+                        groupingTypeName = Strings.Doc.MenuItem_Device;
                         break;
                     default:
-                        MyValue = string.Empty;
+                        groupingTypeName = string.Empty;
 
                         break;
                 }
 
-                return Strings.Doc.GroupBy + " " + MyValue;
+                return Strings.Doc.GroupBy + " " + groupingTypeName;
             }
         }
         public ICommand AddCustomGroupCommand
@@ -665,11 +665,11 @@ namespace LorlaTo.ViewModels.Planning
                 throw new ObjectDisposedException("Object was disposed.");
             }
 
-            List<PredictiveAccessPointGroupElementViewModel> MyList = new List<PredictiveAccessPointGroupElementViewModel>();
+            List<PredictiveAccessPointGroupElementViewModel> checkedElements = new List<PredictiveAccessPointGroupElementViewModel>();
 
-            GetCheckedAccessPointGroupElement(m_RootElement, MyList);
+            GetCheckedAccessPointGroupElement(m_RootElement, checkedElements);
 
-            return MyList;
+            return checkedElements;
         }
 
         /// <summary>
@@ -726,14 +726,14 @@ namespace LorlaTo.ViewModels.Planning
                 throw new ObjectDisposedException("Object was disposed.");
             }
 
-            var MySnapshot = m_Snapshot;
+            var snapshot = m_Snapshot;
             // Buckets use ordinal string keys. Two labels that differ only in case become separate
             // groups.
-            var MyAccessPointElementsGroups = new Dictionary<string, List<PredictiveAccessPointGroupElementViewModel>>();
+            var elementGroups = new Dictionary<string, List<PredictiveAccessPointGroupElementViewModel>>();
 
-            if (MySnapshot != null)
+            if (snapshot != null)
             {
-                foreach (var item1 in MySnapshot.Routers)
+                foreach (var item1 in snapshot.Routers)
                 {
                     foreach (var item2 in item1.Bands)
                     {
@@ -742,7 +742,7 @@ namespace LorlaTo.ViewModels.Planning
                         switch (m_AccessPointGroupingTypeCurrent)
                         {
                             case AccessPointGroupingType.Custom:
-                                name = GetGroupNameForCustomGroupType(MySnapshot, item2.Bssid);
+                                name = GetGroupNameForCustomGroupType(snapshot, item2.Bssid);
 
                                 break;
                             case AccessPointGroupingType.BySsid:
@@ -778,12 +778,12 @@ namespace LorlaTo.ViewModels.Planning
                                 break;
                         }
 
-                        if (!MyAccessPointElementsGroups.TryGetValue(name, out List<PredictiveAccessPointGroupElementViewModel> list))
+                        if (!elementGroups.TryGetValue(name, out List<PredictiveAccessPointGroupElementViewModel> list))
                         {
                             // Each bucket is sized for all bands in the snapshot, the most any one
                             // group can hold.
-                            list = new List<PredictiveAccessPointGroupElementViewModel>(MySnapshot.RoutersBandsCount);
-                            MyAccessPointElementsGroups.Add(name, list);
+                            list = new List<PredictiveAccessPointGroupElementViewModel>(snapshot.RoutersBandsCount);
+                            elementGroups.Add(name, list);
                         }
 
                         var element = new PredictiveAccessPointGroupElementViewModel(this, item2);
@@ -798,16 +798,16 @@ namespace LorlaTo.ViewModels.Planning
                 {
                     string name = Strings.Doc.Ungrouped;
 
-                    if (!MyAccessPointElementsGroups.TryGetValue(name, out List<PredictiveAccessPointGroupElementViewModel> list))
+                    if (!elementGroups.TryGetValue(name, out List<PredictiveAccessPointGroupElementViewModel> list))
                     {
-                        list = new List<PredictiveAccessPointGroupElementViewModel>(MySnapshot.RoutersBandsCount);
-                        MyAccessPointElementsGroups.Add(name, list);
+                        list = new List<PredictiveAccessPointGroupElementViewModel>(snapshot.RoutersBandsCount);
+                        elementGroups.Add(name, list);
                     }
 
                     // The loop runs over a snapshot of the entries in reverse order. Only the
                     // Value lists change, never the dictionary itself, so no enumeration exception
                     // occurs. The Ungrouped list may itself be visited.
-                    foreach (var item in MyAccessPointElementsGroups.Reverse())
+                    foreach (var item in elementGroups.Reverse())
                     {
                         if (item.Value.Count == 1)
                         {
@@ -819,9 +819,9 @@ namespace LorlaTo.ViewModels.Planning
                     // Emptied keys are collected first and removed afterwards, because a
                     // Dictionary cannot be changed while it is being enumerated. If nothing landed
                     // in Ungrouped, it is removed here too.
-                    var list2 = new List<string>(MyAccessPointElementsGroups.Count);
+                    var list2 = new List<string>(elementGroups.Count);
 
-                    foreach (var item in MyAccessPointElementsGroups)
+                    foreach (var item in elementGroups)
                     {
                         if (item.Value.Count == 0)
                         {
@@ -831,27 +831,27 @@ namespace LorlaTo.ViewModels.Planning
 
                     foreach (string item in list2)
                     {
-                        MyAccessPointElementsGroups.Remove(item);
+                        elementGroups.Remove(item);
                     }
                 }
                 else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Custom)
                 {
                     // In custom mode, user groups with no members still get a bucket, so empty
                     // groups stay visible and can be targets.
-                    foreach (var item in MySnapshot.AccessPointGroups)
+                    foreach (var item in snapshot.AccessPointGroups)
                     {
-                        if (!MyAccessPointElementsGroups.TryGetValue(item.Name, out List<PredictiveAccessPointGroupElementViewModel> list))
+                        if (!elementGroups.TryGetValue(item.Name, out List<PredictiveAccessPointGroupElementViewModel> list))
                         {
-                            list = new List<PredictiveAccessPointGroupElementViewModel>(MySnapshot.RoutersBandsCount);
-                            MyAccessPointElementsGroups.Add(item.Name, list);
+                            list = new List<PredictiveAccessPointGroupElementViewModel>(snapshot.RoutersBandsCount);
+                            elementGroups.Add(item.Name, list);
                         }
                     }
                 }
             }
 
-            var MyItems = new List<PredictiveAccessPointGroupViewModel>(MyAccessPointElementsGroups.Count);
+            var groups = new List<PredictiveAccessPointGroupViewModel>(elementGroups.Count);
 
-            foreach (var item in MyAccessPointElementsGroups)
+            foreach (var item in elementGroups)
             {
                 PredictiveAccessPointGroupViewModel model;
 
@@ -861,21 +861,21 @@ namespace LorlaTo.ViewModels.Planning
                 {
                     // The custom group is looked up by name. Two user groups with the same name
                     // would both bind to the first one.
-                    model = new PredictiveAccessPointGroupViewModel(this, MySnapshot.AccessPointGroups.First(m => m.Name == item.Key), item.Value, true, this);
+                    model = new PredictiveAccessPointGroupViewModel(this, snapshot.AccessPointGroups.First(m => m.Name == item.Key), item.Value, true, this);
                     model.NameViewModel.Renamed += NameViewModel_Renamed;
                 }
                 else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByDevice)
                 {
                     // The router is looked up by alias. Routers sharing an alias were already
                     // merged into one bucket and bind to the first router found.
-                    model = new PredictiveAccessPointGroupViewModel(this, MySnapshot.Routers.First(m => m.Alias == item.Key), item.Value, true, this);
+                    model = new PredictiveAccessPointGroupViewModel(this, snapshot.Routers.First(m => m.Alias == item.Key), item.Value, true, this);
                 }
                 else
                 {
-                    model = new PredictiveAccessPointGroupViewModel(this, item.Key, MySnapshot, item.Value, true, this);
+                    model = new PredictiveAccessPointGroupViewModel(this, item.Key, snapshot, item.Value, true, this);
                 }
 
-                MyItems.Add(model);
+                groups.Add(model);
             }
 
             // The old highlight points into the tree that is about to be disposed. It is mapped
@@ -886,7 +886,7 @@ namespace LorlaTo.ViewModels.Planning
                 case PredictiveAccessPointGroupViewModel g:
                     if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByDevice)
                     {
-                        var foundRouter = MyItems.FirstOrDefault(el => el?.RouterPrototype == g.RouterPrototype);
+                        var foundRouter = groups.FirstOrDefault(el => el?.RouterPrototype == g.RouterPrototype);
 
                         if (foundRouter != null)
                         {
@@ -901,7 +901,7 @@ namespace LorlaTo.ViewModels.Planning
                     }
                     else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.Custom)
                     {
-                        var foundGroup = MyItems.FirstOrDefault(el => el?.GroupPrototype == g.GroupPrototype);
+                        var foundGroup = groups.FirstOrDefault(el => el?.GroupPrototype == g.GroupPrototype);
 
                         if (foundGroup != null)
                         {
@@ -925,16 +925,16 @@ namespace LorlaTo.ViewModels.Planning
                 case PredictiveAccessPointGroupElementViewModel e:
                     // A highlighted band is followed by its RouterBand. Under Device grouping, if
                     // the band is gone, its router's group takes over the highlight.
-                    var foundGroupWithBand = MyItems.FirstOrDefault(g => g.Items.Any(o => o is PredictiveAccessPointGroupElementViewModel a && a.Prototype == e.Prototype));
+                    var foundGroupWithBand = groups.FirstOrDefault(g => g.Items.Any(o => o is PredictiveAccessPointGroupElementViewModel a && a.Prototype == e.Prototype));
 
                     if (foundGroupWithBand != null)
                     {
                         m_HighlightedElement = foundGroupWithBand.Items.FirstOrDefault(o => o is PredictiveAccessPointGroupElementViewModel a && a.Prototype == e.Prototype);
                         (m_HighlightedElement as PredictiveAccessPointGroupElementViewModel).IsHighlighted = true;
                     }
-                    else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByDevice && MyItems.Any(el => el?.RouterPrototype == e.Prototype.Parent))
+                    else if (m_AccessPointGroupingTypeCurrent == AccessPointGroupingType.ByDevice && groups.Any(el => el?.RouterPrototype == e.Prototype.Parent))
                     {
-                        m_HighlightedElement = MyItems.FirstOrDefault(el => el?.RouterPrototype == e.Prototype.Parent);
+                        m_HighlightedElement = groups.FirstOrDefault(el => el?.RouterPrototype == e.Prototype.Parent);
                         (m_HighlightedElement as PredictiveAccessPointGroupViewModel).IsHighlighted = true;
                     }
                     else
@@ -950,7 +950,7 @@ namespace LorlaTo.ViewModels.Planning
 
             // The new root is set only after the highlight has been mapped. The setter disposes
             // the old root, which still holds the element that was highlighted.
-            RootElement = new PredictiveRootElementViewModel(this, MyItems, this);
+            RootElement = new PredictiveRootElementViewModel(this, groups, this);
             // The setter has already replaced m_RootElement, so the unit names go onto the new
             // groups.
             AdjustAccessPointGroupUnitNames();
