@@ -429,18 +429,18 @@ namespace LorlaTo.ViewModels.Planning
 
                     if (m_RootElement != null)
                     {
-                        List<Mac> list = new List<Mac>();
+                        List<Mac> checkedBssids = new List<Mac>();
 
-                        foreach (var item1 in m_RootElement.Items)
+                        foreach (var group in m_RootElement.Items)
                         {
-                            foreach (var item2 in ((PredictiveAccessPointGroupViewModel)item1).Items)
+                            foreach (var element in ((PredictiveAccessPointGroupViewModel)group).Items)
                             {
                                 // A null IsChecked (partly checked) counts as not checked.
-                                if (item2.IsChecked.HasValue)
+                                if (element.IsChecked.HasValue)
                                 {
-                                    if (item2.IsChecked.Value)
+                                    if (element.IsChecked.Value)
                                     {
-                                        list.Add(((PredictiveAccessPointGroupElementViewModel)item2).Prototype.Bssid);
+                                        checkedBssids.Add(((PredictiveAccessPointGroupElementViewModel)element).Prototype.Bssid);
                                     }
                                 }
                             }
@@ -449,7 +449,7 @@ namespace LorlaTo.ViewModels.Planning
                         // Items are moved by BSSID. A BSSID is taken out of every other group, so
                         // it ends up in one group at most. A target that matches no group name
                         // leaves it ungrouped.
-                        MoveToGroup(m_Snapshot, list, target);
+                        MoveToGroup(m_Snapshot, checkedBssids, target);
                         UpdateRootElement();
                     }
                 }
@@ -460,13 +460,13 @@ namespace LorlaTo.ViewModels.Planning
 
                     if (!m_IsDisposed && m_RootElement != null)
                     {
-                        foreach (var item1 in m_RootElement.Items)
+                        foreach (var group in m_RootElement.Items)
                         {
-                            foreach (var item2 in ((PredictiveAccessPointGroupViewModel)item1).Items)
+                            foreach (var element in ((PredictiveAccessPointGroupViewModel)group).Items)
                             {
-                                if (item2.IsChecked.HasValue)
+                                if (element.IsChecked.HasValue)
                                 {
-                                    if (item2.IsChecked.Value)
+                                    if (element.IsChecked.Value)
                                     {
                                         result = true;
                                         // This break only leaves the inner loop, so the outer loop
@@ -733,44 +733,44 @@ namespace LorlaTo.ViewModels.Planning
 
             if (snapshot != null)
             {
-                foreach (var item1 in snapshot.Routers)
+                foreach (var router in snapshot.Routers)
                 {
-                    foreach (var item2 in item1.Bands)
+                    foreach (var band in router.Bands)
                     {
                         string name;
 
                         switch (m_AccessPointGroupingTypeCurrent)
                         {
                             case AccessPointGroupingType.Custom:
-                                name = GetGroupNameForCustomGroupType(snapshot, item2.Bssid);
+                                name = GetGroupNameForCustomGroupType(snapshot, band.Bssid);
 
                                 break;
                             case AccessPointGroupingType.BySsid:
-                                name = item2.Ssid;
+                                name = band.Ssid;
 
                                 break;
                             case AccessPointGroupingType.ByVendor:
-                                name = item2.Vendor == Strings.Doc.NoValue ? Strings.Doc.Unknown : item2.Vendor;
+                                name = band.Vendor == Strings.Doc.NoValue ? Strings.Doc.Unknown : band.Vendor;
 
                                 break;
                             case AccessPointGroupingType.ByChannel:
-                                name = string.Format("{0} ({1})", item2.Channel, item2.Type.Format(Strings.Doc.GHz));
+                                name = string.Format("{0} ({1})", band.Channel, band.Type.Format(Strings.Doc.GHz));
 
                                 break;
                             case AccessPointGroupingType.ByBand:
-                                name = item2.Type.Format(Strings.Doc.GHz);
+                                name = band.Type.Format(Strings.Doc.GHz);
 
                                 break;
                             case AccessPointGroupingType.ByPhyTypes:
-                                name = PhyTypeHelpers.Format(item2.PhyTypes, Strings.Doc.NoValue);
+                                name = PhyTypeHelpers.Format(band.PhyTypes, Strings.Doc.NoValue);
 
                                 break;
                             case AccessPointGroupingType.BySecurityTypes:
-                                name = item2.Security.Format(Strings.Doc.Unknown);
+                                name = band.Security.Format(Strings.Doc.Unknown);
 
                                 break;
                             case AccessPointGroupingType.ByDevice:
-                                name = item2.Parent.Alias;
+                                name = band.Parent.Alias;
                                 break;
                             default:
                                 name = string.Empty;
@@ -786,7 +786,7 @@ namespace LorlaTo.ViewModels.Planning
                             elementGroups.Add(name, list);
                         }
 
-                        var element = new PredictiveAccessPointGroupElementViewModel(this, item2);
+                        var element = new PredictiveAccessPointGroupElementViewModel(this, band);
                         element.NameViewModel.CanRename = true;
                         list.Add(element);
                     }
@@ -819,17 +819,17 @@ namespace LorlaTo.ViewModels.Planning
                     // Emptied keys are collected first and removed afterwards, because a
                     // Dictionary cannot be changed while it is being enumerated. If nothing landed
                     // in Ungrouped, it is removed here too.
-                    var list2 = new List<string>(elementGroups.Count);
+                    var emptyGroupNames = new List<string>(elementGroups.Count);
 
                     foreach (var item in elementGroups)
                     {
                         if (item.Value.Count == 0)
                         {
-                            list2.Add(item.Key);
+                            emptyGroupNames.Add(item.Key);
                         }
                     }
 
-                    foreach (string item in list2)
+                    foreach (string item in emptyGroupNames)
                     {
                         elementGroups.Remove(item);
                     }
