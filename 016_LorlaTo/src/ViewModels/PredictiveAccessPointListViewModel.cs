@@ -1058,41 +1058,41 @@ namespace LorlaTo.ViewModels.Planning
         {
             int result;
 
-            if (origin is PredictiveAccessPointGroupViewModel O1 && target is PredictiveAccessPointGroupViewModel T1)
+            if (origin is PredictiveAccessPointGroupViewModel originGroup && target is PredictiveAccessPointGroupViewModel targetGroup)
             {
-                result = AlphaNumericStringComparer.IgnoreCaseComparer.Compare(O1.NameViewModel.Name, T1.NameViewModel.Name);
+                result = AlphaNumericStringComparer.IgnoreCaseComparer.Compare(originGroup.NameViewModel.Name, targetGroup.NameViewModel.Name);
 
                 if (m_PredictiveAccessPointSortingRuleCurrent.Direction == SortingDirectionType.Descending)
                 {
                     result *= -1;
                 }
             }
-            else if (origin is PredictiveAccessPointGroupElementViewModel O2 && target is PredictiveAccessPointGroupElementViewModel T2)
+            else if (origin is PredictiveAccessPointGroupElementViewModel originElement && target is PredictiveAccessPointGroupElementViewModel targetElement)
             {
                 switch (m_PredictiveAccessPointSortingRuleCurrent.Sort)
                 {
                     case AccessPointSortingType.ByBssid:
-                        result = StringComparer.CurrentCulture.Compare((string)O2.Prototype.Bssid, (string)T2.Prototype.Bssid);
+                        result = StringComparer.CurrentCulture.Compare((string)originElement.Prototype.Bssid, (string)targetElement.Prototype.Bssid);
 
                         break;
                     case AccessPointSortingType.ByVendor:
-                        result = StringComparer.CurrentCulture.Compare(O2.Prototype.Vendor, T2.Prototype.Vendor);
+                        result = StringComparer.CurrentCulture.Compare(originElement.Prototype.Vendor, targetElement.Prototype.Vendor);
 
                         break;
                     case AccessPointSortingType.ByChannel:
-                        result = O2.Prototype.Channel.CompareTo(T2.Prototype.Channel);
+                        result = originElement.Prototype.Channel.CompareTo(targetElement.Prototype.Channel);
 
                         break;
                     case AccessPointSortingType.ByPhyTypes:
-                        result = O2.Prototype.Type.CompareTo(T2.Prototype.Type);
+                        result = originElement.Prototype.Type.CompareTo(targetElement.Prototype.Type);
 
                         break;
                     case AccessPointSortingType.ByChannelWidth:
-                        result = O2.Prototype.ChannelWidth.CompareTo(T2.Prototype.ChannelWidth);
+                        result = originElement.Prototype.ChannelWidth.CompareTo(targetElement.Prototype.ChannelWidth);
 
                         break;
                     case AccessPointSortingType.BySecurityTypes:
-                        result = O2.Prototype.Security.CompareTo(T2.Prototype.Security);
+                        result = originElement.Prototype.Security.CompareTo(targetElement.Prototype.Security);
 
                         break;
                     default:
@@ -1105,16 +1105,16 @@ namespace LorlaTo.ViewModels.Planning
                 // BSSID.
                 if (result == 0 && m_PredictiveAccessPointSortingRuleCurrent.Sort == AccessPointSortingType.ByPhyTypes)
                 {
-                    result = O2.Prototype.Id.CompareTo(T2.Prototype.Id);
+                    result = originElement.Prototype.Id.CompareTo(targetElement.Prototype.Id);
                 }
 
                 if (result == 0)
                 {
-                    result = StringComparer.CurrentCulture.Compare(O2.Prototype.Ssid, T2.Prototype.Ssid);
+                    result = StringComparer.CurrentCulture.Compare(originElement.Prototype.Ssid, targetElement.Prototype.Ssid);
 
                     if (result == 0)
                     {
-                        result = StringComparer.CurrentCulture.Compare((string)O2.Prototype.Bssid, (string)T2.Prototype.Bssid);
+                        result = StringComparer.CurrentCulture.Compare((string)originElement.Prototype.Bssid, (string)targetElement.Prototype.Bssid);
                     }
                 }
 
