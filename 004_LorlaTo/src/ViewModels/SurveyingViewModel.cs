@@ -350,13 +350,13 @@ namespace LorlaTo.ViewModels.Survey
 
                 // Show context menu if it is shown at the same position when data point received
                 if (this.Parent.Parent.Parent.MapViewContextMenuElement is ITuple { Length: 2 } pair
-                    && pair[0] is Point size
+                    && pair[0] is Point menuPosition
                     && pair[1] is bool isDataPoint)
                 {
-                    if (size == position && isDataPoint == false)
+                    if (menuPosition == position && isDataPoint == false)
                     {
                         // Reopen data point options context menu
-                        this.Parent.Parent.Parent.MapViewContextMenuElement = (size, true);
+                        this.Parent.Parent.Parent.MapViewContextMenuElement = (menuPosition, true);
                     }
                 }
             }
