@@ -392,28 +392,28 @@ namespace LorlaTo.Controls
         /// <summary> Точка пересечения отрезка и окружности. </summary>
         public static Point IntersectionLineAndArc(Point circlePos, double circleRad, Point lineStart, Point lineEnd, bool isCheckingContains)
         {
-            bool chekIn1;
-            bool chekIn2;
+            bool isOnSegment1;
+            bool isOnSegment2;
             // The return value is ignored; on a miss both intersections stay at the default point
             // and the nearer of those is returned.
-            IsIntersectionLineAndArc(circlePos, circleRad, lineStart, lineEnd, out var instersection1, out var instersection2);
+            IsIntersectionLineAndArc(circlePos, circleRad, lineStart, lineEnd, out var intersection1, out var intersection2);
             if (isCheckingContains)
             {
-                chekIn1 = IsContainsLinePoint(lineStart, lineEnd, instersection1);
-                chekIn2 = IsContainsLinePoint(lineStart, lineEnd, instersection2);
+                isOnSegment1 = IsContainsLinePoint(lineStart, lineEnd, intersection1);
+                isOnSegment2 = IsContainsLinePoint(lineStart, lineEnd, intersection2);
                 // If exactly one root lies on the segment it wins; otherwise the root nearer
                 // lineStart is used.
-                if (chekIn1 != chekIn2)
-                    return chekIn1 ? instersection1 : instersection2;
-                return LengthLine(instersection1, lineStart) < LengthLine(instersection2, lineStart)
-                    ? instersection1
-                    : instersection2;
+                if (isOnSegment1 != isOnSegment2)
+                    return isOnSegment1 ? intersection1 : intersection2;
+                return LengthLine(intersection1, lineStart) < LengthLine(intersection2, lineStart)
+                    ? intersection1
+                    : intersection2;
             }
             else
             {
-                return LengthLine(instersection1, lineStart) < LengthLine(instersection2, lineStart)
-                        ? instersection1
-                        : instersection2;
+                return LengthLine(intersection1, lineStart) < LengthLine(intersection2, lineStart)
+                        ? intersection1
+                        : intersection2;
             }
         }
 
@@ -438,35 +438,35 @@ namespace LorlaTo.Controls
         public static bool IntersectionLineAndArcHaveLinePoint(Point center, double r, Point p1, Point p2, ref Point? intersection)
         {
             IsIntersectionLineAndArc(center, r, p1, p2, out var intersection1, out var intersection2);
-            bool chekIn1 = IsContainsLinePoint(p1, p2, intersection1);
-            bool chekIn2 = IsContainsLinePoint(p1, p2, intersection2);
+            bool isOnSegment1 = IsContainsLinePoint(p1, p2, intersection1);
+            bool isOnSegment2 = IsContainsLinePoint(p1, p2, intersection2);
 
-            if (chekIn1 & chekIn2)
+            if (isOnSegment1 & isOnSegment2)
                 intersection = LengthLine(intersection1, p1) < LengthLine(intersection2, p1) ? intersection1 : intersection2;
-            else if (chekIn1)
+            else if (isOnSegment1)
                 intersection = intersection1;
-            else if (chekIn2)
+            else if (isOnSegment2)
                 intersection = intersection2;
             else
                 intersection = null;
-            return chekIn1 || chekIn2;
+            return isOnSegment1 || isOnSegment2;
         }
 
         public static bool IntersectionLineAndArcHaveLinePoint(Point center, double r, Point p1, Point p2, ref Point intersection)
         {
             IsIntersectionLineAndArc(center, r, p1, p2, out var intersection1, out var intersection2);
-            bool chekIn1 = IsContainsLinePoint(p1, p2, intersection1);
-            bool chekIn2 = IsContainsLinePoint(p1, p2, intersection2);
+            bool isOnSegment1 = IsContainsLinePoint(p1, p2, intersection1);
+            bool isOnSegment2 = IsContainsLinePoint(p1, p2, intersection2);
 
-            if (chekIn1 & chekIn2)
+            if (isOnSegment1 & isOnSegment2)
                 intersection = LengthLine(intersection1, p1) < LengthLine(intersection2, p1) ? intersection1 : intersection2;
-            else if (chekIn1)
+            else if (isOnSegment1)
                 intersection = intersection1;
-            else if (chekIn2)
+            else if (isOnSegment2)
                 intersection = intersection2;
             else
                 intersection = default;
-            return chekIn1 || chekIn2;
+            return isOnSegment1 || isOnSegment2;
         }
 
         /// <summary> Есть ли пересечение прямой и дуги. </summary>
@@ -683,10 +683,10 @@ namespace LorlaTo.Controls
         /// <summary> Расчет угла дуги между двумя точками. </summary>
         public static double AngleArc(Point p1, Point p2, double r)
         {
-            var lenght = LengthLine(p1, p2);
+            var length = LengthLine(p1, p2);
             // Chord to central angle: 2·asin(chord / 2r). Example: chord 2, r 2 gives 2·asin(0.5)
             // = π/3. A chord longer than 2r yields NaN, which is returned as 0.
-            var angle = 2 * Math.Asin(lenght / (2 * r));
+            var angle = 2 * Math.Asin(length / (2 * r));
             return double.IsNaN(angle) ? 0 : angle;
         }
 
