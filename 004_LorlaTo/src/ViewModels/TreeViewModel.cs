@@ -119,9 +119,9 @@ public class TreeViewModel : ViewModel, IDisposable
         {
             // Any grouping type not listed maps to an empty name, giving just the "group by"
             // prefix.
-            var str = ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.Custom) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.SsidNetworkName) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.Vendor) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.Channel) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.Band) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.PhyTypes) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.SecurityTypes) ? string.Empty : Doc.MenuItem_SecurityTypes) : Doc.MenuItem_PhyTypes) : Doc.MenuItem_Band) : Doc.MenuItem_Channel) : Doc.MenuItem_Vendor) : Doc.MenuItem_SsidNetworkName) : Doc.MenuItem_Custom);
+            var groupingTypeName = ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.Custom) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.SsidNetworkName) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.Vendor) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.Channel) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.Band) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.PhyTypes) ? ((m_AccessPointGroupingTypeCurrent != AccessPointGroupingType.SecurityTypes) ? string.Empty : Doc.MenuItem_SecurityTypes) : Doc.MenuItem_PhyTypes) : Doc.MenuItem_Band) : Doc.MenuItem_Channel) : Doc.MenuItem_Vendor) : Doc.MenuItem_SsidNetworkName) : Doc.MenuItem_Custom);
 
-            return Doc.GroupBy + " " + str;
+            return Doc.GroupBy + " " + groupingTypeName;
         }
     }
 
@@ -406,10 +406,10 @@ public class TreeViewModel : ViewModel, IDisposable
         {
             var name = Doc.Ungrouped;
 
-            if (!map.TryGetValue(name, out var list1))
+            if (!map.TryGetValue(name, out var ungrouped))
             {
-                list1 = new List<TreeLeafViewModel>(m_Parent.Prototype.AccessPointDescriptions.Count);
-                map.Add(name, list1);
+                ungrouped = new List<TreeLeafViewModel>(m_Parent.Prototype.AccessPointDescriptions.Count);
+                map.Add(name, ungrouped);
             }
 
             // Groups holding a single item are moved into the Ungrouped group
@@ -430,14 +430,14 @@ public class TreeViewModel : ViewModel, IDisposable
                         pair.Value[0].Dispose();
 
                         var ssid = description.IsHidden ? Doc.HiddenSsid : description.Ssid;
-                        var text = description.Bssid.IsDefault ? ssid : $"{ssid} / {description.Bssid}";
-                        list1.Add(new TreeLeafViewModel(this, description.Bssid, text));
+                        var leafText = description.Bssid.IsDefault ? ssid : $"{ssid} / {description.Bssid}";
+                        ungrouped.Add(new TreeLeafViewModel(this, description.Bssid, leafText));
                         pair.Value.RemoveAt(0);
                     }
                 }
 
                 // Keys to drop are collected first and removed after the enumeration ends.
-                var list2 = new List<string>(map.Count);
+                var emptyKeys = new List<string>(map.Count);
 
                 foreach (var pair in map)
                 {
@@ -446,12 +446,12 @@ public class TreeViewModel : ViewModel, IDisposable
                         // it.
                         if (pair.Value.Count == 0)
                         {
-                            list2.Add(pair.Key);
+                            emptyKeys.Add(pair.Key);
                         }
                     }
                 }
 
-                foreach (var key in list2)
+                foreach (var key in emptyKeys)
                 {
                     map.Remove(key);
                 }
@@ -648,43 +648,43 @@ public class TreeViewModel : ViewModel, IDisposable
         // elements, so a leaf in both sets keeps its state.
         if (sender is NotifyingList<Mac> && args.Type != NotifyingCollectionChangeType.Remove)
         {
-            var flag = false;
+            var isAnyGroupChanged = false;
 
             // Items are cast directly, so the root's items must be groups and each group's items
             // must be leaves.
             foreach (TreeGroupViewModel group in m_RootElement.Items)
             {
-                var flag2 = false;
+                var isGroupChanged = false;
 
                 foreach (TreeLeafViewModel leaf in group.Items)
                 {
-                    var flag3 = args.OldElements.Contains(leaf.Prototype.Bssid);
-                    var flag4 = args.NewElements.Contains(leaf.Prototype.Bssid);
+                    var wasChecked = args.OldElements.Contains(leaf.Prototype.Bssid);
+                    var isChecked = args.NewElements.Contains(leaf.Prototype.Bssid);
 
-                    if (flag3 && !flag4)
+                    if (wasChecked && !isChecked)
                     {
                         leaf.UpdateIsChecked(value: false);
-                        flag2 = true;
+                        isGroupChanged = true;
                     }
 
-                    if (flag4 && !flag3)
+                    if (isChecked && !wasChecked)
                     {
                         leaf.UpdateIsChecked(value: true);
-                        flag2 = true;
+                        isGroupChanged = true;
                     }
                 }
 
                 // A group recalculates its checked state only when one of its leaves changed.
-                if (flag2)
+                if (isGroupChanged)
                 {
                     group.UpdateIsChecked();
-                    flag = true;
+                    isAnyGroupChanged = true;
                 }
             }
 
             // The root update and SelectionChanged happen once per collection change, not once per
             // leaf.
-            if (flag)
+            if (isAnyGroupChanged)
             {
                 m_RootElement.UpdateIsChecked();
                 OnSelectionChanged(EventArgs.Empty);
