@@ -616,18 +616,18 @@ namespace LorlaTo.ViewModels
                 return Cmd.Create(() =>
                 {
                     // Checks every item if at least one is unchecked, otherwise unchecks them all.
-                    var flag = false;
+                    var isAnyUnchecked = false;
                     foreach (AccessPointViewModel ap in m_AccessPointsView)
                     {
                         if (!ap.IsChecked)
                         {
-                            flag = true;
+                            isAnyUnchecked = true;
                             break;
                         }
                     }
                     foreach (AccessPointViewModel ap in m_AccessPointsView)
                     {
-                        ap.IsChecked = flag;
+                        ap.IsChecked = isAnyUnchecked;
                     }
                 }, () =>
                 {
@@ -1296,17 +1296,17 @@ namespace LorlaTo.ViewModels
                 foreach (AccessPointViewModel accessPoint in m_AccessPoints)
                 {
                     var bssid = accessPoint.Bssid.ToString();
-                    var flag = AppSettings.Default.CheckedNetworks.Contains(bssid);
+                    var isStoredChecked = AppSettings.Default.CheckedNetworks.Contains(bssid);
                     if (accessPoint.IsChecked)
                     {
-                        if (!flag)
+                        if (!isStoredChecked)
                         {
                             AppSettings.Default.CheckedNetworks.Add(bssid);
                         }
                     }
                     else
                     {
-                        if (flag)
+                        if (isStoredChecked)
                         {
                             AppSettings.Default.CheckedNetworks.Remove(bssid);
                         }
@@ -1316,17 +1316,17 @@ namespace LorlaTo.ViewModels
                 foreach (AccessPointViewModel accessPoint in m_AccessPoints)
                 {
                     var bssid = accessPoint.Bssid.ToString();
-                    var flag = AppSettings.Default.PinnedNetworks.Contains(bssid);
+                    var isStoredPinned = AppSettings.Default.PinnedNetworks.Contains(bssid);
                     if (accessPoint.IsPinned)
                     {
-                        if (!flag)
+                        if (!isStoredPinned)
                         {
                             AppSettings.Default.PinnedNetworks.Add(bssid);
                         }
                     }
                     else
                     {
-                        if (flag)
+                        if (isStoredPinned)
                         {
                             AppSettings.Default.PinnedNetworks.Remove(bssid);
                         }
