@@ -477,18 +477,18 @@ public class PredictiveViewModel : MainPageViewModel
     /// </summary>
     public override bool CloseProject()
     {
-        bool flag = true;
+        bool canClose = true;
         if (m_ProjectViewModel != null && !m_ProjectViewModel.Prototype.IsSample)
         {
-            flag = m_ProjectViewModel.ZoneCurrent.CuttingViewModel.InterruptIfEnabled();
+            canClose = m_ProjectViewModel.ZoneCurrent.CuttingViewModel.InterruptIfEnabled();
             // Outside the Project step, dirtiness is read from the state saved before the new zone
             // was added, because the zone itself makes the project dirty.
-            if (flag && (PredictiveStepType != PredictiveStepType.Project ? (m_ProjectViewModel.ZoneCurrent?.OldHasChanges ?? false) : m_ProjectViewModel.Prototype.HasChanges))
+            if (canClose && (PredictiveStepType != PredictiveStepType.Project ? (m_ProjectViewModel.ZoneCurrent?.OldHasChanges ?? false) : m_ProjectViewModel.Prototype.HasChanges))
             {
                 switch (LorlaTo.Root.Default.Router.OpenDgBox(DgBox.GetSaveProjectPromptViewModel()))
                 {
                     case DgBoxButtonResult.Cancel:
-                        flag = false;
+                        canClose = false;
                         break;
                     case DgBoxButtonResult.YesOrOk:
                         if (TrySaveProject(m_ProjectViewModel))
@@ -497,13 +497,13 @@ public class PredictiveViewModel : MainPageViewModel
                         }
                         else
                         {
-                            flag = false;
+                            canClose = false;
                         }
                         break;
                 }
             }
         }
-        if (flag)
+        if (canClose)
         {
             if (m_ProjectViewModel != null && m_ProjectViewModel.Prototype.IsSample)
             {
@@ -511,7 +511,7 @@ public class PredictiveViewModel : MainPageViewModel
             }
             LoadProjectForEdit(null);
         }
-        return flag;
+        return canClose;
     }
 
     /// <summary>
@@ -522,31 +522,31 @@ public class PredictiveViewModel : MainPageViewModel
     /// </summary>
     public bool TrySaveProject(ProjectViewModel project, bool prompt = false)
     {
-        string text = ".netspp";
+        string extension = ".netspp";
         bool result = true;
         DateTime changingTime = project.Prototype.ChangingTime;
         project.Prototype.ChangingTime = DateTime.UtcNow;
         try
         {
-            string text2 = project.Prototype.FilePath;
-            if (prompt || text2 == null || Path.GetExtension(text2) != text)
+            string filePath = project.Prototype.FilePath;
+            if (prompt || filePath == null || Path.GetExtension(filePath) != extension)
             {
                 if (LorlaTo.Root.Default.Router.OpenFileSavingBrowserDialog(Utils.GetSafeFileName(project.Prototype.Name), new DgFilter(Strings.Doc.FileFilter_PlanningProject, "*.netspp"), out var selectedFilePath))
                 {
-                    if (Path.GetExtension(selectedFilePath) != text)
+                    if (Path.GetExtension(selectedFilePath) != extension)
                     {
                         // A name typed without the extension gets ".netspp" appended, so the check
                         // below passes.
-                        selectedFilePath += text;
+                        selectedFilePath += extension;
                     }
-                    text2 = selectedFilePath;
+                    filePath = selectedFilePath;
                 }
                 else
                 {
                     result = false;
                 }
             }
-            if (result && text2 != null && Path.GetExtension(text2) == text)
+            if (result && filePath != null && Path.GetExtension(filePath) == extension)
             {
                 // A zone still being calibrated is removed first, so a half-set-up zone is never
                 // written to the file.
@@ -557,7 +557,7 @@ public class PredictiveViewModel : MainPageViewModel
                 CancellationTokenSource cts = new CancellationTokenSource();
                 WaitResult waitResult = LorlaTo.Root.Default.Router.OpenWaitWindow(Strings.Doc.Wait_Caption_Default, string.Format(Strings.Doc.Wait_Text_SavingProjectFormat, project.Prototype.Name), string.Empty, buttonCancelIsVisible: true, cts, delegate
                 {
-                    m_ProjectManagement.ExportProject(project.Prototype, text2, cts.Token);
+                    m_ProjectManagement.ExportProject(project.Prototype, filePath, cts.Token);
                 });
                 // Cancelling the wait window counts as a failed save.
                 if (cts.IsCancellationRequested)
@@ -680,34 +680,34 @@ public class PredictiveViewModel : MainPageViewModel
     public static bool LoadingWallMaterials(Core.Data.Predictive.Project project, ref Version wallMaterialInfoSkipped, out byte[] wallMaterialJSON)
     {
         bool result = false;
-        string text = Path.Combine(Paths.GetSpecialDirectoryPath(Paths.SpecialDirectoryType.Resource), "WallMaterials.json");
+        string filePath = Path.Combine(Paths.GetSpecialDirectoryPath(Paths.SpecialDirectoryType.Resource), "WallMaterials.json");
         // Callers may pass null; it is treated as "nothing skipped" (0.0).
         if (wallMaterialInfoSkipped == null)
         {
             wallMaterialInfoSkipped = new Version();
         }
-        byte[] array;
+        byte[] downloadedWallMaterials;
         try
         {
             // A missing or unreadable downloaded catalog is not an error; the built-in one is used
             // instead.
-            array = File.ReadAllBytes(text);
+            downloadedWallMaterials = File.ReadAllBytes(filePath);
         }
         catch
         {
-            array = null;
+            downloadedWallMaterials = null;
         }
         byte[] defaultWallMaterials = PredictiveConfiguration.ParametersProvider.GetDefaultWallMaterials();
         Version versionFile = PredictiveConfiguration.ParametersProvider.GetVersionFile(defaultWallMaterials);
-        if (array != null)
+        if (downloadedWallMaterials != null)
         {
-            Version versionFile2 = PredictiveConfiguration.ParametersProvider.GetVersionFile(array);
+            Version downloadedVersion = PredictiveConfiguration.ParametersProvider.GetVersionFile(downloadedWallMaterials);
             // The downloaded file wins only when it is strictly newer. Equal versions keep the
             // built-in bytes.
-            if (versionFile < versionFile2)
+            if (versionFile < downloadedVersion)
             {
-                defaultWallMaterials = array;
-                versionFile = versionFile2;
+                defaultWallMaterials = downloadedWallMaterials;
+                versionFile = downloadedVersion;
             }
         }
         byte[] wallMaterialsJSON = project.WallMaterialsJSON;
@@ -721,20 +721,20 @@ public class PredictiveViewModel : MainPageViewModel
         }
         else if (wallMaterialInfoSkipped < versionFile)
         {
-            Version versionFile3;
+            Version projectVersion;
             try
             {
-                versionFile3 = PredictiveConfiguration.ParametersProvider.GetVersionFile(wallMaterialsJSON);
+                projectVersion = PredictiveConfiguration.ParametersProvider.GetVersionFile(wallMaterialsJSON);
             }
             catch
             {
                 // An unreadable version in the project copy counts as 0.0, so any available
                 // catalog is treated as newer.
-                versionFile3 = new Version();
+                projectVersion = new Version();
             }
-            if (versionFile > versionFile3)
+            if (versionFile > projectVersion)
             {
-                if (project.IsSample || PredictiveConfiguration.ParametersProvider.GetWithoutConfirmationFromParameters(defaultWallMaterials, versionFile3))
+                if (project.IsSample || PredictiveConfiguration.ParametersProvider.GetWithoutConfirmationFromParameters(defaultWallMaterials, projectVersion))
                 {
                     project.WallMaterialsJSON = defaultWallMaterials;
                     project.MarkAsChanged(DateTime.UtcNow);
@@ -763,17 +763,17 @@ public class PredictiveViewModel : MainPageViewModel
             PredictiveConfiguration.ParametersProvider.DeserializeWallMaterials(project.WallMaterialsJSON);
         }
         // Presets are optional. A missing or bad file is only logged and never stops loading.
-        text = Path.Combine(Paths.GetSpecialDirectoryPath(Paths.SpecialDirectoryType.Resource), "WallMaterialPresets.json");
+        filePath = Path.Combine(Paths.GetSpecialDirectoryPath(Paths.SpecialDirectoryType.Resource), "WallMaterialPresets.json");
         try
         {
-            if (File.Exists(text))
+            if (File.Exists(filePath))
             {
-                byte[] parameters = File.ReadAllBytes(text);
+                byte[] parameters = File.ReadAllBytes(filePath);
                 PredictiveConfiguration.ParametersProvider.DeserializeWallMaterialPresets(parameters);
             }
             else
             {
-                LorlaTo.Root.Default.Debug.Log(ImportanceType.Warning, "File not found: " + text);
+                LorlaTo.Root.Default.Debug.Log(ImportanceType.Warning, "File not found: " + filePath);
             }
         }
         catch (Exception exception2)
@@ -825,26 +825,26 @@ public class PredictiveViewModel : MainPageViewModel
     /// </summary>
     public static void LoadingRouterModels(Core.Data.Predictive.Project project)
     {
-        string text = Path.Combine(Paths.GetSpecialDirectoryPath(Paths.SpecialDirectoryType.Resource), "RouterModels.json");
-        byte[] array;
+        string filePath = Path.Combine(Paths.GetSpecialDirectoryPath(Paths.SpecialDirectoryType.Resource), "RouterModels.json");
+        byte[] downloadedRouterModels;
         try
         {
-            array = File.ReadAllBytes(text);
+            downloadedRouterModels = File.ReadAllBytes(filePath);
         }
         catch
         {
-            array = null;
+            downloadedRouterModels = null;
         }
         byte[] defaultRouterModels = PredictiveConfiguration.ParametersProvider.GetDefaultRouterModels();
         Version versionFile = PredictiveConfiguration.ParametersProvider.GetVersionFile(defaultRouterModels);
         // The downloaded catalog replaces the built-in one only when it is strictly newer.
-        if (array != null)
+        if (downloadedRouterModels != null)
         {
-            Version versionFile2 = PredictiveConfiguration.ParametersProvider.GetVersionFile(array);
-            if (versionFile < versionFile2)
+            Version downloadedVersion = PredictiveConfiguration.ParametersProvider.GetVersionFile(downloadedRouterModels);
+            if (versionFile < downloadedVersion)
             {
-                defaultRouterModels = array;
-                versionFile = versionFile2;
+                defaultRouterModels = downloadedRouterModels;
+                versionFile = downloadedVersion;
             }
         }
         byte[] routerModelsJSON = project.RouterModelsJSON;
@@ -855,17 +855,17 @@ public class PredictiveViewModel : MainPageViewModel
         }
         else
         {
-            Version versionFile3;
+            Version projectVersion;
             try
             {
-                versionFile3 = PredictiveConfiguration.ParametersProvider.GetVersionFile(routerModelsJSON);
+                projectVersion = PredictiveConfiguration.ParametersProvider.GetVersionFile(routerModelsJSON);
             }
             catch
             {
                 // An unreadable version in the project copy counts as 0.0, so it gets replaced.
-                versionFile3 = new Version();
+                projectVersion = new Version();
             }
-            if (versionFile > versionFile3)
+            if (versionFile > projectVersion)
             {
                 project.RouterModelsJSON = defaultRouterModels;
                 project.MarkAsChanged(DateTime.UtcNow);
@@ -884,17 +884,17 @@ public class PredictiveViewModel : MainPageViewModel
             project.MarkAsChanged(DateTime.UtcNow);
             PredictiveConfiguration.ParametersProvider.DeserializeRouterModels(project.RouterModelsJSON);
         }
-        text = Path.Combine(Paths.GetSpecialDirectoryPath(Paths.SpecialDirectoryType.Resource), "RouterModelPresets.json");
+        filePath = Path.Combine(Paths.GetSpecialDirectoryPath(Paths.SpecialDirectoryType.Resource), "RouterModelPresets.json");
         try
         {
-            if (File.Exists(text))
+            if (File.Exists(filePath))
             {
-                byte[] parameters = File.ReadAllBytes(text);
+                byte[] parameters = File.ReadAllBytes(filePath);
                 PredictiveConfiguration.ParametersProvider.DeserializeRouterModelPresets(parameters);
             }
             else
             {
-                LorlaTo.Root.Default.Debug.Log(ImportanceType.Warning, "File not found: " + text);
+                LorlaTo.Root.Default.Debug.Log(ImportanceType.Warning, "File not found: " + filePath);
             }
         }
         catch (Exception exception2)
@@ -944,18 +944,18 @@ public class PredictiveViewModel : MainPageViewModel
     /// </summary>
     private async void UpdateFilesJsonAsync()
     {
-        string text = Path.Combine(Paths.GetSpecialDirectoryPath(Paths.SpecialDirectoryType.Resource), "JsonVersions.json");
+        string filePath = Path.Combine(Paths.GetSpecialDirectoryPath(Paths.SpecialDirectoryType.Resource), "JsonVersions.json");
         byte[] defaultParameters = PredictiveConfiguration.ParametersProvider.GetDefaultParameters();
-        if (File.Exists(text))
+        if (File.Exists(filePath))
         {
-            byte[] array = File.ReadAllBytes(text);
-            if (array != defaultParameters)
+            byte[] storedParameters = File.ReadAllBytes(filePath);
+            if (storedParameters != defaultParameters)
             {
                 try
                 {
-                    if (PredictiveConfiguration.ParametersProvider.DeserializeParameters(array))
+                    if (PredictiveConfiguration.ParametersProvider.DeserializeParameters(storedParameters))
                     {
-                        defaultParameters = array;
+                        defaultParameters = storedParameters;
                     }
                 }
                 catch (Exception exception)
@@ -985,36 +985,36 @@ public class PredictiveViewModel : MainPageViewModel
     /// </summary>
     private byte[] UpdateParametersFilesJson(byte[] oldBytes)
     {
-        byte[] array;
+        byte[] downloadedParameters;
         try
         {
             LorlaTo.Root.Default.Debug.Log(ImportanceType.Debug, "Downloading: JsonVersions.json");
             using WebClient webClient = new WebClient();
-            array = webClient.DownloadData(Strings.Refs.PredictiveJsonVersions);
+            downloadedParameters = webClient.DownloadData(Strings.Refs.PredictiveJsonVersions);
             LorlaTo.Root.Default.Debug.Log(ImportanceType.Debug, "Success downloading: JsonVersions.json");
         }
         catch (Exception ex)
         {
-            array = null;
+            downloadedParameters = null;
             LorlaTo.Root.Default.Debug.Log(ImportanceType.Warning, $"Failed downloading: {"JsonVersions.json"}. Reason: {ex}");
         }
         // Identical bytes skip parsing and writing but are still returned, so the catalogs are
         // still checked.
-        if (array != null && !array.SequenceEqual(oldBytes))
+        if (downloadedParameters != null && !downloadedParameters.SequenceEqual(oldBytes))
         {
             try
             {
-                if (!PredictiveConfiguration.ParametersProvider.DeserializeParameters(array))
+                if (!PredictiveConfiguration.ParametersProvider.DeserializeParameters(downloadedParameters))
                 {
-                    array = null;
+                    downloadedParameters = null;
                 }
             }
             catch (Exception exception)
             {
-                array = null;
+                downloadedParameters = null;
                 LorlaTo.Root.Default.Debug.Log(ImportanceType.Warning, exception);
             }
-            if (array != null)
+            if (downloadedParameters != null)
             {
                 try
                 {
@@ -1025,7 +1025,7 @@ public class PredictiveViewModel : MainPageViewModel
                         Directory.CreateDirectory(specialDirectoryPath);
                     }
                     LorlaTo.Root.Default.Debug.Log(ImportanceType.Debug, "Writing: JsonVersions.json");
-                    File.WriteAllBytes(path, array);
+                    File.WriteAllBytes(path, downloadedParameters);
                     LorlaTo.Root.Default.Debug.Log(ImportanceType.Debug, "Success writing: JsonVersions.json");
                 }
                 catch (Exception ex3)
@@ -1034,7 +1034,7 @@ public class PredictiveViewModel : MainPageViewModel
                 }
             }
         }
-        return array;
+        return downloadedParameters;
     }
 
     /// <summary>
@@ -1044,25 +1044,25 @@ public class PredictiveViewModel : MainPageViewModel
     /// </summary>
     private void UpdateJson(string url, string nameFile, byte[] parametersBytes)
     {
-        byte[] array;
+        byte[] downloadedJson;
         if (!PredictiveConfiguration.ParametersProvider.TryGetVersionFileFromParameters(parametersBytes, nameFile, out var parametersVersion))
         {
             return;
         }
         string specialDirectoryPath = Paths.GetSpecialDirectoryPath(Paths.SpecialDirectoryType.Resource);
         string path = Path.Combine(specialDirectoryPath, nameFile);
-        bool flag;
+        bool isUpdateNeeded;
         if (File.Exists(path))
         {
             byte[] parameters = File.ReadAllBytes(path);
             Version versionFile = PredictiveConfiguration.ParametersProvider.GetVersionFile(parameters);
-            flag = parametersVersion > versionFile;
+            isUpdateNeeded = parametersVersion > versionFile;
         }
         else
         {
-            flag = true;
+            isUpdateNeeded = true;
         }
-        if (!flag)
+        if (!isUpdateNeeded)
         {
             return;
         }
@@ -1070,7 +1070,7 @@ public class PredictiveViewModel : MainPageViewModel
         {
             LorlaTo.Root.Default.Debug.Log(ImportanceType.Debug, "Downloading: " + nameFile);
             using WebClient webClient = new WebClient();
-            array = webClient.DownloadData(url);
+            downloadedJson = webClient.DownloadData(url);
             LorlaTo.Root.Default.Debug.Log(ImportanceType.Debug, "Success downloading: " + nameFile);
         }
         catch (Exception ex)
@@ -1081,7 +1081,7 @@ public class PredictiveViewModel : MainPageViewModel
         Version downloadedVersion;
         try
         {
-            downloadedVersion = PredictiveConfiguration.ParametersProvider.GetVersionFile(array);
+            downloadedVersion = PredictiveConfiguration.ParametersProvider.GetVersionFile(downloadedJson);
         }
         catch (Exception ex3)
         {
@@ -1097,7 +1097,7 @@ public class PredictiveViewModel : MainPageViewModel
             try
             {
                 LorlaTo.Root.Default.Debug.Log(ImportanceType.Debug, "Writing: " + nameFile);
-                File.WriteAllBytes(path, array);
+                File.WriteAllBytes(path, downloadedJson);
                 LorlaTo.Root.Default.Debug.Log(ImportanceType.Debug, "Success writing: " + nameFile);
             }
             catch (Exception ex2)
