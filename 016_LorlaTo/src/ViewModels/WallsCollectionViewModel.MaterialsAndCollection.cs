@@ -218,7 +218,7 @@ namespace LorlaTo.ViewModels
 			}
 
 			int id = materialId;
-			bool flag = true;
+			bool isMaterialFound = true;
 
 			// An unknown type or a null list leaves materialId unchanged and returns true. Only a
 			// known type whose list lacks the id rewrites it to the first entry of that list.
@@ -228,11 +228,11 @@ namespace LorlaTo.ViewModels
 				{
 					// First throws if the list for the type exists but is empty.
 					materialId = materials.First().Id;
-					flag = false;
+					isMaterialFound = false;
 				}
 			}
 
-			return flag;
+			return isMaterialFound;
 		}
 
 		/// <summary>
