@@ -303,33 +303,33 @@ namespace LorlaTo.Views.Controls
     {
       if (navigator == null) throw new ParameterException("navigator", navigator);
       if (!Enum.IsDefined(typeof(Key), key)) throw new ParameterException("key", key);
-      bool flag = false;
+      bool isHandled = false;
       if (!m_IsDisposed)
       {
         if ((key == Key.Up || key == Key.Down || key == Key.Left || key == Key.Right) && m_SelectedRouterElement != null)
         {
-          Vector vector; 
+          Vector offset; 
           switch (key)
           {
             case Key.Down:
-              vector = new Vector(0, m_StepGrid);
+              offset = new Vector(0, m_StepGrid);
               break;
             case Key.Left:
-              vector = new Vector(-m_StepGrid, 0);
+              offset = new Vector(-m_StepGrid, 0);
               break;
             case Key.Right:
-              vector = new Vector(m_StepGrid, 0);
+              offset = new Vector(m_StepGrid, 0);
               break;
             case Key.Up:
-              vector = new Vector(0, -m_StepGrid);
+              offset = new Vector(0, -m_StepGrid);
               break;
             default:
-              vector = new Vector(0, 0);
+              offset = new Vector(0, 0);
               break;
           }
           // An arrow key moves the selection one grid step, snapped and clamped to the map.
           // Committing both Cur and End together means a nudge never counts as a drag.
-          var pointMove = GetPointDependingOnStep(m_SelectedRouterElement.PointCenterCur + vector, navigator.OriginRectangle);
+          var pointMove = GetPointDependingOnStep(m_SelectedRouterElement.PointCenterCur + offset, navigator.OriginRectangle);
           if (pointMove != m_SelectedRouterElement.PointCenterEnd)
           {
             m_SelectedRouterElement.PointCenterCur = pointMove;
@@ -338,10 +338,10 @@ namespace LorlaTo.Views.Controls
           }
           // The key counts as handled whenever a router is selected, even if the snapped point did
           // not change.
-          flag = true;
+          isHandled = true;
         }
       }
-      return flag;
+      return isHandled;
     }
 
     /// <exception cref="ParameterException">request is null.</exception>
