@@ -315,17 +315,17 @@ namespace LorlaTo.Views.Controls
     {
       if (this.m_IsDisposed)
         throw new global::System.ObjectDisposedException("Object was disposed.");
-      bool flag = false;
+      bool isFound = false;
       foreach (global::System.Collections.Generic.Dictionary<MapViewWallElement, JointType> wallJoint in this.m_WallJoints)
       {
         JointType jointType1;
         if (wallJoint.TryGetValue(wall, out jointType1) && jointType1 == jointType)
         {
-          flag = true;
+          isFound = true;
           break;
         }
       }
-      return flag;
+      return isFound;
     }
     /// <summary>
     /// True when wall2 shares a joint with either end of wall1.
@@ -407,70 +407,70 @@ namespace LorlaTo.Views.Controls
     {
       foreach (MapViewElement element in elements)
       {
-        if (element is MapViewWallElement elementWall0)
+        if (element is MapViewWallElement wallElement)
         {
-          elementWall0.StartAdditionalCorner1 = new global::System.Windows.Point?();
-          elementWall0.StartAdditionalCorner2 = new global::System.Windows.Point?();
-          elementWall0.EndAdditionalCorner1 = new global::System.Windows.Point?();
-          elementWall0.EndAdditionalCorner2 = new global::System.Windows.Point?();
-          elementWall0.IsStrokedStartCorner1 = true;
-          elementWall0.IsStrokedStartCorner2 = true;
-          elementWall0.IsStrokedEndCorner1 = true;
-          elementWall0.IsStrokedEndCorner2 = true;
-          global::System.Windows.Point point1;
-          global::System.Windows.Point point2;
-          global::System.Windows.Point point3;
-          global::System.Windows.Point point4;
-          Shaper.GetWallCorners(elementWall0, out point1, out point2, out point3, out point4);
-          elementWall0.StartCorner1 = point1;
-          elementWall0.StartCorner2 = point2;
-          elementWall0.EndCorner1 = point3;
-          elementWall0.EndCorner2 = point4;
+          wallElement.StartAdditionalCorner1 = new global::System.Windows.Point?();
+          wallElement.StartAdditionalCorner2 = new global::System.Windows.Point?();
+          wallElement.EndAdditionalCorner1 = new global::System.Windows.Point?();
+          wallElement.EndAdditionalCorner2 = new global::System.Windows.Point?();
+          wallElement.IsStrokedStartCorner1 = true;
+          wallElement.IsStrokedStartCorner2 = true;
+          wallElement.IsStrokedEndCorner1 = true;
+          wallElement.IsStrokedEndCorner2 = true;
+          global::System.Windows.Point startCorner1;
+          global::System.Windows.Point startCorner2;
+          global::System.Windows.Point endCorner1;
+          global::System.Windows.Point endCorner2;
+          Shaper.GetWallCorners(wallElement, out startCorner1, out startCorner2, out endCorner1, out endCorner2);
+          wallElement.StartCorner1 = startCorner1;
+          wallElement.StartCorner2 = startCorner2;
+          wallElement.EndCorner1 = endCorner1;
+          wallElement.EndCorner2 = endCorner2;
         }
       }
       foreach (global::System.Collections.Generic.Dictionary<MapViewWallElement, JointType> listWallJoint in listWallJoints)
       {
         global::System.Collections.Generic.List<(double, MapViewWallElement, JointType)> angleJoints = MapViewWallJoints.GetAngleJoints(listWallJoint);
-        for (int index1 = 0; index1 < angleJoints.Count; ++index1)
+        for (int index = 0; index < angleJoints.Count; ++index)
         {
-          MapViewWallElement wall1 = angleJoints[index1].Item2;
-          JointType jointType1 = angleJoints[index1].Item3;
+          MapViewWallElement wall1 = angleJoints[index].Item2;
+          JointType jointType1 = angleJoints[index].Item3;
           // Wrap-around: with three walls the pairs are (0,1), (1,2) and (2,0), so every gap
           // between neighbouring walls gets one shared corner.
-          int index2 = index1 == angleJoints.Count - 1 ? 0 : index1 + 1;
-          MapViewWallElement wall2 = angleJoints[index2].Item2;
-          JointType jointType2 = angleJoints[index2].Item3;
-          global::System.Windows.Vector vector1;
+          int nextIndex = index == angleJoints.Count - 1 ? 0 : index + 1;
+          MapViewWallElement wall2 = angleJoints[nextIndex].Item2;
+          JointType jointType2 = angleJoints[nextIndex].Item3;
+          global::System.Windows.Vector direction1;
           global::System.Windows.Point checkPoint1;
           global::System.Windows.Point otherPoint1;
           global::System.Windows.Point checkCorner1;
           global::System.Windows.Point otherCorner1;
           double bend1;
-          MapViewWallJoints.GetParametersWallJoint(out vector1, out checkPoint1, out otherPoint1, out checkCorner1, out otherCorner1, out bend1, wall1, jointType1, true);
-          global::System.Windows.Vector vector2;
+          MapViewWallJoints.GetParametersWallJoint(out direction1, out checkPoint1, out otherPoint1, out checkCorner1, out otherCorner1, out bend1, wall1, jointType1, true);
+          global::System.Windows.Vector direction2;
           global::System.Windows.Point checkPoint2;
           global::System.Windows.Point otherPoint2;
           global::System.Windows.Point checkCorner2;
           global::System.Windows.Point otherCorner2;
           double bend2;
-          MapViewWallJoints.GetParametersWallJoint(out vector2, out checkPoint2, out otherPoint2, out checkCorner2, out otherCorner2, out bend2, wall2, jointType2, false);
-          double dAngle1 = global::System.Windows.Vector.AngleBetween(vector1, vector2);
-          double dAngle2 = dAngle1 * global::System.Math.PI / 180.0;
+          MapViewWallJoints.GetParametersWallJoint(out direction2, out checkPoint2, out otherPoint2, out checkCorner2, out otherCorner2, out bend2, wall2, jointType2, false);
+          double angleDegrees = global::System.Windows.Vector.AngleBetween(direction1, direction2);
+          double angleRadians = angleDegrees * global::System.Math.PI / 180.0;
           // AngleBetween returns degrees in (-180, 180]. The value is converted to radians and
           // normalised into [0, 2π). For example, -90° becomes 3π/2.
-          if (dAngle2 < 0.0)
-            dAngle2 += 2.0 * global::System.Math.PI;
+          if (angleRadians < 0.0)
+            angleRadians += 2.0 * global::System.Math.PI;
           global::System.Windows.Point newCornerWall1;
           global::System.Windows.Point newCornerWall2;
-          global::System.Windows.Point? checkPoint3;
-          global::System.Windows.Point? added;
-          if (MapViewWallJoints.GetWallJointCorners(out newCornerWall1, out checkPoint3, out newCornerWall2, out added, checkPoint1, otherPoint1, checkCorner1, otherCorner1, checkPoint2, otherPoint2, checkCorner2, otherCorner2, wall1.Width, wall2.Width, bend1, bend2, dAngle2))
+          global::System.Windows.Point? newAdditionalCornerWall1;
+          global::System.Windows.Point? newAdditionalCornerWall2;
+          if (MapViewWallJoints.GetWallJointCorners(out newCornerWall1, out newAdditionalCornerWall1, out newCornerWall2, out newAdditionalCornerWall2, checkPoint1, otherPoint1, checkCorner1, otherCorner1, checkPoint2, otherPoint2, checkCorner2, otherCorner2, wall1.Width, wall2.Width, bend1, bend2, angleRadians))
           {
             switch (jointType1)
             {
               case JointType.Start:
                 wall1.StartCorner1 = newCornerWall1;
-                wall1.StartAdditionalCorner1 = checkPoint3;
+                wall1.StartAdditionalCorner1 = newAdditionalCornerWall1;
                 // The current wall's corner edge stays stroked unless both walls are plain walls.
                 // The next wall's matching edge is never stroked, so a shared joint edge is drawn
                 // at most once.
@@ -478,7 +478,7 @@ namespace LorlaTo.Views.Controls
                 break;
               case JointType.End:
                 wall1.EndCorner2 = newCornerWall1;
-                wall1.EndAdditionalCorner2 = checkPoint3;
+                wall1.EndAdditionalCorner2 = newAdditionalCornerWall1;
                 wall1.IsStrokedEndCorner2 = wall1.Type != WallElementType.Wall || wall2.Type != WallElementType.Wall;
                 break;
             }
@@ -486,12 +486,12 @@ namespace LorlaTo.Views.Controls
             {
               case JointType.Start:
                 wall2.StartCorner2 = newCornerWall2;
-                wall2.StartAdditionalCorner2 = added;
+                wall2.StartAdditionalCorner2 = newAdditionalCornerWall2;
                 wall2.IsStrokedStartCorner2 = false;
                 continue;
               case JointType.End:
                 wall2.EndCorner1 = newCornerWall2;
-                wall2.EndAdditionalCorner1 = added;
+                wall2.EndAdditionalCorner1 = newAdditionalCornerWall2;
                 wall2.IsStrokedEndCorner1 = false;
                 continue;
               default:
@@ -504,11 +504,11 @@ namespace LorlaTo.Views.Controls
             // unjoined shape, and the wall is dropped from the ring. The index is stepped back so
             // the loop recomputes the pairing with the new neighbour. At index 0 it steps back by
             // 1, and the ++ brings it back to 0.
-            if (index1 > 0)
-              MapViewWallJoints.RewriteOriginWallsCorners(angleJoints[index1 - 1].Item2, angleJoints[index1 - 1].Item3, wall1, jointType1);
-            angleJoints.Remove(angleJoints[index1]);
+            if (index > 0)
+              MapViewWallJoints.RewriteOriginWallsCorners(angleJoints[index - 1].Item2, angleJoints[index - 1].Item3, wall1, jointType1);
+            angleJoints.Remove(angleJoints[index]);
             if (angleJoints.Count > 1)
-              index1 -= index1 == 0 ? 1 : 2;
+              index -= index == 0 ? 1 : 2;
           }
         }
       }
@@ -530,10 +530,10 @@ namespace LorlaTo.Views.Controls
       JointType jointType,
       bool isFirst)
     {
-      double num1 = wall.Bend;
+      double wallBend = wall.Bend;
       // A bend of exactly ±π is nudged by 0.002, presumably to keep the arc centre computation
       // finite. This value is overwritten in both the Start and End branches.
-      double bend1 = num1 != global::System.Math.PI ? (num1 != -global::System.Math.PI ? num1 : num1 + 0.002) : num1 - 0.002;
+      double bend1 = wallBend != global::System.Math.PI ? (wallBend != -global::System.Math.PI ? wallBend : wallBend + 0.002) : wallBend - 0.002;
       switch (jointType)
       {
         case JointType.Start:
@@ -573,8 +573,8 @@ namespace LorlaTo.Views.Controls
       if (bend1 != 0.0)
       {
         global::System.Windows.Point centerPointWallBend = Shaper.GetCenterPointWallBend(otherPoint, checkPoint, bend1);
-        global::System.Windows.Point point = MathShape.TangentPoint(centerPointWallBend, bend1, checkCorner);
-        vector = point - checkCorner;
+        global::System.Windows.Point tangentPoint = MathShape.TangentPoint(centerPointWallBend, bend1, checkCorner);
+        vector = tangentPoint - checkCorner;
       }
       else
         vector = otherCorner - checkCorner;
@@ -608,15 +608,15 @@ namespace LorlaTo.Views.Controls
       newCornerWall2 = new global::System.Windows.Point();
       newAdditionalCornerWall1 = new global::System.Windows.Point?();
       newAdditionalCornerWall2 = new global::System.Windows.Point?();
-      bool flag = true;
+      bool isJoined = true;
       global::System.Windows.Point centerPointWallBend1 = Shaper.GetCenterPointWallBend(checkPointWall1, otherPointWall1, bendWall1);
-      double num = MathShape.LengthLine(checkCornerWall1, centerPointWallBend1);
+      double radiusWall1 = MathShape.LengthLine(checkCornerWall1, centerPointWallBend1);
       global::System.Windows.Point centerPointWallBend2 = Shaper.GetCenterPointWallBend(checkPointWall2, otherPointWall2, bendWall2);
-      double r1 = MathShape.LengthLine(checkCornerWall2, centerPointWallBend2);
+      double radiusWall2 = MathShape.LengthLine(checkCornerWall2, centerPointWallBend2);
       // 4.71238898038469 is 3π/2, which is 270°.
-      if (angle >= 4.71238898038469 && !Shaper.IntersectionWallsSidesHavePoint(checkPointWall1, checkCornerWall1, otherCornerWall1, checkPointWall2, checkCornerWall2, otherCornerWall2, bendWall1, bendWall2, centerPointWallBend1, centerPointWallBend2, num, r1) || MathShape.IntersectionTwoLineHavePoint(otherPointWall1, otherCornerWall1, checkPointWall2, checkCornerWall2) || MathShape.IntersectionTwoLineHavePoint(otherPointWall2, otherCornerWall2, checkPointWall1, checkCornerWall1))
+      if (angle >= 4.71238898038469 && !Shaper.IntersectionWallsSidesHavePoint(checkPointWall1, checkCornerWall1, otherCornerWall1, checkPointWall2, checkCornerWall2, otherCornerWall2, bendWall1, bendWall2, centerPointWallBend1, centerPointWallBend2, radiusWall1, radiusWall2) || MathShape.IntersectionTwoLineHavePoint(otherPointWall1, otherCornerWall1, checkPointWall2, checkCornerWall2) || MathShape.IntersectionTwoLineHavePoint(otherPointWall2, otherCornerWall2, checkPointWall1, checkCornerWall1))
       {
-        flag = false;
+        isJoined = false;
       }
       else
       {
@@ -624,8 +624,8 @@ namespace LorlaTo.Views.Controls
         // 0.01 rad of π), or when the angle is wide enough that the narrower wall's side can reach
         // the wider one: more than π/2 + asin(min/max). For example, widths 10 and 20 give π/2 +
         // π/6, which is 120°.
-        if (widthWall1 != widthWall2 && (global::System.Math.Abs(angle - global::System.Math.PI) <= 0.01 || angle > global::System.Math.PI / 2.0 + global::System.Math.Asin(global::System.Math.Min(widthWall1, widthWall2) / global::System.Math.Max(widthWall1, widthWall2)) && Shaper.CheckSidesWallsForDifferentWidths(checkPointWall1, checkCornerWall1, otherCornerWall1, checkPointWall2, checkCornerWall2, otherCornerWall2, widthWall1, widthWall2, bendWall1, bendWall2, centerPointWallBend1, centerPointWallBend2, num, r1)))
-          Shaper.GetIntersectionCornersWallsForDifferentWidths(out newCornerWall1, out newAdditionalCornerWall1, out newCornerWall2, out newAdditionalCornerWall2, checkPointWall1, checkCornerWall1, otherCornerWall1, checkPointWall2, checkCornerWall2, otherCornerWall2, widthWall1, widthWall2, bendWall1, bendWall2, centerPointWallBend1, centerPointWallBend2, num, r1);
+        if (widthWall1 != widthWall2 && (global::System.Math.Abs(angle - global::System.Math.PI) <= 0.01 || angle > global::System.Math.PI / 2.0 + global::System.Math.Asin(global::System.Math.Min(widthWall1, widthWall2) / global::System.Math.Max(widthWall1, widthWall2)) && Shaper.CheckSidesWallsForDifferentWidths(checkPointWall1, checkCornerWall1, otherCornerWall1, checkPointWall2, checkCornerWall2, otherCornerWall2, widthWall1, widthWall2, bendWall1, bendWall2, centerPointWallBend1, centerPointWallBend2, radiusWall1, radiusWall2)))
+          Shaper.GetIntersectionCornersWallsForDifferentWidths(out newCornerWall1, out newAdditionalCornerWall1, out newCornerWall2, out newAdditionalCornerWall2, checkPointWall1, checkCornerWall1, otherCornerWall1, checkPointWall2, checkCornerWall2, otherCornerWall2, widthWall1, widthWall2, bendWall1, bendWall2, centerPointWallBend1, centerPointWallBend2, radiusWall1, radiusWall2);
         else if (global::System.Math.Abs(angle - global::System.Math.PI) <= 0.01 || global::System.Math.Abs(global::System.Math.Abs(bendWall1) - global::System.Math.PI) <= 0.01 && global::System.Math.Abs(global::System.Math.Abs(bendWall2) - global::System.Math.PI) <= 0.01 && (Shaper.IsEqualPointsRounding(checkPointWall1, checkPointWall2, 3) && Shaper.IsEqualPointsRounding(otherPointWall1, otherPointWall2, 3)))
         {
           // In a straight run, or with two half-circle arcs over the same endpoints, each wall
@@ -633,14 +633,14 @@ namespace LorlaTo.Views.Controls
           newCornerWall1 = checkCornerWall1;
           newCornerWall2 = checkCornerWall2;
         }
-        else if ((angle >= 1.2217304763960306 || angle == 0.0 && (bendWall1 != 0.0 || bendWall2 != 0.0)) && Shaper.IsIntersectionWallsSides(checkPointWall1, checkCornerWall1, otherCornerWall1, checkPointWall2, checkCornerWall2, otherCornerWall2, bendWall1, bendWall2, centerPointWallBend1, centerPointWallBend2, num, r1, angle))
-          flag = Shaper.GetIntersectionCornersWalls(out newCornerWall1, out newCornerWall2, checkPointWall1, checkCornerWall1, otherCornerWall1, checkPointWall2, checkCornerWall2, otherCornerWall2, bendWall1, bendWall2, centerPointWallBend1, centerPointWallBend2, num, r1, angle);
+        else if ((angle >= 1.2217304763960306 || angle == 0.0 && (bendWall1 != 0.0 || bendWall2 != 0.0)) && Shaper.IsIntersectionWallsSides(checkPointWall1, checkCornerWall1, otherCornerWall1, checkPointWall2, checkCornerWall2, otherCornerWall2, bendWall1, bendWall2, centerPointWallBend1, centerPointWallBend2, radiusWall1, radiusWall2, angle))
+          isJoined = Shaper.GetIntersectionCornersWalls(out newCornerWall1, out newCornerWall2, checkPointWall1, checkCornerWall1, otherCornerWall1, checkPointWall2, checkCornerWall2, otherCornerWall2, bendWall1, bendWall2, centerPointWallBend1, centerPointWallBend2, radiusWall1, radiusWall2, angle);
         else if (angle > global::System.Math.PI)
-          flag = false;
+          isJoined = false;
         else
           Shaper.GetIntersectionCornersWallsWithAdditionalPoints(out newCornerWall1, out newAdditionalCornerWall1, out newCornerWall2, out newAdditionalCornerWall2, checkCornerWall1, checkCornerWall2, widthWall1, widthWall2);
       }
-      return flag;
+      return isJoined;
     }
     /// <summary>
     /// Resets the two corners that a failed or superseded pairing had overwritten back to each
@@ -652,19 +652,19 @@ namespace LorlaTo.Views.Controls
       MapViewWallElement wall2,
       JointType jointType2)
     {
-      global::System.Windows.Point checkPoint1;
-      global::System.Windows.Point otherPoint;
+      global::System.Windows.Point checkCorner;
+      global::System.Windows.Point otherCorner;
       switch (jointType1)
       {
         case JointType.Start:
-          Shaper.GetWallCornersSide1(wall1, out checkPoint1, out otherPoint);
-          wall1.StartCorner1 = checkPoint1;
+          Shaper.GetWallCornersSide1(wall1, out checkCorner, out otherCorner);
+          wall1.StartCorner1 = checkCorner;
           wall1.StartAdditionalCorner1 = new global::System.Windows.Point?();
           wall1.IsStrokedStartCorner1 = true;
           break;
         case JointType.End:
-          Shaper.GetWallCornersSide2(wall1, out otherPoint, out checkPoint1);
-          wall1.EndCorner2 = checkPoint1;
+          Shaper.GetWallCornersSide2(wall1, out otherCorner, out checkCorner);
+          wall1.EndCorner2 = checkCorner;
           wall1.EndAdditionalCorner2 = new global::System.Windows.Point?();
           wall1.IsStrokedEndCorner2 = true;
           break;
@@ -672,14 +672,14 @@ namespace LorlaTo.Views.Controls
       switch (jointType2)
       {
         case JointType.Start:
-          Shaper.GetWallCornersSide2(wall2, out checkPoint1, out otherPoint);
-          wall2.StartCorner2 = checkPoint1;
+          Shaper.GetWallCornersSide2(wall2, out checkCorner, out otherCorner);
+          wall2.StartCorner2 = checkCorner;
           wall2.StartAdditionalCorner2 = new global::System.Windows.Point?();
           wall2.IsStrokedStartCorner2 = true;
           break;
         case JointType.End:
-          Shaper.GetWallCornersSide1(wall2, out otherPoint, out checkPoint1);
-          wall2.EndCorner1 = checkPoint1;
+          Shaper.GetWallCornersSide1(wall2, out otherCorner, out checkCorner);
+          wall2.EndCorner1 = checkCorner;
           wall2.EndAdditionalCorner1 = new global::System.Windows.Point?();
           wall2.IsStrokedEndCorner1 = true;
           break;
@@ -698,40 +698,40 @@ namespace LorlaTo.Views.Controls
       {
         if (joint.Key.Distance > 0.0)
         {
-          double num1 = joint.Key.Bend;
-          double bend = num1 != global::System.Math.PI ? (num1 != -global::System.Math.PI ? num1 : num1 + 0.002) : num1 - 0.002;
-          global::System.Windows.Vector vector1;
+          double wallBend = joint.Key.Bend;
+          double bend = wallBend != global::System.Math.PI ? (wallBend != -global::System.Math.PI ? wallBend : wallBend + 0.002) : wallBend - 0.002;
+          global::System.Windows.Vector direction;
           switch (joint.Value)
           {
             case JointType.Start:
               if (bend != 0.0)
               {
                 global::System.Windows.Point centerPointWallBend = Shaper.GetCenterPointWallBend(joint.Key.StartPoint, joint.Key.EndPoint, bend);
-                vector1 = MathShape.TangentPoint(centerPointWallBend, -bend, joint.Key.StartPoint) - joint.Key.StartPoint;
+                direction = MathShape.TangentPoint(centerPointWallBend, -bend, joint.Key.StartPoint) - joint.Key.StartPoint;
                 break;
               }
-              vector1 = joint.Key.EndPoint - joint.Key.StartPoint;
+              direction = joint.Key.EndPoint - joint.Key.StartPoint;
               break;
             case JointType.End:
               if (bend != 0.0)
               {
                 global::System.Windows.Point centerPointWallBend = Shaper.GetCenterPointWallBend(joint.Key.StartPoint, joint.Key.EndPoint, bend);
-                vector1 = MathShape.TangentPoint(centerPointWallBend, bend, joint.Key.EndPoint) - joint.Key.EndPoint;
+                direction = MathShape.TangentPoint(centerPointWallBend, bend, joint.Key.EndPoint) - joint.Key.EndPoint;
                 break;
               }
-              vector1 = joint.Key.StartPoint - joint.Key.EndPoint;
+              direction = joint.Key.StartPoint - joint.Key.EndPoint;
               break;
             default:
-              vector1 = new global::System.Windows.Vector();
+              direction = new global::System.Windows.Vector();
               break;
           }
-          double num2 = global::System.Windows.Vector.AngleBetween(vector1, new global::System.Windows.Vector(1.0, 0.0));
-          if (num2 < 0.0)
-            num2 += 360.0;
+          double angle = global::System.Windows.Vector.AngleBetween(direction, new global::System.Windows.Vector(1.0, 0.0));
+          if (angle < 0.0)
+            angle += 360.0;
           // Ends with exactly the same angle are kept only once, so overlapping walls do not form
           // a zero-width gap. The first one enumerated wins.
-          if (!angleJoints.Any<(double, MapViewWallElement, JointType)>((global::System.Func<(double, MapViewWallElement, JointType), bool>) (a => a.Item1 == num2)))
-            angleJoints.Add((num2, joint.Key, joint.Value));
+          if (!angleJoints.Any<(double, MapViewWallElement, JointType)>((global::System.Func<(double, MapViewWallElement, JointType), bool>) (a => a.Item1 == angle)))
+            angleJoints.Add((angle, joint.Key, joint.Value));
         }
       }
       // Tuples sort by angle first, so the list follows the angular order.
