@@ -24,9 +24,9 @@ namespace LorlaTo.Views.Controls
             // labels, which are built in screen space.
             originRect = new Rect(navigator.GetTargetCoords(originRect.Location), navigator.GetTargetCoords(originRect.BottomRight));
 
-            var rect1 = new RectangleGeometry(originRect);
+            var visibleArea = new RectangleGeometry(originRect);
 
-            var point1 = new Point((p1.X + p2.X) / 2.0, (p1.Y + p2.Y) / 2.0);
+            var midpoint = new Point((p1.X + p2.X) / 2.0, (p1.Y + p2.Y) / 2.0);
 
             var angle = Math.Atan2(p2.Y - p1.Y, p2.X - p1.X) * 180 / Math.PI;
 
@@ -42,59 +42,59 @@ namespace LorlaTo.Views.Controls
 
             // The label starts half the scaled wall thickness plus 4 below the midpoint. Its left
             // edge is moved back by half the text width so the text is centred.
-            var point2 = new Point(point1.X - formattedSize.Width / 2.0, point1.Y + height * navigator.Scale / 2.0 + 4.0);
-            var rect2 = new RectangleGeometry(new Rect(point2.X - widthRectSize, point2.Y, formattedSize.Width + widthRectSize * 2, formattedSize.Height), 2.0, 2.0);
-            var rotateTransform = new RotateTransform(angle, point1.X, point1.Y);
-            rect2.Transform = rotateTransform;
+            var labelOrigin = new Point(midpoint.X - formattedSize.Width / 2.0, midpoint.Y + height * navigator.Scale / 2.0 + 4.0);
+            var labelBox = new RectangleGeometry(new Rect(labelOrigin.X - widthRectSize, labelOrigin.Y, formattedSize.Width + widthRectSize * 2, formattedSize.Height), 2.0, 2.0);
+            var rotateTransform = new RotateTransform(angle, midpoint.X, midpoint.Y);
+            labelBox.Transform = rotateTransform;
 
             var transformGroup = new TransformGroup();
             transformGroup.Children.Add(rotateTransform);
 
             // FillContains tests the rotated label box. A box that is only partly visible is
             // therefore treated as not fitting.
-            if (!rect1.FillContains(rect2))
+            if (!visibleArea.FillContains(labelBox))
             {
                 // This places the label above the segment at the same distance, including the
                 // 2*padding gap and the text height.
-                point2 = new Point(point1.X - formattedSize.Width / 2.0, point1.Y - height * navigator.Scale / 2.0 - widthRectSize * 2 - formattedSize.Height);
-                rect2 = new RectangleGeometry(new Rect(point2.X - widthRectSize, point2.Y, formattedSize.Width + widthRectSize * 2, formattedSize.Height), 2.0, 2.0);
-                rotateTransform = new RotateTransform(angle, point1.X, point1.Y);
-                rect2.Transform = rotateTransform;
+                labelOrigin = new Point(midpoint.X - formattedSize.Width / 2.0, midpoint.Y - height * navigator.Scale / 2.0 - widthRectSize * 2 - formattedSize.Height);
+                labelBox = new RectangleGeometry(new Rect(labelOrigin.X - widthRectSize, labelOrigin.Y, formattedSize.Width + widthRectSize * 2, formattedSize.Height), 2.0, 2.0);
+                rotateTransform = new RotateTransform(angle, midpoint.X, midpoint.Y);
+                labelBox.Transform = rotateTransform;
 
-                if (!rect1.FillContains(rect2))
+                if (!visibleArea.FillContains(labelBox))
                 {
                     // The box is shifted just far enough on each axis to bring its bounds back
                     // inside. If it is taller or wider than the view, the top and left edges win.
-                    var translateY = rect2.Bounds.Top < rect1.Bounds.Top ? rect1.Bounds.Top - rect2.Bounds.Top
-                        : rect2.Bounds.Bottom > rect1.Bounds.Bottom ? rect1.Bounds.Bottom - rect2.Bounds.Bottom
+                    var translateY = labelBox.Bounds.Top < visibleArea.Bounds.Top ? visibleArea.Bounds.Top - labelBox.Bounds.Top
+                        : labelBox.Bounds.Bottom > visibleArea.Bounds.Bottom ? visibleArea.Bounds.Bottom - labelBox.Bounds.Bottom
                         : 0;
-                    var translateTransform = new TranslateTransform(rect2.Bounds.Left < rect1.Bounds.Left
-                                                                        ? rect1.Bounds.Left - rect2.Bounds.Left
-                                                                        : rect2.Bounds.Right > rect1.Bounds.Right
-                                                                              ? rect1.Bounds.Right -
-                                                                                rect2.Bounds.Right
+                    var translateTransform = new TranslateTransform(labelBox.Bounds.Left < visibleArea.Bounds.Left
+                                                                        ? visibleArea.Bounds.Left - labelBox.Bounds.Left
+                                                                        : labelBox.Bounds.Right > visibleArea.Bounds.Right
+                                                                              ? visibleArea.Bounds.Right -
+                                                                                labelBox.Bounds.Right
                                                                               : 0,
                         translateY);
                     transformGroup.Children.Add(translateTransform);
 
                     // Rotation has to come before translation because the shift is measured on the
                     // bounds after rotation.
-                    rect2.Transform = transformGroup;
+                    labelBox.Transform = transformGroup;
                 }
             }
 
             var guidelineSet = new GuidelineSet();
-            guidelineSet.GuidelinesX.Add(rect2.Bounds.Left);
-            guidelineSet.GuidelinesY.Add(rect2.Bounds.Top);
+            guidelineSet.GuidelinesX.Add(labelBox.Bounds.Left);
+            guidelineSet.GuidelinesY.Add(labelBox.Bounds.Top);
             renderer.Context.PushGuidelineSet(guidelineSet);
 
-            renderer.Context.DrawGeometry(brushBackground, null, rect2);
+            renderer.Context.DrawGeometry(brushBackground, null, labelBox);
 
             renderer.Context.Pop();
 
-            // The text is built at point2 and given the same transform group as the box, so it
+            // The text is built at labelOrigin and given the same transform group as the box, so it
             // stays aligned with its background.
-            var geometry = formattedSize.BuildGeometry(point2);
+            var geometry = formattedSize.BuildGeometry(labelOrigin);
             geometry.Transform = transformGroup;
 
             guidelineSet = new GuidelineSet();
@@ -149,36 +149,36 @@ namespace LorlaTo.Views.Controls
 
             var typeface = new Typeface(renderer.TypefaceDefault.FontFamily, renderer.TypefaceDefault.Style, FontWeights.Bold, renderer.TypefaceDefault.Stretch);
             var formattedSize = renderer.GetFormattedText(sizeText, typeface, 12.0, Brushes.Red);
-            Point point2;
+            Point labelOrigin;
             // This branch applies when the label fits below the lowest wall inside the visible
             // bottom edge.
             if (maxY + widthRectSize * 2 + formattedSize.Height <= originRect.Bottom)
             {
-                point2 = new Point(mainRect.X + mainRect.Width / 2.0 - formattedSize.Width / 2.0, maxY + widthRectSize * 2);
+                labelOrigin = new Point(mainRect.X + mainRect.Width / 2.0 - formattedSize.Width / 2.0, maxY + widthRectSize * 2);
             }
             else if (minY - widthRectSize * 2 - formattedSize.Height >= originRect.Top)
             {
-                point2 = new Point(mainRect.X + mainRect.Width / 2.0 - formattedSize.Width / 2.0, minY - widthRectSize * 2 - formattedSize.Height);
+                labelOrigin = new Point(mainRect.X + mainRect.Width / 2.0 - formattedSize.Width / 2.0, minY - widthRectSize * 2 - formattedSize.Height);
             }
             else
             {
                 // If the label fits neither below nor above, it is pinned just under the visible
                 // top edge and may overlap the walls.
-                point2 = new Point(mainRect.X + mainRect.Width / 2.0 - formattedSize.Width / 2.0, originRect.Top + widthRectSize);
+                labelOrigin = new Point(mainRect.X + mainRect.Width / 2.0 - formattedSize.Width / 2.0, originRect.Top + widthRectSize);
             }
 
-            var rect2 = new RectangleGeometry(new Rect(point2.X - widthRectSize, point2.Y, formattedSize.Width + widthRectSize * 2, formattedSize.Height), 2.0, 2.0);
+            var labelBox = new RectangleGeometry(new Rect(labelOrigin.X - widthRectSize, labelOrigin.Y, formattedSize.Width + widthRectSize * 2, formattedSize.Height), 2.0, 2.0);
 
             var guidelineSet = new GuidelineSet();
-            guidelineSet.GuidelinesX.Add(rect2.Bounds.Left);
-            guidelineSet.GuidelinesY.Add(rect2.Bounds.Top);
+            guidelineSet.GuidelinesX.Add(labelBox.Bounds.Left);
+            guidelineSet.GuidelinesY.Add(labelBox.Bounds.Top);
             renderer.Context.PushGuidelineSet(guidelineSet);
 
-            renderer.Context.DrawGeometry(brushBackground, null, rect2);
+            renderer.Context.DrawGeometry(brushBackground, null, labelBox);
 
             renderer.Context.Pop();
 
-            var geometry = formattedSize.BuildGeometry(point2);
+            var geometry = formattedSize.BuildGeometry(labelOrigin);
 
             guidelineSet = new GuidelineSet();
             guidelineSet.GuidelinesX.Add(geometry.Bounds.Left);
@@ -201,22 +201,22 @@ namespace LorlaTo.Views.Controls
             // Guidelines at the corners snap the cross to device pixels, so thin lines do not
             // blur.
             var guidelines = new GuidelineSet();
-            var point1 = point + new Vector(-radius, -radius);
-            var point2 = point + new Vector(radius, radius);
-            guidelines.GuidelinesX.Add(point1.X);
-            guidelines.GuidelinesY.Add(point1.Y);
-            guidelines.GuidelinesX.Add(point2.X);
-            guidelines.GuidelinesY.Add(point2.Y);
+            var lineStart = point + new Vector(-radius, -radius);
+            var lineEnd = point + new Vector(radius, radius);
+            guidelines.GuidelinesX.Add(lineStart.X);
+            guidelines.GuidelinesY.Add(lineStart.Y);
+            guidelines.GuidelinesX.Add(lineEnd.X);
+            guidelines.GuidelinesY.Add(lineEnd.Y);
 
             renderer.Context.PushGuidelineSet(guidelines);
 
-            renderer.Context.DrawLine(topPen, point1, point2);
-            renderer.Context.DrawLine(pen, point1, point2);
+            renderer.Context.DrawLine(topPen, lineStart, lineEnd);
+            renderer.Context.DrawLine(pen, lineStart, lineEnd);
 
-            point1 = point + new Vector(-radius, radius);
-            point2 = point + new Vector(radius, -radius);
-            renderer.Context.DrawLine(topPen, point1, point2);
-            renderer.Context.DrawLine(pen, point1, point2);
+            lineStart = point + new Vector(-radius, radius);
+            lineEnd = point + new Vector(radius, -radius);
+            renderer.Context.DrawLine(topPen, lineStart, lineEnd);
+            renderer.Context.DrawLine(pen, lineStart, lineEnd);
 
             renderer.Context.Pop();
         }
@@ -229,26 +229,26 @@ namespace LorlaTo.Views.Controls
         {
             var guidelines = new GuidelineSet();
             var pathFigure = new PathFigure();
-            Point point1 = point + new Vector(0, -radius);
-            guidelines.GuidelinesX.Add(point1.X);
-            guidelines.GuidelinesY.Add(point1.Y);
-            pathFigure.StartPoint = point1;
-            Point point2 = point + new Vector(radius, 0);
-            guidelines.GuidelinesX.Add(point2.X);
-            guidelines.GuidelinesY.Add(point2.Y);
-            var segment = new LineSegment(point2, true);
+            Point top = point + new Vector(0, -radius);
+            guidelines.GuidelinesX.Add(top.X);
+            guidelines.GuidelinesY.Add(top.Y);
+            pathFigure.StartPoint = top;
+            Point corner = point + new Vector(radius, 0);
+            guidelines.GuidelinesX.Add(corner.X);
+            guidelines.GuidelinesY.Add(corner.Y);
+            var segment = new LineSegment(corner, true);
             pathFigure.Segments.Add(segment);
-            point2 = point + new Vector(0, radius);
-            guidelines.GuidelinesX.Add(point2.X);
-            guidelines.GuidelinesY.Add(point2.Y);
-            segment = new LineSegment(point2, true);
+            corner = point + new Vector(0, radius);
+            guidelines.GuidelinesX.Add(corner.X);
+            guidelines.GuidelinesY.Add(corner.Y);
+            segment = new LineSegment(corner, true);
             pathFigure.Segments.Add(segment);
-            point2 = point + new Vector(-radius, 0);
-            guidelines.GuidelinesX.Add(point2.X);
-            guidelines.GuidelinesY.Add(point2.Y);
-            segment = new LineSegment(point2, true);
+            corner = point + new Vector(-radius, 0);
+            guidelines.GuidelinesX.Add(corner.X);
+            guidelines.GuidelinesY.Add(corner.Y);
+            segment = new LineSegment(corner, true);
             pathFigure.Segments.Add(segment);
-            segment = new LineSegment(point1, true);
+            segment = new LineSegment(top, true);
             pathFigure.Segments.Add(segment);
             var pathGeometry = new PathGeometry();
             pathGeometry.Figures.Add(pathFigure);
