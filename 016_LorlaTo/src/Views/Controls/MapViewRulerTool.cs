@@ -446,9 +446,9 @@ namespace LorlaTo.Views.Controls
             {
                 // Length is divided by Scale and rounded to one decimal, e.g. 123 units at Scale
                 // 10 shows 12.3; if Scale is 0 the division gives infinity.
-                var value = Math.Round(m_RulerElement.Length / m_Scale, 1);
-                var text = value.ToString();
-                ShapeRenderer.DrawBoxSize(renderer, navigator, begin, end, text, brushBackground, 1);
+                var length = Math.Round(m_RulerElement.Length / m_Scale, 1);
+                var sizeText = length.ToString();
+                ShapeRenderer.DrawBoxSize(renderer, navigator, begin, end, sizeText, brushBackground, 1);
             }
         }
 
