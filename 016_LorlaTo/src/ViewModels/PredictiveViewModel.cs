@@ -631,12 +631,12 @@ public class PredictiveViewModel : MainPageViewModel
             {
                 if (!waitResult.IsOperationCancelled)
                 {
-                    var (projectViewModel, wallMaterialInfoSkipped2, flag, array) = (ValueTuple<ProjectViewModel, Version, bool, byte[]>)waitResult.Result;
+                    var (projectViewModel, wallMaterialInfoSkipped2, needsUpdateWallMaterial, wallMaterialJSON) = (ValueTuple<ProjectViewModel, Version, bool, byte[]>)waitResult.Result;
                     model = projectViewModel;
                     wallMaterialInfoSkipped = wallMaterialInfoSkipped2;
-                    if (flag)
+                    if (needsUpdateWallMaterial)
                     {
-                        UpdatedWallMaterials(model, array, ref wallMaterialInfoSkipped);
+                        UpdatedWallMaterials(model, wallMaterialJSON, ref wallMaterialInfoSkipped);
                     }
                     bool isOpenWarningAddingBand = false;
                     // A missing or unparsable flag gives true, and otherwise the stored value is
