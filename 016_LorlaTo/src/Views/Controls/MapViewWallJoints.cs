@@ -156,8 +156,8 @@ namespace LorlaTo.Views.Controls
         // The joint is removed from the list before its members are copied, so the merged members
         // live in exactly one dictionary.
         this.m_WallJoints.Remove(valueJoints2);
-        foreach (global::System.Collections.Generic.KeyValuePair<MapViewWallElement, JointType> keyValuePair in valueJoints2)
-          valueJoints1.Add(keyValuePair.Key, keyValuePair.Value);
+        foreach (global::System.Collections.Generic.KeyValuePair<MapViewWallElement, JointType> joint in valueJoints2)
+          valueJoints1.Add(joint.Key, joint.Value);
       }
     }
     /// <summary>
@@ -192,22 +192,22 @@ namespace LorlaTo.Views.Controls
             default:
               continue;
           }
-          foreach (global::System.Collections.Generic.KeyValuePair<MapViewWallElement, JointType> keyValuePair in wallJoints)
+          foreach (global::System.Collections.Generic.KeyValuePair<MapViewWallElement, JointType> joint in wallJoints)
           {
             // Flips Start to End and End to Start. Any other value maps to None, which never
             // matches a stored joint.
-            JointType jointType = keyValuePair.Value == JointType.Start ? JointType.End : (keyValuePair.Value == JointType.End ? JointType.Start : JointType.None);
+            JointType jointType = joint.Value == JointType.Start ? JointType.End : (joint.Value == JointType.End ? JointType.Start : JointType.None);
             global::System.Collections.Generic.Dictionary<MapViewWallElement, JointType> joints;
-            if (this.TryGetValueJoints(keyValuePair.Key, jointType, out joints))
+            if (this.TryGetValueJoints(joint.Key, jointType, out joints))
             {
-              foreach (global::System.Collections.Generic.KeyValuePair<MapViewWallElement, JointType> keyValuePair2 in joints)
+              foreach (global::System.Collections.Generic.KeyValuePair<MapViewWallElement, JointType> oppositeJoint in joints)
               {
-                if (!tupleList.Contains((keyValuePair2.Key, keyValuePair2.Value)))
-                  tupleList.Add((keyValuePair2.Key, keyValuePair2.Value));
+                if (!tupleList.Contains((oppositeJoint.Key, oppositeJoint.Value)))
+                  tupleList.Add((oppositeJoint.Key, oppositeJoint.Value));
               }
             }
-            else if (!tupleList.Contains((keyValuePair.Key, jointType)))
-              tupleList.Add((keyValuePair.Key, jointType));
+            else if (!tupleList.Contains((joint.Key, jointType)))
+              tupleList.Add((joint.Key, jointType));
           }
         }
       }
@@ -229,10 +229,10 @@ namespace LorlaTo.Views.Controls
             default:
               continue;
           }
-          foreach (global::System.Collections.Generic.KeyValuePair<MapViewWallElement, JointType> keyValuePair in wallJoints)
+          foreach (global::System.Collections.Generic.KeyValuePair<MapViewWallElement, JointType> joint in wallJoints)
           {
-            if (!tupleList.Contains((keyValuePair.Key, keyValuePair.Value)))
-              tupleList.Add((keyValuePair.Key, keyValuePair.Value));
+            if (!tupleList.Contains((joint.Key, joint.Value)))
+              tupleList.Add((joint.Key, joint.Value));
           }
         }
       }
@@ -377,19 +377,19 @@ namespace LorlaTo.Views.Controls
       // If the end type is None, the point defaults to (0,0). In practice this is not reached,
       // because no joint is stored under None.
       global::System.Windows.Point point = jointType == JointType.Start ? wall.StartPoint : (jointType == JointType.End ? wall.EndPoint : new global::System.Windows.Point());
-      foreach (global::System.Collections.Generic.KeyValuePair<MapViewWallElement, JointType> keyValuePair in wallJoints)
+      foreach (global::System.Collections.Generic.KeyValuePair<MapViewWallElement, JointType> joint in wallJoints)
       {
-        if (!selectedWalls.Contains((MapViewElement) keyValuePair.Key) && (object) keyValuePair.Key != (object) wall)
+        if (!selectedWalls.Contains((MapViewElement) joint.Key) && (object) joint.Key != (object) wall)
         {
-          switch (keyValuePair.Value)
+          switch (joint.Value)
           {
             case JointType.Start:
-              keyValuePair.Key.StartPoint = point;
-              keyValuePair.Key.UpdatedCheckBend();
+              joint.Key.StartPoint = point;
+              joint.Key.UpdatedCheckBend();
               break;
             case JointType.End:
-              keyValuePair.Key.EndPoint = point;
-              keyValuePair.Key.UpdatedCheckBend();
+              joint.Key.EndPoint = point;
+              joint.Key.UpdatedCheckBend();
               break;
           }
         }
