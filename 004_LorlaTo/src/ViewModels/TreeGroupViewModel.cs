@@ -303,10 +303,10 @@ namespace LorlaTo.ViewModels {
 		/// <returns></returns>
 		public int Compare(object origin, object target) {
 			int result;
-			TreeLeafViewModel item = origin as TreeLeafViewModel;
-			if (item != null) {
-				TreeLeafViewModel item2 = target as TreeLeafViewModel;
-				if (item2 != null) {
+			TreeLeafViewModel originLeaf = origin as TreeLeafViewModel;
+			if (originLeaf != null) {
+				TreeLeafViewModel targetLeaf = target as TreeLeafViewModel;
+				if (targetLeaf != null) {
 					int cmp;
 					switch (m_SortingRule.Sort) {
 					// An unknown sort type compares as equal, which leaves the order to the SSID
@@ -316,47 +316,47 @@ namespace LorlaTo.ViewModels {
 						break;
 					}
 					case AccessPointSortingType.Bssid: {
-						cmp = StringComparer.CurrentCulture.Compare((string)item.Prototype.Bssid, (string)item2.Prototype.Bssid);
+						cmp = StringComparer.CurrentCulture.Compare((string)originLeaf.Prototype.Bssid, (string)targetLeaf.Prototype.Bssid);
 						break;
 					}
 					case AccessPointSortingType.VendorName: {
-						cmp = StringComparer.CurrentCulture.Compare(item.Prototype.Bssid.VendorName, item2.Prototype.Bssid.VendorName);
+						cmp = StringComparer.CurrentCulture.Compare(originLeaf.Prototype.Bssid.VendorName, targetLeaf.Prototype.Bssid.VendorName);
 						break;
 					}
 					case AccessPointSortingType.ChannelNumber: {
-						cmp = item.Prototype.Channel.CompareTo(item2.Prototype.Channel);
+						cmp = originLeaf.Prototype.Channel.CompareTo(targetLeaf.Prototype.Channel);
 						break;
 					}
 					case AccessPointSortingType.ChannelWidth: {
-						cmp = item.Prototype.Channel.Width.CompareTo(item2.Prototype.Channel.Width);
+						cmp = originLeaf.Prototype.Channel.Width.CompareTo(targetLeaf.Prototype.Channel.Width);
 						break;
 					}
 					case AccessPointSortingType.ChannelBand: {
-						cmp = item.Prototype.Channel.Band.CompareTo(item2.Prototype.Channel.Band);
+						cmp = originLeaf.Prototype.Channel.Band.CompareTo(targetLeaf.Prototype.Channel.Band);
 						break;
 					}
 					case AccessPointSortingType.ChannelStandard: {
-						cmp = item.Prototype.PhyTypes.CompareTo(item2.Prototype.PhyTypes);
+						cmp = originLeaf.Prototype.PhyTypes.CompareTo(targetLeaf.Prototype.PhyTypes);
 						break;
 					}
 					case AccessPointSortingType.ChannelSecurity: {
-						cmp = item.Prototype.SecurityTypes.CompareTo(item2.Prototype.SecurityTypes);
+						cmp = originLeaf.Prototype.SecurityTypes.CompareTo(targetLeaf.Prototype.SecurityTypes);
 						break;
 					}
 					case AccessPointSortingType.SignalLevelMaximum: {
-						cmp = item.Prototype.MaxValues[AccessPointParameterType.SignalLevel].CompareTo(item2.Prototype.MaxValues[AccessPointParameterType.SignalLevel]);
+						cmp = originLeaf.Prototype.MaxValues[AccessPointParameterType.SignalLevel].CompareTo(targetLeaf.Prototype.MaxValues[AccessPointParameterType.SignalLevel]);
 						break;
 					}
 					case AccessPointSortingType.SignalToNoiseRatioMaximum: {
-						cmp = item.Prototype.MaxValues[AccessPointParameterType.SignalToNoiseRatio].CompareTo(item2.Prototype.MaxValues[AccessPointParameterType.SignalToNoiseRatio]);
+						cmp = originLeaf.Prototype.MaxValues[AccessPointParameterType.SignalToNoiseRatio].CompareTo(targetLeaf.Prototype.MaxValues[AccessPointParameterType.SignalToNoiseRatio]);
 						break;
 					}
 					case AccessPointSortingType.SignalToInterferenceAndNoiseRatioMaximum: {
-						cmp = item.Prototype.MaxValues[AccessPointParameterType.SignalToInterferenceAndNoiseRatio].CompareTo(item2.Prototype.MaxValues[AccessPointParameterType.SignalToInterferenceAndNoiseRatio]);
+						cmp = originLeaf.Prototype.MaxValues[AccessPointParameterType.SignalToInterferenceAndNoiseRatio].CompareTo(targetLeaf.Prototype.MaxValues[AccessPointParameterType.SignalToInterferenceAndNoiseRatio]);
 						break;
 					}
 					case AccessPointSortingType.Time: {
-						cmp = item.Prototype.Time.CompareTo(item2.Prototype.Time);
+						cmp = originLeaf.Prototype.Time.CompareTo(targetLeaf.Prototype.Time);
 						break;
 					}
 					}
@@ -365,9 +365,9 @@ namespace LorlaTo.ViewModels {
 					// between refreshes. The direction is applied after the tie-breaks, so
 					// descending also reverses them.
 					if (result == 0) {
-						result = StringComparer.CurrentCulture.Compare(item.Prototype.Ssid, item2.Prototype.Ssid);
+						result = StringComparer.CurrentCulture.Compare(originLeaf.Prototype.Ssid, targetLeaf.Prototype.Ssid);
 						if (result == 0) {
-							result = StringComparer.CurrentCulture.Compare((string)item.Prototype.Bssid, (string)item2.Prototype.Bssid);
+							result = StringComparer.CurrentCulture.Compare((string)originLeaf.Prototype.Bssid, (string)targetLeaf.Prototype.Bssid);
 						}
 					}
 					result = ((m_SortingRule.Direction == SortingDirectionType.Descending) ? -result : result);
