@@ -418,9 +418,9 @@ namespace LorlaTo.Views.Controls
 		{
 			// Centres are only computed for bent walls; a default point stands in for straight
 			// ones and is ignored by the checks above.
-			var r1 = bend == 0 ? new Point() : GetCenterPointWallBend(@begin, end, bend, c11, c12);
-			var r2 = wall.Bend == 0 ? new Point() : GetCenterPointWallBend(wall.StartPoint, wall.EndPoint, wall.Bend, wall.StartCorner1, wall.StartCorner2);
-			return IsIntersectWalls(c11, c12, c13, c14, bend, r1, wall.StartCorner1, wall.StartCorner2, wall.EndCorner1, wall.EndCorner2, wall.Bend, r2);
+			var center1 = bend == 0 ? new Point() : GetCenterPointWallBend(@begin, end, bend, c11, c12);
+			var center2 = wall.Bend == 0 ? new Point() : GetCenterPointWallBend(wall.StartPoint, wall.EndPoint, wall.Bend, wall.StartCorner1, wall.StartCorner2);
+			return IsIntersectWalls(c11, c12, c13, c14, bend, center1, wall.StartCorner1, wall.StartCorner2, wall.EndCorner1, wall.EndCorner2, wall.Bend, center2);
 		}
 
 		/// <summary>
