@@ -51,7 +51,7 @@ namespace LorlaTo.ViewModels
 			double segmentsTotalLength = 0;
 
 			square = (float)(zone.Width * zone.Height);
-			double segmentsTotalLength1 = 0;
+			double maxBentWallSize = 0;
 			// The starting step makes the zone hold about DEFAULT_BLOCKS_COUNT square blocks.
 			// Example: a 30 x 50 zone has an area of 1500, and sqrt(1500 / 15000) ≈ 0.32.
 			result = (float)Math.Round(Math.Sqrt(square / DEFAULT_BLOCKS_COUNT), 2);
@@ -80,9 +80,9 @@ namespace LorlaTo.ViewModels
 					? wall.Width * (wall.End - wall.Begin).Length
 					: 0;
 
-				if (segmentsLength > segmentsTotalLength1)
+				if (segmentsLength > maxBentWallSize)
 				{
-					segmentsTotalLength1 = segmentsLength;
+					maxBentWallSize = segmentsLength;
 				}
 			}
 
@@ -108,9 +108,9 @@ namespace LorlaTo.ViewModels
 			// MAX_BLOCKS_FOR_BENT_WALL steps of twice the step. Example: a value of 12 with a step
 			// of 0.01 gives 600 steps, so the step becomes 12 / 600 = 0.02. This can enlarge the
 			// step after the block-count limit was applied, but it is never made smaller.
-			if (segmentsTotalLength1 / (result * 2) > MAX_BLOCKS_FOR_BENT_WALL)
+			if (maxBentWallSize / (result * 2) > MAX_BLOCKS_FOR_BENT_WALL)
 			{
-				result = (float)segmentsTotalLength1 / (MAX_BLOCKS_FOR_BENT_WALL * 2);
+				result = (float)maxBentWallSize / (MAX_BLOCKS_FOR_BENT_WALL * 2);
 			}
 
 			// coef is about 4% of the grid's blocks per side, taken from maxValue before the
