@@ -1,5 +1,5 @@
 using system = System;
-using BaseColor = ITextSharp.text.BaseColor;
+using BaseColor = iTextSharp.text.BaseColor;
 
 namespace LorlaTo.Core.Data.Reports
 {

@@ -3,8 +3,8 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 
-using ITextSharp.text;
-using ITextSharp.text.pdf;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
 
 namespace LorlaTo.Core.Data.Reports {
 

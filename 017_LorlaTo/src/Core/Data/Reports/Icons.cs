@@ -1,7 +1,7 @@
 using System.IO;
 using System.Reflection;
 
-using ITextSharp.text;
+using iTextSharp.text;
 
 namespace LorlaTo.Core.Data.Reports {
 

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 using BaseFramework.Core.Exceptions;
 
-using ITextSharp.text;
-using ITextSharp.text.pdf;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
 
 namespace LorlaTo.Core.Data.Reports {
 

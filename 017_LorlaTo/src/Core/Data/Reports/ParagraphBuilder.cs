@@ -1,6 +1,6 @@
 using BaseFramework.Core.Exceptions;
 
-using ITextSharp.text;
+using iTextSharp.text;
 
 namespace LorlaTo.Core.Data.Reports {
 

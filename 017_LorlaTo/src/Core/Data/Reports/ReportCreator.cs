@@ -1,6 +1,6 @@
 using BaseFramework.Core.Exceptions;
-using ITextSharp.text;
-using ITextSharp.text.pdf;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
 using LorlaTo.Core.CalculationEngine.AccessPoints;
 using LorlaTo.Resources.Strings;
 using System;
@@ -10,7 +10,7 @@ using System.Threading;
 using static System.Convert;
 using static LorlaTo.Core.Data.Reports.ParagraphBuilder;
 using static LorlaTo.Core.Data.Reports.TableBuilder;
-using Image = ITextSharp.text.Image;
+using Image = iTextSharp.text.Image;
 
 namespace LorlaTo.Core.Data.Reports
 {
@@ -69,7 +69,7 @@ namespace LorlaTo.Core.Data.Reports
                     writerToc.Close();
                     var resultToc = outputStreamToc.ToArray();
 
-                    ITextSharp.text.pdf.PdfReader readerToc = new ITextSharp.text.pdf.PdfReader(resultToc);
+                    iTextSharp.text.pdf.PdfReader readerToc = new iTextSharp.text.pdf.PdfReader(resultToc);
                     pages = readerToc.NumberOfPages;
                     readerToc.Close();
                 }
@@ -206,7 +206,7 @@ namespace LorlaTo.Core.Data.Reports
                 var result = outputStream.ToArray();
                 if (options.IsTocPageIncluded)
                 {
-                    var readerOperation = new ITextSharp.text.pdf.PdfReader(result);
+                    var readerOperation = new iTextSharp.text.pdf.PdfReader(result);
                     var readerBasic = readerOperation.NumberOfPages;
                     // The table of contents is written last but has to appear near the front, so
                     // the pages are reordered here. With N total pages and P contents pages, a
@@ -983,7 +983,7 @@ namespace LorlaTo.Core.Data.Reports
                 byte[] imageBytes = mapRenderOperation?.InvokeOperation<byte[]>();
                 // A map that has no render operation, or whose result is null, falls back to the
                 // transparent icon, so the page layout still holds together.
-                Image mapImage = imageBytes != null ? ITextSharp.text.Image.GetInstance(imageBytes) : Icons.TransparentIcon;
+                Image mapImage = imageBytes != null ? iTextSharp.text.Image.GetInstance(imageBytes) : Icons.TransparentIcon;
                 // The map is scaled so its longer side becomes 478 points, which enlarges small
                 // images as well. For example, a 956 by 478 image gives a divider of 2 and a size
                 // of 478 by 239.
@@ -996,7 +996,7 @@ namespace LorlaTo.Core.Data.Reports
                 paragraph.Alignment = Element.ALIGN_CENTER;
                 var cell4 = new PdfPCell(); cell4.AddElement(paragraph); cell4.Border = 0; cell4.Padding = 0f; cell4.PaddingBottom = 8f; table1.AddCell(cell4);
 
-                Image legendImage = heatmap.MapLegend != null ? ITextSharp.text.Image.GetInstance(heatmap.MapLegend) : Icons.TransparentIcon;
+                Image legendImage = heatmap.MapLegend != null ? iTextSharp.text.Image.GetInstance(heatmap.MapLegend) : Icons.TransparentIcon;
                 // Unlike the map, the legend is only ever shrunk to fit 478 points. It is never
                 // enlarged.
                 legendImage.ScaleToFit(478f, 478f);

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using ITextSharp.text;
-using ITextSharp.text.pdf;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
 using BaseFramework.Core.Exceptions;
 using LorlaTo.Resources.Strings;
 
