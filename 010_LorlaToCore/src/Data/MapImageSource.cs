@@ -47,9 +47,9 @@ namespace LorlaTo.Core.Data
             if (extension == null)
                 throw new ParameterException(nameof(extension), extension);
 
-            var array = new byte[bytes.Length];
-            bytes.CopyTo(array, 0);
-            m_Bytes = array;
+            var copy = new byte[bytes.Length];
+            bytes.CopyTo(copy, 0);
+            m_Bytes = copy;
             m_Extension = extension;
         }
 
@@ -58,9 +58,9 @@ namespace LorlaTo.Core.Data
             if (image == null)
                 throw new ParameterException(nameof(image), image);
 
-            byte[] array = ImageManagement.GetImageBytes(image, ImageManagement.ImageFormat.Png, debug);
+            byte[] pngBytes = ImageManagement.GetImageBytes(image, ImageManagement.ImageFormat.Png, debug);
             // The extension includes the leading dot.
-            return new MapImageSource(array, ".png");
+            return new MapImageSource(pngBytes, ".png");
         }
     }
 }
