@@ -440,28 +440,28 @@ namespace LorlaTo.Core.Heatmaps
 
         private static bool HasWrongDirectionIsoline(IList<Isoline> isolines)
         {
-            var flag = false;
+            var hasWrongDirection = false;
 
             for (int i = 0; i < isolines.Count; i++)
             {
                 if (isolines[i].IsClockwiseDirected == false)
                 {
-                    flag = true;
+                    hasWrongDirection = true;
 
                     for (int j = 0; j < isolines.Count; j++)
                     {
                         if (j != i && isolines[j].IsClockwiseDirected == true && isolines[j].Contains(isolines[i]) == true)
                         {
-                            flag = false;
+                            hasWrongDirection = false;
                             break;
                         }
                     }
                 }
 
-                if (flag == true) break;
+                if (hasWrongDirection == true) break;
             }
 
-            return flag;
+            return hasWrongDirection;
         }
 
         private static IEnumerable<Isoline> CloseIsolines(IList<Isoline> list, IList<Point> envelopes)
@@ -583,17 +583,17 @@ namespace LorlaTo.Core.Heatmaps
                 // so inner loops are always handled before the ones around them.
                 for (int i = 0; i < list.Count; i++)
                 {
-                    var flag = true;
+                    var isInnermost = true;
                     for (int j = 0; j < list.Count; j++)
                     {
                         if (i != j && list[i].Contains(list[j]) == true)
                         {
-                            flag = false;
+                            isInnermost = false;
                             break;
                         }
                     }
 
-                    if (flag == false) continue;
+                    if (isInnermost == false) continue;
 
                     var isoline = list[i];
                     list.RemoveAt(i);
