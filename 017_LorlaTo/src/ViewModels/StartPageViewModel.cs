@@ -771,7 +771,7 @@ namespace LorlaTo.ViewModels
 
             if (strings != null && strings.Length > 0)
             {
-                var flag = false;
+                var anyAdded = false;
                 foreach (var filepath in strings)
                 {
                     // Missing files are skipped, and so are paths already listed. This covers a
@@ -824,10 +824,10 @@ namespace LorlaTo.ViewModels
                         m_ProjectNameScope.Set(card, card.Name);
                         var element = new ExplorerElementViewModel(this, false, card, false, m_ProjectNameScope);
                         m_ExplorerElements.Add(element);
-                        flag = true;
+                        anyAdded = true;
                     }
                 }
-                if (flag)
+                if (anyAdded)
                 {
                     m_ExplorerElements.Refresh();
                 }
