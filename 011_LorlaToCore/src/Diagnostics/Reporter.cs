@@ -116,7 +116,7 @@ namespace LorlaTo.Core.Diagnostics
                 { "email", report.UserEmail }
             };
 
-            var array = new List<string>(simple.Count);
+            var fields = new List<string>(simple.Count);
             foreach (var pair in simple)
             {
                 // Null sections are skipped so the server can tell a missing section from an empty
@@ -140,10 +140,10 @@ namespace LorlaTo.Core.Diagnostics
 
                 // Keys are sent without escaping, so they must stay URL-safe literals.
                 string item = pair.Key + "=" + escaped;
-                array.Add(item);
+                fields.Add(item);
             }
 
-            return string.Join("&", array);
+            return string.Join("&", fields);
         }
 
         /// <summary> Returns the <see cref="System.String"/> that represents this instance. </summary>
