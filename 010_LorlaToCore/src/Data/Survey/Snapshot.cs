@@ -727,16 +727,16 @@ namespace LorlaTo.Core.Data.Survey
                 ReportProgress(progress, 35.0);
                 token.ThrowIfCancellationRequested();
 
-                var list = new List<Mac>(m_AccessPointDescriptions.Count);
+                var bssids = new List<Mac>(m_AccessPointDescriptions.Count);
                 foreach (var item in m_AccessPointDescriptions.Values)
                 {
-                    list.Add(item.Bssid);
+                    bssids.Add(item.Bssid);
                 }
 
                 // The radius in map units is the data point radius multiplied by the map scale.
                 // For example, a radius of 2 at a scale of 10 gives 20.
                 IsCalculable = HeatmapEngine.TryRecalculate(
-                    new ReadOnlyCollection<Mac>(list),
+                    new ReadOnlyCollection<Mac>(bssids),
                     Weights,
                     Parent.DataPointRadius * Parent.MapScale,
                     out m_RectangularSurface
@@ -1093,13 +1093,13 @@ namespace LorlaTo.Core.Data.Survey
 
         private static ReadOnlyDictionary<Point, WgPack> CreateWeightDescriptionsFor(IEnumerable<DataPoint> points, IReadOnlyCollection<AccessPointDescription> descriptions, CancellationToken token, IProgress<Double> progress = null, Double progressBegin = 0.0, Double progressEnd = 0.0)
         {
-            var list = descriptions as IReadOnlyList<AccessPointDescription> ?? descriptions.ToList();
-            var descriptionCount = list.Count;
+            var descriptionList = descriptions as IReadOnlyList<AccessPointDescription> ?? descriptions.ToList();
+            var descriptionCount = descriptionList.Count;
             var bssids = new Mac[descriptionCount];
             var bssidIndex = new Dictionary<Mac, Int32>(descriptionCount);
             for (var i = 0; i < descriptionCount; i++)
             {
-                bssids[i] = list[i].Bssid;
+                bssids[i] = descriptionList[i].Bssid;
                 bssidIndex[bssids[i]] = i;
             }
 
