@@ -126,7 +126,7 @@ namespace LorlaTo.Core.Diagnostics
                                {"email", report.UserEmail}
                            };
 
-            var list = new List<string>(data.Count);
+            var fields = new List<string>(data.Count);
 
             foreach (var pair in data)
             {
@@ -154,11 +154,11 @@ namespace LorlaTo.Core.Diagnostics
                     // Keys are written unescaped; they are fixed literals above, so this is fine
                     // only while they stay free of reserved characters.
                     var encodedPair = pair.Key + "=" + encoded;
-                    list.Add(encodedPair);
+                    fields.Add(encodedPair);
                 }
             }
             // With every field null the body is an empty string, and Post still sends it.
-            return string.Join("&", list);
+            return string.Join("&", fields);
         }
 
         /// <summary>
