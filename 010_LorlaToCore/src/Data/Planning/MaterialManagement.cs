@@ -123,13 +123,13 @@ namespace LorlaTo.Core.Data.Planning
 		{
 			Material m = null;
 
-			foreach (var tmp in m_Materials)
+			foreach (var material in m_Materials)
 			{
 				// HasFlag matches any entry whose Type has all of the requested flags, and the
 				// first match in list order wins. Returns null when none matches.
-				if (tmp.Type.HasFlag(type) && Math.Round(tmp.Absorption, 2) == Math.Round(absorption, 2) && Math.Round(tmp.Reflection, 2) == Math.Round(reflection, 2))
+				if (material.Type.HasFlag(type) && Math.Round(material.Absorption, 2) == Math.Round(absorption, 2) && Math.Round(material.Reflection, 2) == Math.Round(reflection, 2))
 				{
-					m = tmp;
+					m = material;
 					break;
 				}
 			}
