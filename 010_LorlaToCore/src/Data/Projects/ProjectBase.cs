@@ -531,10 +531,9 @@ namespace LorlaTo.Core.Data.Projects
         #region Helpers
         private string GetDebuggerDisplay()
         {
-            string str = DebuggerDisplayHelper.GetDebugName(this)
+            return DebuggerDisplayHelper.GetDebugName(this)
                 .AndNamed("Name", Name)
                 .And(string.Format("has {0} zone(s)", m_Zones.Count));
-            return str;
         }
         private void Buildings_Changed(object sender, NotifyingCollectionChangedEventArgs<int, Building> args)
         {

@@ -52,9 +52,8 @@ namespace LorlaTo.Core.Data.Projects
         #region Helpers
         private string GetDebuggerDisplay()
         {
-            string str = DebuggerDisplayHelper.GetDebugName(this)
+            return DebuggerDisplayHelper.GetDebugName(this)
                 .AndNamed("ErrorType", m_ErrorType);
-            return str;
         }
         #endregion
 
