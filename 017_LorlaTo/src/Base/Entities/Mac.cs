@@ -259,7 +259,7 @@ namespace LorlaTo.Base.Entities
             // Checked at the first MoveNext, since the method is an iterator and runs lazily.
             if (count < 0 || MaxCount < count)
                 throw new ParameterException("count", count);
-            const int ssk = 256;
+            const int radix = 256;
             
             // Each yielded item is a copy of this struct, so reusing one variable for every step
             // does not change items already returned.
@@ -267,12 +267,12 @@ namespace LorlaTo.Base.Entities
             
             for (long c = 0; c < count; c++)
             {
-                result.m_B0 = (byte)((c / ssk / ssk / ssk / ssk / ssk) % ssk);
-                result.m_B1 = (byte)((c / ssk / ssk / ssk / ssk) % ssk);
-                result.m_B2 = (byte)((c / ssk / ssk / ssk) % ssk);
-                result.m_B3 = (byte)((c / ssk / ssk) % ssk);
-                result.m_B4 = (byte)((c / ssk) % ssk);
-                result.m_B5 = (byte)(c % ssk);
+                result.m_B0 = (byte)((c / radix / radix / radix / radix / radix) % radix);
+                result.m_B1 = (byte)((c / radix / radix / radix / radix) % radix);
+                result.m_B2 = (byte)((c / radix / radix / radix) % radix);
+                result.m_B3 = (byte)((c / radix / radix) % radix);
+                result.m_B4 = (byte)((c / radix) % radix);
+                result.m_B5 = (byte)(c % radix);
 
                 yield return result;
                 
