@@ -154,12 +154,12 @@ namespace LorlaTo.Core.Installation
         // Each slot counts how many times one required child appeared, in the order of the switch
         // cases below. The package is accepted only when every count is exactly 1.
         var parsed = new Int32[8];
-        var pn = default(String);
-        var chn = default(UInt32);
-        var minVer = default(Version);
-        var trVer = default(Version);
-        var trUri = default(Uri);
-        var clUri = default(Uri);
+        var product = default(String);
+        var channel = default(UInt32);
+        var minVersion = default(Version);
+        var targetVersion = default(Version);
+        var targetUri = default(Uri);
+        var changeLogUri = default(Uri);
         var hashCode = default(String);
         var setupParams = default(String);
 
@@ -176,27 +176,27 @@ namespace LorlaTo.Core.Installation
             switch (child.Name)
             {
               case PRODUCT_NAME:
-                pn = child.InnerText;
+                product = child.InnerText;
                 parsed[0]++;
                 break;
               case CHANNEL:
-                chn = UInt32.Parse(child.InnerText);
+                channel = UInt32.Parse(child.InnerText);
                 parsed[1]++;
                 break;
               case MIN_VERSION:
-                minVer = Version.Parse(child.InnerText);
+                minVersion = Version.Parse(child.InnerText);
                 parsed[2]++;
                 break;
               case TARGET_VERSION:
-                trVer = Version.Parse(child.InnerText);
+                targetVersion = Version.Parse(child.InnerText);
                 parsed[3]++;
                 break;
               case TARGET_URI:
-                trUri = new Uri(child.InnerText);
+                targetUri = new Uri(child.InnerText);
                 parsed[4]++;
                 break;
               case CHANGE_LOG_URI:
-                clUri = new Uri(child.InnerText);
+                changeLogUri = new Uri(child.InnerText);
                 parsed[5]++;
                 break;
               case HASHCODE:
@@ -226,7 +226,7 @@ namespace LorlaTo.Core.Installation
 
         if (isValidXml)
         {
-          package = new Package(pn, chn, minVer, trVer, trUri, clUri, hashCode, setupParams);
+          package = new Package(product, channel, minVersion, targetVersion, targetUri, changeLogUri, hashCode, setupParams);
           retval = true;
         }
       }
