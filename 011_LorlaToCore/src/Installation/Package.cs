@@ -279,13 +279,13 @@ namespace LorlaTo.Core.Installation
     {
       // Only the identifying fields appear in the debug text; addresses, the checksum and the
       // installation parameters are left out.
-      var dd = DebuggerDisplayHelper.GetDebugName(this);
-      dd = dd.AndNamed(PRODUCT_NAME, m_ProductName, false, true);
-      dd = dd.AndNamed(CHANNEL, m_Channel, false, true);
-      dd = dd.AndNamed(MIN_VERSION, m_MinVersion, false, true);
-      dd = dd.AndNamed(TARGET_VERSION, m_TargetVersion, false, true);
+      var display = DebuggerDisplayHelper.GetDebugName(this);
+      display = display.AndNamed(PRODUCT_NAME, m_ProductName, false, true);
+      display = display.AndNamed(CHANNEL, m_Channel, false, true);
+      display = display.AndNamed(MIN_VERSION, m_MinVersion, false, true);
+      display = display.AndNamed(TARGET_VERSION, m_TargetVersion, false, true);
 
-      return dd;
+      return display;
     }
     #endregion
   }
