@@ -103,14 +103,14 @@ namespace LorlaTo.Core.Data.Planning {
 
 		public static IUndoRedoElement ChangingRouterProperty(Snapshot snapshot, Router router, string property,
 			object value) {
-			var pu = new PropertyUndoRedoElement(router, property, value);
+			var propertyUndoRedo = new PropertyUndoRedoElement(router, property, value);
 
 			// The same postscript runs on undo and redo, after the property element in the
 			// aggregate, so the snapshot reacts to the value that was just restored.
 			var postUndoRedo = new GenericUndoRedoElement<Action<Snapshot, Router, string>>(
 				(s, r, p) => s.ChangingRouterPropertyPostscript(r, p),
 				(s, r, p) => s.ChangingRouterPropertyPostscript(r, p), snapshot, router, property);
-			return new AggregateUndoRedoElement(pu, postUndoRedo);
+			return new AggregateUndoRedoElement(propertyUndoRedo, postUndoRedo);
 		}
 
 		public static IUndoRedoElement AddingBand(Router router, RouterBand band) {
@@ -125,14 +125,14 @@ namespace LorlaTo.Core.Data.Planning {
 
 		public static IUndoRedoElement ChangingBandProperty(Snapshot snapshot, RouterBand band, string property,
 			object value) {
-			var pu = new PropertyUndoRedoElement(band, property, value);
+			var propertyUndoRedo = new PropertyUndoRedoElement(band, property, value);
 
 			// Runs after the band property is set in either direction, so the snapshot sees the
 			// restored value.
 			var postUndoRedo = new GenericUndoRedoElement<Action<Snapshot, RouterBand, string>>(
 				(s, b, p) => s.ChangingBandPropertyPostscript(b, p),
 				(s, b, p) => s.ChangingBandPropertyPostscript(b, p), snapshot, band, property);
-			return new AggregateUndoRedoElement(pu, postUndoRedo);
+			return new AggregateUndoRedoElement(propertyUndoRedo, postUndoRedo);
 		}
 
 		public static IUndoRedoElement ChangingAntennaProperty(Antenna antenna, string property, object value) {
