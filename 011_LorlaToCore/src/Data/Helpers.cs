@@ -186,10 +186,10 @@ namespace LorlaTo.Core.Data
 			do
 			{
 				i++;
-				var p = i <= 0 ? string.Empty : postfix;
-				var s = i <= 1 ? string.Empty : (useBrackets ? " (" + i + ')' : " " + i);
-				var ps = p + s;
-				candidate = original.Length + ps.Length <= max ? original + ps : original.Substring(0, max - ps.Length - 1).TrimEnd().TrimEnd('…') + "…" + ps;
+				var postfixPart = i <= 0 ? string.Empty : postfix;
+				var numberPart = i <= 1 ? string.Empty : (useBrackets ? " (" + i + ')' : " " + i);
+				var suffix = postfixPart + numberPart;
+				candidate = original.Length + suffix.Length <= max ? original + suffix : original.Substring(0, max - suffix.Length - 1).TrimEnd().TrimEnd('…') + "…" + suffix;
 			}
 			while (illegalNames.Any(o => string.Equals(o, candidate, StringComparison.CurrentCultureIgnoreCase)));
 			return candidate;

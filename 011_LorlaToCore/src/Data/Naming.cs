@@ -138,14 +138,14 @@ namespace LorlaTo.Core.Data
 			do
 			{
 				i++;
-				var p = i <= 0 ? string.Empty : postfix;
-				var s = i <= 1 ? string.Empty : (useBrackets ? " (" + i + ')' : " " + i);
-				var ps = p + s;
+				var postfixPart = i <= 0 ? string.Empty : postfix;
+				var numberPart = i <= 1 ? string.Empty : (useBrackets ? " (" + i + ')' : " " + i);
+				var suffix = postfixPart + numberPart;
 				// When the suffix does not fit, the name is cut so that the name, the ellipsis and
 				// the suffix total maxLength. For example, with maxLength 32 and " (2)", 27
 				// characters are kept, then "…", then " (2)". Trailing blanks and ellipses are
 				// trimmed so the ellipsis is never doubled.
-				candidate = name.Length + ps.Length <= maxLength ? name + ps : name.Substring(0, maxLength - ps.Length - 1).TrimEnd().TrimEnd('…') + "…" + ps;
+				candidate = name.Length + suffix.Length <= maxLength ? name + suffix : name.Substring(0, maxLength - suffix.Length - 1).TrimEnd().TrimEnd('…') + "…" + suffix;
 			}
 			while (illegalNames.Any(o => string.Equals(o, candidate, StringComparison.CurrentCultureIgnoreCase)));
 			return candidate;
