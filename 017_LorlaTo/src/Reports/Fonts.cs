@@ -107,13 +107,13 @@ namespace LorlaTo.Reports
         {
             // Resource names are the default namespace plus folder plus file name, so renaming or
             // moving a font file changes the lookup key.
-            using (var s = Assembly.GetExecutingAssembly().GetManifestResourceStream("LorlaTo.Resources.Fonts." + resource))
+            using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("LorlaTo.Resources.Fonts." + resource))
             {
-                var tmp = new byte[s.Length];
+                var bytes = new byte[stream.Length];
                 // A single Read is taken to fill the whole buffer; the length is cast to int, so
                 // resources must stay under 2 GB.
-                s.Read(tmp, 0, (int)s.Length);
-                return tmp;
+                stream.Read(bytes, 0, (int)stream.Length);
+                return bytes;
             }
         }
     }
