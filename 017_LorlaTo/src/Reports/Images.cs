@@ -96,10 +96,10 @@ namespace LorlaTo.Reports
             if (fitWidth.Point < data.Width || fitHeight.Point < data.Height)
             {
                 // Uses the tighter axis so both sides fit and the aspect ratio holds; e.g. 800x400
-                // into 400x300 gives ratios 2 and 1.33, so s = 0.5 and the result is 400x200.
-                var s = 1d / Math.Max(data.Width / fitWidth.Point, data.Height / fitHeight.Point);
-                image.Width = Unit.FromPoint(s * data.Width);
-                image.Height = Unit.FromPoint(s * data.Height);
+                // into 400x300 gives ratios 2 and 1.33, so scale = 0.5 and the result is 400x200.
+                var scale = 1d / Math.Max(data.Width / fitWidth.Point, data.Height / fitHeight.Point);
+                image.Width = Unit.FromPoint(scale * data.Width);
+                image.Height = Unit.FromPoint(scale * data.Height);
             }
 
             return image;
@@ -129,11 +129,11 @@ namespace LorlaTo.Reports
 
         private static byte[] GetEmbeddedResource(string resource)
         {
-            using (var s = Assembly.GetExecutingAssembly().GetManifestResourceStream("LorlaTo.Resources.Images." + resource))
+            using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("LorlaTo.Resources.Images." + resource))
             {
-                var tmp = new byte[s.Length];
-                s.Read(tmp, 0, (int)s.Length);
-                return tmp;
+                var bytes = new byte[stream.Length];
+                stream.Read(bytes, 0, (int)stream.Length);
+                return bytes;
             }
         }
 
