@@ -159,8 +159,6 @@ namespace LorlaTo.Base.Entities
 		/// <exception cref="ParameterException">If <paramref name="storage"/> is not initialized.</exception>
 		public void Set(AliasStorage storage)
 		{
-			const bool check = true;
-
 			if (storage == null)
 			{
 				throw new ParameterException(nameof(storage), storage);
@@ -177,7 +175,7 @@ namespace LorlaTo.Base.Entities
 				if (pair.Value != prev)
 				{
 					m_Storage[pair.Key] = pair.Value;
-					changed |= check;
+					changed = true;
 				}
 			}
 
