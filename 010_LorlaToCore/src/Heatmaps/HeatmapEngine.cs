@@ -181,12 +181,12 @@ namespace LorlaTo.Core.Heatmaps
                 target2 = triangle.Third;
             }
             bool result;
-            Vector vector1 = point - origin;
-            Vector vector2 = target2 - target1;
+            Vector originToPoint = point - origin;
+            Vector oppositeEdge = target2 - target1;
 
             // Zero when the line from origin through the point is parallel to the opposite edge;
             // no hit point exists, so no value is given.
-            double denominator = vector1 % vector2;
+            double denominator = originToPoint % oppositeEdge;
             if (denominator == 0)
             {
                 weight = null;
@@ -196,8 +196,8 @@ namespace LorlaTo.Core.Heatmaps
             {
                 // Line intersection in the 2D cross-product form, computed on the Radius vectors
                 // of the points.
-                double h = ((vector2.X * (point.Radius % origin.Radius)) - (vector1.X * (target2.Radius % target1.Radius))) / denominator;
-                double v = ((vector2.Y * (point.Radius % origin.Radius)) - (vector1.Y * (target2.Radius % target1.Radius))) / denominator;
+                double h = ((oppositeEdge.X * (point.Radius % origin.Radius)) - (originToPoint.X * (target2.Radius % target1.Radius))) / denominator;
+                double v = ((oppositeEdge.Y * (point.Radius % origin.Radius)) - (originToPoint.Y * (target2.Radius % target1.Radius))) / denominator;
                 Point extension = new Point(h, v);
 
                 WgPack extensionWeight = Approximate(bssids, weights[target1], weights[target2], GetFactor(target1, target2, extension));
@@ -378,10 +378,10 @@ namespace LorlaTo.Core.Heatmaps
         /// </summary>
         private static double GetFactor(Point origin, Point target, Point point)
         {
-            Vector vector1 = target - origin;
-            Vector vector2 = point - origin;
+            Vector segment = target - origin;
+            Vector offset = point - origin;
             // A zero-length segment divides by zero and gives NaN or infinity.
-            return vector1 * vector2 / Math.Pow(vector1.Length, 2.0d);
+            return segment * offset / Math.Pow(segment.Length, 2.0d);
         }
         /// <summary>
         /// Uses the first triangle containing the position; a position outside every triangle
