@@ -53,14 +53,14 @@ namespace LorlaTo.Core.Heatmaps
             {
                 if (m_Segments == null)
                 {
-                    HashSet<Segment> temp = new HashSet<Segment>();
+                    HashSet<Segment> edges = new HashSet<Segment>();
                     foreach (Triangle triangle in m_Triangles)
                     {
-                        temp.Add(new Segment(triangle.First, triangle.Second));
-                        temp.Add(new Segment(triangle.Second, triangle.Third));
-                        temp.Add(new Segment(triangle.Third, triangle.First));
+                        edges.Add(new Segment(triangle.First, triangle.Second));
+                        edges.Add(new Segment(triangle.Second, triangle.Third));
+                        edges.Add(new Segment(triangle.Third, triangle.First));
                     }
-                    m_Segments = new List<Segment>(temp);
+                    m_Segments = new List<Segment>(edges);
                 }
                 return m_Segments;
             }
