@@ -269,12 +269,12 @@ namespace LorlaTo.Core.Data.Projects
 
 
             m_AccessPointGroups.Changed += AccessPointGroups_Changed;
-            foreach (AccessPointGroup a in prototype.m_AccessPointGroups)
+            foreach (AccessPointGroup prototypeGroup in prototype.m_AccessPointGroups)
             {
-                AccessPointGroup a2 = new AccessPointGroup(this, a);
+                AccessPointGroup group = new AccessPointGroup(this, prototypeGroup);
                 // Each group is marked complete before it is added, so it can report later edits.
-                a2.MarkAsCompleted();
-                m_AccessPointGroups.Add(a2);
+                group.MarkAsCompleted();
+                m_AccessPointGroups.Add(group);
             }
         }
 
