@@ -598,7 +598,7 @@ namespace LorlaTo.Core.Data.Projects
         /// <param name="zoneName">Zone name.</param>
         public void TryRestoreZoneCurrentByName(string zoneName)
         {
-            ZoneBase zn = null;
+            ZoneBase matchingZone = null;
             // A null or empty name leaves the current zone unchanged, as does a name matching no
             // zone; the first case-insensitive match wins.
             if (!string.IsNullOrEmpty(zoneName))
@@ -606,12 +606,12 @@ namespace LorlaTo.Core.Data.Projects
                 foreach (ZoneBase z in m_Zones)
                     if (string.Equals(z.Name, zoneName, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        zn = z;
+                        matchingZone = z;
                         break;
                     }
             }
-            if (zn != null)
-                ZoneCurrent = zn;
+            if (matchingZone != null)
+                ZoneCurrent = matchingZone;
         }
         /// <summary>
         /// Tries to restore currently selected snapshots for all zones
@@ -624,20 +624,20 @@ namespace LorlaTo.Core.Data.Projects
             {
                 foreach (ZoneBase z in m_Zones)
                 {
-                    SnapshotBase sh = null;
+                    SnapshotBase matchingSnapshot = null;
                     // Zones with no recorded snapshot name, or whose recorded name matches none of
                     // their snapshots, keep their current snapshot.
-                    if (card.TryGetLastSnapshotName(z.Name, out string shn))
+                    if (card.TryGetLastSnapshotName(z.Name, out string snapshotName))
                     {
                         foreach (SnapshotBase s in z.Snapshots)
-                            if (string.Equals(s.Name, shn, StringComparison.InvariantCultureIgnoreCase))
+                            if (string.Equals(s.Name, snapshotName, StringComparison.InvariantCultureIgnoreCase))
                             {
-                                sh = s;
+                                matchingSnapshot = s;
                                 break;
                             }
                     }
-                    if (sh != null)
-                        z.SnapshotCurrent = sh;
+                    if (matchingSnapshot != null)
+                        z.SnapshotCurrent = matchingSnapshot;
                 }
             }
         }
