@@ -291,50 +291,50 @@ namespace LorlaTo.Core.Data.Projects
                 token.ThrowIfCancellationRequested();
                 if (elements.Any())
                 {
-                    ProjectBase b = CreateProject(new Card(m_AppearanceType), name);
+                    ProjectBase combined = CreateProject(new Card(m_AppearanceType), name);
                     // Maps each source building to its copy so that copied zones can be attached
                     // to the building in the new project rather than the source one.
-                    Dictionary<Building, Building> floorChildren = new Dictionary<Building, Building>();
+                    Dictionary<Building, Building> buildingCopies = new Dictionary<Building, Building>();
                     foreach ((ProjectBase Project, IEnumerable<string> BuldingNames, IEnumerable<string> ZoneNames) element in elements)
                     {
-                        ProjectBase a = element.Project;
+                        ProjectBase source = element.Project;
                         IEnumerable<string> buldingNames = element.BuldingNames;
                         IEnumerable<string> zoneNames = element.ZoneNames;
 
-                        foreach (var building in a.Buildings)
+                        foreach (var building in source.Buildings)
                         {
                             // Only names listed for this element are copied, and the copy is
                             // renamed when its name clashes with one already in the new project.
                             if (buldingNames.Contains(building.Name))
                             {
-                                var buildingCopy = new Building(b, building);
-                                buildingCopy.Name = Naming.Revise(buildingCopy.Name, b.BuildingNameScope.GetIllegalStrings(buildingCopy), true, null, true, Naming.Rule.Building);
+                                var buildingCopy = new Building(combined, building);
+                                buildingCopy.Name = Naming.Revise(buildingCopy.Name, combined.BuildingNameScope.GetIllegalStrings(buildingCopy), true, null, true, Naming.Rule.Building);
                                 buildingCopy.MarkAsCompleted();
-                                b.Buildings.Add(buildingCopy);
+                                combined.Buildings.Add(buildingCopy);
                                 // Add throws if the same source building is listed twice, and the
                                 // whole call then fails as RuntimeException.
-                                floorChildren.Add(building, buildingCopy);
+                                buildingCopies.Add(building, buildingCopy);
                             }
                         }
 
-                        foreach (ZoneBase z in a.Zones)
+                        foreach (ZoneBase z in source.Zones)
                         {
                             if (zoneNames.Contains(z.Name))
                             {
-                                ZoneBase t;
+                                ZoneBase zoneCopy;
                                 // When merging, a zone with the same map id and name that has no
                                 // building takes over the snapshots of the incoming zone instead
                                 // of creating a second zone.
                                 if (merging)
                                 {
-                                    ZoneBase zoneCopy = b.Zones.FirstOrDefault(o => o.MapId == z.MapId && o.Name == z.Name);
-                                    if (zoneCopy != null && zoneCopy.Building == null)
+                                    ZoneBase existingZone = combined.Zones.FirstOrDefault(o => o.MapId == z.MapId && o.Name == z.Name);
+                                    if (existingZone != null && existingZone.Building == null)
                                     {
-                                        foreach (SnapshotBase e in z.Snapshots)
+                                        foreach (SnapshotBase snapshot in z.Snapshots)
                                         {
-                                            SnapshotBase s = zoneCopy.CreateSnapshot(e);
-                                            s.MarkAsCompleted();
-                                            zoneCopy.Snapshots.Add(s);
+                                            SnapshotBase snapshotCopy = existingZone.CreateSnapshot(snapshot);
+                                            snapshotCopy.MarkAsCompleted();
+                                            existingZone.Snapshots.Add(snapshotCopy);
                                         }
 
                                         // The zone already exists in the new project, so nothing
@@ -343,31 +343,31 @@ namespace LorlaTo.Core.Data.Projects
                                     }
                                     else
                                     {
-                                        t = b.CreateZone(z);
+                                        zoneCopy = combined.CreateZone(z);
                                         // A zone whose building was not copied keeps its reference
                                         // to the source building.
-                                        if (t.Building != null && floorChildren.TryGetValue(t.Building, out Building bInner))
+                                        if (zoneCopy.Building != null && buildingCopies.TryGetValue(zoneCopy.Building, out Building buildingCopy))
                                         {
-                                            t.Building = bInner;
+                                            zoneCopy.Building = buildingCopy;
                                         }
 
                                         // Zones are marked complete before they are added, so that
                                         // adding them is not treated as a change inside an
                                         // unfinished zone.
-                                        t.MarkAsCompleted();
-                                        b.Zones.Add(t);
+                                        zoneCopy.MarkAsCompleted();
+                                        combined.Zones.Add(zoneCopy);
                                     }
                                 }
                                 else
                                 {
-                                    t = b.CreateZone(z);
-                                    if (t.Building != null && floorChildren.TryGetValue(t.Building, out Building v))
+                                    zoneCopy = combined.CreateZone(z);
+                                    if (zoneCopy.Building != null && buildingCopies.TryGetValue(zoneCopy.Building, out Building buildingCopy))
                                     {
-                                        t.Building = v;
+                                        zoneCopy.Building = buildingCopy;
                                     }
 
-                                    t.MarkAsCompleted();
-                                    b.Zones.Add(t);
+                                    zoneCopy.MarkAsCompleted();
+                                    combined.Zones.Add(zoneCopy);
                                 }
 
                             }
@@ -376,12 +376,12 @@ namespace LorlaTo.Core.Data.Projects
                     }
                     // Subclasses can carry extra data across from the source projects before the
                     // result is finished.
-                    ProjectsCombinationPostscript(b, elements.Select(o => o.Project));
-                    b.MarkAsCompleted();
+                    ProjectsCombinationPostscript(combined, elements.Select(o => o.Project));
+                    combined.MarkAsCompleted();
                     // Marking the new project as changed gives it a fresh change time once it is
                     // complete.
-                    b.MarkAsChanged(DateTime.UtcNow);
-                    return b;
+                    combined.MarkAsChanged(DateTime.UtcNow);
+                    return combined;
                 }
                 else
                 {
