@@ -220,8 +220,8 @@ namespace LorlaTo.Core.Data.Projects
             var zoneName = card.LastZoneName;
             if (string.IsNullOrEmpty(zoneName) && project.Buildings.Count > 0)
             {
-                var b = project.Buildings[0];
-                var lastFloor = b.Floors.LastOrDefault();
+                var firstBuilding = project.Buildings[0];
+                var lastFloor = firstBuilding.Floors.LastOrDefault();
                 if (lastFloor != null)
                 {
                     zoneName = lastFloor.Name;
