@@ -64,10 +64,10 @@ namespace LorlaTo.Base.Misc
             // again.
             if (s_IntPtrs.ContainsKey(name))
             {
-                (IntPtr IntPtr, int Count) kpv = s_IntPtrs[name];
-                IntPtr v = kpv.IntPtr;
-                int i = kpv.Count;
-                s_IntPtrs[name] = (v, i + 1);
+                (IntPtr IntPtr, int Count) entry = s_IntPtrs[name];
+                IntPtr handle = entry.IntPtr;
+                int count = entry.Count;
+                s_IntPtrs[name] = (handle, count + 1);
 
                 return;
             }
@@ -116,16 +116,16 @@ namespace LorlaTo.Base.Misc
             }
 
             // Unload returns false for a name that was never loaded through Load.
-            if (s_IntPtrs.TryGetValue(name, out (IntPtr IntPtr, int Count) kpv))
+            if (s_IntPtrs.TryGetValue(name, out (IntPtr IntPtr, int Count) entry))
             {
-                IntPtr v = kpv.IntPtr;
-                int i = kpv.Count;
+                IntPtr handle = entry.IntPtr;
+                int count = entry.Count;
 
                 // FreeLibrary is called only when the last reference is released. If it fails, the
                 // entry stays in the map with count 1.
-                if (1 == i)
+                if (1 == count)
                 {
-                    bool r = FreeLibrary(v);
+                    bool r = FreeLibrary(handle);
                     if (r)
                     {
                         s_IntPtrs.Remove(name);
@@ -136,7 +136,7 @@ namespace LorlaTo.Base.Misc
                     throw new Win32Exception(errorCode, $@"Unable to free library with name ""{name}"" (code: {errorCode}).");
                 }
 
-                s_IntPtrs[name] = (v, i - 1);
+                s_IntPtrs[name] = (handle, count - 1);
                 return true;
             }
 
