@@ -125,8 +125,7 @@ namespace LorlaTo.Base.Misc
                 // entry stays in the map with count 1.
                 if (1 == count)
                 {
-                    bool r = FreeLibrary(handle);
-                    if (r)
+                    if (FreeLibrary(handle))
                     {
                         s_IntPtrs.Remove(name);
                         return true;
