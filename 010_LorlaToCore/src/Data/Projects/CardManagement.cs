@@ -157,8 +157,8 @@ namespace LorlaTo.Core.Data.Projects
                     {
                         if (card.HasNamedZonePreviews)
                         {
-                            int m = card.ZonePreviewPartUris.Count;
-                            for (int i = 0; i < m; i++)
+                            int previewCount = card.ZonePreviewPartUris.Count;
+                            for (int i = 0; i < previewCount; i++)
                             {
                                 Uri pUri = new Uri(card.ZonePreviewPartUris[i], UriKind.Relative);
                                 if (package.PartExists(pUri))
@@ -243,9 +243,9 @@ namespace LorlaTo.Core.Data.Projects
                     XmlDeclaration xmldecl = document.CreateXmlDeclaration("1.0", "utf-8", null);
                     document.AppendChild(xmldecl);
 
-                    int m = card.ZonePreviewImages.Count;
+                    int previewCount = card.ZonePreviewImages.Count;
                     List<string> paths = new List<string>();
-                    for (int i = 0; i < m; i++)
+                    for (int i = 0; i < previewCount; i++)
                     {
                         // Each image part gets a fresh random name, and the same list is passed to
                         // ToXmlElement so the XML references match the parts written below.
@@ -256,7 +256,7 @@ namespace LorlaTo.Core.Data.Projects
                     document.AppendChild(root);
                     var stream = package.CreatePart(new Uri("/Main.xml", UriKind.Relative), "text/xml").GetStream();
                     document.Save(stream);
-                    for (int i = 0; i < m; i++)
+                    for (int i = 0; i < previewCount; i++)
                     {
                         stream = package.CreatePart(new Uri(paths[i], UriKind.Relative), "image/jpeg").GetStream();
                         ImageManagement.EncodeImage(card.ZonePreviewImages[i], stream, ImageManagement.ImageFormat.Jpeg);
