@@ -284,16 +284,16 @@ namespace LorlaTo.Core.Data.Projects
         {
             // Starts at 0, so a building with no floors, or with only negative floor numbers,
             // returns 0.
-            var n = 0;
+            var maxFloor = 0;
             foreach (var floor in Floors)
             {
-                if (n < floor.Floor)
+                if (maxFloor < floor.Floor)
                 {
-                    n = floor.Floor;
+                    maxFloor = floor.Floor;
                 }
             }
 
-            return n;
+            return maxFloor;
         }
 
         /// <summary>
