@@ -1209,17 +1209,17 @@ namespace LorlaTo.Core.Data.Survey
                 // in parallel without sharing buffers.
                 Parallel.For(0, count, parallelOptions,
                     () => (new WgBox[apCount], new Double[apCount]),
-                    (index, state, local) =>
+                    (index, state, scratch) =>
                     {
-                        RecalculateInterferenceValuesForPack(weightList[index], bssids, targetsByOrigin, interferenceMin, local.Item1, local.Item2);
-                        var r = Interlocked.Increment(ref done);
-                        if (r == count || r % reportStep == 0)
+                        RecalculateInterferenceValuesForPack(weightList[index], bssids, targetsByOrigin, interferenceMin, scratch.Item1, scratch.Item2);
+                        var completed = Interlocked.Increment(ref done);
+                        if (completed == count || completed % reportStep == 0)
                         {
-                            ReportProgress(progress, mid + (progressEnd - mid) * r / Math.Max(1, count));
+                            ReportProgress(progress, mid + (progressEnd - mid) * completed / Math.Max(1, count));
                         }
-                        return local;
+                        return scratch;
                     },
-                    local => { });
+                    scratch => { });
             }
             catch (OperationCanceledException)
             {
