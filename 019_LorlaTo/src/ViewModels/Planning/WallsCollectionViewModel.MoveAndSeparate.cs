@@ -24,50 +24,50 @@ namespace LorlaTo.ViewModels.Planning
             if (sender is MapViewTool mapViewTool)
             {
                 List<IUndoRedoElement> list = new List<IUndoRedoElement>();
-                bool SimplifyWall = false;
+                bool simplifyWall = false;
 
                 foreach (WallViewModel item in m_Walls)
                 {
                     // View coordinates are in pixels and model points are in map units, so every
                     // endpoint is divided by MapScale. For example, a StartPoint.X of 250 at scale
                     // 50 is stored as 5.
-                    double num = item.MapViewElement.StartPoint.X / m_Parent.Prototype.MapScale;
-                    var point = new LorlaTo.Core.Heatmaps.Shapes.Point(x: num,
+                    double mapX = item.MapViewElement.StartPoint.X / m_Parent.Prototype.MapScale;
+                    var newBegin = new LorlaTo.Core.Heatmaps.Shapes.Point(x: mapX,
                         y: item.MapViewElement.StartPoint.Y / m_Parent.Prototype.MapScale);
-                    if (item.Data.Begin != point)
+                    if (item.Data.Begin != newBegin)
                     {
                         list.Add(
-                            UndoRedoElementHelper.ChangingWallProperty(item.Data, "Begin", point));
+                            UndoRedoElementHelper.ChangingWallProperty(item.Data, "Begin", newBegin));
                         // Joint index 1 means the wall's Begin end and 2 means its End end. The
                         // dictionary maps each wall meeting at this end to which of its own ends
                         // touches.
-                        if (m_Parent.Prototype.TryGetWallJoint(item.Data, 1, out var value))
+                        if (m_Parent.Prototype.TryGetWallJoint(item.Data, 1, out var beginJoint))
                         {
-                            foreach (KeyValuePair<Wall, int> joint in value)
+                            foreach (KeyValuePair<Wall, int> joint in beginJoint)
                             {
                                 // Walls that are also in the selection are skipped. Their own
                                 // iteration records their moves, and recording them here too would
                                 // push duplicate Begin/End changes.
                                 if (!m_Walls.Any((WallViewModel w) => w.Data == joint.Key) &&
-                                    m_Parent.TryGetValueWallElement(joint.Key, out var value2))
+                                    m_Parent.TryGetValueWallElement(joint.Key, out var joinedElement))
                                 {
                                     // The joined wall's matching end is snapped to the moved
                                     // point, so the joint stays closed after the drag.
                                     switch (joint.Value)
                                     {
                                         case 1:
-                                            if (joint.Key.Begin != point)
+                                            if (joint.Key.Begin != newBegin)
                                             {
                                                 list.Add(
-                                                    UndoRedoElementHelper.ChangingWallProperty(joint.Key, "Begin", point));
+                                                    UndoRedoElementHelper.ChangingWallProperty(joint.Key, "Begin", newBegin));
                                             }
 
                                             break;
                                         case 2:
-                                            if (joint.Key.End != point)
+                                            if (joint.Key.End != newBegin)
                                             {
                                                 list.Add(
-                                                    UndoRedoElementHelper.ChangingWallProperty(joint.Key, "End", point));
+                                                    UndoRedoElementHelper.ChangingWallProperty(joint.Key, "End", newBegin));
                                             }
 
                                             break;
@@ -77,54 +77,54 @@ namespace LorlaTo.ViewModels.Planning
                                     // degrees. For example, 0.5236 rad rounds to 30. Any bend the
                                     // view changed while following the joint is copied back into
                                     // the joined wall.
-                                    double num2 = Math.Round(RadiansToDegrees(value2.Bend));
-                                    if (num2 != joint.Key.Bend)
+                                    double joinedBend = Math.Round(RadiansToDegrees(joinedElement.Bend));
+                                    if (joinedBend != joint.Key.Bend)
                                     {
-                                        list.Add(UndoRedoElementHelper.ChangingWallProperty(joint.Key, nameof(joint.Key.Bend), num2));
+                                        list.Add(UndoRedoElementHelper.ChangingWallProperty(joint.Key, nameof(joint.Key.Bend), joinedBend));
                                     }
                                 }
                             }
                         }
                     }
 
-                    num = item.MapViewElement.EndPoint.X / m_Parent.Prototype.MapScale;
-                    var point2 = new LorlaTo.Core.Heatmaps.Shapes.Point(x: num,
+                    mapX = item.MapViewElement.EndPoint.X / m_Parent.Prototype.MapScale;
+                    var newEnd = new LorlaTo.Core.Heatmaps.Shapes.Point(x: mapX,
                         y: item.MapViewElement.EndPoint.Y / m_Parent.Prototype.MapScale);
-                    if (item.Data.End != point2)
+                    if (item.Data.End != newEnd)
                     {
                         list.Add(
-                            UndoRedoElementHelper.ChangingWallProperty(item.Data, "End", point2));
-                        if (m_Parent.Prototype.TryGetWallJoint(item.Data, 2, out var value3))
+                            UndoRedoElementHelper.ChangingWallProperty(item.Data, "End", newEnd));
+                        if (m_Parent.Prototype.TryGetWallJoint(item.Data, 2, out var endJoint))
                         {
-                            foreach (KeyValuePair<Wall, int> joint2 in value3)
+                            foreach (KeyValuePair<Wall, int> joint in endJoint)
                             {
-                                if (!m_Walls.Any((WallViewModel w) => w.Data == joint2.Key) &&
-                                    m_Parent.TryGetValueWallElement(joint2.Key, out var value4))
+                                if (!m_Walls.Any((WallViewModel w) => w.Data == joint.Key) &&
+                                    m_Parent.TryGetValueWallElement(joint.Key, out var joinedElement))
                                 {
-                                    switch (joint2.Value)
+                                    switch (joint.Value)
                                     {
                                         case 1:
-                                            if (joint2.Key.Begin != point2)
+                                            if (joint.Key.Begin != newEnd)
                                             {
                                                 list.Add(
-                                                    UndoRedoElementHelper.ChangingWallProperty(joint2.Key, "Begin", point2));
+                                                    UndoRedoElementHelper.ChangingWallProperty(joint.Key, "Begin", newEnd));
                                             }
 
                                             break;
                                         case 2:
-                                            if (joint2.Key.End != point2)
+                                            if (joint.Key.End != newEnd)
                                             {
                                                 list.Add(
-                                                    UndoRedoElementHelper.ChangingWallProperty(joint2.Key, "End", point2));
+                                                    UndoRedoElementHelper.ChangingWallProperty(joint.Key, "End", newEnd));
                                             }
 
                                             break;
                                     }
 
-                                    double num3 = Math.Round(RadiansToDegrees(value4.Bend));
-                                    if (num3 != joint2.Key.Bend)
+                                    double joinedBend = Math.Round(RadiansToDegrees(joinedElement.Bend));
+                                    if (joinedBend != joint.Key.Bend)
                                     {
-                                        list.Add(UndoRedoElementHelper.ChangingWallProperty(joint2.Key, nameof(joint2.Key.Bend), num3));
+                                        list.Add(UndoRedoElementHelper.ChangingWallProperty(joint.Key, nameof(joint.Key.Bend), joinedBend));
                                     }
                                 }
                             }
@@ -133,8 +133,8 @@ namespace LorlaTo.ViewModels.Planning
 
                     // Bend is recorded even when unchanged, so list is never empty after a wall
                     // has been visited and a commit always follows.
-                    double num4 = Math.Round(RadiansToDegrees(item.MapViewElement.Bend));
-                    list.Add(UndoRedoElementHelper.ChangingWallProperty(item.Data, nameof(item.Data.Bend), num4));
+                    double bend = Math.Round(RadiansToDegrees(item.MapViewElement.Bend));
+                    list.Add(UndoRedoElementHelper.ChangingWallProperty(item.Data, nameof(item.Data.Bend), bend));
                     // Shelves do not split, join or merge with other walls, so overlap and joint
                     // handling is skipped for them.
                     if (item.MapViewElement.Type != WallElementType.Shelf)
@@ -146,16 +146,16 @@ namespace LorlaTo.ViewModels.Planning
                         {
                             // Both the simplify flag and the separation changes are computed from
                             // the same just-dropped geometry. The separation must use the model
-                            // points point and point2 derived above, not the stale Data.Begin/End.
-                            SimplifyWall = WillRemoveOverlappingWall(item.MapViewElement) ||
+                            // points newBegin and newEnd derived above, not the stale Data.Begin/End.
+                            simplifyWall = WillRemoveOverlappingWall(item.MapViewElement) ||
                                 ArcStraddlesJoinedStraightWalls(item.MapViewElement) ||
                                 HasCoincidentStraightWalls(item.MapViewElement);
                             list.AddRange(
-                                SeparateWallAndUpdateJoints(item.Data, item.MapViewElement, point, point2));
+                                SeparateWallAndUpdateJoints(item.Data, item.MapViewElement, newBegin, newEnd));
                         }
                         else if (HasCoincidentStraightWalls(item.MapViewElement))
                         {
-                            SimplifyWall = true;
+                            simplifyWall = true;
                         }
                     }
                 }
@@ -164,7 +164,7 @@ namespace LorlaTo.ViewModels.Planning
                 {
                     // The simplify flag asks the parent to clean up overlapping or duplicate walls
                     // in the same commit as the moved walls.
-                    m_Parent.CommitWallHistory(list, SimplifyWall, m_Walls.Select((wall) => wall.Data).ToList());
+                    m_Parent.CommitWallHistory(list, simplifyWall, m_Walls.Select((wall) => wall.Data).ToList());
                     HasChanges = true;
                 }
             }
@@ -245,12 +245,12 @@ namespace LorlaTo.ViewModels.Planning
         
         /// <summary>
         /// Produces the undo steps that split, merge and rejoin walls after a single straight wall
-        /// or arc is dropped. num tracks the highest wall Id so new split pieces get fresh Ids.
+        /// or arc is dropped. maxId tracks the highest wall Id so new split pieces get fresh Ids.
         /// </summary>
         public List<IUndoRedoElement> SeparateWallAndUpdateJoints(Wall wall, MapViewWallElement element, Core.Heatmaps.Shapes.Point begin, Core.Heatmaps.Shapes.Point end)
         {
             List<IUndoRedoElement> list = new List<IUndoRedoElement>();
-            int num = Math.Max(GetMaxIdWalls(), wall.Id);
+            int maxId = Math.Max(GetMaxIdWalls(), wall.Id);
 
             Dictionary<Wall, int> startPreviewAdditionalJointWalls = new Dictionary<Wall, int>();
             Dictionary<Wall, int> endPreviewAdditionalJointWalls = new Dictionary<Wall, int>();
@@ -271,10 +271,10 @@ namespace LorlaTo.ViewModels.Planning
                     {
                         // Both endpoints of every other non-shelf wall are tested. i + 1 passes
                         // which end matched, 1 for Begin and 2 for End.
-                        Core.Heatmaps.Shapes.Point[] array = new Core.Heatmaps.Shapes.Point[2] { item.Begin, item.End };
-                        for (int i = 0; i < array.Length; i++)
+                        Core.Heatmaps.Shapes.Point[] endpoints = new Core.Heatmaps.Shapes.Point[2] { item.Begin, item.End };
+                        for (int i = 0; i < endpoints.Length; i++)
                         {
-                            Point p = new Point(array[i].X, array[i].Y);
+                            Point p = new Point(endpoints[i].X, endpoints[i].Y);
                             Point p2 = new Point(begin.X, begin.Y);
                             Point p3 = new Point(end.X, end.Y);
                             Point p4 = LorlaTo.Controls.MathShape.ProjectionPointOnLine(p, p2, p3);
@@ -294,23 +294,23 @@ namespace LorlaTo.ViewModels.Planning
             // If the wall snapped to a preview joint at its start, every wall already meeting
             // there is collected. When that point has no stored joint yet, a one-wall joint is
             // made from the preview target alone.
-            if (m_Parent.TryGetValueWallData(m_Parent.MapViewWallTool.Joints.StartPreviewWallJoint?.Joint, out var value) && !m_Parent.Prototype.TryGetWallJoint(value, (int)m_Parent.MapViewWallTool.Joints.StartPreviewWallJoint.Type, out startPreviewAdditionalJointWalls))
+            if (m_Parent.TryGetValueWallData(m_Parent.MapViewWallTool.Joints.StartPreviewWallJoint?.Joint, out var startPreviewWall) && !m_Parent.Prototype.TryGetWallJoint(startPreviewWall, (int)m_Parent.MapViewWallTool.Joints.StartPreviewWallJoint.Type, out startPreviewAdditionalJointWalls))
             {
                 startPreviewAdditionalJointWalls = new Dictionary<Wall, int>
                 {
                     {
-                        value,
+                        startPreviewWall,
                         (int)m_Parent.MapViewWallTool.Joints.StartPreviewWallJoint.Type
                     }
                 };
             }
 
-            if (m_Parent.TryGetValueWallData(m_Parent.MapViewWallTool.Joints.EndPreviewWallJoint?.Joint, out var value2) && !m_Parent.Prototype.TryGetWallJoint(value2, (int)m_Parent.MapViewWallTool.Joints.EndPreviewWallJoint.Type, out endPreviewAdditionalJointWalls))
+            if (m_Parent.TryGetValueWallData(m_Parent.MapViewWallTool.Joints.EndPreviewWallJoint?.Joint, out var endPreviewWall) && !m_Parent.Prototype.TryGetWallJoint(endPreviewWall, (int)m_Parent.MapViewWallTool.Joints.EndPreviewWallJoint.Type, out endPreviewAdditionalJointWalls))
             {
                 endPreviewAdditionalJointWalls = new Dictionary<Wall, int>
                 {
                     {
-                        value2,
+                        endPreviewWall,
                         (int)m_Parent.MapViewWallTool.Joints.EndPreviewWallJoint.Type
                     }
                 };
@@ -318,29 +318,29 @@ namespace LorlaTo.ViewModels.Planning
 
             // These are the walls the dropped ends landed on, which may need splitting. A missing
             // mapping yields null.
-            if (!m_Parent.TryGetValueWallData(m_Parent.MapViewWallTool.StartSeparationWallElement, out var value3))
+            if (!m_Parent.TryGetValueWallData(m_Parent.MapViewWallTool.StartSeparationWallElement, out var startSeparationWall))
             {
-                value3 = null;
+                startSeparationWall = null;
             }
 
-            if (!m_Parent.TryGetValueWallData(m_Parent.MapViewWallTool.EndSeparationWallElement, out var value4))
+            if (!m_Parent.TryGetValueWallData(m_Parent.MapViewWallTool.EndSeparationWallElement, out var endSeparationWall))
             {
-                value4 = null;
+                endSeparationWall = null;
             }
 
             // These checks run in priority order. First, the end lands on a straight wall that is
             // already joined at the start. Second, the mirror case. Third, both ends land on the
             // same wall, so the new wall is inserted into it. Otherwise each end is handled
             // separately.
-            if (element.Type != WallElementType.Shelf && value4 != null && value4.Bend == 0 && startPreviewAdditionalJointWalls.ContainsKey(value4))
+            if (element.Type != WallElementType.Shelf && endSeparationWall != null && endSeparationWall.Bend == 0 && startPreviewAdditionalJointWalls.ContainsKey(endSeparationWall))
             {
-                list.AddRange(UpdatePreviewAndSeparate(wall, end, 1, value4, startPreviewAdditionalJointWalls[value4]));
+                list.AddRange(UpdatePreviewAndSeparate(wall, end, 1, endSeparationWall, startPreviewAdditionalJointWalls[endSeparationWall]));
             }
-            else if (element.Type != WallElementType.Shelf && value3 != null && value3.Bend == 0 && endPreviewAdditionalJointWalls.ContainsKey(value3))
+            else if (element.Type != WallElementType.Shelf && startSeparationWall != null && startSeparationWall.Bend == 0 && endPreviewAdditionalJointWalls.ContainsKey(startSeparationWall))
             {
-                list.AddRange(UpdatePreviewAndSeparate(wall, begin, 2, value3, endPreviewAdditionalJointWalls[value3]));
+                list.AddRange(UpdatePreviewAndSeparate(wall, begin, 2, startSeparationWall, endPreviewAdditionalJointWalls[startSeparationWall]));
             }
-            else if (element.Type != WallElementType.Shelf && value3 != null && value3 == value4)
+            else if (element.Type != WallElementType.Shelf && startSeparationWall != null && startSeparationWall == endSeparationWall)
             {
                 list.AddRange(InsertWall(wall, element, begin, end, m_Parent.MapViewWallTool.StartSeparationWallElement));
             }
@@ -370,9 +370,9 @@ namespace LorlaTo.ViewModels.Planning
                     }
                 }
                 // Split case start disconnected join
-                else if (value3 != null)
+                else if (startSeparationWall != null)
                 {
-                    list.AddRange(UpdateSeparation(wall, element, begin, end, 1, value3, m_Parent.MapViewWallTool.StartSeparationWallElement, pointToWallsDictionary, ref num, out resultStartAdditionalJointWalls, out mixJointWalls, out startMJointWalls));
+                    list.AddRange(UpdateSeparation(wall, element, begin, end, 1, startSeparationWall, m_Parent.MapViewWallTool.StartSeparationWallElement, pointToWallsDictionary, ref maxId, out resultStartAdditionalJointWalls, out mixJointWalls, out startMJointWalls));
                 }
 
                 // Overlaps are removed between the start and end handling. The end's overlap check
@@ -392,43 +392,43 @@ namespace LorlaTo.ViewModels.Planning
                     }
                 }
                 // Split case end disconnected join
-                else if (value4 != null)
+                else if (endSeparationWall != null)
                 {
-                    list.AddRange(UpdateSeparation(wall, element, end, begin, 2, value4, m_Parent.MapViewWallTool.EndSeparationWallElement, pointToWallsDictionary, ref num, out resultEndAdditionalJointWalls, out endMixJointWalls, out endMJointWalls));
+                    list.AddRange(UpdateSeparation(wall, element, end, begin, 2, endSeparationWall, m_Parent.MapViewWallTool.EndSeparationWallElement, pointToWallsDictionary, ref maxId, out resultEndAdditionalJointWalls, out endMixJointWalls, out endMJointWalls));
                 }
 
                 // If the far end split a host wall, a preview joint that referenced that host is
                 // pointed at the resulting piece. Each end is remapped using the other end's split
                 // results.
-                RemapPreviewJointFromSplitHost(resultStartAdditionalJointWalls, value4, endMJointWalls);
-                RemapPreviewJointFromSplitHost(resultEndAdditionalJointWalls, value3, startMJointWalls);
+                RemapPreviewJointFromSplitHost(resultStartAdditionalJointWalls, endSeparationWall, endMJointWalls);
+                RemapPreviewJointFromSplitHost(resultEndAdditionalJointWalls, startSeparationWall, startMJointWalls);
 
                 // Both ends split the same host wall and produced identical mixed joints. The old
                 // joint is replaced by one that links the pieces from both splits, so the host's
                 // joint is not added twice.
                 if (mixJointWalls != null && startMJointWalls != null && endMixJointWalls != null && endMJointWalls != null && mixJointWalls.SequenceEqual(endMixJointWalls))
                 {
-                    if (mixJointWalls.TryGetValue(value3, out var startValue) && mixJointWalls.TryGetValue(value4, out var endValue))
+                    if (mixJointWalls.TryGetValue(startSeparationWall, out var startValue) && mixJointWalls.TryGetValue(endSeparationWall, out var endValue))
                     {
                         StartFirst1AdditionalJointWalls = new Dictionary<Wall, int>
                             {
-                                { value3, startValue }
+                                { startSeparationWall, startValue }
                             };
                         EndFirst1AdditionalJointWalls = new Dictionary<Wall, int>
                             {
-                                { value4, endValue }
+                                { endSeparationWall, endValue }
                             };
                         // Two separate removals are recorded, one for the pair link and one for
                         // the rest, so undo restores the original joint layout step by step.
                         list.Add(UndoRedoElementHelper.RemovingWallJoint(m_Parent.Prototype, (StartFirst1AdditionalJointWalls, EndFirst1AdditionalJointWalls)));
 
-                        mixJointWalls.Remove(value3);
-                        mixJointWalls.Remove(value4);
+                        mixJointWalls.Remove(startSeparationWall);
+                        mixJointWalls.Remove(endSeparationWall);
 
                         StartFirst2AdditionalJointWalls = new Dictionary<Wall, int>
                             {
-                                { value3, startValue },
-                                { value4, endValue }
+                                { startSeparationWall, startValue },
+                                { endSeparationWall, endValue }
                             };
                         list.Add(UndoRedoElementHelper.RemovingWallJoint(m_Parent.Prototype, (StartFirst2AdditionalJointWalls, mixJointWalls)));
 
@@ -444,8 +444,8 @@ namespace LorlaTo.ViewModels.Planning
                 }
                 else
                 {
-                    list.AddRange(UpdateSeparationJoints(mixJointWalls, startMJointWalls, value3?.Id ?? 0));
-                    list.AddRange(UpdateSeparationJoints(endMixJointWalls, endMJointWalls, value4?.Id ?? 0));
+                    list.AddRange(UpdateSeparationJoints(mixJointWalls, startMJointWalls, startSeparationWall?.Id ?? 0));
+                    list.AddRange(UpdateSeparationJoints(endMixJointWalls, endMJointWalls, endSeparationWall?.Id ?? 0));
                 }
 
                 if (resultStartAdditionalJointWalls != null)
@@ -454,21 +454,21 @@ namespace LorlaTo.ViewModels.Planning
                     // is created, and merged with the preview joint. Members that are being
                     // removed as overlaps, or that already appear with the same end in the
                     // end-side joint, are excluded.
-                    Dictionary<Wall, int> value5 = m_Parent.Prototype.TryGetWallJoint(wall, 1, out mixJointWalls) ? mixJointWalls.ToDictionary(o => o.Key, o => o.Value) : new Dictionary<Wall, int>
+                    Dictionary<Wall, int> wallStartJoint = m_Parent.Prototype.TryGetWallJoint(wall, 1, out mixJointWalls) ? mixJointWalls.ToDictionary(o => o.Key, o => o.Value) : new Dictionary<Wall, int>
                     {
                         {
                             wall,
                             1
                         }
                     };
-                    mixJointWalls = value5;
+                    mixJointWalls = wallStartJoint;
                     // Reverse() iterates a snapshot, which allows removing from the dictionary
                     // inside the loop.
-                    foreach (var item2 in mixJointWalls.Reverse())
+                    foreach (var member in mixJointWalls.Reverse())
                     {
-                        if (overlappingWalls.ContainsKey(item2.Key) || (resultEndAdditionalJointWalls != null && resultEndAdditionalJointWalls.TryGetValue(item2.Key, out var value6) && value6 == item2.Value))
+                        if (overlappingWalls.ContainsKey(member.Key) || (resultEndAdditionalJointWalls != null && resultEndAdditionalJointWalls.TryGetValue(member.Key, out var joinedEnd) && joinedEnd == member.Value))
                         {
-                            mixJointWalls.Remove(item2.Key);
+                            mixJointWalls.Remove(member.Key);
                         }
                     }
                     list.Add(UndoRedoElementHelper.AddingWallJoint(m_Parent.Prototype, (resultStartAdditionalJointWalls, mixJointWalls)));
@@ -478,23 +478,23 @@ namespace LorlaTo.ViewModels.Planning
                 // in UpdateSeparationPoints, which also receives resultEndAdditionalJointWalls.
                 if (0 < pointToWallsDictionary.Count)
                 {
-                    list.AddRange(UpdateSeparationPoints(wall, begin, end, resultEndAdditionalJointWalls, overlappingWalls, pointToWallsDictionary, num));
+                    list.AddRange(UpdateSeparationPoints(wall, begin, end, resultEndAdditionalJointWalls, overlappingWalls, pointToWallsDictionary, maxId));
                 }
                 else if (resultEndAdditionalJointWalls != null)
                 {
-                    Dictionary<Wall, int> value7 = m_Parent.Prototype.TryGetWallJoint(wall, 2, out mixJointWalls) ? mixJointWalls.ToDictionary(o => o.Key, o => o.Value) : new Dictionary<Wall, int>
+                    Dictionary<Wall, int> wallEndJoint = m_Parent.Prototype.TryGetWallJoint(wall, 2, out mixJointWalls) ? mixJointWalls.ToDictionary(o => o.Key, o => o.Value) : new Dictionary<Wall, int>
                     {
                         {
                             wall,
                             2
                         }
                     };
-                    mixJointWalls = value7;
-                    foreach (var item3 in mixJointWalls.Reverse())
+                    mixJointWalls = wallEndJoint;
+                    foreach (var member in mixJointWalls.Reverse())
                     {
-                        if (resultStartAdditionalJointWalls != null && resultStartAdditionalJointWalls.TryGetValue(item3.Key, out var value8) && value8 == item3.Value)
+                        if (resultStartAdditionalJointWalls != null && resultStartAdditionalJointWalls.TryGetValue(member.Key, out var joinedEnd) && joinedEnd == member.Value)
                         {
-                            mixJointWalls.Remove(item3.Key);
+                            mixJointWalls.Remove(member.Key);
                         }
                     }
                     list.Add(UndoRedoElementHelper.AddingWallJoint(m_Parent.Prototype, (resultEndAdditionalJointWalls, mixJointWalls)));
@@ -510,36 +510,36 @@ namespace LorlaTo.ViewModels.Planning
         /// </summary>
         private bool ArcStraddlesJoinedStraightWalls(MapViewWallElement arc)
         {
-            MapViewWallElement mapViewWallElement = m_Parent.MapViewWallTool.StartSeparationWallElement;
-            MapViewWallElement mapViewWallElement2 = m_Parent.MapViewWallTool.EndSeparationWallElement;
+            MapViewWallElement startSeparationElement = m_Parent.MapViewWallTool.StartSeparationWallElement;
+            MapViewWallElement endSeparationElement = m_Parent.MapViewWallTool.EndSeparationWallElement;
             bool result = false;
-            bool flag = false;
-            Wall value = null;
-            Wall value2 = null;
-            Core.Heatmaps.Shapes.Point point = default(Core.Heatmaps.Shapes.Point);
-            Point point2 = default(Point);
-            double num = 0.0;
-            int value3 = 0;
-            if (arc != null && arc.Bend != 0.0 && mapViewWallElement != null &&
-                mapViewWallElement2 != null && mapViewWallElement != mapViewWallElement2 &&
-                mapViewWallElement.Bend == 0.0 && mapViewWallElement2.Bend == 0.0 &&
-                m_Parent.TryGetValueWallData(mapViewWallElement, out value) &&
-                m_Parent.TryGetValueWallData(mapViewWallElement2, out value2))
+            bool isOnChord = false;
+            Wall startWall = null;
+            Wall endWall = null;
+            Core.Heatmaps.Shapes.Point jointPoint = default(Core.Heatmaps.Shapes.Point);
+            Point jointPixelPoint = default(Point);
+            double mapScale = 0.0;
+            int jointEnd = 0;
+            if (arc != null && arc.Bend != 0.0 && startSeparationElement != null &&
+                endSeparationElement != null && startSeparationElement != endSeparationElement &&
+                startSeparationElement.Bend == 0.0 && endSeparationElement.Bend == 0.0 &&
+                m_Parent.TryGetValueWallData(startSeparationElement, out startWall) &&
+                m_Parent.TryGetValueWallData(endSeparationElement, out endWall))
             {
-                num = m_Parent.Prototype.MapScale;
+                mapScale = m_Parent.Prototype.MapScale;
                 foreach (Dictionary<Wall, int> wallJoint in m_Parent.Prototype.WallJoints)
                 {
-                    if (!flag && wallJoint.TryGetValue(value, out value3) && wallJoint.ContainsKey(value2))
+                    if (!isOnChord && wallJoint.TryGetValue(startWall, out jointEnd) && wallJoint.ContainsKey(endWall))
                     {
-                        // The joint stores which end of value meets value2, with 1 for Begin and 2
+                        // The joint stores which end of startWall meets endWall, with 1 for Begin and 2
                         // for End. That point is scaled back to pixels to compare with the arc.
-                        point = ((value3 == 1) ? value.Begin : value.End);
-                        point2 = new Point(point.X * num, point.Y * num);
-                        flag = LorlaTo.Controls.MathShape.IsContainsLinePoint(arc.StartPoint, arc.EndPoint, point2);
+                        jointPoint = ((jointEnd == 1) ? startWall.Begin : startWall.End);
+                        jointPixelPoint = new Point(jointPoint.X * mapScale, jointPoint.Y * mapScale);
+                        isOnChord = LorlaTo.Controls.MathShape.IsContainsLinePoint(arc.StartPoint, arc.EndPoint, jointPixelPoint);
                     }
                 }
 
-                result = flag;
+                result = isOnChord;
             }
 
             return result;
