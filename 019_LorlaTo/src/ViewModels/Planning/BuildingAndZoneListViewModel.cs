@@ -58,22 +58,22 @@ namespace LorlaTo.ViewModels.Planning
             {
                 // A building is never highlighted through this setter. Choosing one leaves the
                 // highlight and map mode unchanged.
-                Boolean flag1 = value is BuildingExplorerElementViewModel;
+                Boolean skipHighlight = value is BuildingExplorerElementViewModel;
 
                 // Selecting the element that is already highlighted is ignored, unless it is a
                 // building or its zone's building is not the current root element. In that case it
                 // runs again so the tree's current building and zone get re-synced.
-                if (!flag1 && m_HighlightedElement == value)
+                if (!skipHighlight && m_HighlightedElement == value)
                 {
                     ZoneExplorerElementViewModel buildingsZonesElement = value as ZoneExplorerElementViewModel;
                     BuildingExplorerElementViewModel building;
                     ZoneExplorerElementViewModel zone;
 
-                    flag1 = buildingsZonesElement == null || !this.TryGetBuildingExplorerElementViewModel(buildingsZonesElement.Prototype, out building, out zone) || this.m_RootElement.CurrentElement == building;
+                    skipHighlight = buildingsZonesElement == null || !this.TryGetBuildingExplorerElementViewModel(buildingsZonesElement.Prototype, out building, out zone) || this.m_RootElement.CurrentElement == building;
                 }
-                if (!flag1)
+                if (!skipHighlight)
                 {
-                    Boolean flag2 = true;
+                    Boolean canChangeHighlight = true;
 
                     MapPanelType mapPanelType = m_Parent.MapPanelType;
                     // The highlight only changes once the map has actually left floor-cutout or
@@ -82,15 +82,15 @@ namespace LorlaTo.ViewModels.Planning
                     if (mapPanelType == MapPanelType.FloorCutouts)
                     {
                         this.m_Parent.TryChangeMapPanelType(MapPanelType.Snapshot, false);
-                        flag2 = this.m_Parent.MapPanelType != MapPanelType.FloorCutouts;
+                        canChangeHighlight = this.m_Parent.MapPanelType != MapPanelType.FloorCutouts;
                     }
                     else if (mapPanelType == MapPanelType.AlignLevels)
                     {
                         this.m_Parent.TryChangeMapPanelType(MapPanelType.Snapshot, false);
-                        flag2 = this.m_Parent.MapPanelType != MapPanelType.AlignLevels;
+                        canChangeHighlight = this.m_Parent.MapPanelType != MapPanelType.AlignLevels;
                     }
 
-                    if (flag2)
+                    if (canChangeHighlight)
                     {
                         switch (this.m_HighlightedElement)
                         {
