@@ -398,20 +398,20 @@ namespace LorlaTo.ViewModels.Survey
                             // readings sitting exactly at the floor from being counted. For
                             // example, with a minimum of -90 that is also the floor, the threshold
                             // becomes -89.99.
-                            double num = AppSettings.Default.HeatmapAccessPointQuantityMin + 0.01 * Convert.ToInt32(AppSettings.Default.HeatmapAccessPointQuantityMin == AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi));
-                            int num2 = 0;
+                            double threshold = AppSettings.Default.HeatmapAccessPointQuantityMin + 0.01 * Convert.ToInt32(AppSettings.Default.HeatmapAccessPointQuantityMin == AccessPointParameters.GetMinValue(AccessPointParameterType.Rssi));
+                            int accessPointCount = 0;
                             foreach (AccessPointDescription current in Painter.GetAccessPointDescriptionsForVisualization(Prototype, visualizationType))
                             {
-                                double num3;
-                                if (weight[current.Bssid].TryGetParameterValue(parameterType, out num3) && num <= num3)
+                                double parameterValue;
+                                if (weight[current.Bssid].TryGetParameterValue(parameterType, out parameterValue) && threshold <= parameterValue)
                                 {
-                                    num2++;
+                                    accessPointCount++;
                                 }
                             }
                             var segments = m_VisualizationParameters.Legend.Segments;
                             // Counts above the last segment are clamped onto it. With 5 segments
                             // and 7 access points counted, index 4 is highlighted.
-                            int index = (segments.Count <= num2) ? (segments.Count - 1) : num2;
+                            int index = (segments.Count <= accessPointCount) ? (segments.Count - 1) : accessPointCount;
                             for (int i = 0; i < segments.Count; i++)
                             {
                                 segments[i].IsHighlighted = (i == index);
