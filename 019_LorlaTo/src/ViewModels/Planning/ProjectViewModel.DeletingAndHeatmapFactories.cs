@@ -47,8 +47,8 @@ namespace LorlaTo.ViewModels.Planning
                     // anything else maps to -1 and is dropped by the range check below.
                     int index = MapViewContextMenuElement switch
                     {
-                        int val => val,
-                        (int val2, int _) => val2,
+                        int cutoutIndex => cutoutIndex,
+                        (int firstIndex, int _) => firstIndex,
                         _ => -1,
                     };
                     // A null cutting view model makes the comparison lifted to null, which is
