@@ -1035,30 +1035,28 @@ public class VisualizingViewModel : ViewModel, IDisposable
         {
             wgPack = new WgPack(10);
         }
-        WgPack weightsSets = wgPack;
         AccessPointParameterType parameterType = type.GetParameterType();
         double popupThresholdMin = BasePainter.GetPopupThresholdMin(type, m_Parent.VisualizationParameters?.Legend?.Begin);
         List<PopupHeatmapPositionElementViewModel> list = new List<PopupHeatmapPositionElementViewModel>();
-        if (weightsSets.GetBssids().Count > 0)
+        if (wgPack.GetBssids().Count > 0)
         {
             foreach (AccessPointDescription accessPointDescriptionsForPointElement in Painter.GetAccessPointDescriptionsForVisualization(m_Parent.Prototype, m_DisplaySettings.SurveyVisualizationTypeCurrent))
             {
-                if (weightsSets[accessPointDescriptionsForPointElement.Bssid].TryGetParameterValue(parameterType, out var value))
+                if (wgPack[accessPointDescriptionsForPointElement.Bssid].TryGetParameterValue(parameterType, out var parameterValue))
                 {
-                    string value2;
+                    string formattedValue;
                     switch (type)
                     {
                     case VisualizationType.BandCoverage:
-                        value2 = accessPointDescriptionsForPointElement.Channel!.Band.Format(Doc.GHz) + " (" + accessPointDescriptionsForPointElement.Channel!.GetChannelFormatted() + ")";
+                        formattedValue = accessPointDescriptionsForPointElement.Channel!.Band.Format(Doc.GHz) + " (" + accessPointDescriptionsForPointElement.Channel!.GetChannelFormatted() + ")";
                         break;
                     case VisualizationType.PhyCoverage:
-                        value2 = accessPointDescriptionsForPointElement.PhyTypes.Format(Doc.NoValue);
+                        formattedValue = accessPointDescriptionsForPointElement.PhyTypes.Format(Doc.NoValue);
                         break;
                     default:
-                        value2 = AccessPointParameters.GetFormattedParameterValue(parameterType, Math.Round(value));
+                        formattedValue = AccessPointParameters.GetFormattedParameterValue(parameterType, Math.Round(parameterValue));
                         break;
                     }
-                    string value3 = value2;
                     double order;
                     switch (type)
                     {
@@ -1069,18 +1067,17 @@ public class VisualizingViewModel : ViewModel, IDisposable
                         order = (int)accessPointDescriptionsForPointElement.PhyTypes;
                         break;
                     default:
-                        order = value;
+                        order = parameterValue;
                         break;
                     }
                     PopupHeatmapPositionElementViewModel popupHeatmapPositionElementViewModel = new PopupHeatmapPositionElementViewModel();
                     // The name shown is the stored alias if there is one. Without an alias, hidden
                     // networks show the BSSID and other networks show the SSID.
                     popupHeatmapPositionElementViewModel.Name = m_Parent.Prototype.Parent!.Parent!.AliasStorageDefault.Get(accessPointDescriptionsForPointElement.Bssid) ?? (accessPointDescriptionsForPointElement.IsHidden ? accessPointDescriptionsForPointElement.Bssid.ToString() : accessPointDescriptionsForPointElement.Ssid);
-                    popupHeatmapPositionElementViewModel.Value = value3;
+                    popupHeatmapPositionElementViewModel.Value = formattedValue;
                     popupHeatmapPositionElementViewModel.Order = order;
-                    popupHeatmapPositionElementViewModel.IsGrayedOut = value < popupThresholdMin;
-                    PopupHeatmapPositionElementViewModel item = popupHeatmapPositionElementViewModel;
-                    list.Add(item);
+                    popupHeatmapPositionElementViewModel.IsGrayedOut = parameterValue < popupThresholdMin;
+                    list.Add(popupHeatmapPositionElementViewModel);
                 }
             }
             list.Sort((PopupHeatmapPositionElementViewModel x, PopupHeatmapPositionElementViewModel y) => y.Order.CompareTo(x.Order));
@@ -1108,8 +1105,7 @@ public class VisualizingViewModel : ViewModel, IDisposable
             SurveyAccessPointPopupElementViewModel surveyAccessPointPopupElementViewModel = new SurveyAccessPointPopupElementViewModel(m_Parent.Prototype, ((AccessPointDescription)item).Bssid);
             surveyAccessPointPopupElementViewModel.BeginPositioningRequested += ApElement_BeginPositioningRequested;
             surveyAccessPointPopupElementViewModel.ResetPositionRequested += ApElement_ResetPositionRequested;
-            SurveyAccessPointPopupElementViewModel item2 = surveyAccessPointPopupElementViewModel;
-            source.Add(item2);
+            source.Add(surveyAccessPointPopupElementViewModel);
         }
         m_PopupAccessPointMarker.ContentViewModel = new SurveyAccessPointPopupViewModel(m_Parent.Prototype, source);
         m_PopupAccessPointMarker.Location = location;
