@@ -942,14 +942,14 @@ namespace LorlaTo.ViewModels.Planning
             name = null;
             var unique = true;
             var scheme = m_SettingsViewModel.Prototype;
-            bool flag;
+            bool allBandsMatch;
             List<RouterBand> checkBands;
             foreach (var preset in m_ModelListViewModel.ModelPresets)
             {
                 if (preset.BandPresets.Count == scheme.Bands.Count)
                 {
                     // All preset bands match scheme bands.
-                    flag = true;
+                    allBandsMatch = true;
                     // Each matched band is removed from the working copy, so two equal preset
                     // bands cannot both match one scheme band.
                     checkBands = new List<RouterBand>(scheme.Bands);
@@ -974,12 +974,12 @@ namespace LorlaTo.ViewModels.Planning
                         }
                         else
                         {
-                            flag = false;
+                            allBandsMatch = false;
                             break;
                         }
                     }
 
-                    if (flag && checkBands.Count == 0)
+                    if (allBandsMatch && checkBands.Count == 0)
                     {
                         name = preset.Name;
                         unique = false;
@@ -1003,7 +1003,7 @@ namespace LorlaTo.ViewModels.Planning
                 if (model.BandPresets.Count == checkModel.BandPresets.Count && model.Name == checkModel.Name)
                 {
                     // All preset bands match scheme bands.
-                    var flag = true;
+                    var allBandsMatch = true;
                     var checkBands = new List<RouterModelBandPreset>(checkModel.BandPresets);
                     foreach (var band in model.BandPresets)
                     {
@@ -1023,12 +1023,12 @@ namespace LorlaTo.ViewModels.Planning
                         }
                         else
                         {
-                            flag = false;
+                            allBandsMatch = false;
                             break;
                         }
                     }
 
-                    if (flag && checkBands.Count == 0)
+                    if (allBandsMatch && checkBands.Count == 0)
                     {
                         unique = false;
                         break;
