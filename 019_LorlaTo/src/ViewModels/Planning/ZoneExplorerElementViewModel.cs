@@ -218,13 +218,13 @@ namespace LorlaTo.ViewModels.Planning
                 value = Math.Max(1.0, Math.Min(value, 1000.0));
                 if (m_Prototype.Height != value)
                 {
-                    bool flag = true;
+                    bool applyHeight = true;
                     // This query is deferred. Count() runs it once, and the foreach in the Yes
                     // branch runs it again. Both passes read router heights before any change is
                     // made, so they see the same set.
                     IEnumerable<Router> higherRouters = m_Prototype.Snapshots
                         .SelectMany(s => (s as Snapshot).Routers)
-                        .Where(r => value < (double)r.Height);
+                        .Where(r => value < r.Height);
                     if (higherRouters.Count() != 0)
                     {
                         DgBoxButtonResult answer = App.Navigator.Alert(DgBox.GetPlanningChangeZoneHeightAlertViewModel());
@@ -238,10 +238,10 @@ namespace LorlaTo.ViewModels.Planning
                                         // Each router change is recorded in the current snapshot's
                                         // history, even when the router belongs to another
                                         // snapshot.
-                                        if ((double)router.Height != value)
+                                        if (router.Height != value)
                                         {
                                             elements.Add(
-                                                UndoRedoElementHelper.ChangingRouterProperty(m_Prototype.SnapshotCurrent, (Router)router, "Height", (object)value)
+                                                UndoRedoElementHelper.ChangingRouterProperty(m_Prototype.SnapshotCurrent, router, "Height", (object)value)
                                             );
                                         }
                                     }
@@ -256,21 +256,21 @@ namespace LorlaTo.ViewModels.Planning
                                         );
                                     }
 
-                                    flag = true;
+                                    applyHeight = true;
                                     break;
                                 }
                             // No keeps the routers above the new zone height and still applies the
                             // height change.
                             case DgBoxButtonResult.No:
-                                flag = true;
+                                applyHeight = true;
                                 break;
                             // Cancel is the only answer that leaves the zone height as it was.
                             case DgBoxButtonResult.Cancel:
-                                flag = false;
+                                applyHeight = false;
                                 break;
                         }
                     }
-                    if (flag)
+                    if (applyHeight)
                     {
                         // The zone height is applied directly and is not recorded in the undo
                         // history. Only the router changes are recorded there.
