@@ -1953,7 +1953,7 @@ namespace LorlaTo.ViewModels.Planning
             var result = new Dictionary<Point, WgPack>();
             foreach (KeyValuePair<Point, Dictionary<Mac, double>> pointsInMeasurement in dataPoints)
             {
-                var bssids = new Dictionary<RouterBand, double>();
+                var bandRssis = new Dictionary<RouterBand, double>();
                 foreach (KeyValuePair<Mac, double> bssid in pointsInMeasurement.Value)
                 {
                     RouterBand band;
@@ -1969,33 +1969,33 @@ namespace LorlaTo.ViewModels.Planning
                         // interference.
                         if (rssi > AccessPointParameterType.Rssi.GetMinValue())
                         {
-                            bssids.Add(band, rssi);
+                            bandRssis.Add(band, rssi);
                         }
                     }
                 }
 
                 // A point whose bands were all dropped is still added, with an empty pack.
                 var listWeight = new WgPack(10);
-                foreach (KeyValuePair<RouterBand, double> xes in bssids)
+                foreach (KeyValuePair<RouterBand, double> bandRssi in bandRssis)
                 {
                     // Interference is the strongest other band at this point whose channel
                     // overlaps. It stays at the minimum when no channel overlaps.
                     double highRssi = AccessPointParameterType.Rssi.GetMinValue();
-                    foreach (var flag in bssids)
+                    foreach (var otherBandRssi in bandRssis)
                     {
-                        if (xes.Key != flag.Key && Channel.IsIntersects(xes.Key.ChannelStruct, flag.Key.ChannelStruct)
-                                                && highRssi < flag.Value)
+                        if (bandRssi.Key != otherBandRssi.Key && Channel.IsIntersects(bandRssi.Key.ChannelStruct, otherBandRssi.Key.ChannelStruct)
+                                                && highRssi < otherBandRssi.Value)
                         {
-                            highRssi = flag.Value;
+                            highRssi = otherBandRssi.Value;
                         }
                     }
 
                     var pack = new WgBox
                     {
-                        Rssi = xes.Value,
+                        Rssi = bandRssi.Value,
                         Interference = highRssi
                     };
-                    listWeight[xes.Key.Bssid] = pack;
+                    listWeight[bandRssi.Key.Bssid] = pack;
                 }
 
                 result.Add(pointsInMeasurement.Key, listWeight);
