@@ -467,9 +467,9 @@ namespace LorlaTo.ViewModels.Planning
             // Reset notifications are ignored, so a reset leaves this list unchanged.
             if (sender is NotifyingList<Antenna> && args.Type != NotifyingCollectionChangeType.Reset)
             {
-                foreach (var obj in args.OldElements)
+                foreach (var oldElement in args.OldElements)
                 {
-                    var antenna = (Antenna)obj;
+                    var antenna = (Antenna)oldElement;
                     var model = m_CombinedList.FirstOrDefault(o => o.Data == antenna);
                     if (model != null)
                     {
