@@ -367,7 +367,7 @@ namespace LorlaTo.ViewModels.Planning
 				var valueB = thicknessValue;
 				// Thickness is clamped to MIN_THICKNESS..MAX_THICKNESS, e.g. 12 becomes 10 and 0
 				// becomes 0.01.
-				thicknessValue = Math.Max((double) MIN_THICKNESS, Math.Min(thicknessValue, (double) MAX_THICKNESS));
+				thicknessValue = Math.Max(MIN_THICKNESS, Math.Min(thicknessValue, MAX_THICKNESS));
 				if (m_IsSavingIsChangeValue && valueB != thicknessValue) m_IsChangingValue = true;
 
 				// With no selection the entry changes the default width for the wall type the tool
