@@ -497,7 +497,7 @@ namespace LorlaTo.ViewModels.Planning
                {
                   wall.Begin = new Core.Heatmaps.Shapes.Point(wall.Begin.Radius * ratio);
                   wall.End = new Core.Heatmaps.Shapes.Point(wall.End.Radius * ratio);
-                  wall.Width = Math.Max(0.01f, Math.Min(10, wall.Width * (float)ratio));
+                  wall.Width = Math.Max(WallsCollectionViewModel.MIN_THICKNESS, Math.Min(WallsCollectionViewModel.MAX_THICKNESS, wall.Width * (float)ratio));
                }
 
                // Undo history is cleared because earlier entries hold wall geometry at the old
