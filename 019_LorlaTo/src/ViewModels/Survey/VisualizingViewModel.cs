@@ -727,9 +727,7 @@ public class VisualizingViewModel : ViewModel, IDisposable
         });
         if (full)
         {
-            var (mapViewVisualizationElement, triangulationElement) = RebuildForVisualizing(full, descriptionsForVisualization, type, options, token, requestToken);
-            MapViewVisualizationElement visualization = mapViewVisualizationElement;
-            MapViewTriangulationElement triangulation = triangulationElement;
+            var (visualization, triangulation) = RebuildForVisualizing(full, descriptionsForVisualization, type, options, token, requestToken);
             token.ThrowIfCancellationRequested();
             BeginApplyVisualization(dispatcher, token, requestToken, finishProgress: true, delegate
             {
@@ -739,7 +737,7 @@ public class VisualizingViewModel : ViewModel, IDisposable
         }
         // The arguments are passed as a tuple state object and taken apart with a pattern match.
         // If the pattern does not match, both results stay null.
-        var (mapViewVisualizationElement2, mapViewTriangulationElement) = await Task.Factory.StartNew((object state) =>
+        var (backgroundVisualization, backgroundTriangulation) = await Task.Factory.StartNew((object state) =>
         {
             MapViewVisualizationElement resultVisualization = null;
             MapViewTriangulationElement resultTriangulation = null;
@@ -759,12 +757,10 @@ public class VisualizingViewModel : ViewModel, IDisposable
             }
             return (resultVisualization, resultTriangulation);
         }, (object)(full, descriptionsForVisualization, type, options, token));
-        MapViewVisualizationElement visualization3 = mapViewVisualizationElement2;
-        MapViewTriangulationElement triangulation2 = mapViewTriangulationElement;
         token.ThrowIfCancellationRequested();
         BeginApplyVisualization(dispatcher, token, requestToken, finishProgress: true, delegate
         {
-            ApplyHeatmap(visualization3, triangulation2);
+            ApplyHeatmap(backgroundVisualization, backgroundTriangulation);
         });
     }
 
