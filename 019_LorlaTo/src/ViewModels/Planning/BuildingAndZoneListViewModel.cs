@@ -119,24 +119,24 @@ namespace LorlaTo.ViewModels.Planning
                             // Project_PropertyChanged then skips the ZoneCurrent notification this
                             // setter causes itself, so it does not re-enter the setter.
                             this.m_IsUpdatingHighlightedElement = false;
-                            Zone zone1 = null;
+                            Zone highlightedZone = null;
                             switch (this.m_HighlightedElement)
                             {
                                 case ZoneExplorerElementViewModel explorerElementViewModel2:
-                                    zone1 = explorerElementViewModel2.Prototype;
+                                    highlightedZone = explorerElementViewModel2.Prototype;
                                     break;
                                 case FloorOverlapExplorerElementViewModel floorOverlapExplorerElement2:
-                                    zone1 = floorOverlapExplorerElement2.Prototype;
+                                    highlightedZone = floorOverlapExplorerElement2.Prototype;
                                     break;
                             }
 
-                            if (zone1 != null)
+                            if (highlightedZone != null)
                             {
-                                this.m_Parent.Prototype.ZoneCurrent = zone1;
+                                this.m_Parent.Prototype.ZoneCurrent = highlightedZone;
 
                                 BuildingExplorerElementViewModel building;
                                 ZoneExplorerElementViewModel zone;
-                                if (this.TryGetBuildingExplorerElementViewModel(zone1, out building, out zone))
+                                if (this.TryGetBuildingExplorerElementViewModel(highlightedZone, out building, out zone))
                                 {
                                     this.m_RootElement.CurrentElement = building;
                                     building.CurrentElement = zone;
@@ -1046,10 +1046,8 @@ namespace LorlaTo.ViewModels.Planning
                 return;
             }
 
-            foreach (BuildingExplorerElementViewModel buildingExplorerElementViewModel in this.m_RootElement.Items)
+            foreach (BuildingExplorerElementViewModel buildingExplorerElement in this.m_RootElement.Items)
             {
-                BuildingExplorerElementViewModel buildingExplorerElement = buildingExplorerElementViewModel;
-
                 foreach (ZoneExplorerElementViewModel zoneExplorerElementViewModel in buildingExplorerElement.Items)
                 {
                     zoneExplorerElementViewModel.RefreshAlignLevelsConnectionState();
@@ -1149,9 +1147,8 @@ namespace LorlaTo.ViewModels.Planning
 
         private void NotifyAddLevelStateChanged()
         {
-            foreach (BuildingExplorerElementViewModel buildingExplorerElementViewModel in this.m_RootElement.Items)
+            foreach (BuildingExplorerElementViewModel buildingExplorerElement in this.m_RootElement.Items)
             {
-                BuildingExplorerElementViewModel buildingExplorerElement = buildingExplorerElementViewModel;
                 buildingExplorerElement.NotifyAddLevelStateChanged();
             }
         }
