@@ -211,7 +211,7 @@ namespace LorlaTo.ViewModels
 			string zoneNamesSub = string.Join( Environment.NewLine,
 				zoneNames.Take( visibleCount ).Select( name => string.Format( "• {0}", name ) ) );
 
-			string bulletListTshName = zoneNamesSub;
+			string explanation = zoneNamesSub;
 
 			// The extra line is added only when some names were cut. With exactly 10 names, all
 			// are listed and no "more" line appears.
@@ -220,14 +220,14 @@ namespace LorlaTo.ViewModels
 				// For 25 names, this gives ten bullet lines, a newline, and then
 				// Alert_DeleteZonesMore formatted with 15. That resource string is expected to
 				// hold a {0} slot for the count.
-				bulletListTshName = string.Format( "{0}{1}{2}", zoneNamesSub, Environment.NewLine,
+				explanation = string.Format( "{0}{1}{2}", zoneNamesSub, Environment.NewLine,
 					string.Format( Doc.Alert_DeleteZonesMore, hiddenCount ) );
 			}
 
 			// The main text reuses the single-zone message. The confirming button reads Remove
 			// rather than Yes.
 			return DgBoxCreator.ConfirmIgnore( Doc.Caption_Default, Doc.Alert_DeleteZone,
-				bulletListTshName, Doc.Button_Remove, Doc.Button_Cancel );
+				explanation, Doc.Button_Remove, Doc.Button_Cancel );
 		}
 
 		public static DgBoxViewModel GetDeleteSnapshotPromptViewModel( string snapshotName )
