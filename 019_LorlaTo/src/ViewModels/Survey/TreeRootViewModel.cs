@@ -326,19 +326,19 @@ namespace LorlaTo.ViewModels.Survey
         /// </summary>
         public void UpdateIsChecked()
         {
-            // newValue1 stays true only if all groups are fully checked. newValue2 becomes true if
+            // allChecked stays true only if all groups are fully checked. anyChecked becomes true if
             // any group is checked or mixed. All checked gives true, some gives null, none gives
             // false. With no groups the root reads as checked.
-            bool newValue1 = true;
-            bool newValue2 = false;
+            bool allChecked = true;
+            bool anyChecked = false;
 
             foreach (TreeGroupViewModel item in m_Items)
             {
-                newValue1 &= item.IsChecked ?? false;
-                newValue2 |= item.IsChecked ?? true;
+                allChecked &= item.IsChecked ?? false;
+                anyChecked |= item.IsChecked ?? true;
             }
 
-            IsChecked = newValue1 ? true : (newValue2 ? (bool?)null : false);
+            IsChecked = allChecked ? true : (anyChecked ? (bool?)null : false);
         }
 
         #endregion
