@@ -76,11 +76,11 @@ namespace LorlaTo.ViewModels.Planning
                     // call.
                     heat = await Task.Factory.StartNew(x =>
                                                             {
-                                                                var obj = ((Snapshot Snapshot, double Step, double MaxBoxOptimize, CancellationToken Token))x;
-                                                                Snapshot s = obj.Snapshot;
-                                                                double stp = obj.Step;
-                                                                double boxOptimize = obj.MaxBoxOptimize;
-                                                                var tkn = obj.Token;
+                                                                var state = ((Snapshot Snapshot, double Step, double MaxBoxOptimize, CancellationToken Token))x;
+                                                                Snapshot s = state.Snapshot;
+                                                                double stp = state.Step;
+                                                                double boxOptimize = state.MaxBoxOptimize;
+                                                                var tkn = state.Token;
                                                                 return App.PlanningProjectManagement.CalculationHeatmap(
                                                                                             s,
                                                                                             stp,
@@ -134,10 +134,9 @@ namespace LorlaTo.ViewModels.Planning
                 // Calculate heatmap (painting strength) if snapshot.WightPack is empty
                 if (heat is not null)
                 {
-                    var s = snapshot;
                     // The computed weights are cached on the snapshot, so the next build goes
                     // straight to the else branch.
-                    weights = s.Weights = Painter.GetHeatmapPointWeights(snapshot, heat);
+                    weights = snapshot.Weights = Painter.GetHeatmapPointWeights(snapshot, heat);
                 }
 
                 // A cancelled run leaves the step count at zero, so the progress for a superseded
@@ -165,10 +164,10 @@ namespace LorlaTo.ViewModels.Planning
             {
                 triangulation = await Task.Factory.StartNew(arg =>
                 {
-                    var obj = ((List<Point> Weights, CancellationToken Token, DelaunayTriangulation.ProgressHandler Handler))arg;
-                    var lst = obj.Weights;
-                    var tkn = obj.Token;
-                    var hnd = obj.Handler;
+                    var state = ((List<Point> Weights, CancellationToken Token, DelaunayTriangulation.ProgressHandler Handler))arg;
+                    var lst = state.Weights;
+                    var tkn = state.Token;
+                    var hnd = state.Handler;
 
                     return Painter.GetDelaunayTriangulation(lst, tkn, hnd);
                 },
@@ -205,12 +204,12 @@ namespace LorlaTo.ViewModels.Planning
             // UpdateProgressBuildHeatmapVisualization. It is cancelled by the same token.
             predictiveHeatmapElement = await Task.Factory.StartNew(arg =>
                                             {
-                                                var obj = ((Snapshot Snapshot, ITriangulation Triangulation, ReadOnlyDictionary<Point, WgPack> Weights, VisualizationType HeatmapType, Progress Progress))arg;
-                                                Snapshot snap = obj.Snapshot;
-                                                var trgls = obj.Triangulation;
-                                                var wgts = obj.Weights;
-                                                VisualizationType heatmapType = obj.HeatmapType;
-                                                Progress progress = obj.Progress;
+                                                var state = ((Snapshot Snapshot, ITriangulation Triangulation, ReadOnlyDictionary<Point, WgPack> Weights, VisualizationType HeatmapType, Progress Progress))arg;
+                                                Snapshot snap = state.Snapshot;
+                                                var trgls = state.Triangulation;
+                                                var wgts = state.Weights;
+                                                VisualizationType heatmapType = state.HeatmapType;
+                                                Progress progress = state.Progress;
 
                                                 MapViewVisualizationElement element = Painter.GetVisualizationElement(snap, trgls, wgts, heatmapType, progress: progress);
 
@@ -287,11 +286,11 @@ namespace LorlaTo.ViewModels.Planning
             predictiveHeatmapElement = await Task.Factory.StartNew(
                                                                    arg =>
                                                                    {
-                                                                       var obj = ((Snapshot Snapshot, VisualizationType HeatmapType, double Step, CancellationToken Cancel))arg;
-                                                                       Snapshot snapshot = obj.Snapshot;
-                                                                       VisualizationType heatmapType = obj.HeatmapType;
-                                                                       var step = obj.Step;
-                                                                       CancellationToken tk = obj.Cancel;
+                                                                       var state = ((Snapshot Snapshot, VisualizationType HeatmapType, double Step, CancellationToken Cancel))arg;
+                                                                       Snapshot snapshot = state.Snapshot;
+                                                                       VisualizationType heatmapType = state.HeatmapType;
+                                                                       var step = state.Step;
+                                                                       CancellationToken tk = state.Cancel;
 
                                                                        MapViewVisualizationElement element = Painter.GetVisualizationElement(snapshot, heatmapType, step, tk);
 
