@@ -413,8 +413,8 @@ namespace LorlaTo.ViewModels.Planning
                         IsProgressBuildHeatmap = false;
                         return;
                     }
-                    RasterHeatmap roughGrids = await System.Threading.Tasks.Task.Factory.StartNew<RasterHeatmap>((object obj) => {
-                        var (s, st, rlim, tok) = ((Snapshot, double, int, CancellationToken))obj;
+                    RasterHeatmap roughGrids = await System.Threading.Tasks.Task.Factory.StartNew<RasterHeatmap>((object state) => {
+                        var (s, st, rlim, tok) = ((Snapshot, double, int, CancellationToken))state;
                         // The step is multiplied by roughnessMultiplier on both axes. For example,
                         // a step of 0.5 with a multiplier of 8 gives a cell size of 4 for the
                         // rough grid.
@@ -435,8 +435,8 @@ namespace LorlaTo.ViewModels.Planning
                 }
                 if (sirRequired)
                 {
-                    await Task.Factory.StartNew((object obj) => {
-                        var (s, prog) = ((Snapshot, Progress))obj;
+                    await Task.Factory.StartNew((object state) => {
+                        var (s, prog) = ((Snapshot, Progress))state;
                         s.CalculateSir(prog); }, (snapshot, new Progress(UpdateProgressBuildHeatmapVisualization, token, null)));
                 }
                 // Shows the rough result right away. This call is async void and is not awaited,
@@ -462,8 +462,8 @@ namespace LorlaTo.ViewModels.Planning
                             IsProgressBuildHeatmap = false;
                             return;
                         }
-                        RasterHeatmap grids = await System.Threading.Tasks.Task.Factory.StartNew<RasterHeatmap>((object obj) => {
-                            var (s, st, rlim, tok) = ((Snapshot, double, int, CancellationToken))obj;
+                        RasterHeatmap grids = await System.Threading.Tasks.Task.Factory.StartNew<RasterHeatmap>((object state) => {
+                            var (s, st, rlim, tok) = ((Snapshot, double, int, CancellationToken))state;
                             return App.PlanningProjectManagement.CalculationHeatmapRaster(s, st, rlim, tok); }, (snapshot, step, roughnessMultiplier, token));
                         if (m_IsDisposed || !Prototype.Zones.Contains(zone) || !zone.Snapshots.Contains(snapshot) || token.IsCancellationRequested || !ZoneCurrent.Prototype.IsInAlignedOrNonBuilding || ZoneCurrent.IsCreatedZone)
                         {
@@ -481,8 +481,8 @@ namespace LorlaTo.ViewModels.Planning
                     }
                     if (sirRequired)
                     {
-                        await Task.Factory.StartNew((object obj) => {
-                            var (s, prog) = ((Snapshot, Progress))obj;
+                        await Task.Factory.StartNew((object state) => {
+                            var (s, prog) = ((Snapshot, Progress))state;
                             s.CalculateSir(prog); }, (snapshot, new Progress(UpdateProgressBuildHeatmapVisualization, token, null)));
                     }
                 }
@@ -505,20 +505,20 @@ namespace LorlaTo.ViewModels.Planning
                 return;
             }
             ProgressBuildHeatmap = Math.Max(MINIMUM_PROGRESS_VALUE, (100 * m_BuildingHeatmapStep) / m_BuildingHeatmapStepCount);
-            MapViewVisualizationElement heatmap2 = await Task.Factory.StartNew<MapViewVisualizationElement>((object obj) => {
-                var (s, rh, vType, prog) = ((Snapshot, RasterHeatmap, VisualizationType, Progress))obj;
+            MapViewVisualizationElement visualizationElement = await Task.Factory.StartNew<MapViewVisualizationElement>((object state) => {
+                var (s, rh, vType, prog) = ((Snapshot, RasterHeatmap, VisualizationType, Progress))state;
                 return Painter.GetVisualizationElementRaster(s, rh, vType, progress: prog);
             }, (snapshot, heatmap, AppSettings.Default.PredictiveVisualizationTypeCurrent, new Progress(UpdateProgressBuildHeatmapVisualization, token, null)));
             // Throws the result away if a router-move build is pending or this build was
             // cancelled, so an older heatmap never overwrites a newer one.
-            if (IsHeatmapVisualizationApplySuppressed(token) || heatmap2 == null)
+            if (IsHeatmapVisualizationApplySuppressed(token) || visualizationElement == null)
             {
                 return;
             }
             // Sets the element to null first so the assignment below is seen as a change even if
             // the same element instance comes back.
             ZoneCurrent.MapViewPlanningElement.VisualizationElement = null;
-            ZoneCurrent.MapViewPlanningElement.VisualizationElement = heatmap2;
+            ZoneCurrent.MapViewPlanningElement.VisualizationElement = visualizationElement;
             VisualizationParameters?.Legend.Refresh();
             if (!IsHeatmapVisualizationApplySuppressed(token))
             {
@@ -553,16 +553,16 @@ namespace LorlaTo.ViewModels.Planning
                 return;
             }
             ProgressBuildHeatmap = Math.Max(MINIMUM_PROGRESS_VALUE, (100 * m_BuildingHeatmapStep) / m_BuildingHeatmapStepCount);
-            MapViewVisualizationElement heatmap2 = await Task.Factory.StartNew<MapViewVisualizationElement>((object obj) => {
-                var (s, rh, vType, prog) = ((Snapshot, RasterHeatmap, VisualizationType, Progress))obj;
+            MapViewVisualizationElement visualizationElement = await Task.Factory.StartNew<MapViewVisualizationElement>((object state) => {
+                var (s, rh, vType, prog) = ((Snapshot, RasterHeatmap, VisualizationType, Progress))state;
                 return Painter.GetVisualizationElementRaster(s, rh, vType, progress: prog);
             }, (snapshot, heatmap, AppSettings.Default.PredictiveVisualizationTypeCurrent, new Progress(UpdateProgressBuildHeatmapVisualization, token, null)));
-            if (IsHeatmapVisualizationApplySuppressed(token) || heatmap2 == null)
+            if (IsHeatmapVisualizationApplySuppressed(token) || visualizationElement == null)
             {
                 return;
             }
             ZoneCurrent.MapViewPlanningElement.VisualizationElement = null;
-            ZoneCurrent.MapViewPlanningElement.VisualizationElement = heatmap2;
+            ZoneCurrent.MapViewPlanningElement.VisualizationElement = visualizationElement;
         }
 
         #endregion Methods
