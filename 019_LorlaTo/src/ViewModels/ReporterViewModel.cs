@@ -8,7 +8,7 @@ using LorlaTo.UseCases.Diagnostics;
 using Doc = LorlaTo.Resources.Strings.Doc;
 using WpfWindow = System.Windows.Window;
 using WpfCommand = System.Windows.Input.ICommand;
-using WpfTask    = System.Threading.Tasks.Task;
+using Task       = System.Threading.Tasks.Task;
 
 namespace LorlaTo.ViewModels
 {
@@ -314,7 +314,7 @@ namespace LorlaTo.ViewModels
         {
             // The collection runs on a background task; the code after the await resumes on the
             // calling context to raise property changes.
-            await WpfTask.Factory.StartNew(DoPrepareOperation);
+            await Task.Factory.StartNew(DoPrepareOperation);
 
             m_IsPreparing = false;
             RaisePropertyChangedEvent("IsPreparing");
