@@ -801,22 +801,22 @@ namespace LorlaTo.ViewModels
 							// only the latest import is cancelled.
 							m_RestoringCts = new CancellationTokenSource();
 
-							ProjectBase obj = await Task.Factory.StartNew(state =>
+							ProjectBase restoredProject = await Task.Factory.StartNew(state =>
 							{
-								ProjectBase x = null;
+								ProjectBase project = null;
 
 								// The state tuple carries the path and token into the worker, so
 								// the lambda does not capture the loop variable.
-								if (state is ITuple tuple && tuple.Length == 2 && tuple[0] is string f0 && tuple[1] is CancellationToken t1)
+								if (state is ITuple tuple && tuple.Length == 2 && tuple[0] is string path && tuple[1] is CancellationToken cancellationToken)
 								{
 									try
 									{
-										x = m_ProjectManagement.ImportProject(f0, new Card(m_ProjectManagement.CardManagement.AppearanceType), t1, ProjectImportPurposeType.Full, null);
-										x.FilePath = f0;
+										project = m_ProjectManagement.ImportProject(path, new Card(m_ProjectManagement.CardManagement.AppearanceType), cancellationToken, ProjectImportPurposeType.Full, null);
+										project.FilePath = path;
 
-										if (x != null)
+										if (project != null)
 										{
-											m_ProjectManagement.ExportProject(x, f0, t1);
+											m_ProjectManagement.ExportProject(project, path, cancellationToken);
 										}
 									}
 									catch (Exception)
@@ -824,14 +824,14 @@ namespace LorlaTo.ViewModels
 									}
 								}
 
-								return x;
+								return project;
 							}, (filepath, m_RestoringCts.Token), m_RestoringCts.Token);
 
 							// The await resumes on the captured context, so the card is added
 							// there and not on the worker thread.
-							if (obj != null)
+							if (restoredProject != null)
 							{
-								AddOrUpdateCard(obj);
+								AddOrUpdateCard(restoredProject);
 							}
 						}
 					}
@@ -854,23 +854,23 @@ namespace LorlaTo.ViewModels
 				{
 					m_RestoringCts = new CancellationTokenSource();
 
-					ProjectBase x = await Task.Factory.StartNew(state =>
+					ProjectBase sampleProject = await Task.Factory.StartNew(state =>
 					{
-						ProjectBase o = null;
+						ProjectBase project = null;
 
-						if (state is ITuple tuple && tuple.Length == 2 && tuple[0] is string f0 && tuple[1] is CancellationToken t1 && AppSampleProjects.TryExtractSampleProject(m_AppearanceTypeCurrent, f0, out AppSampleProjects.SampleProjectRef sample, App.Debug))
+						if (state is ITuple tuple && tuple.Length == 2 && tuple[0] is string sampleHashcode && tuple[1] is CancellationToken cancellationToken && AppSampleProjects.TryExtractSampleProject(m_AppearanceTypeCurrent, sampleHashcode, out AppSampleProjects.SampleProjectRef sample, App.Debug))
 						{
-							o = m_ProjectManagement.ImportProject(sample.FilePath, new Card(m_ProjectManagement.CardManagement.AppearanceType), t1, ProjectImportPurposeType.Full, null);
-							o.FilePath = f0;
+							project = m_ProjectManagement.ImportProject(sample.FilePath, new Card(m_ProjectManagement.CardManagement.AppearanceType), cancellationToken, ProjectImportPurposeType.Full, null);
+							project.FilePath = sampleHashcode;
 							sample.Dispose();
 						}
 
-						return o;
+						return project;
 					}, (hashcode, m_RestoringCts.Token), m_RestoringCts.Token);
 
-					if (x != null)
+					if (sampleProject != null)
 					{
-						AddOrUpdateCard(x);
+						AddOrUpdateCard(sampleProject);
 					}
 				}
 			}
