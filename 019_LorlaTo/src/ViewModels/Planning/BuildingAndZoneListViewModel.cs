@@ -1124,18 +1124,18 @@ namespace LorlaTo.ViewModels.Planning
                 }
                 foreach (NotifyingElement<Int32, Building> newElement in args.NewElements)
                 {
-                    Building building2 = (Building)newElement;
-                    if (!this.TryGetBuildingExplorerElementViewModel(building2, out BuildingExplorerElementViewModel element2))
+                    Building addedBuilding = (Building)newElement;
+                    if (!this.TryGetBuildingExplorerElementViewModel(addedBuilding, out BuildingExplorerElementViewModel addedBuildingElement))
                     {
-                        element2 = new BuildingExplorerElementViewModel(this, building2);
+                        addedBuildingElement = new BuildingExplorerElementViewModel(this, addedBuilding);
                         // New buildings are inserted before the last item, so the ungrouped group
                         // stays at the end.
-                        this.m_RootElement.Items.Insert(this.m_RootElement.Items.Count - 1, element2);
+                        this.m_RootElement.Items.Insert(this.m_RootElement.Items.Count - 1, addedBuildingElement);
                         // If the current zone belongs to the added building, it is highlighted
                         // again so the selection follows it into the building.
-                        if (this.m_Parent.Prototype.ZoneCurrent?.Building == building2 && this.TryGetZoneExplorerElementViewModel(this.m_Parent.Prototype.ZoneCurrent, out ZoneExplorerElementViewModel temp))
+                        if (this.m_Parent.Prototype.ZoneCurrent?.Building == addedBuilding && this.TryGetZoneExplorerElementViewModel(this.m_Parent.Prototype.ZoneCurrent, out ZoneExplorerElementViewModel currentZoneElement))
                         {
-                            HighlightedElement = temp;                           
+                            HighlightedElement = currentZoneElement;                           
                         }
                     }
                 }
@@ -1179,12 +1179,12 @@ namespace LorlaTo.ViewModels.Planning
                 }
                 foreach (NotifyingElement<Int32, ZoneBase> newElement in args.NewElements)
                 {
-                    Zone zone2 = (Zone)(ZoneBase)newElement;
-                    if (zone2.Building == null)
+                    Zone addedZone = (Zone)(ZoneBase)newElement;
+                    if (addedZone.Building == null)
                     {
-                        AddZoneExplorerElement(zone2);
+                        AddZoneExplorerElement(addedZone);
                         
-                        if (m_Parent.Prototype.ZoneCurrent == zone2 && TryGetZoneExplorerElementViewModel(zone2, out ZoneExplorerElementViewModel element))
+                        if (m_Parent.Prototype.ZoneCurrent == addedZone && TryGetZoneExplorerElementViewModel(addedZone, out ZoneExplorerElementViewModel element))
                         {
                             HighlightedElement = element;
                         }
