@@ -545,8 +545,8 @@ namespace LorlaTo.ViewModels.Planning
                         // whose first item is the index; any other value gives -1.
                         var index = MapViewContextMenuElement switch
                         {
-                            int mInt1 => mInt1,
-                            ITuple { Length: 2 } mTuple when mTuple[0] is int mInt2 && mTuple[1] is int => mInt2,
+                            int cutoutIndex => cutoutIndex,
+                            ITuple { Length: 2 } mTuple when mTuple[0] is int firstIndex && mTuple[1] is int => firstIndex,
                             _ => -1,
                         };
 
