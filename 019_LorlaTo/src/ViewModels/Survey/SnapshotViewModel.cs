@@ -419,9 +419,9 @@ namespace LorlaTo.ViewModels.Survey
                         }
                         else
                         {
-                            foreach (LegendSegmentViewModel current2 in m_VisualizationParameters.Legend.Segments)
+                            foreach (LegendSegmentViewModel segment in m_VisualizationParameters.Legend.Segments)
                             {
-                                current2.IsHighlighted = false;
+                                segment.IsHighlighted = false;
                             }
                         }
                         break;
