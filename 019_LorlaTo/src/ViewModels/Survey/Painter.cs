@@ -1076,9 +1076,9 @@ namespace LorlaTo.ViewModels.Survey
             // BSSID fixes its rank, and later sightings are ignored.
             routes.Sort();
 
-            foreach (int number1 in routes)
+            foreach (int routeNumber in routes)
             {
-                List<DataPoint> route = paths[number1];
+                List<DataPoint> route = paths[routeNumber];
                 foreach (DataPoint stay in route)
                 {
                     // Every BSSID seen at this stop gets the next free rank if it has none yet.
