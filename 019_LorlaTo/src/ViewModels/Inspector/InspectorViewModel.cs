@@ -1063,12 +1063,12 @@ namespace LorlaTo.ViewModels.Inspector
         /// </summary>
         public int Compare(object? origin, object? target)
         {
-            if (!(origin is AccessPointViewModel sender1) || !(target is AccessPointViewModel sender2))
+            if (!(origin is AccessPointViewModel originViewModel) || !(target is AccessPointViewModel targetViewModel))
             {
                 return Convert.ToInt32(origin != null) - Convert.ToInt32(target != null);
             }
 
-            return sender1.CompareTo(sender2);
+            return originViewModel.CompareTo(targetViewModel);
         }
 
         private void UpdateIsEmptyStateVisible()
