@@ -1,6 +1,6 @@
 /*
  * Replacement for IeDataParser.DLL, the 802.11 information element parser that 029's
- * IeDataParserClient calls (029_LorlaToInfrastructureIeDataParse/src/Methods.cs). ParseToJson
+ * IeDataParserClient calls (src/LorlaTo.Infrastructure.IeDataParser/Methods.cs). ParseToJson
  * parses the elements of one scanned BSS into the JSON IeDataParserClient reads (ParsingResult and
  * ParsingData, IeDataParserObjects.cs):
  * - the SSID (hidden when empty or all zeros);

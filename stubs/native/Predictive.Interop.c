@@ -1,6 +1,6 @@
 /*
  * Stand-in for Predictive.Interop.DLL, the planning engine's native propagation library that 001's
- * classic, raster and rays engines call (001_LorlaToInfrastructureEngine/src/Methods.cs). A plain
+ * classic, raster and rays engines call (src/LorlaTo.Infrastructure.Engine/Methods.cs). A plain
  * stand-in: contexts and floors are made and freed and every setting is taken, but nothing is
  * computed: every router is at the lowest level the program shows in every cell of a map, no best
  * router position is found and no radiant zone has a polygon.

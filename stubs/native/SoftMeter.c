@@ -1,6 +1,6 @@
 /*
  * Stand-in for libSoftMeter.dll, the analytics library that 026's GoogleAnalyticsServiceProvider
- * calls (026_LorlaToInfrastructureAnalytics/src/Methods.cs). It accepts every call and does
+ * calls (src/LorlaTo.Infrastructure.Analytics/Methods.cs). It accepts every call and does
  * nothing: no event, page or exception is kept or sent anywhere, and no log file is written.
  * Built as libSoftMeter.so (stdcall is the platform's one convention here).
  */
