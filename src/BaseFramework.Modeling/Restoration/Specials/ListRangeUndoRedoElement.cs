@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Windows = System.Diagnostics;
 
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;

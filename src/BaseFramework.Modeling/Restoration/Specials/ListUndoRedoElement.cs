@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Windows = System.Diagnostics;
 
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Reflection;
-using Windows = System.Diagnostics;
 
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
