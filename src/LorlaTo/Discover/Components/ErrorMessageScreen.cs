@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using LorlaTo.Localization;
 using LorlaTo.Properties;
 
-using Message = System.String;
 
 namespace LorlaTo.Discover.Components
 {
@@ -150,7 +149,7 @@ namespace LorlaTo.Discover.Components
         protected override void OnPaint(PaintEventArgs args)
         {
             base.OnPaint(args);
-			Message message = String.Empty;
+			string message = String.Empty;
 			Image messageImage = null;
 			PointF messageOffset = new PointF();
 			// Centre of the control; the picture, the gap and the text are laid out as one block
