@@ -18,24 +18,24 @@ namespace LorlaTo.Controls {
     public class MapView : System.Windows.FrameworkElement {
         public const double RULE_THICKNESS = 30.0;
 
-        public static readonly DependencyProperty BackgroundBrushProperty = DependencyProperty.Register("BackgroundBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata((object) new SolidColorBrush(Color.FromRgb(255, 255, 255)), FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty FontFamilyProperty = DependencyProperty.Register("FontFamily", typeof(FontFamily), typeof(MapView), new FrameworkPropertyMetadata((object) new FontFamily("Segoe UI"), FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty FontStyleProperty = DependencyProperty.Register("FontStyle", typeof(FontStyle), typeof(MapView), new FrameworkPropertyMetadata((object) FontStyles.Normal, FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty FontWeightProperty = DependencyProperty.Register("FontWeight", typeof(FontWeight), typeof(MapView), new FrameworkPropertyMetadata((object) FontWeights.Normal, FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty FontStretchProperty = DependencyProperty.Register("FontStretch", typeof(FontStretch), typeof(MapView), new FrameworkPropertyMetadata((object) FontStretches.Normal, FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty IsMapImageVisibleProperty = DependencyProperty.Register("IsMapImageVisible", typeof(bool), typeof(MapView), new FrameworkPropertyMetadata((object) true, FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty MapScaleProperty = DependencyProperty.Register("MapScale", typeof(double), typeof(MapView), new FrameworkPropertyMetadata((object) 1.0, FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty MapPhysicalUnitNameProperty = DependencyProperty.Register("MapPhysicalUnitName", typeof(string), typeof(MapView), new FrameworkPropertyMetadata((object) "m", FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty MapFrameBrushProperty = DependencyProperty.Register("MapFrameBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata((object) new SolidColorBrush(Color.FromRgb(245, 245, 245)), FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty RuleBackgroundBrushProperty = DependencyProperty.Register("RuleBackgroundBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata((object) new SolidColorBrush(Color.FromRgb(255, 255, 255)), FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty RuleBorderBrushProperty = DependencyProperty.Register("RuleBorderBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata((object) new SolidColorBrush(Color.FromRgb(200, 200, 200)), FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty RuleCursorTickBrushProperty = DependencyProperty.Register("RuleCursorTickBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata((object) new SolidColorBrush(Color.FromRgb(80, 80, 80)), FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty RuleTextBrushProperty = DependencyProperty.Register("RuleTextBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata((object) new SolidColorBrush(Color.FromRgb(0, 0, 0)), FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty ToolProperty = DependencyProperty.Register("Tool", typeof(MapViewTool), typeof(MapView), new FrameworkPropertyMetadata((object) null, new PropertyChangedCallback(MapView.ToolPropertyChanged)));
+        public static readonly DependencyProperty BackgroundBrushProperty = DependencyProperty.Register("BackgroundBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata(new SolidColorBrush(Color.FromRgb(255, 255, 255)), FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty FontFamilyProperty = DependencyProperty.Register("FontFamily", typeof(FontFamily), typeof(MapView), new FrameworkPropertyMetadata(new FontFamily("Segoe UI"), FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty FontStyleProperty = DependencyProperty.Register("FontStyle", typeof(FontStyle), typeof(MapView), new FrameworkPropertyMetadata(FontStyles.Normal, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty FontWeightProperty = DependencyProperty.Register("FontWeight", typeof(FontWeight), typeof(MapView), new FrameworkPropertyMetadata(FontWeights.Normal, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty FontStretchProperty = DependencyProperty.Register("FontStretch", typeof(FontStretch), typeof(MapView), new FrameworkPropertyMetadata(FontStretches.Normal, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty IsMapImageVisibleProperty = DependencyProperty.Register("IsMapImageVisible", typeof(bool), typeof(MapView), new FrameworkPropertyMetadata(true, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty MapScaleProperty = DependencyProperty.Register("MapScale", typeof(double), typeof(MapView), new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty MapPhysicalUnitNameProperty = DependencyProperty.Register("MapPhysicalUnitName", typeof(string), typeof(MapView), new FrameworkPropertyMetadata("m", FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty MapFrameBrushProperty = DependencyProperty.Register("MapFrameBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata(new SolidColorBrush(Color.FromRgb(245, 245, 245)), FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty RuleBackgroundBrushProperty = DependencyProperty.Register("RuleBackgroundBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata(new SolidColorBrush(Color.FromRgb(255, 255, 255)), FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty RuleBorderBrushProperty = DependencyProperty.Register("RuleBorderBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata(new SolidColorBrush(Color.FromRgb(200, 200, 200)), FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty RuleCursorTickBrushProperty = DependencyProperty.Register("RuleCursorTickBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata(new SolidColorBrush(Color.FromRgb(80, 80, 80)), FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty RuleTextBrushProperty = DependencyProperty.Register("RuleTextBrush", typeof(Brush), typeof(MapView), new FrameworkPropertyMetadata(new SolidColorBrush(Color.FromRgb(0, 0, 0)), FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty ToolProperty = DependencyProperty.Register("Tool", typeof(MapViewTool), typeof(MapView), new FrameworkPropertyMetadata(null, new PropertyChangedCallback(MapView.ToolPropertyChanged)));
         public static readonly DependencyProperty MenuProperty = DependencyProperty.Register("Menu", typeof(ContextMenu), typeof(MapView), new FrameworkPropertyMetadata(new PropertyChangedCallback(MapView.MenuPropertyChanged)));
-        public static readonly DependencyProperty MenuPositionProperty = DependencyProperty.Register("MenuPosition", typeof(Point), typeof(MapView), new FrameworkPropertyMetadata((object) new Point(), new PropertyChangedCallback(MapView.MenuPositionPropertyChanged)));
-        public static readonly DependencyProperty IsMenuOpenProperty = DependencyProperty.Register("IsMenuOpen", typeof(bool), typeof(MapView), new FrameworkPropertyMetadata((object) (bool) false));
-        public static readonly DependencyProperty BundleProperty = DependencyProperty.Register(nameof(Bundle), typeof(MapViewBundle), typeof(MapView), new FrameworkPropertyMetadata((object) null, FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(BundlePropertyChanged)));
+        public static readonly DependencyProperty MenuPositionProperty = DependencyProperty.Register("MenuPosition", typeof(Point), typeof(MapView), new FrameworkPropertyMetadata(new Point(), new PropertyChangedCallback(MapView.MenuPositionPropertyChanged)));
+        public static readonly DependencyProperty IsMenuOpenProperty = DependencyProperty.Register("IsMenuOpen", typeof(bool), typeof(MapView), new FrameworkPropertyMetadata((bool) false));
+        public static readonly DependencyProperty BundleProperty = DependencyProperty.Register(nameof(Bundle), typeof(MapViewBundle), typeof(MapView), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(BundlePropertyChanged)));
 
         private readonly MapViewNavigator m_DefaultNavigator;
         private readonly MapViewZoomAnimator m_ZoomAnimator;
@@ -62,7 +62,7 @@ namespace LorlaTo.Controls {
                 return (Brush) this.GetValue(MapView.BackgroundBrushProperty);
             }
             set {
-                this.SetValue(MapView.BackgroundBrushProperty, (object) value);
+                this.SetValue(MapView.BackgroundBrushProperty, value);
             }
         }
 
@@ -71,7 +71,7 @@ namespace LorlaTo.Controls {
                 return (FontFamily) this.GetValue(MapView.FontFamilyProperty);
             }
             set {
-                this.SetValue(MapView.FontFamilyProperty, (object) value);
+                this.SetValue(MapView.FontFamilyProperty, value);
             }
         }
 
@@ -80,7 +80,7 @@ namespace LorlaTo.Controls {
                 return (FontStyle) this.GetValue(MapView.FontStyleProperty);
             }
             set {
-                this.SetValue(MapView.FontStyleProperty, (object) value);
+                this.SetValue(MapView.FontStyleProperty, value);
             }
         }
 
@@ -89,7 +89,7 @@ namespace LorlaTo.Controls {
                 return (FontWeight) this.GetValue(MapView.FontWeightProperty);
             }
             set {
-                this.SetValue(MapView.FontWeightProperty, (object) value);
+                this.SetValue(MapView.FontWeightProperty, value);
             }
         }
 
@@ -98,7 +98,7 @@ namespace LorlaTo.Controls {
                 return (FontStretch) this.GetValue(MapView.FontStretchProperty);
             }
             set {
-                this.SetValue(MapView.FontStretchProperty, (object) value);
+                this.SetValue(MapView.FontStretchProperty, value);
             }
         }
 
@@ -107,7 +107,7 @@ namespace LorlaTo.Controls {
                 return (bool) this.GetValue(MapView.IsMapImageVisibleProperty);
             }
             set {
-                this.SetValue(MapView.IsMapImageVisibleProperty, (object) value);
+                this.SetValue(MapView.IsMapImageVisibleProperty, value);
             }
         }
 
@@ -116,7 +116,7 @@ namespace LorlaTo.Controls {
                 return (double) this.GetValue(MapView.MapScaleProperty);
             }
             set {
-                this.SetValue(MapView.MapScaleProperty, (object) value);
+                this.SetValue(MapView.MapScaleProperty, value);
             }
         }
 
@@ -125,7 +125,7 @@ namespace LorlaTo.Controls {
                 return (string) this.GetValue(MapView.MapPhysicalUnitNameProperty);
             }
             set {
-                this.SetValue(MapView.MapPhysicalUnitNameProperty, (object) value);
+                this.SetValue(MapView.MapPhysicalUnitNameProperty, value);
             }
         }
 
@@ -134,7 +134,7 @@ namespace LorlaTo.Controls {
                 return (Brush) this.GetValue(MapView.MapFrameBrushProperty);
             }
             set {
-                this.SetValue(MapView.MapFrameBrushProperty, (object) value);
+                this.SetValue(MapView.MapFrameBrushProperty, value);
             }
         }
 
@@ -143,7 +143,7 @@ namespace LorlaTo.Controls {
                 return (Brush) this.GetValue(MapView.RuleBackgroundBrushProperty);
             }
             set {
-                this.SetValue(MapView.RuleBackgroundBrushProperty, (object) value);
+                this.SetValue(MapView.RuleBackgroundBrushProperty, value);
             }
         }
 
@@ -152,7 +152,7 @@ namespace LorlaTo.Controls {
                 return (Brush) this.GetValue(MapView.RuleBorderBrushProperty);
             }
             set {
-                this.SetValue(MapView.RuleBorderBrushProperty, (object) value);
+                this.SetValue(MapView.RuleBorderBrushProperty, value);
             }
         }
 
@@ -161,7 +161,7 @@ namespace LorlaTo.Controls {
                 return (Brush) this.GetValue(MapView.RuleCursorTickBrushProperty);
             }
             set {
-                this.SetValue(MapView.RuleCursorTickBrushProperty, (object) value);
+                this.SetValue(MapView.RuleCursorTickBrushProperty, value);
             }
         }
 
@@ -170,7 +170,7 @@ namespace LorlaTo.Controls {
                 return (Brush) this.GetValue(MapView.RuleTextBrushProperty);
             }
             set {
-                this.SetValue(MapView.RuleTextBrushProperty, (object) value);
+                this.SetValue(MapView.RuleTextBrushProperty, value);
             }
         }
 
@@ -179,7 +179,7 @@ namespace LorlaTo.Controls {
                 return (MapViewTool) this.GetValue(MapView.ToolProperty);
             }
             set {
-                this.SetValue(MapView.ToolProperty, (object) value);
+                this.SetValue(MapView.ToolProperty, value);
             }
         }
 
@@ -188,7 +188,7 @@ namespace LorlaTo.Controls {
                 return (ContextMenu) this.GetValue(MapView.MenuProperty);
             }
             set {
-                this.SetValue(MapView.MenuProperty, (object) value);
+                this.SetValue(MapView.MenuProperty, value);
             }
         }
 
@@ -197,7 +197,7 @@ namespace LorlaTo.Controls {
                 return (Point) this.GetValue(MapView.MenuPositionProperty);
             }
             set {
-                this.SetValue(MapView.MenuPositionProperty, (object) value);
+                this.SetValue(MapView.MenuPositionProperty, value);
             }
         }
 
@@ -206,7 +206,7 @@ namespace LorlaTo.Controls {
                 return (bool) this.GetValue(MapView.IsMenuOpenProperty);
             }
             set {
-                this.SetValue(MapView.IsMenuOpenProperty, (object) value);
+                this.SetValue(MapView.IsMenuOpenProperty, value);
             }
         }
 
@@ -215,7 +215,7 @@ namespace LorlaTo.Controls {
                 return (MapViewBundle) this.GetValue(MapView.BundleProperty);
             }
             set {
-                this.SetValue(MapView.BundleProperty, (object) value);
+                this.SetValue(MapView.BundleProperty, value);
             }
         }
 
@@ -231,7 +231,7 @@ namespace LorlaTo.Controls {
 
         protected override IEnumerator LogicalChildren {
             get {
-                yield return (object) this.m_ScrollBars;
+                yield return this.m_ScrollBars;
             }
         }
 
@@ -258,13 +258,13 @@ namespace LorlaTo.Controls {
             this.m_DragCapturePosition = new Point(0.0, 0.0);
             this.m_PointerPosition = new Point(0.0, 0.0);
             this.m_IsPointerOverMap = false;
-            this.m_DragCaptureRequest = (MapViewTool.DragCaptureRequest) null;
+            this.m_DragCaptureRequest = null;
             this.m_IsDragged = false;
             this.m_IsDoubleClicked = false;
             // The scroll bars are added as both a visual and a logical child so they render and
             // inherit properties such as DataContext and styles.
             this.AddVisualChild(this.m_ScrollBars);
-            this.AddLogicalChild((object) this.m_ScrollBars);
+            this.AddLogicalChild(this.m_ScrollBars);
             MapViewRuleCursorTicks.Create(this);
             this.m_DefaultNavigator.Navigated += new EventHandler(this.Navigator_Navigated);
             this.m_DefaultNavigator.ZoomChanging += new EventHandler<MapViewZoomEventArgs>(this.Navigator_ZoomChanging);
@@ -276,7 +276,7 @@ namespace LorlaTo.Controls {
         }
 
         static MapView() {
-            PropertyMetadata metadata = (PropertyMetadata) new FrameworkPropertyMetadata((object) typeof(MapView));
+            PropertyMetadata metadata = (PropertyMetadata) new FrameworkPropertyMetadata(typeof(MapView));
             MapView.DefaultStyleKeyProperty.OverrideMetadata(typeof(MapView), metadata);
         }
 
@@ -297,7 +297,7 @@ namespace LorlaTo.Controls {
             Rect rectangle = new Rect(0.0, 0.0, this.ActualWidth, this.ActualHeight);
             RectangleGeometry clipGeometry = new RectangleGeometry(rectangle);
             context.PushClip((Geometry) clipGeometry);
-            context.DrawRectangle(this.BackgroundBrush, (Pen) null, rectangle);
+            context.DrawRectangle(this.BackgroundBrush, null, rectangle);
             clipGeometry = new RectangleGeometry(current.TargetRectangle);
             context.PushClip((Geometry) clipGeometry);
             // The rendered set is rebuilt every frame; RemoveUnusedHeatmapScenes then disposes any
@@ -332,7 +332,7 @@ namespace LorlaTo.Controls {
             renderer.Context.PushGuidelineSet(backingGuidelineSet);
             // A white backing is drawn even when the image is hidden, so the map area stays
             // visible against the frame.
-            renderer.Context.DrawRectangle(Brushes.White, (Pen) null, rectangle);
+            renderer.Context.DrawRectangle(Brushes.White, null, rectangle);
             renderer.Context.Pop();
             if (!this.IsMapImageVisible) {
                 return;
@@ -400,9 +400,9 @@ namespace LorlaTo.Controls {
             double labelPadding = 4.0;
             double minorTickLength = 4.0;
             Rect topRule = new Rect(RULE_THICKNESS, 0.0, Math.Max(0.0, this.ActualWidth - RULE_THICKNESS), RULE_THICKNESS);
-            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, topRule);
+            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, null, topRule);
             Rect leftRule = new Rect(0.0, RULE_THICKNESS, RULE_THICKNESS, Math.Max(0.0, this.ActualHeight - RULE_THICKNESS));
-            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, leftRule);
+            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, null, leftRule);
             Pen pen = new Pen(this.RuleBorderBrush, 1.0);
             pen.StartLineCap = PenLineCap.Flat;
             pen.EndLineCap = PenLineCap.Flat;
@@ -418,7 +418,7 @@ namespace LorlaTo.Controls {
                 // under the label: the ruler thickness minus the text height and two paddings. All
                 // other ticks are minorTickLength pixels long.
                 if (index % 10 == 0) {
-                    FormattedText formattedText = renderer.GetFormattedText(string.Format("{0:#0.###}", (object) (index * tickStep)), renderer.TypefaceDefault, 10.0, this.RuleTextBrush);
+                    FormattedText formattedText = renderer.GetFormattedText(string.Format("{0:#0.###}", index * tickStep), renderer.TypefaceDefault, 10.0, this.RuleTextBrush);
                     tickLength = RULE_THICKNESS - Math.Ceiling(formattedText.Height) - 2.0 * labelPadding;
                     Point origin = new Point(tickPosition - 0.5 * formattedText.Width, labelPadding);
                     renderer.Context.DrawText(formattedText, origin);
@@ -440,7 +440,7 @@ namespace LorlaTo.Controls {
                 double tickPosition = navigator.Y + index * tickStep * pixelsPerUnit;
                 double tickLength;
                 if (index % 10 == 0) {
-                    FormattedText formattedText = renderer.GetFormattedText(string.Format("{0:#0.###}", (object) (index * tickStep)), renderer.TypefaceDefault, 10.0, this.RuleTextBrush);
+                    FormattedText formattedText = renderer.GetFormattedText(string.Format("{0:#0.###}", index * tickStep), renderer.TypefaceDefault, 10.0, this.RuleTextBrush);
                     // The vertical ruler's text runs horizontally, so here the major tick length
                     // is based on the label width rather than its height.
                     tickLength = RULE_THICKNESS - Math.Ceiling(formattedText.Width) - 2.0 * labelPadding;
@@ -459,7 +459,7 @@ namespace LorlaTo.Controls {
             // The corner square is painted after both rulers so labels and ticks that spill into
             // the 30x30 corner are covered.
             Rect corner = new Rect(0.0, 0.0, RULE_THICKNESS, RULE_THICKNESS);
-            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, (Pen) null, corner);
+            renderer.Context.DrawRectangle(this.RuleBackgroundBrush, null, corner);
             GuidelineSet cornerGuidelineSet = new GuidelineSet();
             cornerGuidelineSet.GuidelinesX.Add(30.5);
             cornerGuidelineSet.GuidelinesY.Add(30.5);
@@ -601,7 +601,7 @@ namespace LorlaTo.Controls {
                     MapViewTool.DragCaptureRequest dragCaptureRequest = this.m_DragCaptureRequest;
                     bool isDragged = this.m_IsDragged;
                     bool isDoubleClicked = this.m_IsDoubleClicked;
-                    this.m_DragCaptureRequest = (MapViewTool.DragCaptureRequest) null;
+                    this.m_DragCaptureRequest = null;
                     this.m_DragCapturePosition = new Point(0.0, 0.0);
                     this.m_IsDragCaptured = false;
                     if (dragCaptureRequest != null)
@@ -783,7 +783,7 @@ namespace LorlaTo.Controls {
         }
 
         private void SetCursor(Cursor cursor) {
-            this.SetCurrentValue(CursorProperty, (object) cursor);
+            this.SetCurrentValue(CursorProperty, cursor);
         }
 
         private void UpdateNavigator() {
@@ -921,7 +921,7 @@ namespace LorlaTo.Controls {
             if (!(args.NewValue is ContextMenu newValue))
                 return;
             Binding binding = new Binding();
-            binding.Source = (object) obj;
+            binding.Source = obj;
             binding.Path = new PropertyPath(nameof(IsMenuOpen), new object[0]);
             binding.Mode = BindingMode.TwoWay;
             newValue.DataContext = mapView.DataContext;
