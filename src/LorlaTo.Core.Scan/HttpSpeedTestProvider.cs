@@ -23,12 +23,12 @@ namespace LorlaTo.Core.Scan
             if (null == host)
                 throw new ParameterException(nameof (host), host);
             if (bytes < 0)
-                throw new ParameterException(nameof (bytes), (object) bytes);
+                throw new ParameterException(nameof (bytes), bytes);
             cancel.ThrowIfCancellationRequested();
             // The random param makes each URL unique, so no cache along the path can answer with
             // an earlier body; the host is expected to end with a slash, since "buffer" is
             // appended directly.
-            Uri requestUri = new Uri(host + string.Format("buffer?size={0}&param={1}", (object) bytes, Hashing.GetRandomString(5)));
+            Uri requestUri = new Uri(host + string.Format("buffer?size={0}&param={1}", bytes, Hashing.GetRandomString(5)));
             HttpWebRequest httpWebRequest = WebRequest.CreateHttp(requestUri);
             httpWebRequest.Method = "GET";
             // NoCacheNoStore keeps the local cache from serving or storing the body, so every run
@@ -78,7 +78,7 @@ namespace LorlaTo.Core.Scan
             if (null == host)
                 throw new ParameterException(nameof (host), host);
             if (bytes < 0)
-                throw new ParameterException(nameof (bytes), (object) bytes);
+                throw new ParameterException(nameof (bytes), bytes);
             cancel.ThrowIfCancellationRequested();
 
             // The body is a form field "ulTS=" followed by the requested number of zero bytes, so

@@ -200,7 +200,7 @@ namespace LorlaTo.Core.Scan
 
         private string GetDebuggerDisplay()
         {
-            return (string) DebuggerDisplayHelper.GetDebugName(this).AndNamed(nameof (IsEnabled), (object) this.IsEnabled, false, true).AndNamed(nameof (Host), this.Host, false, true).AndNamed(nameof (Port), (object) this.Port, false, true).AndNamed(nameof (Duration), (object) this.Duration, false, true).AndNamed(nameof (IsWindowSizeEnabled), (object) this.IsWindowSizeEnabled, false, true).AndNamed(nameof (WindowSize), (object) this.WindowSize, false, true).AndNamed(nameof (IsParallelStreamCountEnabled), (object) this.IsParallelStreamCountEnabled, false, true).AndNamed(nameof (ParallelStreamCount), (object) this.ParallelStreamCount, false, true);
+            return (string) DebuggerDisplayHelper.GetDebugName(this).AndNamed(nameof (IsEnabled), this.IsEnabled, false, true).AndNamed(nameof (Host), this.Host, false, true).AndNamed(nameof (Port), this.Port, false, true).AndNamed(nameof (Duration), this.Duration, false, true).AndNamed(nameof (IsWindowSizeEnabled), this.IsWindowSizeEnabled, false, true).AndNamed(nameof (WindowSize), this.WindowSize, false, true).AndNamed(nameof (IsParallelStreamCountEnabled), this.IsParallelStreamCountEnabled, false, true).AndNamed(nameof (ParallelStreamCount), this.ParallelStreamCount, false, true);
         }
     }
 }

@@ -78,8 +78,8 @@ namespace LorlaTo.Core.Scan
         public ScanInterruptedDetails(ScanErrorType error, string message, ScanProgress progress, object context)
         {
             // Enum.IsDefined rejects a value cast from an int that matches no named member.
-            if (!Enum.IsDefined(typeof (ScanErrorType), (object) error))
-                throw new ParameterException(nameof (error), (object) error);
+            if (!Enum.IsDefined(typeof (ScanErrorType), error))
+                throw new ParameterException(nameof (error), error);
             // Message must be non-null, though an empty string is accepted.
             if (null == message)
                 throw new ParameterException(nameof (message), message);
@@ -96,7 +96,7 @@ namespace LorlaTo.Core.Scan
 
         private string GetDebuggerDisplay()
         {
-            return (string) DebuggerDisplayHelper.GetDebugName(this).AndNamed(nameof (Error), (object) this.Error, false, true).AndNamed(nameof (Message), this.Message, false, true);
+            return (string) DebuggerDisplayHelper.GetDebugName(this).AndNamed(nameof (Error), this.Error, false, true).AndNamed(nameof (Message), this.Message, false, true);
         }
     }
 }
