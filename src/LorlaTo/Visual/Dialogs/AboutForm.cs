@@ -30,7 +30,7 @@ namespace LorlaTo.Visual.Dialogs {
 
         public AboutForm(Version version, LicenseType license, int daysLimit) {
             if (version == null) {
-                throw new ParameterException("version", (object) version, (Exception) null);
+                throw new ParameterException("version", version, null);
             }
             // A cast integer outside the enum is rejected here, so only defined values reach the
             // default branch below, which shows the free edition name.
@@ -106,7 +106,7 @@ namespace LorlaTo.Visual.Dialogs {
         #region Events
         protected virtual void OnUpgradeRequested(EventArgs args) {
             if (args == null) {
-                throw new ParameterException("args", (object) args, (Exception) null);
+                throw new ParameterException("args", args, null);
             }
             // The click handler always passes EventArgs.Empty, so the null check above only guards
             // overrides and other callers.
