@@ -145,7 +145,7 @@ namespace LorlaTo.Core
         {
             if (filepath == null) throw new ParameterException(nameof(filepath), filepath);
 
-            source = OpenImage(filepath, (IDebug)null);
+            source = OpenImage(filepath, null);
             return source != null;
         }
 
