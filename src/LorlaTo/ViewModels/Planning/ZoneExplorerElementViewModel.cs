@@ -241,7 +241,7 @@ namespace LorlaTo.ViewModels.Planning
                                         if (router.Height != value)
                                         {
                                             elements.Add(
-                                                UndoRedoElementHelper.ChangingRouterProperty(m_Prototype.SnapshotCurrent, router, "Height", (object)value)
+                                                UndoRedoElementHelper.ChangingRouterProperty(m_Prototype.SnapshotCurrent, router, "Height", value)
                                             );
                                         }
                                     }
@@ -870,7 +870,7 @@ namespace LorlaTo.ViewModels.Planning
             {
                 if (m_Prototype.Building != null)
                 {
-                    return string.Format("{0} ({1})", string.Format(Doc.LevelNameDefault, (object)m_Prototype.Floor), NameViewModel.Name);
+                    return string.Format("{0} ({1})", string.Format(Doc.LevelNameDefault, m_Prototype.Floor), NameViewModel.Name);
                 }
                 return NameViewModel.Name;
             }
