@@ -756,7 +756,7 @@ public class VisualizingViewModel : ViewModel, IDisposable
                 }
             }
             return (resultVisualization, resultTriangulation);
-        }, (object)(full, descriptionsForVisualization, type, options, token));
+        }, (full, descriptionsForVisualization, type, options, token));
         token.ThrowIfCancellationRequested();
         BeginApplyVisualization(dispatcher, token, requestToken, finishProgress: true, delegate
         {
