@@ -57,7 +57,7 @@ namespace LorlaTo.Views.Controls
 			get => this.m_LineDashStyle;
 			set
 			{
-				if ((object)value == null)
+				if (value == null)
 					throw new PropertyAssignmentException(value, nameof(LineDashStyle));
 				if ((object)this.m_LineDashStyle != (object)value)
 				{
@@ -84,7 +84,7 @@ namespace LorlaTo.Views.Controls
 
 		public MapViewPaintPolylineTool(MapViewElementCollection collection)
 		{
-			if ((object)collection == null)
+			if (collection == null)
 				throw new ParameterException(nameof(collection), collection);
 
 			this.m_Elements = collection;
@@ -99,7 +99,7 @@ namespace LorlaTo.Views.Controls
 
 		public override void Deactivate(MapView control)
 		{
-			if ((object)control == null)
+			if (control == null)
 				throw new ParameterException(nameof(control), control);
 
 			this.CreateElement();
@@ -131,7 +131,7 @@ namespace LorlaTo.Views.Controls
 
 		public override DragCaptureRequest GetDragCaptureRequestForMousePosition(MapViewNavigator navigator, Point? position)
 		{
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			DragCaptureRequest request = null;
@@ -177,15 +177,15 @@ namespace LorlaTo.Views.Controls
 
 		protected override void DragBegin(DragCaptureRequest request, MapViewNavigator navigator, Point position)
 		{
-			if ((object)request == null)
+			if (request == null)
 				throw new ParameterException(nameof(request), request);
 
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			LineConstructor constructor = request.Context as LineConstructor;
 
-			if ((object)constructor != null)
+			if (constructor != null)
 			{
 				// Appends a vertex that DragContinue then keeps moving, so each drag adds one
 				// segment from the previous last point.
@@ -198,15 +198,15 @@ namespace LorlaTo.Views.Controls
 
 		protected override void DragContinue(DragCaptureRequest request, MapViewNavigator navigator, Vector offset)
 		{
-			if ((object)request == null)
+			if (request == null)
 				throw new ParameterException(nameof(request), request);
 
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			LineConstructor constructor = request.Context as LineConstructor;
 
-			if ((object)constructor != null)
+			if (constructor != null)
 			{
 				Rect originSpace = navigator.OriginRectangle;
 				originSpace.Inflate(-0.5 * this.m_LineThickness, -0.5 * this.m_LineThickness);
@@ -230,10 +230,10 @@ namespace LorlaTo.Views.Controls
 
 		protected override void DragEnd(DragCaptureRequest request, MapViewNavigator navigator, Point position)
 		{
-			if ((object)request == null)
+			if (request == null)
 				throw new ParameterException(nameof(request), request);
 
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			if (request.Context is LineConstructor)
@@ -249,7 +249,7 @@ namespace LorlaTo.Views.Controls
 
 		public override bool DoMouseRightButtonClick(MapViewNavigator navigator, Point position, bool isDoubleClick)
 		{
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			bool isHandled = false;
@@ -265,7 +265,7 @@ namespace LorlaTo.Views.Controls
 
 		public override bool DoKeyDown(MapViewNavigator navigator, Key key, ModifierKeys modifiers)
 		{
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			if (!Enum.IsDefined(typeof(Key), key))
@@ -285,10 +285,10 @@ namespace LorlaTo.Views.Controls
 
 		public override void Render(MapViewRenderer renderer, MapViewNavigator navigator)
 		{
-			if ((object)renderer == null)
+			if (renderer == null)
 				throw new ParameterException(nameof(renderer), renderer);
 
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			foreach (MapViewElement e in this.m_Elements)

@@ -76,7 +76,7 @@ namespace LorlaTo.Views.Controls
 			get => this.m_LineDashStyle;
 			set
 			{
-				if ((object)value == null)
+				if (value == null)
 					throw new PropertyAssignmentException(value, nameof(LineDashStyle));
 
 				if ((object)this.m_LineDashStyle != (object)value)
@@ -140,10 +140,10 @@ namespace LorlaTo.Views.Controls
 
 		public override void Render(MapViewRenderer renderer, MapViewNavigator navigator, VisualStateFlags state)
 		{
-			if ((object)renderer == null)
+			if (renderer == null)
 				throw new ParameterException(nameof(renderer), renderer);
 
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			RectangleGeometry originPermitted = new RectangleGeometry(navigator.GetTargetCoords(navigator.OriginRectangle));

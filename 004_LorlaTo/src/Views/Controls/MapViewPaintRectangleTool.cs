@@ -44,7 +44,7 @@ namespace LorlaTo.Views.Controls
 			get => this.m_LineDashStyle;
 			set
 			{
-				if ((object)value == null)
+				if (value == null)
 					throw new PropertyAssignmentException(value, nameof(LineDashStyle));
 
 				if ((object)this.m_LineDashStyle != (object)value)
@@ -72,7 +72,7 @@ namespace LorlaTo.Views.Controls
 
 		public MapViewPaintRectangleTool(MapViewElementCollection collection)
 		{
-			if ((object)collection == null)
+			if (collection == null)
 				throw new ParameterException(nameof(collection), collection);
 
 			this.m_Elements = collection;
@@ -86,7 +86,7 @@ namespace LorlaTo.Views.Controls
 
 		public override void Deactivate(MapView control)
 		{
-			if ((object)control == null)
+			if (control == null)
 				throw new ParameterException(nameof(control), control);
 
 			this.CreateElement();
@@ -121,7 +121,7 @@ namespace LorlaTo.Views.Controls
 
 		public override DragCaptureRequest GetDragCaptureRequestForMousePosition(MapViewNavigator navigator, Point? position)
 		{
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			DragCaptureRequest request = null;
@@ -166,15 +166,15 @@ namespace LorlaTo.Views.Controls
 
 		protected override void DragBegin(DragCaptureRequest request, MapViewNavigator navigator, Point position)
 		{
-			if ((object)request == null)
+			if (request == null)
 				throw new ParameterException(nameof(request), request);
 
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			RectConstructor constructor = request.Context as RectConstructor;
 
-			if ((object)constructor != null)
+			if (constructor != null)
 			{
 				// A zero-size rectangle at the start point, so something is drawn before the first
 				// move.
@@ -187,15 +187,15 @@ namespace LorlaTo.Views.Controls
 
 		protected override void DragContinue(DragCaptureRequest request, MapViewNavigator navigator, Vector offset)
 		{
-			if ((object)request == null)
+			if (request == null)
 				throw new ParameterException(nameof(request), request);
 
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			RectConstructor constructor = request.Context as RectConstructor;
 
-			if ((object)constructor != null)
+			if (constructor != null)
 			{
 				Rect originSpace = navigator.OriginRectangle;
 				originSpace.Inflate(-0.5 * this.m_LineThickness, -0.5 * this.m_LineThickness);
@@ -219,10 +219,10 @@ namespace LorlaTo.Views.Controls
 
 		protected override void DragEnd(DragCaptureRequest request, MapViewNavigator navigator, Point position)
 		{
-			if ((object)request == null)
+			if (request == null)
 				throw new ParameterException(nameof(request), request);
 
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			if (request.Context is RectConstructor)
@@ -233,10 +233,10 @@ namespace LorlaTo.Views.Controls
 
 		public override void Render(MapViewRenderer renderer, MapViewNavigator navigator)
 		{
-			if ((object)renderer == null)
+			if (renderer == null)
 				throw new ParameterException(nameof(renderer), renderer);
 
-			if ((object)navigator == null)
+			if (navigator == null)
 				throw new ParameterException(nameof(navigator), navigator);
 
 			foreach (MapViewElement e in this.m_Elements)
