@@ -745,7 +745,7 @@ namespace LorlaTo.ViewModels
                     // clears the selection.
                     AccessPointCurrent = m_RssiNoiseChartElementCurrent != null
                                          ? m_AccessPoints.FirstOrDefault(o => o.Bssid == (Mac)m_RssiNoiseChartElementCurrent.Data)
-                                         : (AccessPointViewModel)null;
+                                         : null;
                 }
             }
         }
@@ -801,7 +801,7 @@ namespace LorlaTo.ViewModels
 
                     AccessPointCurrent = m_BandChartElementCurrent != null
                                          ? m_AccessPoints.FirstOrDefault(o => o.Bssid == (Mac)m_BandChartElementCurrent.Data)
-                                         : (AccessPointViewModel)null;
+                                         : null;
                 }
             }
         }
