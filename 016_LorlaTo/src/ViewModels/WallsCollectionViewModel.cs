@@ -156,8 +156,8 @@ namespace LorlaTo.ViewModels
                         // way.
                         if (newColor != wallViewModel.Data.Color)
                         {
-                            ZoneActionChangeProperty zoneActionChangeProperty = new ZoneActionChangeProperty(wallViewModel.Data.Id, "Color", (object)wallViewModel.Data.Color, (object)newColor);
-                            ZoneActionDescription zoneActionDescription = new ZoneActionDescription(ZoneActionType.ChangeProperty, (object)zoneActionChangeProperty);
+                            ZoneActionChangeProperty zoneActionChangeProperty = new ZoneActionChangeProperty(wallViewModel.Data.Id, "Color", wallViewModel.Data.Color, newColor);
+                            ZoneActionDescription zoneActionDescription = new ZoneActionDescription(ZoneActionType.ChangeProperty, zoneActionChangeProperty);
                             zoneActionDescriptionList.Add(zoneActionDescription);
                         }
                         UpdatedDefaultDrawingElementColor(wallViewModel.MapViewElement.Type, value.Value);
@@ -297,12 +297,12 @@ namespace LorlaTo.ViewModels
             // No CanExecute condition is given. After dispose the command stays enabled and does
             // nothing.
             Root.Default.Router.OpenBrowser(new Uri(Refs.AbsorptionReflectionPage));
-        }), (Cmd.Condition)null);
+        }), null);
 
         public WallsCollectionViewModel(ZoneViewModel parent)
         {
             if (parent == null)
-                throw new ParameterException(nameof(parent), (object)null, (Exception)null);
+                throw new ParameterException(nameof(parent), null, null);
             this.m_IsDisposed = false;
             this.m_Parent = parent;
             this.m_Walls = new List<WallViewModel>();
