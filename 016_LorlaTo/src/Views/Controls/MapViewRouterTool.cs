@@ -269,7 +269,7 @@ namespace LorlaTo.Views.Controls
             {
               hoveredRouter = routerElement;
               RouterConstructor context1 = new RouterConstructor(hoveredRouter.PointCenterCur);
-              dragCaptureRequest = CreateDragCaptureRequest(Cursors.Hand, (object)(hoveredRouter, context1));        
+              dragCaptureRequest = CreateDragCaptureRequest(Cursors.Hand, (hoveredRouter, context1));        
               break;
             }
           }

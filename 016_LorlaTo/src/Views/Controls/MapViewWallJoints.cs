@@ -61,8 +61,8 @@ namespace LorlaTo.Views.Controls
     {
       this.m_IsDisposed = false;
       this.m_WallJoints = new global::System.Collections.Generic.List<global::System.Collections.Generic.Dictionary<MapViewWallElement, JointType>>();
-      this.m_StartPreviewWallJoint = (PreviewWallJoint) null;
-      this.m_EndPreviewWallJoint = (PreviewWallJoint) null;
+      this.m_StartPreviewWallJoint = null;
+      this.m_EndPreviewWallJoint = null;
     }
     public void Dispose()
     {
@@ -71,8 +71,8 @@ namespace LorlaTo.Views.Controls
         foreach (global::System.Collections.Generic.Dictionary<MapViewWallElement, JointType> wallJoint in this.m_WallJoints)
           wallJoint.Clear();
         this.m_WallJoints.Clear();
-        this.m_StartPreviewWallJoint = (PreviewWallJoint) null;
-        this.m_EndPreviewWallJoint = (PreviewWallJoint) null;
+        this.m_StartPreviewWallJoint = null;
+        this.m_EndPreviewWallJoint = null;
         this.m_IsDisposed = true;
       }
     }
