@@ -21,7 +21,7 @@ namespace LorlaTo.Core.Data.Survey.Actions
     public ChangeDataPointActionDescription(Snapshot snapshot, DataPoint origin, DataPoint target)
     {
       if (snapshot == null)
-        throw new ParameterException("snapshot", (object) snapshot);
+        throw new ParameterException("snapshot", snapshot);
       this.m_IsDisposed = false;
       this.m_Snapshot = snapshot;
       this.m_OriginDataPoint = origin;
@@ -32,7 +32,7 @@ namespace LorlaTo.Core.Data.Survey.Actions
       // An origin that is not in the snapshot is rejected, because it cannot be replaced or
       // removed by position.
       if (this.m_Index == -1)
-        throw new ParameterException("origin", (object) origin);
+        throw new ParameterException("origin", origin);
     }
 
     public void Dispose()
@@ -40,9 +40,9 @@ namespace LorlaTo.Core.Data.Survey.Actions
       if (this.m_IsDisposed)
         return;
       this.m_IsDisposed = true;
-      this.m_Snapshot = (Snapshot) null;
-      this.m_OriginDataPoint = (DataPoint) null;
-      this.m_TargetDataPoint = (DataPoint) null;
+      this.m_Snapshot = null;
+      this.m_OriginDataPoint = null;
+      this.m_TargetDataPoint = null;
       this.m_Index = 0;
     }
 
@@ -86,8 +86,8 @@ namespace LorlaTo.Core.Data.Survey.Actions
     {
       return string.Format((IFormatProvider) CultureInfo.InvariantCulture, "{0}: {1}", new object[2]
       {
-        (object) nameof (ChangeDataPointActionDescription),
-        this.m_IsDisposed ? (object) "Disposed" : (object) string.Format((IFormatProvider) CultureInfo.InvariantCulture, "Origin = {0} :: Target = {1}", (object) this.m_OriginDataPoint, (object) this.m_TargetDataPoint)
+        nameof (ChangeDataPointActionDescription),
+        this.m_IsDisposed ? (object) "Disposed" : (object) string.Format((IFormatProvider) CultureInfo.InvariantCulture, "Origin = {0} :: Target = {1}", this.m_OriginDataPoint, this.m_TargetDataPoint)
       });
     }
   }

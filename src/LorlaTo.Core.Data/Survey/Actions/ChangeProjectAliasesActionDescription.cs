@@ -21,9 +21,9 @@ namespace LorlaTo.Core.Data.Survey.Actions
     public ChangeProjectAliasesActionDescription(Project project, ReadOnlyDictionary<Mac, string> values)
     {
       if (project == null)
-        throw new ParameterException("project", (object) project);
+        throw new ParameterException("project", project);
       if (values == null)
-        throw new ParameterException("values", (object) values);
+        throw new ParameterException("values", values);
       m_Project = project;
       // Origin starts null and is filled in by Do, so Undo is only meaningful after Do has run at
       // least once.
@@ -37,7 +37,7 @@ namespace LorlaTo.Core.Data.Survey.Actions
       if (m_IsDisposed)
         return;
       m_IsDisposed = true;
-      m_Project = (Project) null;
+      m_Project = null;
       m_Aliases = (Dictionary<Mac, OriginTargetPair<string>>) null;
     }
 
@@ -69,8 +69,8 @@ namespace LorlaTo.Core.Data.Survey.Actions
     {
       return string.Format((IFormatProvider) CultureInfo.InvariantCulture, "{0}: {1}", new object[2]
       {
-        (object) nameof (ChangeProjectAliasesActionDescription),
-        m_IsDisposed ? (object) "Disposed" : (object) string.Format((IFormatProvider) CultureInfo.InvariantCulture, "{0} value(s)", (object) m_Aliases.Count)
+        nameof (ChangeProjectAliasesActionDescription),
+        m_IsDisposed ? (object) "Disposed" : (object) string.Format((IFormatProvider) CultureInfo.InvariantCulture, "{0} value(s)", m_Aliases.Count)
       });
     }
   }

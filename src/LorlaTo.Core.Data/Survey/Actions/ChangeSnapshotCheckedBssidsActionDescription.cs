@@ -23,9 +23,9 @@ namespace LorlaTo.Core.Data.Survey.Actions
       ReadOnlyDictionary<Mac, bool> values)
     {
       if (snapshot == null)
-        throw new ParameterException("snapshot", (object) snapshot);
+        throw new ParameterException("snapshot", snapshot);
       if (values == null)
-        throw new ParameterException("values", (object) values);
+        throw new ParameterException("values", values);
       m_IsDisposed = false;
       m_Snapshot = snapshot;
       m_CheckStates = new Dictionary<Mac, OriginTargetPair<bool>>(values.Count);
@@ -38,7 +38,7 @@ namespace LorlaTo.Core.Data.Survey.Actions
       if (m_IsDisposed)
         return;
       m_IsDisposed = true;
-      m_Snapshot = (Snapshot) null;
+      m_Snapshot = null;
       m_CheckStates = (Dictionary<Mac, OriginTargetPair<bool>>) null;
     }
 
@@ -69,8 +69,8 @@ namespace LorlaTo.Core.Data.Survey.Actions
     {
       return string.Format((IFormatProvider) CultureInfo.InvariantCulture, "{0}: {1}", new object[2]
       {
-        (object) nameof (ChangeSnapshotCheckedBssidsActionDescription),
-        m_IsDisposed ? (object) "Disposed" : (object) string.Format((IFormatProvider) CultureInfo.InvariantCulture, "{0} value(s)", (object) m_CheckStates.Count)
+        nameof (ChangeSnapshotCheckedBssidsActionDescription),
+        m_IsDisposed ? (object) "Disposed" : (object) string.Format((IFormatProvider) CultureInfo.InvariantCulture, "{0} value(s)", m_CheckStates.Count)
       });
     }
   }

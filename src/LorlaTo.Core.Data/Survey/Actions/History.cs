@@ -31,7 +31,7 @@ namespace LorlaTo.Core.Data.Survey.Actions
       {
         // Zero or negative lengths are rejected; equal values raise no change event.
         if (value <= 0)
-          throw new PropertyAssignmentException((object) value, nameof (MaxLength));
+          throw new PropertyAssignmentException(value, nameof (MaxLength));
         if (this.m_MaxLength == value)
           return;
         this.m_MaxLength = value;
@@ -78,7 +78,7 @@ namespace LorlaTo.Core.Data.Survey.Actions
     public History(int maxLength = 100)
     {
       if (maxLength <= 0)
-        throw new ParameterException(nameof (maxLength), (object) maxLength);
+        throw new ParameterException(nameof (maxLength), maxLength);
       this.m_UndoList = new LinkedList<IActionDescription>();
       this.m_RedoList = new LinkedList<IActionDescription>();
       this.m_MaxLength = maxLength;
@@ -89,7 +89,7 @@ namespace LorlaTo.Core.Data.Survey.Actions
     public void Do(IActionDescription element)
     {
       if (element == null)
-        throw new ParameterException(nameof (element), (object) element);
+        throw new ParameterException(nameof (element), element);
       try
       {
         // The action runs before it is recorded, so a failing action leaves the history unchanged
@@ -184,9 +184,9 @@ namespace LorlaTo.Core.Data.Survey.Actions
     {
       return string.Format((IFormatProvider) CultureInfo.InvariantCulture, "{0}: {1} + {2} action(s).", new object[3]
       {
-        (object) nameof (History),
-        (object) this.m_UndoList.Count,
-        (object) this.m_RedoList.Count
+        nameof (History),
+        this.m_UndoList.Count,
+        this.m_RedoList.Count
       });
     }
   }

@@ -56,11 +56,11 @@ namespace LorlaTo.Core.Data.Survey.Actions
     {
       return string.Format((IFormatProvider) CultureInfo.InvariantCulture, "{0}: {1} = {2} :: {3} = {4}", new object[5]
       {
-        (object) "OriginTargetPair",
-        (object) "Origin",
-        (object) this.Origin,
-        (object) "Target",
-        (object) this.Target
+        "OriginTargetPair",
+        "Origin",
+        this.Origin,
+        "Target",
+        this.Target
       });
     }
   }
