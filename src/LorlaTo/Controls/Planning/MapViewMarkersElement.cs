@@ -682,7 +682,7 @@ namespace LorlaTo.Controls.Planning
 
                 routerNameText = router.DisplayName;
                 if ( m_IsLabelsWholeRouterVisible && !string.IsNullOrEmpty( routerNameText ) ) {
-                    routerTextName = renderer.GetFormattedText( routerNameText, normalTypeface, 13d, nameBrush );
+                    routerTextName = renderer.GetFormattedText( routerNameText, normalTypeface, MapViewMarkerLabelMetrics.EM_SIZE, nameBrush );
                 }
                 // SSID of all access points have same size
                 if ( m_IsLabelsVisible ) {
@@ -695,7 +695,7 @@ namespace LorlaTo.Controls.Planning
                         }
                     }
                     foreach ( string line in ssidLines ) {
-                        formattedTextSSIDs.Add( renderer.GetFormattedText( line, italicTypeface, 13d, s_NormalTextBrush ) );
+                        formattedTextSSIDs.Add( renderer.GetFormattedText( line, italicTypeface, MapViewMarkerLabelMetrics.EM_SIZE, s_NormalTextBrush ) );
                     }
                 }
 
@@ -760,14 +760,14 @@ namespace LorlaTo.Controls.Planning
                     routerNameText = element.AccessPointElement.Parent.DisplayName;
 
                     if ( m_IsLabelsWholeRouterVisible && !string.IsNullOrEmpty( routerNameText ) ) {
-                        routerTextName = renderer.GetFormattedText( routerNameText, normalTypeface, 13d, nameBrush );
+                        routerTextName = renderer.GetFormattedText( routerNameText, normalTypeface, MapViewMarkerLabelMetrics.EM_SIZE, nameBrush );
                     }
 
                     // SSID of all access points have same size
                     if ( m_IsLabelsVisible ) {
                         foreach ( var line in GetSsidLines( list, element.AccessPointElement.Parent.Router ) ) {
                             formattedTextSSIDs.Add( renderer.GetFormattedText( line, italicTypeface,
-                                13d, ssidBrush ) );
+                                MapViewMarkerLabelMetrics.EM_SIZE, ssidBrush ) );
                         }
                     }
 

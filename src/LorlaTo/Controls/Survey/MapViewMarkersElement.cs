@@ -379,7 +379,7 @@ namespace LorlaTo.Controls.Survey
                 if (m_TitleGeometry == null && !string.IsNullOrEmpty(m_Title)) {
                     // The fixed 13.0 size applies to both lines. The brush passed here only
                     // affects the FormattedText. The fill brush is chosen later, at draw time.
-                    text = renderer.GetFormattedText(m_Title, nameTypeface, 13.0, nameBrush);
+                    text = renderer.GetFormattedText(m_Title, nameTypeface, MapViewMarkerLabelMetrics.EM_SIZE, nameBrush);
                     geometry = text.BuildGeometry(new Point(0.0, 0.0));
                     geometry.Freeze();
                     // The title's outline is built once from the widened name border pen.
@@ -395,7 +395,7 @@ namespace LorlaTo.Controls.Survey
                 }
 
                 if (m_SsidGeometry == null && !string.IsNullOrEmpty(m_Ssid)) {
-                    text = renderer.GetFormattedText(m_Ssid, ssidTypeface, 13.0,
+                    text = renderer.GetFormattedText(m_Ssid, ssidTypeface, MapViewMarkerLabelMetrics.EM_SIZE,
                         MapViewMarkersElement<TObject>.s_NormalTextBrush);
                     geometry = text.BuildGeometry(new Point(0.0, 0.0));
                     geometry.Freeze();
