@@ -673,7 +673,7 @@ namespace LorlaTo.Controls.Planning
         private static double GetEffectiveMinAlignedSize(double maxAlignSizePixels, double referenceSidePixels, double alignedSidePixels)
         {
             double min = Math.Min(referenceSidePixels, alignedSidePixels);
-            return Math.Min(maxAlignSizePixels, 0.5 * min);
+            return Math.Min(maxAlignSizePixels, LorlaTo.ViewModels.Planning.BuildingAlignLevelsViewModel.MIN_ALIGN_MAX_SIDE_RATIO * min);
         }
 
         private void DragContinueReference(MapViewNavigator navigator, Point point)
