@@ -189,8 +189,8 @@ namespace LorlaTo.ViewModels.Planning
             // A point lies on the segment when its two distances to the ends add up to the segment
             // length. For a segment of length 100 and a point 40 from one end and 63 from the
             // other, the sum is 103, which is within the tolerance of 5.
-            bool fit1 = Math.Abs((segmentBegin - wall.Begin).Length + (segmentEnd - wall.Begin).Length - segmentLength) < 5;
-            bool fit2 = Math.Abs((segmentBegin - wall.End).Length + (segmentEnd - wall.End).Length - segmentLength) < 5;
+            bool fit1 = Math.Abs((segmentBegin - wall.Begin).Length + (segmentEnd - wall.Begin).Length - segmentLength) < OVERLAP_ENDPOINT_ON_SEGMENT_TOLERANCE;
+            bool fit2 = Math.Abs((segmentBegin - wall.End).Length + (segmentEnd - wall.End).Length - segmentLength) < OVERLAP_ENDPOINT_ON_SEGMENT_TOLERANCE;
             return fit1 && fit2;
         }
     }
