@@ -334,7 +334,7 @@ namespace LorlaTo.Controls.Planning
             }
 
             // The guide line tolerance is 5 screen pixels, turned into plan units.
-            isClippedOrInMagnetZone |= CheckAuciliaryLinesForGroupWalls(ref checkOffset, groupSelectedConstructor, isClippedOrInMagnetZone || m_PressedModifierKeys.Contains(ModifierKeys.Alt), 5 / navigator.Scale);
+            isClippedOrInMagnetZone |= CheckAuciliaryLinesForGroupWalls(ref checkOffset, groupSelectedConstructor, isClippedOrInMagnetZone || m_PressedModifierKeys.Contains(ModifierKeys.Alt), WALL_AUXILIARY_LINE_MAGNET / navigator.Scale);
             switch (groupSelectedConstructor.Type)
             {
                 case GroupSelectedConstructor.MoveType.Select:
@@ -503,7 +503,7 @@ namespace LorlaTo.Controls.Planning
 
                 if (isMouse)
                 {
-                    if (CheckAuciliaryLinesForWall(ref beginPoint, ref endPoint, wall, isClippedOrInMagnetZone || m_PressedModifierKeys.Contains(ModifierKeys.Alt), 5 / navigator.Scale))
+                    if (CheckAuciliaryLinesForWall(ref beginPoint, ref endPoint, wall, isClippedOrInMagnetZone || m_PressedModifierKeys.Contains(ModifierKeys.Alt), WALL_AUXILIARY_LINE_MAGNET / navigator.Scale))
                     {
                         switch (wall.Type)
                         {
@@ -516,12 +516,12 @@ namespace LorlaTo.Controls.Planning
                                 {
                                     // The insertion tolerance is 3 screen pixels, turned into plan
                                     // units.
-                                    CheckInsertionWall(ref beginPoint, ref endPoint, wall, endPreviewJoint, true, true, startJoints, endJoints, 3 / navigator.Scale);
+                                    CheckInsertionWall(ref beginPoint, ref endPoint, wall, endPreviewJoint, true, true, startJoints, endJoints, WALL_MAGNET_BORDER_WIDTH / navigator.Scale);
                                 }
 
                                 if (endPreviewJoint == null && m_EndSeparationWallElement == null)
                                 {
-                                    CheckInsertionWall(ref endPoint, ref beginPoint, wall, startPreviewJoint, false, true, endJoints, startJoints, 3 / navigator.Scale);
+                                    CheckInsertionWall(ref endPoint, ref beginPoint, wall, startPreviewJoint, false, true, endJoints, startJoints, WALL_MAGNET_BORDER_WIDTH / navigator.Scale);
                                 }
 
                                 break;
@@ -556,12 +556,12 @@ namespace LorlaTo.Controls.Planning
                             {
                                 if (startPreviewJoint == null)
                                 {
-                                    isClippedOrInMagnetZone = CheckInsertionWall(ref beginPoint, ref endPoint, wall, endPreviewJoint, true, isClippedOrInMagnetZone, startJoints, endJoints, 3 / navigator.Scale) || isClippedOrInMagnetZone;
+                                    isClippedOrInMagnetZone = CheckInsertionWall(ref beginPoint, ref endPoint, wall, endPreviewJoint, true, isClippedOrInMagnetZone, startJoints, endJoints, WALL_MAGNET_BORDER_WIDTH / navigator.Scale) || isClippedOrInMagnetZone;
                                 }
 
                                 if (endPreviewJoint == null)
                                 {
-                                    isClippedOrInMagnetZone = CheckInsertionWall(ref endPoint, ref beginPoint, wall, startPreviewJoint, false, isClippedOrInMagnetZone, endJoints, startJoints, 3 / navigator.Scale) || isClippedOrInMagnetZone;
+                                    isClippedOrInMagnetZone = CheckInsertionWall(ref endPoint, ref beginPoint, wall, startPreviewJoint, false, isClippedOrInMagnetZone, endJoints, startJoints, WALL_MAGNET_BORDER_WIDTH / navigator.Scale) || isClippedOrInMagnetZone;
                                 }
                             }
 
@@ -694,7 +694,7 @@ namespace LorlaTo.Controls.Planning
                         // the offset that earlier snaps have already changed. Only the first wall
                         // that actually snaps becomes the reference, and only when none was set
                         // yet.
-                        if (CheckMagnetWallElement(ref offset, ref isJoinSides, ref isLateralSides, beginPoint, endPoint, me, 3 / navigator.Scale, wallConstructors, groupSelectedConstructor) && wc0 == null)
+                        if (CheckMagnetWallElement(ref offset, ref isJoinSides, ref isLateralSides, beginPoint, endPoint, me, WALL_MAGNET_BORDER_WIDTH / navigator.Scale, wallConstructors, groupSelectedConstructor) && wc0 == null)
                         {
                             wc0 = wc;
                         }

@@ -331,7 +331,7 @@ namespace LorlaTo.Controls.Planning
 		private bool CheckMagnetWallPoint(ref Point checkPoint, Point otherPoint, MapViewNavigator navigator, MapViewWallElement wall,
 			Dictionary<MapViewWallElement, JointType> checkWallJoints, Rect cs)
 		{
-			var border = 3.0 / navigator.Scale;
+			var border = WALL_MAGNET_BORDER_WIDTH / navigator.Scale;
 			var isChecked = false;
 
 			if (m_GroupSelectedElement.Count == 1 && wall.Bend == 0 && checkWallJoints == null)

@@ -420,7 +420,7 @@ namespace LorlaTo.Controls.Planning
                     // for example, 7 px at Scale 2 gives 3.5 map units.
                     bool checkStraightWall = (m_IsDrawStraightWallWithoutShift
                         ? !m_PressedModifierKeys.Contains(ModifierKeys.Shift)
-                        : m_PressedModifierKeys.Contains(ModifierKeys.Shift)) && CheckStraightWall(ref checkPoint, fixedEnd, wall, checkPointEnd, checkPointBegin, 7d / navigator.Scale);
+                        : m_PressedModifierKeys.Contains(ModifierKeys.Shift)) && CheckStraightWall(ref checkPoint, fixedEnd, wall, checkPointEnd, checkPointBegin, WALL_STRAIGHT_MAGNET / navigator.Scale);
 
                     bool isChangingOld = false;
 
@@ -467,7 +467,7 @@ namespace LorlaTo.Controls.Planning
                             ? m_PressedModifierKeys.Contains(ModifierKeys.Shift)
                             : !m_PressedModifierKeys.Contains(ModifierKeys.Shift))
                             {
-                                checkStraightWall = CheckStraightWall(ref checkPoint, fixedEnd, wall, checkPointEnd, checkPointBegin, 7d / navigator.Scale);
+                                checkStraightWall = CheckStraightWall(ref checkPoint, fixedEnd, wall, checkPointEnd, checkPointBegin, WALL_STRAIGHT_MAGNET / navigator.Scale);
                             }
 
                             if (wall.Type is WallElementType.Wall or WallElementType.Door or WallElementType.Window)
@@ -475,8 +475,8 @@ namespace LorlaTo.Controls.Planning
                                 // Insertion is tested for both ends. The second call may move
                                 // fixedEnd, but only through the local copy. Each
                                 // call is told whether an earlier snap already changed the point.
-                                isChangingOld = CheckInsertionWallPoint(ref checkPoint, fixedEnd, wall, isCheckStartPoint, checkPointEnd, checkPointBegin, isChangingOld || checkStraightWall, false, 3d / navigator.Scale) || isChangingOld;
-                                isChangingOld = CheckInsertionWallPoint(ref fixedEnd, checkPoint, wall, !isCheckStartPoint, checkPointBegin, checkPointEnd, isChangingOld || checkStraightWall, true, 3d / navigator.Scale) || isChangingOld;
+                                isChangingOld = CheckInsertionWallPoint(ref checkPoint, fixedEnd, wall, isCheckStartPoint, checkPointEnd, checkPointBegin, isChangingOld || checkStraightWall, false, WALL_MAGNET_BORDER_WIDTH / navigator.Scale) || isChangingOld;
+                                isChangingOld = CheckInsertionWallPoint(ref fixedEnd, checkPoint, wall, !isCheckStartPoint, checkPointBegin, checkPointEnd, isChangingOld || checkStraightWall, true, WALL_MAGNET_BORDER_WIDTH / navigator.Scale) || isChangingOld;
                             }
 
                             if (!isChangingOld)
@@ -500,7 +500,7 @@ namespace LorlaTo.Controls.Planning
                                 }
                             }
 
-                            isChangingOld = CheckAuciliaryLinesForPoint(ref checkPoint, fixedEnd, wall, checkPointEnd, checkStraightWall, isChangingOld, 5d / navigator.Scale);
+                            isChangingOld = CheckAuciliaryLinesForPoint(ref checkPoint, fixedEnd, wall, checkPointEnd, checkStraightWall, isChangingOld, WALL_AUXILIARY_LINE_MAGNET / navigator.Scale);
                         }
 
                         if (wall.Type is WallElementType.Wall or WallElementType.Door or WallElementType.Window)
@@ -515,7 +515,7 @@ namespace LorlaTo.Controls.Planning
                     }
                     else
                     {
-                        CheckAuciliaryLinesForPoint(ref checkPoint, fixedEnd, wall, checkPointEnd, checkStraightWall, true, 5d / navigator.Scale);
+                        CheckAuciliaryLinesForPoint(ref checkPoint, fixedEnd, wall, checkPointEnd, checkStraightWall, true, WALL_AUXILIARY_LINE_MAGNET / navigator.Scale);
                     }
 
                     if (isCheckStartPoint)

@@ -45,7 +45,7 @@ namespace LorlaTo.Controls.Planning
                             // are already joint points and splitting there would give a
                             // zero-length piece. Existing joints are skipped so no duplicate is
                             // added.
-                            if (MathShape.LengthLine(neighborPoints[i], projection) <= 1 &&
+                            if (MathShape.LengthLine(neighborPoints[i], projection) <= WALL_BODY_JOINT_TOLERANCE &&
                                 MathShape.IsContainsLinePoint(wall.StartPoint, wall.EndPoint, projection) &&
                                 !Shaper.IsEqualPointsRounding(projection, wall.StartPoint, 3) &&
                                 !Shaper.IsEqualPointsRounding(projection, wall.EndPoint, 3) &&
@@ -464,7 +464,7 @@ namespace LorlaTo.Controls.Planning
                                                 foreach (var point in points)
                                                 {
                                                     var position = MathShape.ProjectionPointOnLine(point, wall.StartPoint, wall.EndPoint);
-                                                    if (MathShape.LengthLine(point, position) < 1 && MathShape.IsContainsLinePoint(wall.StartPoint, wall.EndPoint, position))
+                                                    if (MathShape.LengthLine(point, position) < WALL_BODY_JOINT_TOLERANCE && MathShape.IsContainsLinePoint(wall.StartPoint, wall.EndPoint, position))
                                                     {
                                                         var brush = ShouldUseJointRhombBrush(wall, point, isDrag) ? s_WallJointRhombBrush : s_WallUnjointRhombBrush;
                                                         ShapeRenderer.DrawWallRhomb(renderer, brush, activePen, MathShape.GetRoundPoint(navigator.GetTargetCoords(point), renderer.DpiScale), radius);
@@ -474,7 +474,7 @@ namespace LorlaTo.Controls.Planning
                                                 foreach (var point in points)
                                                 {
                                                     var position = MathShape.ProjectionPointOnLine(point, element2.StartPoint, element2.EndPoint);
-                                                    if (MathShape.LengthLine(point, position) < 1 && MathShape.IsContainsLinePoint(element2.StartPoint, element2.EndPoint, position))
+                                                    if (MathShape.LengthLine(point, position) < WALL_BODY_JOINT_TOLERANCE && MathShape.IsContainsLinePoint(element2.StartPoint, element2.EndPoint, position))
                                                     {
                                                         var brush = ShouldUseJointRhombBrush(wall, point, isDrag) ? s_WallJointRhombBrush : s_WallUnjointRhombBrush;
                                                         ShapeRenderer.DrawWallRhomb(renderer, brush, activePen, MathShape.GetRoundPoint(navigator.GetTargetCoords(point), renderer.DpiScale), radius);
