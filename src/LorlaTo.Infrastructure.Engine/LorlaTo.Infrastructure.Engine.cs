@@ -215,7 +215,7 @@ namespace LorlaTo.Infrastructure.Engine
                     var ex = wall.End + inc + offset;
                     // Types 2 and 3 are sent with a fixed thickness of 0.05 instead of the wall's
                     // own width.
-                    var wf = wall.Type == 2 || wall.Type == 3 ? 0.05f : wall.Width;
+                    var wf = wall.Type == 2 || wall.Type == 3 ? Wall.DEFAULT_THICKNESS_OF_WINDOW_OR_DOOR : wall.Width;
 
                     Methods.AddWall(c, level, (Single)bx.X, (Single)bx.Y, (Single)ex.X, (Single)ex.Y,
                         wf, wf, (Single)wall.Bend, (Single)wall.Material.Absorption, (Single)wall.Material.Reflection);

@@ -1034,7 +1034,7 @@ namespace LorlaTo.ViewModels.Planning
 
                     length = MathShape.LengthLine(p1, p2);
                     // A wall scaled below 0.05 model units stops the whole paste.
-                    isValid = 0.05 <= length;
+                    isValid = Wall.MIN_LENGTH <= length;
                     if (!isValid) break;
 
                     wallData.Begin = new Point(p1.X, p1.Y);
