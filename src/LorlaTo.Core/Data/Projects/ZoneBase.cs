@@ -457,10 +457,10 @@ namespace LorlaTo.Core.Data.Projects
 			m_ChangingTime = theNow;
 			m_MapId = Guid.NewGuid();
 			m_Map = MapSource.Default;
-			m_MapScale = 100;
+			m_MapScale = MAP_SCALE_DEFAULT;
 			m_DeferredMapPixelWidth = 0;
 			m_DeferredMapPixelHeight = 0;
-			m_Height = 2.5;
+			m_Height = ZONE_HEIGHT_DEFAULT;
 			m_Cuttings = new List<Cutting>();
 			m_Building = null;
 			m_Floor = 0;
