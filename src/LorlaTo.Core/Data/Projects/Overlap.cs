@@ -112,7 +112,7 @@ namespace LorlaTo.Core.Data.Projects
             m_Parent = parent;
             // New overlaps start at 0.2 m thick with a default typeless material.
             m_Name = "_DEFAULT_OVERLAP_NAME_";
-            m_Thickness = 0.2;
+            m_Thickness = LorlaTo.Base.Helpers.Constraints.OVERLAP_THICKNESS_DEFAULT;
             m_Material = new Material();
             m_Cuttings = new NotifyingList<Cutting>();
             PropertyChanged += Overlap_PropertyChanged;
