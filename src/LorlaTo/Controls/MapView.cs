@@ -34,7 +34,7 @@ namespace LorlaTo.Controls {
         public static readonly DependencyProperty ToolProperty = DependencyProperty.Register("Tool", typeof(MapViewTool), typeof(MapView), new FrameworkPropertyMetadata(null, new PropertyChangedCallback(MapView.ToolPropertyChanged)));
         public static readonly DependencyProperty MenuProperty = DependencyProperty.Register("Menu", typeof(ContextMenu), typeof(MapView), new FrameworkPropertyMetadata(new PropertyChangedCallback(MapView.MenuPropertyChanged)));
         public static readonly DependencyProperty MenuPositionProperty = DependencyProperty.Register("MenuPosition", typeof(Point), typeof(MapView), new FrameworkPropertyMetadata(new Point(), new PropertyChangedCallback(MapView.MenuPositionPropertyChanged)));
-        public static readonly DependencyProperty IsMenuOpenProperty = DependencyProperty.Register("IsMenuOpen", typeof(bool), typeof(MapView), new FrameworkPropertyMetadata((bool) false));
+        public static readonly DependencyProperty IsMenuOpenProperty = DependencyProperty.Register("IsMenuOpen", typeof(bool), typeof(MapView), new FrameworkPropertyMetadata(false));
         public static readonly DependencyProperty BundleProperty = DependencyProperty.Register(nameof(Bundle), typeof(MapViewBundle), typeof(MapView), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(BundlePropertyChanged)));
 
         private readonly MapViewNavigator m_DefaultNavigator;
