@@ -505,11 +505,13 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
 
         /// <summary>
         /// Support of legacy projects that named with namespace "LorlaTo".
+        /// Binds only the types a legacy project holds.
         /// </summary>
         private class TypeBinder : SerializationBinder
         {
             private string m_Pattern;
             private Dictionary<string, string> m_TypeNamesDictionary;
+            private HashSet<Type> m_Types;
             public TypeBinder()
             {
                 m_Pattern = @"(LorlaTo|LorlaTo\(Beta\)|HiveRadarWSS|HiveRadarWSS_Beta), Version=[^,]+, Culture=[^,]+, PublicKeyToken=[^\]]+";
@@ -538,6 +540,17 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                     { "LorlaTo.WlanNetwork", "LorlaTo.Infrastructure.LegacyProjectFormat.Types.Network" },
                     { "LorlaTo.Core.Survey.Legacy.Network", "LorlaTo.Infrastructure.LegacyProjectFormat.Types.Network" },
                 };
+                m_Types = new HashSet<Type>()
+                {
+                    typeof(Types.Project), typeof(Types.Zone), typeof(Types.Snapshot), typeof(Types.Vertex), typeof(Types.Result),
+                    typeof(Network), typeof(Types.PhyType), typeof(SecurityType), typeof(Types.NetworkType),
+                    typeof(List<Types.Zone>), typeof(List<Types.Snapshot>), typeof(List<List<Types.Vertex>>), typeof(List<Types.Vertex>),
+                    typeof(List<Network>), typeof(List<Types.PhyType>), typeof(List<string>),
+                    typeof(Dictionary<string, string>), typeof(Dictionary<string, List<string>>), typeof(Dictionary<string, System.Drawing.PointF>),
+                    typeof(KeyValuePair<string, string>), typeof(KeyValuePair<string, List<string>>), typeof(KeyValuePair<string, System.Drawing.PointF>),
+                    EqualityComparer<string>.Default.GetType(),
+                    typeof(System.Drawing.Bitmap), typeof(Metafile), typeof(System.Drawing.PointF), typeof(string), typeof(DateTime)
+                };
             }
 
             public override Type BindToType(string asm, string type)
@@ -554,7 +567,14 @@ namespace LorlaTo.Infrastructure.LegacyProjectFormat
                     }
                 }
 
-                return Type.GetType(type + ", " + asm);
+                var result = Type.GetType(type + ", " + asm);
+                var element = true == result?.IsArray ? result.GetElementType() : result;
+                if (null == element || (false == element.IsPrimitive && false == m_Types.Contains(element)))
+                {
+                    throw new SerializationException($"The type {type} is not a type of a legacy project.");
+                }
+
+                return result;
             }
         }
         #endregion

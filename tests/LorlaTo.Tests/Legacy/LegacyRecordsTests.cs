@@ -62,6 +62,26 @@ namespace LorlaTo.Tests.Legacy
             Assert.Null(Read(other.ToArray()));
         }
 
+        [Serializable]
+        private sealed class ProjectWithForeignEntry : System.Runtime.Serialization.ISerializable
+        {
+            public void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            {
+                info.SetType(typeof(Types.Project));
+                info.AddValue("Name", "Office");
+                info.AddValue("Stamp", new Version(1, 0));
+            }
+        }
+
+        [Fact]
+        public void FileNamingATypeOutsideTheLegacyRecordsGivesNoProject()
+        {
+            // A project whose extra entry holds a System.Version, which no legacy project holds.
+            var other = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(other, new ProjectWithForeignEntry());
+            Assert.Null(Read(other.ToArray()));
+        }
+
         [Fact]
         public void VersionZeroIsRenumberedAndAnUnknownVersionReadsAsTheLatest()
         {
