@@ -448,6 +448,7 @@ namespace LorlaTo.Core.Survey.Legacy
         {
             private readonly string m_Pattern;
             private readonly Dictionary<string, string> m_TypeNamesDictionary;
+            private readonly HashSet<Type> m_Types;
 
             public TypeBinder()
             {
@@ -468,6 +469,19 @@ namespace LorlaTo.Core.Survey.Legacy
                     {"LorlaTo.WlanNetwork+SecurityMode", "LorlaTo.Core.Survey.Legacy.SecurityType"},
                     {"LorlaTo.WlanNetwork+NetworkType", "LorlaTo.Core.Survey.Legacy.NetworkType"},
                     {"LorlaTo.WlanNetwork", "LorlaTo.Core.Survey.Legacy.Network"}
+                };
+
+                // the types a legacy project holds; no other is bound
+                m_Types = new HashSet<Type>
+                {
+                    typeof(Project), typeof(Zone), typeof(Snapshot), typeof(Vertex), typeof(Result),
+                    typeof(Network), typeof(PhyType), typeof(SecurityType), typeof(NetworkType),
+                    typeof(List<Zone>), typeof(List<Snapshot>), typeof(List<List<Vertex>>), typeof(List<Vertex>),
+                    typeof(List<Network>), typeof(List<PhyType>), typeof(List<string>),
+                    typeof(Dictionary<string, string>), typeof(Dictionary<string, List<string>>), typeof(Dictionary<string, System.Drawing.PointF>),
+                    typeof(KeyValuePair<string, string>), typeof(KeyValuePair<string, List<string>>), typeof(KeyValuePair<string, System.Drawing.PointF>),
+                    EqualityComparer<string>.Default.GetType(),
+                    typeof(System.Drawing.Bitmap), typeof(System.Drawing.Imaging.Metafile), typeof(System.Drawing.PointF), typeof(string), typeof(DateTime)
                 };
             }
 
@@ -490,7 +504,14 @@ namespace LorlaTo.Core.Survey.Legacy
                     }
                 }
 
-                return Type.GetType(type + ", " + asm);
+                var result = Type.GetType(type + ", " + asm);
+                var element = (result != null) && result.IsArray ? result.GetElementType() : result;
+                if ((element == null) || (!element.IsPrimitive && !m_Types.Contains(element)))
+                {
+                    throw new SerializationException($"The type {type} is not a type of a legacy project.");
+                }
+
+                return result;
             }
         }
     }
