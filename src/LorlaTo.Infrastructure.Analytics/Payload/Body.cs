@@ -13,7 +13,7 @@ namespace LorlaTo.Infrastructure.Analytics.Payload
     {
         private string m_ClientId;
         private string m_UserId;
-        private int m_TimeStampMicros;
+        private long m_TimeStampMicros;
         private dynamic m_UserProperties;
         private Consent m_Consent;
         private bool m_NonPersonalizedAds;
@@ -37,7 +37,7 @@ namespace LorlaTo.Infrastructure.Analytics.Payload
         }
 
         [JsonProperty("timestamp_micros", DefaultValueHandling = DefaultValueHandling.Ignore)]
-        public int TimeStampMicros
+        public long TimeStampMicros
         {
             get { return m_TimeStampMicros; }
             set { m_TimeStampMicros = value; }

@@ -45,6 +45,16 @@ namespace LorlaTo.Tests.Infrastructure
         }
 
         [Fact]
+        public void CarriesABatchTimeInMicrosecondsSinceTheEpoch()
+        {
+            // 2024-01-01T00:00:00Z
+            var body = New("Body", "client-7", Events(New("Event", "startApp", null)));
+            body.GetType().GetProperty("TimeStampMicros").SetValue(body, 1704067200000000L);
+
+            Assert.Contains("\"timestamp_micros\":1704067200000000", JsonConvert.SerializeObject(body));
+        }
+
+        [Fact]
         public void RefusesAnEmptyClientOrEventName()
         {
             var e = New("Event", "startApp", null);
