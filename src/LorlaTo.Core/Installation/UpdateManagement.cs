@@ -382,7 +382,7 @@ namespace LorlaTo.Core.Installation
         /// <summary>
         /// Verify the Authenticode signature of a file, including the integrity of its contents.
         /// </summary>
-        private static bool IsFileSignatureValid(string filepath)
+        internal static bool IsFileSignatureValid(string filepath)
         {
             var fileInfo = new WinTrustFileInfo { cbStruct = (uint)Marshal.SizeOf(typeof(WinTrustFileInfo)), pcwszFilePath = filepath };
             var pFile = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WinTrustFileInfo)));

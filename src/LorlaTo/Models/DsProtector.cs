@@ -168,11 +168,11 @@ namespace LorlaTo.Models
             {
                 // CreateFromSignedFile reads the signer certificate from the file's Authenticode
                 // signature. It does not confirm that the file is unchanged since signing, or that
-                // the certificate chain is valid.
+                // the certificate chain is valid: IsFileSignatureValid does.
                 var certificate = new X509Certificate2(X509Certificate.CreateFromSignedFile(filepath));
                 // Compares the signer's thumbprint with one fixed value, ignoring case, because
                 // the thumbprint's hex case may vary.
-                result = certificate.Thumbprint.Equals("972e5722aaf5f58ca083360e9d11caef8b43c55e", StringComparison.OrdinalIgnoreCase);
+                result = LorlaTo.Core.Installation.UpdateManagement.IsFileSignatureValid(filepath) && certificate.Thumbprint.Equals("972e5722aaf5f58ca083360e9d11caef8b43c55e", StringComparison.OrdinalIgnoreCase);
             }
             catch (Exception ex)
             {
