@@ -54,7 +54,7 @@ namespace LorlaTo {
         /// Verifies the digital signature of an file at specified path.
         /// </summary>
         /// <param name="filepath">The file path.</param>
-        /// <returns>Returns true if the target file is digitally signed with the Peldatro thumbprint. Otherwise returns false.</returns>
+        /// <returns>Returns true if the target file is validly signed, unchanged since signing, with the Peldatro thumbprint. Otherwise returns false.</returns>
         private bool CheckForDigitalSignature(string filepath) {
             const string LogTag = "DsProtector";
             const string ThumbprintPeldatroCodeSigning = "0ce8a20586e6680c6ac3f0e793d8e136ef7e1a98";
@@ -65,7 +65,7 @@ namespace LorlaTo {
                     m_Debug?.Log(ImportanceType.Information, string.Format("{0}: The thumbprint doesn't match! The target file is digitally signed with a thumbprint of \"{1}\".", LogTag, cert.Thumbprint));
                 }
 
-                return ok;
+                return ok && Core.Installation.UpdateManagement.IsFileSignatureValid(filepath);
             } catch (Exception e) {
                 m_Debug?.Log(ImportanceType.Warning, e, string.Format("{0}: An error occurred while verifying the digital signature of the target file.", LogTag));
                 return false;

@@ -162,11 +162,11 @@ namespace LorlaTo.Core
                 // if the file has no signature.
                 X509Certificate certificate = X509Certificate.CreateFromSignedFile(filepath);
                 var cert = new X509Certificate2(certificate);
-                // The file passes only if its signer's thumbprint matches this fixed value,
-                // compared without regard to case. This check compares the certificate identity
-                // only; it does not validate the chain or expiry. A renewed signing certificate
-                // will change the thumbprint and fail every file.
-                success = cert.Thumbprint.Equals("972e5722aaf5f58ca083360e9d11caef8b43c55e", StringComparison.OrdinalIgnoreCase);
+                // The file passes only if its signature is valid (the file is unchanged since
+                // signing and the chain is trusted) and its signer's thumbprint matches this fixed
+                // value, compared without regard to case. A renewed signing certificate will
+                // change the thumbprint and fail every file.
+                success = Installation.UpdateManagement.IsFileSignatureValid(filepath) && cert.Thumbprint.Equals("972e5722aaf5f58ca083360e9d11caef8b43c55e", StringComparison.OrdinalIgnoreCase);
             }
             catch (Exception ex)
             {
