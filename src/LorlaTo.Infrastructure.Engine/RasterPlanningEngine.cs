@@ -199,7 +199,7 @@ namespace LorlaTo.Infrastructure.Engine
                     EnableProgressNotification(Context, 2);
 
                     // Registration runs after the context exists so Cancel always gets a live
-                    // handle; it is disposed in finally before returning.
+                    // handle; it is disposed in finally before the context is freed.
                     ctreg = token.Register(Cancel, Context);
 
                     Methods.SetReflectionLevel(Context, REFLECTION_LEVEL_DEFAULT);
@@ -217,14 +217,14 @@ namespace LorlaTo.Infrastructure.Engine
                 }
                 finally
                 {
+                    ctreg.Dispose();
+
                     // The native context is freed on every exit path, including cancellation
                     // exceptions thrown inside CalcRouters.
                     if (Context != IntPtr.Zero)
                     {
                         Methods.FreeContext(Context);
                     }
-
-                    ctreg.Dispose();
                 }
             }
 
