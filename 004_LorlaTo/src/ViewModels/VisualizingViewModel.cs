@@ -176,11 +176,12 @@ namespace LorlaTo.ViewModels
                 if (!m_IsWait)
                 {
                     // Cancels the running rebuild, then blocks this worker until that rebuild
-                    // releases m_SyncRoot with Pulse. Only one rebuild ever writes to the map at a
+                    // releases m_SyncRoot with Pulse, again for any rebuild that started before
+                    // this worker got the lock back. Only one rebuild ever writes to the map at a
                     // time.
                     lock (m_SyncRoot)
                     {
-                        if (m_Cts != null)
+                        while (m_Cts != null)
                         {
                             m_Cts.Cancel();
 
