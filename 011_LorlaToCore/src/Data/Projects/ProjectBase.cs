@@ -403,36 +403,32 @@ public abstract class ProjectBase
     {
         if (sender is NotifyingList<ZoneBase, ProjectBase> collection)
         {
-            // A replace keeps the current zone as it is. Other changes drop removed zones from the
-            // current slot, then pick the first added zone, then fall back to the first zone in
-            // the list.
-            if (args.Type != NotifyingCollectionChangeType.Replace)
+            // Removed zones leave the current slot; the first added zone, or else the first zone
+            // in the list, takes it, so a replaced current zone gives way to its replacement.
+            var current = m_ZoneCurrent;
+
+            foreach (ZoneBase zone in args.OldElements)
             {
-                var current = m_ZoneCurrent;
+                zone.IsContained = false;
 
-                foreach (ZoneBase zone in args.OldElements)
-                {
-                    zone.IsContained = false;
-
-                    if (zone == current)
-                        current = null;
-                }
-
-                foreach (ZoneBase zone in args.NewElements)
-                {
-                    zone.IsContained = true;
-
-                    if (current == null)
-                        current = zone;
-                }
-
-                if (current == null && collection.Count != 0)
-                    current = collection[0];
-
-                // Null here is accepted only when the list is empty, matching the ZoneCurrent
-                // rule.
-                ZoneCurrent = current;
+                if (zone == current)
+                    current = null;
             }
+
+            foreach (ZoneBase zone in args.NewElements)
+            {
+                zone.IsContained = true;
+
+                if (current == null)
+                    current = zone;
+            }
+
+            if (current == null && collection.Count != 0)
+                current = collection[0];
+
+            // Null here is accepted only when the list is empty, matching the ZoneCurrent
+            // rule.
+            ZoneCurrent = current;
 
             // Every collection change, including a replace, counts as a project change.
             MarkAsChanged(DateTime.UtcNow);
