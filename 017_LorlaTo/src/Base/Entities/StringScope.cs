@@ -96,11 +96,11 @@ namespace LorlaTo.Base.Entities
         public void Set(object instance, string value)
         {
             if (instance == null) throw new ParameterException("instance", instance);
-            // The check and the write take the lock separately, so another thread can set the same
-            // string in between.
-            if (!IsLegal(instance, value)) throw new ParameterException("value", value);
             lock (m_SyncRoot)
             {
+                // The check runs under the same lock as the write, so no other thread can set the
+                // same string in between.
+                if (!IsLegal(instance, value)) throw new ParameterException("value", value);
                 m_Strings[instance] = value;
             }
         }
