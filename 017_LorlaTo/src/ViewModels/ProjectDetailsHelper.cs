@@ -191,7 +191,7 @@ namespace LorlaTo.ViewModels
 
         /// <summary>
         /// The update is keyed by the name stored on disk (x.Name), because the view model already
-        /// holds the new name. The data object is updated only after the wait window returns.
+        /// holds the new name. The data object is updated only after the save succeeds.
         /// </summary>
         private static void Project_NameChangeRequested(object sender, EventArgs args)
         {
@@ -211,10 +211,11 @@ namespace LorlaTo.ViewModels
                     dateTime,
                     Guid.NewGuid()));
 
-                Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, proj.Name),
+                WaitResult wait = Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, proj.Name),
                     string.Empty, true, cancel, del, new object[] { proj.FilePath, proj.FilePath, projectPart, null, null, cancel.Token });
+                if (wait.IsOperationCancelled || wait.IsOperationFailed) return;
                 // The in-memory project and the explorer entry are changed only after the save
-                // call. They are not rolled back if the save was cancelled.
+                // succeeds, so a cancelled or failed save leaves them as they are on disk.
                 x.Name              = proj.Name;
                 x.ChangingTime      = dateTime;
                 s_StartPage.UpdateExplorerElement(x);
@@ -240,8 +241,9 @@ namespace LorlaTo.ViewModels
                     dateTime,
                     Guid.NewGuid()));
 
-                Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, proj.Name),
+                WaitResult wait = Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, proj.Name),
                     string.Empty, true, cancel, del, new object[] { proj.FilePath, proj.FilePath, projectPart, null, null, cancel.Token });
+                if (wait.IsOperationCancelled || wait.IsOperationFailed) return;
                 x.Description       = proj.Description;
                 x.ChangingTime      = dateTime;
                 s_StartPage.UpdateExplorerElement(x);
@@ -285,8 +287,9 @@ namespace LorlaTo.ViewModels
                     dateTime,
                     Guid.NewGuid()));
 
-                Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, zone.Parent.Name),
+                WaitResult wait = Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, zone.Parent.Name),
                     string.Empty, true, cancel, del, new object[] { zone.Parent.FilePath, zone.Parent.FilePath, projectPart, zonePart, null, cancel.Token });
+                if (wait.IsOperationCancelled || wait.IsOperationFailed) return;
                 // The same timestamp is stamped on both the zone and its parent project, in the
                 // data and in the view models, so all of them show one change time.
                 x.Parent.ChangingTime   = dateTime;
@@ -321,8 +324,9 @@ namespace LorlaTo.ViewModels
                     dateTime,
                     Guid.NewGuid()));
 
-                Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, zone.Parent.Name),
+                WaitResult wait = Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, zone.Parent.Name),
                     string.Empty, true, cancel, del, new object[] { zone.Parent.FilePath, zone.Parent.FilePath, projectPart, zonePart, null, cancel.Token });
+                if (wait.IsOperationCancelled || wait.IsOperationFailed) return;
                 x.Parent.ChangingTime   = dateTime;
                 x.Description           = zone.Description;
                 x.ChangingTime          = dateTime;
@@ -360,9 +364,10 @@ namespace LorlaTo.ViewModels
                     dateTime,
                     Guid.NewGuid()));
 
-                Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, snapshot.Parent.Parent.Name),
+                WaitResult wait = Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, snapshot.Parent.Parent.Name),
                     string.Empty, true, cancel, del, new object[] { snapshot.Parent.Parent.FilePath, snapshot.Parent.Parent.FilePath, projectPart,
                                                                      zonePart, snapshotPart, cancel.Token });
+                if (wait.IsOperationCancelled || wait.IsOperationFailed) return;
                 // One timestamp is written to the snapshot, its zone and its project, so the three
                 // change times stay equal.
                 x.Parent.Parent.ChangingTime    = dateTime;
@@ -403,9 +408,10 @@ namespace LorlaTo.ViewModels
                     dateTime,
                     Guid.NewGuid()));
 
-                Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, snapshot.Parent.Parent.Name),
+                WaitResult wait = Root.Default.Router.OpenWaitWindow(Doc.Wait_Caption_Default, string.Format(Doc.Wait_Text_SavingProjectFormat, snapshot.Parent.Parent.Name),
                     string.Empty, true, cancel, del, new object[] { snapshot.Parent.Parent.FilePath, snapshot.Parent.Parent.FilePath, projectPart,
                                                                      zonePart, snapshotPart, cancel.Token });
+                if (wait.IsOperationCancelled || wait.IsOperationFailed) return;
                 x.Parent.Parent.ChangingTime    = dateTime;
                 x.Parent.ChangingTime   = dateTime;
                 x.Description           = snapshot.Description;
