@@ -220,7 +220,7 @@ namespace LorlaTo.ViewModels.Planning
                                     m_BuildingOverlapCuttingViewModel.CuttingTool.SelectedArea.Points.Select(o =>
                                             new Point(o.X /
                                                       m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale,
-                                                o.Y / m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale));
+                                                o.Y / m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale)).ToList();
 
                                 break;
                         }
@@ -374,12 +374,12 @@ namespace LorlaTo.ViewModels.Planning
                         };
                         // When the cutting view model is null, the comparison with a null count is
                         // false, so nothing is copied. The buffer uses the same divide-by-scale
-                        // and deferred query as CopyCommand.
+                        // as CopyCommand.
                         if (0 <= index && index < m_BuildingOverlapCuttingViewModel?.CuttingTool.Areas.Count)
                             App.PlanningProjectManagement.ObjectBuffer = m_BuildingOverlapCuttingViewModel
                                 .CuttingTool.Areas[(int)index].Points.Select(o => new Point(
                                     o.X / m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale,
-                                    o.Y / m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale));
+                                    o.Y / m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale)).ToList();
                     }),
                     () =>
                     {
@@ -548,7 +548,7 @@ namespace LorlaTo.ViewModels.Planning
                                                                                                                  .Areas[(int)index]
                                                                                                                  .Points.Select(o => new Point(o.X /
                                             m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale,
-                                            o.Y / m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale));
+                                            o.Y / m_BuildingOverlapCuttingViewModel.Parent.Prototype.MapScale)).ToList();
                                 break;
                         }
                     }),
