@@ -494,11 +494,11 @@ namespace LorlaTo.Controls.Planning
 
                 foreach (NotifyingElement<int, MapViewElement> element in args.OldElements)
                 {
-                    // Each old entry is tested as a wall directly and is not unwrapped from its
-                    // notifying element.
-                    if (element is MapViewElement && element is MapViewWallElement)
+                    // Each old entry is unwrapped from its notifying element before it is tested
+                    // as a wall.
+                    if ((MapViewElement)element is MapViewWallElement wallElement)
                     {
-                        m_Joints.RemoveWall((MapViewWallElement)element);
+                        m_Joints.RemoveWall(wallElement);
                     }
                 }
             }
