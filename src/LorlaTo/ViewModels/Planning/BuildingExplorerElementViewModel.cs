@@ -100,9 +100,10 @@ namespace LorlaTo.ViewModels.Planning
                 {
                     m_CurrentElement = value;
                     RaisePropertyChangedEvent(nameof(CurrentElement));
-                    // Assumes value is non-null; setting null after a non-null value would throw
-                    // here.
-                    m_CurrentElement.Prototype.Parent.ZoneCurrent = m_CurrentElement.Prototype;
+                    // A null value clears the selection only and leaves the project's current
+                    // zone as it is.
+                    if (m_CurrentElement != null)
+                        m_CurrentElement.Prototype.Parent.ZoneCurrent = m_CurrentElement.Prototype;
                 }
             }
         }
