@@ -87,16 +87,16 @@ namespace LorlaTo.Core
             {
                 int center = ChannelDescription.GetFrequency(network.Channel.Number);
                 // Example: channel 36 is 5180 MHz, so a width of 20 gives 5170..5190. A secondary
-                // width of 20 with the secondary not lower then moves min to 5150.
+                // width of 20 with the secondary not lower then moves max to 5210.
                 min = center - (network.Channel.PrimaryWidth / 2);
                 max = center + (network.Channel.PrimaryWidth / 2);
 
-                // True extends the range upward. False and null extend it downward, and a
+                // True extends the range downward. False and null extend it upward, and a
                 // secondary width of zero leaves it unchanged.
                 if (network.Channel.IsSecondaryLower.HasValue && network.Channel.IsSecondaryLower.Value)
-                    max = max + network.Channel.SecondaryWidth;
-                else
                     min = min - network.Channel.SecondaryWidth;
+                else
+                    max = max + network.Channel.SecondaryWidth;
             }
         }
         private static bool IsSameDevice(string origin, string target)

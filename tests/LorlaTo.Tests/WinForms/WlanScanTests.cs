@@ -32,5 +32,17 @@ namespace LorlaTo.Tests.WinForms
                 Assert.Null(adapter.ConnectionTarget);
             }
         }
+
+        [Fact]
+        public void ABondedNetworkMeetsTheNeighbourOnItsSecondarySide()
+        {
+            // Channel 6 with its secondary below spans 2407-2447 MHz and so meets channel 1.
+            AccessPointSnapshot bonded = DiscoverDashboardTests.Snapshot("02:00:00:00:06:0D", "Bonded", 6, true, -50);
+            AccessPointSnapshot below = DiscoverDashboardTests.Snapshot("02:00:00:00:01:0D", "Below", 1, null, -60);
+
+            new WlanScanResult(new[] { bonded, below });
+
+            Assert.Equal((-60.0, -50.0), (bonded.MaxInteferenceRssi, below.MaxInteferenceRssi));
+        }
     }
 }
