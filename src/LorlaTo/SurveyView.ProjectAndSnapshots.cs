@@ -185,8 +185,8 @@ namespace LorlaTo
                             Name = DateTime.Now.ToString("D"),
                         };
                         // The diameter is computed from the snapshot's PixelsPerMeter before a
-                        // blank map's density is assigned below. For blank maps it is therefore
-                        // based on the snapshot's initial density, not on blankDensity.
+                        // blank map's density is assigned below; that assignment rescales it to
+                        // blankDensity.
                         snapshot.GuessAreaDiameter = (float)(snapshot.PixelsPerMeter * ZoneCreationPage.CurrentBluePrintPreset.GetGuessAreaDiameterFromPreset(MapUnitType.Meters));
                         if (imageType == Mode.Work)
                         {

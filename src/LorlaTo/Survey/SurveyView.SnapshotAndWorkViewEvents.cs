@@ -92,9 +92,8 @@ namespace LorlaTo.Survey
 						newZone.Name = zoneName;
 						Snapshot newSnapshot = new Snapshot(map);
 						newSnapshot.Name = DateTime.Now.ToString("D");
-						// PixelsPerMeter is read here before the blank-map override below, so for
-						// a blank map the diameter uses the scale that Snapshot derived from the
-						// image.
+						// PixelsPerMeter is read here before the blank-map override below, which
+						// rescales the diameter to the blank map's scale.
 						newSnapshot.GuessAreaDiameter = (float)(newSnapshot.PixelsPerMeter * m_ZoneCreationPage.CurrentBluePrintPreset.GetGuessAreaDiameterFromPreset(MapUnitType.Meters));
 						if (nextViewMode == Mode.Work)
 						{
