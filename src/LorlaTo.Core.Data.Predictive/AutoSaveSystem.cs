@@ -40,6 +40,16 @@ namespace LorlaTo.Core.Data.Predictive
         private TimeSpan m_TimeInterval;
 
         /// <summary>
+        /// The context of the thread that created this object, where the project is edited.
+        /// </summary>
+        private readonly SynchronizationContext m_Context;
+
+        /// <summary>
+        /// Held while a save runs.
+        /// </summary>
+        private readonly object m_SyncRoot;
+
+        /// <summary>
         /// Gets the file path.
         /// </summary>
         /// <value>
@@ -121,6 +131,10 @@ namespace LorlaTo.Core.Data.Predictive
             this.m_Timer.Interval = 1;
             this.m_TimeInterval = TimeSpan.Zero;
             this.m_Timer.Elapsed += this.Timer_Elapsed;
+
+            // Without a context (no UI thread), saves run on the timer's thread.
+            this.m_Context = SynchronizationContext.Current ?? new SynchronizationContext();
+            this.m_SyncRoot = new object();
         }
 
         /// <summary>
@@ -189,9 +203,20 @@ namespace LorlaTo.Core.Data.Predictive
         /// <param name="args">The <see cref="System.Timers.ElapsedEventArgs"/> instance containing the event data.</param>
         private void Timer_Elapsed(object sender, System.Timers.ElapsedEventArgs args)
         {
-            // Runs on a thread-pool thread each time the timer fires, not on the thread that
-            // created this object.
-            this.StoreCurrentProject();
+            // Runs on a thread-pool thread each time the timer fires. The save itself runs on the
+            // thread that created this object, where the project is edited, so the copy never
+            // meets an edit halfway; a tick that comes while a save still runs is skipped.
+            if (Monitor.TryEnter(this.m_SyncRoot))
+            {
+                try
+                {
+                    this.m_Context.Send(state => this.StoreCurrentProject(), null);
+                }
+                finally
+                {
+                    Monitor.Exit(this.m_SyncRoot);
+                }
+            }
         }
     }
 }

@@ -19,6 +19,10 @@ namespace LorlaTo.Core.Data.Survey
 		private readonly IDebug             m_Debug;
 		private readonly System.Timers.Timer   m_Timer;
 		private System.TimeSpan				m_TimeInterval;
+		// The context of the thread that created this object, where the project is edited.
+		private readonly SynchronizationContext	m_Context;
+		// Held while a save runs.
+		private readonly object				m_SyncRoot;
 
 		/// <summary>
 		/// Gets the current file
@@ -98,6 +102,10 @@ namespace LorlaTo.Core.Data.Survey
 			
 			this.m_TimeInterval      = System.TimeSpan.Zero;
 			this.m_Timer.Elapsed    += this.Timer_Elapsed;
+
+			// Without a context (no UI thread), saves run on the timer's thread.
+			this.m_Context           = SynchronizationContext.Current ?? new SynchronizationContext();
+			this.m_SyncRoot          = new object();
 		}
 	
 		/// <summary>
@@ -160,7 +168,20 @@ namespace LorlaTo.Core.Data.Survey
 		/// <param name="args">Event arguments</param>
 		private void Timer_Elapsed(object sender, ElapsedEventArgs args)
 		{
-			this.StoreCurrentProject();
+			// The timer fires on a thread-pool thread. The save runs on the thread that created
+			// this object, where the project is edited, so the copy never meets an edit halfway;
+			// a tick that comes while a save still runs is skipped.
+			if (Monitor.TryEnter(this.m_SyncRoot))
+			{
+				try
+				{
+					this.m_Context.Send(state => this.StoreCurrentProject(), null);
+				}
+				finally
+				{
+					Monitor.Exit(this.m_SyncRoot);
+				}
+			}
 		}
 	}
 }

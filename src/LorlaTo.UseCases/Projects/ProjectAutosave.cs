@@ -27,6 +27,12 @@ namespace LorlaTo.UseCases.Projects
         [NotNull]
         private readonly System.Timers.Timer m_Timer;
 
+        /// <summary>
+        /// Held while a tick saves.
+        /// </summary>
+        [NotNull]
+        private readonly object m_SyncRoot;
+
         private IProjectAutosaveSource m_Source;
 
         private TimeSpan m_TimeInterval;
@@ -63,6 +69,7 @@ namespace LorlaTo.UseCases.Projects
             m_Timer.Interval = 1;
             m_TimeInterval = TimeSpan.Zero;
             m_Timer.Elapsed += Timer_Elapsed;
+            m_SyncRoot = new object();
         }
 
         public string FilePath
@@ -163,9 +170,23 @@ namespace LorlaTo.UseCases.Projects
             }
         }
 
+        /// <summary>
+        /// A tick that comes while the previous one still exports is skipped, so two exports never
+        /// write the backup at once.
+        /// </summary>
         private void Timer_Elapsed(object sender, System.Timers.ElapsedEventArgs args)
         {
-            StoreCurrentProject();
+            if (Monitor.TryEnter(m_SyncRoot))
+            {
+                try
+                {
+                    StoreCurrentProject();
+                }
+                finally
+                {
+                    Monitor.Exit(m_SyncRoot);
+                }
+            }
         }
     }
 }

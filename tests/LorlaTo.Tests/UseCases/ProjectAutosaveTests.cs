@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using BaseFramework.Diagnostics;
 using BaseFramework.Exceptions;
+using LorlaTo.Core.Data.Projects;
 using LorlaTo.Infrastructure;
 using LorlaTo.UseCases.Projects;
 using Xunit;
@@ -35,6 +36,47 @@ namespace LorlaTo.Tests.UseCases
             {
                 Directory.Delete(directory, true);
             }
+        }
+
+        /// <summary>
+        /// Each read of the current project takes longer than the autosave interval.
+        /// </summary>
+        private sealed class SlowSource : IProjectAutosaveSource
+        {
+            private int m_Running;
+
+            public int MostAtOnce { get; private set; }
+
+            public ProjectBase ProjectCurrent
+            {
+                get
+                {
+                    MostAtOnce = Math.Max(MostAtOnce, Interlocked.Increment(ref m_Running));
+                    Thread.Sleep(100);
+                    Interlocked.Decrement(ref m_Running);
+                    return null;
+                }
+            }
+
+            public ProjectBase CreateProjectCopy(ProjectBase project) => project;
+
+            public void ExportProjectCopy(ProjectBase project, string filepath, CancellationToken cancellationToken) { }
+        }
+
+        [Fact]
+        public void ATickThatComesWhileTheLastStillSavesIsSkipped()
+        {
+            var source = new SlowSource();
+            using (var autosave = new ProjectAutosave(new FileProjectBackupStorage(), new SynchronizationContext(), "Project.netspu"))
+            {
+                autosave.Initialize(source);
+                autosave.TimeInterval = TimeSpan.FromMilliseconds(10);
+                Thread.Sleep(500);
+                autosave.TimeInterval = TimeSpan.Zero;
+                Thread.Sleep(200);
+            }
+
+            Assert.Equal(1, source.MostAtOnce);
         }
     }
 }
