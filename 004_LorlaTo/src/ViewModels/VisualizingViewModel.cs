@@ -51,6 +51,12 @@ namespace LorlaTo.ViewModels
         private bool m_IsWait;
 
         /// <summary>
+        /// The settings of the latest call to UpdateSurveyElement. Guarded by m_SyncRoot; the
+        /// waiting rebuild takes them when it wakes, so a call that starts no work still counts.
+        /// </summary>
+        private object m_State;
+
+        /// <summary>
         /// The access point whose marker is being moved. It is set when a move begins and cleared
         /// when the move ends.
         /// </summary>
@@ -118,6 +124,7 @@ namespace LorlaTo.ViewModels
             m_SyncRoot = new object();
             m_Cts = null;
             m_IsWait = false;
+            m_State = null;
             m_AccessPointTagParameter = null;
             m_PopupHeatmapPosition = new PopupViewModel();
             m_PopupAccessPointMarker = new PopupViewModel();
@@ -173,6 +180,9 @@ namespace LorlaTo.ViewModels
 
             await System.Threading.Tasks.Task.Factory.StartNew(async state =>
             {
+                lock (m_SyncRoot)
+                    m_State = state;
+
                 if (!m_IsWait)
                 {
                     // Cancels the running rebuild, then blocks this worker until that rebuild
@@ -190,6 +200,7 @@ namespace LorlaTo.ViewModels
                             m_IsWait = false;
                         }
 
+                        state = m_State;
                         // A fresh source for each rebuild, so cancelling an older run never
                         // affects this one.
                         m_Cts = new System.Threading.CancellationTokenSource();
