@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Input;
 using BaseFramework.Controls;
 
@@ -14,13 +15,13 @@ public class ReorderableListBoxWithSimpleKeyboardNavigation : ReorderableListBox
         {
             int index = SelectedIndex;
             // The last item is excluded from keyboard navigation; End and Down stop at the
-            // second-to-last index.
-            int lastIndex = Items.Count - 2;
+            // second-to-last index, or at -1 (no selection) when there is none.
+            int lastIndex = Math.Max(Items.Count - 2, -1);
             switch (e.Key)
             {
                 case Key.Up:
-                    // With no selection, SelectedIndex is -1, so Up gives -2 and Down gives 0.
-                    index = index==0 ? index : index - 1;
+                    // With no selection, SelectedIndex is -1, so Up keeps -1 and Down gives 0.
+                    index = index<=0 ? index : index - 1;
                     break;
                 case Key.Down:
                     index = index==lastIndex ? index : index + 1;
