@@ -136,6 +136,16 @@ namespace LorlaTo.Core.Data.Projects
         private readonly System.Timers.Timer m_AutosavingTimer;
 
         /// <summary>
+        /// The context of the thread that created this object, where the projects are edited
+        /// </summary>
+        private readonly SynchronizationContext m_AutosavingContext;
+
+        /// <summary>
+        /// Held while a timer tick updates the backup
+        /// </summary>
+        private readonly object m_AutosavingSyncRoot;
+
+        /// <summary>
         /// The method to construct a new project
         /// </summary>
         /// <returns>Constructed project</returns>
@@ -178,6 +188,9 @@ namespace LorlaTo.Core.Data.Projects
             m_AutosavingTimer.AutoReset = true;
             m_AutosavingTimer.Enabled = false;
             m_AutosavingTimer.Interval = 1;
+            // Without a context (no UI thread), backups are updated on the timer's thread.
+            m_AutosavingContext = SynchronizationContext.Current ?? new SynchronizationContext();
+            m_AutosavingSyncRoot = new object();
 
             // The handler is subscribed before any project is added, so IsContained and the
             // current project stay in step from the first insertion.
@@ -526,8 +539,7 @@ namespace LorlaTo.Core.Data.Projects
         /// </summary>
         public void UpdateBackup()
         {
-            // The field is read once into a local, because the timer calls this on a thread-pool
-            // thread while the current project may change.
+            // The field is read once into a local, so the project checked is the one copied.
             var project = m_ProjectCurrent;
 
             // Nothing is written when the current project has no unsaved changes.
@@ -619,11 +631,23 @@ namespace LorlaTo.Core.Data.Projects
         }
 
         /// <summary>
-        /// This runs on a timer thread, not the UI thread.
+        /// This runs on a timer thread, not the UI thread. The backup is updated on the thread that
+        /// created this object, where the projects are edited, and a tick that comes while the
+        /// last one still updates it is skipped.
         /// </summary>
         private void AutosavingTimer_Elapsed(object sender, ElapsedEventArgs args)
         {
-            UpdateBackup();
+            if (Monitor.TryEnter(m_AutosavingSyncRoot))
+            {
+                try
+                {
+                    m_AutosavingContext.Send(state => UpdateBackup(), null);
+                }
+                finally
+                {
+                    Monitor.Exit(m_AutosavingSyncRoot);
+                }
+            }
         }
     }
 }
