@@ -47,12 +47,15 @@ namespace LorlaTo.Tests.UseCases
 
             public int MostAtOnce { get; private set; }
 
+            public int Reads { get; private set; }
+
             public ProjectBase ProjectCurrent
             {
                 get
                 {
                     MostAtOnce = Math.Max(MostAtOnce, Interlocked.Increment(ref m_Running));
-                    Thread.Sleep(100);
+                    Thread.Sleep(50);
+                    Reads++;
                     Interlocked.Decrement(ref m_Running);
                     return null;
                 }
@@ -70,8 +73,9 @@ namespace LorlaTo.Tests.UseCases
             using (var autosave = new ProjectAutosave(new FileProjectBackupStorage(), new SynchronizationContext(), "Project.netspu"))
             {
                 autosave.Initialize(source);
-                autosave.TimeInterval = TimeSpan.FromMilliseconds(10);
-                Thread.Sleep(500);
+                autosave.TimeInterval = TimeSpan.FromMilliseconds(20);
+                for (int i = 0; i < 100 && source.Reads < 5; i++)
+                    Thread.Sleep(100);
                 autosave.TimeInterval = TimeSpan.Zero;
                 Thread.Sleep(200);
             }
